@@ -185,7 +185,7 @@ namespace KNClient
                 {
                     pnlTrade.Visible = true;
                     //开启策略面板
-                    KnAdapters.SendMessage(KnAdapter.Menu, KnOperMessage.Risk_OpenStrategyPanel);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERMENU, KnOperMessage.SHOWTRADEMENU);
                 }));
             }
         }
@@ -197,7 +197,7 @@ namespace KNClient
             {
                 pnlTrade.Visible = true;
                 //打开策略速览风控界面
-                KnAdapters.SendMessage(KnAdapter.Menu, KnOperMessage.Risk_OpenStrategyPanel);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMENU, KnOperMessage.SHOWTRADEMENU);
             }));
         }
 
@@ -218,7 +218,7 @@ namespace KNClient
             //菜单
             KnIPlugin menuPlugin = KnPlugins.GetPlugin("KnMenu");
             menuPlugin.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Menu, KnOperMessage.Menu_OnFormStyleShift, formStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMENU, KnOperMessage.SETMENUSTYLE, formStyle);
             Control c = (menuPlugin.GetControl()) as Control;
             pnlTools.Controls.Add(c);
             c.BringToFront();
@@ -228,43 +228,43 @@ namespace KNClient
             #region 2、断线提示
             KnIPlugin disconnect = KnPlugins.GetPlugin("Disconect");
             disconnect.Initialize();
-            KnAdapters.SendMessage(KnAdapter.DisConnect, KnOperMessage.DisConnect_OnFormStyleShift, formStyle.disconnectStyle, FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERDISCONNECT, KnOperMessage.SETDISCONNECTSTYLE, formStyle.disconnectStyle, FindForm());
             #endregion
 
             #region 3、公告
             KnIPlugin notice = KnPlugins.GetPlugin("NoticeCoentnt");
             notice.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Notice, KnOperMessage.Notice_OnFormStyleShift, formStyle.noticeCoentntStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERNOTICECOENTNT, KnOperMessage.SETNOTICECOENTNT, formStyle.noticeCoentntStyle);
             #endregion
 
             #region 4、风险风险提示
             KnIPlugin riskPlugin = KnPlugins.GetPlugin("RiskBook");
             riskPlugin.Initialize();
-            KnAdapters.SendMessage(KnAdapter.RiskBook, KnOperMessage.RiskBook_OnFormStyleShift, formStyle.riskBookStyle, FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKBOOK, KnOperMessage.SETRISKBOOKSTYLE, formStyle.riskBookStyle, FindForm());
             #endregion
 
             #region 5、风控提示
             KnIPlugin riskConfirm = KnPlugins.GetPlugin("KnRiskConfirm");
             riskConfirm.Initialize();
-            KnAdapters.SendMessage(KnAdapter.RiskConfirmShift, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.confirmStyle, FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSTOPLOSSCONFIRM, KnOperMessage.SETRISKSETSTYLE, formStyle.confirmStyle, FindForm());
             #endregion
 
             #region 6、收盘提示
             KnIPlugin afterwards = KnPlugins.GetPlugin("AfterwardsTip");
             afterwards.Initialize();
-            KnAdapters.SendMessage(KnAdapter.AfterwardsTip, KnOperMessage.AfterwardsTip_OnFormStyleShift, formStyle.afterwardsTipStyle, FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERAFTERWARDSTIP, KnOperMessage.SETAFTERWARDSTIPSTYLE, formStyle.afterwardsTipStyle, FindForm());
             #endregion
 
             #region 7、搜索引擎
             KnIPlugin search = KnPlugins.GetPlugin("KnSearchEngine");
             search.Initialize();
-            KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_OnFormStyleShift, FindForm(), formStyle.serchEnginStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.SETKEYBOARDSTYLE, FindForm(), formStyle.serchEnginStyle);
             #endregion
 
             #region 9、工具面板
             KnIPlugin tools = KnPlugins.GetPlugin("KnTools");
             tools.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tools_OnFormStyleShift,  formStyle.toolStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLSTYLE,  formStyle.toolStyle);
             Control c1 = (tools.GetControl()) as Control;
             pnlTools.Controls.Add(c1);
             c1.BringToFront();
@@ -284,50 +284,50 @@ namespace KNClient
             // For this grid and the tick chart, the control is fetched and SetParam is called
             // before Initialize. SetParam tells the instance which adapter it answers to.
             Control mianBoard = (mianBoardGrid.GetControl()) as Control;
-            mianBoardGrid.SetParam(KnAdapter.MarketGrid);
+            mianBoardGrid.SetParam(KnAdapter.ADAPTERMARKETGRID);
             mianBoardGrid.Initialize();
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_OnFormStyleShift, formStyle.marketGridStyle);
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETGRIDSTYLE, formStyle.marketGridStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETGRIDFORMSTYLE, formStyle.setGridStyleFormStyle);
             tabControl.Controls.Add(mianBoard);
             mianBoard.BringToFront();
             mianBoard.Dock = DockStyle.Fill;
             // The first argument to Tab_AddKnTabPageButton selects the tab region: 0 for chart
             // pages, 1 for the sizer tool and 2 for the quote table. The string is the page name
             // that Tab_LoadChart and the key handlers use.
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 0, mianBoard, "Market");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 0, mianBoard, "Market");
             // 自选行情表
             KnIPlugin optionalGrid = KnPlugins.GetNewPlugin("KnMarketGrid");
             Control optional = (optionalGrid.GetControl()) as Control;
-            optionalGrid.SetParam(KnAdapter.OptionalGrid);
+            optionalGrid.SetParam(KnAdapter.ADAPTEROPTIONAL);
             optionalGrid.Initialize();
-            KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_OnFormStyleShift, formStyle.optionalGridStyle);
-            KnAdapters.SendMessage(KnAdapter.OptionalGrid,KnOperMessage.MarketGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SETMARKETGRIDSTYLE, formStyle.optionalGridStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL,KnOperMessage.SETMARKETGRIDFORMSTYLE, formStyle.setGridStyleFormStyle);
             optional.BringToFront();
             optional.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 0, optional, "Optional");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 0, optional, "Optional");
 
             // K线图
             KnIPlugin kLine = KnPlugins.GetPlugin("KnCandlestick");
             kLine.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnFormStyleShift, formStyle.candlestickStyle);
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnShareLineStyleShift, formStyle.positionLineStyle.Copy());
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnLimitLineStyleShift, formStyle.conditionLineStyle.Copy());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETCANDLESTICKSTYLE, formStyle.candlestickStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETPOSITIONLINESTYLE, formStyle.positionLineStyle.Copy());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETCONDITIONLINESTYLE, formStyle.conditionLineStyle.Copy());
             Control kLineChart = (kLine.GetControl()) as Control;
             kLineChart.BringToFront();
             kLineChart.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 0, kLineChart, "Candlestick");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 0, kLineChart, "Candlestick");
 
             //TICK图
             KnIPlugin tick = KnPlugins.GetPlugin("KnTick");
             Control tickChart = (tick.GetControl()) as Control;
-            tick.SetParam(KnAdapter.OptionalGrid);
+            tick.SetParam(KnAdapter.ADAPTEROPTIONAL);
             tick.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_OnFormStyleShift, formStyle.tickStyle);
-            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.Candlestick_OnShareLineStyleShift, formStyle.positionLineStyle.Copy());
-            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.Candlestick_OnLimitLineStyleShift, formStyle.conditionLineStyle.Copy());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETTICKSTYLE, formStyle.tickStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETPOSITIONLINESTYLE, formStyle.positionLineStyle.Copy());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETCONDITIONLINESTYLE, formStyle.conditionLineStyle.Copy());
             tickChart.BringToFront();
             tickChart.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 0, tickChart, "Tick");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 0, tickChart, "Tick");
 
             //买卖报价表
             KnIPlugin handicap = KnPlugins.GetPlugin("DrateBex");
@@ -335,10 +335,10 @@ namespace KNClient
             handicap.Initialize();
             handicapTable.BringToFront();
             handicapTable.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.Handicap, KnOperMessage.Handicap_OnFormStyleShift, formStyle.handicapStyle);
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 2, handicapTable, "");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.SETHANDICAPSTYLE, formStyle.handicapStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 2, handicapTable, "");
 
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_OnFormStyleShift, formStyle.tabStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSTYLE, formStyle.tabStyle);
             tabControl.BringToFront();
             tabControl.Dock = DockStyle.Fill;
             #endregion
@@ -349,13 +349,13 @@ namespace KNClient
             Control sizerTool = sizer.GetControl() as Control;
             sizerTool.BringToFront();
             sizerTool.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_OnFormStyleShift, formStyle.sizerToolStyle);
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_AddKnTabPageButton, 1, sizerTool, "");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSTYLE, formStyle.sizerToolStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 1, sizerTool, "");
 
             // Once every page is added, the Market page is shown first.
-            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Market", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true);
 
-            KnAdapters.SendMessage(KnAdapter.Tools,KnOperMessage.Tool_BindInstrumentData ,"Market",true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS,KnOperMessage.SETTOOLITEMSELECTED ,"Market",true);
             #endregion
         
             #region 13、资金明细
@@ -365,13 +365,13 @@ namespace KNClient
             pnlFunds.Controls.Add(fundDetailTable);
             fundDetailTable.BringToFront();
             fundDetailTable.Dock = DockStyle.Fill;
-            KnAdapters.SendMessage(KnAdapter.Capital, KnOperMessage.Capital_OnFormStyleShift, formStyle.fundDetailStyle, formStyle.capitalStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERFUNDDETAIL, KnOperMessage.SETFUNDDETAILSTYLE, formStyle.fundDetailStyle, formStyle.capitalStyle);
             #endregion
 
             #region 14、报单模块
             KnIPlugin orderInsert = KnPlugins.GetPlugin("KnOrderInsert");
             orderInsert.Initialize();
-            KnAdapters.SendMessage(KnAdapter.OrderPlate, KnOperMessage.OrderPlate_OnFormStyleShift, formStyle.orderPlateStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETORDERPLATESTYLE, formStyle.orderPlateStyle);
             Control orderInsertTable = (orderInsert.GetControl()) as Control;
             pnlOrder.Controls.Add(orderInsertTable);
             orderInsertTable.BringToFront();
@@ -381,7 +381,7 @@ namespace KNClient
             #region 18、持仓汇总
             KnIPlugin myPosition = KnPlugins.GetPlugin("KnPosition");
             myPosition.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Position, KnOperMessage.Position_OnFormStyleShift, formStyle.positionStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETPOSITIONSTYLE, formStyle.positionStyle);
             Control myPositionTable = (myPosition.GetControl()) as Control;
 
             #endregion
@@ -389,15 +389,15 @@ namespace KNClient
             #region 21、成交记录
             KnIPlugin myTurnover = KnPlugins.GetPlugin("KnTradeDetail");
             myTurnover.Initialize();
-            KnAdapters.SendMessage(KnAdapter.TradeDetail, KnOperMessage.TradeDetail_OnFormStyleShift, formStyle.recordStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTRADEDETAIL, KnOperMessage.SETRECORDSTYLE, formStyle.recordStyle);
             Control myTurnoverTable = (myTurnover.GetControl()) as Control;
             #endregion
 
             #region 安全报单面板
             KnIPlugin orderDel = KnPlugins.GetPlugin("KnOrderDetail");
-            orderDel.SetParam(KnAdapter.OrderDetail);
+            orderDel.SetParam(KnAdapter.ADAPTERORDERDETAIL);
             orderDel.Initialize();
-            KnAdapters.SendMessage(KnAdapter.OrderDetail, KnOperMessage.OrderDetail_OnFormStyleShift, formStyle.delegateStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERDETAIL, KnOperMessage.SETDELEGATESTYLE, formStyle.delegateStyle);
             Control myOrderDel = orderDel.GetControl() as Control;
             #endregion
 
@@ -405,9 +405,9 @@ namespace KNClient
             // A second order detail instance, on the FRDisplay adapter. It sits in the lower half
             // of the position tab.
             KnIPlugin fRDisplay = KnPlugins.GetNewPlugin("KnOrderDetail");
-            fRDisplay.SetParam(KnAdapter.FRDisplay);
+            fRDisplay.SetParam(KnAdapter.ADAPTERPOSITIONORDERDETAIL);
             fRDisplay.Initialize();
-            KnAdapters.SendMessage(KnAdapter.FRDisplay, KnOperMessage.OrderDetail_OnFormStyleShift, formStyle.delegateStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITIONORDERDETAIL, KnOperMessage.SETDELEGATESTYLE, formStyle.delegateStyle);
             Control fRDisplayTable = fRDisplay.GetControl() as Control;
           
             #endregion
@@ -415,7 +415,7 @@ namespace KNClient
             #region 条件单
             KnIPlugin condition = KnPlugins.GetPlugin("KnConditionSheet");
             condition.Initialize();         
-            KnAdapters.SendMessage(KnAdapter.MyCondition, KnOperMessage.Condition_OnFormStyleShift, formStyle.conditionStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCONDITION, KnOperMessage.SETCONDITIONSTYLE, formStyle.conditionStyle);
             Control conditionTable = condition.GetControl() as Control;
             #endregion
 
@@ -451,7 +451,7 @@ namespace KNClient
             #region 底部状态面板
             KnIPlugin bottom = KnPlugins.GetPlugin("KnBottomStatus");
             bottom.Initialize();
-            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_OnFormStyleShift, formStyle.bottomStatusStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETBOTTOMSTATUSSTYLE, formStyle.bottomStatusStyle);
             Control bottomTable = (bottom.GetControl()) as Control;
             pnlStatus.Controls.Add(bottomTable);
             bottomTable.BringToFront();
@@ -462,13 +462,13 @@ namespace KNClient
             //列名
             KnIPlugin setGrid = KnPlugins.GetPlugin("KnSetGrid");
             setGrid.Initialize();
-            KnAdapters.SendMessage(KnAdapter.SetGrid, KnOperMessage.SetGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
-            KnAdapters.SendMessage(KnAdapter.SetGrid, KnOperMessage.SetGrid_OnColumnStyleShift, formStyle.setGridColumnFormStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SETGRIDSTYLEFORMSTYLE, formStyle.setGridStyleFormStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SETGRIDCOLUMNFORMSTYLE, formStyle.setGridColumnFormStyle);
 
             //账户登录
             KnIPlugin loginPlugin = KnPlugins.GetPlugin("KnTradeLogin");
             loginPlugin.Initialize();
-            KnAdapters.SendMessage(KnAdapter.Login, KnOperMessage.Login_OnFormStyleShift,  formStyle.tradeLoginStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SETTRADELOGINSTYLE,  formStyle.tradeLoginStyle);
 
             // 条件单设置界面
             KnIPlugin setConditionPlugin = KnPlugins.GetPlugin("KnSetCondition");
@@ -476,58 +476,58 @@ namespace KNClient
 
             KnIPlugin knRiskConditionTip = KnPlugins.GetPlugin("KnRiskConditionTip");
             knRiskConditionTip.Initialize();
-            KnAdapters.SendMessage(KnAdapter.RiskConditionTip, KnOperMessage.RiskConditionTip_OnFormStyleShift,  formStyle.riskConditionTipStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.SENDRISKCONDITIONTIPSTYLE,  formStyle.riskConditionTipStyle);
 
             //重新加载参数面板
             KnIPlugin loadPByRisk = KnPlugins.GetPlugin("KnRiskParamSet");
             loadPByRisk.Initialize();
-            KnAdapters.SendMessage(KnAdapter.LoadParam, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.riskParamStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSTOPLOSS, KnOperMessage.SETRISKSETSTYLE, formStyle.riskParamStyle);
 
 
             //预警点设置   
             KnIPlugin knRiskPointSet = KnPlugins.GetPlugin("KnRiskPointSet");
             knRiskPointSet.Initialize();
-            KnAdapters.SendMessage(KnAdapter.RiskPointSet, KnOperMessage.RiskPoint_OnFormStyleShift, formStyle.riskPointStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERPOINTSET, KnOperMessage.RISKPOINTSTYLE, formStyle.riskPointStyle);
 
             //强平设置
             KnIPlugin knRiskSet = KnPlugins.GetPlugin("KnRiskSet");
             knRiskSet.Initialize();
-            KnAdapters.SendMessage(KnAdapter.ForceClearing, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.riskSetStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.SETRISKSETSTYLE, formStyle.riskSetStyle);
 
             //历史结算单
             KnIPlugin hisSettlement = KnPlugins.GetPlugin("KnHisSettlement");
             hisSettlement.Initialize();
-            KnAdapters.SendMessage(KnAdapter.HistorySettlement, KnOperMessage.HistorySettlement_OnFormStyleShift, formStyle.historySettlementStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHISSETTLEMENT, KnOperMessage.SETHISTORYSETTLEMENTSTYLE, formStyle.historySettlementStyle);
 
             //本次结算单
             KnIPlugin toDaysettlement = KnPlugins.GetPlugin("KnSettlement");
             toDaysettlement.Initialize();
-            KnAdapters.SendMessage(KnAdapter.ClosingSettlement, KnOperMessage.Settlement_OnFormStyleShift, formStyle.settlementStyle,FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETTLEMENT, KnOperMessage.SETSETTLEMENTSTYLE, formStyle.settlementStyle,FindForm());
 
             //关于
             KnIPlugin about = KnPlugins.GetPlugin("About");
             about.Initialize();
-            KnAdapters.SendMessage(KnAdapter.About, KnOperMessage.About_OnFormStyleShift, formStyle.aboutStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERABOUT, KnOperMessage.ABOUTSTYLE, formStyle.aboutStyle);
 
             // 修改密码
             KnIPlugin modifyPwd = KnPlugins.GetPlugin("ModifyPwd");
             modifyPwd.Initialize();
-            KnAdapters.SendMessage(KnAdapter.ModifyPwd, KnOperMessage.ModifyPwd_OnFormStyleShift,  formStyle.modifyPwdStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMODIFYPWS, KnOperMessage.SETMODIFYPWDSTYLE,  formStyle.modifyPwdStyle);
 
             //委托线
             KnIPlugin drawLineOrder = KnPlugins.GetPlugin("DrawLineOrder");
             drawLineOrder.Initialize();
-            KnAdapters.SendMessage(KnAdapter.DrawLineOrder, KnOperMessage.DrawLineOrder_OnFormStyleShift, formStyle.drawLineStyle, FindForm());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.DRAWLINESTYLE, formStyle.drawLineStyle, FindForm());
 
             //品种参数
             KnIPlugin KnProductParams = KnPlugins.GetPlugin("KnProductParams");
             KnProductParams.Initialize();
-            KnAdapters.SendMessage(KnAdapter.ProductParams, KnOperMessage.OnFormStyleChange, formStyle.productParamStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERPRODUCTPARAM, KnOperMessage.SETSTYLE, formStyle.productParamStyle);
 
             //系统参数
             KnIPlugin SystemParams = KnPlugins.GetPlugin("KnSystemParams");
             SystemParams.Initialize();          
-            KnAdapters.SendMessage(KnAdapter.SystemParams, KnOperMessage.SystemParams_OnFormStyleShift, formStyle.systemParamsStyle);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSYSTEMPARAMS, KnOperMessage.SETSYSTEMPARAMSSTYLE, formStyle.systemParamsStyle);
         }
 
         private void pnlTrade_SizeChanged(object sender, EventArgs e)
@@ -633,68 +633,68 @@ namespace KNClient
             Thread skinThread = new Thread(() =>
             {
                 SetClientSkin();
-                KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tools_OnFormStyleShift, formStyle.toolStyle);
-                KnAdapters.SendMessage(KnAdapter.Menu, KnOperMessage.Menu_OnFormStyleShift, formStyle);
-                KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_OnFormStyleShift, formStyle.bottomStatusStyle);
-                KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_OnFormStyleShift, formStyle.tabStyle);
-                KnAdapters.SendMessage(KnAdapter.OrderPlate, KnOperMessage.OrderPlate_OnFormStyleShift, formStyle.orderPlateStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLSTYLE, formStyle.toolStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMENU, KnOperMessage.SETMENUSTYLE, formStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETBOTTOMSTATUSSTYLE, formStyle.bottomStatusStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSTYLE, formStyle.tabStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETORDERPLATESTYLE, formStyle.orderPlateStyle);
                 TabUserControl.SetTabStyle(formStyle.clientStyle.clientTabStyle);
-                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_OnFormStyleShift, formStyle.sizerToolStyle);
-                KnAdapters.SendMessage(KnAdapter.FRDisplay, KnOperMessage.OrderDetail_OnFormStyleShift, formStyle.delegateStyle);
-                KnAdapters.SendMessage(KnAdapter.Position, KnOperMessage.Position_OnFormStyleShift, formStyle.positionStyle);
-                KnAdapters.SendMessage(KnAdapter.TradeDetail, KnOperMessage.TradeDetail_OnFormStyleShift, formStyle.recordStyle);
-                KnAdapters.SendMessage(KnAdapter.OrderDetail, KnOperMessage.OrderDetail_OnFormStyleShift, formStyle.delegateStyle);
-                KnAdapters.SendMessage(KnAdapter.MyCondition, KnOperMessage.Condition_OnFormStyleShift, formStyle.conditionStyle);
-                KnAdapters.SendMessage(KnAdapter.Capital, KnOperMessage.Capital_OnFormStyleShift, formStyle.fundDetailStyle, formStyle.capitalStyle);
-                KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_OnFormStyleShift, formStyle.marketGridStyle);
-                KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
-                KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_OnFormStyleShift, formStyle.optionalGridStyle);
-                KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
-                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnFormStyleShift, formStyle.candlestickStyle);
-                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnShareLineStyleShift, formStyle.positionLineStyle.Copy());
-                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_OnLimitLineStyleShift, formStyle.conditionLineStyle.Copy());
-                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_OnFormStyleShift, formStyle.tickStyle);
-                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.Candlestick_OnShareLineStyleShift, formStyle.positionLineStyle.Copy());
-                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.Candlestick_OnLimitLineStyleShift, formStyle.conditionLineStyle.Copy());
-                KnAdapters.SendMessage(KnAdapter.Handicap, KnOperMessage.Handicap_OnFormStyleShift, formStyle.handicapStyle);
-                KnAdapters.SendMessage(KnAdapter.SetGrid, KnOperMessage.SetGrid_OnGridStyleShift, formStyle.setGridStyleFormStyle);
-                KnAdapters.SendMessage(KnAdapter.SetGrid, KnOperMessage.SetGrid_OnColumnStyleShift, formStyle.setGridColumnFormStyle);
-                KnAdapters.SendMessage(KnAdapter.Login, KnOperMessage.Login_OnFormStyleShift, formStyle.tradeLoginStyle);
-                KnAdapters.SendMessage(KnAdapter.DisConnect, KnOperMessage.DisConnect_OnFormStyleShift, formStyle.disconnectStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.FlatSelect, KnOperMessage.FlatSelect_OnFormStyleShift, formStyle.flatSelectStyle);
-                KnAdapters.SendMessage(KnAdapter.Notice, KnOperMessage.Notice_OnFormStyleShift, formStyle.noticeCoentntStyle);
-                KnAdapters.SendMessage(KnAdapter.LoadParam, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.riskParamStyle);
-                KnAdapters.SendMessage(KnAdapter.ForceClearing, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.riskSetStyle);
-                KnAdapters.SendMessage(KnAdapter.DrawLineOrder, KnOperMessage.DrawLineOrder_OnFormStyleShift, formStyle.drawLineStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.SystemParams, KnOperMessage.SystemParams_OnFormStyleShift, formStyle.systemParamsStyle);
-                KnAdapters.SendMessage(KnAdapter.RiskConfirmShift, KnOperMessage.RiskSet_OnFormStyleShift, formStyle.confirmStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.ModifyPwd, KnOperMessage.ModifyPwd_OnFormStyleShift, formStyle.modifyPwdStyle);
-                KnAdapters.SendMessage(KnAdapter.About, KnOperMessage.About_OnFormStyleShift, formStyle.aboutStyle);
-                KnAdapters.SendMessage(KnAdapter.AfterwardsTip, KnOperMessage.AfterwardsTip_OnFormStyleShift, formStyle.afterwardsTipStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.HistorySettlement, KnOperMessage.HistorySettlement_OnFormStyleShift, formStyle.historySettlementStyle);
-                KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_OnFormStyleShift, FindForm(), formStyle.serchEnginStyle);
-                KnAdapters.SendMessage(KnAdapter.RiskPointSet, KnOperMessage.RiskPoint_OnFormStyleShift, formStyle.riskPointStyle);
-                KnAdapters.SendMessage(KnAdapter.ClosingSettlement, KnOperMessage.Settlement_OnFormStyleShift, formStyle.settlementStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.RiskBook, KnOperMessage.RiskBook_OnFormStyleShift, formStyle.riskBookStyle, FindForm());
-                KnAdapters.SendMessage(KnAdapter.ProductParams, KnOperMessage.OnFormStyleChange, formStyle.productParamStyle);
-                KnAdapters.SendMessage(KnAdapter.RiskConditionTip, KnOperMessage.RiskConditionTip_OnFormStyleShift, formStyle.riskConditionTipStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSTYLE, formStyle.sizerToolStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITIONORDERDETAIL, KnOperMessage.SETDELEGATESTYLE, formStyle.delegateStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETPOSITIONSTYLE, formStyle.positionStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTRADEDETAIL, KnOperMessage.SETRECORDSTYLE, formStyle.recordStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERORDERDETAIL, KnOperMessage.SETDELEGATESTYLE, formStyle.delegateStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCONDITION, KnOperMessage.SETCONDITIONSTYLE, formStyle.conditionStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERFUNDDETAIL, KnOperMessage.SETFUNDDETAILSTYLE, formStyle.fundDetailStyle, formStyle.capitalStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETGRIDSTYLE, formStyle.marketGridStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETGRIDFORMSTYLE, formStyle.setGridStyleFormStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SETMARKETGRIDSTYLE, formStyle.optionalGridStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SETMARKETGRIDFORMSTYLE, formStyle.setGridStyleFormStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETCANDLESTICKSTYLE, formStyle.candlestickStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETPOSITIONLINESTYLE, formStyle.positionLineStyle.Copy());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETCONDITIONLINESTYLE, formStyle.conditionLineStyle.Copy());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETTICKSTYLE, formStyle.tickStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETPOSITIONLINESTYLE, formStyle.positionLineStyle.Copy());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETCONDITIONLINESTYLE, formStyle.conditionLineStyle.Copy());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.SETHANDICAPSTYLE, formStyle.handicapStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SETGRIDSTYLEFORMSTYLE, formStyle.setGridStyleFormStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SETGRIDCOLUMNFORMSTYLE, formStyle.setGridColumnFormStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SETTRADELOGINSTYLE, formStyle.tradeLoginStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERDISCONNECT, KnOperMessage.SETDISCONNECTSTYLE, formStyle.disconnectStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERFLATSELECT, KnOperMessage.SETFLATSELECTSTYLE, formStyle.flatSelectStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERNOTICECOENTNT, KnOperMessage.SETNOTICECOENTNT, formStyle.noticeCoentntStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSTOPLOSS, KnOperMessage.SETRISKSETSTYLE, formStyle.riskParamStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.SETRISKSETSTYLE, formStyle.riskSetStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.DRAWLINESTYLE, formStyle.drawLineStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSYSTEMPARAMS, KnOperMessage.SETSYSTEMPARAMSSTYLE, formStyle.systemParamsStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSTOPLOSSCONFIRM, KnOperMessage.SETRISKSETSTYLE, formStyle.confirmStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMODIFYPWS, KnOperMessage.SETMODIFYPWDSTYLE, formStyle.modifyPwdStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERABOUT, KnOperMessage.ABOUTSTYLE, formStyle.aboutStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERAFTERWARDSTIP, KnOperMessage.SETAFTERWARDSTIPSTYLE, formStyle.afterwardsTipStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHISSETTLEMENT, KnOperMessage.SETHISTORYSETTLEMENTSTYLE, formStyle.historySettlementStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.SETKEYBOARDSTYLE, FindForm(), formStyle.serchEnginStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOINTSET, KnOperMessage.RISKPOINTSTYLE, formStyle.riskPointStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSETTLEMENT, KnOperMessage.SETSETTLEMENTSTYLE, formStyle.settlementStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKBOOK, KnOperMessage.SETRISKBOOKSTYLE, formStyle.riskBookStyle, FindForm());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPRODUCTPARAM, KnOperMessage.SETSTYLE, formStyle.productParamStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.SENDRISKCONDITIONTIPSTYLE, formStyle.riskConditionTipStyle);
 
                 //通知所有多开的图表和报价
-                foreach (KnIAdapter candlestickAdapter in KnAdapters.GetAdapters(KnAdapter.Candlestick))
+                foreach (KnIAdapter candlestickAdapter in KnAdapters.GetAdapters(KnAdapter.ADAPTERCHART))
                 {
-                    candlestickAdapter.SendMessage(KnOperMessage.Candlestick_OnFormStyleShift, KnDataCenter.KnFormSkin.candlestickStyle.Copy());
+                    candlestickAdapter.SendMessage(KnOperMessage.SETCANDLESTICKSTYLE, KnDataCenter.KnFormSkin.candlestickStyle.Copy());
                 }
-                foreach (KnIAdapter optionalAdapter in KnAdapters.GetAdapters(KnAdapter.OptionalGrid))
+                foreach (KnIAdapter optionalAdapter in KnAdapters.GetAdapters(KnAdapter.ADAPTEROPTIONAL))
                 {
-                    optionalAdapter.SendMessage(KnOperMessage.MarketGrid_OnFormStyleShift, KnDataCenter.KnFormSkin.optionalGridStyle.Copy());
+                    optionalAdapter.SendMessage(KnOperMessage.SETMARKETGRIDSTYLE, KnDataCenter.KnFormSkin.optionalGridStyle.Copy());
                 }
-                foreach (KnIAdapter handicapAdapter in KnAdapters.GetAdapters(KnAdapter.Handicap))
+                foreach (KnIAdapter handicapAdapter in KnAdapters.GetAdapters(KnAdapter.ADAPTERHANDICAP))
                 {
-                    handicapAdapter.SendMessage(KnOperMessage.Handicap_OnFormStyleShift, KnDataCenter.KnFormSkin.handicapStyle.Copy());
+                    handicapAdapter.SendMessage(KnOperMessage.SETHANDICAPSTYLE, KnDataCenter.KnFormSkin.handicapStyle.Copy());
                 }
-                foreach (KnIAdapter tickAdapter in KnAdapters.GetAdapters(KnAdapter.Tick))
+                foreach (KnIAdapter tickAdapter in KnAdapters.GetAdapters(KnAdapter.ADAPTERTICKMAP))
                 {
-                    tickAdapter.SendMessage(KnOperMessage.TickChart_OnFormStyleShift, KnDataCenter.KnFormSkin.tickStyle.Copy());
+                    tickAdapter.SendMessage(KnOperMessage.SETTICKSTYLE, KnDataCenter.KnFormSkin.tickStyle.Copy());
                 }
             });
             skinThread.IsBackground = true;
@@ -939,25 +939,25 @@ namespace KNClient
         public void Process()
         {
             //结算单
-            AutoResetEvent SettlementReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.ClosingSettlement, KnOperMessage.GetSyncObj);
+            AutoResetEvent SettlementReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETTLEMENT, KnOperMessage.GETAUTORESULT);
             // Steps run strictly in order, and each plug-in signals its sync object when its step
             // is done. The settlement step must finish before the risk book starts.
-            KnAdapters.SendMessage(KnAdapter.ClosingSettlement, KnOperMessage.Settlement_StartEvent);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETTLEMENT, KnOperMessage.SETTLEMENT);
             // Blocks this worker thread until the settlement plug-in signals. This is why the
             // sequence runs off the UI thread.
             SettlementReset.WaitOne();
 
             //登录风控
-            AutoResetEvent RiskReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.RiskBook, KnOperMessage.GetSyncObj);
-            KnAdapters.SendMessage(KnAdapter.RiskBook, KnOperMessage.RiskBook_StartEvent);
+            AutoResetEvent RiskReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKBOOK, KnOperMessage.GETAUTORESULT);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKBOOK, KnOperMessage.SHOWRISKBOOK);
             RiskReset.WaitOne();
 
             //开启风控中心
             KnRiskControlCenter.StartRiskControlCenter();
 
             //提前开启
-            AutoResetEvent RiskConfirmReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.RiskConfirmShift, KnOperMessage.GetSyncObj);
-            KnAdapters.SendMessage(KnAdapter.RiskConfirmShift, KnOperMessage.RiskConfirm_StartEvent);
+            AutoResetEvent RiskConfirmReset = (AutoResetEvent)KnAdapters.GetAssignData(KnAdapter.ADAPTERSTOPLOSSCONFIRM, KnOperMessage.GETAUTORESULT);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSTOPLOSSCONFIRM, KnOperMessage.STOPLOSSCONFIRM);
             KnRiskControlCenter.SetRiskCenterRuning(true);
 
             // If the settlement was already confirmed at login, the trade panel opens here.
@@ -969,7 +969,7 @@ namespace KNClient
                 {
                     pnlTrade.Visible = true;
                     //开启策略面板
-                    KnAdapters.SendMessage(KnAdapter.Menu, KnOperMessage.Risk_OpenStrategyPanel);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERMENU, KnOperMessage.SHOWTRADEMENU);
 
                 }));
             }
@@ -994,7 +994,7 @@ namespace KNClient
             else if (tradeAccount == "")
             {
                 //弹出登录框，这时里面没有用户，绝不可能自动登录
-                KnAdapters.SendMessage(KnAdapter.Login, KnOperMessage.Login_OnShowLoginWindow);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SHOWTRADELOGINFORM);
                 SetClientText();
                 //重新计算风控
                 tradeAccount = KnDataCenter.GetFirstTradeLoginInfoKey();
@@ -1053,8 +1053,8 @@ namespace KNClient
         /// </summary>
         void pnlTrade_VisibleChanged(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.TabControl,KnOperMessage.Tab_VisibleChanged, pnlTrade.Visible);
-            KnAdapters.SendMessage(KnAdapter.OrderPlate,KnOperMessage.Tab_VisibleChanged, pnlTrade.Visible);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB,KnOperMessage.SETTRADEVISIBLE, pnlTrade.Visible);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT,KnOperMessage.SETTRADEVISIBLE, pnlTrade.Visible);
         }
 
         /// <summary>
@@ -1150,7 +1150,7 @@ namespace KNClient
                 return;
             }
 
-            bool IsTrading = (bool)KnAdapters.GetAssignData(KnAdapter.OrderPlate, KnOperMessage.OrderPlate_GetIsTrading);
+            bool IsTrading = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.ORDERINSERTQUICK);
             String tag = GetTag(ActiveControl);
 
             // Keys go to the order plate when focus is in the trade or order area, or while an
@@ -1160,21 +1160,21 @@ namespace KNClient
             // Keys from the bottom status bar and Ctrl chords never reach the order plate.
             if (tag != "KnBottom" && transfer && !e.Control)
             {
-                KnAdapters.SendMessage(KnAdapter.OrderPlate, KnOperMessage.OrderPlate_KeyEventTransmit, "KeyUp", sender, e);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SHORTCUTTOSETORDERINSERT, "KeyUp", sender, e);
             }
             else
             {
-                String chartType = KnAdapters.GetAssignData(KnAdapter.TabControl, KnOperMessage.Tab_GetTabType).ToString();
+                String chartType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString();
                 // The arrow and page keys act on whichever quote grid the tab control reports as
                 // its current type.
-                KnAdapter adapter = (chartType == "Market" ? KnAdapter.MarketGrid : KnAdapter.OptionalGrid);
-                String chartSelect = KnAdapters.GetAssignData(KnAdapter.TabControl, KnOperMessage.Tab_GetItemName).ToString();
+                KnAdapter adapter = (chartType == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL);
+                String chartSelect = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
 
                 //是否是搜索列表
-                Boolean IsSearchEngine = (Boolean)KnAdapters.GetAssignData(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_IsSearchListOpen);
+                Boolean IsSearchEngine = (Boolean)KnAdapters.GetAssignData(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.GETKEYBOARDFLAG);
 
                 //是否输入关键字【bottom用】
-                object IsEnterKeyword = KnAdapters.GetAssignData(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_GetEnterKeyword);
+                object IsEnterKeyword = KnAdapters.GetAssignData(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.GETKEYBOARDTEXTVALUE);
                 String EnterKeyword = string.Empty;
                 if (IsEnterKeyword != null)
                 {
@@ -1187,13 +1187,13 @@ namespace KNClient
                         //搜索+输入关键字
                         if (IsSearchEngine || EnterKeyword != string.Empty)
                         {
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_InputKeyDelete);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.BACKSPACE);
                         }
                         break;
                     case Keys.Up:
                         if (IsSearchEngine)
                         {
-                            KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_EngineMoveChange, -1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYUP);
                         }
                         else
                         {
@@ -1201,12 +1201,12 @@ namespace KNClient
                             // selection is not moved while they hold focus.
                             if (ActiveControl.Name != "KnTabControl" && ActiveControl.Name != "KnMenu")
                             {
-                                KnAdapters.SendMessage(adapter, KnOperMessage.MarketGrid_MoveSelect, -1);
+                                KnAdapters.SendMessage(adapter, KnOperMessage.CHANGESELECTEDROW, -1);
                             }
                             #region K线切合约
                             if (chartSelect == "Candlestick")
                             {
-                                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CandlestickChart_LoadOtherInstrument, KNDataType.LoadOtherType.Candlestick_PrePage);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.LOADOTHERINSTRUMENT, KNDataType.LoadOtherType.Candlestick_PrePage);
                             }
                             #endregion
                         }
@@ -1214,18 +1214,18 @@ namespace KNClient
                     case Keys.Down:
                         if (IsSearchEngine)
                         {
-                            KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_EngineMoveChange, 1);  
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYDOWN);  
                         }
                         else
                         {
                             if (ActiveControl.Name != "KnTabControl" && ActiveControl.Name != "KnMenu")
                             {
-                                KnAdapters.SendMessage(adapter, KnOperMessage.MarketGrid_MoveSelect, 1);
+                                KnAdapters.SendMessage(adapter, KnOperMessage.CHANGESELECTEDROW, 1);
                             }
                             #region K线切合约
                             if (chartSelect == "Candlestick")
                             {
-                                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CandlestickChart_LoadOtherInstrument, KNDataType.LoadOtherType.Candlestick_NextPage);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.LOADOTHERINSTRUMENT, KNDataType.LoadOtherType.Candlestick_NextPage);
                             }
                             #endregion
                         }
@@ -1233,72 +1233,72 @@ namespace KNClient
                     case Keys.Left:
                         if (chartSelect == "Candlestick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_MoveKnifeMove, 0);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SCROLLCHART, 0);
                         }
                         else if (chartSelect == "Tick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_MoveTickKnifeMove, 0);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SCROLLCHARTSCROLL, 0);
                         }
                         break;
                     case Keys.Right:
                         if (chartSelect == "Candlestick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_MoveKnifeMove, 1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SCROLLCHART, 1);
                         }
                         else if (chartSelect == "Tick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_MoveTickKnifeMove, 1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SCROLLCHARTSCROLL, 1);
                         }
                         break;
                     case Keys.PageUp:
                         //上一组
-                        if (adapter == KnAdapter.OptionalGrid)
+                        if (adapter == KnAdapter.ADAPTEROPTIONAL)
                         {
-                            KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_ScrollPage, -1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CHANGESELECTEDROW, -1);
                         }
-                        else if (adapter == KnAdapter.MarketGrid)
+                        else if (adapter == KnAdapter.ADAPTERMARKETGRID)
                         {
-                            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_ScrollPage, -1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGESELECTEDROW, -1);
                         }
                         // The grid is read after it scrolls, so the chart is refreshed with the
                         // contract now selected.
-                        String kcode1 = KnAdapters.GetAssignData(adapter, KnOperMessage.MarketGrid_GetSelectKCode).ToString();
+                        String kcode1 = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                         if (chartSelect == "Candlestick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.KnifeMove, KnOperMessage.KinfMove_Cursorchange, KnKeys.Keyup);
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_SetContinueCode, kcode1);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_RefreshData, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.KEYBOARDEVENT, e, false);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcode1);
                         }
                         else if (chartSelect == "Tick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.KnifeMove, KnOperMessage.KinfMove_Cursorchange, KnKeys.Keyup);
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_SetContinueCode, kcode1);
-                            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_RefreshData, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.KEYBOARDEVENT, e, false);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcode1);
                         }
                         break;
                     case Keys.PageDown:
                         //下一组
-                        if (adapter == KnAdapter.OptionalGrid)
+                        if (adapter == KnAdapter.ADAPTEROPTIONAL)
                         {
-                            KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_ScrollPage, 1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CHANGESELECTEDROW, 1);
                         }
-                        else if (adapter == KnAdapter.MarketGrid)
+                        else if (adapter == KnAdapter.ADAPTERMARKETGRID)
                         {
-                            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_ScrollPage, 1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGESELECTEDROW, 1);
                         }
-                        String kcode2 = KnAdapters.GetAssignData(adapter, KnOperMessage.MarketGrid_GetSelectKCode).ToString();
+                        String kcode2 = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
                         if (chartSelect == "Candlestick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.KnifeMove, KnOperMessage.KinfMove_Cursorchange, KnKeys.Keyup);
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_SetContinueCode, kcode2);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_RefreshData, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.KEYBOARDEVENT, e, false);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcode2);
                         }
                         else if (chartSelect == "Tick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.KnifeMove, KnOperMessage.KinfMove_Cursorchange, KnKeys.Keyup);
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_SetContinueCode, kcode2);
-                            KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_RefreshData, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.KEYBOARDEVENT, e, false);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcode2);
                         }
                         break;
                     case Keys.Enter:
@@ -1310,68 +1310,68 @@ namespace KNClient
 
                         if (ActiveControl.Name == "KnBottomStatus" && (IsSearchEngine || EnterKeyword.ToString() != string.Empty))
                         {
-                            KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_ReturnValue);
-                            KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_InputEnterKeyDown, (int)value);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYENTER);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)value);
                         }
                         else 
                         {
                             // Outside search input, Enter cycles the views: quote grid to tick
                             // chart, tick chart to candlestick chart, and candlestick chart back
                             // to the grid type it came from.
-                            KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_IsFocusPnl, false);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CandlestickChart_ShowWindow);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ResetExitOrder);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ResetConditionOrder);
-                            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ResetKnNoteLine);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETFOCUSPNL, false);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SHOWCHARTWINDOW);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RESETEXITORDER);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RESETCONDITIONORDER);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE);
                             if (chartSelect == "Optional")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.OptionalGrid, KnOperMessage.MarketGrid_GetSelectKCode).ToString();
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatus, false);
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatusChart, false);
-                                KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Tick", true);
-                                KnAdapters.SendMessage(KnAdapter.Handicap, KnOperMessage.Handicap_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, "Tick", true);
+                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Tick", true);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Tick", true);
                             }
                             else if (chartSelect == "Market")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_GetSelectKCode).ToString();
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatus, false);
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatusChart, false);
-                                KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Tick", true);
-                                KnAdapters.SendMessage(KnAdapter.Handicap, KnOperMessage.Handicap_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.TickChart_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, "Tick", true);
+                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Tick", true);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Tick", true);
                             }
                             else if (chartSelect == "Tick")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.Tick, KnOperMessage.TickChart_GetKCode).ToString();
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatus, false);
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatusChart, false);
-                                KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Candlestick", true);
-                                KnAdapters.SendMessage(KnAdapter.Handicap, KnOperMessage.Handicap_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ChangeKcode, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, "Candlestick", true);
-                                String periodNum = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.Candlestick_GetPeroid).ToString();
-                                KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, periodNum, true);
+                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Candlestick", true);
+                                String periodNum = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, periodNum, true);
                             }
                             else if (chartSelect == "Candlestick")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.Candlestick_GetKCode).ToString();
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatus, false);
-                                KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatusChart, true);
+                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, true);
                                 if (chartType == "Market")
                                 {
-                                    KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Market", true);
-                                    KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.MarketGrid_ChangeSelectKcode, kcodeOP);
-                                    KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, "Market", true);
-                                    KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_ButtonStatus, "", true, true);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETINSTRUMENT, kcodeOP);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Market", true);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSELECTED, "", true, true);
                                 }
                                 else
                                 {
-                                    KnAdapters.SendMessage(KnAdapter.TabControl, KnOperMessage.Tab_LoadChart, "Optional", true);
-                                    KnDataCenter.SizerChangeSetInstrument("Optional", KnAdapter.OptionalGrid);
-                                    KnAdapters.SendMessage(KnAdapter.Tools, KnOperMessage.Tool_BindInstrumentData, "Optional", true);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true);
+                                    KnDataCenter.SizerChangeSetInstrument("Optional", KnAdapter.ADAPTEROPTIONAL);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Optional", true);
                                 }
                             }                          
                         }
@@ -1384,7 +1384,7 @@ namespace KNClient
                             if (ActiveControl.Tag != null && ActiveControl.Tag.ToString() != "KnBottom")
                             {
                                 //非搜索找点和委托线插入
-                                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ChartConditionClick,  KnMouseChangeCursorType.IncreaseOrder);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.ADDORDELLAYER, 0);
                             }
 
                         }
@@ -1395,7 +1395,7 @@ namespace KNClient
                             if (ActiveControl.Tag != null && ActiveControl.Tag.ToString() != "KnBottom")
                             {
                                 //非搜索找点和委托线删除
-                                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ChartConditionClick,(KnMouseChangeCursorType.DeleteOrder));
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.ADDORDELLAYER, 1);
                             }
 
                         }
@@ -1403,11 +1403,11 @@ namespace KNClient
                     case Keys.Tab:
                         if (IsSearchEngine)
                         {
-                            KnAdapters.SendMessage(KnAdapter.SearchEngine, KnOperMessage.SearchEngine_TabValueChange);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.TABVALUECHANGE);
                         }
                         else
                         {
-                            KnAdapters.SendMessage(KnAdapter.SizerTool, KnOperMessage.Sizer_TabbingByButton);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.TABBINGBYBUTTON);
                         }
                         break;
                     case Keys.ShiftKey:
@@ -1415,7 +1415,7 @@ namespace KNClient
                         {
                             case "Candlestick":
                                 {
-                                    KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ShopDrawLine, false);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.INTERVALSTATISTICS, false);
                                 }
                                 break;
                           
@@ -1426,7 +1426,7 @@ namespace KNClient
                 //主要是字母和数字
                 if (KnFuncHelp.KeyLetter(value) && !e.Control)
                 {
-                    KnAdapters.SendMessage(KnAdapter.BottomStatus, KnOperMessage.BottomStatus_InputEnterKeyDown, (int)value);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)value);
                 }
 
             }
@@ -1452,11 +1452,11 @@ namespace KNClient
             {
                 return;
             }
-            String chartSelect = KnAdapters.GetAssignData(KnAdapter.TabControl,KnOperMessage.Tab_GetItemName).ToString(); 
+            String chartSelect = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB,KnOperMessage.GETSELECTEDTAB).ToString(); 
             // Holding Shift on the candlestick chart turns on line drawing. The matching KeyUp
             // turns it off.
             if (chartSelect == "Candlestick" && value == Keys.ShiftKey)
-            { KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.Candlestick_ShopDrawLine, true); }
+            { KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.INTERVALSTATISTICS, true); }
             
             // The shortcuts below fire only with Ctrl held.
             if (!e.Control)
@@ -1537,7 +1537,7 @@ namespace KNClient
                 }
             }
             // If the search list is open, its popup is re-positioned so it follows the window.
-            object IsFocusPop = KnAdapters.GetAssignData(KnAdapter.SearchEngine,KnOperMessage.SearchEngine_IsSearchListOpen);
+            object IsFocusPop = KnAdapters.GetAssignData(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.GETKEYBOARDFLAG);
             if (IsFocusPop == null)
             {
                 return;
@@ -1545,13 +1545,13 @@ namespace KNClient
             bool IsFocusPnl = (bool)IsFocusPop;
             if (IsFocusPnl)
             {
-                KnAdapters.SendMessage(KnAdapter.SearchEngine,KnOperMessage.SearchEngine_PopUpControl);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.POPUPCONTROL);
             }
         }
 
         private void KnClient_Move(object sender, EventArgs e)
         {
-            object IsFocusPop = KnAdapters.GetAssignData(KnAdapter.SearchEngine,KnOperMessage.SearchEngine_IsSearchListOpen);
+            object IsFocusPop = KnAdapters.GetAssignData(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.GETKEYBOARDFLAG);
             if (IsFocusPop == null)
             {
                 return;
@@ -1559,7 +1559,7 @@ namespace KNClient
             bool IsFocusPnl = (bool)IsFocusPop;
             if (IsFocusPnl)
             {
-                KnAdapters.SendMessage(KnAdapter.SearchEngine,KnOperMessage.SearchEngine_PopUpControl);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.POPUPCONTROL);
             }
         }
         /// <summary>

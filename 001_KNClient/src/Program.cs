@@ -48,16 +48,16 @@ namespace KNClient
                     return;
                 }
 
-                IxveZa.Write(IxveZaEnum.DEBUG, "SoftName:  {0}", KnDataCenter.AppConfig.SoftName);
-                IxveZa.Write(IxveZaEnum.DEBUG, "LoginSvrAddress:  {0}", KnDataCenter.AppConfig.LoginSvrAddress);
-                IxveZa.Write(IxveZaEnum.DEBUG, "ConfigServerAddress:  {0}", KnDataCenter.AppConfig.ConfigServerAddress);
-                IxveZa.Write(IxveZaEnum.DEBUG, "UseDepthMarket:  {0}", KnDataCenter.AppConfig.UseDepthMarket);
-                IxveZa.Write(IxveZaEnum.DEBUG, "UpdateServer:  {0}", KnDataCenter.AppConfig.UpdateServer);
-                IxveZa.Write(IxveZaEnum.DEBUG, "ProductID:  {0}", KnDataCenter.AppConfig.ProductID);
-                IxveZa.Write(IxveZaEnum.DEBUG, "MarketType:  {0}", KnDataCenter.AppConfig.MarketType);
-                IxveZa.Write(IxveZaEnum.DEBUG, "Version:  {0}", KnDataCenter.AppConfig.Version);
-                IxveZa.Write(IxveZaEnum.DEBUG, "IgnoreVersion:  {0}", KnDataCenter.AppConfig.IgnoreVersion);
-                IxveZa.Write(IxveZaEnum.DEBUG, "WebSite:  {0}", KnDataCenter.AppConfig.WebSite);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "SoftName:  {0}", KnDataCenter.AppConfig.SoftName);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "LoginSvrAddress:  {0}", KnDataCenter.AppConfig.LoginSvrAddress);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "ConfigServerAddress:  {0}", KnDataCenter.AppConfig.ConfigServerAddress);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "UseDepthMarket:  {0}", KnDataCenter.AppConfig.UseDepthMarket);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "UpdateServer:  {0}", KnDataCenter.AppConfig.UpdateServer);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "ProductID:  {0}", KnDataCenter.AppConfig.ProductID);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "MarketType:  {0}", KnDataCenter.AppConfig.MarketType);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "Version:  {0}", KnDataCenter.AppConfig.Version);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "IgnoreVersion:  {0}", KnDataCenter.AppConfig.IgnoreVersion);
+                IxveZa.IxveZa.Write(IxveZaEnum.Trace, "WebSite:  {0}", KnDataCenter.AppConfig.WebSite);
             }
             else
             {
@@ -128,7 +128,7 @@ namespace KNClient
                 KnMessageShow.ShowDialog(ex.ToString(), string.Empty);
             }
 
-            IxveZa.Write(IxveZaEnum.DEBUG, "启动系统！");
+            IxveZa.IxveZa.Write(IxveZaEnum.Trace, "启动系统！");
 
 
             //开启同步线程
@@ -189,7 +189,7 @@ namespace KNClient
 
             KnDealBinaryFile.SaveBinaryFile<KnIndividualConfig>(KnDataCenter.IndividualConfig, ".\\DataConfig\\IndividualConfig.dat");
             KnDealBinaryFile.SaveBinaryFile<KnSystemParams>(KnDataCenter.sysConfig, ".\\DataConfig\\SystemParams.dat");
-            IxveZa.Write(IxveZaEnum.DEBUG, "关闭系统！");
+            IxveZa.IxveZa.Write(IxveZaEnum.Trace, "关闭系统！");
 
             //彻底关闭所有线程
             Environment.Exit(0);
@@ -204,7 +204,7 @@ namespace KNClient
             // ExceptionObject may not be an Exception, in which case ex is null and the log call
             // below throws.
             Exception ex = e.ExceptionObject as Exception;
-            IxveZa.Write(IxveZaEnum.ERROR, "捕获到未处理异常：{0}\r\n异常信息：{1}\r\n异常堆栈：{2}\r\nCLR即将退出：{3}", ex.GetType(), ex.Message, ex.StackTrace, e.IsTerminating);
+            IxveZa.IxveZa.Write(IxveZaEnum.ERROR, "捕获到未处理异常：{0}\r\n异常信息：{1}\r\n异常堆栈：{2}\r\nCLR即将退出：{3}", ex.GetType(), ex.Message, ex.StackTrace, e.IsTerminating);
 
             KnMessageShow.ShowDialog("捕获到未处理异常，程序即将退出！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
@@ -213,7 +213,7 @@ namespace KNClient
         static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
             Exception ex = e.Exception;
-            IxveZa.Write(IxveZaEnum.ERROR, "捕获到未处理异常：{0}\r\n异常信息：{1}\r\n异常堆栈：{2}", ex.GetType(), ex.Message, ex.StackTrace);
+            IxveZa.IxveZa.Write(IxveZaEnum.ERROR, "捕获到未处理异常：{0}\r\n异常信息：{1}\r\n异常堆栈：{2}", ex.GetType(), ex.Message, ex.StackTrace);
             KnMessageShow.ShowDialog("捕获到未处理异常，程序即将退出！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }

@@ -13,7 +13,6 @@ using KNCandlestickMap.Ui;
 using ElteRio;
 using ElteRio.ChartApi;
 using ElteRio.Condition;
-using ElteRio.IxveZaSys;
 
 #endregion
 
@@ -23,7 +22,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using ElteRio.TradeApi;
-using ElteRio.IxveZaSys;
 using System.Data;
 using KNMultiWindow;
 
@@ -160,8 +158,8 @@ namespace KNCandlestickMap
         /// </summary>
         private Dictionary<IndicatorEnum, List<int>> axisFixedValues = new Dictionary<IndicatorEnum, List<int>>()
         {
-            {IndicatorEnum.KN_ENUMERATE_KDJ,new List<int>(){-100,0,100}},
-            {IndicatorEnum.KN_ENUMERATE_RSI,new List<int>(){20,50,80}},
+            {IndicatorEnum.KnIndicatorKDJ,new List<int>(){-100,0,100}},
+            {IndicatorEnum.KnIndicatorRSI,new List<int>(){20,50,80}},
         };
 
 
@@ -300,7 +298,7 @@ namespace KNCandlestickMap
 
             //设置当前周期
             if (layers.Count != 0)
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]
+                layers[LayerMapType.KnMainlayer]
                     .SetPeriodUnit(fPeriod, fUnit);
 
             //设置当前bar大小
@@ -308,7 +306,7 @@ namespace KNCandlestickMap
             statistics.EventShowStatics += statistics_EventShowStatics;
             // Assumes the config always contains the main layer; the indexer throws if it does
             // not.
-            statistics.SetContainer(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]);
+            statistics.SetContainer(layers[LayerMapType.KnMainlayer]);
             //计算各层高度
             CalcLayerHeightRate();
         }
@@ -370,10 +368,10 @@ namespace KNCandlestickMap
         {
             Rectangle tempRect = new Rectangle();
 
-            var rect = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1);
+            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
             foreach (var condition in conditionList)
             {
-                var nPrice = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetPriceAxisPixelByValue(condition.Value.price);
+                var nPrice = layers[LayerMapType.KnMainlayer].GetPriceAxisPixelByValue(condition.Value.price);
 
                 tempRect = new Rectangle(mOffSet.X, (int)nPrice - 1, rectangle.Width - mOffSet.X, 5);
 
@@ -395,7 +393,7 @@ namespace KNCandlestickMap
         {
             foreach (KeyValuePair<LayerMapType, KnMapLayer> pair in layers)
             {
-                if (pair.Value.GetLayerSelect() && pair.Key != LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                if (pair.Value.GetLayerSelect() && pair.Key != LayerMapType.KnMainlayer)
                 {
                     return initialization.candlickTickConfig.layerList.Find(e => e.layerNma == pair.Key).Copy();
                 }
@@ -447,14 +445,14 @@ namespace KNCandlestickMap
         {
             if (isMainlayer)
             {
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]
+                layers[LayerMapType.KnMainlayer]
                     .IndicatorButtonClick(indicatorType, initialization.defaultMainLayerIndicator, isSelected);
             }
             else
             {
                 foreach (var layer in layers)
                 {
-                    if (layer.Value.GetLayerSelect() && layer.Key != LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                    if (layer.Value.GetLayerSelect() && layer.Key != LayerMapType.KnMainlayer)
                     {
                         layer.Value.IndicatorButtonClick(indicatorType, initialization.defautAssisIndicator, isSelected);
 
@@ -527,7 +525,7 @@ namespace KNCandlestickMap
             KnLayerConfig layer = new KnLayerConfig();
 
             //获取层类型，并创建层
-            LayerMapType type = LayerMapType.KN_ENUMERATE_ERROR;
+            LayerMapType type = LayerMapType.KnLayerNull;
 
             // Initial height ratio for a new sub-layer before DeaultayerRaito rebalances it.
             int ratio = 20;
@@ -576,13 +574,13 @@ namespace KNCandlestickMap
             {
                 // These indicators are never auto-assigned to a new sub-layer, and neither is MA
                 // below.
-                if (indictorType == IndicatorEnum.KN_ENUMERATE_BOLL ||
-                    indictorType == IndicatorEnum.KN_ENUMERATE_MACD ||
-                    indictorType == IndicatorEnum.KN_ENUMERATE_EMA ||
-                    indictorType == IndicatorEnum.KN_ENUMERATE_VOL)
+                if (indictorType == IndicatorEnum.KnIndicatorBOLL ||
+                    indictorType == IndicatorEnum.KnIndicatorMACD ||
+                    indictorType == IndicatorEnum.KnIndicatorEMA ||
+                    indictorType == IndicatorEnum.KnIndicatorVOL)
                     continue;
 
-                if (indictorType == IndicatorEnum.KN_ENUMERATE_MA)
+                if (indictorType == IndicatorEnum.KnIndicatorMA)
                     continue;
 
                 // The new layer gets the first listed indicator that no existing layer already
@@ -778,7 +776,7 @@ namespace KNCandlestickMap
                 , lastRect.Width + lastRect.X, 20));
 
             //设置统计框
-            statistics.SetRectangle(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1));
+            statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1));
 
             //设置光标框
             corssRect = new Rectangle(mOffSet.X, mOffSet.Y, rectangle.Width - mOffSet.X,
@@ -787,7 +785,7 @@ namespace KNCandlestickMap
             lCorss.SetRelativeRectangle(corssRect, rectangle.Width - mOffSet.X);
 
             //设置主图层显示最小比例尺度
-            layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].SetTotalRange(rectangle);
+            layers[LayerMapType.KnMainlayer].SetTotalRange(rectangle);
 
         }
 
@@ -804,7 +802,7 @@ namespace KNCandlestickMap
             // Moves the selection to the next layer and wraps from the last back to the first. If
             // nothing is selected, selectLayer stays KN_ENUMERATE_ERROR and the indexer throws.
             int index = 0;
-            LayerMapType selectLayer = LayerMapType.KN_ENUMERATE_ERROR;
+            LayerMapType selectLayer = LayerMapType.KnLayerNull;
             foreach (var layer in layers.Values)
             {
                 if (layer.GetLayerSelect())
@@ -816,7 +814,7 @@ namespace KNCandlestickMap
             }
 
             layers[selectLayer].SetLayerSelect(false);
-            LayerMapType temp = LayerMapType.KN_ENUMERATE_MAIN_LAYER;
+            LayerMapType temp = LayerMapType.KnMainlayer;
             if (index == layers.Count - 1)
             {
                 temp = layers.ElementAt(0).Key;
@@ -843,7 +841,7 @@ namespace KNCandlestickMap
             {
                 if (pair.Value.GetLayerSelect())
                 {
-                    if (pair.Key == LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                    if (pair.Key == LayerMapType.KnMainlayer)
                     {
                         //主图层的指标就一个,无需切换
                         return;
@@ -880,7 +878,7 @@ namespace KNCandlestickMap
                     AddLayerMap();
                 }
                 //切换副图层指标副本
-                if (GetSelectLayer().layerNma != LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                if (GetSelectLayer().layerNma != LayerMapType.KnMainlayer)
                 {
                     layers[GetSelectLayer().layerNma]
                         .KeyBoardSwitch(indicatorName, mainOrAssis);
@@ -894,7 +892,7 @@ namespace KNCandlestickMap
             {
                 //如果主图层
                 mainOrAssis = true;
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].KeyBoardSwitch(indicatorName, mainOrAssis);
+                layers[LayerMapType.KnMainlayer].KeyBoardSwitch(indicatorName, mainOrAssis);
             }
         }
 
@@ -944,7 +942,7 @@ namespace KNCandlestickMap
             // Stored even before the factory exists, so CreateFactory can use it; the native call
             // waits until there is a handle.
             if (layers.Count != 0)
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].SetPeriodUnit(period, unit);
+                layers[LayerMapType.KnMainlayer].SetPeriodUnit(period, unit);
 
             if (factoryHandle == IntPtr.Zero)
             {
@@ -987,7 +985,7 @@ namespace KNCandlestickMap
                 {
                     avgPrice = data.avgPrice,
                     hedgeFlag = data.hedgeFlag,
-                    direction = (data.side == KNTSide.KN_TFT_Long) ? KNTDirection.KN_TFT_Buy : KNTDirection.KN_TFT_Sell,
+                    direction = (data.side == KNTSide.Bull) ? KNTDirection.Buy : KNTDirection.Sell,
                     profitLoss = data.positionProfit,
                     volume = data.ydPosition + data.tdPosition,
                 };
@@ -1000,7 +998,7 @@ namespace KNCandlestickMap
                 {
                     avgPrice = data.avgPrice,
                     hedgeFlag = data.hedgeFlag,
-                    direction = (data.side == KNTSide.KN_TFT_Long) ? KNTDirection.KN_TFT_Buy : KNTDirection.KN_TFT_Sell,
+                    direction = (data.side == KNTSide.Bull) ? KNTDirection.Buy : KNTDirection.Sell,
                     profitLoss = data.positionProfit,
                     volume = data.ydPosition + data.tdPosition,
                 };
@@ -1218,7 +1216,7 @@ namespace KNCandlestickMap
             Point point = new Point();
             point.X = mouseMovePoint.X - mOffSet.X;
 
-            int index1 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetDataIndex(point);
+            int index1 = layers[LayerMapType.KnMainlayer].GetDataIndex(point);
 
             if (index != index1)
             {
@@ -1229,12 +1227,12 @@ namespace KNCandlestickMap
 
             KNCandlestickData data2 = new KNCandlestickData();
 
-            var data = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(new Point(mouseMovePoint.X,mouseMovePoint.Y));
+            var data = layers[LayerMapType.KnMainlayer].GetCandlestickData(new Point(mouseMovePoint.X,mouseMovePoint.Y));
             if (data != null)
             {
                 data1 = (KNCandlestickData)data;
 
-                var data3 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(new Point(mouseMovePoint.X - barSize, mouseMovePoint.Y));
+                var data3 = layers[LayerMapType.KnMainlayer].GetCandlestickData(new Point(mouseMovePoint.X - barSize, mouseMovePoint.Y));
                 if (data3 != null)
                 {
                     data2 = (KNCandlestickData)data3;
@@ -1260,8 +1258,8 @@ namespace KNCandlestickMap
 
             // Looks up the data under point (0,0) only to obtain its time; indicator and layer are
             // not otherwise used.
-            IndicatorEnum indicator = IndicatorEnum.KN_ENUMERATE_VOL;
-            KnMapLayer layer11 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER];
+            IndicatorEnum indicator = IndicatorEnum.KnIndicatorVOL;
+            KnMapLayer layer11 = layers[LayerMapType.KnMainlayer];
             long time = 0;
             double value = 0;
             GetDataByPoint(new Point(0, 0), layer11, indicator, ref time, ref value);
@@ -1336,7 +1334,7 @@ namespace KNCandlestickMap
         public bool GetDownRect(Point point)
         {
             return
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1).Contains(
+                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Contains(
                     point);
         }
 
@@ -1397,42 +1395,42 @@ namespace KNCandlestickMap
             if (drawLineSingle.isStartOrEnd)
             {
                 //画条件线
-                var rect = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1);
+                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
                 if (rect.Contains(point) == false)
                 {
                     return false;
                 }
 
-                IntPtr ptr = KnIChart.KNCoordinateAxisGetCoordinate(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1), 0);
+                IntPtr ptr = KnIChart.KNCoordinateAxisGetCoordinate(layers[LayerMapType.KnMainlayer].GetAxisHandle(1), 0);
                 if (ptr == IntPtr.Zero) return false;
 
                 KNCoordinateField field =
                     (KNCoordinateField)Marshal.PtrToStructure(ptr, typeof(KNCoordinateField));
 
-                double scale = KnIChart.KNCoordinateAxisGetScale(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1));
+                double scale = KnIChart.KNCoordinateAxisGetScale(layers[LayerMapType.KnMainlayer].GetAxisHandle(1));
                 // Converts the pixel to a price using axis coordinate 0 as the reference. Price =
                 // reference value + (pixels above the area's bottom - reference position) * scale.
                 // For example, with value 3500, position 0, scale 0.5 and a click 100 px above the
                 // bottom, the price is 3550.
-                drawLineSingle.price = field.value + ((layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1).Height +
-                                          layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1).Y) - (point.Y) - field.position) * scale;
+                drawLineSingle.price = field.value + ((layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Height +
+                                          layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Y) - (point.Y) - field.position) * scale;
 
                 //发送到服务端
                 KnCondition data = new KnCondition();
-                data.conditionTrigger = KnTrigger.Passive;
+                data.conditionTrigger = KnTrigger.Price;
                 data.conditionTime = DateTime.Now;
                 // The condition is always filed under the first trade login, with speculation
                 // hedge and a limit price.
                 data.ai_SubAccountID = KnDataCenter.GetFirstTradeLoginInfoKey();
                 data.ai_InstrumentID = Instrument.szInstrumentID;
-                data.ai_HedgeFlag = KNTHedgeFlag.KN_TFT_Speculation;
-                data.ai_PriceType = KNTPriceType.KN_TFT_LimitPrice;
-                data.ti_mPriceType = KNTMarketPrice.KN_TFT_LastPrice;
+                data.ai_HedgeFlag = KNTHedgeFlag.Speculation;
+                data.ai_PriceType = KNTPriceType.LimitPrice;
+                data.ti_mPriceType = KNTMarketPrice.LastPrice;
                 // Triggers when the last price crosses toward the line. A line above the current
                 // last price waits for Greater, any other line for Less.
                 data.ti_Judge = drawLineSingle.price > LastMarket.nLastPrice
-                    ? CompareResult1.Greater
-                    : CompareResult1.Less;
+                    ? CompareResult1.GTEQUALITY
+                    : CompareResult1.LTEQUALITY;
                 data.ti_Value = drawLineSingle.price;
                 data.fu_Cancel = false;
                 data.fu_AnewOrder = false;
@@ -1507,7 +1505,7 @@ namespace KNCandlestickMap
         {
             // Any status other than UnTrigger removes the line, so triggered or cancelled
             // conditions disappear.
-            if (condition.conditionStatus == KnConditionStatus.UnTrigger)
+            if (condition.conditionStatus == KnConditionStatus.Start)
             {
                 KnDrawLineSingle line = new KnDrawLineSingle()
                 {
@@ -1599,7 +1597,7 @@ namespace KNCandlestickMap
 
                         initialization.SetLayerRatio(layer.layerType, temp);
 
-                        statistics.SetRectangle(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1));
+                        statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1));
 
                         layers.Values.ElementAt(count).UpdateLayerMapYpoint(yMoveDistance);
 
@@ -1732,7 +1730,7 @@ namespace KNCandlestickMap
             foreach (var layer in layers.Values)
             {
                 bool foundIndicator = false;
-                if (layer.layerType != LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                if (layer.layerType != LayerMapType.KnMainlayer)
                 {
                     foreach (var indicator in layer.GetUseIndicator())
                     {
@@ -1759,7 +1757,7 @@ namespace KNCandlestickMap
                             Point end = new Point(layer.GetRelativeRectangle(0).Width + layer.GetRelativeRectangle(0).X - 1, px);
                             graphics.DrawLine(pen, start, end);
                             //显示文本
-                            string text = (layer.layerType == LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                            string text = (layer.layerType == LayerMapType.KnMainlayer)
                                 ? value.ToString(KnFuncHelp.GetPriceFormat(Instrument.dbPriceTick))
                                 : value.ToString("f0");
                             SizeF textSize = graphics.MeasureString(text, font);
@@ -1803,7 +1801,7 @@ namespace KNCandlestickMap
                     SizeF size2 = graphics.MeasureString(field1.value.ToString(), font);
                     Point textPoint = new Point(layer.GetRelativeRectangle(0).X, field1.position - (int)(size2.Height / 2));
                     string textFormat = "f0";
-                    if (layer.layerType == LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                    if (layer.layerType == LayerMapType.KnMainlayer)
                     {
                         textFormat = KnFuncHelp.GetPriceFormat(Instrument.dbPriceTick);
                     }
@@ -1814,7 +1812,7 @@ namespace KNCandlestickMap
             //绘制加载数据信息
             if (isLoading)
             {
-                var rect = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(0);
+                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(0);
                 var loadSize = KnFontHelper.CalculateTextSize(graphics, candlestickStyle.LoadingStyle.LoadText, candlestickStyle.LoadingStyle.LoadingFont);
                 graphics.DrawString(candlestickStyle.LoadingStyle.LoadText, candlestickStyle.LoadingStyle.LoadingFont, candlestickStyle.LoadingStyle.LoadingBrush,
                     new Point(rect.Width - (int)loadSize.Width, rect.Height + rect.Y - (int)loadSize.Height - 2));
@@ -1832,7 +1830,7 @@ namespace KNCandlestickMap
             //绘制分割线
             foreach (KnMapLayer layer in layers.Values)
             {
-                if (layer.layerType == LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+                if (layer.layerType == LayerMapType.KnMainlayer)
                 {
                     //第一层绘制顶部线
                     Point p3 = new Point(0, layer.GetRelativeRectangle(0).Y);
@@ -1863,7 +1861,7 @@ namespace KNCandlestickMap
             }
 
             //绘制左侧相向线
-            Point left = new Point(mOffSet.X, layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(0).Y);
+            Point left = new Point(mOffSet.X, layers[LayerMapType.KnMainlayer].GetRelativeRectangle(0).Y);
             Point right = new Point(mOffSet.X, rectangle.Height);
             graphics.DrawLine(candlestickStyle.BackgroundStyle.FrameLingPen, left, right);
 
@@ -1880,7 +1878,7 @@ namespace KNCandlestickMap
 
             //绘制十字光标
             lCorss.CallCross(graphics, candlestickStyle);
-            var rectL1 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]
+            var rectL1 = layers[LayerMapType.KnMainlayer]
                 .GetRelativeRectangle(1);
 
             //绘制持仓线
@@ -1889,7 +1887,7 @@ namespace KNCandlestickMap
                 foreach (KeyValuePair<string, KnPositionLine> line in positionLine)
                 {
                     int nPrice =
-                        layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]
+                        layers[LayerMapType.KnMainlayer]
                             .GetPriceAxisPixelByValue
                             (line.Value.avgPrice);
                     Point nStart = new Point(mOffSet.X, nPrice);
@@ -1911,7 +1909,7 @@ namespace KNCandlestickMap
             foreach (KnDrawLineSingle line in conditionList.Values)
             {
                 float nPrice =
-                    layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER]
+                    layers[LayerMapType.KnMainlayer]
                         .GetPriceAxisPixelByValue
                         (line.price);
                 Point nStart = new Point(mOffSet.X, (int)nPrice);
@@ -1999,7 +1997,7 @@ namespace KNCandlestickMap
             }
 
             //根据主图层是否被选做判断
-            if (layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetLayerSelect())
+            if (layers[LayerMapType.KnMainlayer].GetLayerSelect())
             {
                 //设置k图bar大小
                 SetBarSize(rollingValue);
@@ -2029,7 +2027,7 @@ namespace KNCandlestickMap
             KNCandlestickData data2 = new KNCandlestickData();
 
             Rectangle rect =
-                layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1);
+                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
             // Widened by half a bar so the rightmost bar still counts as hovered.
             rect = new Rectangle(rect.X, rect.Y,
                   rect.Width + barSize / 2, rect.Height);
@@ -2090,17 +2088,17 @@ namespace KNCandlestickMap
 
 
                 //计算出当前显示的time
-                time = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetXaxisValue(new Point(point.X,
+                time = layers[LayerMapType.KnMainlayer].GetXaxisValue(new Point(point.X,
                     point.Y));
             }
             if (isDrawCross)
             {
-                var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(new Point(point.X,
+                var d = layers[LayerMapType.KnMainlayer].GetCandlestickData(new Point(point.X,
                     point.Y));
                 if (d != null)
                 {
                     data1 = (KNCandlestickData)d;
-                    var d2 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(new Point(point.X - barSize,
+                    var d2 = layers[LayerMapType.KnMainlayer].GetCandlestickData(new Point(point.X - barSize,
                     point.Y));
                     if (d2 != null)
                     {
@@ -2151,8 +2149,8 @@ namespace KNCandlestickMap
             int nStarIndex = starField.index > lastindex ? lastindex : starField.index;
 
             //区域的边界的数据
-            object o1 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(nMoveIndex);
-            object o2 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(nStarIndex);
+            object o1 = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(nMoveIndex);
+            object o2 = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(nStarIndex);
             if (o1 == null || o2 == null)
             {
                 return false;
@@ -2161,28 +2159,28 @@ namespace KNCandlestickMap
             KNCandlestickData nStarData = (KNCandlestickData)o2;
 
             //取前一个数据  
-            Rectangle rect = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1);
-            int dataIndex = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetDataIndex(new Point(mouseX - rect.X, 0));
-            var o = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(dataIndex);
+            Rectangle rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+            int dataIndex = layers[LayerMapType.KnMainlayer].GetDataIndex(new Point(mouseX - rect.X, 0));
+            var o = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(dataIndex);
             // A pointer over empty space snaps to the rightmost visible bar.
             if (o == null)
             {
                 //意味鼠标在空白区域,分左右
-                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1), nStarData.value.close);
+                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KnMainlayer].GetAxisHandle(1), nStarData.value.close);
                 resultPoint = new Point(nStarData.high.x + rect.X, rect.Y + rect.Height - py - 1);
 
                 return true;
             }
             if (mouseX > rect.X + rect.Width)
             {
-                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1), nStarData.value.close);
+                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KnMainlayer].GetAxisHandle(1), nStarData.value.close);
                 resultPoint = new Point(nStarData.high.x + rect.X, rect.Y + rect.Height - py - 1);
 
                 return true;
             }
             if (mouseX < rect.X)
             {
-                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1), nMoveData.value.close);
+                int py = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KnMainlayer].GetAxisHandle(1), nMoveData.value.close);
                 resultPoint = new Point(nMoveData.high.x + rect.X, rect.Y + rect.Height - py - 1);
 
                 return true;
@@ -2233,13 +2231,13 @@ namespace KNCandlestickMap
             }
 
             //超出范围返回假
-            object o3 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(nResultIndex);
+            object o3 = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(nResultIndex);
             if (o3 == null)
             {
                 return false;
             }
             KNCandlestickData Data = (KNCandlestickData)o3;
-            int py1 = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetAxisHandle(1), Data.value.close);
+            int py1 = KnIChart.KNCoordinateAxisGetPxByValue(layers[LayerMapType.KnMainlayer].GetAxisHandle(1), Data.value.close);
             resultPoint = new Point(Data.high.x + rect.X, rect.Y + rect.Height - py1 - 1);
             return true;
 
@@ -2253,7 +2251,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public Point GetMousePoint(Point point, int flag)
         {
-            return layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetMousePoint(new Point(point.X - mOffSet.X), barSize, flag);
+            return layers[LayerMapType.KnMainlayer].GetMousePoint(new Point(point.X - mOffSet.X), barSize, flag);
         }
 
         /// <summary>
@@ -2261,7 +2259,7 @@ namespace KNCandlestickMap
         /// </summary>
         public Point GetMousePointData(Point point)
         {
-            return layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetMousePointData(new Point(point.X - mOffSet.X), barSize);
+            return layers[LayerMapType.KnMainlayer].GetMousePointData(new Point(point.X - mOffSet.X), barSize);
         }
         /// <summary>
         /// 将光标至于最后一点击的位置
@@ -2279,7 +2277,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public Point GetLastPoint()
         {
-            return layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetLastCandlestickPoint();
+            return layers[LayerMapType.KnMainlayer].GetLastCandlestickPoint();
         }
 
         /// <summary>
@@ -2293,7 +2291,7 @@ namespace KNCandlestickMap
             {
                 return;
             }
-            var rect = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetRelativeRectangle(1);
+            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
 
             if (rect.X <= point.X && rect.X + rect.Width >= point.X && rect.Y <= point.Y && rect.Y + rect.Height >= point.Y)
             {
@@ -2334,9 +2332,9 @@ namespace KNCandlestickMap
             }
             layer = multilayer[0];
 
-            if (layer.layerType == LayerMapType.KN_ENUMERATE_MAIN_LAYER)
+            if (layer.layerType == LayerMapType.KnMainlayer)
             {
-                indicator = IndicatorEnum.KN_ENUMERATE_VOL;
+                indicator = IndicatorEnum.KnIndicatorVOL;
             }
             else
             {
@@ -2346,7 +2344,7 @@ namespace KNCandlestickMap
                 }
             }
 
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(point1);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickData(point1);
             if (d == null)
             {
                 return false;
@@ -2372,7 +2370,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public bool GetDataByPoint(Point point1, KnMapLayer layer, IndicatorEnum indicator, ref long time, ref double value)
         {
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(point1);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickData(point1);
             if (d == null)
             {
                 return false;
@@ -2397,8 +2395,8 @@ namespace KNCandlestickMap
         public bool GetDataByPoint(Point point1, Point point2, KnMapLayer layer,
             ref long xp1Time, ref double yp1Value, ref long xp2Time, ref double yp2Value)
         {
-            var d1 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(point1);
-            var d2 = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickData(point2);
+            var d1 = layers[LayerMapType.KnMainlayer].GetCandlestickData(point1);
+            var d2 = layers[LayerMapType.KnMainlayer].GetCandlestickData(point2);
 
             if (d1 == null || d2 == null)
             {
@@ -2416,8 +2414,8 @@ namespace KNCandlestickMap
             d = new Point(0, 0);
             // A bar with high equal to low gets a 1 px segment, so the intersection test has a
             // line to hit.
-            int l1 = KnFuncHelp.CompareDouble(data1.high.y, data1.low.y) == CompareResult.Equal ? (data1.low.y + 1) : (data1.low.y);
-            int l2 = KnFuncHelp.CompareDouble(data2.high.y, data2.low.y) == CompareResult.Equal ? (data2.low.y + 1) : (data2.low.y);
+            int l1 = KnFuncHelp.CompareDouble(data1.high.y, data1.low.y) == CompareResult.EQUALITY ? (data1.low.y + 1) : (data1.low.y);
+            int l2 = KnFuncHelp.CompareDouble(data2.high.y, data2.low.y) == CompareResult.EQUALITY ? (data2.low.y + 1) : (data2.low.y);
             bool g1 = KnFuncHelp.GetIntersection(point1,
                 point2,
                 new Point(data1.high.x + mOffSet.X, data1.high.y),
@@ -2473,7 +2471,7 @@ namespace KNCandlestickMap
                 return false;
             }
 
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataIndexByUpdateTime(xTime, ref dataIndex);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickDataIndexByUpdateTime(xTime, ref dataIndex);
 
             if (d == null)
             {
@@ -2502,7 +2500,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public bool GetPointByData(KnMapLayer layer, int dataIndex, double yValue, ref Point point)
         {
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(dataIndex);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(dataIndex);
 
             if (d == null)
             {
@@ -2528,7 +2526,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public bool GetCandlestickDataByIndex(int index, ref KNCandlestickData candlestickData)
         {
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(index);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(index);
             if (d == null)
             {
                 return false;
@@ -2545,7 +2543,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public bool GetCandlestickDataByIndexValid(int index, ref KNCandlestickData candlestickData)
         {
-            var d = layers[LayerMapType.KN_ENUMERATE_MAIN_LAYER].GetCandlestickDataByIndex(index);
+            var d = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(index);
             if (d == null)
             {
                 return false;

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using KNCandlestickMap.LineTools;
 using KNCandlestickMap.Ui;
-using KNCandlestickMap.Ui.Set;
-using KNCandlestickMap.Ui.Set.Style;
 using ElteRio;
 using ElteRio.ChartApi;
 using ElteRio.Condition;
@@ -17,7 +15,6 @@ using ElteRio.MarketAdapter;
 using DorriVik;
 using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
-using ElteRio.KnUi;
 using ElteRio.TradeApi;
 using KNMultiWindow;
 using KNPlugin;
@@ -29,7 +26,7 @@ using System.Linq;
 
 namespace KNCandlestickMap
 {
-    [KNWindowDescription("K线", WindowType = KNWindowType.ChildWindow, AdapterType = KnAdapter.Candlestick, Icon = "addcandlestick", IconHover = "addcandlestick_m")]
+    [KNWindowDescription("K线", WindowType = KNWindowType.Chart, AdapterType = KnAdapter.ADAPTERCHART, Icon = "addcandlestick", IconHover = "addcandlestick_m")]
     public partial class KnCandlestickMap : UserControl, IKNWindow, KnIPlugin
     {
         private static Guid DefaultGuid = Guid.Parse("D5E492AB-BE99-4DA3-BCEC-AEC7AF2560B0");
@@ -226,7 +223,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<string, bool, Font> set = new KnCandlstickBuffer<string, bool, Font>();
-                set.type = KnCandlestickBufferEnum.SetLabelText;
+                set.type = KnCandlestickBufferEnum.DrawLabelText;
                 set.data1 = text;
                 set.data2 = useFrame;
                 set.data3 = usefont;
@@ -315,7 +312,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.CloseStatistics;
+                set.type = KnCandlestickBufferEnum.EndStatistics;
                 set.data1 = true;
                 buffer.Add(set);
             }
@@ -336,7 +333,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnIndicatorConfig> set = new KnCandlstickBuffer<KnIndicatorConfig>();
-                set.type = KnCandlestickBufferEnum.SetIndicatorParam;
+                set.type = KnCandlestickBufferEnum.SetIndicatorParams;
                 set.data1 = indicator;
                 buffer.Add(set);
             }
@@ -346,7 +343,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnLayerConfig> set = new KnCandlstickBuffer<KnLayerConfig>();
-                set.type = KnCandlestickBufferEnum.DelLayer;
+                set.type = KnCandlestickBufferEnum.DelAssisLayerMap;
                 set.data1 = layer;
                 buffer.Add(set);
             }
@@ -469,7 +466,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<int> line = new KnCandlstickBuffer<int>();
-                line.type = KnCandlestickBufferEnum.ClearLineTool;
+                line.type = KnCandlestickBufferEnum.ClearAllCustomDraw;
                 buffer.Add(line);
             }
 
@@ -480,7 +477,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer line1 = new KnCandlstickBuffer();
-                line1.type = KnCandlestickBufferEnum.SetLineTool;
+                line1.type = KnCandlestickBufferEnum.PushCustomDraw;
                 line1.data1 = line;
                 line1.data2 = action;
                 buffer.Add(line1);
@@ -493,7 +490,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> line1 = new KnCandlstickBuffer<bool>();
-                line1.type = KnCandlestickBufferEnum.SetSystemConfig;
+                line1.type = KnCandlestickBufferEnum.SystemConfigChange;
                 line1.data1 = true;
                 buffer.Add(line1);
             }
@@ -504,7 +501,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KNTPositionTotalField> set = new KnCandlstickBuffer<KNTPositionTotalField>();
-                set.type = KnCandlestickBufferEnum.ReceivePositionData;
+                set.type = KnCandlestickBufferEnum.PushPositionLine;
                 set.data1 = position;
                 buffer.Add(set);
             }
@@ -515,7 +512,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.SetLoadingState;
+                set.type = KnCandlestickBufferEnum.LoadingStatus;
                 set.data1 = drawFlag;
                 buffer.Add(set);
             }
@@ -526,7 +523,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<int> set = new KnCandlstickBuffer<int>();
-                set.type = KnCandlestickBufferEnum.AddOrCloseLayer;
+                set.type = KnCandlestickBufferEnum.AddAssisLayerMap;
                 set.data1 = flag;
                 buffer.Add(set);
             }
@@ -541,7 +538,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.ChageVisible;
+                set.type = KnCandlestickBufferEnum.HandicapVisible;
                 set.data1 = true;
                 buffer.Add(set);
             }
@@ -550,7 +547,7 @@ namespace KNCandlestickMap
         {
             if (customCycle != null)
                 return;
-            List<KNPeriodUnit> unitList = new List<KNPeriodUnit> { KNPeriodUnit.Minute, KNPeriodUnit.Hour, KNPeriodUnit.Day, KNPeriodUnit.Month, KNPeriodUnit.Year };
+            List<KNPeriodUnit> unitList = new List<KNPeriodUnit> { KNPeriodUnit.KN_PERIOD_MIN, KNPeriodUnit.KN_PERIOD_HOUR, KNPeriodUnit.KN_PERIOD_DAY, KNPeriodUnit.KN_PERIOD_MONTH, KNPeriodUnit.KN_PERIOD_YEAR };
             customCycle = new KnCustomCycle(unitList);
             customCycle.Owner = this.FindForm() as Form;
             customCycle.FormClosed += CustomCycle_FormClosed;
@@ -583,7 +580,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnPositionLineStyle> set = new KnCandlstickBuffer<KnPositionLineStyle>();
-                set.type = KnCandlestickBufferEnum.SetPositionStyle;
+                set.type = KnCandlestickBufferEnum.SetPositionLineStyle;
                 set.data1 = positionLineStyle;
                 buffer.Add(set);
             }
@@ -598,7 +595,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnConditionLineStyle> set = new KnCandlstickBuffer<KnConditionLineStyle>();
-                set.type = KnCandlestickBufferEnum.SetDrawLineStyle;
+                set.type = KnCandlestickBufferEnum.SetDrawLineConditionStyle;
                 set.data1 = conditionLineStyle;
                 buffer.Add(set);
             }
@@ -608,7 +605,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnCondition> set = new KnCandlstickBuffer<KnCondition>();
-                set.type = KnCandlestickBufferEnum.ConditionData;
+                set.type = KnCandlestickBufferEnum.PushCondition;
                 set.data1 = condition;
                 buffer.Add(set);
             }
@@ -618,7 +615,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<int, KNTDirection, KNTOffset> set = new KnCandlstickBuffer<int, KNTDirection, KNTOffset>();
-                set.type = KnCandlestickBufferEnum.DrawLineStart;
+                set.type = KnCandlestickBufferEnum.DrawLineCondition;
                 set.data1 = value;
                 set.data2 = direction;
                 set.data3 = offset;
@@ -631,7 +628,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<string> set = new KnCandlstickBuffer<string>();
-                set.type = KnCandlestickBufferEnum.ChangeIndicator;
+                set.type = KnCandlestickBufferEnum.SwitchIndicator;
                 set.data1 = indicatorName;
                 buffer.Add(set);
             }
@@ -648,7 +645,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.StartOrCloseStatistics;
+                set.type = KnCandlestickBufferEnum.StartOrCloseStastistics;
                 set.data1 = isStart;
                 buffer.Add(set);
             }
@@ -700,7 +697,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnCandlestickStyle> set = new KnCandlstickBuffer<KnCandlestickStyle>();
-                set.type = KnCandlestickBufferEnum.SetStyle;
+                set.type = KnCandlestickBufferEnum.SetCandlestickStyle;
                 set.data1 = style;
                 buffer.Add(set);
             }
@@ -819,7 +816,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KNInstrumentField, bool, KNDtSrvMarketDataField, int, int> menu = new KnCandlstickBuffer<KNInstrumentField, bool, KNDtSrvMarketDataField, int, int>();
-                menu.type = KnCandlestickBufferEnum.CreateCandlestickFactory;
+                menu.type = KnCandlestickBufferEnum.InstrumentChange;
                 menu.data1 = instrument;
                 menu.data2 = mdExists;
                 menu.data3 = market;
@@ -852,7 +849,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<int, KNPeriodUnit> set = new KnCandlstickBuffer<int, KNPeriodUnit>();
-                set.type = KnCandlestickBufferEnum.UpdateCandlestickFactory;
+                set.type = KnCandlestickBufferEnum.SwitchPeriodUnit;
                 set.data1 = period;
                 set.data2 = (KNPeriodUnit)unit;
                 buffer.Add(set);
@@ -870,7 +867,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KNDtSrvMarketDataField> set = new KnCandlstickBuffer<KNDtSrvMarketDataField>();
-                set.type = KnCandlestickBufferEnum.ChangeCandlestickMarket;
+                set.type = KnCandlestickBufferEnum.CandlestickTickMarket;
                 set.data1 = data;
                 buffer.Add(set);
             }
@@ -881,7 +878,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KNDtSrvRspCandlestickDataField[], string, int> set = new KnCandlstickBuffer<KNDtSrvRspCandlestickDataField[], string, int>();
-                set.type = KnCandlestickBufferEnum.ReceiveHistoryData;
+                set.type = KnCandlestickBufferEnum.HistoryData;
                 set.data1 = data;
                 set.data2 = instrumentID;
                 set.data3 = unit;
@@ -892,12 +889,12 @@ namespace KNCandlestickMap
         }
         void adapter_OnReceiveDrawLineFuncButton(KnDrawLineFuncButton buttonType)
         {
-            if (buttonType == KnDrawLineFuncButton.ClearAllLine)
+            if (buttonType == KnDrawLineFuncButton.Delete)
             {
                 lock (buffer)
                 {
                     KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                    set.type = KnCandlestickBufferEnum.SetCancleDraw;
+                    set.type = KnCandlestickBufferEnum.SetDeleteLineStatus;
                     set.data1 = true;
                     buffer.Add(set);
                 }
@@ -920,7 +917,7 @@ namespace KNCandlestickMap
         }
         void adapter_OnReceiveDrawLineType(KnCustomDrawType lineType)
         {
-            if (lineType == KnCustomDrawType.SysbolLine)
+            if (lineType == KnCustomDrawType.Sign)
             {
                 ShowSetSysbol();
             }
@@ -929,7 +926,7 @@ namespace KNCandlestickMap
                 lock (buffer)
                 {
                     KnCandlstickBuffer<KnCustomDrawType> set = new KnCandlstickBuffer<KnCustomDrawType>();
-                    set.type = KnCandlestickBufferEnum.SetCustomDrawFlag;
+                    set.type = KnCandlestickBufferEnum.StartCustomDrawLine;
                     set.data1 = lineType;
                     buffer.Add(set);
                 }
@@ -941,7 +938,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KNDtSrvCandlestickDataField> set = new KnCandlstickBuffer<KNDtSrvCandlestickDataField>();
-                set.type = KnCandlestickBufferEnum.ReceiveRtimeData;
+                set.type = KnCandlestickBufferEnum.CandlestickTickData;
                 set.data1 = data;
                 buffer.Add(set);
             }
@@ -975,8 +972,8 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnCustomDrawType, SysbolToolType, Color, Color> set = new KnCandlstickBuffer<KnCustomDrawType, SysbolToolType, Color, Color>();
-                set.type = KnCandlestickBufferEnum.SetDrawSysbolFlag;
-                set.data1 = KnCustomDrawType.SysbolLine;
+                set.type = KnCandlestickBufferEnum.DrawSysbolTool;
+                set.data1 = KnCustomDrawType.Sign;
                 set.data2 = sysbolType;
                 set.data3 = foreColor;
                 set.data4 = lineColor;
@@ -990,7 +987,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<Rectangle> set = new KnCandlstickBuffer<Rectangle>();
-                set.type = KnCandlestickBufferEnum.ResizeChart;
+                set.type = KnCandlestickBufferEnum.SizeChanged;
                 set.data1 = this.ClientRectangle;
                 buffer.Add(set);
             }
@@ -1033,7 +1030,7 @@ namespace KNCandlestickMap
                 if (e.Location == crossPoint && e.Button != MouseButtons.Right)
                 {
                     KnCandlstickBuffer<Point> set = new KnCandlstickBuffer<Point>();
-                    set.type = KnCandlestickBufferEnum.CallCross;
+                    set.type = KnCandlestickBufferEnum.CrossShow;
                     set.data1 = e.Location;
                     buffer.Add(set);
                 }
@@ -1051,82 +1048,82 @@ namespace KNCandlestickMap
         {
             ToolStripMenuItem tsmi = sender as ToolStripMenuItem;
             int timespan = 0;
-            KNPeriodUnit unit = KNPeriodUnit.Minute;
+            KNPeriodUnit unit = KNPeriodUnit.KN_PERIOD_MIN;
             // Each item sets the period count and unit and tells the platform which main view to
             // show. An unmatched item sends 1 minute with count 0.
             if (tsmi.Name == DayMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Day;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Day", true });
+                unit = KNPeriodUnit.KN_PERIOD_DAY;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Day", true });
             }
             else if (tsmi.Name == WeekMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Week;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Week", true });
+                unit = KNPeriodUnit.KN_PERIOD_WEEK;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Week", true });
             }
             else if (tsmi.Name == MonthMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Month;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Month", true });
+                unit = KNPeriodUnit.KN_PERIOD_MONTH;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Month", true });
             }
             else if (tsmi.Name == SeasonMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Season;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Season", true });
+                unit = KNPeriodUnit.KN_PERIOD_QUARTER;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Season", true });
             }
             else if (tsmi.Name == YearsMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Year;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "year", true });
+                unit = KNPeriodUnit.KN_PERIOD_YEAR;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "year", true });
             }
             else if (tsmi.Name == OneMinuteMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Minute;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "OneMinutes", true });
+                unit = KNPeriodUnit.KN_PERIOD_MIN;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "OneMinutes", true });
             }
             else if (tsmi.Name == ThreeMinuteMenuItem.Name)
             {
                 timespan = 3;
-                unit = KNPeriodUnit.Minute;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "ThreeMinutes", true });
+                unit = KNPeriodUnit.KN_PERIOD_MIN;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "ThreeMinutes", true });
             }
             else if (tsmi.Name == FiveMinuteMenuItem.Name)
             {
                 timespan = 5;
-                unit = KNPeriodUnit.Minute;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "FiveMinutes", true });
+                unit = KNPeriodUnit.KN_PERIOD_MIN;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "FiveMinutes", true });
             }
             else if (tsmi.Name == FifteemMinuteMenuItem.Name)
             {
                 timespan = 15;
-                unit = KNPeriodUnit.Minute;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "FifteenMinutes", true });
+                unit = KNPeriodUnit.KN_PERIOD_MIN;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "FifteenMinutes", true });
             }
             else if (tsmi.Name == ThrityMinuteMenuItem.Name)
             {
                 timespan = 30;
-                unit = KNPeriodUnit.Minute;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "ThirtyMinutes", true });
+                unit = KNPeriodUnit.KN_PERIOD_MIN;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "ThirtyMinutes", true });
             }
             else if (tsmi.Name == OneHoursMenuItem.Name)
             {
                 timespan = 1;
-                unit = KNPeriodUnit.Hour;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "OneHour", true });
+                unit = KNPeriodUnit.KN_PERIOD_HOUR;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "OneHour", true });
             }
             else if (tsmi.Name == FourHoursMenuItem.Name)
             {
                 timespan = 4;
-                unit = KNPeriodUnit.Hour;
-                KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "FourHour", true });
+                unit = KNPeriodUnit.KN_PERIOD_HOUR;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "FourHour", true });
             }
-            adapter.SendMessage(KnOperMessage.ChangeKLinePeriod, new object[] { (int)unit, timespan });
+            adapter.SendMessage(KnOperMessage.CUTPERIODUNIT, new object[] { (int)unit, timespan });
         }
 
         void AddLayer_Click(object sender, EventArgs e)
@@ -1174,7 +1171,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnLayerConfig> set = new KnCandlstickBuffer<KnLayerConfig>();
-                set.type = KnCandlestickBufferEnum.DelLayer;
+                set.type = KnCandlestickBufferEnum.DelAssisLayerMap;
                 set.data1 = (KnLayerConfig)tool.Tag;
                 buffer.Add(set);
             }
@@ -1198,28 +1195,28 @@ namespace KNCandlestickMap
         private void QuotationlistClick(object sender, EventArgs e)
         {
             //报价列表按钮单击事件
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.AddToNewBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.MarketBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TradeButton, KnOperMessage.UpdateTradeButton, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.ShowTradePanel, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TickMap, KnOperMessage.ShowTradePanel, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.AddToNewBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.MarketBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.UpdateTradeButton, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETTRADEVISIBLE, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETTRADEVISIBLE, new object[] { });
 
             //显示行情表格，设置上下键所属表格为行情表格
-            KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.ShowCondition, new object[] { "Market", true });
-            KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Market", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Market", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Market", true });
 
             //设置合约指向上一次打开的合约
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.RefreshInstrument, new object[] { "", true, true });
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.UpdateShowTradePanel, new object[] { true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETROW0, new object[] { "", true, true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTRADEVISIBLE, new object[] { true });
         }
 
         private void Optionallist_Click(object sender, EventArgs e)
         {//自选列表单击事件
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.AddToNewBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.MarketBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TradeButton, KnOperMessage.UpdateTradeButton, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.ShowTradePanel, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TickMap, KnOperMessage.ShowTradePanel, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.AddToNewBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.MarketBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.UpdateTradeButton, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETTRADEVISIBLE, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETTRADEVISIBLE, new object[] { });
 
             // This local hides the field and is always empty here, so the environment value is
             // always read first.
@@ -1229,29 +1226,29 @@ namespace KNCandlestickMap
             {
                 instrument = KnDataCenter.GetEnvironmentIns("Optional");
             }
-            var f = KnAdapters.GetAssignData(KnAdapter.KLine, KnOperMessage.GetShowCondition, null);
+            var f = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null);
             if (f.ToString() == "Tick")
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.TickMap, KnOperMessage.GetCurInstrumentID, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT, null).ToString();
             }
             else if (f.ToString() == "Candlestick")
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.GetInstrumentID, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT, null).ToString();
             }
             //判断是否为K线转报价
             if (instrument == string.Empty)
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.SelfSelect, KnOperMessage.GetInstrument, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW, null).ToString();
             }
 
-            KnAdapters.SendMessage(KnAdapter.SelfSelect, KnOperMessage.BtnMarket_Click, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.SelfSelect, KnOperMessage.UpdateInstrument, new object[] { instrument});
-            KnAdapters.SendMessage(KnAdapter.SelfSelect, KnOperMessage.SetInstrument, new object[] { instrument });
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.BtnMarket_Click, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, new object[] { instrument});
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, new object[] { instrument });
             //显示行情表格，设置上下键所属表格为行情表格
-            KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.ShowCondition, new object[] { "Optional", true });
-            KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Optional", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Optional", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Optional", true });
 
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.UpdateShowTradePanel, new object[] { true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTRADEVISIBLE, new object[] { true });
         }
         /// <summary>
         /// 切换分时图
@@ -1260,34 +1257,34 @@ namespace KNCandlestickMap
         /// <param name="e"></param>
         private void tickMap_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.AddToNewBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.MarketBtn, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TradeButton, KnOperMessage.UpdateTradeButton, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.ShowTradePanel, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.TickMap, KnOperMessage.ShowTradePanel, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.AddToNewBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.MarketBtn, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.UpdateTradeButton, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETTRADEVISIBLE, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETTRADEVISIBLE, new object[] { });
 
-            KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.ShowCondition, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Tick", true });
             //平台包操作控制窗口，用于切换主窗口
-            KnAdapters.SendMessage(KnAdapter.Platform, KnOperMessage.SwitchMainWindow, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Tick", true });
             //当前合约
-            string instrument = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.GetInstrumentID, null).ToString();
+            string instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT, null).ToString();
             //向分时图适配器发送，刷新合约信息
-            KnAdapters.SendMessage(KnAdapter.TickMap, KnOperMessage.InstrumentChanged, new object[] { instrument });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
             //向分时图适配器发送，重绘
-            KnAdapters.SendMessage(KnAdapter.TickMapControl, KnOperMessage.InstrumentChanged, new object[] { instrument });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
         }
 
         private void AddOrCancel_Click(object sender, EventArgs e)
         {
             if (Convert.ToBoolean(AddOrCancel.Tag))
             {
-                KnAdapters.SendMessage(KnAdapter.SelfSelect, KnOperMessage.AddMarket, new object[] { adapter.GetInstrumentID() });
-                KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.AddMarket, new object[] { adapter.GetInstrumentID() });
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ADDMARKETOPTIONAL, new object[] { adapter.GetInstrumentID() });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.ADDMARKETOPTIONAL, new object[] { adapter.GetInstrumentID() });
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.SelfSelect, KnOperMessage.CancelMarket, new object[] { adapter.GetInstrumentID() });
-                KnAdapters.SendMessage(KnAdapter.OptionalGrid, KnOperMessage.CancelMarket, new object[] { adapter.GetInstrumentID() });
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.REMOVEMARKETOPTIONAL, new object[] { adapter.GetInstrumentID() });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.REMOVEMARKETOPTIONAL, new object[] { adapter.GetInstrumentID() });
             }
         }
         /// <summary>
@@ -1348,7 +1345,7 @@ namespace KNCandlestickMap
                         // last tick and period must be set before CreateFactory, which reads them.
                         // data4 is the unit and data5 the period, in the order
                         // adapter_OnReceiveInstrumentChange stores them.
-                        case KnCandlestickBufferEnum.CreateCandlestickFactory:
+                        case KnCandlestickBufferEnum.InstrumentChange:
                             // Records whether market data existed before the candles arrived;
                             // DealCandlestickTickMarket rebuilds the factory on the first tick
                             // when this is false.
@@ -1367,25 +1364,25 @@ namespace KNCandlestickMap
                             customDrawFactory.SetUnit(parent.GetData5<int>(), (KNPeriodUnit)parent.GetData4<int>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ReceiveHistoryData:
+                        case KnCandlestickBufferEnum.HistoryData:
                             candlestickFactory.ReceiveHistoryData(parent.GetData1<KNDtSrvRspCandlestickDataField[]>(), parent.GetData2<string>(), (KNPeriodUnit)parent.GetData3<int>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.UpdateCandlestickFactory:
+                        case KnCandlestickBufferEnum.SwitchPeriodUnit:
                             CloseStatics();
                             candlestickFactory.SetPeriodUnit(parent.GetData1<int>(), parent.GetData2<KNPeriodUnit>());
                             customDrawFactory.SetUnit(parent.GetData1<int>(), parent.GetData2<KNPeriodUnit>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ChangeCandlestickMarket:
+                        case KnCandlestickBufferEnum.CandlestickTickMarket:
                             DealCandlestickTickMarket(parent.GetData1<KNDtSrvMarketDataField>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ReceiveRtimeData:
+                        case KnCandlestickBufferEnum.CandlestickTickData:
                             candlestickFactory.ReceiveRtimeData(parent.GetData1<KNDtSrvCandlestickDataField>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ResizeChart:
+                        case KnCandlestickBufferEnum.SizeChanged:
                             CloseStatics();
                             candlestickFactory.SetRelativeRectangle(parent.GetData1<Rectangle>());
                             applyFlag = true;
@@ -1393,15 +1390,15 @@ namespace KNCandlestickMap
 
                         // This buffer type is untyped, so data2 is the action code from
                         // KnCustomDrawCenter: 0 add, 1 remove, -1 edit.
-                        case KnCandlestickBufferEnum.SetLineTool:
+                        case KnCandlestickBufferEnum.PushCustomDraw:
                             customDrawFactory.SetCustomDrawLine((KnCustomDraw)parent.GetData1(), (int)parent.GetData2());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ClearLineTool:
+                        case KnCandlestickBufferEnum.ClearAllCustomDraw:
                             customDrawFactory.ClearAllCustomDrawLine();
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetCustomDrawFlag:
+                        case KnCandlestickBufferEnum.StartCustomDrawLine:
                             if (candlestickFactory.GetCrossState())
                             {
                                 candlestickFactory.CloseCross();
@@ -1409,21 +1406,21 @@ namespace KNCandlestickMap
                             customDrawFactory.SetDrawLineFlag(parent.GetData1<KnCustomDrawType>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetLabelText:
+                        case KnCandlestickBufferEnum.DrawLabelText:
                             customDrawFactory.SetLabelText(parent.GetData1<string>(), parent.GetData2<bool>(), parent.GetData3<Font>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetDrawSysbolFlag:
+                        case KnCandlestickBufferEnum.DrawSysbolTool:
                             customDrawFactory.SetDrawLineFlag(parent.GetData1<KnCustomDrawType>(), parent.GetData2<SysbolToolType>(), parent.GetData3<Color>(), parent.GetData4<Color>());
                             applyFlag = true;
                             break;
                         // Sends the edited line to the draw center without repainting here; the
                         // center's echo comes back through OnReceiveLineTool, which queues
                         // SetLineTool and repaints then.
-                        case KnCandlestickBufferEnum.SetLineToolsSelect:
+                        case KnCandlestickBufferEnum.SetDrawLineAttribute:
                             KnCustomDrawCenter.SetCustomDraw(configGuid, (KnCustomDraw)parent.GetData1());
                             break;
-                        case KnCandlestickBufferEnum.SetCancleDraw:
+                        case KnCandlestickBufferEnum.SetDeleteLineStatus:
                             customDrawFactory.SetDeleteLineStatus(parent.GetData1<bool>());
                             break;
                         case KnCandlestickBufferEnum.ModifyLinePoint:
@@ -1456,12 +1453,12 @@ namespace KNCandlestickMap
                             applyFlag = true;
                             DealMouseUp(parent.GetData1<Point>(), parent.GetData2<int>());
                             break;
-                        case KnCandlestickBufferEnum.SetCursor:
+                        case KnCandlestickBufferEnum.MouseLeave:
                             SetCursorStatus(true);
                             break;
                         // No crosshair while a condition line is being placed, or while a user
                         // line is being drawn or was being drawn when the button went down.
-                        case KnCandlestickBufferEnum.CallCross:
+                        case KnCandlestickBufferEnum.CrossShow:
                             if (candlestickFactory.GetDrawLineFlag())
                             {
                                 break;
@@ -1507,7 +1504,7 @@ namespace KNCandlestickMap
                             break;
                         // The factory is rebuilt only when the layer was actually removed. No
                         // repaint is asked for here.
-                        case KnCandlestickBufferEnum.DelLayer:
+                        case KnCandlestickBufferEnum.DelAssisLayerMap:
                             if (candlestickFactory.DeleteLayerMap(parent.GetData1<KnLayerConfig>()))
                             {
                                 candlestickFactory.SaveConfig();
@@ -1515,11 +1512,11 @@ namespace KNCandlestickMap
                                 candlestickFactory.CreateFactory(callback, configGuid);
                             }
                             break;
-                        case KnCandlestickBufferEnum.SetIndicatorParam:
+                        case KnCandlestickBufferEnum.SetIndicatorParams:
                             candlestickFactory.SetIndicatorParam(parent.GetData1<KnIndicatorConfig>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.StartOrCloseStatistics:
+                        case KnCandlestickBufferEnum.StartOrCloseStastistics:
                             applyFlag = DealStartOrCloseStatistics(parent.GetData1<bool>());
                             break;
                         case KnCandlestickBufferEnum.StatisticsMove:
@@ -1529,7 +1526,7 @@ namespace KNCandlestickMap
                         // The style is replaced on this thread as well, because SetStyle already
                         // assigned it on the UI thread. Resource strings are pushed again each
                         // time a style is applied.
-                        case KnCandlestickBufferEnum.SetStyle:
+                        case KnCandlestickBufferEnum.SetCandlestickStyle:
                             candlestickStyle = parent.GetData1<KnCandlestickStyle>();
                             candlestickFactory.SetCandlestickStyle(parent.GetData1<KnCandlestickStyle>());
                             candlestickFactory.SetCrossText(Resources.timeText, Resources.openPrice, Resources.highest, Resources.minimum, Resources.closePrice,
@@ -1540,40 +1537,40 @@ namespace KNCandlestickMap
                             break;
                         // Queued by Paint. It only forces a repaint, so a native WM_PAINT redraws
                         // the chart from this thread.
-                        case KnCandlestickBufferEnum.SetStyleLater:
+                        case KnCandlestickBufferEnum.Paint:
                             applyFlag = true;
                             break;
                         case KnCandlestickBufferEnum.ShowStatistics:
                             DealShowStatistice(parent.GetData1<List<KNCandlestickData>>());
                             break;
-                        case KnCandlestickBufferEnum.CloseStatistics:
+                        case KnCandlestickBufferEnum.EndStatistics:
                             CloseStatics();
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.ChangeIndicator:
+                        case KnCandlestickBufferEnum.SwitchIndicator:
                             candlestickFactory.SwitchIndicator(parent.GetData1<string>());
                             applyFlag = true;
                             break;
                         // Starting to place a condition line closes statistics first, so the two
                         // mouse modes never overlap.
-                        case KnCandlestickBufferEnum.DrawLineStart:
+                        case KnCandlestickBufferEnum.DrawLineCondition:
                             CloseStatics();
                             candlestickFactory.StartDrawLine(parent.GetData1<int>(), parent.GetData2<KNTDirection>(), parent.GetData3<KNTOffset>());
                             break;
-                        case KnCandlestickBufferEnum.ConditionData:
+                        case KnCandlestickBufferEnum.PushCondition:
                             candlestickFactory.ReceiveConditionData(parent.GetData1<KnCondition>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetPositionStyle:
+                        case KnCandlestickBufferEnum.SetPositionLineStyle:
                             candlestickFactory.SetPositionStyle(parent.GetData1<KnPositionLineStyle>());
                             applyFlag = true;
                             break;
 
-                        case KnCandlestickBufferEnum.ReceivePositionData:
+                        case KnCandlestickBufferEnum.PushPositionLine:
                             candlestickFactory.RecivePoinsition(parent.GetData1<KNTPositionTotalField>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetDrawLineStyle:
+                        case KnCandlestickBufferEnum.SetDrawLineConditionStyle:
                             candlestickFactory.SetDrawLineStyle(parent.GetData1<KnConditionLineStyle>());
                             applyFlag = true;
                             break;
@@ -1583,20 +1580,20 @@ namespace KNCandlestickMap
                             CloseStatics();
                             candlestickFactory.Refresh(callback);
                             applyFlag = true;
-                            adapter.SendMessage(KnOperMessage.BtnRefresh_Click, new object[] { });
+                            adapter.SendMessage(KnOperMessage.SELECTCANLESTICKDATA, new object[] { });
                             break;
-                        case KnCandlestickBufferEnum.ChageVisible:
+                        case KnCandlestickBufferEnum.HandicapVisible:
                             CloseStatics();
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.AddOrCloseLayer:
+                        case KnCandlestickBufferEnum.AddAssisLayerMap:
                             applyFlag = DealAddOrDelLayer(parent.GetData1<int>());
                             break;
-                        case KnCandlestickBufferEnum.SetLoadingState:
+                        case KnCandlestickBufferEnum.LoadingStatus:
                             candlestickFactory.SetLoadingState(parent.GetData1<bool>());
                             applyFlag = true;
                             break;
-                        case KnCandlestickBufferEnum.SetSystemConfig:
+                        case KnCandlestickBufferEnum.SystemConfigChange:
                             applyFlag = true;
                             break;
                         case KnCandlestickBufferEnum.LockCustomLine:
@@ -2011,7 +2008,7 @@ namespace KNCandlestickMap
             {
                 return;
             }
-            List<KNPeriodUnit> periodUnit = new List<KNPeriodUnit> { KNPeriodUnit.Minute, KNPeriodUnit.Hour, KNPeriodUnit.Day, KNPeriodUnit.Month, KNPeriodUnit.Year };
+            List<KNPeriodUnit> periodUnit = new List<KNPeriodUnit> { KNPeriodUnit.KN_PERIOD_MIN, KNPeriodUnit.KN_PERIOD_HOUR, KNPeriodUnit.KN_PERIOD_DAY, KNPeriodUnit.KN_PERIOD_MONTH, KNPeriodUnit.KN_PERIOD_YEAR };
             customCycle = new KnCustomCycle(periodUnit);
             customCycle.Owner = this.FindForm() as Form;
             customCycle.FormClosed += new FormClosedEventHandler(CustomCycle_FormClosed);
@@ -2028,7 +2025,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.SetStyleLater;
+                set.type = KnCandlestickBufferEnum.Paint;
                 set.data1 = true;
                 buffer.Add(set);
             }
@@ -2053,7 +2050,7 @@ namespace KNCandlestickMap
             {
                 return;
             }
-            List<string> insList = (List<string>)KnAdapters.GetAssignData(KnAdapter.SelfSelect, KnOperMessage.GetInstruments, null);
+            List<string> insList = (List<string>)KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETOPTIONALINSTRUMENTS, null);
             if (insList.Contains(adapter.GetInstrumentID()))
             {
                 AddOrCancel.Text = "取消自选";
@@ -2085,7 +2082,7 @@ namespace KNCandlestickMap
                 foreach (var layer in parentItem.indicatorList)
                 {
                     // Volume indicators have no parameters, so they get no entry.
-                    if (layer.indicatorType == IndicatorEnum.KnIndicatorVolume)
+                    if (layer.indicatorType == IndicatorEnum.KnIndicatorVOL)
                     {
                         continue;
                     }
@@ -2127,7 +2124,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<KnLayerConfig> set = new KnCandlstickBuffer<KnLayerConfig>();
-                set.type = KnCandlestickBufferEnum.DelLayer;
+                set.type = KnCandlestickBufferEnum.DelAssisLayerMap;
                 set.data1 = (KnLayerConfig)tool.Tag;
                 buffer.Add(set);
             }
@@ -2200,12 +2197,12 @@ namespace KNCandlestickMap
                 clctl.type = KnCandlestickBufferEnum.CancleDrawingCustomLine;
                 buffer.Add(clctl);
             }
-            if (type == KnDrawLineFuncButton.ClearAllLine)
+            if (type == KnDrawLineFuncButton.Delete)
             {
                 lock (buffer)
                 {
                     KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                    set.type = KnCandlestickBufferEnum.SetCancleDraw;
+                    set.type = KnCandlestickBufferEnum.SetDeleteLineStatus;
                     set.data1 = true;
                     buffer.Add(set);
                 }
@@ -2232,7 +2229,7 @@ namespace KNCandlestickMap
 
         private void lineTools_OnBtn_DrawClick(KnCustomDrawType type)
         {
-            if (type == KnCustomDrawType.SysbolLine)
+            if (type == KnCustomDrawType.Sign)
             {
                 ShowSetSysbol();
             }
@@ -2261,7 +2258,7 @@ namespace KNCandlestickMap
                 lock (buffer)
                 {
                     KnCandlstickBuffer<KnCustomDrawType> set = new KnCandlstickBuffer<KnCustomDrawType>();
-                    set.type = KnCandlestickBufferEnum.SetCustomDrawFlag;
+                    set.type = KnCandlestickBufferEnum.StartCustomDrawLine;
                     set.data1 = type;
                     buffer.Add(set);
                 }
@@ -2287,7 +2284,7 @@ namespace KNCandlestickMap
                 return;
             }
             // Text labels open the label dialog; every other line type opens the attribute dialog.
-            if (selectedCustomDraw.cdType == KnCustomDrawType.LabelLine)//文字设置
+            if (selectedCustomDraw.cdType == KnCustomDrawType.Label)//文字设置
             {
                 if (labelSet != null && labelSet.Visible)
                 {
@@ -2322,7 +2319,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer set = new KnCandlstickBuffer();
-                set.type = KnCandlestickBufferEnum.SetLineToolsSelect;
+                set.type = KnCandlestickBufferEnum.SetDrawLineAttribute;
                 set.data1 = customDraw;
                 buffer.Add(set);
             }
@@ -2427,7 +2424,7 @@ namespace KNCandlestickMap
             // attribute entry.
             if (tsmiAttribute.Visible)
             {
-                tsmiAttribute.Visible = selectedCustomDraw.cdType != KnCustomDrawType.SysbolLine;
+                tsmiAttribute.Visible = selectedCustomDraw.cdType != KnCustomDrawType.Sign;
             }
         }
         /// <summary>
@@ -2520,13 +2517,13 @@ namespace KNCandlestickMap
                 {
                     var unit = (KNPeriodUnit)oUnit;
                     int period = (int)oPeriod;
-                    adapter.SendMessage(KnOperMessage.InstrumentChanged, new object[] { instrument, (int)unit, period });
+                    adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, new object[] { instrument, (int)unit, period });
                     AcceptParameter = true;
                 }
             }
             if (!AcceptParameter)
             {
-                adapter.SendMessage(KnOperMessage.InstrumentChanged, new object[] { instrument });
+                adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
             }
             WindowModeInitialized?.Invoke(this, EventArgs.Empty);
         }
@@ -2569,7 +2566,7 @@ namespace KNCandlestickMap
                     {
                         if (adapter != null)
                         {
-                            adapter.SendMessage(KnOperMessage.InstrumentChanged, instrument);
+                            adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, instrument);
                         }
                     }
                     Parameters["InstrumentId"] = instrument;
@@ -2608,7 +2605,7 @@ namespace KNCandlestickMap
                     KnIAdapter adapter = ElteRio.UI.InputManager.GetActiveMarketGridAdapter(form);
                     if (adapter != null)
                     {
-                        instance.instrument = adapter.GetAssignData(KnOperMessage.GetInstrument) as string;
+                        instance.instrument = adapter.GetAssignData(KnOperMessage.GETINSTRUMENT) as string;
                     }
                 }
                 else
@@ -2663,7 +2660,7 @@ namespace KNCandlestickMap
             lock (buffer)
             {
                 KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
-                set.type = KnCandlestickBufferEnum.SetCursor;
+                set.type = KnCandlestickBufferEnum.MouseLeave;
                 set.data1 = true;
                 buffer.Add(set);
             }

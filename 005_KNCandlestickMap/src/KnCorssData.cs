@@ -122,19 +122,16 @@ namespace KNCandlestickMap
                 // suffixes.
                 switch (fUnit)
                 {
-                    case KNPeriodUnit.MINUTE_1:
-                    case KNPeriodUnit.MINUTE_5:
-                    case KNPeriodUnit.MINUTE_15:
-                    case KNPeriodUnit.MINUTE_30:
+                    case KNPeriodUnit.KN_PERIOD_MIN:
                         timeFormat = "MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.HOUR_1:
+                    case KNPeriodUnit.KN_PERIOD_HOUR:
                         timeFormat = "MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.DAY_1:
+                    case KNPeriodUnit.KN_PERIOD_DAY:
                         timeFormat = "yyyy-MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.MINUTE_TICK:
+                    case KNPeriodUnit.KN_PERIOD_SECOND:
                         timeFormat = "MM-dd HH:mm:ss";
                         // Tick bars show seconds, and the weekday suffix is dropped to keep the
                         // box short.
@@ -188,19 +185,16 @@ namespace KNCandlestickMap
 
                 switch (fUnit)
                 {
-                    case KNPeriodUnit.MINUTE_1:
-                    case KNPeriodUnit.MINUTE_5:
-                    case KNPeriodUnit.MINUTE_15:
-                    case KNPeriodUnit.MINUTE_30:
+                    case KNPeriodUnit.KN_PERIOD_MIN:
                         timeFormat = "MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.HOUR_1:
+                    case KNPeriodUnit.KN_PERIOD_HOUR:
                         timeFormat = "MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.DAY_1:
+                    case KNPeriodUnit.KN_PERIOD_DAY:
                         timeFormat = "yyyy-MM-dd HH:mm";
                         break;
-                    case KNPeriodUnit.MINUTE_TICK:
+                    case KNPeriodUnit.KN_PERIOD_SECOND:
                         timeFormat = "MM-dd HH:mm:ss";
                         startDayOfWeek = string.Empty;
                         endDayOfWeek = string.Empty;

@@ -14,10 +14,7 @@ using TorriBex.KnMessageBox;
 using DorriVik;
 using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
-using DorriVik.KnSkinConfig;
-using DorriVik.KnBasicProtocol;
 using ElteRio;
-using ElteRio.Mapping;
 using ElteRio.UI;
 using IxveZa;
 using KNMultiWindow;
@@ -118,7 +115,7 @@ namespace KNCandlestickMap
                 {
                     // If the active view is not a candlestick chart, the window switches to the
                     // first window type whose first attribute names the KLine adapter.
-                    if (candle.GetAdapterType() != KnAdapter.KLine)
+                    if (candle.GetAdapterType() != KnAdapter.ADAPTERCHART)
                     {
                         var windowControl = KNWindowManager.GetWindowControl(candle);
                         KNWindowManager.ChangeContentType(
@@ -127,14 +124,14 @@ namespace KNCandlestickMap
                                 FirstOrDefault(
                                     _ => (_.Item1.GetCustomAttributes(false).
                                         FirstOrDefault() as
-                                        KNWindowDescriptionAttribute).AdapterType == KnAdapter.KLine).Item1);
+                                        KNWindowDescriptionAttribute).AdapterType == KnAdapter.ADAPTERCHART).Item1);
                         // Switching the content type changes the active adapter, so it is fetched
                         // again before the message is sent.
                         candle = InputManager.GetActiveAdapter(this.Owner);
                     }
                     // The CycleChanged arguments are the unit as an int, then the period count.
                     // The same order is used wherever this message is sent.
-                    candle.SendMessage(KnOperMessage.CycleChanged, new object[] { (int)StringToEnum(comUnit.ShowText), Convert.ToInt32(txtPeriod.ShowText) });
+                    candle.SendMessage(KnOperMessage.CUTPERIODUNIT, new object[] { (int)StringToEnum(comUnit.ShowText), Convert.ToInt32(txtPeriod.ShowText) });
                 }
             }
             else
@@ -142,8 +139,8 @@ namespace KNCandlestickMap
                 // The instrument and view are switched to candlestick before the period is
                 // broadcast to the KLine adapter.
                 SwitchInstrument();
-                KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.CycleChanged, new object[] { (int)StringToEnum(comUnit.ShowText), Convert.ToInt32(txtPeriod.ShowText) });
-                KnAdapters.SendMessage(KnAdapter.FocusMgr, KnOperMessage.EditControl, new object[] { "Custom", true });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTPERIODUNIT, new object[] { (int)StringToEnum(comUnit.ShowText), Convert.ToInt32(txtPeriod.ShowText) });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Custom", true });
             }
         }
 
@@ -239,23 +236,23 @@ namespace KNCandlestickMap
             KNPeriodUnit unit = StringToEnum(comUnit.ShowText);
             switch (unit)
             {
-                case KNPeriodUnit.Minute:
+                case KNPeriodUnit.KN_PERIOD_MIN:
                     min = 1;
                     max = 60;
                     break;
-                case KNPeriodUnit.Hour:
+                case KNPeriodUnit.KN_PERIOD_HOUR:
                     min = 1;
                     max = 24;
                     break;
-                case KNPeriodUnit.Day:
+                case KNPeriodUnit.KN_PERIOD_DAY:
                     min = 1;
                     max = 1000;
                     break;
-                case KNPeriodUnit.Month:
+                case KNPeriodUnit.KN_PERIOD_MONTH:
                     min = 1;
                     max = 100;
                     break;
-                case KNPeriodUnit.Year:
+                case KNPeriodUnit.KN_PERIOD_YEAR:
                     min = 1;
                     max = 20;
                     break;
@@ -287,7 +284,7 @@ namespace KNCandlestickMap
                 var candle = InputManager.GetActiveAdapter(this.Owner);
                 if (candle != null)
                 {
-                    if (candle.GetAdapterType() != KnAdapter.KLine)
+                    if (candle.GetAdapterType() != KnAdapter.ADAPTERCHART)
                     {
                         var windowControl = KNWindowManager.GetWindowControl(candle);
                         KNWindowManager.ChangeContentType(
@@ -296,15 +293,15 @@ namespace KNCandlestickMap
                                 FirstOrDefault(
                                     _ => (_.Item1.GetCustomAttributes(false).
                                         FirstOrDefault() as KNWindowDescriptionAttribute).
-                                        AdapterType == KnAdapter.KLine).Item1);
+                                        AdapterType == KnAdapter.ADAPTERCHART).Item1);
                         candle = InputManager.GetActiveAdapter(this.Owner);
                     }
-                    candle.SendMessage(KnOperMessage.CycleChanged,new object[] { (int)temp.unit,temp.peroid} );
+                    candle.SendMessage(KnOperMessage.CUTPERIODUNIT,new object[] { (int)temp.unit,temp.peroid} );
                 }
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.CycleChanged, new object[] { (int)temp.unit, temp.peroid });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTPERIODUNIT, new object[] { (int)temp.unit, temp.peroid });
                 SwitchInstrument();
             }
         }
@@ -316,36 +313,36 @@ namespace KNCandlestickMap
         {
             // The instrument is read from the market adapter when the sub window is "Market", and
             // from the Str adapter otherwise.
-            string subWindow = KnAdapters.GetAssignData(KnAdapter.TitleBar, KnOperMessage.GetSubWindowType, null).ToString();
+            string subWindow = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID, null).ToString();
 
-            KnAdapter adp = subWindow == "Market" ? KnAdapter.Market : KnAdapter.Str;
+            KnAdapter adp = subWindow == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
 
-            string subType = KnAdapters.GetAssignData(KnAdapter.TitleBar, KnOperMessage.GetSubContenType, null).ToString();
-            string instrument = KnAdapters.GetAssignData(adp, KnOperMessage.GetHeardCodeAndMarketID, null).ToString();
+            string subType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null).ToString();
+            string instrument = KnAdapters.GetAssignData(adp, KnOperMessage.GETSELECTEDROW, null).ToString();
             // An empty code from that adapter falls back to the market adapter's code.
             if (instrument == "")
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.Market, KnOperMessage.GetHeardCodeAndMarketID, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW, null).ToString();
             }
             // For Tick or Candlestick content, the instrument from that view overrides the earlier
             // choice.
             if (subType == "Tick")
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.Ticker, KnOperMessage.GetTickInstrument, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT, null).ToString();
             }
             if (subType == "Candlestick")
             {
-                instrument = KnAdapters.GetAssignData(KnAdapter.KLine, KnOperMessage.GetInstrumentMarketCode, null).ToString();
+                instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT, null).ToString();
             }
             // The head bar and chart get the instrument first. Only then is the title bar switched
             // to the Candlestick content, so the chart opens on that instrument.
-            KnAdapters.SendMessage(KnAdapter.HeadBar, KnOperMessage.ChangeProdID, new object[] { instrument });
-            KnAdapters.SendMessage(KnAdapter.KLine, KnOperMessage.ChangeProdID, new object[] { instrument });
-            KnAdapters.SendMessage(KnAdapter.TitleBar, KnOperMessage.ExchangeSubWindow, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.TitleBar, KnOperMessage.ChangeSubContentType,
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.ExchangeSubWindow, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED,
             new object[] { "Candlestick", true });
-            KnAdapters.SendMessage(KnAdapter.FocusMgr, KnOperMessage.EditControl, new object[] { "Candlestick", true });
-            KnAdapters.SendMessage(KnAdapter.VerticaBar, KnOperMessage.VBarHandle, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Candlestick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSCROLLBARVISIBLE, new object[] { false });
         }
 
         /// <summary>
@@ -453,8 +450,8 @@ namespace KNCandlestickMap
             // When the owner handles input itself, focus is left alone. Otherwise the focus
             // manager goes back to the chart's current type.
             if (InputManager.GetIsHandleMessage(this.Owner)) return;
-            string subType = KnAdapters.GetAssignData(KnAdapter.KLine, KnOperMessage.GetCurPowerType).ToString();
-            KnAdapters.SendMessage(KnAdapter.FocusMgr, KnOperMessage.EditControl, new object[] { subType, true });
+            string subType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { subType, true });
         }
 
         /// <summary>
@@ -465,22 +462,22 @@ namespace KNCandlestickMap
             string result = string.Empty;
             switch (unit)
             {
-                case KNPeriodUnit.Minute:
+                case KNPeriodUnit.KN_PERIOD_MIN:
                     result = Properties.Resources.minute;
                     break;
-                case KNPeriodUnit.Hour:
+                case KNPeriodUnit.KN_PERIOD_HOUR:
                     result = Properties.Resources.hour;
                     break;
-                case KNPeriodUnit.Day:
+                case KNPeriodUnit.KN_PERIOD_DAY:
                     result = Properties.Resources.day;
                     break;
-                case KNPeriodUnit.Month:
+                case KNPeriodUnit.KN_PERIOD_MONTH:
                     result = Properties.Resources.month;
                     break;
-                case KNPeriodUnit.Season:
+                case KNPeriodUnit.KN_PERIOD_QUARTER:
                     result = Properties.Resources.season;
                     break;
-                case KNPeriodUnit.Year:
+                case KNPeriodUnit.KN_PERIOD_YEAR:
                     result = Properties.Resources.year;
                     break;
             }
@@ -493,30 +490,30 @@ namespace KNCandlestickMap
         private KNPeriodUnit StringToEnum(string str)
         {
             // Text that matches no unit name is treated as Minute.
-            KNPeriodUnit t = KNPeriodUnit.Minute;
+            KNPeriodUnit t = KNPeriodUnit.KN_PERIOD_MIN;
             if (str == Properties.Resources.minute)
             {
-                t = KNPeriodUnit.Minute;
+                t = KNPeriodUnit.KN_PERIOD_MIN;
             }
             else if (str == Properties.Resources.hour)
             {
-                t = KNPeriodUnit.Hour;
+                t = KNPeriodUnit.KN_PERIOD_HOUR;
             }
             else if (str == Properties.Resources.day)
             {
-                t = KNPeriodUnit.Day;
+                t = KNPeriodUnit.KN_PERIOD_DAY;
             }
             else if (str == Properties.Resources.month)
             {
-                t = KNPeriodUnit.Month;
+                t = KNPeriodUnit.KN_PERIOD_MONTH;
             }
             else if (str == Properties.Resources.season)
             {
-                t = KNPeriodUnit.Season;
+                t = KNPeriodUnit.KN_PERIOD_QUARTER;
             }
             else if (str == Properties.Resources.year)
             {
-                t = KNPeriodUnit.Year;
+                t = KNPeriodUnit.KN_PERIOD_YEAR;
             }
             return t;
         }

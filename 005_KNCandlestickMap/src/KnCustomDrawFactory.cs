@@ -38,7 +38,7 @@ namespace KNCandlestickMap
         /// <summary>
         /// 时间单位
         /// </summary>
-        private KNPeriodUnit unit = KNPeriodUnit.MINUTE;
+        private KNPeriodUnit unit = KNPeriodUnit.KN_PERIOD_MIN;
         /// <summary>
         /// 周期
         /// </summary>
@@ -85,91 +85,91 @@ namespace KNCandlestickMap
         {
             switch (type)
             {
-                case KnCustomDrawType.customLine:
+                case KnCustomDrawType.Segment:
                     drawingCustom = new KnSegmentLine();
                     break;
-                case KnCustomDrawType.tendencyLine:
+                case KnCustomDrawType.Trend:
                     drawingCustom = new KnTendencyLine();
                     break;
-                case KnCustomDrawType.rayLine:
+                case KnCustomDrawType.Ray:
                     drawingCustom = new KnRayLine();
                     break;
-                case KnCustomDrawType.horizontalLine:
+                case KnCustomDrawType.Horizontal:
                     drawingCustom = new KnHorizontalLine();
                     break;
-                case KnCustomDrawType.verticalLine:
+                case KnCustomDrawType.Vertical:
                     drawingCustom = new KnVerticalLine();
                     break;
-                case KnCustomDrawType.parallelogram:
+                case KnCustomDrawType.Lead:
                     drawingCustom = new KnLeadLine();
                     break;
-                case KnCustomDrawType.trend:
+                case KnCustomDrawType.PassWay:
                     drawingCustom = new KnPassWayLine();
                     break;
-                case KnCustomDrawType.brokenLine:
+                case KnCustomDrawType.Fold:
                     drawingCustom = new KnFoldLine();
                     break;
-                case KnCustomDrawType.rectangle:
+                case KnCustomDrawType.Rectangle:
                     drawingCustom = new KnRectangleLine();
                     break;
-                case KnCustomDrawType.triangle:
+                case KnCustomDrawType.Triangle:
                     drawingCustom = new KnTriangleLine();
                     break;
-                case KnCustomDrawType.sine:
+                case KnCustomDrawType.Sine:
                     drawingCustom = new KnSineLine();
                     break;
-                case KnCustomDrawType.cycle:
+                case KnCustomDrawType.ArcCircle:
                     drawingCustom = new KnArcCircleLine();
                     break;
-                case KnCustomDrawType.gannLine:
+                case KnCustomDrawType.Gann:
                     drawingCustom = new KnGannLine();
                     break;
-                case KnCustomDrawType.speedLine:
+                case KnCustomDrawType.ResistanceSpeed:
                     drawingCustom = new KnResistanceSpeedLine();
                     break;
-                case KnCustomDrawType.arc:
+                case KnCustomDrawType.Arc:
                     drawingCustom = new KnArcLine();
                     break;
-                case KnCustomDrawType.circle:
+                case KnCustomDrawType.Circle:
                     drawingCustom = new KnCircleLine();
                     break;
-                case KnCustomDrawType.ellipse:
+                case KnCustomDrawType.Ellipse:
                     drawingCustom = new KnEllipseLine();
                     break;
-                case KnCustomDrawType.linearRegressionLine:
+                case KnCustomDrawType.LinearRegression:
                     drawingCustom = new KnLinearRegressionLine();
                     break;
-                case KnCustomDrawType.regressionPass:
+                case KnCustomDrawType.RegressionPass:
                     drawingCustom = new KnRegressionPassLine();
                     break;
-                case KnCustomDrawType.goldChart:
+                case KnCustomDrawType.GoldRate:
                     drawingCustom = new KnGoldRateLine();
                     break;
-                case KnCustomDrawType.percentLine:
+                case KnCustomDrawType.Rate:
                     drawingCustom = new KnRateLine();
                     break;
-                case KnCustomDrawType.waveRuler:
+                case KnCustomDrawType.WaveRuler:
                     drawingCustom = new KnWaveRulerLine();
                     break;
-                case KnCustomDrawType.measureTarget:
+                case KnCustomDrawType.MeasureTarget:
                     drawingCustom = new KnMeasureTargetLine();
                     break;
-                case KnCustomDrawType.periodLine:
+                case KnCustomDrawType.Period:
                     drawingCustom = new KnPeriodLine();
                     break;
-                case KnCustomDrawType.fibonacciOrderLine:
+                case KnCustomDrawType.FibonacciOrder:
                     drawingCustom = new KnFibonacciOrderLine();
                     break;
-                case KnCustomDrawType.fibonacciExtrandLine:
+                case KnCustomDrawType.FibonacciExtrand:
                     drawingCustom = new KnFibonacciExtrandLine();
                     break;
-                case KnCustomDrawType.signLine:
+                case KnCustomDrawType.Sign:
                     drawingCustom = new KnSignLine();
                     break;
-                case KnCustomDrawType.KnLabel:
+                case KnCustomDrawType.Label:
                     drawingCustom = new KnLabel();
                     break;
-                case KnCustomDrawType.KnMeasure:
+                case KnCustomDrawType.Measure:
                     drawingCustom = new KnMeasure();
                     break;
                 default:
@@ -207,7 +207,7 @@ namespace KNCandlestickMap
         {
             // Only signLine uses the symbol tool. Any other type returns without changing the
             // drawing in progress.
-            if (type != KnCustomDrawType.signLine) return;
+            if (type != KnCustomDrawType.Sign) return;
             drawingCustom = new KnSignLine();
             drawingCustom.cdType = type;
             drawingCustom.sysbolType = sysbolType ;

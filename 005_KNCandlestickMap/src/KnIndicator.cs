@@ -56,7 +56,7 @@ namespace KNCandlestickMap
         /// <summary>
         /// K线周期单位
         /// </summary>
-        protected KNPeriodUnit unit = KNPeriodUnit.MINUTE_TICK;
+        protected KNPeriodUnit unit = KNPeriodUnit.KN_PERIOD_SECOND;
         /// <summary>
         /// 渲染区域
         /// </summary>

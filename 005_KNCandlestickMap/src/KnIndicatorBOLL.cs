@@ -5,11 +5,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using IxveZa;
 using DorriVik;
-using DorriVik.KnColor;
 using DorriVik.KnCandlestick;
 using KNMultiWindow;
 using ElteRio;
 using ElteRio.ChartApi;
+using ChartApi = ElteRio.ChartApi;
 using DorriVik.BravaTor;
 
 //BOLL
@@ -26,6 +26,7 @@ using DorriVik.BravaTor;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public class KnIndicatorBOLL : KnIndicator
     {
         /// <summary>
@@ -77,7 +78,7 @@ namespace KNCandlestickMap
         {
             if (iparams.Count() != 4)
             {
-                IxveZa.Write(IxveZaEnum.Error, "ema indicator params error:{0}", iparams);
+                IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
                 return;
             }
             int value = 0;
@@ -86,7 +87,7 @@ namespace KNCandlestickMap
                 (!int.TryParse(iparams[2].ToString(), out value)) ||
                 (!int.TryParse(iparams[3].ToString(), out value)) )
             {
-                IxveZa.Write(IxveZaEnum.Error, "ema indicator params not is int:{0},{1},{2}",iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
+                IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}",iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
                 return;
             }
             this.iParams = iparams;

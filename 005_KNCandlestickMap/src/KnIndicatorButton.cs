@@ -34,15 +34,15 @@ namespace KNCandlestickMap
             // Initial selection comes from the main layer's indicator list. FirstOrDefault gives
             // null when the config has no KN_LAYER_MAIN layer, and the .indicatorList access then
             // throws.
-            var indicatorTypeList = config.layerList.Where(e => e.layerNma == LayerMapType.KN_LAYER_MAIN).FirstOrDefault().indicatorList.Select(e=>e.indicatorType).ToList();
+            var indicatorTypeList = config.layerList.Where(e => e.layerNma == LayerMapType.KnMainlayer).FirstOrDefault().indicatorList.Select(e=>e.indicatorType).ToList();
 
             // The toolbar starts with the main chart active, so sub-chart buttons are refused
             // until buttonSelected reports another layer.
-            selectLayerType = LayerMapType.KN_LAYER_MAIN;
+            selectLayerType = LayerMapType.KnMainlayer;
 
             IndicatorButton main = new IndicatorButton();
             main.Text = "主图：";
-            main.indicatorType = IndicatorEnum.KN_CANDLESTICK;
+            main.indicatorType = IndicatorEnum.KnIndicatorCandlestick;
             main.Rect = new Rectangle(0, 0, 60, 20);
             // Buttons are keyed by Text, so each label must be unique; a duplicate makes
             // Dictionary.Add throw. Calling InitIButton twice also throws, because iButton is not
@@ -52,7 +52,7 @@ namespace KNCandlestickMap
             IndicatorButton ma = new IndicatorButton();
             ma.Text = "MA";
             ma.promptText = "组合移动平均线";
-            ma.indicatorType = IndicatorEnum.KN_MOVING_AVERAGE;
+            ma.indicatorType = IndicatorEnum.KnIndicatorMA;
             ma.IsMainLayer = true;
             if (indicatorTypeList.Contains(ma.indicatorType))
             { ma.Selected = true; }
@@ -64,7 +64,7 @@ namespace KNCandlestickMap
             IndicatorButton ema = new IndicatorButton();
             ema.Text = "EMA";
             ema.promptText = "指数加权移动平均线";
-            ema.indicatorType = IndicatorEnum.KN_EXPONENTIAL_MOVING_AVERAGE;
+            ema.indicatorType = IndicatorEnum.KnIndicatorEMA;
             ema.IsMainLayer = true;
             if (indicatorTypeList.Contains(ema.indicatorType))
             { ema.Selected = true; }
@@ -74,7 +74,7 @@ namespace KNCandlestickMap
             IndicatorButton boll = new IndicatorButton();
             boll.Text = "BOLL";
             boll.promptText = "布林通道";
-            boll.indicatorType = IndicatorEnum.KN_BOLLINGER_BANDS;
+            boll.indicatorType = IndicatorEnum.KnIndicatorBOLL;
             boll.IsMainLayer = true;
             if (indicatorTypeList.Contains(boll.indicatorType))
             { boll.Selected = true; }
@@ -84,7 +84,7 @@ namespace KNCandlestickMap
             IndicatorButton bbi = new IndicatorButton();
             bbi.Text = "BBI";
             bbi.promptText = "多空指数";
-            bbi.indicatorType = IndicatorEnum.KN_BULL_AND_BEAR_INDEX;
+            bbi.indicatorType = IndicatorEnum.KnIndicatorBBI;
             bbi.IsMainLayer = true;
             if (indicatorTypeList.Contains(bbi.indicatorType))
             { bbi.Selected = true; }
@@ -94,7 +94,7 @@ namespace KNCandlestickMap
             //副图
             IndicatorButton layer = new IndicatorButton();
             layer.Text = "副图：";
-            layer.indicatorType = IndicatorEnum.KN_CANDLESTICK;
+            layer.indicatorType = IndicatorEnum.KnIndicatorCandlestick;
             // The sub-chart group starts at a fixed X of 240, leaving a 20 px gap after BBI, which
             // ends at 220. Widening a main-chart button requires moving this.
             layer.Rect = new Rectangle(240, 0, 50, 20);
@@ -103,7 +103,7 @@ namespace KNCandlestickMap
             IndicatorButton vol = new IndicatorButton();
             vol.Text = "VOL";
             vol.promptText = "成交量";
-            vol.indicatorType = IndicatorEnum.KN_VOLUME;
+            vol.indicatorType = IndicatorEnum.KnIndicatorVOL;
             vol.IsMainLayer = false;
             vol.Rect = new Rectangle(layer.Rect.X + 50, 0, 40, 20);
             iButton.Add(vol.Text, vol);
@@ -112,7 +112,7 @@ namespace KNCandlestickMap
             IndicatorButton macd = new IndicatorButton();
             macd.Text = "MACD";
             macd.promptText = "平滑移动平均线";
-            macd.indicatorType = IndicatorEnum.KN_MOVING_AVERAGE_CONVERGENCE_DIVERGENCE;
+            macd.indicatorType = IndicatorEnum.KnIndicatorMACD;
             macd.IsMainLayer = false;
             // MACD is 50 wide, so KDJ starts at the MACD X plus 50.
             macd.Rect = new Rectangle(vol.Rect.X + 40, 0, 50, 20);
@@ -121,7 +121,7 @@ namespace KNCandlestickMap
             IndicatorButton kdj = new IndicatorButton();
             kdj.Text = "KDJ";
             kdj.promptText = "随机指标";
-            kdj.indicatorType = IndicatorEnum.KN_KDJ;
+            kdj.indicatorType = IndicatorEnum.KnIndicatorKDJ;
             kdj.IsMainLayer = false;
             kdj.Rect = new Rectangle(macd.Rect.X + 50, 0, 40, 20);
             iButton.Add(kdj.Text, kdj);
@@ -130,7 +130,7 @@ namespace KNCandlestickMap
             IndicatorButton rsi = new IndicatorButton();
             rsi.Text = "RSI";
             rsi.promptText = "相对强弱指标";
-            rsi.indicatorType = IndicatorEnum.KN_RELATIVE_STRENGTH_INDEX;
+            rsi.indicatorType = IndicatorEnum.KnIndicatorRSI;
             rsi.IsMainLayer = false;
             rsi.Rect = new Rectangle(kdj.Rect.X + 40, 0, 40, 20);
             iButton.Add(rsi.Text, rsi);
@@ -138,7 +138,7 @@ namespace KNCandlestickMap
             IndicatorButton bias = new IndicatorButton();
             bias.Text = "BIAS";
             bias.promptText = "乖离率";
-            bias.indicatorType = IndicatorEnum.KN_BIAS;
+            bias.indicatorType = IndicatorEnum.KnIndicatorBIAS;
             bias.IsMainLayer = false;
             bias.Rect = new Rectangle(rsi.Rect.X + 40, 0, 40, 20);
             iButton.Add(bias.Text, bias);
@@ -146,7 +146,7 @@ namespace KNCandlestickMap
             IndicatorButton obv = new IndicatorButton();
             obv.Text = "OBV";
             obv.promptText = "能量潮指标";
-            obv.indicatorType = IndicatorEnum.KN_ON_BALANCE_VOLUME;
+            obv.indicatorType = IndicatorEnum.KnIndicatorOBV;
             obv.IsMainLayer = false;
             obv.Rect = new Rectangle(bias.Rect.X + 40, 0, 40, 20);
             iButton.Add(obv.Text, obv);
@@ -154,7 +154,7 @@ namespace KNCandlestickMap
             IndicatorButton wr = new IndicatorButton();
             wr.Text = "WR";
             wr.promptText = "威廉指标";
-            wr.indicatorType = IndicatorEnum.KN_WILLIAMS_RATE;
+            wr.indicatorType = IndicatorEnum.KnIndicatorWR;
             wr.IsMainLayer = false;
             wr.Rect = new Rectangle(obv.Rect.X + 40, 0, 40, 20);
             iButton.Add(wr.Text, wr);
@@ -162,7 +162,7 @@ namespace KNCandlestickMap
             IndicatorButton dma = new IndicatorButton();
             dma.Text = "DMA";
             dma.promptText = "平均线差";
-            dma.indicatorType = IndicatorEnum.KN_DIFFERENT_OF_MOVING_AVERAGE;
+            dma.indicatorType = IndicatorEnum.KnIndicatorDMA;
             dma.IsMainLayer = false;
             dma.Rect = new Rectangle(wr.Rect.X + 40, 0, 40, 20);
             iButton.Add(dma.Text, dma);
@@ -170,7 +170,7 @@ namespace KNCandlestickMap
             IndicatorButton cci = new IndicatorButton();
             cci.Text = "CCI";
             cci.promptText = "顺势指标";
-            cci.indicatorType = IndicatorEnum.KN_COMMODITY_CHANNEL_INDEX;
+            cci.indicatorType = IndicatorEnum.KnIndicatorCCI;
             cci.IsMainLayer = false;
             cci.Rect = new Rectangle(dma.Rect.X + 40, 0, 40, 20);
             iButton.Add(cci.Text, cci);
@@ -178,7 +178,7 @@ namespace KNCandlestickMap
             IndicatorButton cr = new IndicatorButton();
             cr.Text = "CR";
             cr.promptText = "能量指标";
-            cr.indicatorType = IndicatorEnum.KN_CR;
+            cr.indicatorType = IndicatorEnum.KnIndicatorCR;
             cr.IsMainLayer = false;
             cr.Rect = new Rectangle(cci.Rect.X + 40, 0, 40, 20);
             iButton.Add(cr.Text, cr);
@@ -186,7 +186,7 @@ namespace KNCandlestickMap
             IndicatorButton psy = new IndicatorButton();
             psy.Text = "PSY";
             psy.promptText = "心里线指标";
-            psy.indicatorType = IndicatorEnum.KN_PSYCHOLOGICAL_LINE;
+            psy.indicatorType = IndicatorEnum.KnIndicatorPSY;
             psy.IsMainLayer = false;
             psy.Rect = new Rectangle(cr.Rect.X + 40, 0, 40, 20);
             iButton.Add(psy.Text, psy);
@@ -243,7 +243,7 @@ namespace KNCandlestickMap
             {
                 // The "主图：" and "副图：" labels both use KN_CANDLESTICK as a marker type, so clicking
                 // a label never toggles anything.
-                if (btn.indicatorType == IndicatorEnum.KN_CANDLESTICK)
+                if (btn.indicatorType == IndicatorEnum.KnIndicatorCandlestick)
                 {
                     return false;
                 }
@@ -252,7 +252,7 @@ namespace KNCandlestickMap
                 {
                     // A sub-chart indicator clicked while the main chart is the selected layer
                     // only shows a warning and leaves selection unchanged.
-                    if (selectLayerType == LayerMapType.KN_LAYER_MAIN)
+                    if (selectLayerType == LayerMapType.KnMainlayer)
                     {
                         // At most one warning box at a time; popup is cleared again in
                         // box_FormClosing, so repeated clicks while it is open do nothing.
@@ -336,7 +336,7 @@ namespace KNCandlestickMap
         public void buttonSelected(IndicatorEnum indicatorTyp,LayerMapType layerType)
         {
             selectLayerType = layerType;
-            if (layerType == LayerMapType.KN_LAYER_MAIN)
+            if (layerType == LayerMapType.KnMainlayer)
             {
                 // When the main layer is chosen, all sub-chart selections are cleared. The given
                 // main indicator is added to the selection, but other main selections are kept.
@@ -365,7 +365,7 @@ namespace KNCandlestickMap
                 }
                 // A candlestick type on a sub layer means the layer shows no sub indicator, so all
                 // sub-chart buttons are cleared.
-                if (tmpButton.indicatorType == IndicatorEnum.KN_CANDLESTICK)
+                if (tmpButton.indicatorType == IndicatorEnum.KnIndicatorCandlestick)
                 {
                     foreach (var tmp in iButton.Values)
                     {

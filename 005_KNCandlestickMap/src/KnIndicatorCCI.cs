@@ -1,6 +1,6 @@
+using DorriVik;
 using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
-using KNCandlestick;
 using ElteRio.ChartApi;
 using IxveZa;
 using System;
@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
 	/// <summary>
 	/// Draws one CCI line, registered under the key "CCI", over the candlestick area, and shows its
 	/// value in two text labels: a title and the CCI value.
@@ -54,7 +55,7 @@ namespace KNCandlestickMap
 			// Any count other than two is rejected, and the previous iParams stay in place.
 			if (iparams.Count() != 2)
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params error:{0}", iparams);
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
 				return;
 			}
 			int tp = 0;
@@ -62,7 +63,7 @@ namespace KNCandlestickMap
 			if (!Int32.TryParse(iparams[0].ToString(), out tp)
 				|| !Int32.TryParse(iparams[1].ToString(), out tp))
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params not is int:{0},{1}", iparams[0].ToString(), iparams[1].ToString());
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1}", iparams[0].ToString(), iparams[1].ToString());
 				return;
 			}
 			// The raw objects are stored unconverted. InitIndicator later casts them with (int),

@@ -1,6 +1,6 @@
+using DorriVik;
 using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
-using KNCandlestick;
 using ElteRio.ChartApi;
 using IxveZa;
 using System;
@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
 	/// <summary>
 	/// Draws the CR line plus three moving averages of it, keyed "CR1" to "CR4", and shows each
 	/// value as a coloured label under a title.
@@ -65,7 +66,7 @@ namespace KNCandlestickMap
 			// stay.
 			if (iparams.Count() != 5)
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params error:{0}", iparams);
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
 				return;
 			}
 			int tp = 0;
@@ -74,7 +75,7 @@ namespace KNCandlestickMap
 			if (!Int32.TryParse(iparams[0].ToString(), out tp)
 				|| !Int32.TryParse(iparams[1].ToString(), out tp))
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
 				return;
 			}
 			iParams = iparams;

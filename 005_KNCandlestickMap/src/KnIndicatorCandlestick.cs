@@ -73,7 +73,7 @@ namespace KNCandlestickMap
             // branches compare only day-of-month or month fields, not full dates.
             DateTime time = KnTimeHelper.StampToDateTime(frontTime);
             DateTime time1 = KnTimeHelper.StampToDateTime(afterTime);
-            if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MINUTE && this.period == 1)
+            if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MIN && this.period == 1)
             {
                 // For 1-minute candles only the candle's own minute decides the label: one every
                 // half hour.
@@ -82,7 +82,7 @@ namespace KNCandlestickMap
                     return true;
                 }
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MINUTE && this.period > 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MIN && this.period > 1)
             {
                 // Fires when the reference's day-of-month equals the day one or three days before
                 // the candle.
@@ -92,7 +92,7 @@ namespace KNCandlestickMap
                     return true;
                 }
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_WEEK && this.period == 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_WEEK && this.period == 1)
             {
                 // Fires when the day fourteen days back lies within two days of the reference's
                 // day-of-month.
@@ -102,7 +102,7 @@ namespace KNCandlestickMap
                     return true;
                 }
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_WEEK && this.period > 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_WEEK && this.period > 1)
             {
                 // Needs the day 44 days back to be in the reference's month within two days, and
                 // the candle's minute a multiple of 30.
@@ -115,7 +115,7 @@ namespace KNCandlestickMap
                     return true;
                 }
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MONTH)
             {
                 // Fires when the reference's month is two months before the candle's.
                 if (time.AddMonths(-2).Month == time1.Month)// 超过2个月
@@ -123,10 +123,10 @@ namespace KNCandlestickMap
                     return true;
                 }
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH_OF_QUARTER ||
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_SEMIANNUAL || //半年月
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_ANNUAL ||// 年
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH_OF_YEAR)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_QUARTER ||
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_QUARTER || //半年月
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_YEAR ||// 年
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_YEAR)
             {
                 // Fires when the reference is in the year before the candle's.
                 if (time.AddYears(-1).Year == time1.Year)// 超过1年
@@ -149,30 +149,30 @@ namespace KNCandlestickMap
             // The format follows the same period rules as TimeAxisUpdate. Unit/period pairs not
             // listed give an empty string.
             DateTime times = KnTimeHelper.StampToDateTime(time);
-            if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MINUTE && this.period == 1)
+            if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MIN && this.period == 1)
             {
                 return times.ToString("HH:mm");
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MINUTE && this.period > 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MIN && this.period > 1)
             {
                 return times.ToString("MM/dd");
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_WEEK && this.period == 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_WEEK && this.period == 1)
             {
                 return times.ToString("yyyy/MM/dd");
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_WEEK && this.period > 1)
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_WEEK && this.period > 1)
             {
                 return times.ToString("yyyy/MM/dd");
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH)// 超过2个月
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_MONTH)// 超过2个月
             {
                 return times.ToString("yyyy/MM");
             }
-            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH_OF_QUARTER ||
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_SEMIANNUAL || //半年月
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_ANNUAL ||// 年
-                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.PERIOD_MONTH_OF_YEAR)// 超过1年
+            else if (this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_QUARTER ||
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_QUARTER || //半年月
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_YEAR ||// 年
+                this.unit == DorriVik.KnCandlestick.KNPeriodUnit.KN_PERIOD_YEAR)// 超过1年
             {
                 return times.ToString("yyyy/MM");
             }
@@ -305,21 +305,21 @@ namespace KNCandlestickMap
                     // Equal open and close use the neutral style. Close above open uses the "Low"
                     // set and close below open uses the "Up" set, as the branches are written.
                     CompareResult result = KnFuncHelp.CompareDouble(dataSet.value.open, dataSet.value.close);
-                    if (result == CompareResult.Equal)//开=收
+                    if (result == CompareResult.EQUALITY)//开=收
                     {
                         linePen = style.CandlestickStyle.LinePen;
                         fillBrush = style.CandlestickStyle.RectangleBrush;
                         fillPen = style.CandlestickStyle.RectanglePen;
                         isDrawBrush = false;
                     }
-                    else if (result == CompareResult.Less)//开<收
+                    else if (result == CompareResult.LT)//开<收
                     {
                         linePen = style.CandlestickStyle.LineLowPen;
                         fillBrush = style.CandlestickStyle.RectangleLowBrush;
                         isDrawBrush = style.CandlestickStyle.RectangleLowSolid;
                         fillPen = style.CandlestickStyle.RectangleLowPen;
                     }
-                    else if (result == CompareResult.Greater)
+                    else if (result == CompareResult.GT)
                     {
                         linePen = style.CandlestickStyle.LineUpPen;
                         fillBrush = style.CandlestickStyle.RectangleUpBrush;

@@ -1,6 +1,6 @@
+using DorriVik;
 using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
-using KNCandlestick;
 using ElteRio.ChartApi;
 using IxveZa;
 using System;
@@ -10,6 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
 	/// <summary>
 	/// Draws the DDD and AMA lines from a single DMA indicator, keyed "DMA", and shows both values
 	/// next to a title label.
@@ -50,7 +51,7 @@ namespace KNCandlestickMap
 			// previous iParams stay.
 			if (iparams.Count() != 4)
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params error:{0}", iparams);
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
 				return;
 			}
 			int tp = 0;
@@ -60,7 +61,7 @@ namespace KNCandlestickMap
 				|| !Int32.TryParse(iparams[2].ToString(), out tp)
 				|| !Int32.TryParse(iparams[3].ToString(), out tp))
 			{
-				IxveZa.Write(IxveZaEnum.IXVEZA_ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
+				IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
 				return;
 			}
 			iParams = iparams;

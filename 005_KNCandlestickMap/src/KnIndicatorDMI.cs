@@ -11,6 +11,7 @@ using IxveZa;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// DMI indicator plug-in: draws PDI, MDI, ADX and ADXR as four lines from one native DMI series
     /// and shows their values under a title built from the two periods.

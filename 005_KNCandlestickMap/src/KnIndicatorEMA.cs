@@ -11,6 +11,7 @@ using IxveZa;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// EXPMA plug-in: four native moving-average series, one per period, each drawn as its own line
     /// with its own label.

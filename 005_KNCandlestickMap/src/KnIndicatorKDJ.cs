@@ -11,6 +11,7 @@ using IxveZa;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// KDJ plug-in: one native series with K, D and J, drawn as three lines with a label each.
     /// </summary>

@@ -1,11 +1,7 @@
 using DorriVik;
 using DorriVik.KnCandlestick;
-using DorriVik.KnDataStructure.Entity;
 using DorriVik.BravaTor;
-using KNCandlestickMap.BravaTor;
 using ElteRio.ChartApi;
-using ElteRio.ChartApi.KNStructure;
-using ElteRio.ChartApi.KNStructure.Graph;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

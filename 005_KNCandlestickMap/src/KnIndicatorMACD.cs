@@ -1,11 +1,7 @@
 using DorriVik;
 using DorriVik.KnCandlestick;
-using DorriVik.KnDataStructure.Entity;
 using DorriVik.BravaTor;
-using KNCandlestickMap.BravaTor;
 using ElteRio.ChartApi;
-using ElteRio.ChartApi.KNStructure;
-using ElteRio.ChartApi.KNStructure.Graph;
 using IxveZa;
 using System;
 using System.Collections.Generic;
@@ -15,6 +11,7 @@ using System.Runtime.InteropServices;
 
 namespace KNCandlestickMap
 {    /// <summary>
+    using IxveZa = global::IxveZa.IxveZa;
      /// MACD指标类
      /// </summary>
     public class KnIndicatorMACD : KnIndicator
@@ -89,7 +86,7 @@ namespace KNCandlestickMap
             // value and nothing else happens.
             if (iparams.Count() != 4)
             {
-                IxveZa.Write(IxveZaEnum.Error, "macd indicator params error:{0}", iparams);
+                IxveZa.Write(IxveZaEnum.ERROR, "macd indicator params error:{0}", iparams);
                 return;
             }
 
@@ -100,7 +97,7 @@ namespace KNCandlestickMap
             if (!int.TryParse(iparams[0].ToString(), out result) || !int.TryParse(iparams[1].ToString(), out result) || !int.TryParse(iparams[3].ToString(), out result)
                 || !int.TryParse(iparams[2].ToString(), out result))
             {
-                IxveZa.Write(IxveZaEnum.Error, "macd indicator params not is int:{0}", iparams[0].ToString());
+                IxveZa.Write(IxveZaEnum.ERROR, "macd indicator params not is int:{0}", iparams[0].ToString());
                 return;
             }
 

@@ -1,11 +1,7 @@
 using DorriVik;
 using DorriVik.KnCandlestick;
-using DorriVik.KnDataStructure.Entity;
 using DorriVik.BravaTor;
-using KNCandlestickMap.BravaTor;
 using ElteRio.ChartApi;
-using ElteRio.ChartApi.KNStructure;
-using ElteRio.ChartApi.KNStructure.Graph;
 using IxveZa;
 using System;
 using System.Collections.Generic;
@@ -15,6 +11,7 @@ using System.Runtime.InteropServices;
 
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// ON BALANCE VOLUME指标类
     /// </summary>
@@ -80,7 +77,7 @@ namespace KNCandlestickMap
             // was.
             if (iparams.Count() != 0)
             {
-                IxveZa.Write(IxveZaEnum.Error, "ema indicator params error:{0}", iparams);
+                IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
                 return;
             }
 

@@ -64,7 +64,7 @@ namespace KNCandlestickMap
             // iParams is kept unchanged.
             if (iparams.Count() != 3)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "ema indicator params error:{0}", iparams);
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
                 return;
             }
             int param1 = 0;
@@ -73,7 +73,7 @@ namespace KNCandlestickMap
             if (!int.TryParse(iparams[0].ToString(), out param1)
                 || !int.TryParse(iparams[1].ToString(), out param1))
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
                 return;
             }
             // The caller's array is kept as-is, so InitIndicator later casts its elements with

@@ -58,7 +58,7 @@ namespace KNCandlestickMap
             // parameters are kept.
             if (iparams.Count() != 3)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "ema indicator params error:{0}", iparams);
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
                 return;
             }
             int param1 = 0;
@@ -66,7 +66,7 @@ namespace KNCandlestickMap
             if (!int.TryParse(iparams[0].ToString(), out param1)
                 || !int.TryParse(iparams[1].ToString(), out param1))
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}", iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
                 return;
             }
             // Stored as given; InitIndicator later casts its elements with (int).

@@ -58,7 +58,7 @@ namespace KNCandlestickMap
             // Three values are required; otherwise it is logged and ignored.
             if (iparams.Count() != 3)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "volume indicator params error:{0}", iparams);
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "volume indicator params error:{0}", iparams);
                 return;
             }
             int param1 = 0;
@@ -66,7 +66,7 @@ namespace KNCandlestickMap
             // with (int).
             if (!int.TryParse(iparams[0].ToString(), out param1))
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.E_LOG_ERROR, "volume indicator params not is int:{0}", iparams[0].ToString());
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "volume indicator params not is int:{0}", iparams[0].ToString());
                 return;
             }
             iParams = iparams;

@@ -10,6 +10,7 @@ using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
 namespace KNCandlestickMap
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public class KnIndicatorWR : KnIndicator
     {
         private string[] textKey = new string[]{"WRtitle", "WR"};
@@ -48,7 +49,7 @@ namespace KNCandlestickMap
             // whole-number settings.
             if (iparams.Count() != 2)
             {
-                IxveZa.Write(IxveZaEnum.Error, "ema indicator params error:{0}", iparams);
+                IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params error:{0}", iparams);
                 return;
             }
             int iTemp = 0;
@@ -57,7 +58,7 @@ namespace KNCandlestickMap
             if (!int.TryParse(iparams[0].ToString(), out iTemp)
             || !int.TryParse(iparams[1].ToString(), out iTemp))
             {
-                IxveZa.Write(IxveZaEnum.Error, "ema indicator params not is int:{0},{1}", iparams[0].ToString(), iparams[1].ToString());
+                IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1}", iparams[0].ToString(), iparams[1].ToString());
                 return;
             }
             this.iParams = iparams;

@@ -36,13 +36,13 @@ namespace KNCandlestickMap
         /// <summary>
         /// These are the indicator types callers can pick from.
         /// </summary>
-        public List<DorriVik.KnCandlestick.IndicatorEnum> indicatorList = new List<DorriVik.KnCandlestick.IndicatorEnum> { DorriVik.KnCandlestick.IndicatorEnum.NMA, DorriVik.KnCandlestick.IndicatorEnum.EMA, DorriVik.KnCandlestick.IndicatorEnum.BIAS, DorriVik.KnCandlestick.IndicatorEnum.BBI, DorriVik.KnCandlestick.IndicatorEnum.BOLL, DorriVik.KnCandlestick.IndicatorEnum.TIME, DorriVik.KnCandlestick.IndicatorEnum.CCI, DorriVik.KnCandlestick.IndicatorEnum.CR, DorriVik.KnCandlestick.IndicatorEnum.DMA, DorriVik.KnCandlestick.IndicatorEnum.KDJ, DorriVik.KnCandlestick.IndicatorEnum.MACD, DorriVik.KnCandlestick.IndicatorEnum.PSY, DorriVik.KnCandlestick.IndicatorEnum.TRIX, DorriVik.KnCandlestick.IndicatorEnum.RSI, DorriVik.KnCandlestick.IndicatorEnum.VOLUME, DorriVik.KnCandlestick.IndicatorEnum.WR, DorriVik.KnCandlestick.IndicatorEnum.MA };
+        public List<DorriVik.KnCandlestick.IndicatorEnum> indicatorList = new List<DorriVik.KnCandlestick.IndicatorEnum> { DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorMA, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorEMA, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorBIAS, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorBBI, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorBOLL, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorCandlestick, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorCCI, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorCR, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorDMA, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorKDJ, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorMACD, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorOBV, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorPSY, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorRSI, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorVOL, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorWR, DorriVik.KnCandlestick.IndicatorEnum.KnIndicatorMA };
         /// <summary>
         /// The order matters. Index 0 is the main pane, and the default layout takes indices 0, 1
         /// and 2 for the main, volume and MACD panes. Reordering this list changes which pane type
         /// gets each default indicator.
         /// </summary>
-        public List<DorriVik.KnCandlestick.LayerMapType> layerMap = new List<DorriVik.KnCandlestick.LayerMapType> { DorriVik.KnCandlestick.LayerMapType.MainLayer, DorriVik.KnCandlestick.LayerMapType.AssistLayer1, DorriVik.KnCandlestick.LayerMapType.AssistLayer2, DorriVik.KnCandlestick.LayerMapType.AssistLayer3, DorriVik.KnCandlestick.LayerMapType.AssistLayer4, DorriVik.KnCandlestick.LayerMapType.AssistLayer5, DorriVik.KnCandlestick.LayerMapType.AssistLayer6, DorriVik.KnCandlestick.LayerMapType.AssistLayer7 };
+        public List<DorriVik.KnCandlestick.LayerMapType> layerMap = new List<DorriVik.KnCandlestick.LayerMapType> { DorriVik.KnCandlestick.LayerMapType.KnMainlayer, DorriVik.KnCandlestick.LayerMapType.KnLayerOne, DorriVik.KnCandlestick.LayerMapType.KnLayerTwo, DorriVik.KnCandlestick.LayerMapType.KnLayerThree, DorriVik.KnCandlestick.LayerMapType.KnLayerFour, DorriVik.KnCandlestick.LayerMapType.KnLayerFive, DorriVik.KnCandlestick.LayerMapType.KnLayerSix, DorriVik.KnCandlestick.LayerMapType.KnLayerSeven };
 
         /// <summary>
         /// The layer must already be in layerList and the indicator must be in defaultIndicator. If
@@ -191,7 +191,7 @@ namespace KNCandlestickMap
         {
             KnIndicatorConfig item1 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.NMA,
+                indicatorType = IndicatorEnum.KnIndicatorMA,
                 indicatorParms = new List<int> { 5, 10, 20, 40, 60, 1 },
                 minValue = new List<int> { 1, 1, 1, 1, 1 },
                 maxValue = new List<int> { 1000, 1000, 1000, 1000, 1000 },
@@ -201,7 +201,7 @@ namespace KNCandlestickMap
             this.defaultMainLayerIndicator.Add(item1);
             KnIndicatorConfig item2 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.EMA,
+                indicatorType = IndicatorEnum.KnIndicatorEMA,
                 indicatorParms = new List<int> { 5, 10, 20, 60, 1 },
                 minValue = new List<int> { 1, 1, 1, 1 },
                 maxValue = new List<int> { 1000, 1000, 1000, 1000 },
@@ -211,7 +211,7 @@ namespace KNCandlestickMap
             this.defaultMainLayerIndicator.Add(item2);
             KnIndicatorConfig item3 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.BOLL,
+                indicatorType = IndicatorEnum.KnIndicatorBOLL,
                 indicatorParms = new List<int> { 0x1a, 0x1a, 2, 1 },
                 minValue = new List<int> { 5, 1, 1 },
                 maxValue = new List<int> { 300, 100, 10 },
@@ -221,7 +221,7 @@ namespace KNCandlestickMap
             this.defaultMainLayerIndicator.Add(item3);
             KnIndicatorConfig item4 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.BBI,
+                indicatorType = IndicatorEnum.KnIndicatorBBI,
                 indicatorParms = new List<int> { 3, 6, 12, 0x18, 1 },
                 minValue = new List<int> { 5, 1, 1, 1 },
                 maxValue = new List<int> { 100, 100, 100, 100 },
@@ -231,7 +231,7 @@ namespace KNCandlestickMap
             this.defaultMainLayerIndicator.Add(item4);
             KnIndicatorConfig item5 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.VOLUME,
+                indicatorType = IndicatorEnum.KnIndicatorVOL,
                 indicatorParms = new List<int> { 5, 10, 4 },
                 minValue = new List<int> { 1, 1 },
                 maxValue = new List<int> { 0x3e8, 0x3e8 },
@@ -241,7 +241,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item5);
             KnIndicatorConfig item6 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.MACD,
+                indicatorType = IndicatorEnum.KnIndicatorMACD,
                 indicatorParms = new List<int> { 12, 0x1a, 9, 1 },
                 minValue = new List<int> { 1, 1, 1 },
                 maxValue = new List<int> { 40, 100, 60 },
@@ -251,7 +251,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item6);
             KnIndicatorConfig item7 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.KDJ,
+                indicatorType = IndicatorEnum.KnIndicatorKDJ,
                 indicatorParms = new List<int> { 9, 3, 3 },
                 minValue = new List<int> { 1, 1, 1 },
                 maxValue = new List<int> { 100, 40, 40 },
@@ -261,7 +261,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item7);
             KnIndicatorConfig item8 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.RSI,
+                indicatorType = IndicatorEnum.KnIndicatorRSI,
                 indicatorParms = new List<int> { 7, 14, 1 },
                 minValue = new List<int> { 2, 2 },
                 maxValue = new List<int> { 100, 100 },
@@ -271,7 +271,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item8);
             KnIndicatorConfig item9 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.BIAS,
+                indicatorType = IndicatorEnum.KnIndicatorBIAS,
                 indicatorParms = new List<int> { 6, 12, 0x18, 1 },
                 minValue = new List<int> { 1, 1, 1 },
                 maxValue = new List<int> { 100, 100, 100 },
@@ -283,12 +283,12 @@ namespace KNCandlestickMap
             // whatever KnIndicatorConfig initializes them to.
             KnIndicatorConfig item10 = new KnIndicatorConfig
             {
-                indicatorType = IndicatorEnum.PSY
+                indicatorType = IndicatorEnum.KnIndicatorOBV
             };
             this.defautAssisIndicator.Add(item10);
             KnIndicatorConfig item11 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.WR,
+                indicatorType = IndicatorEnum.KnIndicatorWR,
                 indicatorParms = new List<int> { 14, 1 },
                 minValue = new List<int> { 2 },
                 maxValue = new List<int> { 200 },
@@ -298,7 +298,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item11);
             KnIndicatorConfig item12 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.DMA,
+                indicatorType = IndicatorEnum.KnIndicatorDMA,
                 indicatorParms = new List<int> { 10, 50, 10, 1 },
                 minValue = new List<int> { 2, 10, 2 },
                 maxValue = new List<int> { 300, 300, 300 },
@@ -308,7 +308,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item12);
             KnIndicatorConfig item13 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.CCI,
+                indicatorType = IndicatorEnum.KnIndicatorCCI,
                 indicatorParms = new List<int> { 14, 1 },
                 minValue = new List<int> { 1 },
                 maxValue = new List<int> { 100 },
@@ -318,7 +318,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item13);
             KnIndicatorConfig item14 = new KnIndicatorConfig
             {
-                indicatorType = IndicatorEnum.CR,
+                indicatorType = IndicatorEnum.KnIndicatorCR,
                 indicatorParms = new List<int> { 0x1a, 5, 10, 20, 1 },
                 minValue = new List<int> { 5, 1, 1, 1 },
                 maxValue = new List<int> { 300, 100, 100, 100 },
@@ -328,7 +328,7 @@ namespace KNCandlestickMap
             this.defautAssisIndicator.Add(item14);
             KnIndicatorConfig item15 = new KnIndicatorConfig()
             {
-                indicatorType = IndicatorEnum.TRIX,
+                indicatorType = IndicatorEnum.KnIndicatorPSY,
                 indicatorParms = new List<int> { 12, 6, 1 },
                 minValue = new List<int> { 2, 2 },
                 maxValue = new List<int> { 100, 100 },
@@ -358,10 +358,10 @@ namespace KNCandlestickMap
                 // in DeaultayerRaito.
                 mainLayer.layerHeightRatio = 60.0;
                 KnIndicatorConfig timeIndicator = new KnIndicatorConfig();
-                timeIndicator.indicatorType = IndicatorEnum.TIME;
+                timeIndicator.indicatorType = IndicatorEnum.KnIndicatorCandlestick;
                 timeIndicator.subordinateLayer = mainLayer.layerNma;
                 KnIndicatorConfig nmaIndicator = new KnIndicatorConfig();
-                nmaIndicator.indicatorType = IndicatorEnum.NMA;
+                nmaIndicator.indicatorType = IndicatorEnum.KnIndicatorMA;
                 List<int> nmaParms = new List<int>();
                 // These are the same NMA values and names as the NMA template in
                 // InitDefaultIndicatorParam, but built as a separate instance. Editing one does
@@ -406,7 +406,7 @@ namespace KNCandlestickMap
                 volumeLayer.layerNma = this.layerMap[1];
                 volumeLayer.layerHeightRatio = 20.0;
                 KnIndicatorConfig volumeIndicator = new KnIndicatorConfig();
-                volumeIndicator.indicatorType = IndicatorEnum.VOLUME;
+                volumeIndicator.indicatorType = IndicatorEnum.KnIndicatorVOL;
                 List<int> volumeParms = new List<int>();
                 volumeParms.Add(5);
                 volumeParms.Add(10);
@@ -437,7 +437,7 @@ namespace KNCandlestickMap
                 macdLayer.layerNma = this.layerMap[2];
                 macdLayer.layerHeightRatio = 20.0;
                 KnIndicatorConfig macdIndicator = new KnIndicatorConfig();
-                macdIndicator.indicatorType = IndicatorEnum.MACD;
+                macdIndicator.indicatorType = IndicatorEnum.KnIndicatorMACD;
                 List<int> macdParms = new List<int>();
                 // These are SHORT=12, LONG=26 and M=9, with bounds up to 40, 100 and 60. The
                 // trailing 1 is CP and has no bound.
@@ -510,10 +510,10 @@ namespace KNCandlestickMap
                 mainLayer.layerNma = this.layerMap[0];
                 mainLayer.layerHeightRatio = 60.0;
                 KnIndicatorConfig timeIndicator = new KnIndicatorConfig();
-                timeIndicator.indicatorType = IndicatorEnum.TIME;
+                timeIndicator.indicatorType = IndicatorEnum.KnIndicatorCandlestick;
                 timeIndicator.subordinateLayer = mainLayer.layerNma;
                 KnIndicatorConfig nmaIndicator = new KnIndicatorConfig();
-                nmaIndicator.indicatorType = IndicatorEnum.NMA;
+                nmaIndicator.indicatorType = IndicatorEnum.KnIndicatorMA;
                 List<int> nmaParms = new List<int>();
                 nmaParms.Add(5);
                 nmaParms.Add(10);
@@ -555,7 +555,7 @@ namespace KNCandlestickMap
                 volumeLayer.layerNma = this.layerMap[1];
                 volumeLayer.layerHeightRatio = 20.0;
                 KnIndicatorConfig volumeIndicator = new KnIndicatorConfig();
-                volumeIndicator.indicatorType = IndicatorEnum.VOLUME;
+                volumeIndicator.indicatorType = IndicatorEnum.KnIndicatorVOL;
                 List<int> volumeParms = new List<int>();
                 volumeParms.Add(5);
                 volumeParms.Add(10);
@@ -584,7 +584,7 @@ namespace KNCandlestickMap
                 macdLayer.layerNma = this.layerMap[2];
                 macdLayer.layerHeightRatio = 20.0;
                 KnIndicatorConfig macdIndicator = new KnIndicatorConfig();
-                macdIndicator.indicatorType = IndicatorEnum.MACD;
+                macdIndicator.indicatorType = IndicatorEnum.KnIndicatorMACD;
                 List<int> macdParms = new List<int>();
                 macdParms.Add(12);
                 macdParms.Add(26);

@@ -5,7 +5,6 @@ using TorriBex.KnFrameForm;
 using DorriVik;
 using DorriVik.KnCandlestick;
 using System.Drawing;
-using TorriBex.KnDataGridView;
 using System.Windows.Forms;
 using DorriVik.BravaTor;
 using System.ComponentModel;

@@ -1,19 +1,14 @@
 using System;
 using DorriVik;
-using DorriVik.Log;
 using System.ComponentModel;
 using System.Windows.Forms;
 using KNCandlestickMap.LineTools;
 using DorriVik.BravaTor;
-using TorriBex.KnComboBox;
 using TorriBex.KnButton;
 using TorriBex.KnUserTextBox;
 using System.Drawing;
-using TorriBex.KnUserEnumButton;
 using TorriBex.KnFrameForm;
 using TorriBex.KnUserCheckBox;
-using DorriVik.KnGlobal;
-using ElteRio.HQData;
 
 namespace KNCandlestickMap
 {

@@ -29,82 +29,82 @@ namespace KNCandlestickMap
             int lineCount = 0;
             switch (indicatorType)
             {
-                case IndicatorEnum.MA:
+                case IndicatorEnum.KnIndicatorMA:
                     item = new KnIndicatorMA(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3], parm[4], parm[5]);
                     // lineCount is how many colour slots this indicator uses. It must match the
                     // table in DistributionColor, or the colour offsets drift.
                     lineCount = 5;
                     break;
-                case IndicatorEnum.EMA:
+                case IndicatorEnum.KnIndicatorEMA:
                     item = new KnIndicatorEMA(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3], parm[4]);
                     lineCount = 4;
                     break;
-                case IndicatorEnum.BIAS:
+                case IndicatorEnum.KnIndicatorBIAS:
                     item = new KnIndciatorBIAS(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3]);
                     lineCount = 3;
                     break;
-                case IndicatorEnum.BBI:
+                case IndicatorEnum.KnIndicatorBBI:
                     item = new KnIndicatorBBI(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3], parm[4]);
                     lineCount = 1;
                     break;
-                case IndicatorEnum.BOLL:
+                case IndicatorEnum.KnIndicatorBOLL:
                     item = new KnIndicatorBOLL(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3]);
                     lineCount = 3;
                     break;
-                case IndicatorEnum.Candlestick:
+                case IndicatorEnum.KnIndicatorCandlestick:
                     // lineCount stays 0, so the candlestick series uses no colour slot.
                     item = new KnIndicatorCandlestick(new KnIndicatorManager(), textManagement);
                     break;
-                case IndicatorEnum.CCI:
+                case IndicatorEnum.KnIndicatorCCI:
                     item = new KnIndicatorCCI(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1]);
                     lineCount = 1;
                     break;
-                case IndicatorEnum.CR:
+                case IndicatorEnum.KnIndicatorCR:
                     item = new KnIndicatorCR(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3], parm[4]);
                     lineCount = 4;
                     break;
-                case IndicatorEnum.DMA:
+                case IndicatorEnum.KnIndicatorDMA:
                     item = new KnIndicatorDMA(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3]);
                     lineCount = 2;
                     break;
-                case IndicatorEnum.KDJ:
+                case IndicatorEnum.KnIndicatorKDJ:
                     item = new KnIndicatorKDJ(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2]);
                     lineCount = 3;
                     break;
-                case IndicatorEnum.MACD:
+                case IndicatorEnum.KnIndicatorMACD:
                     item = new KnIndicatorMACD(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2], parm[3]);
                     lineCount = 2;
                     break;
-                case IndicatorEnum.OBV:
+                case IndicatorEnum.KnIndicatorOBV:
                     item = new KnIndicatorOBV(new KnIndicatorManager(), textManagement);
                     lineCount = 1;
                     break;
-                case IndicatorEnum.PSY:
+                case IndicatorEnum.KnIndicatorPSY:
                     item = new KnIndicatorPSY(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2]);
                     lineCount = 2;
                     break;
-                case IndicatorEnum.RSI:
+                case IndicatorEnum.KnIndicatorRSI:
                     item = new KnIndicatorRSI(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2]);
                     lineCount = 2;
                     break;
-                case IndicatorEnum.Volume:
+                case IndicatorEnum.KnIndicatorVOL:
                     item = new KnIndicatorVolume(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1], parm[2]);
                     lineCount = 2;
                     break;
-                case IndicatorEnum.WR:
+                case IndicatorEnum.KnIndicatorWR:
                     item = new KnIndicatorWR(new KnIndicatorManager(), textManagement);
                     item.SetIndicatorParam(parm[0], parm[1]);
                     lineCount = 1;
@@ -139,52 +139,52 @@ namespace KNCandlestickMap
             int lineCount = 0;
             switch (indicatorType)
             {
-                case IndicatorEnum.MA:
+                case IndicatorEnum.KnIndicatorMA:
                     lineCount = 5;
                     break;
-                case IndicatorEnum.EMA:
+                case IndicatorEnum.KnIndicatorEMA:
                     lineCount = 4;
                     break;
-                case IndicatorEnum.BIAS:
+                case IndicatorEnum.KnIndicatorBIAS:
                     lineCount = 3;
                     break;
-                case IndicatorEnum.BBI:
+                case IndicatorEnum.KnIndicatorBBI:
                     lineCount = 1;
                     break;
-                case IndicatorEnum.BOLL:
+                case IndicatorEnum.KnIndicatorBOLL:
                     lineCount = 3;
                     break;
-                case IndicatorEnum.Candlestick:
+                case IndicatorEnum.KnIndicatorCandlestick:
                     lineCount = 0;
                     break;
-                case IndicatorEnum.CCI:
+                case IndicatorEnum.KnIndicatorCCI:
                     lineCount = 1;
                     break;
-                case IndicatorEnum.CR:
+                case IndicatorEnum.KnIndicatorCR:
                     lineCount = 4;
                     break;
-                case IndicatorEnum.DMA:
+                case IndicatorEnum.KnIndicatorDMA:
                     lineCount = 2;
                     break;
-                case IndicatorEnum.KDJ:
+                case IndicatorEnum.KnIndicatorKDJ:
                     lineCount = 3;
                     break;
-                case IndicatorEnum.MACD:
+                case IndicatorEnum.KnIndicatorMACD:
                     lineCount = 2;
                     break;
-                case IndicatorEnum.OBV:
+                case IndicatorEnum.KnIndicatorOBV:
                     lineCount = 1;
                     break;
-                case IndicatorEnum.PSY:
+                case IndicatorEnum.KnIndicatorPSY:
                     lineCount = 2;
                     break;
-                case IndicatorEnum.RSI:
+                case IndicatorEnum.KnIndicatorRSI:
                     lineCount = 2;
                     break;
-                case IndicatorEnum.Volume:
+                case IndicatorEnum.KnIndicatorVOL:
                     lineCount = 2;
                     break;
-                case IndicatorEnum.WR:
+                case IndicatorEnum.KnIndicatorWR:
                     lineCount = 1;
                     break;
                 default:

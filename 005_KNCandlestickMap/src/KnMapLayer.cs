@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
-using ElteRio.WINAPI;
 using ElteRio.ChartApi;
 using System.Drawing;
 
@@ -270,7 +269,7 @@ namespace KNCandlestickMap
             // Candle lookups convert the screen X into a layer-relative X. Methods that index the
             // candlestick entry directly expect the layer to hold the candlestick indicator; the
             // ones below that check for it return 0 or null instead.
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetCandlestickData(point.X - rectangle.X);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetCandlestickData(point.X - rectangle.X);
         }
 
 
@@ -282,22 +281,22 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public Object GetCandlestickDataIndexByUpdateTime(Int64 updateTime,ref int index)
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].KNIndicatorGetCandlestickIndexByUpdateTime(updateTime,ref index);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].KNIndicatorGetCandlestickIndexByUpdateTime(updateTime,ref index);
         }
 
         public object GetCandlestickDataByIndex(int dataIndex)
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetCandlestickDataByIndex(dataIndex);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetCandlestickDataByIndex(dataIndex);
         }
 
         public Point GetMousePoint(Point point, int barsize, int flag)
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetPoint(point, rectangle, barsize, flag);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetPoint(point, rectangle, barsize, flag);
         }
 
         public Point GetLastCandlestickPoint()
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetLastCandlestickPoint(GetRelativeRectangle(RectangleFlag.Relative));
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetLastCandlestickPoint(GetRelativeRectangle(RectangleFlag.Relative));
         }
 
         /// <summary>
@@ -308,7 +307,7 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public Point GetMousePointData(Point point, int barsize)
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetPointData(point, rectangle, barsize);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetPointData(point, rectangle, barsize);
         }
 
         /// <summary>
@@ -352,9 +351,9 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public long GetXaxisValue(Point point)
         {
-            if (indicatorList.Keys.Contains(IndicatorEnum.IndicatorEnumCandlestick))
+            if (indicatorList.Keys.Contains(IndicatorEnum.KnIndicatorCandlestick))
             {
-                return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetXaxisValue(new Point(point.X - rectangle.X, point.Y));
+                return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetXaxisValue(new Point(point.X - rectangle.X, point.Y));
             }
             //如果没有k线无法计算x坐标指
             return 0;
@@ -366,9 +365,9 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public object GetFirstCandlestick()
         {
-            if (indicatorList.Keys.Contains(IndicatorEnum.IndicatorEnumCandlestick))
+            if (indicatorList.Keys.Contains(IndicatorEnum.KnIndicatorCandlestick))
             {
-                return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetFirstCandlestickData(rectangle);
+                return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetFirstCandlestickData(rectangle);
             }
             return null;
         }
@@ -379,9 +378,9 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public object GetLastCandlestick()
         {
-            if (indicatorList.Keys.Contains(IndicatorEnum.IndicatorEnumCandlestick))
+            if (indicatorList.Keys.Contains(IndicatorEnum.KnIndicatorCandlestick))
             {
-                return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetLastCandlestickData(rectangle);
+                return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetLastCandlestickData(rectangle);
             }
             return null;
         }
@@ -437,7 +436,7 @@ namespace KNCandlestickMap
 
         public int GetDataIndex(Point point)
         {
-            return indicatorList[IndicatorEnum.IndicatorEnumCandlestick].GetDataIndex(point);
+            return indicatorList[IndicatorEnum.KnIndicatorCandlestick].GetDataIndex(point);
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace KNCandlestickMap
 
             // Instrument, data field and rectangle must all be set before drawing; instrument and
             // dataFild have no default and are dereferenced here.
-            if (instrument.fieldType == KNInstrumentFieldType.Instrument_Field_Zhu)
+            if (instrument.fieldType == KNInstrumentFieldType.Dominant)
             {
                 str = string.Format("{0}({1})", instrument.szProductName + "主", instrument.szInstrumentID);
             }

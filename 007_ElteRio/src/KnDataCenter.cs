@@ -13,6 +13,7 @@ using KnVersion;
 
 namespace ElteRio
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 全局数据中心，存储所有全局数据
     /// 保存共享数据和共享方法
@@ -613,7 +614,7 @@ namespace ElteRio
                     // missing key as no position.
                     if (position.tdPosition + position.ydPosition == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnDataCenter] 删除持仓记录 合约：{0} 持仓方向：{1} 投保：{2}", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnDataCenter] 删除持仓记录 合约：{0} 持仓方向：{1} 投保：{2}", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
                         KnEnumReflection.ReflectionHedgeFlag(position.hedgeFlag));
                         PositionField.Remove(key);
                     }
@@ -625,7 +626,7 @@ namespace ElteRio
                         int newpo = position.ydPosition + position.tdPosition;
                         if (oldpo != newpo)
                         {
-                            IxveZa.Write(IxveZaEnum.DEBUG, "[KnDataCenter] 持仓手数变化 合约：{0} 持仓方向：{1} 投保：{2} 之前持仓：{3} 改变之后持仓：{4}", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
+                            IxveZa.Write(IxveZaEnum.Trace, "[KnDataCenter] 持仓手数变化 合约：{0} 持仓方向：{1} 投保：{2} 之前持仓：{3} 改变之后持仓：{4}", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
                             KnEnumReflection.ReflectionHedgeFlag(position.hedgeFlag), oldpo, newpo);
                         }
                         PositionField[key] = position;
@@ -637,7 +638,7 @@ namespace ElteRio
                     // ever kept.
                     if (position.tdPosition + position.ydPosition != 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnDataCenter] 新增持仓记录 合约:{0} 持仓方向：{1} 投保：{2} 持仓:{3} ", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnDataCenter] 新增持仓记录 合约:{0} 持仓方向：{1} 投保：{2} 持仓:{3} ", position.instrumentID, KnEnumReflection.ReflectionSide(position.side),
                             KnEnumReflection.ReflectionHedgeFlag(position.hedgeFlag), position.tdPosition + position.ydPosition);
                         PositionField.Add(key, position);
                     }
@@ -739,12 +740,12 @@ namespace ElteRio
         {
             // Only Speculation positions are searched, Buy before Sell. If both exist, the Buy
             // record is returned.
-            string KeyBuy = accountID + instrumentID + KNTSide.Buy.ToString() + KNTHedgeFlag.Speculation.ToString();
+            string KeyBuy = accountID + instrumentID + KNTSide.Bull.ToString() + KNTHedgeFlag.Speculation.ToString();
             if (GetPositionField(KeyBuy, ref position))
             {
                 return true;
             }
-            string KeySell = accountID + instrumentID + KNTSide.Sell.ToString() + KNTHedgeFlag.Speculation.ToString();
+            string KeySell = accountID + instrumentID + KNTSide.Bear.ToString() + KNTHedgeFlag.Speculation.ToString();
             if (GetPositionField(KeySell, ref position))
             {
                 return true;
@@ -777,7 +778,7 @@ namespace ElteRio
             }
             // With no side given, Buy is tried first, and Sell is tried only when Buy reports
             // false.
-            if (GetPositionByHedge(accountID, instrumentID, KNTSide.Buy, bHedge, hedge, ref position))
+            if (GetPositionByHedge(accountID, instrumentID, KNTSide.Bull, bHedge, hedge, ref position))
             {
                 if ((position.tdPosition + position.ydPosition) == 0)
                 {
@@ -785,7 +786,7 @@ namespace ElteRio
                 }
                 return true;
             }
-            if (GetPositionByHedge(accountID, instrumentID, KNTSide.Sell, bHedge, hedge, ref position))
+            if (GetPositionByHedge(accountID, instrumentID, KNTSide.Bear, bHedge, hedge, ref position))
             {
                 if ((position.tdPosition + position.ydPosition) == 0)
                 {
@@ -890,7 +891,7 @@ namespace ElteRio
                     ExchangeStatusField.Add(key, exchangeStatus);
                 }
             }
-            IxveZa.Write(IxveZaEnum.WARN, "设置交易所状态 交易所：{0} 品种：{1} 合约：{2} 状态：{3}", exchangeStatus.exchangeID, exchangeStatus.productID, exchangeStatus.instrumentID, exchangeStatus.instrumentStatus);
+            IxveZa.Write(IxveZaEnum.WARNING, "设置交易所状态 交易所：{0} 品种：{1} 合约：{2} 状态：{3}", exchangeStatus.exchangeID, exchangeStatus.productID, exchangeStatus.instrumentID, exchangeStatus.instrumentStatus);
         }
         public static bool GetExchangeStatusByInstrument(string instrumentID)
         {
@@ -931,7 +932,7 @@ namespace ElteRio
             if (exchangeStatus.instrumentStatus != 50)
             {
                 status = false;
-                IxveZa.Write(IxveZaEnum.WARN, "交易所状态异常 交易所：{0} 品种：{1} 状态：{2}", exchangeStatus.exchangeID, exchangeStatus.productID, exchangeStatus.instrumentStatus);
+                IxveZa.Write(IxveZaEnum.WARNING, "交易所状态异常 交易所：{0} 品种：{1} 状态：{2}", exchangeStatus.exchangeID, exchangeStatus.productID, exchangeStatus.instrumentStatus);
             }
             return status;
         }
@@ -2100,7 +2101,7 @@ namespace ElteRio
             bool IsInstrumentVisible = false;
             bool IsCancelVisible = false;
             double price = 0;
-            KNTOffset offset = KNTOffset.Buy;
+            KNTOffset offset = KNTOffset.Open;
 
             KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT, instrumentID, IsInstrumentVisible, IsMarketVisible,
                                     false, IsCancelVisible, offset, direction, KNTHedgeFlag.Speculation, price, "Market");
@@ -2315,7 +2316,7 @@ namespace ElteRio
             // must have run first, since jsonResult is dereferenced on the other branches.
             if (TradeConnectAdress == string.Empty)
             {
-                IxveZa.Write(IxveZaEnum.WARN, "[KnDataCenter] UpdateJsonHost TradeConnectAdress为空");
+                IxveZa.Write(IxveZaEnum.WARNING, "[KnDataCenter] UpdateJsonHost TradeConnectAdress为空");
             }
             else if (jsonResult.configServer.ContainsKey(TradeConnectAdress))
             {

@@ -25,6 +25,8 @@ namespace ElteRio
         Continuous = 1,
         Dominant = 2,
         Combination = 3,
+        Stock = 4,
+        Option = 5,
     }
 
     /// <summary>
@@ -79,6 +81,12 @@ namespace ElteRio
         ADAPTERRISKCONDITIONTIP,
         ADAPTERMULTIVIEW,
         ADAPTERMULTIVIEWTOOLS,
+        /// <summary>
+        /// Targets named by the intraday chart (KNTickMap); nothing registers them yet, so
+        /// messages to them are dropped.
+        /// </summary>
+        KnEventBus,
+        EventTickMark,
     }
 
     public enum KnDataMessage : int

@@ -8,6 +8,7 @@ using IxveZa;
 
 namespace ElteRio
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Ms封装类，主要提供DLL导入，数据结构封装、以及错误处理
     /// </summary>
@@ -306,7 +307,7 @@ namespace ElteRio
         public static int KNConnectionMD()
         {
             KNDtSrvApiConnect(KNApiMarketHandle);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "连接行情服务器！");
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "连接行情服务器！");
 
             return 0;
         }
@@ -315,7 +316,7 @@ namespace ElteRio
         {
             // 增加服务到handle
             KNDtSrvApiAddHost(KNApiMarketHandle, addr, port);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "添加行情服务器到MsApi，参数：地址：{0},端口：{1}", addr.TrimEnd('\0'), port);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "添加行情服务器到MsApi，参数：地址：{0},端口：{1}", addr.TrimEnd('\0'), port);
 
         }
 
@@ -325,7 +326,7 @@ namespace ElteRio
             // The log and return value read the shared requestID field rather than the value
             // passed to the query, so another request issued in between can make them differ from
             // the ID actually sent.
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询交易所，请求ID：{0}", requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询交易所，请求ID：{0}", requestID);
             return requestID;
         }
 
@@ -339,9 +340,9 @@ namespace ElteRio
             // The instrument query is issued twice, once with product class 1 and once with class
             // 3, so one call covers both kinds of instrument for the product.
             KNDtSrvApiQryInstrument(KNApiMarketHandle, exchangeID, productID, 1, requestID);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询合约，参数：交易所ID：{0}, 品种ID：{1}，品种类型：{2} 请求ID：{3}", exchangeID, productID, 1, requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询合约，参数：交易所ID：{0}, 品种ID：{1}，品种类型：{2} 请求ID：{3}", exchangeID, productID, 1, requestID);
             KNDtSrvApiQryInstrument(KNApiMarketHandle, exchangeID, productID, 3, requestID);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询合约，参数：交易所ID：{0}, 品种ID：{1}，品种类型：{2} 请求ID：{3}", exchangeID, productID, 3, requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询合约，参数：交易所ID：{0}, 品种ID：{1}，品种类型：{2} 请求ID：{3}", exchangeID, productID, 3, requestID);
             return requestID;
         }
 
@@ -361,7 +362,7 @@ namespace ElteRio
 
             bool isAdjust = ret != instrumentId;
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "订阅行情，参数：合约ID：{0}，主力合约：{1},请求ID：{2}", ret, isAdjust ? "是" : "否", requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "订阅行情，参数：合约ID：{0}，主力合约：{1},请求ID：{2}", ret, isAdjust ? "是" : "否", requestID);
         }
 
 
@@ -379,7 +380,7 @@ namespace ElteRio
 
             bool isAdjust = ret != instrumentId;
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "退订行情，参数：合约ID：{0}，主力合约：{1},请求ID：{2}", ret, isAdjust ? "是" : "否", requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "退订行情，参数：合约ID：{0}，主力合约：{1},请求ID：{2}", ret, isAdjust ? "是" : "否", requestID);
 
         }
 
@@ -389,7 +390,7 @@ namespace ElteRio
         {
             int requestID = ReqeustID;
             KNDtSrvApiQryProduct(KNApiMarketHandle, exchangeID, requestID);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询品种，参数：交易所ID：{0}，请求ID：{1}", exchangeID, requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询品种，参数：交易所ID：{0}，请求ID：{1}", exchangeID, requestID);
             return requestID;
         }
 
@@ -409,7 +410,7 @@ namespace ElteRio
         public static int KNConnectionLogin(string addr, int port)
         {
             KNLgSrvApiConnect(KNApiLoginHandle, addr, port);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "连接登陆服务器，参数：地址：{0},端口：{1}", addr, port);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "连接登陆服务器，参数：地址：{0},端口：{1}", addr, port);
 
             return 0;
         }
@@ -432,7 +433,7 @@ namespace ElteRio
 
             Marshal.FreeHGlobal(priceInfoPtr);
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询盘口成交明细，参数：合约ID：{0}，请求ID：{1}", instrumentID, reqID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询盘口成交明细，参数：合约ID：{0}，请求ID：{1}", instrumentID, reqID);
             return reqID;
         }
 
@@ -458,7 +459,7 @@ namespace ElteRio
             Marshal.FreeHGlobal(priceInfoPtr);
 
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询历史分时数据，参数：合约ID：{0},开始时间：{1},结束时间：{2}，请求ID：{3}", field.InstrumentID, KnTimeHelper.StampToDateTime(startTime), KnTimeHelper.StampToDateTime(endTime), requestId);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询历史分时数据，参数：合约ID：{0},开始时间：{1},结束时间：{2}，请求ID：{3}", field.InstrumentID, KnTimeHelper.StampToDateTime(startTime), KnTimeHelper.StampToDateTime(endTime), requestId);
             return requestId;
         }
 
@@ -492,7 +493,7 @@ namespace ElteRio
             KNDtSrvApiSubCandlestickData(KNApiMarketHandle, requestDataPtr, requestID);
             Marshal.FreeHGlobal(requestDataPtr);
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "订阅蜡烛数据，参数：合约ID：{0},单位：{1}，请求ID：{2}", adjustInstrumentID, unit, requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "订阅蜡烛数据，参数：合约ID：{0},单位：{1}，请求ID：{2}", adjustInstrumentID, unit, requestID);
             return requestID;
         }
 
@@ -522,7 +523,7 @@ namespace ElteRio
             KNDtSrvApiUnsubCandlestickData(KNApiMarketHandle, requestDataPtr, requestID);
             Marshal.FreeHGlobal(requestDataPtr);
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "退订蜡烛数据，参数：合约ID：{0},单位：{1}，请求ID：{2}", instruemntION, unit, requestID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "退订蜡烛数据，参数：合约ID：{0},单位：{1}，请求ID：{2}", instruemntION, unit, requestID);
             return requestID;
         }
 
@@ -574,7 +575,7 @@ namespace ElteRio
 
 
             // The log shows the flagged type, not the caller's original value.
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "查询蜡烛数据，参数：合约ID：{0},单位：{1},查询类型：{2},数量：{3},开始时间：{4},结束时间：{5}，请求ID：{6}", reqField.instrumentId, KnEnumReflection.ReflectionUnit(0, (KnCandlestick.KNPeriodUnit)unit), KnEnumReflection.ReflectionQryType(type), count, KnTimeHelper.StampToDateTime(startTime), KnTimeHelper.StampToDateTime(endTime), requestId);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "查询蜡烛数据，参数：合约ID：{0},单位：{1},查询类型：{2},数量：{3},开始时间：{4},结束时间：{5}，请求ID：{6}", reqField.instrumentId, KnEnumReflection.ReflectionUnit(0, (DorriVik.KnCandlestick.KNPeriodUnit)unit), KnEnumReflection.ReflectionQryType(type), count, KnTimeHelper.StampToDateTime(startTime), KnTimeHelper.StampToDateTime(endTime), requestId);
             return requestId;
         }
 
@@ -608,7 +609,7 @@ namespace ElteRio
             KNDtSrvApiSubMarketDepth(KNApiMarketHandle, instrument.szExchangeID, exInstrumentID, requestId, levels, level1);
 
 
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "订阅深度行情信息，参数：合约ID：{0},深度层级：{1},一档推送：{2}，请求ID：{3}", exInstrumentID, levels, level1, requestId);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "订阅深度行情信息，参数：合约ID：{0},深度层级：{1},一档推送：{2}，请求ID：{3}", exInstrumentID, levels, level1, requestId);
             return requestId;
         }
 
@@ -627,7 +628,7 @@ namespace ElteRio
             ISM.KnInstrumentSubcriptionManager.UnSubcription (instrumentID,ISM.SubcriptionType.MarketData);
         }
 
-        private static int KNReqUnSubMarketDepthImpl(string instrumentID, string exchangeId)
+        internal static int KNReqUnSubMarketDepthImpl(string instrumentID, string exchangeId)
         {
             if (instrumentID == string.Empty) return -1;
             string exInstrumentID = AdjustInstrumentId(instrumentID);
@@ -642,7 +643,7 @@ namespace ElteRio
             // record's.
             int requestId = ReqeustID;
             KNDtSrvApiUnsubMarketDepth(KNApiMarketHandle, exchangeId, exInstrumentID);
-            IxveZa.Write(IxveZaEnum.Info, KnFuncHelp.GetLogPrefix("MsApi") + "退订深度行情信息，参数：合约ID：{0}", exInstrumentID);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("MsApi") + "退订深度行情信息，参数：合约ID：{0}", exInstrumentID);
             return requestId;
         }
 

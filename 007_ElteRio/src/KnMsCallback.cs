@@ -8,6 +8,7 @@ using IxveZa;
 
 namespace ElteRio
 {
+    using IxveZa = global::IxveZa.IxveZa;
   public static class KnMsCallback
   {
     public static Thread tSyncData = null;   
@@ -63,8 +64,8 @@ namespace ElteRio
       {
         // Subscriptions are dropped before the status flag changes and before listeners hear of
         // the disconnect, so a listener that reacts by resubscribing starts from an empty set.
-        ElteRio.ISM.SubcriptionClass.SetUnsubAll();
-        ElteRio.ISM.SubcriptionClass.ClearCandlestickSubcription();
+        ElteRio.ISM.KnInstrumentSubcriptionManager.SetUnsubAll();
+        ElteRio.ISM.KnInstrumentSubcriptionManager.ClearCandlestickSubcription();
         KnDataCenter.MarketConnectStatus = false;
         KnReceiveData.PushMarketDisconnected();
       }
@@ -553,13 +554,13 @@ namespace ElteRio
       // Records with an empty or null ID are dropped with a warning and never reach the batch.
       if (instrument.szInstrumentID == "")
       {
-        IxveZa.Write(IxveZaEnum.WARN, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约ID为空！");
+        IxveZa.Write(IxveZaEnum.WARNING, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约ID为空！");
         return;
       }
 
       if (instrument.szInstrumentID == null)
       {
-        IxveZa.Write(IxveZaEnum.WARN, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约ID为null！");
+        IxveZa.Write(IxveZaEnum.WARNING, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约ID为null！");
         return;
       }
       KNDtSrvProductField productField = new KNDtSrvProductField();
@@ -569,7 +570,7 @@ namespace ElteRio
       bool result = KnDataCenter.GetProductInfo(instrument.szExchangeID + instrument.szProductID, ref productField);
       if (!result)
       {
-        IxveZa.Write(IxveZaEnum.WARN, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约未找到对应品种！");
+        IxveZa.Write(IxveZaEnum.WARNING, KnFuncHelp.GetLogPrefix("MsApi") + "合约查询响应时合约未找到对应品种！");
         return;
       }
       KNInstrumentField field = new KNInstrumentField();
@@ -630,7 +631,7 @@ namespace ElteRio
         syncData.Add(data);
       }
 
-      IxveZa.Write(IxveZaEnum.DEBUG, KnFuncHelp.GetLogPrefix("MsApi") + "实时行情推送 ,instrument:{0}, exchangeID:{1}, updateTime:{2}, lastPrice:{3}, preSettlemet:{4}, preClose:{5}, preOpen:{6}, openPrice:{7}, settlementPrice:{8}, highest:{9}, lowest:{10}, average:{11}, volume:{12}, open:{13}, upper:{14}, lower:{15}, bidVolume:{16}, bidPrice:{17}, askVolume:{18}, askPrice:{19}",
+      IxveZa.Write(IxveZaEnum.Trace, KnFuncHelp.GetLogPrefix("MsApi") + "实时行情推送 ,instrument:{0}, exchangeID:{1}, updateTime:{2}, lastPrice:{3}, preSettlemet:{4}, preClose:{5}, preOpen:{6}, openPrice:{7}, settlementPrice:{8}, highest:{9}, lowest:{10}, average:{11}, volume:{12}, open:{13}, upper:{14}, lower:{15}, bidVolume:{16}, bidPrice:{17}, askVolume:{18}, askPrice:{19}",
           originalMarket.szInstrumentID, originalMarket.szExchangeID, KnTimeHelper.StampToDateTime(originalMarket.szUpdateTime),
           originalMarket.nLastPrice , originalMarket.nPreSettlementPrice , originalMarket.nPreClosePrice , originalMarket.nPreOpenInterest , originalMarket.nOpenPrice ,
           originalMarket.nSettlementPrice , originalMarket.nHighestPrice , originalMarket.nLowestPrice , originalMarket.AveragePrice , originalMarket.Volume , originalMarket.OpenInterest,
@@ -674,7 +675,7 @@ namespace ElteRio
         (KNDtSrvRspHistoryDataField)
           Marshal.PtrToStructure(historyMarketField, typeof(KNDtSrvRspHistoryDataField));
       tickDataMap.Add(tick);
-      IxveZa.Write(IxveZaEnum.HISTORYTICK, KnFuncHelp.GetLogPrefix("MsApi") + "tick查询响应 ,dtpTime:{0}, NewPrice:{1}, AvgPrice:{2}, Volume:{3}, Holdings:{4},requestID:{5}",
+      IxveZa.Write(IxveZaEnum.RspTickHistory, KnFuncHelp.GetLogPrefix("MsApi") + "tick查询响应 ,dtpTime:{0}, NewPrice:{1}, AvgPrice:{2}, Volume:{3}, Holdings:{4},requestID:{5}",
         KnTimeHelper.StampToDateTime(tick.dtpTime), tick.NewPrice, tick.AvgPrice, tick.Volume, tick.Holdings, nReqID);
     }
 
@@ -701,7 +702,7 @@ namespace ElteRio
         d.message = KnDataMessage.CANDLESTICKDATA;
         syncData.Add(d);
       }
-      IxveZa.Write(IxveZaEnum.CANDLESTICK, KnFuncHelp.GetLogPrefix("MsApi") + "实时蜡烛数据推送 ,instrument:{0}, tradeDay:{1}, updateTime:{2}, unit:{3}, open:{4}, close:{5}, high:{6}, low:{7}, uplimit:{8}, downlimit:{9}, volume:{10}, position:{11}",
+      IxveZa.Write(IxveZaEnum.RtnCandlestickData, KnFuncHelp.GetLogPrefix("MsApi") + "实时蜡烛数据推送 ,instrument:{0}, tradeDay:{1}, updateTime:{2}, unit:{3}, open:{4}, close:{5}, high:{6}, low:{7}, uplimit:{8}, downlimit:{9}, volume:{10}, position:{11}",
         data.instrumentId, KnTimeHelper.StampToDateTime(data.tradeDay), KnTimeHelper.StampToDateTime(data.updateTime), data.unit, data.open, data.close, data.high, data.low, data.uplimit, data.downlimit,
         data.volume, data.position);
     }
@@ -841,7 +842,7 @@ namespace ElteRio
         d.message = KnDataMessage.MARKETTRADEDETAIL;
         syncData.Add(d);
       }
-      IxveZa.Write(IxveZaEnum.TRADEDETAIL, KnFuncHelp.GetLogPrefix("MsApi") + "盘口成交明细数据推送 ,instrument:{0}, time:{1}, price:{2}, volume:{3}, position:{4}, flag:{5}",
+      IxveZa.Write(IxveZaEnum.RtnMarketTradeDetail, KnFuncHelp.GetLogPrefix("MsApi") + "盘口成交明细数据推送 ,instrument:{0}, time:{1}, price:{2}, volume:{3}, position:{4}, flag:{5}",
         data.szInstrumentID, KnTimeHelper.StampToDateTime(data.lTime), data.dbPrice, data.nVolume, data.nAddPosition, data.cFlag);
     }
     /// <summary>
@@ -868,7 +869,7 @@ namespace ElteRio
       }
       KNDtSrvRtnTradeDetailField tick = (KNDtSrvRtnTradeDetailField)Marshal.PtrToStructure(historyTradeDetail, typeof(KNDtSrvRtnTradeDetailField));
       tradeDetailMap.Add(tick);
-      IxveZa.Write(IxveZaEnum.HISTORYTRADEDETAIL, KnFuncHelp.GetLogPrefix("MsApi") + "查询成交明细数据响应 ,instrument:{0}, time:{1}, price:{2}, volume:{3}, position:{4}, flag:{5}, requestID:{6}",
+      IxveZa.Write(IxveZaEnum.RspMarketTradeDetail, KnFuncHelp.GetLogPrefix("MsApi") + "查询成交明细数据响应 ,instrument:{0}, time:{1}, price:{2}, volume:{3}, position:{4}, flag:{5}, requestID:{6}",
         tick.szInstrumentID, KnTimeHelper.StampToDateTime(tick.lTime), tick.dbPrice, tick.nVolume, tick.nAddPosition, tick.cFlag, nReqID);
     }
     #endregion
@@ -909,7 +910,7 @@ namespace ElteRio
         data.message = KnDataMessage.DEPTHMARKET;
         syncData.Add(data);
       }
-      IxveZa.Write(IxveZaEnum.MARKETDEPTH, KnFuncHelp.GetLogPrefix("MsApi") + "深度行情价格响应 ,contractId:{0}, updateTime:{1}, bidDepth:{2}, askDepth:{3}, bid1:{4}, ask1:{5}",
+      IxveZa.Write(IxveZaEnum.RtnMarketDepthPrice, KnFuncHelp.GetLogPrefix("MsApi") + "深度行情价格响应 ,contractId:{0}, updateTime:{1}, bidDepth:{2}, askDepth:{3}, bid1:{4}, ask1:{5}",
      field.contractId, KnTimeHelper.StampToDateTime(field.updateTime), field.bidDepth, field.askDepth, field.bid[0], field.ask[0]);
     }
 
@@ -929,7 +930,7 @@ namespace ElteRio
         d.message = KnDataMessage.BASEMARKET;
         syncData.Add(d);
       }
-      IxveZa.Write(IxveZaEnum.MARKETDATAL1, KnFuncHelp.GetLogPrefix("MsApi") + "深度行情响应 ,contractId:{0}, updateTime:{1}, tradeTime:{2}, dbOpenPrice:{3}, dbHighestPrice:{4}, dbLowestPrice:{5},dbPreSettlementPrice:{6},dbPreClosePrice:{7},dbStatementPrice:{8},dbUpperLimitPrice:{9},dbLowerLimitPrice:{10},PreOpenInterest:{11}",
+      IxveZa.Write(IxveZaEnum.RtnMarketDepth, KnFuncHelp.GetLogPrefix("MsApi") + "深度行情响应 ,contractId:{0}, updateTime:{1}, tradeTime:{2}, dbOpenPrice:{3}, dbHighestPrice:{4}, dbLowestPrice:{5},dbPreSettlementPrice:{6},dbPreClosePrice:{7},dbStatementPrice:{8},dbUpperLimitPrice:{9},dbLowerLimitPrice:{10},PreOpenInterest:{11}",
      field.contractId, field.updateTime, field.tradeTime, field.dbOpenPrice, field.dbHighestPrice, field.dbLowestPrice, field.dbPreSettlementPrice, field.dbPreClosePrice, field.dbStatementPrice, field.dbUpperLimitPrice, field.dbLowerLimitPrice, field.PreOpenInterest);
     }
     #endregion

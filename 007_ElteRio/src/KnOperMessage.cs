@@ -736,5 +736,31 @@ namespace ElteRio
         /// Clears the current instrument.
         /// </summary>
         CLEARINSTRUMENT,
+        /// <summary>
+        /// Sent by the main window's key handling (KnClient); no adapter acts on these yet, so
+        /// they are dropped like any message an adapter does not handle.
+        /// </summary>
+        LOADOTHERINSTRUMENT,
+        SETCONTINUECODE,
+        SETFOCUSPNL,
+        SHOWCHARTWINDOW,
+        RESETEXITORDER,
+        RESETCONDITIONORDER,
+        SETSIZERBUTTONSTATUSCHART,
+        TABVALUECHANGE,
+        TABBINGBYBUTTON,
+        POPUPCONTROL,
+        /// <summary>
+        /// Sent by the K-line and intraday chart menus (KnCandlestickMap, KnCustomCycle,
+        /// KNTickMap) to tool-bar buttons and lists; no adapter acts on these yet.
+        /// </summary>
+        AddToNewBtn,
+        MarketBtn,
+        UpdateTradeButton,
+        BtnMarket_Click,
+        ExchangeSubWindow,
+        SetSelectInstrumentNum,
+        UnmaskInvalidEvents,
+        ReceiveMouseClick,
     }
 }

@@ -435,14 +435,14 @@ namespace ElteRio
             // contract.
             if (data.contractId == null || data.contractId == string.Empty)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "深度行情价格推送合约ID为空，已抛掉");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "深度行情价格推送合约ID为空，已抛掉");
                 return;
             }
             // When both askDepth and bidDepth are 0 the push carries no book, so it is dropped. If
             // only one side is 0, for example askDepth 0 and bidDepth 5, it still goes through.
             if (data.askDepth == 0 && data.bidDepth == 0)//买卖深度均为0时行情没有实际意义
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "深度行情价格推送深度为0，已抛掉");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "深度行情价格推送深度为0，已抛掉");
                 return;
             }
 
@@ -461,7 +461,7 @@ namespace ElteRio
             // are not cached in the data center, so subscribers are the only consumers.
             if (data.contractId == null || data.contractId == string.Empty)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "深度行情推送合约ID为空，已抛掉");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "深度行情推送合约ID为空，已抛掉");
                 return;
             }
 

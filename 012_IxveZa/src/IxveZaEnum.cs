@@ -350,6 +350,11 @@ namespace IxveZa
         /// </summary>
         Trace,//调试日志
 
+        /// <summary>
+        /// 信息日志
+        /// </summary>
+        INFO,
+
         //命令名称
         RtnMarket,//全推数据
         RspTickHistory,            //Tick实时数据

@@ -20,6 +20,7 @@ using KnVersion;
 
 namespace KNLogin
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public class KnLogin : Form, KnIPlugin
     {
         private System.ComponentModel.IContainer components;
@@ -399,7 +400,7 @@ namespace KNLogin
                 {
                     lblStatus.Text = string.Format("行情登陆： {0}", message);
                 }));
-                IxveZa.Write(IxveZaEnum.DEBUG, "行情登陆： 行情账号：{0}，信息：{1}", new object[]
+                IxveZa.Write(IxveZaEnum.Trace, "行情登陆： 行情账号：{0}，信息：{1}", new object[]
                 {
                     txtMarketId.Text,
                     message

@@ -9,6 +9,7 @@ using ElteRio;
 
 namespace KNMarketGrid
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public partial class KnSetMarketGridStyle : TorriBex.KnFrameForm.KnFrameForm
     {
         /// <summary>
@@ -545,7 +546,7 @@ namespace KNMarketGrid
             object obj = KnAdapters.GetAssignData(KnAdapter.Parameter, KnOperMessage.GetDefaultSkin);
             if (obj == null)
             {
-                IxveZa.Write(IxveZaEnum.Error, "获取默认皮肤时出错。");
+                IxveZa.Write(IxveZaEnum.ERROR, "获取默认皮肤时出错。");
                 return;
             }
             // Copies the defaults into the existing gridStyle instance instead of replacing it, so

@@ -19,6 +19,7 @@ using IxveZa;
 
 namespace KNOrderDetail
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public partial class KnOrderDetail : UserControl, KnIPlugin
     {
         #region 私有成员
@@ -971,7 +972,7 @@ namespace KNOrderDetail
 
             if (KnDataCenter.sysConfig.lOperationalAffirm && !KnShowDialog.ShowDialog(delegateStyle.dialogStyle, KnOperationEnum.Cancel, KnOrderInsterType.ProtectOrder, orderRef.instrumentID, orderRef.direction, orderRef.offsetFlag, orderRef.hedgeFlag, orderRef.volumeTotalOriginal, orderRef.limitPrice.ToString(), orderRef.insertTime))
                 return;
-            IxveZa.Write(IxveZaEnum.Order, "[Order] 撤单按钮撤单。");
+            IxveZa.Write(IxveZaEnum.INFO, "[Order] 撤单按钮撤单。");
             KnTradeApi.KNReqCancelOrderAction(orderRef.orderIndex);
         }
         #endregion

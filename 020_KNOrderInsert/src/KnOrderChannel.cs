@@ -19,6 +19,7 @@ using TorriBex.KnUserLabel;
 
 namespace KNOrderInsert
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public partial class KnOrderChannel : UserControl
     {
         public KnOrderChannel()
@@ -2086,7 +2087,7 @@ namespace KNOrderInsert
             // Manual orders use the Manuals over-price scope. The extra ticks are passed
             // separately from the price.
             var overTick = GetOverpriceTick(instrumentID, direction, KnOverPriceScop.Manuals);
-            IxveZa.Write(IxveZaEnum.DEBUG, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
+            IxveZa.Write(IxveZaEnum.Trace, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                 instrumentID, KnEnumReflection.ReflectionDirection(direction), KnEnumReflection.ReflectionOffset(offset), KnEnumReflection.ReflectionHedgeFlag(GetHedgeFlag()), GetVolume(), KnEnumReflection.ReflectionPriceType(priceType), txtprice, overTick);
             KnTradeApi.KNReqOrderInsert(instrumentID, direction, offset, GetHedgeFlag(), GetVolume(), priceType, txtprice, overTick, ref orderLocalIds);
         }
@@ -2190,7 +2191,7 @@ namespace KNOrderInsert
                 }
             }
             var overTick = GetOverpriceTick(instrumentID, btnClose_3.direction, KnOverPriceScop.Manuals);
-            IxveZa.Write(IxveZaEnum.DEBUG, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
+            IxveZa.Write(IxveZaEnum.Trace, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                 instrumentID, KnEnumReflection.ReflectionDirection(btnClose_3.direction), KnEnumReflection.ReflectionOffset(KNTOffset.Close), KnEnumReflection.ReflectionHedgeFlag(GetHedgeFlag()), GetVolume(), KnEnumReflection.ReflectionPriceType(priceType), price, overTick);
             // This path always closes with the button's stored direction and the Close offset, and
             // goes through the Auto insert call.

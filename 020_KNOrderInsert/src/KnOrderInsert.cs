@@ -497,7 +497,7 @@ namespace KNOrderInsert
             var haveAccountFund = KnDataCenter.GetSubAccountFund(subAccountKey, ref tradingAccountField);
             if (!haveAccountFund)
             {
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ErrorLogLevel, "[KnOrderInsert] 快速下单异常，账号未找到：{0}", subAccountKey);
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "[KnOrderInsert] 快速下单异常，账号未找到：{0}", subAccountKey);
                 return false;
             }
 
@@ -532,7 +532,7 @@ namespace KNOrderInsert
 
                 int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dBuy,KnOverPriceScop.btnOrder);
 
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel, KnFuncHelp.GetLogPrefix("KnOrderInsert")
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速买开 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                     instrumentID,
                     KnEnumReflection.ReflectionDirection(KNTDirection.dBuy),
@@ -557,7 +557,7 @@ namespace KNOrderInsert
 
                 int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dSell, KnOverPriceScop.btnOrder);
 
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel, KnFuncHelp.GetLogPrefix("KnOrderInsert")
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速卖开 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                     instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dSell),
                     KnEnumReflection.ReflectionOffset(KNTOffset.oOpen),
@@ -584,7 +584,7 @@ namespace KNOrderInsert
 
                 int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dBuy, KnOverPriceScop.btnOrder);
 
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel, KnFuncHelp.GetLogPrefix("KnOrderInsert")
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速买平 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                      instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dBuy), KnEnumReflection.ReflectionOffset(KNTOffset.oClose),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation), volume,
@@ -611,7 +611,7 @@ namespace KNOrderInsert
 
                 int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dSell, KnOverPriceScop.btnOrder);
 
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel, KnFuncHelp.GetLogPrefix("KnOrderInsert")
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速卖平 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                     instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dSell), KnEnumReflection.ReflectionOffset(KNTOffset.oClose),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation), volume,
@@ -634,7 +634,7 @@ namespace KNOrderInsert
                         return false;
                     }
                 }
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel,
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO,
                     KnFuncHelp.GetLogPrefix("KnOrderInsert")+"快速撤单 instrumentID:{0}", instrumentID);
                 foreach (KNTOrderField order in nonCusOrer)
                 {
@@ -652,7 +652,7 @@ namespace KNOrderInsert
                 }
                 else
                 {
-                    IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.TradeLogLevel,
+                    IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO,
                     KnFuncHelp.GetLogPrefix("KnOrderInsert") + "快速清仓 instrumentID:{0}", instrumentID);
                     //仓位为聚合仓位
                     ExClearPosition(subAccountKey, instrumentID);

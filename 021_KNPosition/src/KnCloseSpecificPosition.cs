@@ -12,6 +12,7 @@ using TorriBex.KnFrameForm;
 
 namespace KNPosition
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public partial class KnCloseSpecificPosition : KnFrameForm
     {
         private KNTPositionTotalField position;
@@ -150,14 +151,14 @@ namespace KNPosition
                     return;
                 }
 
-                IxveZa.Write(IxveZaEnum.KNT_LOG_INFO, "[Position] 快速平仓按钮平仓。");
+                IxveZa.Write(IxveZaEnum.INFO, "[Position] 快速平仓按钮平仓。");
                 KnTradeApi.KNReqOrderInsertAuto(position.instrumentID, KnFuncHelp.GetDirectionBySide(knTSide),
                     KNTOffset.KNT_OF_Close, position.hedgeFlag, Convert.ToInt32(texVolume.ShowText), priceType,
                     Convert.ToDouble(txtPrice.ShowText), 0, ref list);
             }
             else
             {
-                IxveZa.Write(IxveZaEnum.KNT_LOG_INFO, "[Position] 快速平仓按钮平仓。");
+                IxveZa.Write(IxveZaEnum.INFO, "[Position] 快速平仓按钮平仓。");
                 // Quick and follow modes send a price of 0.0, so the price comes from priceType
                 // rather than from txtPrice.
                 KnTradeApi.KNReqOrderInsertAuto(position.instrumentID, KnFuncHelp.GetDirectionBySide(knTSide),

@@ -22,6 +22,7 @@ using TorriBex.KnTabUserControl;
 
 namespace KNPosition
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public partial class KnPosition : UserControl, KnIPlugin
     {
         private KnGrid grid;
@@ -663,7 +664,7 @@ namespace KNPosition
                         return;
                     }
                 }
-                IxveZa.Write(IxveZaEnum.DEBUG, "[Position] 双击持仓平仓。");
+                IxveZa.Write(IxveZaEnum.Trace, "[Position] 双击持仓平仓。");
                 KnTradeApi.KNReqOrderInsertAuto(field.instrumentID, direction, KNTOffset.KNTO_Close, field.hedgeFlag, volume, KnDataCenter.sysConfig.lClosePriceType, 0.0001, 0, ref requestIDs);
             }
         }
@@ -1188,7 +1189,7 @@ namespace KNPosition
             {
                 KNTDirection side = KnFuncHelp.GetDirectionBySide(pf.side == KNTSide.KNTS_Buy ? KNTSide.KNTS_Sell : KNTSide.KNTS_Buy);
                 List<int> orderIDList = new List<int>();
-                IxveZa.Write(IxveZaEnum.DEBUG, "[Position] 快速平仓按钮平仓。");
+                IxveZa.Write(IxveZaEnum.Trace, "[Position] 快速平仓按钮平仓。");
                 if (KnDataCenter.sysConfig.lOperationalAffirm)
                 {
                     if (!KnShowDialog.ShowDialog(gridStyle.dialogStyle,

@@ -81,9 +81,9 @@ namespace KNSearchEngine
         /// <param name="listViewItem"></param>
         void KnListInstruments_OnSelectItem(KnListViewItems listViewItem)
         {
-            KNInstrumentField tempInstrument;
+            KNInstrumentField tempInstrument = new KNInstrumentField();
             // A pick that does not resolve to a known instrument is ignored without any message.
-            if (!KnDataCenter.GetInstrumentInfo(listViewItem.value, out tempInstrument))
+            if (!KnDataCenter.GetInstrumentInfo(listViewItem.value, ref tempInstrument))
                 return;
             // Combination contracts are refused with a dialog and never reach SendMessage.
             if (!KnDataCenter.CanSwitchToDetailInfo(tempInstrument.fieldType))

@@ -21,6 +21,7 @@ using TorriBex.KnRadioButton;
 
 namespace KNSetGrid
 {
+    using IxveZa = global::IxveZa.IxveZa;
 	/// <summary>
 	/// Dialog that edits a KnGridStyle in place and previews every change on a four-column,
 	/// five-row sample grid. Call IniView before showing it, because gridStyle is null until then.
@@ -594,7 +595,7 @@ namespace KNSetGrid
 			// If no default is returned, the error is logged and the current style is kept.
 			if (obj == null)
 			{
-                IxveZa.Write(IxveZaEnum.Error, "获取默认皮肤时出错。");
+                IxveZa.Write(IxveZaEnum.ERROR, "获取默认皮肤时出错。");
 				return;
 			}
 			// Values are written into the existing gridStyle object rather than replacing it, so a

@@ -23,7 +23,7 @@ namespace KNTickMap
     /// <summary>
     /// 分时指标（计算指标插件）
     /// </summary>
-    [KNMultiWindow.KNWindowDescription("分时", WindowType = KNMultiWindow.KNWindowType.市场窗口, AdapterType = KnAdapter.MarketTick, Icon = "addtickmap", IconHover = "addtickmap_m")]
+    [KNMultiWindow.KNWindowDescription("分时", WindowType = KNMultiWindow.KNWindowType.Chart, AdapterType = KnAdapter.ADAPTERTICKMAP, Icon = "addtickmap", IconHover = "addtickmap_m")]
     public partial class KnTickMap : UserControl, KNMultiWindow.IKNWindow, KnIPlugin
     {
         /// <summary>
@@ -253,7 +253,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<bool> infomation = new KnTickBuffer<bool>();
-                infomation.type = KnTickBufferEnum.SetSysConfig;
+                infomation.type = KnTickBufferEnum.IndividualConfigChange;
                 infomation.data1 = true;
 
                 buffer.Add(infomation);
@@ -307,13 +307,13 @@ namespace KNTickMap
 
             // The list that drives the wheel depends on the active view: "Market" uses the text
             // list, and any other value uses the grid.
-            string windowActiveType = KnAdapters.GetAssignData(KnAdapter.IKN, KnOperMessage.GetActiveType).ToString();
-            KnAdapter kAdapter = windowActiveType == "Market" ? KnAdapter.MarketTextList : KnAdapter.MarketGrid;
+            string windowActiveType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString();
+            KnAdapter kAdapter = windowActiveType == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
 
-            string selectInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GetSelectInstrument).ToString();
+            string selectInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
             // Read before the selection moves, just like selectInstrument, so the two strings are
             // always equal here and the check below always passes.
-            string firstSelectedInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GetSelectInstrument).ToString();
+            string firstSelectedInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
             // Only whole notches of ±120 move the selection: up selects the previous row, down the
             // next. Other deltas only send the tick-mark click below.
@@ -325,21 +325,21 @@ namespace KNTickMap
                 // instrument-change events from the depth line and tick windows are not filtered
                 // out.
                 KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
-                KnAdapters.SendMessage(KnAdapter.MinuteDepthLine, KnOperMessage.SetInstrumentId, selectInstrument);
-                KnAdapters.SendMessage(KnAdapter.MarketTick, KnOperMessage.SetInstrumentId, selectInstrument);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
             }
             else if (e.Delta == -120)
             {
                 KnAdapters.SendMessage(kAdapter, KnOperMessage.SetSelectInstrumentNum, 1);
 
                 KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
-                KnAdapters.SendMessage(KnAdapter.MinuteDepthLine, KnOperMessage.SetInstrumentId, selectInstrument);
-                KnAdapters.SendMessage(KnAdapter.MarketTick, KnOperMessage.SetInstrumentId, selectInstrument);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
             }
 
             if (firstSelectedInstrument == selectInstrument)
             {
-                KnAdapters.SendMessage(KnAdapter.EventTickMark, KnOperMessage.ReceiveMouseClick, selectInstrument, false, false, false, false, KNTOffset.Open, KNTDirection.Long, KNTHedgeFlag.Speculation, 0, "Market");
+                KnAdapters.SendMessage(KnAdapter.EventTickMark, KnOperMessage.ReceiveMouseClick, selectInstrument, false, false, false, false, KNTOffset.Open, KNTDirection.Buy, KNTHedgeFlag.Speculation, 0, "Market");
             }
         }
 
@@ -348,7 +348,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<int> infomation = new KnTickBuffer<int>();
-                infomation.type = KnTickBufferEnum.ScrollScrool;
+                infomation.type = KnTickBufferEnum.ScrollCross;
                 infomation.data1 = offset;
 
                 buffer.Add(infomation);
@@ -360,7 +360,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<bool> infomation = new KnTickBuffer<bool>();
-                infomation.type = KnTickBufferEnum.Refrash;
+                infomation.type = KnTickBufferEnum.Refresh;
                 infomation.data1 = true;
 
                 buffer.Add(infomation);
@@ -377,7 +377,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KnPositionLineStyle> infomation = new KnTickBuffer<KnPositionLineStyle>();
-                infomation.type = KnTickBufferEnum.SetPositionLineStyle;
+                infomation.type = KnTickBufferEnum.PositionLineStyle;
                 infomation.data1 = positionLineStyle;
 
                 buffer.Add(infomation);
@@ -394,7 +394,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KnConditionLineStyle> infomation = new KnTickBuffer<KnConditionLineStyle>();
-                infomation.type = KnTickBufferEnum.SetConditionLineStyle;
+                infomation.type = KnTickBufferEnum.DrawLineStyle;
                 infomation.data1 = conditionLineStyle;
 
                 buffer.Add(infomation);
@@ -406,7 +406,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KnCondition> infomation = new KnTickBuffer<KnCondition>();
-                infomation.type = KnTickBufferEnum.ReceiveConditionData;
+                infomation.type = KnTickBufferEnum.Condition;
                 infomation.data1 = condition;
 
                 buffer.Add(infomation);
@@ -418,7 +418,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<int, KNTDirection, KNTOffset> infomation = new KnTickBuffer<int, KNTDirection, KNTOffset>();
-                infomation.type = KnTickBufferEnum.ReciveDrawLineStart;
+                infomation.type = KnTickBufferEnum.DrawLine;
                 infomation.data1 = value;
                 infomation.data2 = direction;
                 infomation.data3 = offset;
@@ -432,7 +432,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KNTPositionTotalField> infomation = new KnTickBuffer<KNTPositionTotalField>();
-                infomation.type = KnTickBufferEnum.RecivePositionData;
+                infomation.type = KnTickBufferEnum.PositionLine;
                 infomation.data1 = position;
 
                 buffer.Add(infomation);
@@ -456,7 +456,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KnTickStyle> infomation = new KnTickBuffer<KnTickStyle>();
-                infomation.type = KnTickBufferEnum.SetTickStyle;
+                infomation.type = KnTickBufferEnum.TickStyle;
                 infomation.data1 = this.tickStyle;
 
                 buffer.Add(infomation);
@@ -468,7 +468,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<List<string>> infomation = new KnTickBuffer<List<string>>();
-                infomation.type = KnTickBufferEnum.SetTimeAxisScale;
+                infomation.type = KnTickBufferEnum.TimeAxisScale;
                 infomation.data1 = timeAxisScale;
 
                 buffer.Add(infomation);
@@ -480,7 +480,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KNInstrumentField, KNDtSrvMarketDataField, bool> infomation = new KnTickBuffer<KNInstrumentField, KNDtSrvMarketDataField, bool>();
-                infomation.type = KnTickBufferEnum.ReceiveInstrumentChange;
+                infomation.type = KnTickBufferEnum.InstrumentChange;
                 infomation.data1 = instrument;
                 infomation.data2 = market;
                 infomation.data3 = mdExists;
@@ -502,7 +502,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<List<KNDtSrvRspHistoryDataField>, string> infomation = new KnTickBuffer<List<KNDtSrvRspHistoryDataField>, string>();
-                infomation.type = KnTickBufferEnum.ReceiveTickHistoryData;
+                infomation.type = KnTickBufferEnum.HistoryData;
                 infomation.data1 = data;
                 infomation.data2 = instrumentID;
 
@@ -515,7 +515,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<KNDtSrvMarketDataField> infomation = new KnTickBuffer<KNDtSrvMarketDataField>();
-                infomation.type = KnTickBufferEnum.ReceiveTickMarket;
+                infomation.type = KnTickBufferEnum.TickMarket;
                 infomation.data1 = data;
 
                 buffer.Add(infomation);
@@ -544,7 +544,7 @@ namespace KNTickMap
             lock (buffer)
             {
                 KnTickBuffer<Size> infomation = new KnTickBuffer<Size>();
-                infomation.type = KnTickBufferEnum.SizeChange;
+                infomation.type = KnTickBufferEnum.SizeChanged;
                 infomation.data1 = this.Size;
 
                 buffer.Add(infomation);
@@ -624,12 +624,12 @@ namespace KNTickMap
                 {
                     switch (tickBuffer.type)
                     {
-                        case KnTickBufferEnum.SetTimeAxisScale:
+                        case KnTickBufferEnum.TimeAxisScale:
                             {
                                 tickFactory.SetTimeAxisScale(tickBuffer.GetData1<List<string>>());
                                 break;
                             }
-                        case KnTickBufferEnum.ReceiveInstrumentChange:
+                        case KnTickBufferEnum.InstrumentChange:
                             {
                                 // The mdExists flag decides how the next quote is handled: when it
                                 // is false, the first ReceiveTickMarket rebuilds the factory from
@@ -646,19 +646,19 @@ namespace KNTickMap
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.RecivePositionData:
+                        case KnTickBufferEnum.PositionLine:
                             {
                                 tickFactory.RecivePoinsition(tickBuffer.GetData1<KNTPositionTotalField>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.ReceiveTickHistoryData:
+                        case KnTickBufferEnum.HistoryData:
                             {
                                 tickFactory.ReceiveHistoryData(tickBuffer.GetData1<List<KNDtSrvRspHistoryDataField>>(), tickBuffer.GetData2<string>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.ReceiveTickMarket:
+                        case KnTickBufferEnum.TickMarket:
                             {
                                 // With no market data at the time of the instrument change, the
                                 // first quote that arrives supplies both the instrument info and
@@ -682,7 +682,7 @@ namespace KNTickMap
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.SizeChange:
+                        case KnTickBufferEnum.SizeChanged:
                             {
                                 Size size = tickBuffer.GetData1<Size>();
                                 tickFactory.SetRectangle(new Rectangle(0, 0, size.Width, size.Height));
@@ -763,7 +763,7 @@ namespace KNTickMap
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.SetTickStyle:
+                        case KnTickBufferEnum.TickStyle:
                             {
                                 tickFactory.SetTickStyle(tickBuffer.GetData1<KnTickStyle>());
 
@@ -779,37 +779,37 @@ namespace KNTickMap
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.ReciveDrawLineStart:
+                        case KnTickBufferEnum.DrawLine:
                             {
                                 tickFactory.StartDrawLine(tickBuffer.GetData1<int>(), tickBuffer.GetData2<KNTDirection>(), tickBuffer.GetData3<KNTOffset>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.ReceiveConditionData:
+                        case KnTickBufferEnum.Condition:
                             {
                                 tickFactory.ReceiveConditionData(tickBuffer.GetData1<KnCondition>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.SetPositionLineStyle:
+                        case KnTickBufferEnum.PositionLineStyle:
                             {
                                 tickFactory.SetPositionStyle(tickBuffer.GetData1<KnPositionLineStyle>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.SetConditionLineStyle:
+                        case KnTickBufferEnum.DrawLineStyle:
                             {
                                 tickFactory.SetDrawLineStyle(tickBuffer.GetData1<KnConditionLineStyle>());
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.Refrash:
+                        case KnTickBufferEnum.Refresh:
                             {
                                 tickFactory.Refresh();
                                 needRefresh = true;
                                 break;
                             }
-                        case KnTickBufferEnum.ScrollScrool:
+                        case KnTickBufferEnum.ScrollCross:
                             {
                                 // When the cursor is not over the chart, scrolling shows the
                                 // crosshair at the latest data index and moves the real mouse
@@ -848,7 +848,7 @@ namespace KNTickMap
                                     break;
                                 break;
                             }
-                        case KnTickBufferEnum.SetSysConfig:
+                        case KnTickBufferEnum.IndividualConfigChange:
                             {
                                 needRefresh = true;
                                 break;
@@ -889,19 +889,19 @@ namespace KNTickMap
         /// </summary>
         private void tsmiCandlestick_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.IKN, KnOperMessage.SaveLastWindowStatus, "Candlestick", true);
-            KnAdapters.SendMessage(KnAdapter.KnIAdapter, KnOperMessage.SetChangeFlag, "Candlestick", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Candlestick", true);
 
             KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
-            KnAdapters.SendMessage(KnAdapter.MarketTick, KnOperMessage.ClearSelectInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARINSTRUMENT);
 
             //K线和分钟线使用分时图当前的合约
-            string selectInstrument = KnAdapters.GetAssignData(KnAdapter.MarketTick, KnOperMessage.GetInstrumentId).ToString();
-            KnAdapters.SendMessage(KnAdapter.MarketCandlestick, KnOperMessage.SetInstrumentId, selectInstrument);
-            KnAdapters.SendMessage(KnAdapter.MinuteDepthLine, KnOperMessage.SetInstrumentId, selectInstrument);
+            string selectInstrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, selectInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
 
-            string Instrument = KnAdapters.GetAssignData(KnAdapter.MarketCandlestick, KnOperMessage.GetCurrentInstrument, new object[0]).ToString();
-            KnAdapters.SendMessage(KnAdapter.KnIAdapter, KnOperMessage.SetChangeFlag, Instrument, true);
+            string Instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT, new object[0]).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, Instrument, true);
         }
 
         /// <summary>
@@ -909,17 +909,17 @@ namespace KNTickMap
         /// </summary>
         private void tsmiMarket_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.MarketCandlestick, KnOperMessage.ClearInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT);
             KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
-            KnAdapters.SendMessage(KnAdapter.MarketTick, KnOperMessage.ClearSelectInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARINSTRUMENT);
 
-            KnAdapters.SendMessage(KnAdapter.IKN, KnOperMessage.SaveLastWindowStatus, "Market", true);
-            KnAdapters.SendMessage(KnAdapter.KnIAdapter, KnOperMessage.SetChangeFlag, "Market", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Market", true);
 
-            KnAdapters.SendMessage(KnAdapter.MarketPanel, KnOperMessage.SetFilter, "", true, true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.MARKETGRIDCLEARFITER, "", true, true);
 
             //市场列表切换 合约选中
-            KnAdapters.SendMessage(KnAdapter.MarketPanel, KnOperMessage.SetInitPosition, true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETROW0, true);
         }
 
         /// <summary>
@@ -927,9 +927,9 @@ namespace KNTickMap
         /// </summary>
         private void tsmiOptional_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.MarketCandlestick, KnOperMessage.ClearInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT);
             KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
-            KnAdapters.SendMessage(KnAdapter.MarketTick, KnOperMessage.ClearSelectInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARINSTRUMENT);
 
             string firstInstrument = string.Empty;
 
@@ -939,32 +939,32 @@ namespace KNTickMap
                 firstInstrument = KnDataCenter.GetEnvironmentIns("Optional");
             }
 
-            string windowActiveType = KnAdapters.GetAssignData(KnAdapter.IKN, KnOperMessage.GetLastWindowStatus).ToString();
+            string windowActiveType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTTAB).ToString();
             if (windowActiveType == "Tick")
             {
-                firstInstrument = KnAdapters.GetAssignData(KnAdapter.MarketTick, KnOperMessage.GetInstrumentId).ToString();
+                firstInstrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
             }
             else if (windowActiveType == "Candlestick")
             {
-                firstInstrument = KnAdapters.GetAssignData(KnAdapter.MarketCandlestick, KnOperMessage.GetBufferId).ToString();
+                firstInstrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
             }
 
             if (firstInstrument == string.Empty)
             {
-                firstInstrument = KnAdapters.GetAssignData(KnAdapter.MarketGrid, KnOperMessage.GetSelectInstrument).ToString();
+                firstInstrument = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
             }
 
             //进入自选
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.GetGridInstruments);
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.SetGridInstrument, firstInstrument);
-            KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.SetSelectInstrument, firstInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETOPTIONALINSTRUMENTS);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, firstInstrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, firstInstrument);
 
             //通知保存前台活动
-            KnAdapters.SendMessage(KnAdapter.IKN, KnOperMessage.SaveLastWindowStatus, "Optional", true);
-            KnAdapters.SendMessage(KnAdapter.KnIAdapter, KnOperMessage.SetChangeFlag, "Optional", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Optional", true);
 
             //单击自选时跳转合约的变化
-            KnAdapters.SendMessage(KnAdapter.MarketPanel, KnOperMessage.SetInitPosition, true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETROW0, true);
         }
 
         /// <summary>
@@ -974,13 +974,13 @@ namespace KNTickMap
         {
             if (Convert.ToBoolean(tsmiRelateOptional.Tag))
             {//关联自选
-                KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.ChangeOption, adapter.GetInstrumentID());
-                KnAdapters.SendMessage(KnAdapter.MarketTextList, KnOperMessage.ChangeOption, adapter.GetInstrumentID());
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ADDMARKETOPTIONAL, adapter.GetInstrumentID());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.ADDMARKETOPTIONAL, adapter.GetInstrumentID());
             }
             else
             {//取消自选
-                KnAdapters.SendMessage(KnAdapter.MarketGrid, KnOperMessage.RemoveOption, adapter.GetInstrumentID());
-                KnAdapters.SendMessage(KnAdapter.MarketTextList, KnOperMessage.RemoveOption, adapter.GetInstrumentID());
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.REMOVEMARKETOPTIONAL, adapter.GetInstrumentID());
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.REMOVEMARKETOPTIONAL, adapter.GetInstrumentID());
             }
         }
 
@@ -1004,7 +1004,7 @@ namespace KNTickMap
             {
                 // The watchlist is read each time so the menu item shows "add" or "remove" to
                 // match the current contract. Its Tag carries that choice to the click handler.
-                List<string> optionals = (List<string>)KnAdapters.GetAssignData(KnAdapter.MarketGrid, KnOperMessage.GetOption);
+                List<string> optionals = (List<string>)KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETOPTIONALINSTRUMENTS);
                 if (optionals.Contains(adapter.GetInstrumentID()))
                 {
                     tsmiRelateOptional.Text = "取消自选";
@@ -1124,7 +1124,7 @@ namespace KNTickMap
             SetConditionLineStyle(KnDataCenter.KnFormSkin.conditionLineStyle.Copy());
 
             if (!string.IsNullOrEmpty(instrument))
-                this.adapter.SendMessage(KnOperMessage.SetInstrumentId, instrument);
+                this.adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, instrument);
 
             //订阅行情
             KnDataCenter.DiffSubscription();
@@ -1156,7 +1156,7 @@ namespace KNTickMap
                     // During creation the adapter is not told the contract yet;
                     // WindowModeInitialize sends it later.
                     if (cutInstrument)
-                        this.adapter.SendMessage(KnOperMessage.SetInstrumentId, instrument);
+                        this.adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, instrument);
 
                     this.Parameters["InstrumentId"] = instrument;
                     this.NeedSaveCount++;
@@ -1199,7 +1199,7 @@ namespace KNTickMap
                     KnIAdapter gridAdapter = InputManager.GetActiveMarketGridAdapter(form);
                     if (gridAdapter != null)
                     { 
-                        obj.instrument = gridAdapter.GetAssignData(KnOperMessage.GetSelectInstrument, new object[0]) as string;
+                        obj.instrument = gridAdapter.GetAssignData(KnOperMessage.GETSELECTEDROW, new object[0]) as string;
                     }
                 }
                 else

@@ -9,6 +9,7 @@ using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
 using ElteRio;
 using ElteRio.ChartApi;
+using ChartApi = ElteRio.ChartApi;
 using ElteRio.Condition;
 using ElteRio.TradeApi;
 using KNTickMap.TickRealize;
@@ -144,7 +145,7 @@ namespace KNTickMap
         {
             // For stocks a zero price still counts as valid; for other instruments zero is
             // rejected as well.
-            if (instrumentField.fieldType == KNInstrumentFieldType.E_IFT_Stock)
+            if (instrumentField.fieldType == KNInstrumentFieldType.Stock)
             {
                 return KnFuncHelp.CheckDataValidity2(price);
             }
@@ -371,7 +372,7 @@ namespace KNTickMap
                 {
                     avgPrice = data.avgPrice,
                     hedgeFlag = data.hedgeFlag,
-                    direction = data.side == KNTSide.E_SIDE_Buy ? KNTDirection.E_Buy : KNTDirection.E_Sell,
+                    direction = data.side == KNTSide.Bull ? KNTDirection.Buy : KNTDirection.Sell,
                     profitLoss = data.positionProfit,
                     volume = data.ydPosition + data.tdPosition
                 };
@@ -387,7 +388,7 @@ namespace KNTickMap
                 {
                     avgPrice = data.avgPrice,
                     hedgeFlag = data.hedgeFlag,
-                    direction = data.side == KNTSide.E_SIDE_Buy ? KNTDirection.E_Buy : KNTDirection.E_Sell,
+                    direction = data.side == KNTSide.Bull ? KNTDirection.Buy : KNTDirection.Sell,
                     profitLoss = data.positionProfit,
                     volume = data.ydPosition + data.tdPosition
                 };
@@ -410,7 +411,7 @@ namespace KNTickMap
         {
             // Only running conditions keep a line; any other status removes the line with that ID,
             // and an unknown ID is ignored.
-            if (condition.conditionStatus == KnConditionStatus.StatusRunning)
+            if (condition.conditionStatus == KnConditionStatus.Start)
             {
                 var dLineData = new KnDrawLineSingle
                 {
@@ -674,16 +675,16 @@ namespace KNTickMap
                                                                                                                .rectangle
                                                                                                                .Height)));
                 var kcondition = new KnCondition();
-                kcondition.conditionTrigger = KnTrigger.ActBuy;
+                kcondition.conditionTrigger = KnTrigger.Price;
                 kcondition.conditionTime = DateTime.Now;
                 kcondition.ai_SubAccountID = KnDataCenter.GetFirstTradeLoginInfoKey(); //子账户Key
                 kcondition.ai_InstrumentID= instrumentField.szInstrumentID; //合約代碼
-                kcondition.ai_HedgeFlag = KNTHedgeFlag.E_Speculation; //投機/套保標誌
-                kcondition.ai_PriceType = KNTPriceType.E_Limit; //委托價格類型 
-                kcondition.ti_mPriceType = KNTMarketPrice.E_LastPrice; //對象價格類別
+                kcondition.ai_HedgeFlag = KNTHedgeFlag.Speculation; //投機/套保標誌
+                kcondition.ai_PriceType = KNTPriceType.LimitPrice; //委托價格類型 
+                kcondition.ti_mPriceType = KNTMarketPrice.LastPrice; //對象價格類別
                 // Trigger direction is set from where the line sits against the last price: a line
                 // above the market uses CR_Less, a line below uses CR_Greater.
-                kcondition.ti_Judge = drawLineSingle.price> marketField.nLastPrice? CompareResult1.CR_Less: CompareResult1.CR_Greater; //條件邏輯
+                kcondition.ti_Judge = drawLineSingle.price> marketField.nLastPrice? CompareResult1.LTEQUALITY: CompareResult1.GTEQUALITY; //條件邏輯
                 kcondition.ti_Value = drawLineSingle.price;
                 kcondition.fu_Cancel = false; //取消失敗是否重新下單
                 kcondition.fu_AnewOrder = false; //下單失敗是否重新下單
@@ -1150,7 +1151,7 @@ namespace KNTickMap
                     graphics.DrawLine(style.tickTrendPen,
                         OffsetFloat(preTime.x, preTime.y_tick), OffsetFloat(firstTime.x, firstTime.y_tick));
                     //绘制均线
-                    if (instrumentField.fieldType==KNInstrumentFieldType.E_IFT_Stock ||(!KnFuncHelp.CheckDoubleZero(firstTime.avgPrice) && !KnFuncHelp.CheckDoubleZero(preTime.avgPrice)))
+                    if (instrumentField.fieldType==KNInstrumentFieldType.Stock ||(!KnFuncHelp.CheckDoubleZero(firstTime.avgPrice) && !KnFuncHelp.CheckDoubleZero(preTime.avgPrice)))
                         graphics.DrawLine(style.avgLinePen,
                             OffsetFloat(preTime.x, preTime.y_avg), OffsetFloat(firstTime.x, firstTime.y_avg));
                 }

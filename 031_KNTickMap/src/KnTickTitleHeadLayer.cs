@@ -12,8 +12,8 @@ namespace KNTickMap
     /// </summary>
     public class KnTickTitleHeadLayer
     {
-        private KNDtSrvMarketDataField dataField = null;
-        private KNInstrumentField instrumentField = null;
+        private KNDtSrvMarketDataField dataField = new KNDtSrvMarketDataField();
+        private KNInstrumentField instrumentField = new KNInstrumentField();
         private Rectangle rectangle;
         private string format = "0";
 
@@ -55,7 +55,7 @@ namespace KNTickMap
             string info = "";
             // Main contracts get a suffix after the product name, so this text differs in length
             // from that of an ordinary contract and its width must be measured.
-            if(instrumentField.fieldType == KNInstrumentFieldType.KNInstrumentField_Main)
+            if(instrumentField.fieldType == KNInstrumentFieldType.Dominant)
                 info = string.Format("{0}({1})", instrumentField.szProductName + "主", instrumentField.szInstrumentID);
             else
                 info = string.Format("{0}({1})", instrumentField.szProductName, instrumentField.szInstrumentID);
@@ -84,7 +84,7 @@ namespace KNTickMap
             curPoint.X = curPoint.X + (int)textValueSize.Width;
 
             // 计算属性值的绘制坐标并绘制最新价
-            Brush brush = tickStyle.GetULBrush(CompareResult.COMPARE_RESULT_NON);
+            Brush brush = tickStyle.GetULBrush(CompareResult.EQUALITY);
             // The string is formatted before the validity check and replaced by "--" when the
             // price is invalid, so the check decides only what is shown.
             String priceString = dataField.nLastPrice.ToString(format);
@@ -112,7 +112,7 @@ namespace KNTickMap
             curPoint.X = curPoint.X + (int)textValueSize.Width;
 
             // 计算属性值的绘制坐标并绘制今开价
-            brush = tickStyle.GetULBrush(CompareResult.COMPARE_RESULT_NON);
+            brush = tickStyle.GetULBrush(CompareResult.EQUALITY);
             priceString = dataField.nOpenPrice.ToString(format);
             if (KnFuncHelp.CheckDataValidity(dataField.nOpenPrice))
             {
@@ -134,7 +134,7 @@ namespace KNTickMap
             curPoint.X = curPoint.X + (int)textValueSize.Width;
 
             // 计算属性值的绘制坐标并绘制最高价
-            brush = tickStyle.GetULBrush(CompareResult.COMPARE_RESULT_NON);
+            brush = tickStyle.GetULBrush(CompareResult.EQUALITY);
             priceString = dataField.nHighestPrice.ToString(format);
             if (KnFuncHelp.CheckDataValidity(dataField.nHighestPrice))
             {
@@ -156,7 +156,7 @@ namespace KNTickMap
             curPoint.X = curPoint.X + (int)textValueSize.Width;
 
             // 计算属性值的绘制坐标并绘制最低价
-            brush = tickStyle.GetULBrush(CompareResult.COMPARE_RESULT_NON);
+            brush = tickStyle.GetULBrush(CompareResult.EQUALITY);
             priceString = dataField.nLowestPrice.ToString(format);
             if (KnFuncHelp.CheckDataValidity(dataField.nLowestPrice))
             {
@@ -179,7 +179,7 @@ namespace KNTickMap
             curPoint.X = curPoint.X + (int)textValueSize.Width;
 
             // 计算属性值的绘制坐标并绘制昨结算价
-            brush = tickStyle.GetULBrush(CompareResult.COMPARE_RESULT_NON);
+            brush = tickStyle.GetULBrush(CompareResult.EQUALITY);
             priceString = dataField.nPreSettlementPrice.ToString(format);
             if (!KnFuncHelp.CheckDataValidity(dataField.nPreSettlementPrice))
             {

@@ -198,7 +198,7 @@ namespace KNTickMap
             graphics.DrawLine(style.corssStyle.crossPen, point.X, rectangle.Y, point.X, rectangle.Y + rectangle.Height);
             
             // The neutral brush is the fallback whenever the price fails the validity check.
-            Brush valueBursh = style.GetULBrush(CompareResult.equal);
+            Brush valueBursh = style.GetULBrush(CompareResult.EQUALITY);
             string price = "--";
             if (KnFuncHelp.CheckDataValidity(this.timeAxisField.price))
             {

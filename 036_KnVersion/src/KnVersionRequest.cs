@@ -10,6 +10,7 @@ using System.Web.Script.Serialization;
 
 namespace KnVersion
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public static class KnVersionRequest
     {
         /// <summary>
@@ -28,7 +29,7 @@ namespace KnVersion
             var UpdateServer = KnXmlFileAdjust.KnGetNode(versionPath, "KnAppConfig.UpdateServer");
             if (productId == string.Empty || Version == string.Empty || UpdateServer == string.Empty)
             {
-                IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] 更新异常，配置文件错误！");
+                IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] 更新异常，配置文件错误！");
                 return false;
             }
 
@@ -38,7 +39,7 @@ namespace KnVersion
                 var requestUrl = serverAddress;
                 if (requestUrl == string.Empty)
                 {
-                    IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] 更新异常，配置文件错误！");
+                    IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] 更新异常，配置文件错误！");
                     continue;
                 }
 
@@ -75,7 +76,7 @@ namespace KnVersion
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] {0}！", ex.Message);
+                    IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] {0}！", ex.Message);
                 }
             }
 
@@ -129,7 +130,7 @@ namespace KnVersion
             }
             catch (Exception ex)
             {
-                IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] 更新程序升级异常 {0}！", ex.Message);
+                IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] 更新程序升级异常 {0}！", ex.Message);
                 return false;
             }
             finally
@@ -243,18 +244,18 @@ namespace KnVersion
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] {0}！", ex.Message);
+                    IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] {0}！", ex.Message);
                 }
             }
             else if (lastVersion != null && lastVersion.status != "201")
             {
                 if (lastVersion.status == "200")
                 {
-                    IxveZa.Write(IxveZaEnum.Warning, "[KnVersion] {0}！", lastVersion.msg);
+                    IxveZa.Write(IxveZaEnum.WARNING, "[KnVersion] {0}！", lastVersion.msg);
                 }
                 else
                 {
-                    IxveZa.Write(IxveZaEnum.Exception, "[KnVersion] {0}！", lastVersion.msg);
+                    IxveZa.Write(IxveZaEnum.ERROR, "[KnVersion] {0}！", lastVersion.msg);
                 }
             }
         }

@@ -39,8 +39,8 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("BackgroundColor")]
         public string XmlBackgroundColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.backgroundColor); }
-            set { this.backgroundColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value); }
+            get { return KnXmlHelper.SerializeColor(this.backgroundColor); }
+            set { this.backgroundColor = KnXmlHelper.DeserializeColor(value); }
         }
 
 
@@ -61,11 +61,11 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("BackgroundFrameColor")]
         public string XmlBackgroundFrameColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.BackgroundFrameColor); }
+            get { return KnXmlHelper.SerializeColor(this.BackgroundFrameColor); }
             set
             {
-                this.BackgroundFrameColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
-                this.backgroundFramePen = new System.Drawing.Pen(KnInfoAssist.KnXmlHelper.DeserializeColor(value));
+                this.BackgroundFrameColor = KnXmlHelper.DeserializeColor(value);
+                this.backgroundFramePen = new System.Drawing.Pen(KnXmlHelper.DeserializeColor(value));
             }
         }
 
@@ -106,14 +106,14 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("UpperColor")]
         public string XmlUpperColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.upperColor); }
+            get { return KnXmlHelper.SerializeColor(this.upperColor); }
             // The XML setter writes the field directly and so skips the equality check in
             // UpperColor. It therefore always rebuilds the brush and pen from the restored colour;
             // without that, a loaded file would change the reported colour while drawing kept the
             // defaults.
             set
             {
-                this.upperColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.upperColor = KnXmlHelper.DeserializeColor(value);
                 upperBrush = new System.Drawing.SolidBrush(upperColor);
                 upperPen = new System.Drawing.Pen(upperColor);
             }
@@ -137,12 +137,12 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("LowerColor")]
         public string XmlLowerColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.lowerColor); }
+            get { return KnXmlHelper.SerializeColor(this.lowerColor); }
             // Same rule as XmlUpperColor: the restored colour, brush and pen must stay in step, so
             // both drawing objects are rebuilt on every load.
             set
             {
-                this.lowerColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.lowerColor = KnXmlHelper.DeserializeColor(value);
                 lowerBrush = new System.Drawing.SolidBrush(lowerColor);
                 lowerPen = new System.Drawing.Pen(lowerColor);
             }
@@ -166,11 +166,11 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("EqualityColor")]
         public string XmlEqualityColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.equalityColor); }
+            get { return KnXmlHelper.SerializeColor(this.equalityColor); }
             // Same rule as XmlUpperColor, applied to the colour for unchanged prices.
             set
             {
-                this.equalityColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.equalityColor = KnXmlHelper.DeserializeColor(value);
                 equalityBrush = new System.Drawing.SolidBrush(equalityColor);
                 equalityPen = new System.Drawing.Pen(equalityColor);
             }
@@ -268,12 +268,12 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("OperColor")]
         public string XmlOperColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.operColor); }
+            get { return KnXmlHelper.SerializeColor(this.operColor); }
             // The XML path sets the colour field directly and then always rebuilds the brush,
             // since the equality guard in OperColor is not involved here.
             set
             {
-                this.operColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.operColor = KnXmlHelper.DeserializeColor(value);
                 operBrush = new System.Drawing.SolidBrush(operColor);
             }
         }
@@ -307,7 +307,7 @@ namespace DorriVik.BravaTor
         /// <summary>
         /// Font chosen by KnFontHelper from a family name and a size given as strings.
         /// </summary>
-        private System.Drawing.Font textFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "微软雅黑", "18" });                 //设置标题文本的字体
+        private System.Drawing.Font textFont = KnFontHelper.GetFont(new string[] { "微软雅黑", "18" });                 //设置标题文本的字体
 
         private System.Drawing.Color textFontColor = System.Drawing.Color.Yellow;                //设置标题头文字的颜色
         [System.Xml.Serialization.XmlIgnore]
@@ -351,10 +351,10 @@ namespace DorriVik.BravaTor
         /// Reading and writing go through KnXmlHelper.
         /// </summary>
         [System.Xml.Serialization.XmlElement("TextFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlTextFont
+        public KnXmlHelper.XmlFont XmlTextFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.textFont); }
-            set { this.textFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.textFont); }
+            set { this.textFont = KnXmlHelper.DeserializeFont(value); }
         }
 
         /// <summary>
@@ -376,10 +376,10 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("TextFontColor")]
         public string XmlTextFontColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.textFontColor); }
+            get { return KnXmlHelper.SerializeColor(this.textFontColor); }
             set
             {
-                this.textFontColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.textFontColor = KnXmlHelper.DeserializeColor(value);
                 textFontBrush = new System.Drawing.SolidBrush(textFontColor);
             }
         }
@@ -402,10 +402,10 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("SplitLineColor")]
         public string XmlSplitLineColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.splitLineColor); }
+            get { return KnXmlHelper.SerializeColor(this.splitLineColor); }
             set
             {
-                this.splitLineColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.splitLineColor = KnXmlHelper.DeserializeColor(value);
                 splitLinePen = new System.Drawing.Pen(splitLineColor);
             }
         }
@@ -491,7 +491,7 @@ namespace DorriVik.BravaTor
             set { sellText = value; }
         }
 
-        private System.Drawing.Font textFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "微软雅黑", "16" });            //设置卖出买入的字体
+        private System.Drawing.Font textFont = KnFontHelper.GetFont(new string[] { "微软雅黑", "16" });            //设置卖出买入的字体
 
         [System.Xml.Serialization.XmlIgnore]
         public System.Drawing.Font TextFont
@@ -501,10 +501,10 @@ namespace DorriVik.BravaTor
         }
 
         [System.Xml.Serialization.XmlElement("TextFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlTextFont
+        public KnXmlHelper.XmlFont XmlTextFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.textFont); }
-            set { this.textFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.textFont); }
+            set { this.textFont = KnXmlHelper.DeserializeFont(value); }
         }
 
 
@@ -534,12 +534,12 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("TextFontColor")]
         public string XmlTextFontColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.textFontColor); }
+            get { return KnXmlHelper.SerializeColor(this.textFontColor); }
             // The XML path always rebuilds the text brush from the restored colour so drawing
             // matches what was loaded.
             set
             {
-                this.textFontColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.textFontColor = KnXmlHelper.DeserializeColor(value);
                 textFontBrush = new System.Drawing.SolidBrush(textFontColor);
             }
         }
@@ -705,15 +705,15 @@ namespace DorriVik.BravaTor
 
 
 
-        private System.Drawing.Font volumeFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "Calibri", "18" });            //成交量字体Font
+        private System.Drawing.Font volumeFont = KnFontHelper.GetFont(new string[] { "Calibri", "18" });            //成交量字体Font
 
         /// <summary>
         /// The single-level fonts are one step larger than the multi-level ones: 22 against 18.
         /// </summary>
-        private System.Drawing.Font oneVolumeFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "Calibri", "22" });            //成交量字体Font
+        private System.Drawing.Font oneVolumeFont = KnFontHelper.GetFont(new string[] { "Calibri", "22" });            //成交量字体Font
 
-        private System.Drawing.Font priceFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "Calibri", "18" });                //成交价格字体Font
-        private System.Drawing.Font onePriceFont = KnInfoAssist.KnFontHelper.GetFont(new string[] { "Calibri", "22" });                //成交价格字体Font
+        private System.Drawing.Font priceFont = KnFontHelper.GetFont(new string[] { "Calibri", "18" });                //成交价格字体Font
+        private System.Drawing.Font onePriceFont = KnFontHelper.GetFont(new string[] { "Calibri", "22" });                //成交价格字体Font
 
         [System.Xml.Serialization.XmlIgnore]
         public System.Drawing.Color VolumeFontColor
@@ -734,12 +734,12 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("VolumeFontColor")]
         public string XmlVolumeFontColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.volumeFontColor); }
+            get { return KnXmlHelper.SerializeColor(this.volumeFontColor); }
             // The XML path always rebuilds volumeFontBrush so the loaded colour is used when
             // drawing.
             set
             {
-                this.volumeFontColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.volumeFontColor = KnXmlHelper.DeserializeColor(value);
                 volumeFontBrush = new System.Drawing.SolidBrush(volumeFontColor);
             }
         }
@@ -754,10 +754,10 @@ namespace DorriVik.BravaTor
         }
 
         [System.Xml.Serialization.XmlElement("VolumeFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlVolumeFont
+        public KnXmlHelper.XmlFont XmlVolumeFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.volumeFont); }
-            set { this.volumeFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.volumeFont); }
+            set { this.volumeFont = KnXmlHelper.DeserializeFont(value); }
         }
 
         /// <summary>
@@ -771,10 +771,10 @@ namespace DorriVik.BravaTor
         }
 
         [System.Xml.Serialization.XmlElement("OneVolumeFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlOneVolumeFont
+        public KnXmlHelper.XmlFont XmlOneVolumeFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.oneVolumeFont); }
-            set { this.oneVolumeFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.oneVolumeFont); }
+            set { this.oneVolumeFont = KnXmlHelper.DeserializeFont(value); }
         }
 
         /// <summary>
@@ -788,10 +788,10 @@ namespace DorriVik.BravaTor
         }
 
         [System.Xml.Serialization.XmlElement("PriceFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlPriceFont
+        public KnXmlHelper.XmlFont XmlPriceFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.priceFont); }
-            set { this.priceFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.priceFont); }
+            set { this.priceFont = KnXmlHelper.DeserializeFont(value); }
         }
 
         /// <summary>
@@ -805,10 +805,10 @@ namespace DorriVik.BravaTor
         }
 
         [System.Xml.Serialization.XmlElement("OnePriceFont")]
-        public KnInfoAssist.KnXmlHelper.XmlFont XmlOnePriceFont
+        public KnXmlHelper.XmlFont XmlOnePriceFont
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeFont(this.onePriceFont); }
-            set { this.onePriceFont = KnInfoAssist.KnXmlHelper.DeserializeFont(value); }
+            get { return KnXmlHelper.SerializeFont(this.onePriceFont); }
+            set { this.onePriceFont = KnXmlHelper.DeserializeFont(value); }
         }
 
 
@@ -836,11 +836,11 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlElement("SplitLineColor")]
         public string XmlSplitLineColor
         {
-            get { return KnInfoAssist.KnXmlHelper.SerializeColor(this.splitLineColor); }
+            get { return KnXmlHelper.SerializeColor(this.splitLineColor); }
             // The XML path always replaces splitLinePen, built from the loaded colour.
             set
             {
-                this.splitLineColor = KnInfoAssist.KnXmlHelper.DeserializeColor(value);
+                this.splitLineColor = KnXmlHelper.DeserializeColor(value);
                 splitLinePen = new System.Drawing.Pen(splitLineColor);
             }
         }

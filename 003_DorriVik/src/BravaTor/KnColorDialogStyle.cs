@@ -1,5 +1,4 @@
 using DorriVik.BravaTor;
-using DorriVik.KnShadow;
 using System.Drawing;
 using System.Xml.Serialization;
 namespace DorriVik.BravaTor

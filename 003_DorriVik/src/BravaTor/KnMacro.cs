@@ -217,7 +217,8 @@ namespace DorriVik.BravaTor
     {
         Real = (byte)'0',
         Simulation = (byte)'1',
-        Mirror = (byte)'2'//镜像用户 规则推送使用
+        Mirror = (byte)'2',//镜像用户 规则推送使用
+        SimulateArbitrage = (byte)'3'//模拟套利账户
     }
 
     /// <summary>

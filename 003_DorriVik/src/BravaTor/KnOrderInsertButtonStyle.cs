@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Drawing;
-using DorriVik.BravaTor.Framework;
 
 namespace DorriVik.BravaTor
 {

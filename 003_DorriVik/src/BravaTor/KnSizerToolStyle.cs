@@ -219,8 +219,8 @@ namespace DorriVik.BravaTor
         private int textMargin = 15;
 
         //报价和计时工具钮样式
-        private Font sizerButtonFont = BravaTor.KnFontHelper.GetFont("宋体", "13");
-        private Font sizerButtonSelectFont = BravaTor.KnFontHelper.GetFont("宋体", "13");
+        private Font sizerButtonFont = KnFontHelper.GetFont("宋体", "13");
+        private Font sizerButtonSelectFont = KnFontHelper.GetFont("宋体", "13");
         private Color sizerBackColor = Color.FromArgb(26, 26, 26);
         private Color sizerButtonForeColor = Color.FromArgb(150, 150, 150);
         private Color sizerSelectedButtonBackColor =  Color.FromArgb(77, 77, 77);

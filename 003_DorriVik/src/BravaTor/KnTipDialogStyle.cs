@@ -78,7 +78,7 @@ namespace DorriVik.BravaTor
         /// 消息框字体
         /// </summary>
         [XmlIgnore()]
-        public Font messageFont = DorriVik.Util.KnFontHelper.GetFont("微软雅黑", "12");
+        public Font messageFont = KnFontHelper.GetFont("微软雅黑", "12");
 
         /// <summary>
         /// 消息框字体

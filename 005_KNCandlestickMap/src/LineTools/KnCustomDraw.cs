@@ -105,7 +105,7 @@ namespace KNCandlestickMap.LineTools
         {
             // On lookup failure cdStrFormat keeps its previous value, which is "0" on a fresh
             // object.
-            if (KnDataCenter.GetInstrumentInfo(cdInstrumentID, out cdUseInstrument))
+            if (KnDataCenter.GetInstrumentInfo(cdInstrumentID, ref cdUseInstrument))
             {
                 // 重新获取数值格式
                 cdStrFormat = KnFuncHelp.GetPriceFormat(cdUseInstrument.dbPriceTick);
@@ -180,114 +180,114 @@ namespace KNCandlestickMap.LineTools
             // goes on to the caller.
             switch ((int)serializableData.cdType)
             {
-                case (int)KnCustomDrawType.SegmentLine:
+                case (int)KnCustomDrawType.Segment:
                     temp = new KnSegmentLine();
                     break;
-                case (int)KnCustomDrawType.TendencyLine:
+                case (int)KnCustomDrawType.Trend:
                     temp = new KnTendencyLine();
                     break;
-                case (int)KnCustomDrawType.RayLine:
+                case (int)KnCustomDrawType.Ray:
                     temp = new KnRayLine();
                     break;
-                case (int)KnCustomDrawType.HorizontalLine:
+                case (int)KnCustomDrawType.Horizontal:
                     temp = new KnHorizontalLine();
                     break;
-                case (int)KnCustomDrawType.VerticalLine:
+                case (int)KnCustomDrawType.Vertical:
                     temp = new KnVerticalLine();
                     break;
-                case (int)KnCustomDrawType.LeadLine:
+                case (int)KnCustomDrawType.Lead:
                     temp = new KnLeadLine();
                     break;
                 // 线性管道
-                case (int)KnCustomDrawType.PassWayLine:
+                case (int)KnCustomDrawType.PassWay:
                     temp = new KnPassWayLine();
                     break;
                 // 折线
-                case (int)KnCustomDrawType.FoldLine:
+                case (int)KnCustomDrawType.Fold:
                     temp = new KnFoldLine();
                     break;
                 // 矩形线
-                case (int)KnCustomDrawType.RectangLine:
+                case (int)KnCustomDrawType.Rectangle:
                     temp = new KnRectangleLine();
                     break;
                 // 三角形线
-                case (int)KnCustomDrawType.TriangleLine:
+                case (int)KnCustomDrawType.Triangle:
                     temp = new KnTriangleLine();
                     break;
                 // 正弦线
-                case (int)KnCustomDrawType.SinLine:
+                case (int)KnCustomDrawType.Sine:
                     temp = new KnSineLine();
                     break;
                 // 圆弧线
-                case (int)KnCustomDrawType.ArcCircleLine:
+                case (int)KnCustomDrawType.ArcCircle:
                     temp = new KnArcCircleLine();
                     break;
 
-                case (int)KnCustomDrawType.GannLine:
+                case (int)KnCustomDrawType.Gann:
                     temp = new KnGannLine();
                     break;
 
-                case (int)KnCustomDrawType.ResistanceSpeedLine:
+                case (int)KnCustomDrawType.ResistanceSpeed:
                     temp = new KnResistanceSpeedLine();
                     break;
 
-                case (int)KnCustomDrawType.ArcLine:
+                case (int)KnCustomDrawType.Arc:
                     temp = new KnArcLine();
 
                     break;
-                case (int)KnCustomDrawType.CircleLine:
+                case (int)KnCustomDrawType.Circle:
                     temp = new KnCircleLine();
 
                     break;
-                case (int)KnCustomDrawType.EllipseLine:
+                case (int)KnCustomDrawType.Ellipse:
                     temp = new KnEllipseLine();
                     break;
                 //回归线
-                case (int)KnCustomDrawType.RegressionLine:
+                case (int)KnCustomDrawType.LinearRegression:
                     temp = new KnLinearRegressionLine();
                     break;
                 //线性回归通道
-                case (int)KnCustomDrawType.RegressionPassLine:
+                case (int)KnCustomDrawType.RegressionPass:
                     temp = new KnRegressionPassLine();
                     break;
                 //黄金线
-                case (int)KnCustomDrawType.GoldRateLine:
+                case (int)KnCustomDrawType.GoldRate:
                     temp = new KnGoldRateLine();
                     break;
                 //百分比线
-                case (int)KnCustomDrawType.RateLine:
+                case (int)KnCustomDrawType.Rate:
                     temp = new KnRateLine();
                     break;
                 //波浪尺
-                case (int)KnCustomDrawType.WaveRulerLine:
+                case (int)KnCustomDrawType.WaveRuler:
                     temp = new KnWaveRulerLine();
                     break;
                 //量度目标线
-                case (int)KnCustomDrawType.MeasureTargetLine:
+                case (int)KnCustomDrawType.MeasureTarget:
                     temp = new KnMeasureTargetLine();
                     break;
                 //时间线
-                case (int)KnCustomDrawType.HVDuiDenSpeedLine:
+                case (int)KnCustomDrawType.Period:
                     temp = new KnPeriodLine();
                     break;
                 //斐波拉契序列线
-                case (int)KnCustomDrawType.FibonacciOrderLine:
+                case (int)KnCustomDrawType.FibonacciOrder:
                     temp = new KnFibonacciOrderLine();
                     break;
                 //斐波拉契扩展线
-                case (int)KnCustomDrawType.FibonacciExtrandLine:
+                case (int)KnCustomDrawType.FibonacciExtrand:
                     temp = new KnFibonacciExtrandLine();
                     break;
                 // 自定义符号
-                case (int)KnCustomDrawType.SysbolLine:
+                case (int)KnCustomDrawType.Sign:
                     temp = new KnSignLine();
                     break;
                 // Label对象
-                case (int)KnCustomDrawType.LabelLine:
+                case (int)KnCustomDrawType.Label:
                     temp = new KnLabel();
                     break;
                 // 测量工具
-                case (int)KnCustomDrawType.MeasureLine:
+                case (int)KnCustomDrawType.Measure:
                     temp = new KnMeasure();
                     break;
                 default:
@@ -518,7 +518,7 @@ namespace KNCandlestickMap.LineTools
             if (cdData.Count == 0)
             {
                 // 第一点，获取指标层
-                IndicatorEnum indicatorType = IndicatorEnum.kt;
+                IndicatorEnum indicatorType = IndicatorEnum.KnIndicatorCandlestick;
                 long xTime = 0;
                 double yValue = 0;
                 if (!candlestickFactory.GetDataByPoint(point, ref layer, ref indicatorType, ref xTime, ref yValue))
@@ -789,7 +789,7 @@ namespace KNCandlestickMap.LineTools
         /// </summary>
         public virtual void UpdateData()
         {
-            IndicatorEnum indicatorType = IndicatorEnum.kt;
+            IndicatorEnum indicatorType = IndicatorEnum.KnIndicatorCandlestick;
             if (!Enum.TryParse<IndicatorEnum>(this.cdIndicatorName, out indicatorType))
                 return;
             KnMapLayer newLayer = candlestickFactory.GetLayerByIndicator(indicatorType);
@@ -861,15 +861,15 @@ namespace KNCandlestickMap.LineTools
         /// <summary>
         /// 线段的方式
         /// </summary>
-        public KnCustomDrawType cdType = KnCustomDrawType.SegmentLine;
+        public KnCustomDrawType cdType = KnCustomDrawType.Segment;
         /// <summary>
         /// 线段标注类型
         /// </summary>
-        public SysbolToolType sysbolType = SysbolToolType.None;
+        public SysbolToolType sysbolType = SysbolToolType.Up;
         /// <summary>
         /// 线段名称类型
         /// </summary>
-        public KnCustomDrawNameType cdNameType = KnCustomDrawNameType.None;
+        public KnCustomDrawNameType cdNameType = KnCustomDrawNameType.TrendType;
         /// <summary>
         /// 线段虚线样式.
         /// </summary>
@@ -917,7 +917,7 @@ namespace KNCandlestickMap.LineTools
         /// <summary>
         /// 线段的样式，比如黄金线，回归线.
         /// </summary>
-        public LineStyle lineStyle = LineStyle.Normal;
+        public LineStyle lineStyle = LineStyle.Tendency;
         /// <summary>
         /// 角度百分比，这个为角度的时候使用.
         /// </summary>

@@ -145,7 +145,7 @@ namespace KNCandlestickMap.LineTools
 
                 long itrading_time = 0;
                 double price = 0;
-                IndicatorEnum Indicator_name = IndicatorEnum.CLOSE;
+                IndicatorEnum Indicator_name = IndicatorEnum.KnIndicatorCandlestick;
                 // The preview snaps the cursor to chart data and then back to a point. This makes
                 // the second line sit on a bar and gives the bar index used for the count.
                 if (!candlestickFactory.GetDataByPoint(virtualPoint, ref layer, ref Indicator_name, ref itrading_time, ref price))

@@ -180,7 +180,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     long id = 0;
                     double value = 0;
-                    IndicatorEnum ie = IndicatorEnum.CLOSE;
+                    IndicatorEnum ie = IndicatorEnum.KnIndicatorCandlestick;
                     if (!candlestickFactory.GetDataByPoint(virtualPoint, ref layer, ref ie, ref id, ref value))
                     {
                         return;

@@ -134,7 +134,7 @@ namespace KNCandlestickMap.LineTools
                     g.SetClip(viewrect);
                     long id = 0;
                     double value = 0;
-                    IndicatorEnum ie = IndicatorEnum.CLOSE;
+                    IndicatorEnum ie = IndicatorEnum.KnIndicatorCandlestick;
                     // Pulls a cursor above or below the view to 5 pixels inside it, so
                     // GetDataByPoint can still resolve a value. A cursor that is only off to the
                     // side is left as is.

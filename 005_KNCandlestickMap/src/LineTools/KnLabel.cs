@@ -4,9 +4,6 @@ using System.Drawing;
 using DorriVik;
 using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
-using ElteRio.BravaTor;
-using KNPlugin.KnControl;
-using KNPlugin.KnData;
 
 namespace KNCandlestickMap.LineTools
 {
@@ -87,7 +84,7 @@ namespace KNCandlestickMap.LineTools
             else
             {
                 Point textPoint = this.GetTextPoint();
-                IndicatorEnum indicatorEnum = IndicatorEnum.PRICE;
+                IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
                 // If the indicator name does not parse, no second point is added and cdData keeps
                 // one entry, yet DrawLabel with a frame reads cdData[1].
                 if (Enum.TryParse(cdIndicatorName, out indicatorEnum) == false) return;
@@ -111,7 +108,7 @@ namespace KNCandlestickMap.LineTools
             this.text = text;
             if (text == string.Empty)
             {
-                IndicatorEnum indicatorEnum = IndicatorEnum.PRICE;
+                IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
                 if (Enum.TryParse(cdIndicatorName, out indicatorEnum) == false) return;
                 // The anchor is first turned into time/value and then back into a point, which
                 // also fills candlestickIndex for the bar lookup that follows.

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using DorriVik;
-using ElteRio.BravaTor;
-using KNPlugin.KnControl;
 
 namespace KNCandlestickMap.LineTools
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using DorriVik;
 using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
-using ElteRio.BravaTor;
 
 namespace KNCandlestickMap.LineTools
 {
@@ -104,7 +103,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                IndicatorEnum indicatorEnum = IndicatorEnum.PRICE;
+                IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
                 if (Enum.TryParse(cdIndicatorName, out indicatorEnum) == false)
                 {
                     return;
@@ -119,7 +118,7 @@ namespace KNCandlestickMap.LineTools
 
         public override void UpdateData()
         {
-            IndicatorEnum indicatorEnum = IndicatorEnum.PRICE;
+            IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
             if (Enum.TryParse(cdIndicatorName, out indicatorEnum) == false) return;
             KnMapLayer linkLayer = candlestickFactory.GetLayerByIndicator(indicatorEnum);
             if (linkLayer == null)
@@ -170,7 +169,7 @@ namespace KNCandlestickMap.LineTools
                     int top = candlestickData.bar.position.y;
                     // top is the upper body edge in Y-up layer units: when open exceeds close the
                     // bar height is added to its position. The fit uses body tops, not closes.
-                    if (KnFuncHelp.CompareDouble(candlestickData.value.open, candlestickData.value.close) == CompareResult.MORETHEN) top += candlestickData.bar.size.h;
+                    if (KnFuncHelp.CompareDouble(candlestickData.value.open, candlestickData.value.close) == CompareResult.GT) top += candlestickData.bar.size.h;
                     x = x + candlestickData.high.x;
                     y = y + top;
                     // A zero Y means not yet set; extremes are in Y-up layer units, so the larger

@@ -238,7 +238,7 @@ namespace KNCandlestickMap.LineTools
                     g.SetClip(layer.GetRelativeRectangle(1));
                     long time = 0;
                     double starValue = 0;
-                    IndicatorEnum ie = IndicatorEnum.K线;
+                    IndicatorEnum ie = IndicatorEnum.KnIndicatorCandlestick;
                     // This round trip snaps the raw mouse point to a bar and value, and overwrites
                     // virtualPoint with the snapped screen position. The preview point therefore
                     // sits on a real candle.
@@ -303,19 +303,19 @@ namespace KNCandlestickMap.LineTools
                     // Each bar's high and low are tested against both running extremes. A running
                     // value of exactly zero counts as unset, so the first bar seeds both extremes,
                     // and a real zero price is also overwritten by the next bar.
-                    if (KnFuncHelp.CheckDoubleZero(tempMaxPrice) || KnFuncHelp.CompareDouble(tempMaxPrice, cData.value.high) == CompareResult.Less)
+                    if (KnFuncHelp.CheckDoubleZero(tempMaxPrice) || KnFuncHelp.CompareDouble(tempMaxPrice, cData.value.high) == CompareResult.LT)
                     {
                         tempMaxPrice = cData.value.high;
                     }
-                    if (KnFuncHelp.CheckDoubleZero(tempMaxPrice) || KnFuncHelp.CompareDouble(tempMaxPrice, cData.value.low) == CompareResult.Less)
+                    if (KnFuncHelp.CheckDoubleZero(tempMaxPrice) || KnFuncHelp.CompareDouble(tempMaxPrice, cData.value.low) == CompareResult.LT)
                     {
                         tempMaxPrice = cData.value.low;
                     }
-                    if (KnFuncHelp.CheckDoubleZero(tempMinPrice) || KnFuncHelp.CompareDouble(tempMinPrice, cData.value.high) == CompareResult.Greater)
+                    if (KnFuncHelp.CheckDoubleZero(tempMinPrice) || KnFuncHelp.CompareDouble(tempMinPrice, cData.value.high) == CompareResult.GT)
                     {
                         tempMinPrice = cData.value.high;
                     }
-                    if (KnFuncHelp.CheckDoubleZero(tempMinPrice) || KnFuncHelp.CompareDouble(tempMinPrice, cData.value.low) == CompareResult.Greater)
+                    if (KnFuncHelp.CheckDoubleZero(tempMinPrice) || KnFuncHelp.CompareDouble(tempMinPrice, cData.value.low) == CompareResult.GT)
                     {
                         tempMinPrice = cData.value.low;
                     }

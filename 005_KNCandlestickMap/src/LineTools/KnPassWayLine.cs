@@ -81,7 +81,7 @@ namespace KNCandlestickMap.LineTools
         /// </summary>
         public override void DoneFollowUp()
         {
-            IndicatorEnum indicatorEnum = IndicatorEnum.CandlestickMap;
+            IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
             if (!Enum.TryParse(cdIndicatorName, out indicatorEnum))
             {
                 return;
@@ -112,7 +112,7 @@ namespace KNCandlestickMap.LineTools
         public override void DataPointChange(int index)
         {
             if (cdData.Count < 5) return;
-            IndicatorEnum indicatorEnum = IndicatorEnum.CandlestickMap;
+            IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
             if (!Enum.TryParse(cdIndicatorName, out indicatorEnum))
             {
                 return;
@@ -165,7 +165,7 @@ namespace KNCandlestickMap.LineTools
         {
             if (cdData.Count < 5) return;
             if (!passWayLineSelected) return;
-            IndicatorEnum indicatorEnum = IndicatorEnum.CandlestickMap;
+            IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
             if (!Enum.TryParse(cdIndicatorName, out indicatorEnum))
             {
                 return;
@@ -355,7 +355,7 @@ namespace KNCandlestickMap.LineTools
 
         private void DrawLine(Graphics g, Rectangle rectangle, Point ip1, Point ip2)
         {
-            if (lineStyle == LineStyle.Line)
+            if (lineStyle == LineStyle.Tendency)
             {
                 g.DrawLine(pen, ip1, ip2);
             }
@@ -368,7 +368,7 @@ namespace KNCandlestickMap.LineTools
                     g.DrawLine(pen, ip1, tempPoint);
                 }
             }
-            else if (lineStyle == LineStyle.LineSeg)
+            else if (lineStyle == LineStyle.Segment)
             {
                 Point tempPoint1 = new Point();
                 Point tempPoint2 = new Point();
@@ -385,7 +385,7 @@ namespace KNCandlestickMap.LineTools
             double existY = 0;
             if (!KnFuncHelp.GetPointIsInLine(p, ip1, ip2, 5, ref side, ref existY)) return false;
 
-            if (lineStyle == LineStyle.Line)
+            if (lineStyle == LineStyle.Tendency)
             {
                 return side == 0 ? true : false;
             }
@@ -393,7 +393,7 @@ namespace KNCandlestickMap.LineTools
             {
                 return side == 2 ? true : false;
             }
-            else if (lineStyle == LineStyle.LineSeg)
+            else if (lineStyle == LineStyle.Segment)
             {
                 return true;
             }

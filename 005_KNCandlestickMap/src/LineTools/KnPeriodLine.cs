@@ -108,7 +108,7 @@ namespace KNCandlestickMap.LineTools
                 g.SetClip(r1);
                 long xtime = 0;
                 double yvalue = 0;
-                IndicatorEnum indicatorEnum = IndicatorEnum.CandlestickMap;
+                IndicatorEnum indicatorEnum = IndicatorEnum.KnIndicatorCandlestick;
                 if (!candlestickFactory.GetDataByPoint(virtualPoint, ref layer, ref indicatorEnum, ref xtime, ref yvalue))
                 {
                     return;

@@ -174,7 +174,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                IndicatorEnum tempir = IndicatorEnum.画布;
+                IndicatorEnum tempir = IndicatorEnum.KnIndicatorCandlestick;
 
                 if (!System.Enum.TryParse<IndicatorEnum>(cdIndicatorName, out tempir))
                     return;
@@ -191,7 +191,7 @@ namespace KNCandlestickMap.LineTools
 
         public override void UpdateData()
         {
-            IndicatorEnum tempir = IndicatorEnum.画布;
+            IndicatorEnum tempir = IndicatorEnum.KnIndicatorCandlestick;
             if (!System.Enum.TryParse<IndicatorEnum>(cdIndicatorName, out tempir))
                 return;
 
@@ -263,7 +263,7 @@ namespace KNCandlestickMap.LineTools
                     // open above close is treated as falling, so its bottom edge (y + h) is used.
                     int pointy = candlestickData.bar.position.y;
 
-                    if (KnFuncHelp.CompareDouble(candlestickData.value.open, candlestickData.value.close) == CompareResult.大于)
+                    if (KnFuncHelp.CompareDouble(candlestickData.value.open, candlestickData.value.close) == CompareResult.GT)
                         pointy += candlestickData.bar.size.h;
 
                     average_x += candlestickData.high.x;

@@ -153,7 +153,7 @@ namespace KNCandlestickMap.LineTools
                 //画一条正在绘制的线段M
                 long xTime = 0;
                 double yValue = 0;
-                IndicatorEnum index = IndicatorEnum.画布;
+                IndicatorEnum index = IndicatorEnum.KnIndicatorCandlestick;
 
                 // The mouse position goes through data coordinates and back, so the preview end
                 // snaps to the same bar grid as the finished tool.

@@ -131,7 +131,7 @@ namespace KNCandlestickMap.Properties {
         }
         
         /// <summary>
-        ///   查找类似 分 的本地化字符串。
+        ///   查找类似 小时 的本地化字符串。
         /// </summary>
         internal static string hour {
             get {
@@ -194,7 +194,7 @@ namespace KNCandlestickMap.Properties {
         }
         
         /// <summary>
-        ///   查找类似 秒 的本地化字符串。
+        ///   查找类似 分钟 的本地化字符串。
         /// </summary>
         internal static string minute {
             get {

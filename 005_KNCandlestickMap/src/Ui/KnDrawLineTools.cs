@@ -205,113 +205,113 @@ namespace KNCandlestickMap.Ui
             // Keys must be unique because Dictionary.Add throws on a duplicate. This method must
             // therefore run only once per form, which the single Load event provides.
             this.lineTools.Add("Trend", GetTool("Trend", 
-                KnDrawLineBoxType.画线工具,
+                KnDrawLineBoxType.Line,
                 KnCustomDrawType.Trend,
-                KnDrawLineFuncButton.None,
+                KnDrawLineFuncButton.SetLine,
                 new Rectangle(space + 0, space, width, width)));
 
-            this.lineTools.Add("Ray", GetTool("Ray", KnDrawLineBoxType.画线工具,KnCustomDrawType.Ray,
-                KnDrawLineFuncButton.None,new Rectangle(space + (spaceWidth + width) , space, width, width)));
+            this.lineTools.Add("Ray", GetTool("Ray", KnDrawLineBoxType.Line,KnCustomDrawType.Ray,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + (spaceWidth + width) , space, width, width)));
 
-            this.lineTools.Add("Segment", GetTool("Segment", KnDrawLineBoxType.画线工具,KnCustomDrawType.Segment,
-                KnDrawLineFuncButton.None,new Rectangle(space + 2 * (spaceWidth + width) , space, width, width)));
+            this.lineTools.Add("Segment", GetTool("Segment", KnDrawLineBoxType.Line,KnCustomDrawType.Segment,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 2 * (spaceWidth + width) , space, width, width)));
 
-            this.lineTools.Add("Horizontal", GetTool("Horizontal", KnDrawLineBoxType.画线工具,KnCustomDrawType.Horizontal,
-                KnDrawLineFuncButton.None,new Rectangle(space + 3 * (spaceWidth + width) , space, width, width)));
+            this.lineTools.Add("Horizontal", GetTool("Horizontal", KnDrawLineBoxType.Line,KnCustomDrawType.Horizontal,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 3 * (spaceWidth + width) , space, width, width)));
 
-            this.lineTools.Add("Vertical", GetTool("Vertical", KnDrawLineBoxType.画线工具,KnCustomDrawType.Vertical,
-                KnDrawLineFuncButton.None,new Rectangle(space + 4 * (spaceWidth + width) , space, width, width)));
+            this.lineTools.Add("Vertical", GetTool("Vertical", KnDrawLineBoxType.Line,KnCustomDrawType.Vertical,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 4 * (spaceWidth + width) , space, width, width)));
 
-            this.lineTools.Add("Lead", GetTool("Lead", KnDrawLineBoxType.画线工具,KnCustomDrawType.Lead,
-                KnDrawLineFuncButton.None,new Rectangle(space + 5 * (spaceWidth + width) , space, width, width)));
-
-            /*------------------------------------*/
-
-            this.lineTools.Add("PassWay", GetTool("PassWay", KnDrawLineBoxType.画线工具,KnCustomDrawType.PassWay,
-                KnDrawLineFuncButton.None,new Rectangle(space + 0, space + (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Fold", GetTool("Fold", KnDrawLineBoxType.画线工具,KnCustomDrawType.Fold,
-                KnDrawLineFuncButton.None,new Rectangle(space + (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Rectangle", GetTool("Rectangle", KnDrawLineBoxType.画线工具,KnCustomDrawType.Rectangle,
-                KnDrawLineFuncButton.None,new Rectangle(space + 2 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Triangle", GetTool("Triangle", KnDrawLineBoxType.画线工具,KnCustomDrawType.Triangle,
-                KnDrawLineFuncButton.None,new Rectangle(space + 3 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Sine", GetTool("Sine", KnDrawLineBoxType.画线工具,KnCustomDrawType.Sine,
-                KnDrawLineFuncButton.None,new Rectangle(space + 4 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("ArcCircle", GetTool("ArcCircle", KnDrawLineBoxType.画线工具,KnCustomDrawType.ArcCircle,
-                KnDrawLineFuncButton.None,new Rectangle(space + 5 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Lead", GetTool("Lead", KnDrawLineBoxType.Line,KnCustomDrawType.Lead,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 5 * (spaceWidth + width) , space, width, width)));
 
             /*------------------------------------*/
 
-            this.lineTools.Add("Gann", GetTool("Gann", KnDrawLineBoxType.画线工具,KnCustomDrawType.Gann,
-                KnDrawLineFuncButton.None,new Rectangle(space + 0, space + 2 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("PassWay", GetTool("PassWay", KnDrawLineBoxType.Line,KnCustomDrawType.PassWay,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 0, space + (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("ResistanceSpeed", GetTool("ResistanceSpeed", KnDrawLineBoxType.画线工具,KnCustomDrawType.ResistanceSpeed,
-                KnDrawLineFuncButton.None,new Rectangle(space + (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Fold", GetTool("Fold", KnDrawLineBoxType.Line,KnCustomDrawType.Fold,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Arc", GetTool("Arc", KnDrawLineBoxType.画线工具,KnCustomDrawType.Arc,
-                KnDrawLineFuncButton.None,new Rectangle(space + 2 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Rectangle", GetTool("Rectangle", KnDrawLineBoxType.Line,KnCustomDrawType.Rectangle,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 2 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Circle", GetTool("Circle", KnDrawLineBoxType.画线工具,KnCustomDrawType.Circle,
-                KnDrawLineFuncButton.None,new Rectangle(space + 3 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Triangle", GetTool("Triangle", KnDrawLineBoxType.Line,KnCustomDrawType.Triangle,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 3 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Ellipse", GetTool("Ellipse", KnDrawLineBoxType.画线工具,KnCustomDrawType.Ellipse,
-                KnDrawLineFuncButton.None,new Rectangle(space + 4 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Sine", GetTool("Sine", KnDrawLineBoxType.Line,KnCustomDrawType.Sine,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 4 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("LinearRegression", GetTool("LinearRegression", KnDrawLineBoxType.画线工具,KnCustomDrawType.LinearRegression,
-                KnDrawLineFuncButton.None,new Rectangle(space + 5 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
-
-            /*------------------------------------*/
-
-            this.lineTools.Add("RegressionPass", GetTool("RegressionPass", KnDrawLineBoxType.画线工具,KnCustomDrawType.RegressionPass,
-                KnDrawLineFuncButton.None,new Rectangle(space + 0, space + 3 * (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("GoldRate", GetTool("GoldRate", KnDrawLineBoxType.画线工具,KnCustomDrawType.GoldRate,
-                KnDrawLineFuncButton.None,new Rectangle(space + (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Rate", GetTool("Rate", KnDrawLineBoxType.画线工具,KnCustomDrawType.Rate,
-                KnDrawLineFuncButton.None,new Rectangle(space + 2 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("WaveRuler", GetTool("WaveRuler", KnDrawLineBoxType.画线工具,KnCustomDrawType.WaveRuler,
-                KnDrawLineFuncButton.None,new Rectangle(space + 3 * (spaceWidth + width), space + 3 * (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("MeasureTarget", GetTool("MeasureTarget", KnDrawLineBoxType.画线工具,KnCustomDrawType.MeasureTarget,
-                KnDrawLineFuncButton.None,new Rectangle(space + 4 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
-
-            this.lineTools.Add("Period", GetTool("Period", KnDrawLineBoxType.画线工具,KnCustomDrawType.Period,
-                KnDrawLineFuncButton.None,new Rectangle(space + 5 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("ArcCircle", GetTool("ArcCircle", KnDrawLineBoxType.Line,KnCustomDrawType.ArcCircle,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 5 * (spaceWidth + width) , space + (spaceWidth + width) , width, width)));
 
             /*------------------------------------*/
 
-            this.lineTools.Add("FibonacciOrder", GetTool("FibonacciOrder", KnDrawLineBoxType.画线工具,KnCustomDrawType.FibonacciOrder,
-                KnDrawLineFuncButton.None,new Rectangle(space + 0, space + 4 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Gann", GetTool("Gann", KnDrawLineBoxType.Line,KnCustomDrawType.Gann,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 0, space + 2 * (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("FibonacciExtrand", GetTool("FibonacciExtrand", KnDrawLineBoxType.画线工具,KnCustomDrawType.FibonacciExtrand,
-                KnDrawLineFuncButton.None,new Rectangle(space + (spaceWidth + width) , space + 4 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("ResistanceSpeed", GetTool("ResistanceSpeed", KnDrawLineBoxType.Line,KnCustomDrawType.ResistanceSpeed,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Sign", GetTool("Sign", KnDrawLineBoxType.画线工具,KnCustomDrawType.Sign,
-                KnDrawLineFuncButton.None,new Rectangle(space + 2 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Arc", GetTool("Arc", KnDrawLineBoxType.Line,KnCustomDrawType.Arc,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 2 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Label", GetTool("Label", KnDrawLineBoxType.画线工具,KnCustomDrawType.Label,
-                KnDrawLineFuncButton.None,new Rectangle(space + 3 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Circle", GetTool("Circle", KnDrawLineBoxType.Line,KnCustomDrawType.Circle,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 3 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
 
-            this.lineTools.Add("Measure", GetTool("Measure", KnDrawLineBoxType.画线工具,KnCustomDrawType.Measure,
-                KnDrawLineFuncButton.None,new Rectangle(space + 4 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
+            this.lineTools.Add("Ellipse", GetTool("Ellipse", KnDrawLineBoxType.Line,KnCustomDrawType.Ellipse,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 4 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("LinearRegression", GetTool("LinearRegression", KnDrawLineBoxType.Line,KnCustomDrawType.LinearRegression,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 5 * (spaceWidth + width) , space + 2 * (spaceWidth + width) , width, width)));
+
+            /*------------------------------------*/
+
+            this.lineTools.Add("RegressionPass", GetTool("RegressionPass", KnDrawLineBoxType.Line,KnCustomDrawType.RegressionPass,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 0, space + 3 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("GoldRate", GetTool("GoldRate", KnDrawLineBoxType.Line,KnCustomDrawType.GoldRate,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("Rate", GetTool("Rate", KnDrawLineBoxType.Line,KnCustomDrawType.Rate,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 2 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("WaveRuler", GetTool("WaveRuler", KnDrawLineBoxType.Line,KnCustomDrawType.WaveRuler,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 3 * (spaceWidth + width), space + 3 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("MeasureTarget", GetTool("MeasureTarget", KnDrawLineBoxType.Line,KnCustomDrawType.MeasureTarget,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 4 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("Period", GetTool("Period", KnDrawLineBoxType.Line,KnCustomDrawType.Period,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 5 * (spaceWidth + width) , space + 3 * (spaceWidth + width) , width, width)));
+
+            /*------------------------------------*/
+
+            this.lineTools.Add("FibonacciOrder", GetTool("FibonacciOrder", KnDrawLineBoxType.Line,KnCustomDrawType.FibonacciOrder,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 0, space + 4 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("FibonacciExtrand", GetTool("FibonacciExtrand", KnDrawLineBoxType.Line,KnCustomDrawType.FibonacciExtrand,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + (spaceWidth + width) , space + 4 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("Sign", GetTool("Sign", KnDrawLineBoxType.Line,KnCustomDrawType.Sign,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 2 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("Label", GetTool("Label", KnDrawLineBoxType.Line,KnCustomDrawType.Label,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 3 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
+
+            this.lineTools.Add("Measure", GetTool("Measure", KnDrawLineBoxType.Line,KnCustomDrawType.Measure,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 4 * (spaceWidth + width), space + 4 * (spaceWidth + width) , width, width)));
 
             /*==================================================*/
 
-            this.lineTools.Add("SetLine", GetTool("SetLine", KnDrawLineBoxType.系统工具,KnCustomDrawType.Measure,
-                KnDrawLineFuncButton.None,new Rectangle(space + 0, space + 5 * (spaceWidth + width), width, width)));
+            this.lineTools.Add("SetLine", GetTool("SetLine", KnDrawLineBoxType.FuncButton,KnCustomDrawType.Measure,
+                KnDrawLineFuncButton.SetLine,new Rectangle(space + 0, space + 5 * (spaceWidth + width), width, width)));
 
-            this.lineTools.Add("Delete", GetTool("Delete", KnDrawLineBoxType.系统工具, KnCustomDrawType.Measure,
-                KnDrawLineFuncButton.删除画线, new Rectangle(space + (spaceWidth + width), space + 5 * (spaceWidth + width), width, width)));
+            this.lineTools.Add("Delete", GetTool("Delete", KnDrawLineBoxType.FuncButton, KnCustomDrawType.Measure,
+                KnDrawLineFuncButton.Delete, new Rectangle(space + (spaceWidth + width), space + 5 * (spaceWidth + width), width, width)));
 
-            this.lineTools.Add("DeleteAll", GetTool("DeleteAll", KnDrawLineBoxType.系统工具, KnCustomDrawType.Measure,
-                KnDrawLineFuncButton.删除所有画线, new Rectangle(space + 2 * (spaceWidth + width), space + 5 * (spaceWidth + width), width, width)));
+            this.lineTools.Add("DeleteAll", GetTool("DeleteAll", KnDrawLineBoxType.FuncButton, KnCustomDrawType.Measure,
+                KnDrawLineFuncButton.DeleteAll, new Rectangle(space + 2 * (spaceWidth + width), space + 5 * (spaceWidth + width), width, width)));
         }
         /// <summary>
         /// 根据参数生成对象返回
@@ -325,9 +325,9 @@ namespace KNCandlestickMap.Ui
             lineTool.buttonType = buttonType;
             // Tooltip text comes from the draw type for drawing tools and from the button type for
             // system tools. Any other box type gets an empty tip.
-            if (type == KnDrawLineBoxType.画线工具)
+            if (type == KnDrawLineBoxType.Line)
                 lineTool.text = KnEnumReflection.ReflectionCustomDrawType(lineType);
-            else if (type == KnDrawLineBoxType.系统工具)
+            else if (type == KnDrawLineBoxType.FuncButton)
                 lineTool.text = KnEnumReflection.ReflectionDrawLineFuncButton(buttonType);
             else lineTool.text = "";
             lineTool.rectangle = rectangle;
@@ -393,28 +393,28 @@ namespace KNCandlestickMap.Ui
         {
             // The active adapter of the owning window takes priority.
             KnIAdapter adapter = InputManager.GetActiveAdapter(this.Owner);
-            if (tool.type == KnDrawLineBoxType.画线工具)
+            if (tool.type == KnDrawLineBoxType.Line)
             {
                 if (adapter != null)
                 {
-                    adapter.SendMessage(KnOperMessage.OnDrawLineTool, new Object[] { tool.lineType });//发送【选定画线工具】消息
+                    adapter.SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, new Object[] { tool.lineType });//发送【选定画线工具】消息
                 }
                 else if (this.Owner != null && this.Owner.GetType().Name.Contains("Client"))
                 {//如果是客户端
-                    KnAdapters.GetDefaultAdapter(KnAdapter.KC).SendMessage(KnOperMessage.OnDrawLineTool, new Object[] { tool.lineType });
+                    KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERCHART).SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, new Object[] { tool.lineType });
                 }
             }
-            else if (tool.type == KnDrawLineBoxType.系统工具)
+            else if (tool.type == KnDrawLineBoxType.FuncButton)
             {
                 if (adapter != null)
                 {
                     // System tools send their function-button type, such as delete one drawing or
                     // delete all drawings, instead of a draw type.
-                    adapter.SendMessage(KnOperMessage.OnDrawFuncButton, new Object[] { tool.buttonType });//发送【选定功能按钮类型】消息
+                    adapter.SendMessage(KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON, new Object[] { tool.buttonType });//发送【选定功能按钮类型】消息
                 }
                 else if (this.Owner != null && this.Owner.GetType().Name.Contains("Client"))
                 {//如果是客户端
-                    KnAdapters.GetDefaultAdapter(KnAdapter.KC).SendMessage(KnOperMessage.OnDrawFuncButton, new Object[] { tool.buttonType });
+                    KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERCHART).SendMessage(KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON, new Object[] { tool.buttonType });
                 }
             }
         }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DorriVik;
 using DorriVik.KnCandlestick;
 using DorriVik.BravaTor;
-using DorriVik.KnUserItemSource;
 
 namespace KNCandlestickMap.Ui
 {

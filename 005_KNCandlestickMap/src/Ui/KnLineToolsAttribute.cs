@@ -192,11 +192,11 @@ namespace KNCandlestickMap.Ui
         /// </summary>
         private void IniCombox()
         {
-            cbSetColor.SetLineStyleType = SetLineType.LineColor;
+            cbSetColor.SetLineStyleType = SetLineType.SetLineColor;
             cbSetColor.IniLineItems();
-            cbSetDash.SetLineStyleType = SetLineType.LineDash;
+            cbSetDash.SetLineStyleType = SetLineType.SetLineDash;
             cbSetDash.IniLineItems();
-            cbSetWidth.SetLineStyleType = SetLineType.LineWidth;
+            cbSetWidth.SetLineStyleType = SetLineType.SetLineWidth;
             cbSetWidth.IniLineItems();
 
             Dictionary<string, object> dic = new Dictionary<string, object>();
@@ -413,25 +413,25 @@ namespace KNCandlestickMap.Ui
             KnGridColumnField columnField = DealUserGridColumn("select", "启用", 0, 0, 40, columnFont);
             // The select column is a check box taking 1 width share. The index column also takes
             // 1, and the ratio column takes 2 and is the only editable one.
-            columnField.dataType = GridColumnDataType.Boolean;
-            columnField.columnAlignment = GridColumnAlignment.MidCenter;
-            columnField.headerAlignment = GridColumnAlignment.MidCenter;
+            columnField.dataType = GridColumnDataType.Check;
+            columnField.columnAlignment = GridColumnAlignment.Middle;
+            columnField.headerAlignment = GridColumnAlignment.Middle;
             columnField.widthRatio = 1.0f;
             AddDefaultColumn(gridColumnStyles, new KnUserGridColumn(), new KnGridColumnStyle(), columnField);
 
             //序号
             KnGridColumnField columnField1 = DealUserGridColumn("index", "排序", 1, 40, 40, columnFont);
-            columnField1.columnAlignment = GridColumnAlignment.MidCenter;
-            columnField1.headerAlignment = GridColumnAlignment.MidCenter;
-            columnField1.dataType = GridColumnDataType.Int;
+            columnField1.columnAlignment = GridColumnAlignment.Middle;
+            columnField1.headerAlignment = GridColumnAlignment.Middle;
+            columnField1.dataType = GridColumnDataType.Number;
             columnField1.widthRatio = 1.0f;
             AddDefaultColumn(gridColumnStyles, new KnUserGridColumn(), new KnGridColumnStyle(), columnField1);
 
             //比例
             KnGridColumnField columnField2 = DealUserGridColumn("ratio", "分线比例", 2, 80, 80, columnFont);
-            columnField2.columnAlignment = GridColumnAlignment.MidRight;
-            columnField2.headerAlignment = GridColumnAlignment.MidRight;
-            columnField2.dataType = GridColumnDataType.NumericUpDown;
+            columnField2.columnAlignment = GridColumnAlignment.Right;
+            columnField2.headerAlignment = GridColumnAlignment.Right;
+            columnField2.dataType = GridColumnDataType.NumberUpDown;
             columnField2.widthRatio = 2.0f;
             columnField2.isAllowEdit = true;
             // Ratios can be stepped by 0.000001 and are limited to -100 to 100 in the up-down
@@ -459,7 +459,7 @@ namespace KNCandlestickMap.Ui
             KnGridColumnField knGridColumnField = new KnGridColumnField()
             {
                 dataType = GridColumnDataType.String,
-                fixType = GridColumnFixed.LeftFixed,
+                fixType = GridColumnFixed.FixedLeft,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -482,9 +482,9 @@ namespace KNCandlestickMap.Ui
                 minColumnWidth = 40,
                 columnIndex = columnIndex,
                 dropList = new List<string>(),
-                footerType = FooterType.None,
-                columnAlignment = GridColumnAlignment.MidRight,
-                headerAlignment = GridColumnAlignment.MidRight,
+                footerType = FooterType.Number,
+                columnAlignment = GridColumnAlignment.Right,
+                headerAlignment = GridColumnAlignment.Right,
                 isAllowEdit = false
             };
 
@@ -901,7 +901,7 @@ namespace KNCandlestickMap.Ui
         2F};
             this.cbSetWidth.SelectDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.cbSetWidth.SelectLineWidth = 1F;
-            this.cbSetWidth.SetLineStyleType = DorriVik.BravaTor.SetLineType.LineWidth;
+            this.cbSetWidth.SetLineStyleType = DorriVik.BravaTor.SetLineType.SetLineWidth;
             this.cbSetWidth.Size = new System.Drawing.Size(95, 24);
             this.cbSetWidth.TabIndex = 16;
             // 
@@ -915,7 +915,7 @@ namespace KNCandlestickMap.Ui
         2F};
             this.cbSetDash.SelectDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             this.cbSetDash.SelectLineWidth = 1F;
-            this.cbSetDash.SetLineStyleType = DorriVik.BravaTor.SetLineType.LineDash;
+            this.cbSetDash.SetLineStyleType = DorriVik.BravaTor.SetLineType.SetLineDash;
             this.cbSetDash.Size = new System.Drawing.Size(95, 24);
             this.cbSetDash.TabIndex = 15;
             // 

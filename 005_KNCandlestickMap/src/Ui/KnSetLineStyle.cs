@@ -145,7 +145,7 @@ namespace KNCandlestickMap.Ui
             this.cbSetDash.SelectDashArray = new float[] { 5f, 2f };
             this.cbSetDash.SelectDashStyle = DashStyle.Solid;
             this.cbSetDash.SelectLineWidth = 1f;
-            this.cbSetDash.SetLineStyleType = SetLineType.LineStyle;
+            this.cbSetDash.SetLineStyleType = SetLineType.SetLineDash;
             this.cbSetDash.Size = new Size(0x6f, 0x18);
             this.cbSetDash.TabIndex = 9;
             this.cbSetWidth.Location = new Point(0x80, 0x68);
@@ -154,7 +154,7 @@ namespace KNCandlestickMap.Ui
             this.cbSetWidth.SelectDashArray = new float[] { 5f, 2f };
             this.cbSetWidth.SelectDashStyle = DashStyle.Solid;
             this.cbSetWidth.SelectLineWidth = 1f;
-            this.cbSetWidth.SetLineStyleType = SetLineType.LineWidth;
+            this.cbSetWidth.SetLineStyleType = SetLineType.SetLineWidth;
             this.cbSetWidth.Size = new Size(0x6f, 0x18);
             this.cbSetWidth.TabIndex = 10;
             base.AutoScaleMode = AutoScaleMode.None;
@@ -177,11 +177,11 @@ namespace KNCandlestickMap.Ui
 
         private void KnSetLineStyle_Load(object sender, EventArgs e)
         {
-            this.cbSetColor.SetLineStyleType = SetLineType.LineColor;
+            this.cbSetColor.SetLineStyleType = SetLineType.SetLineColor;
             this.cbSetColor.IniLineItems();
-            this.cbSetDash.SetLineStyleType = SetLineType.LineStyle;
+            this.cbSetDash.SetLineStyleType = SetLineType.SetLineDash;
             this.cbSetDash.IniLineItems();
-            this.cbSetWidth.SetLineStyleType = SetLineType.LineWidth;
+            this.cbSetWidth.SetLineStyleType = SetLineType.SetLineWidth;
             this.cbSetWidth.IniLineItems();
             this.cbSetColor.SelectColor = KnCustomLineStyle.lineColor;
             this.cbSetDash.SelectDashStyle = KnCustomLineStyle.dashStyle;

@@ -1,4 +1,3 @@
-using DorriVik.DataStructure;
 
 namespace ElteRio.CacheFile
 {

@@ -13,6 +13,7 @@ using Newtonsoft.Json;
 
 namespace ElteRio.CacheFile
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 缓存数据中心
     /// </summary>
@@ -365,7 +366,7 @@ namespace ElteRio.CacheFile
                         }
                         preQryFlag = true;
                     }
-                    IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 权重补数据 合约号:{0},单位:{1},类型:{2},数量:{3},起始时间:{4},结束时间：{5}",
+                    IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 权重补数据 合约号:{0},单位:{1},类型:{2},数量:{3},起始时间:{4},结束时间：{5}",
                                 complete.instrumentID, complete.unit, qryType, qryCount, KnTimeHelper.StampToDateTime(sTime.ToString()), KnTimeHelper.StampToDateTime(eTime.ToString()));
                     //保存查询
                     lock (candlestickQueryField)
@@ -407,6 +408,34 @@ namespace ElteRio.CacheFile
                 }
             }
         }
+        /// <summary>
+        /// Adds value to the weight of one instrument and unit (a trade adds 1, the market grid
+        /// adds 100 for a shown instrument and takes it off again). An entry whose weight drops to
+        /// 0 is removed. Every entry's triggerValue becomes total weight / its weight, so in one
+        /// round of WeightQryData an entry is due about as often as its weight.
+        /// </summary>
+        public static void WeightAdjust(string exchangeID, string productID, string instrumentID, byte unit, int value)
+        {
+            lock (completeWeight)
+            {
+                string key = exchangeID + productID + instrumentID + unit.ToString();
+                if (!completeWeight.ContainsKey(key))
+                {
+                    completeWeight.Add(key, new CompleteWeight() { exchangeID = exchangeID, productID = productID, instrumentID = instrumentID, unit = unit });
+                }
+                completeWeight[key].weight += value;
+                if (completeWeight[key].weight <= 0)
+                {
+                    completeWeight.Remove(key);
+                }
+                int total = completeWeight.Sum(i => i.Value.weight);
+                foreach (CompleteWeight item in completeWeight.Values)
+                {
+                    item.triggerValue = Math.Max(1, total / item.weight);
+                }
+            }
+        }
+
         public static bool WeightAdjustExists(string exchangeID, string productID, string instrumentID, byte unit)
         {
             lock (completeWeight)
@@ -634,7 +663,7 @@ namespace ElteRio.CacheFile
                                     if (beginTime == maxBeginTime)
                                     {
                                         //Log通知
-                                        IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 查询K线数据本地响应 周期查询 日线 起始TradeDay:{0},结束TradeDay:{1}", KnTimeHelper.StampToDateTime(qryData.First().tradeDay.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().tradeDay.ToString()));
+                                        IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 查询K线数据本地响应 周期查询 日线 起始TradeDay:{0},结束TradeDay:{1}", KnTimeHelper.StampToDateTime(qryData.First().tradeDay.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().tradeDay.ToString()));
                                         //从最后查询到的数据开始请求增量数据
                                         int serverRequestID1 = KnMsApi.KNReqQryCandlestickData(info.instrumentID, info.unit, 1, 0, qryData.Last().tradeDay, 0);
                                         candlestickRequestID.Add(new RequestMap()
@@ -679,7 +708,7 @@ namespace ElteRio.CacheFile
                             if (QryCandlestickDataByUnit(unitFile, info.endTime, info.unit, ref qryData) && qryData.Count != 0)
                             {
                                 //Log通知
-                                IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 查询K线数据本地响应 周期查询 日线以上 起始TradeDay:{0},结束TradeDay:{1}", KnTimeHelper.StampToDateTime(qryData.First().tradeDay.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().tradeDay).ToString());
+                                IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 查询K线数据本地响应 周期查询 日线以上 起始TradeDay:{0},结束TradeDay:{1}", KnTimeHelper.StampToDateTime(qryData.First().tradeDay.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().tradeDay).ToString());
                                 int cacheRequestID = KnMsApi.ReqeustID;
                                 candlestickRequestID.Add(new RequestMap()
                                 {
@@ -723,7 +752,7 @@ namespace ElteRio.CacheFile
                         if (QryCandlestickDataByTime(unitFile, info.startTime, info.endTime, info.unit, ref qryData) && qryData.Count != 0)
                         {
                             //Log通知
-                            IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 查询K线数据本地响应 时间查询 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
+                            IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 查询K线数据本地响应 时间查询 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
                             int cacheRequestID = KnMsApi.ReqeustID;
                             candlestickRequestID.Add(new RequestMap()
                             {
@@ -812,7 +841,7 @@ namespace ElteRio.CacheFile
                             if (QryCandlestickDataByCount(unitFile, info.count, info.endTime, info.unit, ref qryData) && qryData.Count != 0)
                             {
                                 //Log通知
-                                IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 查询K线数据本地响应 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
+                                IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 查询K线数据本地响应 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
                                 int cacheRequestID = KnMsApi.ReqeustID;
                                 candlestickRequestID.Add(new RequestMap()
                                 {
@@ -867,7 +896,7 @@ namespace ElteRio.CacheFile
                                 List<KNDtSrvRspCandlestickDataField> qryData = new List<KNDtSrvRspCandlestickDataField>();
                                 if (QryCandlestickDataByCount(unitFile, info.count, oldData.maxUpdateTime, info.unit, ref qryData) && qryData.Count != 0)
                                 {
-                                    IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] 查询K线数据本地响应 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
+                                    IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] 查询K线数据本地响应 起始UpdateTime:{0},结束UpdateTime:{1}", KnTimeHelper.StampToDateTime(qryData.First().updateTime.ToString()), KnTimeHelper.StampToDateTime(qryData.Last().updateTime.ToString()));
                                     int cacheRequestID = KnMsApi.ReqeustID;
                                     candlestickRequestID.Add(new RequestMap()
                                     {
@@ -1052,7 +1081,7 @@ namespace ElteRio.CacheFile
                             continue;
                         }
                         //Log通知
-                        IxveZa.Write(IxveZaEnum.Debug,
+                        IxveZa.Write(IxveZaEnum.Trace,
                             "[KnCacheCenter] 数据写入本地 本地起始updateTime:{0} 本地起始tradeDay:{1} 本地结束updateTime:{2} 本地结束tradeday:{3} 插入起始updatetime:{4} 插入起始tradeday:{5} 插入结束updatetime:{6} 插入结束tradeday:{7}",
                             KnTimeHelper.StampToDateTime(oldData.minUpdateTime.ToString()),
                             KnTimeHelper.StampToDateTime(oldData.minTradeTime.ToString()),
@@ -1875,13 +1904,13 @@ namespace ElteRio.CacheFile
                             insertCommandOneMinFlag.ExecuteNonQuery();
 
                             //Log通知
-                            IxveZa.Write(IxveZaEnum.Debug, "[KnCacheCenter] CreateTable {0} 成功", filePath);
+                            IxveZa.Write(IxveZaEnum.Trace, "[KnCacheCenter] CreateTable {0} 成功", filePath);
                         }
                         return true;
                     }
                     catch (Exception e)
                     {
-                        IxveZa.Write(IxveZaEnum.Error, "[KnCacheCenter] " + e.ToString());
+                        IxveZa.Write(IxveZaEnum.ERROR, "[KnCacheCenter] " + e.ToString());
                         return false;
                     }
                     finally
@@ -1940,7 +1969,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                     return false;
                 }
                 finally
@@ -1985,7 +2014,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                     return false;
                 }
                 finally
@@ -2016,7 +2045,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                     return false;
                 }
                 finally
@@ -2075,7 +2104,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                 }
                 finally 
                 {
@@ -2135,7 +2164,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                     return false;
                 }
                 finally
@@ -2196,7 +2225,7 @@ namespace ElteRio.CacheFile
                 }
                 catch (Exception ex)
                 {
-                    IxveZa.Write(IxveZaEnum.Error, "[CacheCenter] " + ex.ToString());
+                    IxveZa.Write(IxveZaEnum.ERROR, "[CacheCenter] " + ex.ToString());
                     return false;
                 }
                 finally

@@ -140,7 +140,7 @@ namespace ElteRio.CacheFile
         {
             //计算需要缓存的位置，在本函数用行情时间即可判断k线索引
             int duration = 60;
-            switch ((KNDataType)unit)
+            switch (unit)
             {
                 case ElteRio.KNDataType.KN_DATA_1_MINUTE_KLINE: duration = 60; break;
                 case ElteRio.KNDataType.KN_DATA_1_HOUR_KLINE: duration = 60 * 60; break;
@@ -187,7 +187,7 @@ namespace ElteRio.CacheFile
         public static int calculateUnitCount(string exchangeID, string instrumentID, byte unit, long time)
         {
             int duration = 60;
-            switch ((KNDataType)unit)
+            switch (unit)
             {
                 case ElteRio.KNDataType.KN_DATA_1_MINUTE_KLINE: duration = 60; break;
                 case ElteRio.KNDataType.KN_DATA_1_HOUR_KLINE: duration = 60 * 60; break;

@@ -428,12 +428,12 @@ namespace ElteRio.ChartApi
 
         //清除指定合约行情
         [DllImport("KNChart.dll", EntryPoint = "KNFactoryClearMarketData", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern void _KNFactoryClearMarketData(string contractId, KnCandlestick.KNPeriodUnit unit);
+        private static extern void _KNFactoryClearMarketData(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit);
         /// <summary>
         /// Clears stored market data by contract and period unit, not by factory handle, so it
         /// affects every factory built over that contract and unit.
         /// </summary>
-        public static void KNFactoryClearMarketData(string contractId, KnCandlestick.KNPeriodUnit unit)
+        public static void KNFactoryClearMarketData(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit)
         {
             lock (_lock)
             {
@@ -444,11 +444,11 @@ namespace ElteRio.ChartApi
         //指标工厂
         //创建行情数据工厂
         [DllImport("KNChart.dll", EntryPoint = "KNFactoryCreate", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern nint _KNFactoryCreate(string contractID, int period, KnCandlestick.KNPeriodUnit unit);
+        private static extern nint _KNFactoryCreate(string contractID, int period, DorriVik.KnCandlestick.KNPeriodUnit unit);
         /// <summary>
         /// Returns a new factory handle that the caller owns. Release it with KNFactoryDestory.
         /// </summary>
-        public static nint KNFactoryCreate(string contractID, int period, KnCandlestick.KNPeriodUnit unit)
+        public static nint KNFactoryCreate(string contractID, int period, DorriVik.KnCandlestick.KNPeriodUnit unit)
         {
             lock (_lock)
             {
@@ -478,12 +478,12 @@ namespace ElteRio.ChartApi
 
         //设置修改周期
         [DllImport("KNChart.dll", EntryPoint = "KNSetFactoryPreiodUnit", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern void _KNSetFactoryPreiodUnit(nint factory, int period, KnCandlestick.KNPeriodUnit unit);
+        private static extern void _KNSetFactoryPreiodUnit(nint factory, int period, DorriVik.KnCandlestick.KNPeriodUnit unit);
         /// <summary>
         /// Changes the period and unit of an existing factory. Indicators and axes built from it
         /// should be read again afterwards.
         /// </summary>
-        public static void KNSetFactoryPreiodUnit(nint factory, int period, KnCandlestick.KNPeriodUnit unit)
+        public static void KNSetFactoryPreiodUnit(nint factory, int period, DorriVik.KnCandlestick.KNPeriodUnit unit)
         {
             lock (_lock)
             {
@@ -1092,12 +1092,12 @@ namespace ElteRio.ChartApi
 
         //获取历史数据长度
         [DllImport("KNChart.dll", EntryPoint = "KNFactoryDebugGetMarketDataSize", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern int _KNFactoryDebugGetMarketDataSize(string contractId, KnCandlestick.KNPeriodUnit unit);
+        private static extern int _KNFactoryDebugGetMarketDataSize(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit);
         /// <summary>
         /// The name marks it for debugging. It returns the stored record count per contract and
         /// unit, which tells you how large a buffer KNFactoryDebugGetMarketData needs.
         /// </summary>
-        public static int KNFactoryDebugGetMarketDataSize(string contractId, KnCandlestick.KNPeriodUnit unit)
+        public static int KNFactoryDebugGetMarketDataSize(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit)
         {
             lock (_lock)
             {
@@ -1107,12 +1107,12 @@ namespace ElteRio.ChartApi
         
         //获取历史行情数据
         [DllImport("KNChart.dll", EntryPoint = "KNFactoryDebugGetMarketData", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern void _KNFactoryDebugGetMarketData(string contractId, KnCandlestick.KNPeriodUnit unit, nint data);
+        private static extern void _KNFactoryDebugGetMarketData(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit, nint data);
         /// <summary>
         /// data must point to a buffer large enough for the count returned by the size call made
         /// for the same contract and unit.
         /// </summary>
-        public static void KNFactoryDebugGetMarketData(string contractId, KnCandlestick.KNPeriodUnit unit, nint data)
+        public static void KNFactoryDebugGetMarketData(string contractId, DorriVik.KnCandlestick.KNPeriodUnit unit, nint data)
         {
             lock (_lock)
             {

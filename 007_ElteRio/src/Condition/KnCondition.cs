@@ -6,7 +6,6 @@ using System.Threading;
 using DorriVik.BravaTor;
 using ElteRio.ISM;
 using IxveZa;
-using ElteRio.Account;
 using KNPlugin;
 
 namespace ElteRio.Condition
@@ -200,7 +199,7 @@ namespace ElteRio.Condition
                 // the count.
                 if (statusMachineTimeOut >500000)
                 {
-                    IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 条件单超时！", conditionID);
+                    IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 条件单超时！", conditionID);
                     break;
                 }
                 //等待报单 ,并行线程数据流问题，需要更新条件状态
@@ -209,7 +208,7 @@ namespace ElteRio.Condition
                 {
                     
                     List<int> requestLst=new List<int>();
-                    IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
+                    IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
                     // A single call may split the volume into several requests. requestLst
                     // receives every request ID, and the response check waits for all of them.
                     KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
@@ -230,7 +229,7 @@ namespace ElteRio.Condition
                     conditionStatusMessage = "等待报单响应...";
                     KnConditionCenter.EditCondition(this);
 
-                    IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 条件单报单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                    IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 条件单报单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                 }
                 //等待报单响应
                 else if (conditionStatus == KnConditionStatus.WaitRspOrder)
@@ -278,7 +277,7 @@ namespace ElteRio.Condition
                         conditionStatusMessage = "第一次报单失败，条件单结束...";
                         KnConditionCenter.EditCondition(this);
 
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 第一次报单已响应，报单失败，条件单结束:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 第一次报单已响应，报单失败，条件单结束:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                     else if(fu_Cancel)
@@ -287,7 +286,7 @@ namespace ElteRio.Condition
                         conditionStatusMessage = "等待撤单...";
                       
                         KnConditionCenter.EditCondition(this);
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 报单已响应，等待撤单，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 报单已响应，等待撤单，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                     }
                     else//确认已发送或已成交 不管部分成交全部成交还是未成交
                     {
@@ -306,7 +305,7 @@ namespace ElteRio.Condition
                             }
                         }
                         KnConditionCenter.EditCondition(this);
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 报单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 报单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                 }
@@ -333,7 +332,7 @@ namespace ElteRio.Condition
                             if (KnDataCenter.DetectionOrderStatus(orderResponse))
                             {
                                 hasCancel = true;
-                                IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] 条件单撤单 ID:{0}", conditionID);
+                                IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] 条件单撤单 ID:{0}", conditionID);
                                 conditionStatusMessage = conditionStatusMessage + ",index:" + orderResponse.orderIndex + " status:" + orderResponse.orderStatusMsg;
                                 KnTradeApi.KNReqCancelOrderAction(orderResponse.orderIndex);
                                 // Each cancelled order is seeded as unanswered and failed in both
@@ -354,7 +353,7 @@ namespace ElteRio.Condition
                         
                         KnConditionCenter.EditCondition(this);
 
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 撤单已发出，等待撤单响应，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 撤单已发出，等待撤单响应，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                     }
                     else//报单已经成交完毕 
                     {
@@ -362,7 +361,7 @@ namespace ElteRio.Condition
                         conditionStatus = KnConditionStatus.Complete;
                         conditionStatusMessage = "报单已全部成交，条件单完成！";
                         KnConditionCenter.EditCondition(this);
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 报单已全部成交，条件单完成！，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 报单已全部成交，条件单完成！，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                 }
@@ -389,7 +388,7 @@ namespace ElteRio.Condition
                         conditionStatusMessage = "第一次撤单失败，条件单结束...";
                         
                         KnConditionCenter.EditCondition(this);
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 第一次撤单已响应，撤单失败，条件单结束，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 第一次撤单已响应，撤单失败，条件单结束，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                     else
@@ -403,7 +402,7 @@ namespace ElteRio.Condition
                             conditionStatusMessage = "等待重新报单...";
                            
                             KnConditionCenter.EditCondition(this);
-                            IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 撤单已响应，等待重新报单，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                            IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 撤单已响应，等待重新报单，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         }
                         else
                         {
@@ -411,7 +410,7 @@ namespace ElteRio.Condition
                             conditionStatus = KnConditionStatus.Complete;
                             conditionStatusMessage = "已完成...";
                             KnConditionCenter.EditCondition(this);
-                            IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 撤单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                            IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 撤单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                             break;
                         }
                     }
@@ -420,7 +419,7 @@ namespace ElteRio.Condition
                 else if (conditionStatus == KnConditionStatus.WaitAnewOrder)
                 {
                     List<int> requestLst = new List<int>();
-                    IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
+                    IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
 
                     // The second order uses the same ai_Volume as the first, not the quantity that
                     // was cancelled.
@@ -435,7 +434,7 @@ namespace ElteRio.Condition
                     conditionStatusMessage = "等待再次报单完成...";
                    
                     KnConditionCenter.EditCondition(this);
-                    IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 再次报单已发出，等待报单响应，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                    IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 再次报单已发出，等待报单响应，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                 }
                 //等待重新下单响应
                 else if (conditionStatus == KnConditionStatus.WaitRspAnewOrder)
@@ -479,7 +478,7 @@ namespace ElteRio.Condition
                         
                         KnConditionCenter.EditCondition(this);
 
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 第二次报单已响应，报单失败，条件单结束:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 第二次报单已响应，报单失败，条件单结束:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                     else
@@ -488,7 +487,7 @@ namespace ElteRio.Condition
                         conditionStatus = KnConditionStatus.Complete;
                         conditionStatusMessage = "已完成...";
                         KnConditionCenter.EditCondition(this);
-                        IxveZa.IxveZa.Write(IxveZaEnum.WARN, "[ConditionCenter] ID:{0} 再次报单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
+                        IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] ID:{0} 再次报单已响应，条件单完成，状态变更为:{1}", conditionID, KnConditionEnumReflection.ReflectionConditionStatus(conditionStatus));
                         break;
                     }
                     

@@ -13,6 +13,7 @@ using IxveZa;
 
 namespace ElteRio.Condition
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Holds every conditional order for the trading day, keyed by conditionID, and runs one thread
     /// that fires time orders and one that fires market orders. Most changes are made under a lock
@@ -167,7 +168,7 @@ namespace ElteRio.Condition
                 }
 
                 long time = KnTimeHelper.ConvertDataTimeToLong(item.conditionTriggerTime);
-                IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 登陆加载条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", item.conditionID, item.conditionTrigger.ReflectionTrigger(), item.conditionTime, (time <= 0 ? "未触发" : item.conditionTriggerTime.ToString()), item.conditionStatus.ReflectionConditionStatus(), item.conditionStatusMessage, item.ai_SubAccountID, item.ai_InstrumentID, item.ai_Direction.ReflectionDirection(), item.ai_Offset.ReflectionOffset(), item.ai_HedgeFlag.ReflectionHedgeFlag(), item.ai_PriceType.ReflectionPriceType(), item.ai_Price, item.ai_OverPrice, item.ai_Volume, item.ti_mPriceType, item.ti_Continuous, item.ti_Judge, item.ti_Value, item.ti_Time, item.fu_Cancel, item.fu_CancelTime, item.fu_AnewOrder, item.fu_PointImpose, item.fu_ImposeValue);
+                IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 登陆加载条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", item.conditionID, KnConditionEnumReflection.ReflectionTrigger(item.conditionTrigger), item.conditionTime, (time <= 0 ? "未触发" : item.conditionTriggerTime.ToString()), KnConditionEnumReflection.ReflectionConditionStatus(item.conditionStatus), item.conditionStatusMessage, item.ai_SubAccountID, item.ai_InstrumentID, KnEnumReflection.ReflectionDirection(item.ai_Direction), KnEnumReflection.ReflectionOffset(item.ai_Offset), KnEnumReflection.ReflectionHedgeFlag(item.ai_HedgeFlag), KnEnumReflection.ReflectionPriceType(item.ai_PriceType), item.ai_Price, item.ai_OverPrice, item.ai_Volume, item.ti_mPriceType, item.ti_Continuous, item.ti_Judge, item.ti_Value, item.ti_Time, item.fu_Cancel, item.fu_CancelTime, item.fu_AnewOrder, item.fu_PointImpose, item.fu_ImposeValue);
             }
             conditionCenterDataReady = true;
         }
@@ -224,7 +225,7 @@ namespace ElteRio.Condition
 
 
             long time = KnTimeHelper.ConvertDataTimeToLong(condition.conditionTriggerTime);
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 添加条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", condition.conditionID, condition.conditionTrigger.ReflectionTrigger(), condition.conditionTime, (time <= 0 ? "未触发" : condition.conditionTriggerTime.ToString()), condition.conditionStatus.ReflectionConditionStatus(), condition.conditionStatusMessage, condition.ai_SubAccountID, condition.ai_InstrumentID, condition.ai_Direction.ReflectionDirection(), condition.ai_Offset.ReflectionOffset(), condition.ai_HedgeFlag.ReflectionHedgeFlag(), condition.ai_PriceType.ReflectionPriceType(), condition.ai_Price, condition.ai_OverPrice, condition.ai_Volume, condition.ti_mPriceType, condition.ti_Continuous, condition.ti_Judge, condition.ti_Value, condition.ti_Time, condition.fu_Cancel, condition.fu_CancelTime, condition.fu_AnewOrder, condition.fu_PointImpose, condition.fu_ImposeValue);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 添加条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", condition.conditionID, KnConditionEnumReflection.ReflectionTrigger(condition.conditionTrigger), condition.conditionTime, (time <= 0 ? "未触发" : condition.conditionTriggerTime.ToString()), KnConditionEnumReflection.ReflectionConditionStatus(condition.conditionStatus), condition.conditionStatusMessage, condition.ai_SubAccountID, condition.ai_InstrumentID, KnEnumReflection.ReflectionDirection(condition.ai_Direction), KnEnumReflection.ReflectionOffset(condition.ai_Offset), KnEnumReflection.ReflectionHedgeFlag(condition.ai_HedgeFlag), KnEnumReflection.ReflectionPriceType(condition.ai_PriceType), condition.ai_Price, condition.ai_OverPrice, condition.ai_Volume, condition.ti_mPriceType, condition.ti_Continuous, condition.ti_Judge, condition.ti_Value, condition.ti_Time, condition.fu_Cancel, condition.fu_CancelTime, condition.fu_AnewOrder, condition.fu_PointImpose, condition.fu_ImposeValue);
             if (flag == true && OnReceiveAddCondition != null)
             {
                 OnReceiveAddCondition(condition.Copy());
@@ -274,7 +275,7 @@ namespace ElteRio.Condition
                     flag = true;
                 }
             }
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 挂起条件单 -> ID：{0}", conditionID);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 挂起条件单 -> ID：{0}", conditionID);
             if (flag == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
@@ -297,7 +298,7 @@ namespace ElteRio.Condition
                     flag = true;
                 }
             }
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 解除挂起条件单 -> ID：{0}", conditionID);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 解除挂起条件单 -> ID：{0}", conditionID);
             if (flag == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
@@ -320,7 +321,7 @@ namespace ElteRio.Condition
                 }
             }
             long time = KnTimeHelper.ConvertDataTimeToLong(condition.conditionTriggerTime);
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 编辑条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", condition.conditionID, condition.conditionTrigger.ReflectionTrigger(), condition.conditionTime, (time <= 0 ? "未触发" : condition.conditionTriggerTime.ToString()), condition.conditionStatus.ReflectionConditionStatus(), condition.conditionStatusMessage, condition.ai_SubAccountID, condition.ai_InstrumentID, condition.ai_Direction.ReflectionDirection(), condition.ai_Offset.ReflectionOffset(), condition.ai_HedgeFlag.ReflectionHedgeFlag(), condition.ai_PriceType.ReflectionPriceType(), condition.ai_Price, condition.ai_OverPrice, condition.ai_Volume, condition.ti_mPriceType, condition.ti_Continuous, condition.ti_Judge, condition.ti_Value, condition.ti_Time, condition.fu_Cancel, condition.fu_CancelTime, condition.fu_AnewOrder, condition.fu_PointImpose, condition.fu_ImposeValue);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 编辑条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", condition.conditionID, KnConditionEnumReflection.ReflectionTrigger(condition.conditionTrigger), condition.conditionTime, (time <= 0 ? "未触发" : condition.conditionTriggerTime.ToString()), KnConditionEnumReflection.ReflectionConditionStatus(condition.conditionStatus), condition.conditionStatusMessage, condition.ai_SubAccountID, condition.ai_InstrumentID, KnEnumReflection.ReflectionDirection(condition.ai_Direction), KnEnumReflection.ReflectionOffset(condition.ai_Offset), KnEnumReflection.ReflectionHedgeFlag(condition.ai_HedgeFlag), KnEnumReflection.ReflectionPriceType(condition.ai_PriceType), condition.ai_Price, condition.ai_OverPrice, condition.ai_Volume, condition.ti_mPriceType, condition.ti_Continuous, condition.ti_Judge, condition.ti_Value, condition.ti_Time, condition.fu_Cancel, condition.fu_CancelTime, condition.fu_AnewOrder, condition.fu_PointImpose, condition.fu_ImposeValue);
             if (flag == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(condition.Copy());
@@ -347,7 +348,7 @@ namespace ElteRio.Condition
                     KnInstrumentSubcriptionManager.UnSubcription(instrumentID, SubcriptionType.MarketData);
                 }
             }
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 移除条件单 -> ID：{0}", conditionID);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 移除条件单 -> ID：{0}", conditionID);
             if (flag == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
@@ -411,7 +412,7 @@ namespace ElteRio.Condition
                     }
                 }
             }
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 执行条件单 -> ID：{0}", conditionID);
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 执行条件单 -> ID：{0}", conditionID);
             // flag is never set in this method, so this branch does not run.
             if (flag == true && OnReceiveEditCondition != null)
             {
@@ -469,7 +470,7 @@ namespace ElteRio.Condition
                         {
                             continue;
                         }
-                        IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 时间到达执行条件单 -> ID：{0}", item.conditionID);
+                        IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 时间到达执行条件单 -> ID：{0}", item.conditionID);
                         if (item.GetIsStarted() == false)
                         {
                             item.Copy().Start();
@@ -515,7 +516,7 @@ namespace ElteRio.Condition
                             {
                                 continue;
                             }
-                            if (subItem.conditionTrigger != KnTrigger.Market)
+                            if (subItem.conditionTrigger != KnTrigger.Price)
                             {
                                 continue;
                             }
@@ -527,24 +528,24 @@ namespace ElteRio.Condition
                             }
                             // A last price of zero on a non-combination instrument is treated as
                             // having no valid price, and the tick is skipped.
-                            if ((instrumentData.fieldType != KNInstrumentFieldType.Combination) && (item.nLastPrice.CheckDoubleZero()))
+                            if ((instrumentData.fieldType != KNInstrumentFieldType.Combination) && (KnFuncHelp.CheckDoubleZero(item.nLastPrice)))
                             {
                                 continue;
                             }
                             //验证交易所状态
                             if (!KnDataCenter.GetExchangeStatusByProduct(instrumentData.szExchangeID, instrumentData.szProductID))
                             {
-                                IxveZa.Write(IxveZaEnum.ExchangeStatus, "条件单 因交易所状态而抛除行情 行情信息：交易所：{0} 品种：{1} 合约：{2} 更新时间：{3}", instrumentData.szExchangeID, instrumentData.szProductID, instrumentData.szInstrumentID, KnTimeHelper.StampToDateTime(item.szUpdateTime).ToString());
+                                IxveZa.Write(IxveZaEnum.INFO, "条件单 因交易所状态而抛除行情 行情信息：交易所：{0} 品种：{1} 合约：{2} 更新时间：{3}", instrumentData.szExchangeID, instrumentData.szProductID, instrumentData.szInstrumentID, KnTimeHelper.StampToDateTime(item.szUpdateTime).ToString());
                                 continue;
                             }
                             // If ti_mPriceType matches none of the three choices, the comparison
                             // is made against 0.
                             double basic = 0;
-                            if (subItem.ti_mPriceType == KNTMarketPrice.AskPrice1)
+                            if (subItem.ti_mPriceType == KNTMarketPrice.AskPrice)
                             {
                                 basic = item.AskPrice1;
                             }
-                            else if (subItem.ti_mPriceType == KNTMarketPrice.BidPrice1)
+                            else if (subItem.ti_mPriceType == KNTMarketPrice.BidPrice)
                             {
                                 basic = item.BidPrice1;
                             }
@@ -554,7 +555,7 @@ namespace ElteRio.Condition
                             }
                             // Matching ticks in a row raise the counter, and any miss sets it back
                             // to zero.
-                            if (basic.CompareDouble1(subItem.ti_Value).Contains(subItem.ti_Judge))
+                            if (KnFuncHelp.CompareDouble1(basic, subItem.ti_Value).Contains(subItem.ti_Judge))
                             {
                                 subItem.ContinuousCount++;
                             }
@@ -569,8 +570,8 @@ namespace ElteRio.Condition
                             // ti_Continuous = 3, it fires on the third matching tick in a row.
                             if (subItem.ContinuousCount == subItem.ti_Continuous)
                             {
-                                IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 行情满足条件执行条件单 -> ID：{0}", subItem.conditionID);
-                                IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 条件单 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}", subItem.conditionID, item.nLastPrice, item.BidPrice1, item.AskPrice1);
+                                IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 行情满足条件执行条件单 -> ID：{0}", subItem.conditionID);
+                                IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 条件单 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}", subItem.conditionID, item.nLastPrice, item.BidPrice1, item.AskPrice1);
                                 if (subItem.GetIsStarted() == false)
                                 {
                                     subItem.Copy().Start();
@@ -586,7 +587,7 @@ namespace ElteRio.Condition
         private static void KnReceiveData_OnReceiveMarketDisconnected()
         {
             LoseEfficacyCondition();
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 行情断开失效所有条件单。");
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 行情断开失效所有条件单。");
         }
 
         /// <summary>
@@ -603,7 +604,7 @@ namespace ElteRio.Condition
         private static void KnReceiveData_OnReceiveTradeDisConnected()
         {
             LoseEfficacyCondition();
-            IxveZa.Write(IxveZaEnum.DEFAULT, "[ConditionCenter] 交易断开失效所有条件单。");
+            IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 交易断开失效所有条件单。");
         }
 
         /// <summary>

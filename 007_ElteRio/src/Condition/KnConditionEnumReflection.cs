@@ -1,4 +1,3 @@
-using KNStatus;
 
 namespace ElteRio.Condition {
     /// <summary>

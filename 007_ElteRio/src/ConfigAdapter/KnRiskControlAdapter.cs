@@ -1,7 +1,6 @@
 using DorriVik;
 using ElteRio.TradeApi;
 using DorriVik.BravaTor;
-using DorriVik.KnInterface;
 
 namespace ElteRio.ConfigAdapter {
     /// <summary>

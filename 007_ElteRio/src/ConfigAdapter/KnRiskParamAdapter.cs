@@ -1,6 +1,5 @@
 using DorriVik;
 using DorriVik.BravaTor;
-using DorriVik.KnInterface;
 
 namespace ElteRio.ConfigAdapter {
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using DorriVik;
 using DorriVik.BravaTor;
-using DorriVik.KnInterface;
 
 namespace ElteRio.ConfigAdapter {
 

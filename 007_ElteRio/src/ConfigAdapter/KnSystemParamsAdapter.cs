@@ -1,7 +1,6 @@
 using System.Linq;
 using DorriVik;
 using DorriVik.BravaTor;
-using DorriVik.KnInterface;
 
 namespace ElteRio.ConfigAdapter {
 

@@ -79,7 +79,11 @@ namespace ElteRio.Entity
         /// <summary>
         /// 单个窗口设置应用 的时候,下发
         /// </summary>
-        IndividualConfigChange
+        IndividualConfigChange,
+        /// <summary>
+        /// 鼠标离开
+        /// </summary>
+        MouseLeave
         
     }
 }

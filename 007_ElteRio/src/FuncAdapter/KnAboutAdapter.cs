@@ -1,5 +1,4 @@
 using ElteRio.TradeApi;
-using ElteRio.MarketApi;
 
 namespace ElteRio.FuncAdapter
 {

@@ -71,7 +71,7 @@ namespace ElteRio.FuncAdapter
             bool isCancelOrder = false;
             if (existsOrderKey.Contains(KnDataCenter.GetOrderFieldKey(data)))
             {
-                if(data.orderStatus==DorriVik.BravaTor.KNTOrderStatus.KnTAOSCancelled)
+                if(data.orderStatus==DorriVik.BravaTor.KNTOrderStatus.Canceled)
                 {
                       if (OnReceiveOrder != null)
                         OnReceiveOrder(data, true);

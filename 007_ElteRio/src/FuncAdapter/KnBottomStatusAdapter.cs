@@ -73,7 +73,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETBOTTOMSTATUSSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.IxveZaEntryCode, "[KnBottomStatusAdapter] 设置底部状态栏样式失败 :{0}", sendParams);
+                        IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, "[KnBottomStatusAdapter] 设置底部状态栏样式失败 :{0}", sendParams);
                     }
                     else
                     {

@@ -48,25 +48,25 @@ namespace ElteRio.FuncAdapter
         void KnReceiveData_OnReceiveMarketConnected()
         {
             if (OnShowDisconnect != null)
-                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.ENUMMARKETCONNECTED);
+                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.MARKETCONNECT);
         }
 
         void KnReceiveData_OnReceiveMarketDisconnected()
         {
             if (OnShowDisconnect != null)
-                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.ENUMMARKETDISCONNECT);
+                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.MARKETDISCONNECT);
         }
 
         void KnReceiveData_OnReceiveTradeConnected()
         {
             if (OnShowDisconnect != null)
-                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.ENUMTRADECONNECTED);
+                OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.TRADECONNECT);
         }
 
         void KnReceiveData_OnReceiveTradeDisConnected()
         {
             if (OnShowDisconnect != null)
-                 OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.ENUMTRADEDISCONNECT);
+                 OnShowDisconnect(DorriVik.BravaTor.KnDisconnectEnum.TRADEDISCONNECT);
         }
 
         public void Dispose()

@@ -45,7 +45,7 @@ namespace ElteRio.FuncAdapter
                     break;  
                 case KnOperMessage.SETHISTORYSETTLEMENTSTYLE:
                     if (!(sendParams[0] is DorriVik.BravaTor.KnHistorySettlementStyle))
-                        IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.IxveZaEntryCode, "设置历史结算单窗口样式参数错误！");
+                        IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, "设置历史结算单窗口样式参数错误！");
                     if (OnSetStyle != null)
                         OnSetStyle((DorriVik.BravaTor.KnHistorySettlementStyle)sendParams[0]);
                     break;

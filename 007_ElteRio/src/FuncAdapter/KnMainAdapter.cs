@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 主界面接口，从中创建分屏窗体等
     /// </summary>
@@ -142,7 +143,7 @@ namespace ElteRio.FuncAdapter
                     // logged and nothing is raised.
                     if (sendParams.Count() == 0 || !int.TryParse(sendParams[0].ToString(), out skinFlag))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnMainAdapter] 切换皮肤样式时出错，参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnMainAdapter] 切换皮肤样式时出错，参数错误 :{0}", sendParams);
                         break;
                     }
                     if (OnFormStyleShift == null)
@@ -156,7 +157,7 @@ namespace ElteRio.FuncAdapter
                     // the message is logged and dropped.
                     if (sendParams.Count() < 2 || !int.TryParse(sendParams[1].ToString(), out changeValue))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnMainAdapter] 改变主界面窗体布局时出错，参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnMainAdapter] 改变主界面窗体布局时出错，参数错误 :{0}", sendParams);
                         break;
                     }
                     if (OnChangeControlProprety == null)

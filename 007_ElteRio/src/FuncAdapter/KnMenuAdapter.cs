@@ -5,6 +5,7 @@ using IxveZa;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter for the top menu; it keeps no settings, so nothing is replayed on Start.
     /// </summary>

@@ -4,6 +4,7 @@ using IxveZa;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 修改密码窗口接口
     /// </summary>
@@ -91,7 +92,7 @@ namespace ElteRio.FuncAdapter
                     // subscriber exists.
                     if (!(sendParams[0] is KnModifyPwdStyle))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "设置修改密码窗口样式参数错误！");
+                        IxveZa.Write(IxveZaEnum.Trace, "设置修改密码窗口样式参数错误！");
                     }
                     if (OnSetStyle != null)
                     {

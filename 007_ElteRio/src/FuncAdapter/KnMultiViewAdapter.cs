@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 分屏窗体需要实现的接口，通过该接口可以管理分屏窗口
     /// </summary>
@@ -78,7 +79,7 @@ namespace ElteRio.FuncAdapter
                     // KnFormStyle first, or the cast throws.
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[MenuAdapter] 设置分屏窗体样式失败 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[MenuAdapter] 设置分屏窗体样式失败 :{0}", sendParams);
                         break;
                     }
                     KnFormStyle style = (KnFormStyle)sendParams[0];
@@ -92,7 +93,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETMENUSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[MenuAdapter] 设置顶部菜单栏样式失败 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[MenuAdapter] 设置顶部菜单栏样式失败 :{0}", sendParams);
                         break;
                     }
                     KnFormStyle style1 = (KnFormStyle)sendParams[0];

@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 止损止盈提示书的接口
     /// </summary>
@@ -81,13 +82,13 @@ namespace ElteRio.FuncAdapter
                     // makes the cast throw, while a null one is caught by the null check below.
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
                         break;
                     }
                     KnRiskConditionTipStyle style = (KnRiskConditionTipStyle)sendParams[0];
                     if (style == null)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
                         break;
                     }
                     if (OnSetRiskConditionTipStyle == null)
@@ -98,7 +99,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.OPENRISKCONDITIONTIP:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnRiskConditionTipAdapter] 设置止损止盈提示书界面样式类出错", sendParams);
                         break;
                     }
                     // An unboxing cast, so the first parameter must be an actual bool: the string

@@ -160,7 +160,7 @@ namespace ElteRio.FuncAdapter
                             // input, so "ma" matches an indicator whose name contains "MA".
                             if (!strSearch.Contains(sendParams[0].ToString().ToUpper()))
                                 continue;
-                            dataList.Add(new KeyBoardData { value = strSearch, valueType = KnKeyBoardEnum.INDICATOR });
+                            dataList.Add(new KeyBoardData { value = strSearch, valueType = KnKeyBoardEnum.Indicator });
                         }
 
                     }
@@ -172,7 +172,7 @@ namespace ElteRio.FuncAdapter
                         {
                             // Each entry reads as "ID | Name"; subscribers that split on " | "
                             // depend on this format.
-                            dataList.Add(new KeyBoardData { value = item.szInstrumentID + " | " + item.szInstrumentName, valueType = KnKeyBoardEnum.INSTRUMENT });
+                            dataList.Add(new KeyBoardData { value = item.szInstrumentID + " | " + item.szInstrumentName, valueType = KnKeyBoardEnum.InstremuntID });
                         }
                     }
                     // Raised even when nothing matched, so the window receives an empty list to

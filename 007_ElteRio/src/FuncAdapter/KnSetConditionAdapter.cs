@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 设置条件单界面接口
     /// </summary>
@@ -101,7 +102,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SENDSETCONDITIONSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnSetConditionAdapter] 发送的设置条件单窗口样式类出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnSetConditionAdapter] 发送的设置条件单窗口样式类出错", sendParams);
                         break;
                     }
                     // A first parameter of another type makes the cast throw; null is caught by
@@ -109,7 +110,7 @@ namespace ElteRio.FuncAdapter
                     KnSetConditionStyle style = (KnSetConditionStyle)sendParams[0];
                     if (style == null)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnSetConditionAdapter] 发送的设置条件单窗口样式类出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnSetConditionAdapter] 发送的设置条件单窗口样式类出错", sendParams);
                         break;
                     }
                     if (OnSetConditionStyle == null)
@@ -126,7 +127,7 @@ namespace ElteRio.FuncAdapter
                     // message with a log entry.
                     if (sendParams.Count() < 10 || !double.TryParse(sendParams[6].ToString(), out minTick) || !int.TryParse(sendParams[7].ToString(), out overPrice) || !int.TryParse(sendParams[8].ToString(), out volume) || !double.TryParse(sendParams[9].ToString(), out price))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnSetConditionAdapter] 发送的设置条件单窗口数据出错", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnSetConditionAdapter] 发送的设置条件单窗口数据出错", sendParams);
                         break;
                     }
                     // Indices 2 to 5 are unboxed directly, so they must be the exact enum types

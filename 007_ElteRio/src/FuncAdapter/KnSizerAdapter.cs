@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter for the exchange and product filter bar. It remembers the last accepted arguments of
     /// each selection and scroll message and replays them in Start.
@@ -109,7 +110,7 @@ namespace ElteRio.FuncAdapter
             }            
             if (KnDataCenter.HasCombinationInstrument() && OnReceiveSizerType != null)
             {
-                OnReceiveSizerType(ExchangeSizerType.STSRSZER_COMB_TYPE);
+                OnReceiveSizerType(ExchangeSizerType.Combine);
             }
             //重启时修改选项列表
             if (selectedSizerParams != null)
@@ -167,7 +168,7 @@ namespace ElteRio.FuncAdapter
             }
             if (KnDataCenter.HasCombinationInstrument() && OnReceiveSizerType != null)
             {
-                OnReceiveSizerType(ExchangeSizerType.STSRSZER_COMB_TYPE);
+                OnReceiveSizerType(ExchangeSizerType.Combine);
             }
         }
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter for the main tab area. It tracks the active and previous tab, moves market-data
     /// subscriptions when the tab changes, and replays saved settings on Start.
@@ -159,7 +160,7 @@ namespace ElteRio.FuncAdapter
                     if (sendParams.Count() == 0 ||
                         !int.TryParse(sendParams[0].ToString(), out type))
                     {
-                        IxveZa.Write( IxveZaEnum.WARN,"[TabAdapter] Tab容器添加控件时参数错误 :{0}", sendParams);
+                        IxveZa.Write( IxveZaEnum.WARNING,"[TabAdapter] Tab容器添加控件时参数错误 :{0}", sendParams);
                         return;
                     }
 
@@ -178,7 +179,7 @@ namespace ElteRio.FuncAdapter
                     if (sendParams.Count() == 0||
                         !bool.TryParse(sendParams[1].ToString(),out isSelected))
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] Tab容器设置选中时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] Tab容器设置选中时参数错误 :{0}", sendParams);
                         return;
                     }
 
@@ -238,7 +239,7 @@ namespace ElteRio.FuncAdapter
                     if (sendParams.Count() == 0 ||
                         !bool.TryParse(sendParams[0].ToString(), out selected))
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] Tab容器设置全部选中时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] Tab容器设置全部选中时参数错误 :{0}", sendParams);
                         return;
                     }
 
@@ -253,7 +254,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETTABSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] Tab容器设置样式时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] Tab容器设置样式时参数错误 :{0}", sendParams);
                         return;
                     }
                     KnTabStyle tabStyle = (KnTabStyle)sendParams[0];
@@ -267,7 +268,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETHANDICAPVISIBLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] Tab容器设置盘口显示状态时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] Tab容器设置盘口显示状态时参数错误 :{0}", sendParams);
                         return;
                     }
                     setHandicapVisibleParams = sendParams;
@@ -282,7 +283,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETTRADEVISIBLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] 设置交易面板显示隐藏状态错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] 设置交易面板显示隐藏状态错误 :{0}", sendParams);
                         return;
                     }
 
@@ -297,7 +298,7 @@ namespace ElteRio.FuncAdapter
                     if (sendParams.Count() == 0 ||
                         !bool.TryParse(sendParams[0].ToString(), out feative))
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[TabAdapter] 设置交易面板显示隐藏状态错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] 设置交易面板显示隐藏状态错误 :{0}", sendParams);
                         return;
                     }
 

@@ -5,6 +5,7 @@ using IxveZa;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter for the toolbar; it saves only the selection messages and replays them in Start.
     /// </summary>

@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace ElteRio.FuncAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 提供分屏窗体的工具接口
     /// </summary>
@@ -93,7 +94,7 @@ namespace ElteRio.FuncAdapter
                     // ("Cross", "True") parses, while ("Cross", "yes") is logged and dropped.
                     if (sendParams.Count() < 2 || !bool.TryParse(sendParams[1].ToString(), out isEnable))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[ToolAdapter] 设置工具条选中状态错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[ToolAdapter] 设置工具条选中状态错误 :{0}", sendParams);
                         // Requests that fail validation are not recorded, so they are never
                         // replayed.
                         break;
@@ -116,7 +117,7 @@ namespace ElteRio.FuncAdapter
                     // fewer-than-two check rejects it and logs it.
                     if (sendParams.Count() == 0 || !bool.TryParse(sendParams[0].ToString(), out isSelected))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[ToolAdapter] 设置工具条所有项选中状态错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[ToolAdapter] 设置工具条所有项选中状态错误 :{0}", sendParams);
                         break;
                     }
                     //记录参数
@@ -131,7 +132,7 @@ namespace ElteRio.FuncAdapter
                 case KnOperMessage.SETTOOLSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[ToolAdapter] 设置工具条样式错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[ToolAdapter] 设置工具条样式错误 :{0}", sendParams);
                         break;
                     }
                     // The first parameter must be a KnToolStyle. It is passed by ref, so

@@ -10,6 +10,7 @@ using System.Linq;
 
 namespace ElteRio.MarketAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 行情适配器
     /// </summary>
@@ -167,7 +168,7 @@ namespace ElteRio.MarketAdapter
             if (OnReceiveStartLevels == null) return;
             // Levels are turned on only for accounts other than Insiders and only when depth
             // market is enabled.
-            if (data.accountType != KNTAccountType.KNT_AT_Insiders && KnDataCenter.AppConfig.UseDepthMarket)
+            if (data.accountType != KNTAccountType.Mirror && KnDataCenter.AppConfig.UseDepthMarket)
                 OnReceiveStartLevels(true);
             else OnReceiveStartLevels(false);
         }
@@ -177,7 +178,7 @@ namespace ElteRio.MarketAdapter
             // Failed login responses leave the levels state unchanged.
             if (rspInfo.ErrorID != 0) return;
             if (OnReceiveStartLevels == null) return;
-            if (loginField.accountType != KNTAccountType.KNT_AT_Insiders && KnDataCenter.AppConfig.UseDepthMarket)
+            if (loginField.accountType != KNTAccountType.Mirror && KnDataCenter.AppConfig.UseDepthMarket)
                 OnReceiveStartLevels(true);
             else OnReceiveStartLevels(false);
         }

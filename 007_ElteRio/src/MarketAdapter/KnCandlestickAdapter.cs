@@ -1,6 +1,6 @@
+using DorriVik;
 using DorriVik.BravaTor;
 using DorriVik.KnCandlestick;
-using DorriVik.KnPlugin;
 using ElteRio.CacheFile;
 using ElteRio.Condition;
 using ElteRio.Entity;
@@ -15,6 +15,7 @@ using System.Windows.Forms;
 
 namespace ElteRio.MarketAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public class KnCandlestickAdapter : KnIAdapter
     {
         #region 变量
@@ -584,7 +585,7 @@ namespace ElteRio.MarketAdapter
                     for (int i = 0; i < candlestickRequestID.Count; i++)
                     {
                         subCandlestickRequsts[cacheRequestID].queryRequstID.Add(candlestickRequestID[i].requestID);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "cacheRequestID:" + cacheRequestID + " requestID:" + candlestickRequestID[i].requestID);
+                        IxveZa.Write(IxveZaEnum.Trace, "cacheRequestID:" + cacheRequestID + " requestID:" + candlestickRequestID[i].requestID);
                     }
                 }
             }
@@ -949,7 +950,7 @@ namespace ElteRio.MarketAdapter
                     {
                         if (sendParams.Count() == 0)//2合约ID
                         {
-                            IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 蜡烛图切换合约时参数错误 :{0}", sendParams);
+                            IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 蜡烛图切换合约时参数错误 :{0}", sendParams);
                             return;
                         }
                         ParseOptionalParams(sendParams);
@@ -958,7 +959,7 @@ namespace ElteRio.MarketAdapter
                         #region 相同合约判断
                         if (instrumentId == chartInstrumentID)
                         {
-                            IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 蜡烛图表当前已是切换合约！");
+                            IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 蜡烛图表当前已是切换合约！");
 
                             // The same instrument is shown again. An adapter that is not the
                             // default chart adapter drops its subscription first, so the request
@@ -991,13 +992,13 @@ namespace ElteRio.MarketAdapter
 
                             if (!instrumentExists)
                             {
-                                IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 蜡烛图切换合约时未找到合约信息！");
+                                IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 蜡烛图切换合约时未找到合约信息！");
                                 return;
                             }
 
                             if (!mdExists)
                             {
-                                IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 蜡烛图切换合约时未找到行情信息！");
+                                IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 蜡烛图切换合约时未找到行情信息！");
                             }
                             #endregion
 
@@ -1106,7 +1107,7 @@ namespace ElteRio.MarketAdapter
                         // kept, which leads to the same period branch below.
                         if (!(sendParams.Count() >= 2 && int.TryParse(sendParams[0].ToString(), out unit) && int.TryParse(sendParams[1].ToString(), out period)))//0周期 1单位
                         {
-                            IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 切换蜡烛周期时参数错误 :{0}", sendParams);
+                            IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 切换蜡烛周期时参数错误 :{0}", sendParams);
                         }
 
                         if (chartUnit == unit && chartPeriod == period)
@@ -1198,7 +1199,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.CUTINDICATOR:
                     if (sendParams.Count() != 1)//0指标名
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] K线切换指标参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] K线切换指标参数错误 :{0}", sendParams);
                     }
                     IxveZa.Write(IxveZaEnum.INFO, "[CandlestickAdapter] K线切换指标  参数:{0}", sendParams);
 
@@ -1215,7 +1216,7 @@ namespace ElteRio.MarketAdapter
                     // still scrolled by 0.
                     if (sendParams.Count() < 1 || !int.TryParse(sendParams[0].ToString(), out offset))//0偏移，负值向右   整数n表示平移n根 左在分时图里 默认是左移
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 平移蜡烛图时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 平移蜡烛图时参数错误 :{0}", sendParams);
                     }
                     #region 委托处理
                     if (OnReceiveScrollChart != null)
@@ -1282,7 +1283,7 @@ namespace ElteRio.MarketAdapter
                     int value = 0;
                     if (sendParams.Count() < 1 || !int.TryParse(sendParams[0].ToString(), out value))//0缩放值   整数表示放大 负数表示缩小
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 缩放蜡烛图时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 缩放蜡烛图时参数错误 :{0}", sendParams);
                     }
                     #region 委托处理
                     if (OnReceiveZoomChart != null)
@@ -1296,7 +1297,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.SETCANDLESTICKSTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 设置蜡烛图样式失败 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 设置蜡烛图样式失败 :{0}", sendParams);
                         return;
                     }
                     // When no chart is attached yet, the style is kept and then sent from Start. A
@@ -1326,7 +1327,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.SETPOSITIONLINESTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 设置蜡烛图表持仓线样式时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 设置蜡烛图表持仓线样式时参数错误 :{0}", sendParams);
                         return;
                     }
                     if (OnReceivePositionLineStyle == null)
@@ -1343,7 +1344,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.SETCONDITIONLINESTYLE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 设置蜡烛图表条件单线样式时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 设置蜡烛图表条件单线样式时参数错误 :{0}", sendParams);
                         return;
                     }
                     if (OnReceiveConditionLineStyle == null)
@@ -1446,7 +1447,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.RECEIVEDRAWLINETYPE:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 接收画线类型时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 接收画线类型时参数错误 :{0}", sendParams);
                         return;
                     }
                     #region 委托处理
@@ -1460,7 +1461,7 @@ namespace ElteRio.MarketAdapter
                 case KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON:
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.WARN, "[CandlestickAdapter] 接收画线功能按钮时参数错误 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.WARNING, "[CandlestickAdapter] 接收画线功能按钮时参数错误 :{0}", sendParams);
                         return;
                     }
                     #region 委托处理
@@ -1738,7 +1739,7 @@ namespace ElteRio.MarketAdapter
                         OnReceiveDrawLoading(false);
                     }
                     #endregion
-                    IxveZa.Write(IxveZaEnum.WARN, "查询数据响应时，响应数据合约与当前图表合约不一致，抛除{0} 当前合约{1}", queryField.instrumentID, chartInstrumentID);
+                    IxveZa.Write(IxveZaEnum.WARNING, "查询数据响应时，响应数据合约与当前图表合约不一致，抛除{0} 当前合约{1}", queryField.instrumentID, chartInstrumentID);
                     return;
                 }
                 #endregion
@@ -1836,53 +1837,53 @@ namespace ElteRio.MarketAdapter
         #region 获取当前周期单位
         private string GetPeriodUnit(int period, KNPeriodUnit unit)
         {
-            if (period == 1 && unit == KNPeriodUnit.UNITDAY)
+            if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_DAY)
             {
                 return "Day";
             }
-            else if (period == 1 && unit == KNPeriodUnit.UNITWEEK)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_WEEK)
             {
                 return "Week";
             }
-            else if (period == 1 && unit == KNPeriodUnit.UNITMONTH)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_MONTH)
             {
                 return "Month";
             }
-            else if (period == 1 && unit == KNPeriodUnit.UNITSEASON)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_QUARTER)
             {
                 return "Season";
             }
-            else if (period == 1 && unit == KNPeriodUnit.UNITYEAR)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_YEAR)
             {
                 return "Year";
             }
-            else if (period == 1 && unit == KNPeriodUnit.UNITMINUTE)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_MIN)
             {
                 return "OneMinutes";
             }
-            else if (period == 3 && unit == KNPeriodUnit.UNITMINUTE)
+            else if (period == 3 && unit == KNPeriodUnit.KN_PERIOD_MIN)
             {
                 return "ThreeMinutes";
             }
 
-            else if (period == 5 && unit == KNPeriodUnit.UNITMINUTE)
+            else if (period == 5 && unit == KNPeriodUnit.KN_PERIOD_MIN)
             {
                 return "FiveMinutes";
             }
-            else if (period == 15 && unit == KNPeriodUnit.UNITMINUTE)
+            else if (period == 15 && unit == KNPeriodUnit.KN_PERIOD_MIN)
             {
                 return "FifteenMinutes";
             }
-            else if (period == 30 && unit == KNPeriodUnit.UNITMINUTE)
+            else if (period == 30 && unit == KNPeriodUnit.KN_PERIOD_MIN)
             {
                 return "ThirtyMinutes";
             }
 
-            else if (period == 1 && unit == KNPeriodUnit.UNITHOUR)
+            else if (period == 1 && unit == KNPeriodUnit.KN_PERIOD_HOUR)
             {
                 return "OneHour";
             }
-            else if (period == 4 && unit == KNPeriodUnit.UNITHOUR)
+            else if (period == 4 && unit == KNPeriodUnit.KN_PERIOD_HOUR)
             {
                 return "FourHour";
             }

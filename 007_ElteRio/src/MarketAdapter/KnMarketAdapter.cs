@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 namespace ElteRio.MarketAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter between the shared market data store and one quote list or watchlist view. Live
     /// quotes are merged per instrument and sent on a timer thread, while full snapshots are sent
@@ -374,7 +375,7 @@ namespace ElteRio.MarketAdapter
                             IxveZa.Write(IxveZaEnum.ERROR, "[MarketAdapter] 行情列表模块更改交易所错误 :{0}", sendParams);
                             break;
                         }
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[MarketAdapter] 行情列表模块更改交易所:{0}", sendParams[0]);
+                        IxveZa.Write(IxveZaEnum.Trace, "[MarketAdapter] 行情列表模块更改交易所:{0}", sendParams[0]);
 
                         // The exchange id becomes the environment key that SetActivateRow uses for
                         // the quote list.
@@ -390,7 +391,7 @@ namespace ElteRio.MarketAdapter
                             {
                                 if (Boolean.TryParse(sendParams[1].ToString(),out isShowAll))
                                 {
-                                    OnChangeExchange(sendParams[0].ToString(), sendParams[1].ToString(), ExchangeSizerType.All);
+                                    OnChangeExchange(sendParams[0].ToString(), sendParams[1].ToString(), ExchangeSizerType.Exchange);
                                 }
                             }
                         }
@@ -812,13 +813,13 @@ namespace ElteRio.MarketAdapter
                 case ProductSizerType.Product:
                     instruments = KnDataCenter.GetInstrumentInfoByExchangeProduct(exchangeID, sizer);
                     break;
-                case ProductSizerType.ProductClass:
+                case ProductSizerType.ProductTag:
                     instruments = KnDataCenter.GetInstrumentByProductTag(exchangeID, sizer);
                     break;
-                case ProductSizerType.InstrumentClass:
+                case ProductSizerType.InstrumentTag:
                     instruments = KnDataCenter.GetInstrumentByInstrumentTag(exchangeID, sizer);
                     break;
-                case ProductSizerType.CustomProduct:
+                case ProductSizerType.Exchange:
                     instruments = KnDataCenter.GetCombinaInstrumentInfoByExchange(exchangeID);
                     break;
                 default:

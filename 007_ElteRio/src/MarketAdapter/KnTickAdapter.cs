@@ -5,20 +5,17 @@ using ElteRio.Entity;
 using ElteRio.TradeApi;
 using IxveZa;
 using KNPlugin;
-using KNPlugin.Interface.Entity;
-using KNPlugin.Interface.II;
-using KNPlugin.Interface.Service.II;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Forms;
 
 namespace ElteRio.MarketAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 分时图表行情适配器
     /// </summary>
@@ -879,7 +876,7 @@ namespace ElteRio.MarketAdapter
                 }
             }
 
-            if (instrument == string.Empty) IxveZa.Write(IxveZaEnum.DEBUG, "[TickAdapter] 分时历史数据响应，但未找到请求编号:{0}", requestID);
+            if (instrument == string.Empty) IxveZa.Write(IxveZaEnum.Trace, "[TickAdapter] 分时历史数据响应，但未找到请求编号:{0}", requestID);
             else
             {
                 IxveZa.Write(IxveZaEnum.INFO, "[TickAdapter] 分时历史数据响应，请求{0}，接收到行情数据:{1}个", requestID, data.Count());

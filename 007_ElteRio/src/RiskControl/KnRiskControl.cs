@@ -8,6 +8,7 @@ using DorriVik.BravaTor;
 
 namespace ElteRio.RiskControl
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// One stop-loss/take-profit order. Start runs a background state machine that inserts a forced
     /// opposite-side order, can cancel it if unfilled, and can re-submit it at the XDown price
@@ -39,7 +40,7 @@ namespace ElteRio.RiskControl
         [NonSerialized]
         public int HitLossCount = 0;
         [NonSerialized]
-        private KnRiskControlStateMachine stateMachine = new KnRiskControlStateMachine();
+        private ElteRio.Condition.KnConditionStateMachine stateMachine = new ElteRio.Condition.KnConditionStateMachine();
         [NonSerialized]
         private KNTTradeLoginField tradeLoginField = new KNTTradeLoginField();
         [NonSerialized]
@@ -62,7 +63,7 @@ namespace ElteRio.RiskControl
                 return;
             }
 
-            IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单启动", RiskControlID);
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单启动", RiskControlID);
             this.riskParams = tempRiskParams.Copy();
             this.riskTirggerWay = tempTirggerWay;
             this.RiskStatus = KnRiskStatus.Start;
@@ -92,7 +93,7 @@ namespace ElteRio.RiskControl
         /// </summary>
         private KNTPriceType ChangePriceType(KnRiskInsertOrderType priceType, ref double price)
         {
-            if (priceType == KnRiskInsertOrderType.HitOrder)
+            if (priceType == KnRiskInsertOrderType.RiskPrice)
             {
                 if (riskTirggerWay == KnRiskTirggerWay.Loss)
                 {
@@ -102,7 +103,7 @@ namespace ElteRio.RiskControl
                 {
                     price = ProfitPrice;
                 }
-                return KNTPriceType.KNT_PT_LastPrice;
+                return KNTPriceType.LastPrice;
             }
             else
             {
@@ -123,7 +124,7 @@ namespace ElteRio.RiskControl
                 this.statusMachineTimeOut++;
                 if (statusMachineTimeOut > 500000)
                 {
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单超时！", RiskControlID);
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单超时！", RiskControlID);
                     return;
                 }
                 if (RiskStatus == KnRiskStatus.Start)
@@ -131,17 +132,17 @@ namespace ElteRio.RiskControl
                     var price = 0.0;
                     var priceType = ChangePriceType((riskTirggerWay == KnRiskTirggerWay.Loss ? riskParams.LossPriceType : riskParams.ProfitPriceType), ref price);
                     // Closes the position: a buy position sells and a sell position buys.
-                    var side = Side == KNTSide.Buy ? KNTDirection.KNT_D_Sell : KNTDirection.KNT_D_Buy;
+                    var side = Side == KNTSide.Bull ? KNTDirection.Sell : KNTDirection.Buy;
                     var adjustOverTick = 0;
                     // Only second- and third-level price types use the over-tick adjustment, taken
                     // from the closing side.
-                    if (priceType == KNTPriceType.KNT_PT_TheFirstPriceInTheSecondGear || priceType == KNTPriceType.KNT_PT_TheFirstPriceInTheThirdGear)
+                    if (priceType == KNTPriceType.CompetitorsPrice || priceType == KNTPriceType.ListPrice)
                     {
-                        adjustOverTick = (Side == KNTSide.Buy ? riskParams.SellAdjustOverTick : riskParams.BuyAdjustOverTick);
+                        adjustOverTick = (Side == KNTSide.Bull ? riskParams.SellAdjustOverTick : riskParams.BuyAdjustOverTick);
                     }
                     var requestIDs = new List<int>();
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
-                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.KNT_OF_Forced, HedgeFlag, Volume, priceType, price, adjustOverTick, out requestIDs);
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
+                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, priceType, price, adjustOverTick, out requestIDs);
                     lock (stateMachine)
                     {
                         // Published under the lock because the reply callbacks read firstReqeust
@@ -150,7 +151,7 @@ namespace ElteRio.RiskControl
                     }
                     RiskStatus = KnRiskStatus.WaitRspOrder;
                     KnRiskControlCenter.SetRiskList(this);
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                 }
                 else if (RiskStatus == KnRiskStatus.WaitRspOrder)
                 {
@@ -169,7 +170,7 @@ namespace ElteRio.RiskControl
                                 isChanged = true;
                                 continue;
                             }
-                            if (stateMachine.firstRequestOrder[orderKey].orderStatus == KNTOrderStatus.KNT_OS_Fail)
+                            if (stateMachine.firstRequestOrder[orderKey].orderStatus == KNTOrderStatus.Error)
                             {
                                 isFail = true;
                             }
@@ -193,7 +194,7 @@ namespace ElteRio.RiskControl
                     {
                         this.RiskStatus = KnRiskStatus.Error;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 报单已响应，报单失败，止损止盈单结束:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 报单已响应，报单失败，止损止盈单结束:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
 
@@ -203,13 +204,13 @@ namespace ElteRio.RiskControl
                     {
                         RiskStatus = KnRiskStatus.WaitCancelOrder;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                     }
                     else
                     {
                         this.RiskStatus = KnRiskStatus.Complete;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
 
@@ -235,7 +236,7 @@ namespace ElteRio.RiskControl
                                 continue;
                             }
                             hasOrder = true;
-                            IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] 止损止盈单撤单 ID:{0}", RiskControlID);
+                            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 止损止盈单撤单 ID:{0}", RiskControlID);
                             KnTradeApi.KNReqCancelOrderAction(data.orderIndex);
                             // Dictionary.Add throws if the same orderIndex appears twice.
                             stateMachine.cancelResponse.Add(data.orderIndex, false);
@@ -246,13 +247,13 @@ namespace ElteRio.RiskControl
                     {
                         RiskStatus = KnRiskStatus.WaitRspCancelOrder;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单开始撤单，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单开始撤单，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                     }
                     else
                     {
                         this.RiskStatus = KnRiskStatus.Complete;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单已经全部成交，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单已经全部成交，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
                 }
@@ -276,39 +277,39 @@ namespace ElteRio.RiskControl
                     {
                         this.RiskStatus = KnRiskStatus.Error;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 撤单已响应，撤单失败，止损止盈单结束，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 撤单已响应，撤单失败，止损止盈单结束，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
                     if (riskParams.NeedAgainInsert == true)
                     {
                         RiskStatus = KnRiskStatus.WaitAnewOrder;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单撤单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单撤单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
 
                     }
                     else
                     {
                         this.RiskStatus = KnRiskStatus.Complete;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单撤单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单撤单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
                 }
                 else if (RiskStatus == KnRiskStatus.WaitAnewOrder)
                 {
-                    var side = Side == KNTSide.Buy ? KNTDirection.KNT_D_Sell : KNTDirection.KNT_D_Buy;
+                    var side = Side == KNTSide.Bull ? KNTDirection.Sell : KNTDirection.Buy;
                     var requestIDs = new List<int>();
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
                     // The re-submission uses XDown with price and adjustment set to 0, ignoring
                     // the configured price types.
-                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.KNT_OF_Forced, HedgeFlag, Volume, KNTPriceType.KNT_PT_XDown, 0, 0, out requestIDs);
+                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, KNTPriceType.AnyPrice, 0, 0, out requestIDs);
                     lock (stateMachine)
                     {
                         stateMachine.againReqeust = requestIDs;
                     }
                     RiskStatus = KnRiskStatus.WaitRspAnewOrder;
                     KnRiskControlCenter.SetRiskList(this);
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单再次报单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单再次报单完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                 }
                 else if (RiskStatus == KnRiskStatus.WaitRspAnewOrder)
                 {
@@ -325,7 +326,7 @@ namespace ElteRio.RiskControl
                                 isChanged = true;
                                 continue;
                             }
-                            if (stateMachine.againRequestOrder[orderKey].orderStatus == KNTOrderStatus.KNT_OS_Fail)
+                            if (stateMachine.againRequestOrder[orderKey].orderStatus == KNTOrderStatus.Error)
                             {
                                 isFail = true;
                             }
@@ -346,12 +347,12 @@ namespace ElteRio.RiskControl
                     {
                         this.RiskStatus = KnRiskStatus.Error;
                         KnRiskControlCenter.SetRiskList(this);
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[ConditionCenter] ID:{0} 第二次报单已响应，报单失败，止损止盈单结束:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                        IxveZa.Write(IxveZaEnum.Trace, "[ConditionCenter] ID:{0} 第二次报单已响应，报单失败，止损止盈单结束:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                         return;
                     }
                     RiskStatus = KnRiskStatus.Complete;
                     KnRiskControlCenter.SetRiskList(this);
-                    IxveZa.Write(IxveZaEnum.DEBUG, "[RiskCenter] ID:{0} 止损止盈单再次报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单再次报单响应完成，状态变更为:{1}", RiskControlID, KnRiskControlEnumReflection.ReflectionRiskStatus(RiskStatus));
                     return;
 
                 }

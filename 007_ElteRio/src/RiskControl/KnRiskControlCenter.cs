@@ -11,6 +11,7 @@ using System.Threading;
 
 namespace ElteRio.RiskControl
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     ///  止损止盈中心类  管理止损止盈功能
     /// </summary>
@@ -112,7 +113,7 @@ namespace ElteRio.RiskControl
                 }
             }
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 设置止损止盈中心运行状态：{0}", riskCenterRuning);
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 设置止损止盈中心运行状态：{0}", riskCenterRuning);
         }
         #endregion
 
@@ -129,7 +130,7 @@ namespace ElteRio.RiskControl
             {
                 riskParams = value.Copy();
             }
-            IxveZa.Write(IxveZaEnum.Debug,
+            IxveZa.Write(IxveZaEnum.Trace,
                 "[RiskCenter] 设置止损止盈中心参数：连续 {0} 次行情 {1} 达到指定价格止损，连续 {2} 次行情 {3} 达到指定价格止盈，止盈报单价格类型：{4}，止损报单价格类型：{5}，买方向调整点位：（{6}，{7}），卖方向调整点位：（{8}，{9}），撤单动作（{10}，{11}），再次下单：{12}"
                 , value.LossContinuousCount, KnEnumReflection.ReflectionRiskMarketPriceType(value.LossMarketPriceType), value.ProfitContinuousCount, KnEnumReflection.ReflectionRiskMarketPriceType(value.ProfitMarketPriceType),
                 KnEnumReflection.ReflectionRiskInsertOrderType(value.ProfitPriceType), KnEnumReflection.ReflectionRiskInsertOrderType(value.LossPriceType)
@@ -166,15 +167,15 @@ namespace ElteRio.RiskControl
             {
                 autoRiskList = value.Copy();
             }
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 设置止损止盈中心自动止损止盈项：");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 设置止损止盈中心自动止损止盈项：");
 
             foreach (KnAutoRiskControl item in value.autoRiskControlList)
             {
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 自动止损止盈项->合约：{0}，持仓方向：{1}，止损点数：{2}，止盈点数：{3}，状态：{4}"
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 自动止损止盈项->合约：{0}，持仓方向：{1}，止损点数：{2}，止盈点数：{3}，状态：{4}"
                     , item.InstrumentID, KnEnumReflection.ReflectionDirection(item.Direction), item.LossPoint, item.ProfitPoint, KnEnumReflection.ReflectionRiskPointSetFlag(item.Status));
             }
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 设置止损止盈中心自动止损止盈项结束。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 设置止损止盈中心自动止损止盈项结束。");
         }
 
         /// <summary>
@@ -245,7 +246,7 @@ namespace ElteRio.RiskControl
                     if (riskControlList.ContainsKey(key) && riskControlList[key].ContainsKey(riskControl.RiskControlID))
                     {
                         riskControlList[key].Remove(riskControl.RiskControlID);
-                        IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 状态为完成，移除止损止盈项-> ID：{0}", riskControl.RiskControlID);
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 状态为完成，移除止损止盈项-> ID：{0}", riskControl.RiskControlID);
                     }
                     RecountRiskLately(riskControl, ref descLately);
                     return;
@@ -281,7 +282,7 @@ namespace ElteRio.RiskControl
                     riskControlList.Add(key, innerDic);
                 }
 
-                IxveZa.Write(IxveZaEnum.Debug
+                IxveZa.Write(IxveZaEnum.Trace
                     , "[RiskCenter] 止损止盈项变更-> ID：{0}，账号：{1}，合约：{2}，持仓方向：{3}，投保：{4}，手数：{5}，止损价：{6}，止盈价：{7}，浮动价：{8}，浮动基准：{9}，有效期：{10}，状态：{11}"
                     , riskControl.RiskControlID, riskControl.AccountID, riskControl.InstrumentID, KnEnumReflection.ReflectionSide(riskControl.Side), KnEnumReflection.ReflectionHedgeFlag(riskControl.HedgeFlag)
                     , riskControl.Volume, riskControl.LossPrice, riskControl.ProfitPrice, riskControl.FloatingPrice, riskControl.FloatingBasePrice
@@ -404,7 +405,7 @@ namespace ElteRio.RiskControl
 
             needUpdate = willUpdate;
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 重算距离触发最近的止损止盈项->账户：{0}，合约：{1}，持仓方向：{2}，投保：{3}，止损：{4}，止盈：{5}"
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 重算距离触发最近的止损止盈项->账户：{0}，合约：{1}，持仓方向：{2}，投保：{3}，止损：{4}，止盈：{5}"
                 , willUpdate.AccountID, willUpdate.InstrumentID, KnEnumReflection.ReflectionSide(willUpdate.Side), KnEnumReflection.ReflectionHedgeFlag(willUpdate.HedgeFlag),
                  willUpdate.LatelyLossPrice + "/" + willUpdate.LatelyLossVolume, willUpdate.LatelyProfitPrice + "/" + willUpdate.LatelyProfitVolume);
         }
@@ -419,7 +420,7 @@ namespace ElteRio.RiskControl
             bool changeLoss = false;
             bool changeProfit = false;
 
-            if (descRiskControl.Side == KNTSide.KNT_SIDE_LONG)
+            if (descRiskControl.Side == KNTSide.Bull)
             {
                 if (!KnFuncHelp.CheckDoubleZero(srcRiskControl.LossPrice))
                 {
@@ -433,7 +434,7 @@ namespace ElteRio.RiskControl
                     changeProfit = KnFuncHelp.CheckDoubleZero(descRiskControl.LatelyProfitPrice) || descRiskControl.LatelyProfitPrice > srcRiskControl.ProfitPrice;
                 }
             }
-            else if (descRiskControl.Side == KNTSide.KNT_SIDE_SHORT)
+            else if (descRiskControl.Side == KNTSide.Bear)
             {
                 if (!KnFuncHelp.CheckDoubleZero(srcRiskControl.LossPrice))
                 {
@@ -448,12 +449,12 @@ namespace ElteRio.RiskControl
 
             // Equal prices add the volume together. If a new nearest price then replaces it, the
             // volume resets to that item's own volume.
-            if (KnFuncHelp.CompareDouble(descRiskControl.LatelyLossPrice, srcRiskControl.LossPrice) == CompareResult.EqualTo)
+            if (KnFuncHelp.CompareDouble(descRiskControl.LatelyLossPrice, srcRiskControl.LossPrice) == CompareResult.EQUALITY)
             {
                 descRiskControl.LatelyLossVolume += srcRiskControl.Volume;
             }
 
-            if (KnFuncHelp.CompareDouble(descRiskControl.LatelyProfitPrice, srcRiskControl.ProfitPrice) == CompareResult.EqualTo)
+            if (KnFuncHelp.CompareDouble(descRiskControl.LatelyProfitPrice, srcRiskControl.ProfitPrice) == CompareResult.EQUALITY)
             {
                 descRiskControl.LatelyProfitVolume += srcRiskControl.Volume;
             }
@@ -497,7 +498,7 @@ namespace ElteRio.RiskControl
                 OnRiskLatelyChange(key, willUpdate);
             }
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 移除止损止盈项-> ID:{0}", riskControl.RiskControlID);
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 移除止损止盈项-> ID:{0}", riskControl.RiskControlID);
         }
         #endregion
 
@@ -552,7 +553,7 @@ namespace ElteRio.RiskControl
                 OnRiskLatelyChange(groupKey, willUpdate);
             }
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 挂起组止损止盈-> GroupID:{0}", groupKey);
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 挂起组止损止盈-> GroupID:{0}", groupKey);
         }
         #endregion
 
@@ -588,7 +589,7 @@ namespace ElteRio.RiskControl
                 OnRiskLatelyChange(groupKey, willUpdate);
             }
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 解除挂起组止损止盈-> GroupID:{0}", groupKey);
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 解除挂起组止损止盈-> GroupID:{0}", groupKey);
         }
         #endregion
 
@@ -615,7 +616,7 @@ namespace ElteRio.RiskControl
         /// </summary>
         public static void StartRiskControlCenter()
         {
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 初始化止损止盈中心。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 初始化止损止盈中心。");
 
             #region 全局止损止盈参数初始化
 
@@ -628,7 +629,7 @@ namespace ElteRio.RiskControl
                     riskParams = new KnRiskControlParams();
                 }
 
-                IxveZa.Write(IxveZaEnum.Debug,
+                IxveZa.Write(IxveZaEnum.Trace,
                     "[RiskCenter] 初始化止损止盈中心参数：连续 {0} 次行情 {1} 达到指定价格止损，连续 {2} 次行情 {3} 达到指定价格止盈，止盈报单价格类型：{4}，止损报单价格类型：{5}，买方向调整点位：（{6}，{7}），卖方向调整点位：（{8}，{9}），撤单动作（{10}，{11}），再次下单：{12}"
                     , riskParams.LossContinuousCount, KnEnumReflection.ReflectionRiskMarketPriceType(riskParams.LossMarketPriceType), riskParams.ProfitContinuousCount, KnEnumReflection.ReflectionRiskMarketPriceType(riskParams.ProfitMarketPriceType),
                     KnEnumReflection.ReflectionRiskInsertOrderType(riskParams.ProfitPriceType), KnEnumReflection.ReflectionRiskInsertOrderType(riskParams.LossPriceType)
@@ -646,15 +647,15 @@ namespace ElteRio.RiskControl
                     autoRiskList = new KnAutoRiskControlList();
                 }
 
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 初始化止损止盈中心自动止损止盈项：");
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 初始化止损止盈中心自动止损止盈项：");
 
                 foreach (KnAutoRiskControl item in autoRiskList.autoRiskControlList)
                 {
-                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 自动止损止盈项->合约：{0}，持仓方向：{1}，止损点数：{2}，止盈点数：{3}，状态：{4}"
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 自动止损止盈项->合约：{0}，持仓方向：{1}，止损点数：{2}，止盈点数：{3}，状态：{4}"
                         , item.InstrumentID, KnEnumReflection.ReflectionDirection(item.Direction), item.LossPoint, item.ProfitPoint, KnEnumReflection.ReflectionRiskPointSetFlag(item.Status));
                 }
 
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 初始化止损止盈中心自动止损止盈项完成。");
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 初始化止损止盈中心自动止损止盈项完成。");
             }
             #endregion
 
@@ -685,7 +686,7 @@ namespace ElteRio.RiskControl
                     {
                         foreach (KnRiskControl item in riskControlList[key].Values)
                         {
-                            if (item.RiskValidity == KnRiskValidity.DAY)
+                            if (item.RiskValidity == KnRiskValidity.Intraday)
                             {
                                 if (item.TradingDay != loginField.tradeDay)
                                 {
@@ -702,7 +703,7 @@ namespace ElteRio.RiskControl
                         {
                             riskControlList[groupKey].Remove(delItem.RiskControlID);
                         }
-                        IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 移除止损止盈项-> ID:{0}", delItem.RiskControlID);
+                        IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 移除止损止盈项-> ID:{0}", delItem.RiskControlID);
                         KnRiskLately riskLately = new KnRiskLately();
                         RecountRiskLately(delItem, ref riskLately);
                         willUpdate.Add(groupKey, riskLately);
@@ -736,7 +737,7 @@ namespace ElteRio.RiskControl
 
                 string groupKey = KnDataCenter.GetFirstTradeLoginInfoKey();
 
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 账户{0}登陆加载止损止盈项", loginField.subAccountID);
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 账户{0}登陆加载止损止盈项", loginField.subAccountID);
 
                 foreach (KnRiskControl item in storeRiskControlList)
                 {
@@ -745,7 +746,7 @@ namespace ElteRio.RiskControl
                     if (item.AccountID != loginField.subAccountID) continue;
                     if (item.RiskStatus != KnRiskStatus.Available) continue;
 
-                    if (item.RiskValidity == KnRiskValidity.DAY)
+                    if (item.RiskValidity == KnRiskValidity.Intraday)
                     {
                         if (item.TradingDay != loginField.tradeDay)
                         {
@@ -755,7 +756,7 @@ namespace ElteRio.RiskControl
 
                     SetRiskList(item);
                 }
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 账户{0}登陆加载止损止盈项结束", loginField.subAccountID);
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 账户{0}登陆加载止损止盈项结束", loginField.subAccountID);
 
                 riskCenterDataReady = true;
             }
@@ -813,7 +814,7 @@ namespace ElteRio.RiskControl
             //千万要关闭引用不要存空间
             KnFileHelper.XmlSerializeToFile(willSaveRiskControlList, Properties.Resources.RiskControls);
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 注销止损止盈中心成功。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 注销止损止盈中心成功。");
         }
         #endregion
 
@@ -826,7 +827,7 @@ namespace ElteRio.RiskControl
         {
             // Only opening fills from this front and session create automatic items, so orders
             // placed by other sessions are ignored.
-            if (data.offsetFlag != KNTOffset.KNT_OFFSET_OPEN) return;
+            if (data.offsetFlag != KNTOffset.Open) return;
             if (!riskCenterRuning) return;
             KNTOrderField order = new KNTOrderField();
             string key = KnDataCenter.GetOrderKey(data.orderIndex);
@@ -843,7 +844,7 @@ namespace ElteRio.RiskControl
             KnAutoRiskControl autoRiskControl = new KnAutoRiskControl();
             lock (autoRiskList)
             {
-                KnAutoRiskControl localRisk = autoRiskList.autoRiskControlList.Find(i => i.InstrumentID == data.instrumentID && i.Direction == data.direction && i.Status == KnRiskPointSetFlag.TRUE);
+                KnAutoRiskControl localRisk = autoRiskList.autoRiskControlList.Find(i => i.InstrumentID == data.instrumentID && i.Direction == data.direction && i.Status == KnRiskPointSetFlag.TakeEffect);
                 if (localRisk == null) return;
                 autoRiskControl = localRisk.Copy();
             }
@@ -855,7 +856,7 @@ namespace ElteRio.RiskControl
             riskControl.Side = KnFuncHelp.GetSideByDirection(data.direction);
             riskControl.FloatingBasePrice = 0;
             riskControl.FloatingPrice = 0;
-            riskControl.HedgeFlag = KNTHedgeFlag.KNT_HF_SPECULATION;
+            riskControl.HedgeFlag = KNTHedgeFlag.Speculation;
             riskControl.RiskStatus = KnRiskStatus.Available;
             riskControl.RiskValidity = riskParams.RiskDefaultValidity;
             riskControl.UpdateTime = DateTime.Now;
@@ -864,11 +865,11 @@ namespace ElteRio.RiskControl
             //特别注意ID置空
             riskControl.RiskControlID = string.Empty;
             if (autoRiskControl.ProfitPoint != 0)
-                riskControl.ProfitPrice = (double)(data.direction == KNTDirection.KNT_D_BUY ? (decimal)data.price + (decimal)autoRiskControl.ProfitPoint * (decimal)instrument.dbPriceTick : (decimal)data.price - (decimal)autoRiskControl.ProfitPoint * (decimal)instrument.dbPriceTick);
+                riskControl.ProfitPrice = (double)(data.direction == KNTDirection.Buy ? (decimal)data.price + (decimal)autoRiskControl.ProfitPoint * (decimal)instrument.dbPriceTick : (decimal)data.price - (decimal)autoRiskControl.ProfitPoint * (decimal)instrument.dbPriceTick);
             if (autoRiskControl.LossPoint != 0)
-                riskControl.LossPrice = (double)(data.direction == KNTDirection.KNT_D_BUY ? (decimal)data.price - (decimal)autoRiskControl.LossPoint * (decimal)instrument.dbPriceTick : (decimal)data.price + (decimal)autoRiskControl.LossPoint * (decimal)instrument.dbPriceTick);
+                riskControl.LossPrice = (double)(data.direction == KNTDirection.Buy ? (decimal)data.price - (decimal)autoRiskControl.LossPoint * (decimal)instrument.dbPriceTick : (decimal)data.price + (decimal)autoRiskControl.LossPoint * (decimal)instrument.dbPriceTick);
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 成交自动添加止损止盈项。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 成交自动添加止损止盈项。");
             SetRiskList(riskControl);
         }
         #endregion
@@ -927,14 +928,14 @@ namespace ElteRio.RiskControl
                 List<KnRiskControl> allRiskControl = riskControlList[key].Values.ToList();
 
                 List<KnRiskControl> sortList = new List<KnRiskControl>();
-                if (data.side == KNTSide.KNT_SIDE_SHORT)
+                if (data.side == KNTSide.Bear)
                 {
                     // Zero prices are replaced with maxStore so that an item without that price
                     // sorts as farthest from triggering. Shorts are trimmed from the lowest stop
                     // first, longs from the highest stop first.
                     sortList = allRiskControl.OrderBy(i => i.LossPrice).ThenByDescending(p => p.ProfitPrice == 0 ? maxStore : p.ProfitPrice).ToList();
                 }
-                else if (data.side == KNTSide.KNT_SIDE_LONG)
+                else if (data.side == KNTSide.Bull)
                 {
                     sortList = allRiskControl.OrderByDescending(i => i.LossPrice == 0 ? maxStore : i.LossPrice).ThenBy(p => p.ProfitPrice).ToList();
                 }
@@ -945,14 +946,14 @@ namespace ElteRio.RiskControl
                 foreach (KnRiskControl item in removeList)
                 {
                     riskControlList[key].Remove(item.RiskControlID);
-                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 移除止损止盈项-> ID:{0}", item.RiskControlID);
+                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 移除止损止盈项-> ID:{0}", item.RiskControlID);
                 }
 
                 // allRiskControl[0] is used only for its group key, so it is fine even if that
                 // item was just removed.
                 RecountRiskLately(allRiskControl[0], ref lately);
 
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 持仓响应调整数量。");
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 持仓响应调整数量。");
             }
 
             //这里放外区是避止损止盈执行时关闭单子建立组导致死锁 判断是否有风控项改变就去看最近价格变化
@@ -1023,11 +1024,11 @@ namespace ElteRio.RiskControl
                 List<KnRiskControl> allRiskControl = riskControlList[key].Values.ToList();
 
                 List<KnRiskControl> sortList = new List<KnRiskControl>();
-                if (data.side == KNTSide.KNT_SIDE_SHORT)
+                if (data.side == KNTSide.Bear)
                 {
                     sortList = allRiskControl.OrderBy(i => i.LossPrice).ThenByDescending(p => p.ProfitPrice == 0 ? maxStore : p.ProfitPrice).ToList();
                 }
-                else if (data.side == KNTSide.KNT_SIDE_LONG)
+                else if (data.side == KNTSide.Bull)
                 {
                     sortList = allRiskControl.OrderByDescending(i => i.LossPrice == 0 ? maxStore : i.LossPrice).ThenBy(p => p.ProfitPrice).ToList();
                 }
@@ -1042,7 +1043,7 @@ namespace ElteRio.RiskControl
 
                 RecountRiskLately(allRiskControl[0], ref lately);
 
-                IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 加载止损止盈时，因持仓量不足而调整数量。");
+                IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 加载止损止盈时，因持仓量不足而调整数量。");
             }
             //这里放外区是避免止损止盈执行时关闭单子调整组导致死锁 判断是否有风控项改变就去看最近价格变化
             if (OnRiskLatelyChange != null && lately.AccountID != null)
@@ -1147,8 +1148,8 @@ namespace ElteRio.RiskControl
                     // The group keys are rebuilt here with the format of GetGroupKey, but only for
                     // the first logged-in account and the speculation flag. Groups for other
                     // accounts or hedge flags are never checked against quotes.
-                    string longKey = subAccount + data.szInstrumentID + KNTSide.KNT_SIDE_LONG.ToString() + KNTHedgeFlag.KNT_HF_SPECULATION.ToString();
-                    string shortKey = subAccount + data.szInstrumentID + KNTSide.KNT_SIDE_SHORT.ToString() + KNTHedgeFlag.KNT_HF_SPECULATION.ToString();
+                    string longKey = subAccount + data.szInstrumentID + KNTSide.Bull.ToString() + KNTHedgeFlag.Speculation.ToString();
+                    string shortKey = subAccount + data.szInstrumentID + KNTSide.Bear.ToString() + KNTHedgeFlag.Speculation.ToString();
 
                     List<KnRiskControl> updateList = new List<KnRiskControl>();
 
@@ -1184,11 +1185,11 @@ namespace ElteRio.RiskControl
                                 KnRiskTirggerWay tirggerWay = KnRiskTirggerWay.Loss;
                                 if (CheckRiskControlTirgger(item, data, instrument, currRiskParams, ref tirggerWay))
                                 {
-                                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 止损止盈项达到触发点-> ID：{0}，账号：{1}，合约：{2}，持仓方向：{3}，投保：{4}，手数：{5}，止损价：{6}，止盈价：{7}，浮动价：{8}，浮动基准：{9}，有效期：{10}"
+                                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 止损止盈项达到触发点-> ID：{0}，账号：{1}，合约：{2}，持仓方向：{3}，投保：{4}，手数：{5}，止损价：{6}，止盈价：{7}，浮动价：{8}，浮动基准：{9}，有效期：{10}"
                                         , item.RiskControlID, item.AccountID, item.InstrumentID, KnEnumReflection.ReflectionSide(item.Side), KnEnumReflection.ReflectionHedgeFlag(item.HedgeFlag)
                                         , item.Volume, item.LossPrice, item.ProfitPrice, item.FloatingPrice, item.FloatingBasePrice, item.RiskValidity);
 
-                                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 止损止盈 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}，触发方式：{4}"
+                                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 止损止盈 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}，触发方式：{4}"
                                         , item.RiskControlID, data.nLastPrice, data.BidPrice1, data.AskPrice1, KnRiskControlEnumReflection.ReflectionRiskTirggerWay(tirggerWay));
 
                                     // Start is given the live riskParams field, while the trigger
@@ -1230,11 +1231,11 @@ namespace ElteRio.RiskControl
                                 KnRiskTirggerWay tirggerWay = KnRiskTirggerWay.Loss;
                                 if (CheckRiskControlTirgger(item, data, instrument, currRiskParams, ref tirggerWay))
                                 {
-                                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 止损止盈项达到触发点-> ID：{0}，账号：{1}，合约：{2}，持仓方向：{3}，投保：{4}，手数：{5}，止损价：{6}，止盈价：{7}，浮动价：{8}，浮动基准：{9}，有效期：{10}"
+                                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 止损止盈项达到触发点-> ID：{0}，账号：{1}，合约：{2}，持仓方向：{3}，投保：{4}，手数：{5}，止损价：{6}，止盈价：{7}，浮动价：{8}，浮动基准：{9}，有效期：{10}"
                                         , item.RiskControlID, item.AccountID, item.InstrumentID, KnEnumReflection.ReflectionSide(item.Side), KnEnumReflection.ReflectionHedgeFlag(item.HedgeFlag)
                                         , item.Volume, item.LossPrice, item.ProfitPrice, item.FloatingPrice, item.FloatingBasePrice, item.RiskValidity);
 
-                                    IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 止损止盈 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}，更新时间：{4}，触发方式：{5}"
+                                    IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 止损止盈 {0} 触发点行情信息-> 最新价：{1}，买一价：{2}，卖一价：{3}，更新时间：{4}，触发方式：{5}"
                                         , item.RiskControlID, data.nLastPrice, data.BidPrice1, data.AskPrice1, data.szUpdateTime, KnRiskControlEnumReflection.ReflectionRiskTirggerWay(tirggerWay));
 
                                     item.Start(riskParams, tirggerWay);
@@ -1282,8 +1283,8 @@ namespace ElteRio.RiskControl
             // total. For a long the stop is hit when LossPrice > use price, for a short when
             // LossPrice < use price. Equality does not count, unlike the profit check below.
             if (!KnFuncHelp.CheckDoubleZero(riskControl.LossPrice) &&
-                (riskControl.Side == KNTSide.KNT_SIDE_LONG ? KnFuncHelp.CompareDouble1(riskControl.LossPrice, lossUsePrice).Contains(CompareResult1.GreaterThan)
-                : KnFuncHelp.CompareDouble1(riskControl.LossPrice, lossUsePrice).Contains(CompareResult1.LessThan)))
+                (riskControl.Side == KNTSide.Bull ? KnFuncHelp.CompareDouble(riskControl.LossPrice, lossUsePrice) == CompareResult.GT
+                : KnFuncHelp.CompareDouble(riskControl.LossPrice, lossUsePrice) == CompareResult.LT))
             {
                 riskControl.HitLossCount++;
             }
@@ -1295,7 +1296,7 @@ namespace ElteRio.RiskControl
             // The profit hit includes equality: a long hits when the use price >= ProfitPrice, a
             // short when it is <=.
             if (!KnFuncHelp.CheckDoubleZero(riskControl.ProfitPrice) &&
-                (riskControl.Side == KNTSide.KNT_SIDE_LONG ? riskControl.ProfitPrice <= profitUsePrice
+                (riskControl.Side == KNTSide.Bull ? riskControl.ProfitPrice <= profitUsePrice
                 : riskControl.ProfitPrice >= profitUsePrice))
             {
                 riskControl.HitProfitCount++;
@@ -1334,17 +1335,17 @@ namespace ElteRio.RiskControl
             // Both the loss and the profit use price follow LossMarketPriceType.
             // ProfitMarketPriceType is not consulted here. HangPrice takes bid1 for longs and ask1
             // for shorts. Any other combination leaves both at 0.
-            if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.ActuaPrice)
+            if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.LastPrice)
             {
                 lossUsePrice = marketData.nLastPrice;
                 profitUsePrice = marketData.nLastPrice;
             }
-            else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.HangPrice && riskControl.Side == KNTSide.KNT_SIDE_LONG)
+            else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.AskBidPrice && riskControl.Side == KNTSide.Bull)
             {
                 lossUsePrice = marketData.BidPrice1;
                 profitUsePrice = marketData.BidPrice1;
             }
-            else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.HangPrice && riskControl.Side == KNTSide.KNT_SIDE_SHORT)
+            else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.AskBidPrice && riskControl.Side == KNTSide.Bear)
             {
                 lossUsePrice = marketData.AskPrice1;
                 profitUsePrice = marketData.AskPrice1;
@@ -1368,11 +1369,11 @@ namespace ElteRio.RiskControl
 
             // A long trails only once the last price moves past base + FloatingPrice. A short
             // trails only once it falls below base - FloatingPrice. Otherwise the stop stays put.
-            if (riskControl.Side == KNTSide.KNT_SIDE_LONG && KnFuncHelp.CompareDouble1(marketData.nLastPrice, riskControl.FloatingBasePrice + riskControl.FloatingPrice).Contains(CompareResult1.GreaterThan))
+            if (riskControl.Side == KNTSide.Bull && KnFuncHelp.CompareDouble(marketData.nLastPrice, riskControl.FloatingBasePrice + riskControl.FloatingPrice) == CompareResult.GT)
             {
                 moveDiffer = marketData.nLastPrice - riskControl.FloatingBasePrice;
             }
-            else if (riskControl.Side == KNTSide.KNT_SIDE_SHORT && KnFuncHelp.CompareDouble1(marketData.nLastPrice, riskControl.FloatingBasePrice - riskControl.FloatingPrice).Contains(CompareResult1.LessThan))
+            else if (riskControl.Side == KNTSide.Bear && KnFuncHelp.CompareDouble(marketData.nLastPrice, riskControl.FloatingBasePrice - riskControl.FloatingPrice) == CompareResult.LT)
             {
                 moveDiffer = riskControl.FloatingBasePrice - marketData.nLastPrice;
                 multiInteger = -1;
@@ -1408,12 +1409,12 @@ namespace ElteRio.RiskControl
             riskControl.LossPrice += moveValue;
             riskControl.FloatingBasePrice += moveValue;
 
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 浮动调整。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 浮动调整。");
             // The item passed in is a copy taken in MarketTirgger, so the new prices reach the
             // live list only through SetRiskList. SetRiskList replaces the entry by ID and
             // recomputes the nearest prices.
             SetRiskList(riskControl);
-            IxveZa.Write(IxveZaEnum.Debug, "[RiskCenter] 浮动调整结束。");
+            IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 浮动调整结束。");
         }
         #endregion
 

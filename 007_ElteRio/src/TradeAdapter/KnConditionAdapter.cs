@@ -11,7 +11,7 @@ namespace ElteRio.TradeAdapter
     /// Adapter between the condition-order data center and a grid control; it only relays events
     /// and styles and keeps no data of its own.
     /// </summary>
-    public class KnConditionAdapter : DorriVik.KnIAdapter
+    public class KnConditionAdapter : KnIAdapter
     {
         #region 外部命令
 

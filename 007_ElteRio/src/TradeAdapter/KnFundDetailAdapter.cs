@@ -9,7 +9,7 @@ namespace ElteRio.TradeAdapter
     /// <summary>
     /// 作用:负责资金详细信息控件和原始数据的适配工作,因此该类只是负责数据的接收发送,不操作API，数据缓存，自身不负责计算
     /// </summary>
-    public class KnFundDetailAdapter : DorriVik.KnIAdapter
+    public class KnFundDetailAdapter : KnIAdapter
     {
         //回调函数
         private KnReceiveData.ReceiveSubFundDetail onReceiveSubFundDetail = null;

@@ -11,7 +11,7 @@ namespace ElteRio.TradeAdapter
     /// <summary>
     /// 作用:负责委托详细信息控件和原始数据的适配工作,因此该类只是负责数据的接收发送,不操作API，数据缓存，自身不负责计算
     /// </summary>
-    public class KnOrderDetailAdapter : DorriVik.KnIAdapter
+    public class KnOrderDetailAdapter : KnIAdapter
     {
         /// <summary>
         /// Defaults to the order-detail grid; SetAdapterType switches which default skin

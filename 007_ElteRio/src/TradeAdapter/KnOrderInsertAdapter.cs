@@ -9,6 +9,7 @@ using ElteRio.TradeApi;
 
 namespace ElteRio.TradeAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 下单 适配器
     /// </summary>
@@ -182,7 +183,7 @@ namespace ElteRio.TradeAdapter
                         !Enum.TryParse(sendParams[7].ToString(), out setInstrumentField.hedge) ||
                         !double.TryParse(sendParams[8].ToString(), out setInstrumentField.price))
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG, "[KnOrderInsertAdapter] 下单板切换合约参数异常 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace, "[KnOrderInsertAdapter] 下单板切换合约参数异常 :{0}", sendParams);
                         break;
                     }
                     string instrumentID = sendParams[0].ToString();
@@ -193,7 +194,7 @@ namespace ElteRio.TradeAdapter
                     bool productStatus = KnDataCenter.GetInstrumentInfo(instrumentID, ref setInstrumentField.instrumentData);
                     if (!productStatus)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 切换合约异常，合约未找到 : {0}", new object[] { instrumentID });
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 切换合约异常，合约未找到 : {0}", new object[] { instrumentID });
                         break;
                     }
 
@@ -221,7 +222,7 @@ namespace ElteRio.TradeAdapter
                     if (instrumentID != this.instrumentID)
                     {
                         // 根据配置项，发送可开持仓数量查询
-                        KnTradeApi.KNReqQryAvailableOpenVolume(instrumentID, KNTHedgeFlag.THF_Speculation);
+                        KnTradeApi.KNReqQryAvailableOpenVolume(instrumentID, KNTHedgeFlag.Speculation);
                         KnDataCenter.SetInsertOrderInstrument(instrumentID);
                     }
                     // This assignment must come after the comparison above, and every incoming
@@ -235,7 +236,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETSYSTEMPARAMS://系统参数
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 设置系统参数失败:{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 设置系统参数失败:{0}", sendParams);
                         break;
                     }
                     KnSystemParams systemParams = (KnSystemParams)sendParams[0];
@@ -247,7 +248,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETPRODUCTPARAMS://设置合约品种参数
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 设置合约品种参数失败:{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 设置合约品种参数失败:{0}", sendParams);
                         break;
                     }
                     KnProductParams productParams = (KnProductParams)sendParams[0];
@@ -259,7 +260,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETORDERPLATESTYLE://设置下单板样式
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 设置下单板样式失败:{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 设置下单板样式失败:{0}", sendParams);
                         break;
                     }
                     KnOrderPlateStyle orderStyle = (KnOrderPlateStyle)sendParams[0];
@@ -273,7 +274,7 @@ namespace ElteRio.TradeAdapter
                     // third is cast directly.
                     if (sendParams.Count() < 3)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 发送快捷键异常 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 发送快捷键异常 :{0}", sendParams);
                         break;
                     }
 
@@ -285,7 +286,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETTRADEVISIBLE://设置交易面板可见状态
                     if (sendParams.Count() < 1)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnOrderInsertAdapter] 交易面板隐藏消息异常 :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnOrderInsertAdapter] 交易面板隐藏消息异常 :{0}", sendParams);
                         break;
                     }
                     // When false, order and trade pushes no longer trigger open-volume queries.
@@ -482,8 +483,8 @@ namespace ElteRio.TradeAdapter
             }
 
             // Cancelled or rejected orders do not change open volume, so they send no query.
-            if (data.orderStatus == KNTOrderStatus.Status_Cancel ||
-                data.orderStatus == KNTOrderStatus.Status_Rejected)
+            if (data.orderStatus == KNTOrderStatus.Canceled ||
+                data.orderStatus == KNTOrderStatus.Error)
             {
                 return;
             }

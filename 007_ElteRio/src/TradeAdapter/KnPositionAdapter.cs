@@ -9,6 +9,7 @@ using ElteRio.TradeApi;
 
 namespace ElteRio.TradeAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 持仓适配器
     /// </summary>
@@ -159,7 +160,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETPOSITIONSTYLE://设置持仓样式
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnPositionAdapter] 设置持仓样式失败  :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnPositionAdapter] 设置持仓样式失败  :{0}", sendParams);
                         break;
                     }
 
@@ -171,7 +172,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETSYSTEMPARAMS://系统参数
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnPositionAdapter] 更新持仓交易参数失败:{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnPositionAdapter] 更新持仓交易参数失败:{0}", sendParams);
                         break;
                     }
 
@@ -183,7 +184,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETPRODUCTPARAMS://设置合约品种参数
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnPositionAdapter] 设置合约品种参数失败:{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnPositionAdapter] 设置合约品种参数失败:{0}", sendParams);
                         break;
                     }
 

@@ -9,6 +9,7 @@ using ElteRio.TradeApi;
 
 namespace ElteRio.TradeAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 成交记录适配器
     /// </summary>
@@ -122,7 +123,7 @@ namespace ElteRio.TradeAdapter
                 case KnOperMessage.SETRECORDSTYLE://设置成交记录样式
                     if (sendParams.Count() == 0)
                     {
-                        IxveZa.Write(IxveZaEnum.DEBUG,"[KnTradeDetailAdapter] 设置成交记录样式失败  :{0}", sendParams);
+                        IxveZa.Write(IxveZaEnum.Trace,"[KnTradeDetailAdapter] 设置成交记录样式失败  :{0}", sendParams);
                         break;
                     }
 

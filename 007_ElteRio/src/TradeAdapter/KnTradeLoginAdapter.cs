@@ -4,6 +4,7 @@ using System.Linq;
 
 namespace ElteRio.TradeAdapter
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Adapter that relays the trade server's login progress and login reply to the interface and
     /// routes login-screen style and show commands to their handlers. Start must run before any

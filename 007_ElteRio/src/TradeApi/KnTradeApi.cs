@@ -9,6 +9,7 @@ using DorriVik.BravaTor;
 
 namespace ElteRio.TradeApi
 {
+    using IxveZa = global::IxveZa.IxveZa;
     public class KnTradeApi
     {
         #region API方法
@@ -225,7 +226,7 @@ namespace ElteRio.TradeApi
                 // buy closes a short (Sell-side) holding and a sell closes a long one. The key is
                 // built from the first login key, the instrument, that side and the hedge flag, in
                 // that order.
-                var key = KnDataCenter.GetFirstTradeLoginInfoKey() + instrumentID + (direction == KNTDirection.Buy ? KNTSide.Sell : KNTSide.Buy).ToString() + hedgeFlag.ToString();
+                var key = KnDataCenter.GetFirstTradeLoginInfoKey() + instrumentID + (direction == KNTDirection.Buy ? KNTSide.Bear : KNTSide.Bull).ToString() + hedgeFlag.ToString();
                 int yesNetPosition = 0;
                 int currentNetPosition = 0;
                 KnDataCenter.GetPositionCloseVolume(key, out yesNetPosition, out currentNetPosition);  //获取对应方向平仓手数

@@ -9,6 +9,7 @@ using System.Threading;
 
 namespace ElteRio.TradeApi
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// Static hub for the native trade callbacks: each Receive method reads the native struct, logs
     /// it and queues it, and two background loops apply the queued items to KnDataCenter and notify
@@ -347,7 +348,7 @@ namespace ElteRio.TradeApi
                 data.message = KnDataMessage.DISCONNECT;
                 syncStatusData.Add(data);
             }
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "前置断开");
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "前置断开");
         }
 
         /// <summary>
@@ -361,7 +362,7 @@ namespace ElteRio.TradeApi
                 data.message = KnDataMessage.CONNECTED;
                 syncStatusData.Add(data);
             }
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "前置连接");
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "前置连接");
         }
         
         /// <summary>
@@ -382,7 +383,7 @@ namespace ElteRio.TradeApi
                 // The message is re-decoded from the native bytes as UTF-8, replacing the
                 // marshalled string.
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTTradeLoginField loginField = new KNTTradeLoginField();
@@ -390,7 +391,7 @@ namespace ElteRio.TradeApi
             {
                 loginField = (KNTTradeLoginField)Marshal.PtrToStructure(loginInfo, typeof(KNTTradeLoginField));
                 loginField.subAccountName = KnMemHelper.ByteChangeToUtf8(32, 45, loginInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆响应：服务时间:{0},登陆时间:{1},brokerID:{2},账号:{3},账号名称:{4},账号类型:{5},前置编号:{6},会话编号:{7}",
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆响应：服务时间:{0},登陆时间:{1},brokerID:{2},账号:{3},账号名称:{4},账号类型:{5},前置编号:{6},会话编号:{7}",
                             loginField.tradeDay, loginField.loginTime, loginField.brokerID, loginField.subAccountID, loginField.subAccountName,
                             KnEnumReflection.ReflectionAccountType(loginField.accountType), loginField.frontID, loginField.sessionID);
             }
@@ -416,7 +417,7 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "登出响应 rsp：错误编号:{0},错误信息:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "登出响应 rsp：错误编号:{0},错误信息:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             lock (syncData)
@@ -437,7 +438,7 @@ namespace ElteRio.TradeApi
                 // sees null.
                 errMsg = KnMemHelper.ByteChangeToUtf8(statusInfo);
             }
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆进度 是否完成:{0},完成进度:{1},状态信息:{2}", isCompleted, percent, errMsg);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "登陆进度 是否完成:{0},完成进度:{1},状态信息:{2}", isCompleted, percent, errMsg);
 
             lock (syncData)
             {
@@ -462,7 +463,7 @@ namespace ElteRio.TradeApi
             {
                 info.insertTime = DateTime.Now.ToString("HH:mm:ss");
             }
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},报单价格条件:{6},方向:{7},开平:{8},投保:{9},限价价格:{10},数量:{11},成交量类型:{12},报单状态:{13},状态信息:{14},滑点:{15},成交均价:{16},冻结手续费:{17},冻结保证金:{18},用户强平标志:{19},报单类型:{20},今成交数量:{21},剩余数量:{22},报单日期:{23},委托时间:{24},前置id:{25},会话id:{26},请求id:{27}",
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},报单价格条件:{6},方向:{7},开平:{8},投保:{9},限价价格:{10},数量:{11},成交量类型:{12},报单状态:{13},状态信息:{14},滑点:{15},成交均价:{16},冻结手续费:{17},冻结保证金:{18},用户强平标志:{19},报单类型:{20},今成交数量:{21},剩余数量:{22},报单日期:{23},委托时间:{24},前置id:{25},会话id:{26},请求id:{27}",
                 info.orderIndex, info.subAccountID, info.subAccountName, info.exchangeName, info.instrumentID, info.operatorID, KnEnumReflection.ReflectionRspOrderPriceType(info.orderPriceType),
                 KnEnumReflection.ReflectionDirection(info.direction), KnEnumReflection.ReflectionOffset(info.offsetFlag), KnEnumReflection.ReflectionHedgeFlag(info.hedgeFlag),
                 info.limitPrice, info.volumeTotalOriginal, info.volumeCondition, KnEnumReflection.ReflectionOrderStatus(info.orderStatus), info.orderStatusMsg, info.priceDiffer, info.tradeAvgPrice,
@@ -485,7 +486,7 @@ namespace ElteRio.TradeApi
 
             info.subAccountName = KnMemHelper.ByteChangeToUtf8(32, 17, data);
             info.exchangeName = KnMemHelper.ByteChangeToUtf8(32, 49, data);
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "成交回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},成交编号:{6},方向:{7},开平:{8},投保:{9},价格:{10},手数:{11},成交日期:{12},成交时间:{13},成交类型:{14},手续费:{15},序列号:{16},用户强平标志:{17},请求id:{18}",
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "成交回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},成交编号:{6},方向:{7},开平:{8},投保:{9},价格:{10},手数:{11},成交日期:{12},成交时间:{13},成交类型:{14},手续费:{15},序列号:{16},用户强平标志:{17},请求id:{18}",
                 info.orderIndex, info.subAccountID, info.subAccountName, info.exchangeName, info.instrumentID, info.operatorID, info.tradeID,
                 KnEnumReflection.ReflectionDirection(info.direction), KnEnumReflection.ReflectionOffset(info.offsetFlag), KnEnumReflection.ReflectionHedgeFlag(info.hedgeFlag),
                 info.price, info.volume, info.tradeDate, info.tradeTime, KnEnumReflection.ReflectionTradeType(info.tradeType), info.commission,
@@ -523,7 +524,7 @@ namespace ElteRio.TradeApi
             if (data == IntPtr.Zero)
                 return;
             KNTTradeTotalField info = (KNTTradeTotalField)Marshal.PtrToStructure(data, typeof(KNTTradeTotalField));
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "成交汇总 账户代码:{0},交易所代码:{1},品种代码:{2},合约代码:{3},方向:{4},开平:{5},投保:{6},价格:{7},手数:{8},手续费:{9}",
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "成交汇总 账户代码:{0},交易所代码:{1},品种代码:{2},合约代码:{3},方向:{4},开平:{5},投保:{6},价格:{7},手数:{8},手续费:{9}",
                 info.subAccountID, info.exchangeID, info.productID, info.instrumentID,
                 KnEnumReflection.ReflectionDirection(info.direction), KnEnumReflection.ReflectionOffset(info.offsetFlag), KnEnumReflection.ReflectionHedgeFlag(info.hedgeFlag),
                 info.avgPrice, info.volume, info.Commission);
@@ -544,7 +545,7 @@ namespace ElteRio.TradeApi
             info.subAccountName = KnMemHelper.ByteChangeToUtf8(32, 13, data);
             info.exchangeName = KnMemHelper.ByteChangeToUtf8(32, 45, data);
             // Logged under the Position category.
-            IxveZa.Write(IxveZaEnum.Position, KnFuncHelp.GetLogPrefix("TradeApi") + "持仓汇总 账户代码:{0},账户名称:{1},交易所名称:{2},品种代码:{3},合约代码:{4},持仓多空方向:{5},投保:{6},昨持仓:{7},今持仓:{8},占用保证金:{9},逐日盈亏:{10},逐笔盈亏:{11},可平量:{12},最新价:{13},开仓均价:{14},持仓均价:{15},今可平量:{16},昨可平量:{17}",
+            IxveZa.Write(IxveZaEnum.RtnPosition, KnFuncHelp.GetLogPrefix("TradeApi") + "持仓汇总 账户代码:{0},账户名称:{1},交易所名称:{2},品种代码:{3},合约代码:{4},持仓多空方向:{5},投保:{6},昨持仓:{7},今持仓:{8},占用保证金:{9},逐日盈亏:{10},逐笔盈亏:{11},可平量:{12},最新价:{13},开仓均价:{14},持仓均价:{15},今可平量:{16},昨可平量:{17}",
                 info.subAccountID, info.subAccountName, info.exchangeName, info.productID, info.instrumentID, KnEnumReflection.ReflectionSide(info.side), KnEnumReflection.ReflectionHedgeFlag(info.hedgeFlag),
                 info.ydPosition, info.tdPosition, info.useMargin, info.positionProfit, info.traitProfit, info.closableVolume, info.lastPrice, info.openAvgPrice, info.avgPrice, info.tdClosableVolume, info.ydClosableVolume);
 
@@ -581,7 +582,7 @@ namespace ElteRio.TradeApi
                 return;
             KNTSubAccountInfoChangedField info = (KNTSubAccountInfoChangedField)Marshal.PtrToStructure(data, typeof(KNTSubAccountInfoChangedField));
             info.subAccountName = KnMemHelper.ByteChangeToUtf8(32, 27, data);
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "账户信息推送 账户代码:{0},账户名称:{1},账户类型 :{2}",
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "账户信息推送 账户代码:{0},账户名称:{1},账户类型 :{2}",
                 info.subAccountID, info.subAccountName, KnEnumReflection.ReflectionAccountType(info.accountType));
             lock (syncStatusData)
             {
@@ -598,7 +599,7 @@ namespace ElteRio.TradeApi
                 return;
             KNTNoticeField info = (KNTNoticeField)Marshal.PtrToStructure(data, typeof(KNTNoticeField));
             info.noticeCentent = KnMemHelper.ByteChangeToUtf8(501, 1, data);
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "消息通知 通知消息类型:{0},消息内容:{1}", info.noticeType, info.noticeCentent);
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "消息通知 通知消息类型:{0},消息内容:{1}", info.noticeType, info.noticeCentent);
             lock (syncStatusData)
             {
                 ServerData sData = new ServerData();
@@ -614,7 +615,7 @@ namespace ElteRio.TradeApi
                 return;
             KNTMonitorLineField info = (KNTMonitorLineField)Marshal.PtrToStructure(data, typeof(KNTMonitorLineField));
 
-            IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "风控线通知 账户代码:{0},风控线:{1},调整仓位方式:{2},禁止开仓标识:{3}", info.subAccountID, info.monitorLine, KnEnumReflection.ReflectionAdjustPosition(info.adjustPosition), KnEnumReflection.ReflectionMonitorTradeRight(info.forbidOpen));
+            IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "风控线通知 账户代码:{0},风控线:{1},调整仓位方式:{2},禁止开仓标识:{3}", info.subAccountID, info.monitorLine, KnEnumReflection.ReflectionAdjustPosition(info.adjustPosition), KnEnumReflection.ReflectionMonitorTradeRight(info.forbidOpen));
 
             lock (syncStatusData)
             {
@@ -635,7 +636,7 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTOrderField info = new KNTOrderField();
@@ -649,7 +650,7 @@ namespace ElteRio.TradeApi
                 {
                     info.insertTime = DateTime.Now.ToString("HH:mm:ss");
                 }
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},报单价格类型:{6},方向:{7},开平:{8},投保:{9},限价价格:{10},数量:{11},成交量类型:{12},报单状态:{13},状态信息:{14},滑点:{15},成交均价:{16},冻结手续费:{17},冻结保证金:{18},用户强平标志:{19},报单类型:{20},今成交数量:{21},剩余数量:{22},报单日期:{23},委托时间:{24},请求id:{25}",
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "委托回报 报单编号:{0},账户代码:{1},账户名称:{2},交易所名称:{3},合约代码:{4},操作员代码:{5},报单价格类型:{6},方向:{7},开平:{8},投保:{9},限价价格:{10},数量:{11},成交量类型:{12},报单状态:{13},状态信息:{14},滑点:{15},成交均价:{16},冻结手续费:{17},冻结保证金:{18},用户强平标志:{19},报单类型:{20},今成交数量:{21},剩余数量:{22},报单日期:{23},委托时间:{24},请求id:{25}",
                 info.orderIndex, info.subAccountID, info.subAccountName, info.exchangeName, info.instrumentID, info.operatorID, KnEnumReflection.ReflectionRspOrderPriceType(info.orderPriceType),
                 KnEnumReflection.ReflectionDirection(info.direction), KnEnumReflection.ReflectionOffset(info.offsetFlag), KnEnumReflection.ReflectionHedgeFlag(info.hedgeFlag),
                 info.limitPrice, info.volumeTotalOriginal, info.volumeCondition, KnEnumReflection.ReflectionOrderStatus(info.orderStatus), info.orderStatusMsg, info.priceDiffer, info.tradeAvgPrice,
@@ -690,7 +691,7 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "撤单回报 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "撤单回报 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTCancelOrderRespField cancelInfo = new KNTCancelOrderRespField();
@@ -718,13 +719,13 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "修改密码 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "修改密码 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
             KNTUserPasswordUpdateField rspInfoSubAccount = new KNTUserPasswordUpdateField();
             if (pUserPasswordUpdate != IntPtr.Zero)
             {
                 rspInfoSubAccount = (KNTUserPasswordUpdateField)Marshal.PtrToStructure(pUserPasswordUpdate, typeof(KNTUserPasswordUpdateField));
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "修改密码 账户代码:{0}", rspInfoSubAccount.subAccountID);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "修改密码 账户代码:{0}", rspInfoSubAccount.subAccountID);
             }
             if (pRspInfo == IntPtr.Zero && pUserPasswordUpdate == IntPtr.Zero)
             {
@@ -751,7 +752,7 @@ namespace ElteRio.TradeApi
                 // Only failures are logged, to keep routine queries out of the log.
                 if (rspField.ErrorID != 0)
                 {
-                    IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "可开手数 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                    IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "可开手数 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
                 }
             }
 
@@ -759,7 +760,7 @@ namespace ElteRio.TradeApi
             if (availableOpenVolume != IntPtr.Zero)
             {
                 volume = (KNTAvailableOpenVolume)Marshal.PtrToStructure(availableOpenVolume, typeof(KNTAvailableOpenVolume));
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "可开手数 合约代码:{0},投保:{1},买可开:{2},卖可开:{3}", volume.instrumentID, KnEnumReflection.ReflectionHedgeFlag(volume.hedgeFlag), volume.buyOpenVolume, volume.sellOpenVolume);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "可开手数 合约代码:{0},投保:{1},买可开:{2},卖可开:{3}", volume.instrumentID, KnEnumReflection.ReflectionHedgeFlag(volume.hedgeFlag), volume.buyOpenVolume, volume.sellOpenVolume);
             }
             if (pRspInfo == IntPtr.Zero && availableOpenVolume == IntPtr.Zero)
             {
@@ -783,14 +784,14 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单确认信息响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单确认信息响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTQryConfirmSettlementInfoRespField rspInfo = new KNTQryConfirmSettlementInfoRespField();
             if (settlementPtr != IntPtr.Zero)
             {
                 rspInfo = (KNTQryConfirmSettlementInfoRespField)Marshal.PtrToStructure(settlementPtr, typeof(KNTQryConfirmSettlementInfoRespField));
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单确认信息响应 是否确认过:{0},交易日:{1},账户代码:{2}", rspInfo.isConfirm, rspInfo.confirmDay, rspInfo.subAccountID);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单确认信息响应 是否确认过:{0},交易日:{1},账户代码:{2}", rspInfo.isConfirm, rspInfo.confirmDay, rspInfo.subAccountID);
             }
 
             // Only '1' counts as confirmed; otherwise, if automatic confirmation is on, the
@@ -834,14 +835,14 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单信息响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单信息响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTQrySettlementInfoRespField rspInfo = new KNTQrySettlementInfoRespField();
             if (settlement != IntPtr.Zero)
             {
                 rspInfo = (KNTQrySettlementInfoRespField)Marshal.PtrToStructure(settlement, typeof(KNTQrySettlementInfoRespField));
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单信息响应 交易日:{0},账户代码:{1},序号:{2},结算单长度:{3}", rspInfo.tradingDay, rspInfo.subAccountID, rspInfo.sequenceNo, rspInfo.contentLength);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "查询结算单信息响应 交易日:{0},账户代码:{1},序号:{2},结算单长度:{3}", rspInfo.tradingDay, rspInfo.subAccountID, rspInfo.sequenceNo, rspInfo.contentLength);
             }
 
             if (pRspInfo == IntPtr.Zero && settlement == IntPtr.Zero)
@@ -866,14 +867,14 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTRspInfoField)Marshal.PtrToStructure(pRspInfo, typeof(KNTRspInfoField));
                 rspField.ErrorMsg = KnMemHelper.ByteChangeToUtf8(81, 4, pRspInfo);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "确认结算单响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "确认结算单响应 rsp：ErrorID:{0},ErrorMsg:{1}", rspField.ErrorID, rspField.ErrorMsg);
             }
 
             KNTConfirmSettlementInfoRespField rspInfo = new KNTConfirmSettlementInfoRespField();
             if (confirmInfo != IntPtr.Zero)
             {
                 rspInfo = (KNTConfirmSettlementInfoRespField)Marshal.PtrToStructure(confirmInfo, typeof(KNTConfirmSettlementInfoRespField));
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "确认结算单响应 确认日期:{0},账户代码:{1}", rspInfo.confirmDay, rspInfo.subAccountID);
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "确认结算单响应 确认日期:{0},账户代码:{1}", rspInfo.confirmDay, rspInfo.subAccountID);
                 // Any returned confirm data marks settlement as confirmed, whatever the ErrorID.
                 KnDataCenter.RspSettlementConfirm = true;
             }
@@ -902,7 +903,7 @@ namespace ElteRio.TradeApi
             {
                 rspField = (KNTTradingAccountField)Marshal.PtrToStructure(rspSubAccountFund, typeof(KNTTradingAccountField));
                 rspField.subAccountName = KnMemHelper.ByteChangeToUtf8(32, 13, rspSubAccountFund);
-                IxveZa.Write(IxveZaEnum.Rtn, KnFuncHelp.GetLogPrefix("TradeApi") + "查询资金响应 账户代码:{0},账户名称:{1},入金金额:{2},出金金额:{3},冻结保证金:{4},冻结手续费:{5},当前保证金总额:{6},手续费:{7},平仓盈亏:{8},持仓盈亏:{9},可用资金:{10},可取资金:{11},静态权益:{12},动态权益:{13},风险度:{14},交易状态:{15},币种代码:{16},昨日准备金:{17},昨信用资金:{18},信用资金:{19}",
+                IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "查询资金响应 账户代码:{0},账户名称:{1},入金金额:{2},出金金额:{3},冻结保证金:{4},冻结手续费:{5},当前保证金总额:{6},手续费:{7},平仓盈亏:{8},持仓盈亏:{9},可用资金:{10},可取资金:{11},静态权益:{12},动态权益:{13},风险度:{14},交易状态:{15},币种代码:{16},昨日准备金:{17},昨信用资金:{18},信用资金:{19}",
                     rspField.subAccountID, rspField.subAccountName, rspField.deposit, rspField.withdraw, rspField.frozenMargin, rspField.frozenCommission, rspField.currMargin, rspField.commission,
                     rspField.closeProfit, rspField.positionProfit, rspField.available, rspField.withdrawQuota, rspField.totayStaticFund, rspField.totayDynamicFund, rspField.riskRate,
                     rspField.tradeRight, rspField.currencyID, rspField.preBalance, rspField.preCredit, rspField.credit);

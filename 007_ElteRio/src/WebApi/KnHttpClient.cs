@@ -482,7 +482,7 @@ namespace ElteRio.WebApi
             {
                 webApiHostResults = null;
                 errorMsg = "配置服务器数据格式异常！";
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "配置服务器数据格式异常：{0}", new object[]{exc.Message});
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "配置服务器数据格式异常：{0}", new object[]{exc.Message});
             }
                 
               
@@ -531,7 +531,7 @@ namespace ElteRio.WebApi
             catch (Exception exc)
             {
                 errorMsg = "请求支付地址服务器数据格式异常！";
-                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "请求支付地址服务器数据格式异常：{0}", new object[] { exc.Message });
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "请求支付地址服务器数据格式异常：{0}", new object[] { exc.Message });
                 return payHost;
             }
 
@@ -565,7 +565,7 @@ namespace ElteRio.WebApi
                 catch (Exception exc)
                 {
                     errorMsg = "请求支付地址服务器数据格式异常！";
-                    IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Error, "请求支付地址服务器数据格式异常：{0}", new object[] { exc.Message });
+                    IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "请求支付地址服务器数据格式异常：{0}", new object[] { exc.Message });
                     return payHost;
                 }
                 if (webPayHostResults2 == null || webPayHostResults2.Count == 0)

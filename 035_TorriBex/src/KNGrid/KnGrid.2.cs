@@ -12,6 +12,7 @@ using IxveZa;
 
 namespace TorriBex.KNGrid
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 自定义表格类
     /// </summary>
@@ -25,22 +26,17 @@ namespace TorriBex.KNGrid
         /// <returns>对应实际类型的格式化数据</returns>
         private object GetRowCellText(KnRowContainColumnName rowColumn)
         {
-            // Date, decimal and integer cells return their Text here, and null is returned for any
-            // type not listed.
+            // Number cells return their Text here, and null is returned for any type not listed.
             GridColumnDataType dataType = GetColumnDataType(rowColumn.ColumnName);
             switch (dataType)
             {
-                case GridColumnDataType.GridText:
+                case GridColumnDataType.String:
                     return rowColumn.Text;
-                case GridColumnDataType.GridBoolean:
+                case GridColumnDataType.Check:
                     return rowColumn.IsChecked;
-                case GridColumnDataType.GridDateTime:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridDecimal:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     return rowColumn.ShowImage;
-                case GridColumnDataType.GridInteger:
+                case GridColumnDataType.Number:
                     return rowColumn.Text;
                 default:
                     return null;
@@ -54,22 +50,17 @@ namespace TorriBex.KNGrid
         /// <returns>返回对应实际类型的未格式化数据的值</returns>
         private object GetRowCellValue(KnRowContainColumnName rowColumn)
         {
-            // Only text and integer cells return the raw Value. Dates and decimals still return
-            // Text.
+            // Only text and number cells return the raw Value.
             GridColumnDataType dataType =GetColumnDataType(rowColumn.ColumnName);
             switch (dataType)
             {
-                case GridColumnDataType.GridText:
+                case GridColumnDataType.String:
                     return rowColumn.Value;
-                case GridColumnDataType.GridBoolean:
+                case GridColumnDataType.Check:
                     return rowColumn.IsChecked;
-                case GridColumnDataType.GridDateTime:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridDecimal:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     return rowColumn.ShowImage;
-                case GridColumnDataType.GridInteger:
+                case GridColumnDataType.Number:
                     return rowColumn.Value;
                 default:
                     return null;
@@ -86,30 +77,22 @@ namespace TorriBex.KNGrid
             GridColumnDataType dataType = GetColumnDataType(rowColumn.ColumnName);
             switch (dataType)
             {
-                case GridColumnDataType.GridText:
+                case GridColumnDataType.String:
                     // value.ToString() throws on null. Text and DisplayText are kept equal, so
                     // what is shown and what is exported match the assigned value.
                     rowColumn.Text = value.ToString();
                     rowColumn.DisplayText = rowColumn.Text;
                     break;
-                case GridColumnDataType.GridBoolean:
+                case GridColumnDataType.Check:
                     // The cast throws if the value is not a bool. Likewise, an image column needs
                     // an Image.
                     rowColumn.IsChecked = (bool)value;
                     break;
-                case GridColumnDataType.GridDateTime:
-                    rowColumn.Text = value.ToString();
-                    rowColumn.DisplayText = rowColumn.Text;
-                    break;
-                case GridColumnDataType.GridDecimal:
-                    rowColumn.Text = value.ToString();
-                    rowColumn.DisplayText = rowColumn.Text;
-                    break;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     rowColumn.ShowImage = (Image)value;
                     break;
-                // Integer cells are not changed by this method.
-                case GridColumnDataType.GridInteger:
+                // Number cells are not changed by this method.
+                case GridColumnDataType.Number:
                     break;
                 default:
                     break;
@@ -143,14 +126,14 @@ namespace TorriBex.KNGrid
             // alternates between descending and ascending.
             switch (gridColumn.ColumnSortType)
             {
-                case GridSortType.OnNone:
-                    GridRowSort(gridColumn, GridSortType.OnDesc);
+                case GridSortType.No:
+                    GridRowSort(gridColumn, GridSortType.Descend);
                     break;
-                case GridSortType.OnAsc:
-                    GridRowSort(gridColumn, GridSortType.OnDesc);
+                case GridSortType.Ascend:
+                    GridRowSort(gridColumn, GridSortType.Descend);
                     break;
-                case GridSortType.OnDesc:
-                    GridRowSort(gridColumn, GridSortType.OnAsc);
+                case GridSortType.Descend:
+                    GridRowSort(gridColumn, GridSortType.Ascend);
                     break;
                 default:
                     break;
@@ -183,17 +166,17 @@ namespace TorriBex.KNGrid
 
             gridColumn.ColumnSortType = sortType;
             Dictionary<string, KnUserGridRow> dict;
-            if (gridColumn.ColumnDataType == GridColumnDataType.GridInteger)
+            if (gridColumn.ColumnDataType == GridColumnDataType.Number)
             {
-                // Integer columns sort by the cell's Value and every other type sorts by its Text,
-                // so a date or decimal column is ordered as strings: "10" sorts before "9" when
+                // Number columns sort by the cell's Value and every other type sorts by its Text,
+                // so a numeric text in a String column is ordered as strings: "10" sorts before "9" when
                 // ascending. Rows whose cell is missing from ColumnNameList make the key lookup
                 // throw.
-                dict = sortType == GridSortType.OnAsc ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value);
+                dict = sortType == GridSortType.Ascend ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value);
             }
             else
             {
-                dict = sortType == GridSortType.OnAsc ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value);
+                dict = sortType == GridSortType.Ascend ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value);
             }
             // The sorted copy is taken before the clear, and the rows are added back one by one,
             // so the dictionary's enumeration order becomes the display order. This relies on
@@ -331,7 +314,7 @@ namespace TorriBex.KNGrid
             if (DictionaryGridColumns.Count == 0)
             {
                 ErrorMessage = "调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。";
-                IxveZa.Write(IxveZaEnum.Ex, "[KnGrid] 调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。");
+                IxveZa.Write(IxveZaEnum.ERROR, "[KnGrid] 调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。");
                 return false;
             }
             // One file is written per encoding in saveFileEncodings. The encoding's BodyName is
@@ -676,7 +659,7 @@ namespace TorriBex.KNGrid
             DrawFooters(g, DictionaryGridFooter, true, false, knHScrollBarHeight);
             // Footers of fixed columns are drawn a second time, after the others, so they appear
             // on top of scrolled footers.
-            DrawFooters(g, DictionaryGridFooter.Where(a => a.Value.RefrenceGridColumn.FixedType != FixedEnum.None).ToDictionary(p => p.Key, p => p.Value), false, true, knHScrollBarHeight);
+            DrawFooters(g, DictionaryGridFooter.Where(a => a.Value.RefrenceGridColumn.FixedType != GridColumnFixed.NoFixed).ToDictionary(p => p.Key, p => p.Value), false, true, knHScrollBarHeight);
 
             DrawBorder(g);
             _buffGraphics.Render(graphics);

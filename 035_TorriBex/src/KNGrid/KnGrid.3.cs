@@ -204,7 +204,7 @@ namespace TorriBex.KNGrid
 
                 // The numeric Value is only set when the text parses, so a cell whose text is not
                 // a number keeps its default Value.
-                if (_newGridColumn.ColumnDataType == GridColumnDataType.Double)
+                if (_newGridColumn.ColumnDataType == GridColumnDataType.Number)
                 {
                     double _temp;
                     if (Double.TryParse(rowSource[_newGridColumn.Name].ToString(), out _temp))
@@ -216,7 +216,7 @@ namespace TorriBex.KNGrid
                 _newColumnName.Text = rowSource[_newGridColumn.Name].ToString();
                 // A price cell whose text does not parse shows 0 in the column's price format,
                 // while Text keeps the raw source string.
-                if (_newGridColumn.ColumnDataType == GridColumnDataType.Price)
+                if (_newGridColumn.ColumnDataType == GridColumnDataType.NumberUpDown)
                 {
                     double _tempPrice = 0;
                     double.TryParse(rowSource[_newGridColumn.Name].ToString(), out _tempPrice);
@@ -289,7 +289,7 @@ namespace TorriBex.KNGrid
                     continue;
                 }
 
-                if (_temp.ColumnDataType == GridColumnDataType.Price)
+                if (_temp.ColumnDataType == GridColumnDataType.NumberUpDown)
                 {
                     double _tempPrice = 0;
                     double.TryParse(rowSource[_temp.Name].ToString(), out _tempPrice);
@@ -303,7 +303,7 @@ namespace TorriBex.KNGrid
                 // the raw source text may count the cell as changed again.
                 val.Value.Text = val.Value.DisplayText;
                 val.Value.IsTextChange = true;
-                if (_temp.ColumnDataType == GridColumnDataType.Double)
+                if (_temp.ColumnDataType == GridColumnDataType.Number)
                 {
                     double _temp2 = 0;
                     if (Double.TryParse(rowSource[_temp.Name].ToString(),out _temp2))
@@ -383,7 +383,7 @@ namespace TorriBex.KNGrid
                     }
                     continue;
                 }
-                if (kv.Value.ColumnDataType == GridColumnDataType.Double)
+                if (kv.Value.ColumnDataType == GridColumnDataType.Number)
                 {
                     double _temp;
                     if (Double.TryParse(rowSource[kv.Value.Name].ToString(),out _temp))
@@ -447,8 +447,8 @@ namespace TorriBex.KNGrid
             // Left-fixed columns come first and right-fixed columns last; OrderBy is stable, so
             // columns keep their order inside each group.
             DictionaryGridColumns = DictionaryGridColumns.OrderByDescending
-                (b => b.Value.FixedType == GridColumnFixed.Left)
-                .ThenBy(b => b.Value.FixedType == GridColumnFixed.Right)
+                (b => b.Value.FixedType == GridColumnFixed.FixedLeft)
+                .ThenBy(b => b.Value.FixedType == GridColumnFixed.FixedRight)
                 .ToDictionary(p => p.Key, p => p.Value);
 
             int _index = 0;                     //序号计数
@@ -461,7 +461,7 @@ namespace TorriBex.KNGrid
             foreach (var kv in DictionaryGridColumns)
             {
                 kv.Value.ColumnIndex = _index;
-                kv.Value.X = kv.Value.FixedType == GridColumnFixed.Right
+                kv.Value.X = kv.Value.FixedType == GridColumnFixed.FixedRight
                     ? _rightGraphicStartX : _graphicStartX;
                 // Only columns that are not fixed scroll sideways; fixed columns keep their X
                 // whatever HScrollBarOffset is.
@@ -481,8 +481,8 @@ namespace TorriBex.KNGrid
                     continue;
                 }
 
-                _graphicStartX += kv.Value.FixedType == GridColumnFixed.Right ? 0 : kv.Value.ColumnWidth;
-                _rightGraphicStartX += kv.Value.FixedType == GridColumnFixed.Right ? kv.Value.ColumnWidth : 0;
+                _graphicStartX += kv.Value.FixedType == GridColumnFixed.FixedRight ? 0 : kv.Value.ColumnWidth;
+                _rightGraphicStartX += kv.Value.FixedType == GridColumnFixed.FixedRight ? kv.Value.ColumnWidth : 0;
             }
         }
         /// <summary>
@@ -491,8 +491,8 @@ namespace TorriBex.KNGrid
         public void UpdateColumnSortByIndex()
         {
             DictionaryGridColumns = DictionaryGridColumns.OrderByDescending
-                (b => b.Value.FixedType == GridColumnFixed.Left)
-                .ThenBy(b => b.Value.FixedType == GridColumnFixed.Right)
+                (b => b.Value.FixedType == GridColumnFixed.FixedLeft)
+                .ThenBy(b => b.Value.FixedType == GridColumnFixed.FixedRight)
                 .ThenBy(c => c.Value.ColumnIndex)
                 .ToDictionary(p => p.Key, p => p.Value);
 
@@ -504,7 +504,7 @@ namespace TorriBex.KNGrid
             foreach (var kv in DictionaryGridColumns)
             {
                 kv.Value.ColumnIndex = _index;
-                kv.Value.X = kv.Value.FixedType == GridColumnFixed.Right
+                kv.Value.X = kv.Value.FixedType == GridColumnFixed.FixedRight
                     ? _rightGraphicStartX : _graphicStartX;
                 kv.Value.X = kv.Value.FixedType == GridColumnFixed.NoFixed ? kv.Value.X - HScrollBarOffset : kv.Value.X;
 
@@ -515,8 +515,8 @@ namespace TorriBex.KNGrid
                     continue;
                 }
 
-                _graphicStartX += kv.Value.FixedType == GridColumnFixed.Right ? 0 : kv.Value.ColumnWidth;
-                _rightGraphicStartX += kv.Value.FixedType == GridColumnFixed.Right ? kv.Value.ColumnWidth : 0;
+                _graphicStartX += kv.Value.FixedType == GridColumnFixed.FixedRight ? 0 : kv.Value.ColumnWidth;
+                _rightGraphicStartX += kv.Value.FixedType == GridColumnFixed.FixedRight ? kv.Value.ColumnWidth : 0;
             }
         }
         /// <summary>

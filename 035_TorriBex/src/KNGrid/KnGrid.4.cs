@@ -136,13 +136,13 @@ namespace TorriBex.KNGrid
             int clipYAdjustHeader;
             int clipDrawWidth;
             //清除 垂直 超出 Header 底線外 的 部分
-            if (gridColumn.FixedType == GridColumnFixed.LeftFix)
+            if (gridColumn.FixedType == GridColumnFixed.FixedLeft)
             {
                 // Left-fixed columns never scroll, so the whole cell is visible.
                 clipTotalOffsetX = 0;
                 clipDrawWidth = rowColumn.RowColumnRange.Width;
             }
-            else if (gridColumn.FixedType == GridColumnFixed.NoFix)
+            else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
             {
                 //超過    左邊-固定列結束 或 右邊-固定列開始
                 if (rowColumn.RowColumnRange.X + rowColumn.RowColumnRange.Width < this.LeftFixColumnWidth) return;
@@ -227,7 +227,7 @@ namespace TorriBex.KNGrid
             else
             {
                 //焦點行為矩型,文字才要反色.
-                if (this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.BackColorToAllRow && gridRow.RowIndex == this.SelectRowIndex)
+                if (this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor && gridRow.RowIndex == this.SelectRowIndex)
                     drawBackColor = this.UserGridStyle.FocuseRowBackColor;
                 //單雙行改變Backcolor.
                 else if (this.UserGridStyle.IsUseOddEvenRowColor)
@@ -279,7 +279,7 @@ namespace TorriBex.KNGrid
             {
                 //程式開發時期可輸出此行為特定顏色.
                 this.SendCustomColumnDrawCell(ref rowColumn,
-                    this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.BackColorToAllRow && this.UserGridStyle.IsFocusRowChangeColor &&
+                    this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor && this.UserGridStyle.IsFocusRowChangeColor &&
                         gridRow.RowIndex == this.SelectRowIndex
                     ? this.UserGridStyle.FocusRowForeColor
                     : gridColumn.ForeColor);
@@ -291,13 +291,13 @@ namespace TorriBex.KNGrid
             // The background brush is reused for the text to avoid creating another brush.
             drawBrush.Color = drawBackColor;
             if (gridColumn.ColumnDataType == GridColumnDataType.String ||
-                gridColumn.ColumnDataType == GridColumnDataType.NumberString)
+                gridColumn.ColumnDataType == GridColumnDataType.Number)
             {
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont,
                     drawBrush, this.GetDrawPoint(g,
                     gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.ComboBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Combox)
             {
                 //是否被 已選中
                 if (rowColumn.IsSelected)
@@ -317,7 +317,7 @@ namespace TorriBex.KNGrid
                     drawBrush, this.GetDrawPoint(g,
                     gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.CheckBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Check)
             {
                 // The text is compared in upper case, so "true" in any case counts as checked and
                 // any other text, empty included, counts as unchecked.
@@ -332,7 +332,7 @@ namespace TorriBex.KNGrid
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont,
                     drawBrush, rowColumn.RowColumnRange.X + 5, rowColumn.RowColumnRange.Y + gridColumn.TextMargin);
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.MutipleImage)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Image)
             {
                 if (rowColumn.ShowImage != null)
                 {
@@ -404,7 +404,7 @@ namespace TorriBex.KNGrid
             //1.先畫背景色 輸出區域.
             
             //焦點行為矩型,文字才要反色.
-            if (gridRow.RowIndex == this.SelectRowIndex && this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.BackColorToAllRow)
+            if (gridRow.RowIndex == this.SelectRowIndex && this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor)
                 drawBackColor = this.UserGridStyle.FocuseRowBackColor;
             //單雙行改變Backcolor.
             else if (this.UserGridStyle.IsUseOddEvenRowColor)
@@ -468,7 +468,7 @@ namespace TorriBex.KNGrid
             {
                 Color drawBackColor;
                 //焦點行為矩型,文字才要反色.
-                if (gridRow.RowIndex == this.SelectRowIndex && this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.BackColorToAllRow)
+                if (gridRow.RowIndex == this.SelectRowIndex && this.UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor)
                     drawBackColor = this.UserGridStyle.FocuseRowBackColor;
                 //單雙行改變Backcolor.
                 else if (this.UserGridStyle.IsUseOddEvenRowColor)
@@ -529,7 +529,7 @@ namespace TorriBex.KNGrid
         {
             // The frame is drawn only in rectangle focus mode. In whole-row mode the focus shows
             // through the background colour instead.
-            if (this.UserGridStyle.DrawFocuseRow != DrawFocuseRowType.RectangleRow) return;
+            if (this.UserGridStyle.DrawFocuseRow != DrawFocuseRowType.DrawRectangle) return;
 
             if (gridRow == null) return;
             if (!gridRow.Visible) return;
@@ -623,7 +623,7 @@ namespace TorriBex.KNGrid
                                     gridColumn.X + this.UserGridStyle.FooterMargin,
                                     this.Height - UserGridStyle.FooterHeight - hScrollBarHeight + this.UserGridStyle.FooterMargin,
                                     gridColumn.ColumnWidth - this.UserGridStyle.FooterMargin * 2,
-                                    UserGridStyle.FooterHeight - this.UserGridStyle.FooterMargin * 2)));
+                                    UserGridStyle.FooterHeight - this.UserGridStyle.FooterMargin * 2), 1));
 
             string shownText = "";
             string titleText = "";
@@ -702,12 +702,12 @@ namespace TorriBex.KNGrid
                 int clipTotalOffsetX;
                 int clipDrawWidth;
 
-                if (gridColumn.FixedType == GridColumnFixed.LeftFix)
+                if (gridColumn.FixedType == GridColumnFixed.FixedLeft)
                 {
                     clipTotalOffsetX = 0;
                     clipDrawWidth = column.Value.ColumnWidth;
                 }
-                else if (gridColumn.FixedType == GridColumnFixed.NoFix)
+                else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
                 {
                     //超過    左邊-固定列結束 或 右邊-固定列開始
                     if (column.Value.X + column.Value.ColumnWidth < this.LeftFixColumnWidth) continue;
@@ -862,9 +862,9 @@ namespace TorriBex.KNGrid
             if (!this.UserGridStyle.IsAllowFiter) return;
             // The mark shows while a filter is active or while the column is picked for filtering.
             // The selected colour is used only for contain filtering.
-            if (gridColumn.FiterStatus == ColumnFiterStatus.None && !gridColumn.IsSelectToFiter) return;
+            if (gridColumn.FiterStatus == ColumnFiterStatus.No && !gridColumn.IsSelectToFiter) return;
 
-            Color iconColor = gridColumn.FiterStatus == ColumnFiterStatus.FiterByContain ?
+            Color iconColor = gridColumn.FiterStatus == ColumnFiterStatus.MouseInFiter ?
                 this.UserGridStyle.FiterIconSelectColor : this.UserGridStyle.FiterIconColor;
 
             SolidBrush drawBrush = new SolidBrush(iconColor);
@@ -914,9 +914,9 @@ namespace TorriBex.KNGrid
             float y = ((isRow ? this.UserGridStyle.GridRowHeight : this.UserGridStyle.HeaderHeight) - textSize.Height + 2) / 2;
             // The vertical offset uses the nominal row or header height, not the rectangle's
             // height. Example: row height 20 and text height 14 give (20 - 14 + 2) / 2 = 4.
-            if (alignment == GridColumnAlignment.LeftAlignment)
+            if (alignment == GridColumnAlignment.Left)
                 return new PointF(rectRange.X + gridColumn.TextMargin, rectRange.Y + y);
-            else if (alignment == GridColumnAlignment.RightAlignment)
+            else if (alignment == GridColumnAlignment.Right)
                 return new PointF(rectRange.X + rectRange.Width - textSize.Width - gridColumn.TextMargin, rectRange.Y + y);
             else
                 return new PointF(rectRange.X + (rectRange.Width - textSize.Width) / 2, rectRange.Y + y);

@@ -1,6 +1,4 @@
 using TorriBex.KNScrollBar;
-using TorriBex.KNToolTip;
-using DorriVik.ComponentAssist;
 using DorriVik.BravaTor;
 using System;
 using System.Collections.Generic;
@@ -8,11 +6,7 @@ using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
-using DorriVik.ExcelComponentAssist;
 using ElteRio;
-using DorriVik.LogComponent;
-using DorriVik.LanguageComponent;
-using DorriVik.IniComponentAssist;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Data;
@@ -41,8 +35,8 @@ namespace TorriBex.KNGrid
                 // a fixed-left or fixed-right column wins over a scrolling one.
                 foreach (KnUserGridColumn u in userGridColumns)
                 {
-                    if (u.FixedType == GridColumnFixed.FixLeft) return u;
-                    if (u.FixedType == GridColumnFixed.FixRight) return u;
+                    if (u.FixedType == GridColumnFixed.FixedLeft) return u;
+                    if (u.FixedType == GridColumnFixed.FixedRight) return u;
                 }
                 // A scrolling column only gets a handle when its strip starts inside the visible
                 // gap between the left fixed block and the right fixed block. Otherwise the strip
@@ -65,11 +59,11 @@ namespace TorriBex.KNGrid
         {
             // This snapshot is taken before the reset, because it is the set of headers that still
             // show a filter state and so must be redrawn.
-            Dictionary<string, KnUserGridColumn> beFreshHeaders = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.Normal).ToDictionary(p => p.Key, p => p.Value);
+            Dictionary<string, KnUserGridColumn> beFreshHeaders = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
             if (beFreshHeaders.Count == 0) return;
             // All columns are reset but only the snapshot is redrawn. Headers that were already
             // Normal are not painted again.
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.Normal);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
             Graphics g = this.CreateGraphics();
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
             FreshenHeaders(g, beFreshHeaders);
@@ -94,14 +88,14 @@ namespace TorriBex.KNGrid
             // The click is split by position. The last FiterIconWidth plus FiterImageMargin pixels
             // of the header select the filter icon, and the rest of the header counts as hovering
             // (Some).
-            ColumnFiterStatus columnFiterStatus = e.Location.X > gridColumn.X + gridColumn.ColumnWidth - UserGridStyle.FiterIconWidth - UserGridStyle.FiterImageMargin ? ColumnFiterStatus.Selected : ColumnFiterStatus.Some;
+            ColumnFiterStatus columnFiterStatus = e.Location.X > gridColumn.X + gridColumn.ColumnWidth - UserGridStyle.FiterIconWidth - UserGridStyle.FiterImageMargin ? ColumnFiterStatus.MouseInFiter : ColumnFiterStatus.MouseInColumn;
             // When the state does not change, the method returns early, which avoids repainting
             // headers on every mouse move.
             if (gridColumn.FiterStatus == columnFiterStatus) return;
             // The old non-Normal headers are collected before the reset so that their highlight
             // gets erased. The current column is added below so that its new state is drawn too.
-            Dictionary<string, KnUserGridColumn> beFreshHeaders = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.Normal).ToDictionary(p => p.Key, p => p.Value);
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.Normal);
+            Dictionary<string, KnUserGridColumn> beFreshHeaders = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
             gridColumn.FiterStatus = columnFiterStatus;
             if (!beFreshHeaders.ContainsKey(gridColumn.Name))
             {
@@ -155,7 +149,7 @@ namespace TorriBex.KNGrid
         private void IniColumnSortType(KeyValuePair<string, KnUserGridColumn> gridColumn)
         {
             if (!gridColumn.Value.IsAllowColumnSort) return;
-            gridColumn.Value.ColumnSortType = GridSortType.Normal;
+            gridColumn.Value.ColumnSortType = GridSortType.No;
         }
         #endregion
         #region 从存储选中行列中清理
@@ -171,7 +165,7 @@ namespace TorriBex.KNGrid
                 {
                     // Only Undo and Image cells keep a selection, drop or mouse state, so other
                     // data types are skipped.
-                    if (gridColumn.Value.ColumnDataType != GridColumnDataType.Undo && gridColumn.Value.ColumnDataType != GridColumnDataType.Image) continue;
+                    if (gridColumn.Value.ColumnDataType != GridColumnDataType.Combox && gridColumn.Value.ColumnDataType != GridColumnDataType.Image) continue;
                     KnRowContainColumnName rowContainColumnName = row.Value.SearchFromColumnNameList(gridColumn.Value.Name);
                     if (rowContainColumnName == null) continue;
                     rowContainColumnName.IsMouseSelect = false;
@@ -284,8 +278,8 @@ namespace TorriBex.KNGrid
                 {
                     AllColumnWidth = DictionaryGridColumns.Where(b => b.Value.Visible).Sum(a => a.Value.ColumnWidth);
                     AllWidthRatio = DictionaryGridColumns.Where(b => b.Value.Visible).Sum(a => a.Value.WidthRatio);
-                    LeftFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixLeft && b.Value.Visible).Sum(a => a.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
-                    RightFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixRight && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
+                    LeftFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedLeft && b.Value.Visible).Sum(a => a.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    RightFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedRight && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
 
 
 
@@ -294,7 +288,7 @@ namespace TorriBex.KNGrid
                     // columns, so when the columns are narrower than the control, the right fixed
                     // columns follow them directly and no gap appears.
                     rightFixColumnStartX = this.Width - (AllRowHeight > this.Height ? KnVScrollBarWidth : 0) - RightFixColumnWidth;
-                    int leftFixColumnEndX = DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixRight && a.Value.Visible).Sum(b => b.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    int leftFixColumnEndX = DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixedRight && a.Value.Visible).Sum(b => b.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
                     rightFixColumnStartX = rightFixColumnStartX > leftFixColumnEndX ? leftFixColumnEndX : rightFixColumnStartX;
 
                 }
@@ -312,10 +306,10 @@ namespace TorriBex.KNGrid
                     // the usable width, rounded down. With ratios 1 of 4 and 800 px usable, the
                     // left block is 200 px plus the arrow column. If every visible ratio is 0, the
                     // division does not give a usable width.
-                    LeftFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixLeft && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
-                    RightFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixRight && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth);
+                    LeftFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedLeft && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    RightFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedRight && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth);
                     rightFixColumnStartX = this.Width - (AllRowHeight > this.Height ? KnVScrollBarWidth : 0) - RightFixColumnWidth;
-                    int leftFixColumnEndX = (int)Math.Floor(DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixRight && a.Value.Visible).Sum(b => b.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    int leftFixColumnEndX = (int)Math.Floor(DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixedRight && a.Value.Visible).Sum(b => b.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
                     rightFixColumnStartX = rightFixColumnStartX > leftFixColumnEndX ? leftFixColumnEndX : rightFixColumnStartX;
                 }
                 #endregion
@@ -325,7 +319,7 @@ namespace TorriBex.KNGrid
             // a 400 px overflow, the offset is 200 px. A negative overflow is clamped to 0 below.
             float offsetValue = HScrollBarValue * 1.0f / (KnHScrollBar.Maximum - KnHScrollBar.Minimum) * (AllColumnWidth + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0) - (this.Width - (AllRowHeight + (KnHScrollBar.Visible ? KnHScrollBar.Height : 0) > this.Height ? KnVScrollBarWidth : 0)));
             HScrollBarOffset = Math.Max(0, (int)Math.Floor(offsetValue));
-            NoFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.NoFix && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
+            NoFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.NoFixed && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
             // When everything fits, the horizontal scroll is reset so that no stale offset stays.
             if (this.Width > AllColumnWidth)
             {

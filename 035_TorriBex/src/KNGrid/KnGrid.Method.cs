@@ -232,13 +232,13 @@ namespace TorriBex.KNGrid
             this.Cursor = Cursors.Default;
 
             //判断表格是否已有筛选的列，判断是否已经处理了图片
-            Dictionary<string, KnUserGridColumn> DicFiterGridColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.NoFiter).ToDictionary(p => p.Key, p => p.Value);
+            Dictionary<string, KnUserGridColumn> DicFiterGridColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
             // Nothing to repaint when no header is showing a filter button.
             if (DicFiterGridColumns.Count == 0) return;
 
             // Filter buttons are cleared first, then only the affected headers are redrawn onto
             // the screen, not the whole bitmap.
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFiter);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
             Graphics g = this.CreateGraphics();
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             FreshenHeaders(g, DicFiterGridColumns);
@@ -287,7 +287,7 @@ namespace TorriBex.KNGrid
                 KnUserGridColumn column = SearchColumnByMouseLocation(e.Location.X);
                 if (column == null) return;
                 //列带筛选时处理筛选事件
-                if (column.FiterStatus == ColumnFiterStatus.IsDrawFiterButton)
+                if (column.FiterStatus == ColumnFiterStatus.MouseInFiter)
                 {
                     DealColumnFiter(column, e.Location);
                     return;
@@ -296,7 +296,7 @@ namespace TorriBex.KNGrid
                 if (column.FixedType == GridColumnFixed.NoFixed)
                 {
                     column.IsSelectToMove = true;
-                    DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFiter);
+                    DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
                     RefreshBitmap();
                 }
 
@@ -536,7 +536,7 @@ namespace TorriBex.KNGrid
             KnRowContainColumnName rowColumn = gridSelectRow.SearchFromColumnNameList(gridSelectColumn.Name);
             if (rowColumn == null) return;
             //处理CheckBox
-            if (gridSelectColumn.ColumnDataType == GridColumnDataType.CheckBox)
+            if (gridSelectColumn.ColumnDataType == GridColumnDataType.Check)
             {
                 // Every branch clears earlier cell selection first.
                 IniCellIsSelected();
@@ -549,7 +549,7 @@ namespace TorriBex.KNGrid
                 return;
             }
             //处理下拉菜单
-            if (gridSelectColumn.ColumnDataType == GridColumnDataType.ComboBox)
+            if (gridSelectColumn.ColumnDataType == GridColumnDataType.Combox)
             {
                 IniCellIsSelected();
                 foreach (KeyValuePair<string, KnUserGridRow> dic in DictionaryGridRows)
@@ -673,7 +673,7 @@ namespace TorriBex.KNGrid
             }
             else
             {
-                if (row.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.WholeRow)
+                if (row.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor)
                     back = UserGridStyle.FocuseRowBackColor;
                 else if (UserGridStyle.IsUseOddEvenRowColor)
                 {
@@ -685,9 +685,9 @@ namespace TorriBex.KNGrid
                 }
             }
             HorizontalAlignment alignStyle = HorizontalAlignment.Left;
-            if (align == GridColumnAlignment.Center)
+            if (align == GridColumnAlignment.Middle)
                 alignStyle = HorizontalAlignment.Center;
-            else if (align == GridColumnAlignment.RightCenter)
+            else if (align == GridColumnAlignment.Right)
                 alignStyle = HorizontalAlignment.Right;
             numberUpDown.SetStyle(back, rowColumn.TextColor, column.ColumnUseFont, alignStyle, false);
             numberUpDown.Focus();
@@ -769,12 +769,12 @@ namespace TorriBex.KNGrid
                 // handler.
                 if (footSetMenu.Items.Count == 0)
                 {
-                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.Count, true));
-                    footSetMenu.Items[0].Tag = FooterType.Count;
-                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.CountSum, true));
-                    footSetMenu.Items[1].Tag = FooterType.CountSum;
-                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.UseCaption, true));
-                    footSetMenu.Items[2].Tag = FooterType.UseCaption;
+                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.Number, true));
+                    footSetMenu.Items[0].Tag = FooterType.Number;
+                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.Sum, true));
+                    footSetMenu.Items[1].Tag = FooterType.Sum;
+                    footSetMenu.Items.Add(DorriVik.KnEnumReflection.ReflectionFootType(FooterType.Average, true));
+                    footSetMenu.Items[2].Tag = FooterType.Average;
                 }
                 foreach (ToolStripMenuItem item in footSetMenu.Items)
                 {

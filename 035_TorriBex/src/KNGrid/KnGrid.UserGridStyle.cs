@@ -201,11 +201,11 @@ namespace TorriBex.KNGrid
         /// </summary>
         public Color GetULColor(CompareResult type)
         {
-            if (type == CompareResult.GreaterThan)
+            if (type == CompareResult.GT)
                 return riseDataForeColor;
-            else if (type == CompareResult.LessThan)
+            else if (type == CompareResult.LT)
                 return fallDataForeColor;
-            else if (type == CompareResult.EqualTo)
+            else if (type == CompareResult.EQUALITY)
                 return equalityDataForeColor;
             else
                 return equalityDataForeColor;
@@ -261,7 +261,7 @@ namespace TorriBex.KNGrid
             set { this.reseauColor = value; }
             get { return this.reseauColor; }
         }
-        private DrawFocuseRowType drawFocuseRow = DrawFocuseRowType.Rectangle;
+        private DrawFocuseRowType drawFocuseRow = DrawFocuseRowType.DrawRectangle;
         /// <summary>
         ///     绘制选中行样式
         /// </summary>

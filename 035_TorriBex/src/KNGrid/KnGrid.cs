@@ -139,8 +139,8 @@ namespace TorriBex.KNGrid
             {
                 KnUserGridColumn column = new KnUserGridColumn();
                 KnClassPropertyHelper.AssignmentClass(pair.Value, column);
-                column.FiterStatus = ColumnFiterStatus.未筛选;
-                column.ColumnSortType = GridSortType.无序;
+                column.FiterStatus = ColumnFiterStatus.No;
+                column.ColumnSortType = GridSortType.No;
                 column.IsSelectToSort = false;
                 column.IsSelectToMove = false;
                 column.IsSelectToAdd = false;
@@ -177,7 +177,7 @@ namespace TorriBex.KNGrid
 
         private GridColumnDataType GetColumnDataType(string columnName)
         {
-            if (!ContainColumn(columnName)) return GridColumnDataType.STRING;
+            if (!ContainColumn(columnName)) return GridColumnDataType.String;
             return DictionaryGridColumns[columnName].ColumnDataType;
         }
 
@@ -205,11 +205,11 @@ namespace TorriBex.KNGrid
 
             foreach (var columnItem in arr)
             {
-                if (columnItem.FixedType == GridColumnFixed.Left)
+                if (columnItem.FixedType == GridColumnFixed.FixedLeft)
                 {
                     return columnItem;
                 }
-                if (columnItem.FixedType == GridColumnFixed.Right)
+                if (columnItem.FixedType == GridColumnFixed.FixedRight)
                 {
                     return columnItem;
                 }
@@ -745,13 +745,13 @@ namespace TorriBex.KNGrid
 
             switch (DictionaryGridFooter[columnName].FooterType)
             {
-                case FooterType.计数:
+                case FooterType.Number:
                     DictionaryGridFooter[columnName].FooterValue = validRowCount;
                     break;
-                case FooterType.求和:
+                case FooterType.Sum:
                     DictionaryGridFooter[columnName].FooterValue = CountSumByColumnName(columnName);
                     break;
-                case FooterType.均值:
+                case FooterType.Average:
                     // An average over zero valid rows is set to 0 instead of dividing by zero.
                     if (validRowCount == 0) DictionaryGridFooter[columnName].FooterValue = 0;
                     else DictionaryGridFooter[columnName].FooterValue = CountSumByColumnName(columnName) / validRowCount;

@@ -90,7 +90,7 @@ namespace TorriBex.KNGrid
             set { isCheckRiseFall = value; }
         }
         //单元格对齐方式
-        private GridColumnAlignment columnAlignment = GridColumnAlignment.Align_Default;
+        private GridColumnAlignment columnAlignment = GridColumnAlignment.Middle;
         public GridColumnAlignment ColumnAlignment
         {
             get { return columnAlignment; }
@@ -136,7 +136,7 @@ namespace TorriBex.KNGrid
             }
         }
         //行列的数值与行列数值树立的大小
-        private CompareResult compare = CompareResult.EqualTo;
+        private CompareResult compare = CompareResult.EQUALITY;
         /// <summary>
         /// Result of comparing this cell's value with its reference value. The grid style maps it
         /// to the rise, fall or equal color.

@@ -262,7 +262,7 @@ namespace TorriBex.KNGrid
             IsSelectToFiter = false;
             // The filter icon starts hidden and the filter list starts empty, meaning nothing is
             // filtered.
-            FiterStatus = ColumnFiterStatus.NoDisplay;
+            FiterStatus = ColumnFiterStatus.No;
             // Default pair used to remember the previous colors when a cell is selected.
             SelectBackColor = Color.White;
             SelectForeColor = Color.Black;

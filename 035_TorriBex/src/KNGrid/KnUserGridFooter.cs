@@ -33,7 +33,7 @@ namespace TorriBex.KNGrid
         /// <summary>
         /// Defaults to Count.
         /// </summary>
-        private DorriVik.BravaTor.FooterType footerType = DorriVik.BravaTor.FooterType.Count;
+        private DorriVik.BravaTor.FooterType footerType = DorriVik.BravaTor.FooterType.Number;
 
         /// <summary>
         /// 下次数据刷新的时候，是否确定要重新计算统计值

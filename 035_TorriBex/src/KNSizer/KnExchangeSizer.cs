@@ -78,7 +78,7 @@ namespace TorriBex.KNSizer
         /// 增加按钮
         /// </summary>
         public void AppendButton(string name, string text, Point location, Font font,
-            ExchangeSizerType type = ExchangeSizerType.SizerLeft)
+            ExchangeSizerType type = ExchangeSizerType.Exchange)
         {
             // Names are unique keys. A second append with the same name is ignored and keeps the
             // first button unchanged.
@@ -729,7 +729,7 @@ namespace TorriBex.KNSizer
             set { text = value; }
         }
 
-        private ExchangeSizerType sizerType = ExchangeSizerType.SizerLeft;
+        private ExchangeSizerType sizerType = ExchangeSizerType.Exchange;
         public ExchangeSizerType SizerType
         {
             get { return sizerType; }

@@ -42,7 +42,7 @@ namespace TorriBex.KNSizer
         }
 
         /// <summary>窗口类型</summary>
-        private ProductSizerType sizerType = ProductSizerType.None;
+        private ProductSizerType sizerType = ProductSizerType.Product;
 
         /// <summary>窗口类型</summary>
         public ProductSizerType SizerType

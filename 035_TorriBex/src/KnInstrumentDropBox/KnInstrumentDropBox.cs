@@ -299,7 +299,7 @@ namespace TorriBex.KnInstrumentDropBox
             this.txtBoxShow.Width = this.Width - 12;
             if (this.style.KnUserTextBoxStyle.TextAlign == GridColumnAlignment.Left)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Left;
-            else if (this.style.KnUserTextBoxStyle.TextAlign == GridColumnAlignment.Center)
+            else if (this.style.KnUserTextBoxStyle.TextAlign == GridColumnAlignment.Middle)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Center;
             else if (this.style.KnUserTextBoxStyle.TextAlign == GridColumnAlignment.Right)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Right;

@@ -401,15 +401,15 @@ namespace TorriBex.KnInstrumentsSelector
                     // Type 1 keeps an instrument only when its tag is non-null, its fieldType is
                     // not KN_IFT_Future, and its tag contains "主力"; the null test comes first, so
                     // Contains is never reached on a null tag.
-                    if (type == 1 && (!(instrument.tag != null && instrument.fieldType != KNInstrumentFieldType.KN_IFT_Future) || !instrument.tag.Contains("主力")))
+                    if (type == 1 && (!(instrument.tag != null && instrument.fieldType != KNInstrumentFieldType.Normal) || !instrument.tag.Contains("主力")))
                     {
                         continue;
                     }
-                    else if (type == 2 && (!(instrument.fieldType != KNInstrumentFieldType.KN_IFT_Future && instrument.tag != null) || instrument.tag.Contains("主力")))
+                    else if (type == 2 && (!(instrument.fieldType != KNInstrumentFieldType.Normal && instrument.tag != null) || instrument.tag.Contains("主力")))
                     {
                         continue;
                     }
-                    else if (type == 3 && instrument.fieldType != KNInstrumentFieldType.KN_IFT_Future)
+                    else if (type == 3 && instrument.fieldType != KNInstrumentFieldType.Normal)
                     {
                         continue;
                     }

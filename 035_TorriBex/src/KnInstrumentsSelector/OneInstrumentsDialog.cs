@@ -11,7 +11,6 @@ using TorriBex.KnUserTreeListView;
 using TorriBex.KnUserListView;
 using TorriBex.KnSearchTextBox;
 using TorriBex.KnUserDevideLine;
-using TorriBex.KnUserSkin;
 
 namespace TorriBex.KnInstrumentsSelector
 {
@@ -179,7 +178,7 @@ namespace TorriBex.KnInstrumentsSelector
                 KNDtSrvExchangeField selectExchange = (KNDtSrvExchangeField)ListTreeListViewItems.value;
                 // An exchange click lists every non-option contract of that exchange across all
                 // its products.
-                dic = KnDataCenter.GetAllInstrumentInfo().Where(x=>x.szExchangeID == selectExchange.szExchangeID && x.fieldType!=KNInstrumentFieldType.OPTION)
+                dic = KnDataCenter.GetAllInstrumentInfo().Where(x=>x.szExchangeID == selectExchange.szExchangeID && x.fieldType!=KNInstrumentFieldType.Option)
                     .ToDictionary(o => o.szInstrumentID, o => o.szInstrumentID + " " + o.szInstrumentName);
             }
             knListInstrumentSelect.AddItemsSerach(dic);

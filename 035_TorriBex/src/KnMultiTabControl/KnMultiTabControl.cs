@@ -38,7 +38,6 @@ namespace TorriBex.KnMultiTabControl
                 DisplayIndex = targetIndex,
                 CanMove = true,
                 CanRemove = true,
-                DisplayIndex = targetIndex,
                 RectRange = new Rectangle(x: style.LeftMargin + targetIndex * style.TabWidth - style.TabWidth + style.HomePageWidth, y: pnlTab.Height - style.TabHeight, width: style.TabWidth, height: style.TabHeight),
                 ReactPositionX = style.LeftMargin + targetIndex * style.TabWidth - style.TabWidth + style.HomePageWidth,
                 RectCloseBtnRange = GetCloseBtnRange(new KnMultiTab()
@@ -150,7 +149,6 @@ namespace TorriBex.KnMultiTabControl
                 DisplayIndex = tabIndex,
                 CanMove = true,
                 CanRemove = true,
-                DisplayIndex = tabIndex,
                 RectRange = new Rectangle(x: style.LeftMargin + tabIndex * style.TabWidth - style.TabWidth + style.HomePageWidth, y: pnlTab.Height - style.TabHeight, width: style.TabWidth, height: style.TabHeight),
                 ReactPositionX = style.LeftMargin + tabIndex * style.TabWidth - style.TabWidth + style.HomePageWidth,
                 RectCloseBtnRange = GetCloseBtnRange(new KnMultiTab()
@@ -791,7 +789,6 @@ namespace TorriBex.KnMultiTabControl
                 return;
             KnMultiTab homeTab = new KnMultiTab()
             {
-                DisplayIndex = MultiTabs.Count,
                 CanMove = false,
                 CanRemove = false,
                 DisplayIndex = 0,

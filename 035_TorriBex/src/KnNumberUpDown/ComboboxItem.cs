@@ -35,7 +35,7 @@ namespace TorriBex.KnNumberUpDown
         /// <summary>
         /// 显示的值
         /// </summary>
-        public DorriVik.BravaTor.KNTPriceType value = DorriVik.BravaTor.KNTPriceType.None;
+        public DorriVik.BravaTor.KNTPriceType value = DorriVik.BravaTor.KNTPriceType.LimitPrice;
         /// <summary>
         /// 考核显示区域
         /// </summary>

@@ -57,7 +57,7 @@ namespace TorriBex.KnNumberUpDown
 		private KnDropDownStyle style = new KnDropDownStyle();
 		private string selector = "";
 		private int selectIndex = -1;
-		private KNTPriceType selectValue = KNTPriceType.A;
+		private KNTPriceType selectValue = KNTPriceType.LimitPrice;
 		private KnPriceUpDown parentCombox = null;
 
 		private Panel panelShow;
@@ -175,7 +175,7 @@ namespace TorriBex.KnNumberUpDown
 		}
 
 		/// <summary>
-		/// Items added without a value take KNTPriceType.A. The item's key is its position in
+		/// Items added without a value take KNTPriceType.LimitPrice. The item's key is its position in
 		/// cbItems, and its rectangle is laid out at that row.
 		/// </summary>
 		public void AddItem(string item)
@@ -185,7 +185,7 @@ namespace TorriBex.KnNumberUpDown
 			comboboxitem.displayText = item;
 			comboboxitem.isSelected = false;
 			comboboxitem.isShow = true;
-			comboboxitem.value = KNTPriceType.A;
+			comboboxitem.value = KNTPriceType.LimitPrice;
 			comboboxitem.rectange = new Rectangle(0, comboboxitem.itemIndex * style.DropItemHeight, panelShow.Width, style.DropItemHeight);
 
 			cbItems.Add(comboboxitem.itemIndex, comboboxitem);
@@ -239,7 +239,7 @@ namespace TorriBex.KnNumberUpDown
 		}
 
 		/// <summary>
-		/// Only currently shown items are searched. Unmatched text returns KNTPriceType.A.
+		/// Only currently shown items are searched. Unmatched text returns KNTPriceType.LimitPrice.
 		/// </summary>
 		public KNTPriceType GetValue(string text)
 		{
@@ -258,7 +258,7 @@ namespace TorriBex.KnNumberUpDown
 				return kpv.Value.value;
 			}
 
-			return KNTPriceType.A;
+			return KNTPriceType.LimitPrice;
 		}
 
 		public void MoveSelectItem(bool isMoveDown)

@@ -102,7 +102,7 @@ namespace TorriBex.KnNumberUpDown
         DorriVik.BravaTor.KnNumberUpDownStyle style = new DorriVik.BravaTor.KnNumberUpDownStyle();
         DorriVik.BravaTor.KnUserMenuRenderer tsrMenu = new DorriVik.BravaTor.KnUserMenuRenderer();//右键菜单
         private System.Collections.Generic.Dictionary<string, DorriVik.BravaTor.KNTPriceType> priceTypes = new System.Collections.Generic.Dictionary<string, DorriVik.BravaTor.KNTPriceType>();
-        private DorriVik.BravaTor.KNTPriceType priceType = DorriVik.BravaTor.KNTPriceType.固定价格;
+        private DorriVik.BravaTor.KNTPriceType priceType = DorriVik.BravaTor.KNTPriceType.LimitPrice;
         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
         private bool isMouseDown = false;
         private bool isMouseInButton = false;
@@ -205,8 +205,8 @@ namespace TorriBex.KnNumberUpDown
             this.BackColor = style.PnlBackColor;
             txtShow.SetBackColor(style.TextBackColor);
             txtShow.ForeColor = style.TextForeColor;
-            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? style.NumberFont : style.TextFont;
-            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 0) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2);
+            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? style.NumberFont : style.TextFont;
+            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 0) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2);
             DrawImage(this.CreateGraphics());
         }
         /// <summary>
@@ -270,9 +270,9 @@ namespace TorriBex.KnNumberUpDown
             this.priceType = priceType;
             data = price;
             priceText = price.ToString();
-            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? style.NumberFont : style.TextFont;
-            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1);
-            if (priceType == DorriVik.BravaTor.KNTPriceType.固定价格)
+            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? style.NumberFont : style.TextFont;
+            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1);
+            if (priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice)
             {
                 SetShowText(price);
             }
@@ -314,8 +314,8 @@ namespace TorriBex.KnNumberUpDown
                 txtShow.Text = ((decimal)data).ToString(stringFormat);
             }
             SetSelect();
-            bool isNormal = priceType != DorriVik.BravaTor.KNTPriceType.固定价格;
-            priceType = DorriVik.BravaTor.KNTPriceType.固定价格;
+            bool isNormal = priceType != DorriVik.BravaTor.KNTPriceType.LimitPrice;
+            priceType = DorriVik.BravaTor.KNTPriceType.LimitPrice;
             isUpdate = true;
             if (isNormal && OnSelectPriceType != null)
             {
@@ -372,8 +372,8 @@ namespace TorriBex.KnNumberUpDown
             dropDown.SetWidth(this.Width);
             txtShow.SetBackColor(style.TextBackColor);
             txtShow.Text = ((decimal)data).ToString();
-            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? style.NumberFont : style.TextFont;
-            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.固定价格 ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1);
+            txtShow.Font = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? style.NumberFont : style.TextFont;
+            txtShow.Location = priceType == DorriVik.BravaTor.KNTPriceType.LimitPrice ? new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1) : new System.Drawing.Point(1, (this.Height - txtShow.Height) / 2 + 1);
             txtShow.Width = this.Width - style.ImageWidth - textRightMargin - 1;
             imageLocationX = txtShow.Width + txtShow.Location.X + textRightMargin;
             this.MouseDown += KnPriceUpDown_MouseDown;
@@ -406,7 +406,7 @@ namespace TorriBex.KnNumberUpDown
         private void txtShow_TextChanged(object sender, System.EventArgs e)
         {
             priceText = txtShow.Text;
-            if (priceType != DorriVik.BravaTor.KNTPriceType.固定价格) return;
+            if (priceType != DorriVik.BravaTor.KNTPriceType.LimitPrice) return;
             double d_text = 0;
             if (!double.TryParse(txtShow.Text, out d_text))
             {
@@ -436,7 +436,7 @@ namespace TorriBex.KnNumberUpDown
         }
         private void txtShow_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            if (!LimitNumber && priceType != DorriVik.BravaTor.KNTPriceType.固定价格)
+            if (!LimitNumber && priceType != DorriVik.BravaTor.KNTPriceType.LimitPrice)
             {
                 //非仅限数字类型输入且价格是特定类型
                 e.Handled = true;
@@ -506,7 +506,7 @@ namespace TorriBex.KnNumberUpDown
         /// </summary>
         private void SetSelect()
         {
-            if (priceType != DorriVik.BravaTor.KNTPriceType.固定价格) return;
+            if (priceType != DorriVik.BravaTor.KNTPriceType.LimitPrice) return;
             int length = SelectAllText ? txtShow.Text.Length : GetSelectLength();
             if (txtShow.Text.Length < length) return;
             txtShow.Select(txtShow.Text.Length - length, length);
@@ -555,7 +555,7 @@ namespace TorriBex.KnNumberUpDown
         /// </summary>
         private void LeaveFocus()
         {
-            if (priceType != DorriVik.BravaTor.KNTPriceType.固定价格) return;
+            if (priceType != DorriVik.BravaTor.KNTPriceType.LimitPrice) return;
             double d_text = 0;
             if (!double.TryParse(txtShow.Text, out d_text))
             {

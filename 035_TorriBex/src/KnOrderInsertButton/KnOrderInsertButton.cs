@@ -43,7 +43,7 @@ namespace TorriBex.KnOrderInsertButton
         /// NomalButton is the buy style; NomalSell and NomalStatus pick the other colour sets in
         /// DrawButton.
         /// </summary>
-        private EnumButtonStyle buttonStyle = EnumButtonStyle.NomalButton;
+        private EnumButtonStyle buttonStyle = EnumButtonStyle.Buy;
         private bool isMouseIn = false;
 
         /// <summary>
@@ -214,13 +214,13 @@ namespace TorriBex.KnOrderInsertButton
             // Each of the next three assignments replaces the colour only when its style matches,
             // so an unmatched style keeps the buy colour.
             Color backColor = orderInsertButtonStyle.ButtonBuyBackColor;
-            backColor = ButtonStyle == EnumButtonStyle.NomalButton ?
+            backColor = ButtonStyle == EnumButtonStyle.Buy ?
                 (isMouseIn ? orderInsertButtonStyle.ButtonBuyMouseBackColor :
                 orderInsertButtonStyle.ButtonBuyBackColor) : backColor;
-            backColor = ButtonStyle == EnumButtonStyle.NomalSell ?
+            backColor = ButtonStyle == EnumButtonStyle.Sell ?
                 (isMouseIn ? orderInsertButtonStyle.ButtonSellMouseBackColor : 
                 orderInsertButtonStyle.ButtonSellBackColor) : backColor;
-            backColor = ButtonStyle == EnumButtonStyle.NomalStatus ?
+            backColor = ButtonStyle == EnumButtonStyle.Close ?
                 (isMouseIn ? orderInsertButtonStyle.ButtonStatusMouseBackColor : 
                 orderInsertButtonStyle.ButtonStatusBackColor) : backColor;
 
@@ -231,12 +231,12 @@ namespace TorriBex.KnOrderInsertButton
             if (buttonWithPrice)
             {
                 Color lineUpColor, lineDownColor;
-                if (ButtonStyle == EnumButtonStyle.NomalButton)
+                if (ButtonStyle == EnumButtonStyle.Buy)
                 {
                     lineUpColor = orderInsertButtonStyle.BuyButtonLineColorUp;
                     lineDownColor = orderInsertButtonStyle.BuyButtonLineColorDown;
                 }
-                else if (ButtonStyle == EnumButtonStyle.NomalSell)
+                else if (ButtonStyle == EnumButtonStyle.Sell)
                 {
                     lineUpColor = orderInsertButtonStyle.SellButtonLineColorUp;
                     lineDownColor = orderInsertButtonStyle.SellButtonLineColorDown;

@@ -322,7 +322,7 @@ namespace TorriBex.KnSearchTextBox
             txtBoxShow.Width = this.Width - 30;
             if (style.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Left)
                 txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            else if (style.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Center)
+            else if (style.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Middle)
                 txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             else if (style.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Right)
                 txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using DorriVik;
-using DorriVik.KNControl;
 using DorriVik.BravaTor;
 
 namespace TorriBex.KnTabUserControl

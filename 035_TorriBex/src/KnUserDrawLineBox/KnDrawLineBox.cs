@@ -61,7 +61,7 @@ namespace TorriBex.KnUserDrawLineBox
 
             foreach (KeyValuePair<string, KnToolBtn> i in dictionaryToolBtns)
             {
-                if (i.Value.ToolType != ToolType.btnIndividualConfig) continue;
+                if (i.Value.ToolType != ToolType.DRAWLINETOOL) continue;
                 if (!i.Value.Visible) continue;
                 // Toolbar keys with no matching tool in this box are ignored rather than added.
                 if (!lineToolButtons.ContainsKey(i.Key)) continue;
@@ -107,58 +107,58 @@ namespace TorriBex.KnUserDrawLineBox
             this.nameTypes.Clear();
 
             //线性区//
-            nameTypes.Add(KnCustomDrawNameType.LinearZone, 0);
-            this.lineToolButtons.Add("Trend", GetButton("Trend", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Ray", GetButton("Ray", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Ray, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Horizontal", GetButton("Horizontal", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Horizontal, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Vertical", GetButton("Vertical", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Vertical, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Segment", GetButton("Segment", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Segment, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Lead", GetButton("Lead", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Lead, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("PassWay", GetButton("PassWay", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.PassWay, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Fold", GetButton("Fold", false, KnCustomDrawNameType.LinearZone, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Fold, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.TrendType, 0);
+            this.lineToolButtons.Add("Trend", GetButton("Trend", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + 0, speed, width)));
+            this.lineToolButtons.Add("Ray", GetButton("Ray", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Ray, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + 0, speed, width)));
+            this.lineToolButtons.Add("Horizontal", GetButton("Horizontal", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Horizontal, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + 0, speed, width)));
+            this.lineToolButtons.Add("Vertical", GetButton("Vertical", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Vertical, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + 0, speed, width)));
+            this.lineToolButtons.Add("Segment", GetButton("Segment", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Segment, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Lead", GetButton("Lead", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Lead, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + (space2 + width), speed, width)));
+            this.lineToolButtons.Add("PassWay", GetButton("PassWay", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.PassWay, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Fold", GetButton("Fold", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Fold, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + (space2 + width), speed, width)));
 
             //波段区//
-            nameTypes.Add(KnCustomDrawNameType.Wave, left0 + 2 * (space2 + width));
+            nameTypes.Add(KnCustomDrawNameType.SpaceTimeType, left0 + 2 * (space2 + width));
             // Wave buttons start one extra left0 below the Linear rows, leaving room for the
             // caption at y = 20 + 2 * 35 = 90; the buttons sit at 40 + 70 = 110.
-            this.lineToolButtons.Add("Rectangle", GetButton("Rectangle", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Rectangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Triangle", GetButton("Triangle", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Triangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Sine", GetButton("Sine", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Sine, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("ArcCircle", GetButton("ArcCircle", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.ArcCircle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Gann", GetButton("Gann", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Gann, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("ResistanceSpeed", GetButton("ResistanceSpeed", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.ResistanceSpeed, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Arc", GetButton("Arc", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Arc, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Circle", GetButton("Circle", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Circle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Ellipse", GetButton("Ellipse", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Ellipse, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 4 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("LinearRegression", GetButton("LinearRegression", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.LinearRegression, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("RegressionPass", GetButton("RegressionPass", false, KnCustomDrawNameType.Wave, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.RegressionPass, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Rectangle", GetButton("Rectangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Rectangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 2 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Triangle", GetButton("Triangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Triangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Sine", GetButton("Sine", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Sine, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("ArcCircle", GetButton("ArcCircle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ArcCircle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Gann", GetButton("Gann", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Gann, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 3 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("ResistanceSpeed", GetButton("ResistanceSpeed", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ResistanceSpeed, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Arc", GetButton("Arc", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Arc, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Circle", GetButton("Circle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Circle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Ellipse", GetButton("Ellipse", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Ellipse, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 4 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("LinearRegression", GetButton("LinearRegression", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.LinearRegression, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("RegressionPass", GetButton("RegressionPass", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.RegressionPass, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
 
             //速率区//
-            nameTypes.Add(KnCustomDrawNameType.Rate, 2 * left0 + 5 * (space2 + width));
-            this.lineToolButtons.Add("GoldRate", GetButton("GoldRate", false, KnCustomDrawNameType.Rate, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.GoldRate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Rate", GetButton("Rate", false, KnCustomDrawNameType.Rate, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Rate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("WaveRuler", GetButton("WaveRuler", false, KnCustomDrawNameType.Rate, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.WaveRuler, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("MeasureTarget", GetButton("MeasureTarget", false, KnCustomDrawNameType.Rate, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.MeasureTarget, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.SpaceType, 2 * left0 + 5 * (space2 + width));
+            this.lineToolButtons.Add("GoldRate", GetButton("GoldRate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.GoldRate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 3 * left0 + 5 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Rate", GetButton("Rate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.Rate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("WaveRuler", GetButton("WaveRuler", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.WaveRuler, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("MeasureTarget", GetButton("MeasureTarget", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.MeasureTarget, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
 
             //时间区//
-            nameTypes.Add(KnCustomDrawNameType.Time, 3 * left0 + 6 * (space2 + width));
-            this.lineToolButtons.Add("Period", GetButton("Period", false, KnCustomDrawNameType.Time, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Period, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 4 * left0 + 6 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("FibonacciOrder", GetButton("FibonacciOrder", false, KnCustomDrawNameType.Time, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.FibonacciOrder, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("FibonacciExtrand", GetButton("FibonacciExtrand", false, KnCustomDrawNameType.Time, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.FibonacciExtrand, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.TimeType, 3 * left0 + 6 * (space2 + width));
+            this.lineToolButtons.Add("Period", GetButton("Period", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Period, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 4 * left0 + 6 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("FibonacciOrder", GetButton("FibonacciOrder", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciOrder, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("FibonacciExtrand", GetButton("FibonacciExtrand", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciExtrand, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
 
             //其他区//
-            nameTypes.Add(KnCustomDrawNameType.Other, 4 * left0 + 7 * (space2 + width));
-            this.lineToolButtons.Add("Sign", GetButton("Sign", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Sign, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 5 * left0 + 7 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Label", GetButton("Label", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Label, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Measure", GetButton("Measure", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.IndividualCustomDraw, KnCustomDrawType.Measure, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.ToolType, 4 * left0 + 7 * (space2 + width));
+            this.lineToolButtons.Add("Sign", GetButton("Sign", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Sign, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 5 * left0 + 7 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Label", GetButton("Label", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Label, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Measure", GetButton("Measure", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Measure, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
             // SetLine, Delete and DeleteAll are function buttons; their lineType Trend is only a
             // filler, and their text comes from buttonType instead.
-            this.lineToolButtons.Add("SetLine", GetButton("SetLine", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.DrawLineFuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("SetLine", GetButton("SetLine", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
 
             // Row 8 holds the last two Other buttons at y = 100 + 8 * 35 = 380, just above the OK
             // button at 390.
-            this.lineToolButtons.Add("Delete", GetButton("Delete", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.DrawLineFuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.Delete, new Rectangle(gap2 + 0, 5 * left0 + 8 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("DeleteAll", GetButton("DeleteAll", false, KnCustomDrawNameType.Other, KnDrawLineBoxType.DrawLineFuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.DeleteAll, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 8 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Delete", GetButton("Delete", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.Delete, new Rectangle(gap2 + 0, 5 * left0 + 8 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("DeleteAll", GetButton("DeleteAll", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.DeleteAll, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 8 * (space2 + width), speed, width)));
         }
 
         private LineToolButton GetButton(string name, bool isChecked, KnCustomDrawNameType nameType, KnDrawLineBoxType type, KnCustomDrawType lineType, KnDrawLineFuncButton buttonType, Rectangle rectangle)
@@ -169,11 +169,11 @@ namespace TorriBex.KnUserDrawLineBox
             lineToolButton.type = type;
             lineToolButton.lineType = lineType;
             lineToolButton.buttonType = buttonType;
-            if (type == KnDrawLineBoxType.IndividualCustomDraw)
+            if (type == KnDrawLineBoxType.Line)
             {
                 lineToolButton.text = KnEnumReflection.ReflectionCustomDrawType(lineType);
             }
-            else if (type == KnDrawLineBoxType.DrawLineFuncButton)
+            else if (type == KnDrawLineBoxType.FuncButton)
             {
                 lineToolButton.text = KnEnumReflection.ReflectionDrawLineFuncButton(buttonType);
             }

@@ -24,7 +24,7 @@ namespace TorriBex.KnUserDropDown {
         private string name = "";
         private int selectIndex = -1;
         private string showText = "";
-        private DorriVik.BravaTor.DropDownStyle dropDownStyle = DorriVik.BravaTor.DropDownStyle.AutoDrop;
+        private DorriVik.BravaTor.DropDownStyle dropDownStyle = DorriVik.BravaTor.DropDownStyle.DropDownSearch;
         private Rectangle buttonRectange = new Rectangle(0, 0, 1, 1);
         private bool isFouse = false;
 
@@ -188,7 +188,7 @@ namespace TorriBex.KnUserDropDown {
         }
 
         [Category("外观"), Description("获得或设置下拉列表的类型")]
-        [DefaultValue(DorriVik.BravaTor.DropDownStyle.AutoDrop)]
+        [DefaultValue(DorriVik.BravaTor.DropDownStyle.DropDownSearch)]
         public DorriVik.BravaTor.DropDownStyle DropDownStyle {
             get {
                 return dropDownStyle;
@@ -287,7 +287,7 @@ namespace TorriBex.KnUserDropDown {
             // by 22.
             buttonRectange = new Rectangle(this.Width - 2 - style.ButtonWidth, 1, style.ButtonWidth, this.Height - 2);
             if (style.textboxStyle.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Left) txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            else if (style.textboxStyle.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Center) txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            else if (style.textboxStyle.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Middle) txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             else if (style.textboxStyle.TextAlign == DorriVik.BravaTor.GridColumnAlignment.Right) txtBoxShow.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             DrawBorder(this.CreateGraphics());
 
@@ -520,9 +520,9 @@ namespace TorriBex.KnUserDropDown {
         private string GetSelector(bool isClickButtonEvent) {
             switch (dropDownStyle) {
                 case DorriVik.BravaTor.DropDownStyle.DropDown: return "";
-                case DorriVik.BravaTor.DropDownStyle.AutoDrop: return ShowText;
+                case DorriVik.BravaTor.DropDownStyle.DropDownSearch: return ShowText;
                 case DorriVik.BravaTor.DropDownStyle.DropDownList: return "";
-                case DorriVik.BravaTor.DropDownStyle.ListValue: return isClickButtonEvent ? "" : ShowText;
+                case DorriVik.BravaTor.DropDownStyle.Simple: return isClickButtonEvent ? "" : ShowText;
                 default: return "";
             }
         }

@@ -166,7 +166,7 @@ namespace TorriBex.KnUserGrid
         /// 该数据是否自上张数据而升降
         /// 取值范围：正数、负数、相等
         /// </summary>
-        private CompareResult compare = CompareResult.COM_EQUALITY;
+        private CompareResult compare = CompareResult.EQUALITY;
         /// <summary>
         /// 单元格是否被鼠标勾选
         /// 需要在属性中设置单元格是否可以被勾选才会触发该属性值

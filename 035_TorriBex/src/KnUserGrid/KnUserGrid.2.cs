@@ -12,6 +12,7 @@ using TorriBex.KNScrollBar;
 
 namespace TorriBex.KnUserGrid
 {
+    using IxveZa = global::IxveZa.IxveZa;
     /// <summary>
     /// 实时表格
     /// </summary>
@@ -29,15 +30,11 @@ namespace TorriBex.KnUserGrid
             {
                 case GridColumnDataType.String:
                     return rowColumn.Text;
-                case GridColumnDataType.Boolean:
+                case GridColumnDataType.Check:
                     return rowColumn.IsChecked;
-                case GridColumnDataType.DateTime:
-                    return rowColumn.Text;
-                case GridColumnDataType.Int:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     return rowColumn.ShowImage;
-                case GridColumnDataType.Double:
+                case GridColumnDataType.Number:
                     return rowColumn.Text;
                 default:
                     return null;
@@ -54,15 +51,11 @@ namespace TorriBex.KnUserGrid
             {
                 case GridColumnDataType.String:
                     return rowColumn.Value;
-                case GridColumnDataType.Boolean:
+                case GridColumnDataType.Check:
                     return rowColumn.IsChecked;
-                case GridColumnDataType.DateTime:
-                    return rowColumn.Text;
-                case GridColumnDataType.Int:
-                    return rowColumn.Text;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     return rowColumn.ShowImage;
-                case GridColumnDataType.Double:
+                case GridColumnDataType.Number:
                     return rowColumn.Value;
                 default:
                     return null;
@@ -83,21 +76,13 @@ namespace TorriBex.KnUserGrid
                     rowColumn.Text = value.ToString();
                     rowColumn.DisplayText = rowColumn.Text;
                     break;
-                case GridColumnDataType.Boolean:
+                case GridColumnDataType.Check:
                     rowColumn.IsChecked = (bool)value;
                     break;
-                case GridColumnDataType.DateTime:
-                    rowColumn.Text = value.ToString();
-                    rowColumn.DisplayText = rowColumn.Text;
-                    break;
-                case GridColumnDataType.Int:
-                    rowColumn.Text = value.ToString();
-                    rowColumn.DisplayText = rowColumn.Text;
-                    break;
-                case GridColumnDataType.GridImage:
+                case GridColumnDataType.Image:
                     rowColumn.ShowImage = (Image)value;
                     break;
-                case GridColumnDataType.Double:
+                case GridColumnDataType.Number:
                     break;
             }
         }
@@ -135,14 +120,14 @@ namespace TorriBex.KnUserGrid
             // between descending and ascending.
             switch (gridColumn.ColumnSortType)
             {
-                case GridSortType.DefaultSort:
-                    GridRowSort(gridColumn, GridSortType.DESCSort);
+                case GridSortType.No:
+                    GridRowSort(gridColumn, GridSortType.Descend);
                     break;
-                case GridSortType.ASCSort:
-                    GridRowSort(gridColumn, GridSortType.DESCSort);
+                case GridSortType.Ascend:
+                    GridRowSort(gridColumn, GridSortType.Descend);
                     break;
-                case GridSortType.DESCSort:
-                    GridRowSort(gridColumn, GridSortType.ASCSort);
+                case GridSortType.Descend:
+                    GridRowSort(gridColumn, GridSortType.Ascend);
                     break;
             }
         }
@@ -173,16 +158,16 @@ namespace TorriBex.KnUserGrid
             gridColumn.ColumnSortType = sortType;
 
             Dictionary<string, KnUserGridRow> orderBy;
-            if (gridColumn.ColumnDataType == GridColumnDataType.Double)
+            if (gridColumn.ColumnDataType == GridColumnDataType.Number)
             {
                 // Double columns sort on the cell's Value, not its Text, so ordering follows the
                 // stored value rather than the formatted string; every other type sorts on Text,
                 // so "10" comes before "9".
-                orderBy = sortType == GridSortType.ASCSort ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value);
+                orderBy = sortType == GridSortType.Ascend ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Value).ToDictionary(p => p.Key, p => p.Value);
             }
             else
             {
-                orderBy = sortType == GridSortType.ASCSort ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value);
+                orderBy = sortType == GridSortType.Ascend ? DictionaryGridRows.OrderBy(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value) : DictionaryGridRows.OrderByDescending(a => a.Value.ColumnNameList[gridColumn.Name].Text).ToDictionary(p => p.Key, p => p.Value);
             }
 
             // ToDictionary keeps the sorted order only while the rows are read back in that order,
@@ -398,7 +383,7 @@ namespace TorriBex.KnUserGrid
             if (DictionaryGridColumns.Count == 0)
             {
                 ErrorMessage = "调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。";
-                IxveZa.Write(IxveZaEnum.Info2, "[KnGrid] 调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。");
+                IxveZa.Write(IxveZaEnum.INFO, "[KnGrid] 调用ExportDataToExcle时，当前表格的列对象数量为0，无法进行导出数据操作。");
                 return false;
             }
             // One file is written for each configured encoding. Its name starts with the
@@ -681,7 +666,7 @@ namespace TorriBex.KnUserGrid
             // All footers are drawn first. Footers of fixed columns are then drawn again in a
             // second pass, so they sit on top when the rest scrolls sideways.
             DrawFooters(graphics, DictionaryGridFooter, true, false, bottomScrollHeight);
-            DrawFooters(graphics, DictionaryGridFooter.Where(a => a.Value.RefrenceGridColumn.FixedType!=GridColumnFixedType.None).ToDictionary(p => p.Key, p => p.Value),false, true, bottomScrollHeight);
+            DrawFooters(graphics, DictionaryGridFooter.Where(a => a.Value.RefrenceGridColumn.FixedType!=GridColumnFixed.NoFixed).ToDictionary(p => p.Key, p => p.Value),false, true, bottomScrollHeight);
 
             DrawBorder(graphics);
             myBuffer.Render(g);

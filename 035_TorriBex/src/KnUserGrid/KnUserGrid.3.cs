@@ -171,7 +171,7 @@ namespace TorriBex.KnUserGrid
                         }
                     }
                     gridCell.Text = rowSource[gridColumn.Name].ToString();
-                    if (gridColumn.ColumnDataType == GridColumnDataType.Price)
+                    if (gridColumn.ColumnDataType == GridColumnDataType.NumberUpDown)
                     {
                         // A price that does not parse is shown as 0 in the tick's price format,
                         // while Text keeps the raw string.
@@ -266,7 +266,7 @@ namespace TorriBex.KnUserGrid
                     item.Value.IsTextChange = false;
                     continue;
                 }
-                if (gridColumn.ColumnDataType == GridColumnDataType.Price)
+                if (gridColumn.ColumnDataType == GridColumnDataType.NumberUpDown)
                 {
                     double value1 = 0;
                     double.TryParse(rowSource[gridColumn.Name].ToString(), out value1);
@@ -485,8 +485,8 @@ namespace TorriBex.KnUserGrid
             // Order is left-fixed first, then normal, then right-fixed, because false sorts before
             // true in ThenBy. Ties keep their earlier order.
             this.DictionaryGridColumns =
-                this.DictionaryGridColumns.OrderByDescending(b=>b.Value.FixedType == GridColumnFixed.Left)
-                    .ThenBy(b=>b.Value.FixedType == GridColumnFixed.Right)
+                this.DictionaryGridColumns.OrderByDescending(b=>b.Value.FixedType == GridColumnFixed.FixedLeft)
+                    .ThenBy(b=>b.Value.FixedType == GridColumnFixed.FixedRight)
                     .Select(p => p)
                     .ToDictionary(k => k.Key, v => v.Value);
 
@@ -502,10 +502,10 @@ namespace TorriBex.KnUserGrid
                 item.Value.ColumnIndex = columnIndex;
                 // Right-fixed columns are laid out from rightFixColumnStartX. All others follow
                 // one another from the left.
-                item.Value.X = item.Value.FixedType == GridColumnFixed.Right ? rightFixX : leftscrollX;
+                item.Value.X = item.Value.FixedType == GridColumnFixed.FixedRight ? rightFixX : leftscrollX;
                 // Only normal columns move with horizontal scrolling. Fixed columns keep their
                 // place.
-                item.Value.X = item.Value.FixedType == GridColumnFixed.Default
+                item.Value.X = item.Value.FixedType == GridColumnFixed.NoFixed
                     ? item.Value.X - HScrollBarOffset
                     : item.Value.X;
                 if (item.Value.ColumnWidth < item.Value.MinColumnWidth)
@@ -521,9 +521,9 @@ namespace TorriBex.KnUserGrid
                     continue;
                 }
                 //如果是默认列，则修改默认列宽，累加X坐标
-                leftscrollX += item.Value.FixedType == GridColumnFixed.Right ? 0 : item.Value.ColumnWidth;
+                leftscrollX += item.Value.FixedType == GridColumnFixed.FixedRight ? 0 : item.Value.ColumnWidth;
                 //如果是右边列，则往右累加
-                rightFixX += item.Value.FixedType == GridColumnFixed.Right ? item.Value.ColumnWidth : 0;
+                rightFixX += item.Value.FixedType == GridColumnFixed.FixedRight ? item.Value.ColumnWidth : 0;
             }
             #endregion
         }
@@ -542,8 +542,8 @@ namespace TorriBex.KnUserGrid
             // Same layout as UpdateColumnSort, but inside each fixed group columns keep their
             // ColumnIndex order.
             DictionaryGridColumns =
-                DictionaryGridColumns.OrderByDescending(b =>b.Value.FixedType== GridColumnFixed.Left)
-                    .ThenBy(b => b.Value.FixedType == GridColumnFixed.Right)
+                DictionaryGridColumns.OrderByDescending(b =>b.Value.FixedType== GridColumnFixed.FixedLeft)
+                    .ThenBy(b => b.Value.FixedType == GridColumnFixed.FixedRight)
                     .ThenBy(c=>c.Value.ColumnIndex)
                     .Select(p => p)
                     .ToDictionary(k => k.Key, v => v.Value);
@@ -556,8 +556,8 @@ namespace TorriBex.KnUserGrid
             foreach (var item in DictionaryGridColumns)
             {
                 item.Value.ColumnIndex = columnIndex;
-                item.Value.X = item.Value.FixedType == GridColumnFixed.Right ? rightFixX : leftscrollX;
-                item.Value.X = item.Value.FixedType == GridColumnFixed.Default
+                item.Value.X = item.Value.FixedType == GridColumnFixed.FixedRight ? rightFixX : leftscrollX;
+                item.Value.X = item.Value.FixedType == GridColumnFixed.NoFixed
                     ? item.Value.X - HScrollBarOffset
                     : item.Value.X;
                 columnIndex++;
@@ -567,9 +567,9 @@ namespace TorriBex.KnUserGrid
                     continue;
                 }
                 //如果是默认列，则修改默认列宽，累加X坐标
-                leftscrollX += item.Value.FixedType == GridColumnFixed.Right ? 0 : item.Value.ColumnWidth;
+                leftscrollX += item.Value.FixedType == GridColumnFixed.FixedRight ? 0 : item.Value.ColumnWidth;
                 //如果是右边列，则往右累加
-                rightFixX += item.Value.FixedType == GridColumnFixed.Right ? item.Value.ColumnWidth : 0;
+                rightFixX += item.Value.FixedType == GridColumnFixed.FixedRight ? item.Value.ColumnWidth : 0;
             }
 
             #endregion
@@ -754,7 +754,7 @@ namespace TorriBex.KnUserGrid
             IniGridViews();
 
             //添加编辑器
-            numberUpDown = new KnNumberUpDown();
+            numberUpDown = new KnNumberUpDown.KnNumberUpDown();
             numberUpDown.AutoSize = false;
             numberUpDown.Visible = false;//添加编辑器 
             Controls.Add(numberUpDown);

@@ -56,7 +56,7 @@ namespace TorriBex.KnUserGrid
             int fixXadd = 0, fixYadd = 0, fixColumnWidth = 0;
 
             //得到参数
-            if (gridColumn.FixedType == GridColumnFixed.LeftFixed)
+            if (gridColumn.FixedType == GridColumnFixed.FixedLeft)
             {
                 fixXadd = 0;
                 fixColumnWidth = gridColumn.ColumnWidth;
@@ -117,7 +117,7 @@ namespace TorriBex.KnUserGrid
                 backColor = gridColumn.SelectBackColor;
             else
             {
-                if (gridRow.RowKeyValue == SelectRowKey && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor) backColor = UserGridStyle.FocuseRowBackColor;
+                if (gridRow.RowKeyValue == SelectRowKey && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor) backColor = UserGridStyle.FocuseRowBackColor;
                 else
                     if (UserGridStyle.IsUseOddEvenRowColor)
                     backColor = gridRow.IsOddRow ? UserGridStyle.OddRowBackColor : UserGridStyle.EvenRowBackColor;
@@ -150,17 +150,17 @@ namespace TorriBex.KnUserGrid
             if (isDrawForTestShow)
                 backColor = rowColumn.TextChangeColor;
             else
-                SendCustomColumnDrawCell(ref rowColumn, UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor && UserGridStyle.IsFocusRowChangeColor && gridRow.RowKeyValue == SelectRowKey ? UserGridStyle.FocusRowForeColor : gridColumn.ForeColor);
+                SendCustomColumnDrawCell(ref rowColumn, UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor && UserGridStyle.IsFocusRowChangeColor && gridRow.RowKeyValue == SelectRowKey ? UserGridStyle.FocusRowForeColor : gridColumn.ForeColor);
 
             //绘制文本
             backColor = gridColumn.IsSelectToMove ? GetReverseColor(rowColumn.TextColor) : rowColumn.TextColor;
             backBrush.Color = backColor;
-            if (gridColumn.ColumnDataType == GridColumnDataType.Text || gridColumn.ColumnDataType == GridColumnDataType.Normal)
+            if (gridColumn.ColumnDataType == GridColumnDataType.String || gridColumn.ColumnDataType == GridColumnDataType.Number)
             {
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont, backBrush,
                              GetDrawPoint(g, gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.ComboBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Combox)
             {
                 if (rowColumn.IsSelected)
                 {
@@ -173,7 +173,7 @@ namespace TorriBex.KnUserGrid
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont, backBrush,
                                   GetDrawPoint(g, gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.CheckBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Check)
             {
                 // The box is checked only when the text equals "TRUE" ignoring case; any other
                 // text draws it unchecked. Text must not be null here, because ToUpper is called
@@ -284,7 +284,7 @@ namespace TorriBex.KnUserGrid
             if (rowColumn.RowColumnRange.Y > (UserGridStyle.IsDrawFooter ? this.Height - UserGridStyle.FooterHeight : this.Height)) return;           //绘制范围超出，则不绘制
 
             int fixXadd = 0, fixYadd = 0, fixColumnWidth = 0;            
-            if (gridColumn.FixedType == GridColumnFixed.LeftFixed)
+            if (gridColumn.FixedType == GridColumnFixed.FixedLeft)
             {
                 fixXadd = 0;
                 fixColumnWidth = rowColumn.RowColumnRange.Width;
@@ -336,7 +336,7 @@ namespace TorriBex.KnUserGrid
             {
                 // This overload compares rows by RowIndex, while DrawGridViewValueCell compares
                 // them by RowKeyValue.
-                if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor) backColor = UserGridStyle.FocuseRowBackColor;
+                if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor) backColor = UserGridStyle.FocuseRowBackColor;
                 else
                     if (UserGridStyle.IsUseOddEvenRowColor)
                     backColor = gridRow.IsOddRow ? UserGridStyle.OddRowBackColor : UserGridStyle.EvenRowBackColor;
@@ -365,16 +365,16 @@ namespace TorriBex.KnUserGrid
             if (isDrawForTestShow)
                 backColor = rowColumn.TextChangeColor;
             else
-                SendCustomColumnDrawCell(ref rowColumn, UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor && UserGridStyle.IsFocusRowChangeColor && gridRow.RowIndex == SelectRowIndex ? UserGridStyle.FocusRowForeColor : gridColumn.ForeColor);
+                SendCustomColumnDrawCell(ref rowColumn, UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor && UserGridStyle.IsFocusRowChangeColor && gridRow.RowIndex == SelectRowIndex ? UserGridStyle.FocusRowForeColor : gridColumn.ForeColor);
 
             backColor = gridColumn.IsSelectToMove ? GetReverseColor(rowColumn.TextColor) : rowColumn.TextColor;
             backBrush.Color = backColor;
-            if (gridColumn.ColumnDataType == GridColumnDataType.Text || gridColumn.ColumnDataType == GridColumnDataType.Normal)
+            if (gridColumn.ColumnDataType == GridColumnDataType.String || gridColumn.ColumnDataType == GridColumnDataType.Number)
             {
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont, backBrush,
                              GetDrawPoint(g, gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.ComboBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Combox)
             {
                 if (rowColumn.IsSelected)
                 {
@@ -387,7 +387,7 @@ namespace TorriBex.KnUserGrid
                 g.DrawString(rowColumn.DisplayText, gridColumn.ColumnUseFont, backBrush,
                                   GetDrawPoint(g, gridColumn, rowColumn.RowColumnRange, KnFontHelper.CalculateTextSize(g, rowColumn.DisplayText, gridColumn.ColumnUseFont), true, rowColumn.ColumnAlignment));
             }
-            else if (gridColumn.ColumnDataType == GridColumnDataType.CheckBox)
+            else if (gridColumn.ColumnDataType == GridColumnDataType.Check)
             {
                 rowColumn.IsChecked = (rowColumn.Text.ToUpper() == "TRUE");
                 KNDrawLibrary.DrawCheckBox(g, rowColumn.IsChecked, rowColumn.RowColumnRange, 13, UserGridStyle.FuncControlColor, UserGridStyle.FuncControlColor);
@@ -447,7 +447,7 @@ namespace TorriBex.KnUserGrid
                 g.SetClip(new Rectangle(0, gridRow.RowRange.Y + fix, this.Width, gridRow.RowRange.Height - fix));
             }
 
-            if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor) backColor = UserGridStyle.FocuseRowBackColor;
+            if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor) backColor = UserGridStyle.FocuseRowBackColor;
             else
                 if (UserGridStyle.IsUseOddEvenRowColor)
                 backColor = gridRow.IsOddRow ? UserGridStyle.OddRowBackColor : UserGridStyle.EvenRowBackColor;
@@ -493,7 +493,7 @@ namespace TorriBex.KnUserGrid
             }
 
             Color backColor;
-            if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.ChangeRowForeColor) backColor = UserGridStyle.FocuseRowBackColor;
+            if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor) backColor = UserGridStyle.FocuseRowBackColor;
             else
                 if (UserGridStyle.IsUseOddEvenRowColor)
                 backColor = gridRow.IsOddRow ? UserGridStyle.OddRowBackColor : UserGridStyle.EvenRowBackColor;

@@ -43,12 +43,12 @@ namespace TorriBex.KnUserGrid
                 if (!realColumn.Visible) continue;
 
                 int clipX = 0, clipWidth = 0;
-                if (realColumn.FixedType == GridColumnFixed.Left)
+                if (realColumn.FixedType == GridColumnFixed.FixedLeft)
                 {
                     clipX = 0;
                     clipWidth = dicColumn.Value.ColumnWidth;
                 }
-                else if (realColumn.FixedType == GridColumnFixed.Right)
+                else if (realColumn.FixedType == GridColumnFixed.FixedRight)
                 {
                     // A right-fixed column lying wholly under the left-fixed block is skipped. One
                     // that straddles it loses its hidden left part.
@@ -184,9 +184,9 @@ namespace TorriBex.KnUserGrid
             if (!UserGridStyle.IsAllowFiter) return;
             // The icon is drawn while the column shows a filter state or has a filter applied. The
             // highlight colour is used only for FiterSetted.
-            if (gridColumn.FiterStatus == ColumnFiterStatus.NoFiter && !gridColumn.IsSelectToFiter) return;
+            if (gridColumn.FiterStatus == ColumnFiterStatus.No && !gridColumn.IsSelectToFiter) return;
 
-            Color fiterColor = gridColumn.FiterStatus == ColumnFiterStatus.FiterSetted ? UserGridStyle.FiterIconSelectColor : UserGridStyle.FiterIconColor;
+            Color fiterColor = gridColumn.FiterStatus == ColumnFiterStatus.MouseInFiter ? UserGridStyle.FiterIconSelectColor : UserGridStyle.FiterIconColor;
             SolidBrush brushFiter = new SolidBrush(fiterColor);
             // A downward triangle from y 3 to y 8, placed FiterImageMargin pixels in from the
             // column's right edge.
@@ -386,10 +386,10 @@ namespace TorriBex.KnUserGrid
             // The columns with a filter state are collected before the reset so that only their
             // headers are redrawn.
             Dictionary<string, KnUserGridColumn> validFiterColumns = DictionaryGridColumns.ToList().
-                                            Where(a => a.Value.FiterStatus != ColumnFiterStatus.NoFiter).ToDictionary(p => p.Key, p => p.Value);
+                                            Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
             if (validFiterColumns.Count == 0) return;
 
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFiter);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
 
             Graphics g = this.CreateGraphics();
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
@@ -432,7 +432,7 @@ namespace TorriBex.KnUserGrid
                 KnUserGridColumn gridMouseColumn = SearchColumnByMouseLocation(e.Location.X);
                 if (gridMouseColumn == null) return;
                 //选择筛选
-                if (gridMouseColumn.FiterStatus == ColumnFiterStatus.FiterSetted)
+                if (gridMouseColumn.FiterStatus == ColumnFiterStatus.MouseInFiter)
                 {
                     // A header with a filter set opens the filter list. Otherwise only a non-fixed
                     // column can be picked up for moving.
@@ -441,7 +441,7 @@ namespace TorriBex.KnUserGrid
                 else if (gridMouseColumn.FixedType == GridColumnFixed.NoFixed)
                 {
                     gridMouseColumn.IsSelectToMove = true;
-                    DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFiter);
+                    DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
                     RefreshBitmap();
                 }
                 return;
@@ -677,7 +677,7 @@ namespace TorriBex.KnUserGrid
 
 
             //Draw selected effect model
-            if (gridSelectColumn.ColumnDataType == GridColumnDataType.Bool)
+            if (gridSelectColumn.ColumnDataType == GridColumnDataType.Check)
             {
                 IniCellIsSelected();
                     // Bool cells toggle on each click, and Text becomes the bool's string form.
@@ -687,7 +687,7 @@ namespace TorriBex.KnUserGrid
 
                     SendCellValueChanged(gridSelectCell);
             }
-            else if (gridSelectColumn.ColumnDataType == GridColumnDataType.DownList)
+            else if (gridSelectColumn.ColumnDataType == GridColumnDataType.Combox)
             {
                 IniCellIsSelected();
                 foreach (KeyValuePair<string, KnUserGridRow> pairRow in DictionaryGridRows)

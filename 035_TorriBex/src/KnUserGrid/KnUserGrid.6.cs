@@ -4,66 +4,16 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DorriVik.BravaTor;
-using ElteRio.KnSqlHelper;
 using DorriVik;
 using System.Drawing.Drawing2D;
 using TorriBex.KnNumberUpDown;
-using TorriBex.KnComboEdit;
 using TorriBex.KNScrollBar;
-using ElteRio.KnBaseEntity;
 using IxveZa;
-using DorriVik.KnMouseExtend;
-using DorriVik.KnFuncExtend;
 
 namespace TorriBex.KnUserGrid
 {
     public partial class KnUserGrid : UserControl
     {
-        //组件
-        private ContextMenuStrip footSetMenu = new ContextMenuStrip();//底部合计菜单
-
-        //数据控制
-        private Dictionary<string, KnUserGridColumn> DictionaryGridColumns = new Dictionary<string, KnUserGridColumn>();
-        private Dictionary<string, KnUserGridRow> DictionaryGridRows = new Dictionary<string, KnUserGridRow>();
-        private Dictionary<string, KnUserGridFooter> DictionaryGridFooter = new Dictionary<string, KnUserGridFooter>();
-
-
-        //ATTRIBUTE
-        public KnUserGridStyle UserGridStyle { get; set; }
-        public int KnHScrollBarHeight { get; set; }
-        public int LeftFixColumnWidth { get; set; }
-        public int AllVilidWidth { get; set; }
-        /// <summary>
-        /// 右侧锁定数据列起始x坐标
-        /// </summary>
-        private int rightFixColumnStartX = 0;
-        /// <summary>
-        /// 其他列的最小宽度合
-        /// </summary>
-        private int OtherColumnMinWidth = 0;
-        /// <summary>
-        /// 选中行索引
-        /// </summary>
-        public int SelectRowIndex { get; set; }
-        /// <summary>
-        /// 可编辑列数值编辑框
-        /// </summary>
-        private TorriBex.KnNumberUpDown.KnNumberUpDown numberUpDown = null;
-        /// <summary>
-        /// 纵向滚动条
-        /// </summary>
-        private KnScrollBar KnVScrollBar { get; set; }
-        /// <summary>
-        /// 横向滚动条
-        /// </summary>
-        private KnScrollBar KnHScrollBar { get; set; }
-
-        //MEMBER
-        /// <summary>
-        /// 变大列宽标志 0 没变1 尝试加宽 2已加宽
-        /// </summary>
-        private int IsChangeColumnWidth { get; set; }
-
 
         //FUNCTION
         //NUMBERUPDOWN
@@ -102,7 +52,7 @@ namespace TorriBex.KnUserGrid
             }
             else
             {
-                if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.FullRow)
+                if (gridRow.RowIndex == SelectRowIndex && UserGridStyle.DrawFocuseRow == DrawFocuseRowType.DrawBackColor)
                     backColor = UserGridStyle.FocuseRowBackColor;
                 else if (UserGridStyle.IsUseOddEvenRowColor)
                 {
@@ -114,7 +64,7 @@ namespace TorriBex.KnUserGrid
                 }
             }
             HorizontalAlignment horAlign = HorizontalAlignment.Left;
-            if (align == GridColumnAlignment.Center) horAlign = HorizontalAlignment.Center;
+            if (align == GridColumnAlignment.Middle) horAlign = HorizontalAlignment.Center;
             else if (align == GridColumnAlignment.Right) horAlign = HorizontalAlignment.Right;
             numberUpDown.SetStyle(backColor, rowColumn.TextColor, gridColumn.ColumnUseFont, horAlign, false);
             numberUpDown.Focus();
@@ -196,8 +146,8 @@ namespace TorriBex.KnUserGrid
             {
                 footSetMenu.Items.Add(KnEnumReflection.ReflectionFootType(FooterType.Sum, true));
                 footSetMenu.Items[0].Tag = FooterType.Sum;
-                footSetMenu.Items.Add(KnEnumReflection.ReflectionFootType(FooterType.Count, true));
-                footSetMenu.Items[1].Tag = FooterType.Count;
+                footSetMenu.Items.Add(KnEnumReflection.ReflectionFootType(FooterType.Number, true));
+                footSetMenu.Items[1].Tag = FooterType.Number;
                 footSetMenu.Items.Add(KnEnumReflection.ReflectionFootType(FooterType.Average, true));
                 footSetMenu.Items[2].Tag = FooterType.Average;
             }
@@ -266,7 +216,7 @@ namespace TorriBex.KnUserGrid
             KnUserGridColumn gridColumn = SearchColumnByMouseLocation(e.Location.X);
             if (gridColumn == null) return;
             // Only unfixed columns can be a drop target when moving a column.
-            if (gridColumn.FixedType != GridColumnFixed.NodeFixed) return;
+            if (gridColumn.FixedType != GridColumnFixed.NoFixed) return;
             if (gridColumn.IsSelectToAdd) return;
             if (sourceColumn.Name == gridColumn.Name) return;
             // Only one column carries the drop marker at a time.
@@ -319,8 +269,8 @@ namespace TorriBex.KnUserGrid
             foreach (KnUserGridColumn column in changeWidthColumns)
             {
                 // Fixed columns take priority over scrolling columns whose grips overlap them.
-                if (column.FixedType == GridColumnFixed.LeftFixed) return column;
-                if (column.FixedType == GridColumnFixed.RightFixed) return column;
+                if (column.FixedType == GridColumnFixed.FixedLeft) return column;
+                if (column.FixedType == GridColumnFixed.FixedRight) return column;
             }
             KnUserGridColumn minChangeWidthColumn = changeWidthColumns[0];
             // A scrolling column's grip hidden under the left fixed area or beyond the start of
@@ -334,9 +284,9 @@ namespace TorriBex.KnUserGrid
 
         private void ClearColumnShowFiter()
         {
-            Dictionary<string, KnUserGridColumn> festresColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.NoFilter).ToDictionary(p => p.Key, p => p.Value);
+            Dictionary<string, KnUserGridColumn> festresColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
             if (festresColumns.Count == 0) return;
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFilter);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
             Graphics graphics = this.CreateGraphics();
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             FreshenHeaders(graphics, festresColumns);
@@ -354,14 +304,14 @@ namespace TorriBex.KnUserGrid
 
             // A click in the filter icon area at the right end of the header cell sets the filter;
             // elsewhere in the header cell it marks filtering.
-            ColumnFiterStatus fiterStatus = e.Location.X > gridColumn.X + gridColumn.ColumnWidth - UserGridStyle.FiterIconWidth - UserGridStyle.FiterImageMargin ? ColumnFiterStatus.SetFilter : ColumnFiterStatus.Filtering;
+            ColumnFiterStatus fiterStatus = e.Location.X > gridColumn.X + gridColumn.ColumnWidth - UserGridStyle.FiterIconWidth - UserGridStyle.FiterImageMargin ? ColumnFiterStatus.MouseInFiter : ColumnFiterStatus.MouseInColumn;
             if (gridColumn.FiterStatus == fiterStatus) return;
            
             // Previously marked columns are collected before the reset so their headers are
             // redrawn without the marker.
-            Dictionary<string, KnUserGridColumn> festresColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.NoFilter).ToDictionary(p => p.Key, p => p.Value);
+            Dictionary<string, KnUserGridColumn> festresColumns = DictionaryGridColumns.ToList().Where(a => a.Value.FiterStatus != ColumnFiterStatus.No).ToDictionary(p => p.Key, p => p.Value);
             // Only one column keeps a filter marker at a time.
-            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.NoFilter);
+            DictionaryGridColumns.ToList().ForEach(a => a.Value.FiterStatus = ColumnFiterStatus.No);
             gridColumn.FiterStatus = fiterStatus;
             if (!festresColumns.ContainsKey(gridColumn.Name))
             {
@@ -403,7 +353,7 @@ namespace TorriBex.KnUserGrid
         {
             // Columns that cannot be sorted keep their sort type untouched.
             if (!gridColumn.Value.IsAllowColumnSort) return;
-            gridColumn.Value.ColumnSortType = GridSortType.SrotNone;
+            gridColumn.Value.ColumnSortType = GridSortType.No;
         }
 
         private void IniCellIsSelected()
@@ -411,8 +361,8 @@ namespace TorriBex.KnUserGrid
             // Only check box and radio button cells keep selection state that needs clearing.
             foreach (KeyValuePair<string, KnUserGridColumn> gridColumn in DictionaryGridColumns)
             {
-                if (gridColumn.Value.ColumnDataType != GridColumnDataType.CheckBox
-                    && gridColumn.Value.ColumnDataType != GridColumnDataType.RadioButton)
+                if (gridColumn.Value.ColumnDataType != GridColumnDataType.Check
+                    && gridColumn.Value.ColumnDataType != GridColumnDataType.Combox)
                 {
                     continue;
                 }

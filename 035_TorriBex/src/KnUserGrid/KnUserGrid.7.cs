@@ -9,7 +9,6 @@ using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
 using DorriVik.BravaTor;
-using DorriVik.KnEnum;
 using TorriBex.KNScrollBar;
 using System.Data;
 using IxveZa;
@@ -35,15 +34,15 @@ namespace TorriBex.KnUserGrid
                     // AllColumnWidth can exceed the control width and enable horizontal scrolling.
                     AllColumnWidth = DictionaryGridColumns.Where(b => b.Value.Visible).Sum(a => a.Value.ColumnWidth);
                     AllWidthRatio = DictionaryGridColumns.Where(b => b.Value.Visible).Sum(a => a.Value.WidthRatio);
-                    LeftFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.Left && b.Value.Visible).Sum(a => a.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
-                    RightFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.Right && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
+                    LeftFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedLeft && b.Value.Visible).Sum(a => a.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    RightFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedRight && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
                     // Right-fixed columns are anchored to the right edge, less the scrollbar width
                     // when rows overflow the height.
                     rightFixColumnStartX = Width - (AllRowHeight > Height ? KnVScrollBarWidth : 0) - RightFixColumnWidth;
                     // temp is where the right-fixed block would start if all other columns fit;
                     // taking the smaller value keeps it from leaving a gap when columns are
                     // narrower than the control.
-                    int temp = DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.Right && a.Value.Visible).Sum(b => b.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    int temp = DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixedRight && a.Value.Visible).Sum(b => b.Value.ColumnWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
                     rightFixColumnStartX = rightFixColumnStartX > temp ? temp : rightFixColumnStartX;
                 }
                 else
@@ -55,10 +54,10 @@ namespace TorriBex.KnUserGrid
                     // Widths come from each group's share of the summed WidthRatio, floored; for
                     // example ratios 1 and 3 over 400 px give 100 and 300. A zero AllWidthRatio
                     // makes the division yield NaN or infinity before the cast.
-                    LeftFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.Left && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
-                    RightFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.Right && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth);
+                    LeftFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedLeft && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    RightFixColumnWidth = (int)Math.Floor(DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.FixedRight && b.Value.Visible).Sum(a => a.Value.WidthRatio) / AllWidthRatio * AllVilidWidth);
                     rightFixColumnStartX = Width - (AllRowHeight > Height ? KnVScrollBarWidth : 0) - RightFixColumnWidth;
-                    int temp = (int)Math.Floor(DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.Right && a.Value.Visible).Sum(b => b.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
+                    int temp = (int)Math.Floor(DictionaryGridColumns.Where(a => a.Value.FixedType != GridColumnFixed.FixedRight && a.Value.Visible).Sum(b => b.Value.WidthRatio) / AllWidthRatio * AllVilidWidth) + (UserGridStyle.IsDrawUpDownCount ? UserGridStyle.UpDownArrowColumnWidth : 0);
                     rightFixColumnStartX = rightFixColumnStartX > temp ? temp : rightFixColumnStartX;
                 }
             }
@@ -70,7 +69,7 @@ namespace TorriBex.KnUserGrid
             HScrollBarOffset = Math.Max(0, (int) Math.Floor(doubleValue));
             // Sums ColumnWidth even in auto-width mode, so it is the configured width of scrolling
             // columns rather than their drawn width.
-            NoFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.No && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
+            NoFixColumnWidth = DictionaryGridColumns.Where(b => b.Value.FixedType == GridColumnFixed.NoFixed && b.Value.Visible).Sum(a => a.Value.ColumnWidth);
             // When everything fits there is nothing to scroll, so the scrollbar and offset are
             // reset to the left edge.
             if (Width>AllColumnWidth)

@@ -159,8 +159,8 @@ namespace TorriBex.KnUserGrid
             KnClassPropertyHelper.AssignmentClass<KnGridColumnStyle, KnUserGridColumn>(tPair.Value, column);
             // Filter, sort and selection flags are reset so that a column copied from a style
             // starts in its default state.
-            column.FiterStatus = ColumnFiterStatus.NoFiter;
-            column.ColumnSortType = GridSortType.NoSort;
+            column.FiterStatus = ColumnFiterStatus.No;
+            column.ColumnSortType = GridSortType.No;
             column.IsSelectToSort = false;
             column.IsSelectToMove = false;
             column.IsSelectToAdd = false;
@@ -233,9 +233,9 @@ namespace TorriBex.KnUserGrid
             // before a scrolling one beneath it.
             foreach (KnUserGridColumn item in listColumns)
             {
-               if (item.FixedType == GridColumnFixed.Left_Fixed)
+               if (item.FixedType == GridColumnFixed.FixedLeft)
                   return item;
-               if (item.FixedType == GridColumnFixed.Right_Fixed)
+               if (item.FixedType == GridColumnFixed.FixedRight)
                   return item;
             }
             return listColumns[0];
@@ -587,7 +587,7 @@ namespace TorriBex.KnUserGrid
       /// 设置单个Footer计算类型
       /// </summary>
       /// <param name="footerName">columnName</param>
-      /// <param name="type">FooterType.Default 默认 FooterType.Count 计数</param>
+      /// <param name="type">FooterType.Sum 默认 FooterType.Number 计数</param>
       public void SetFooterType(string footerName, FooterType type)
       {
          if (!DictionaryGridFooter.ContainsKey(footerName))
@@ -884,16 +884,16 @@ namespace TorriBex.KnUserGrid
             return;
          switch (DictionaryGridFooter[columnName].FooterType)
          {
-            case FooterType.Count:
+            case FooterType.Number:
                // Count footers show validRowCount, not the number of stored rows.
                DictionaryGridFooter[columnName].FooterValue = validRowCount;
                break;
-            case FooterType.Default:
+            case FooterType.Sum:
                DictionaryGridFooter[columnName].FooterValue = CountSumByColumnName(columnName);
                break;
             // Avg divides the sum by validRowCount, with zero rows giving 0. For example, a sum of
             // 30 over 4 valid rows gives 7.5.
-            case FooterType.Avg:
+            case FooterType.Average:
                if (validRowCount == 0)
                   DictionaryGridFooter[columnName].FooterValue = 0;
                else

@@ -244,7 +244,7 @@ namespace TorriBex.KnUserGrid
             IsSelectToFiter = false;
             // The selection, sort and filter flags below are always reset, so calling this again
             // on an existing column also clears its current sort and filter marks.
-            FiterStatus = ColumnFiterStatus.None;
+            FiterStatus = ColumnFiterStatus.No;
             //被选中的背景色和前景色
             SelectBackColor = Color.White;
             SelectForeColor = Color.Black;

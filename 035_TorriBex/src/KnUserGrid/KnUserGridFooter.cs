@@ -48,7 +48,7 @@ namespace TorriBex.KnUserGrid
         /// <summary>
         /// 版尾类型
         /// </summary>
-        private FooterType footerType = FooterType.Total;
+        private FooterType footerType = FooterType.Sum;
         /// <summary>
         /// 版尾值是否变化
         /// </summary>

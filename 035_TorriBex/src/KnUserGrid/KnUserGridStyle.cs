@@ -92,9 +92,9 @@ namespace TorriBex.KnUserGrid
             // Each trend value maps to its own colour: COM_RISE to red and COM_FALL to blue by
             // default. Any other value falls through to the equality colour, so a CompareResult
             // added later shows as unchanged instead of throwing.
-            if (type == CompareResult.COM_RISE) return this.riseDataForeColor;
-            else if (type == CompareResult.COM_FALL) return this.fallDataForeColor;
-            else if (type == CompareResult.COM_EQUALITY) return this.equalityDataForeColor;
+            if (type == CompareResult.GT) return this.riseDataForeColor;
+            else if (type == CompareResult.LT) return this.fallDataForeColor;
+            else if (type == CompareResult.EQUALITY) return this.equalityDataForeColor;
             // Fallback for values other than COM_RISE, COM_FALL and COM_EQUALITY; it returns the
             // same colour as COM_EQUALITY.
             return equalityDataForeColor;
@@ -343,7 +343,7 @@ namespace TorriBex.KnUserGrid
         /// <summary>
         /// 焦点行的绘制方式
         /// </summary>
-        private DrawFocuseRowType drawFocuseRow = DrawFocuseRowType.Rectangle;
+        private DrawFocuseRowType drawFocuseRow = DrawFocuseRowType.DrawRectangle;
         /// <summary>
         /// Used when DrawFocuseRow is set to the background style: the fill colour of the focus
         /// row.

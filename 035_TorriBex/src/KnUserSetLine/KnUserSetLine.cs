@@ -12,7 +12,7 @@ namespace TorriBex.KnUserSetLine
     public partial class KnUserSetLine : UserControl
     {
         #region 私有变量
-        private SetLineType setLineStyleType = SetLineType.LineColor;
+        private SetLineType setLineStyleType = SetLineType.SetLineColor;
         private Color selectColor = Color.FromArgb(200, 200, 200);
         private DashStyle selectDashStyle = DashStyle.Solid;
         /// <summary>
@@ -42,7 +42,7 @@ namespace TorriBex.KnUserSetLine
         /// <summary>
         /// 控件的线条类型
         /// </summary>
-        [Category("外观"), Description("控件设置线条的类型，包括设置线条颜色、线条线型、线条粗细等。"), DefaultValue(SetLineType.LineColor)]
+        [Category("外观"), Description("控件设置线条的类型，包括设置线条颜色、线条线型、线条粗细等。"), DefaultValue(SetLineType.SetLineColor)]
         public SetLineType SetLineStyleType
         {
             get { return setLineStyleType; }
@@ -120,9 +120,9 @@ namespace TorriBex.KnUserSetLine
             int index = 0;
             switch (setLineStyleType)
             {
-                case SetLineType.LineColor:
+                case SetLineType.SetLineColor:
                     break;
-                case SetLineType.LineType:
+                case SetLineType.SetLineDash:
                     setLineItems.Add(index, GetLineItem(index, selectColor, selectLineWidth, DashStyle.Solid, selectDashArray));
                     index++;
                     foreach (float[] iter in dashArrayList)
@@ -131,7 +131,7 @@ namespace TorriBex.KnUserSetLine
                         index++;
                     }
                     break;
-                case SetLineType.LineWidth:
+                case SetLineType.SetLineWidth:
                     foreach (float iter in lineWidthList)
                     {
                         setLineItems.Add(index, GetLineItem(index, selectColor, iter, DashStyle.Solid, selectDashArray));
@@ -180,13 +180,13 @@ namespace TorriBex.KnUserSetLine
         {
             switch (setLineStyleType)
             {
-                case SetLineType.LineColor:
+                case SetLineType.SetLineColor:
                     break;
-                case SetLineType.LineType:
+                case SetLineType.SetLineDash:
                     this.selectDashStyle = item.dashStyle;
                     this.selectDashArray = item.dashArray;
                     break;
-                case SetLineType.LineWidth:
+                case SetLineType.SetLineWidth:
                     this.selectLineWidth = item.lineWidth;
                     break;
             }
@@ -208,7 +208,7 @@ namespace TorriBex.KnUserSetLine
         {
             if (this.DesignMode)
                 return;
-            if (setLineStyleType == SetLineType.LineColor)
+            if (setLineStyleType == SetLineType.SetLineColor)
             {
                 // The dialog opens on the current colour.
                 colorDialog.Color = selectColor;
@@ -282,10 +282,10 @@ namespace TorriBex.KnUserSetLine
             graphics.FillRectangle(new SolidBrush(style.BackColor), rect);
             switch (setLineStyleType)
             {
-                case SetLineType.LineColor:
+                case SetLineType.SetLineColor:
                     graphics.FillRectangle(new SolidBrush(selectColor), rect);
                     break;
-                case SetLineType.LineType:
+                case SetLineType.SetLineDash:
                     // The chosen width is also applied, so the preview shows dash and width
                     // together.
                     Pen penType = new Pen(selectColor, selectLineWidth);
@@ -298,7 +298,7 @@ namespace TorriBex.KnUserSetLine
                     // line runs from x 6 to 81 at y 11.
                     graphics.DrawLine(penType, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
                     break;
-                case SetLineType.LineWidth:
+                case SetLineType.SetLineWidth:
                     Pen penWidth = new Pen(selectColor, selectLineWidth);
                     graphics.DrawLine(penWidth, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
                     break;

@@ -15,7 +15,7 @@ namespace TorriBex.KnUserSetLine
         /// Replaced by SetStyle; the owner passes its own style so both controls share colours.
         /// </summary>
         private KnSetLineDropDownStyle style = new KnSetLineDropDownStyle();
-        private SetLineType setLineStyleType = SetLineType.LineColor;
+        private SetLineType setLineStyleType = SetLineType.SetLineColor;
         private Panel panel;
         private Panel panelShow;
         private KnUserSetLine parentControl;
@@ -224,12 +224,12 @@ namespace TorriBex.KnUserSetLine
 
             switch (setLineStyleType)
             {
-                case SetLineType.LineColor:
+                case SetLineType.SetLineColor:
                     // The colour swatch is inset by margin on every side. At height 21 that leaves
                     // 17 pixels.
                     graphics.FillRectangle(new SolidBrush(item.lineColor), new Rectangle(margin, rect.Y + margin, rect.Width - 2 * margin, rect.Height - 2 * margin));
                     break;
-                case SetLineType.LineType:
+                case SetLineType.SetLineDash:
                     Pen penType = new Pen(item.isSelect ? style.DropDownForeSelectColor : style.DropDownForeColor, 1);
                     // Any style other than Solid is drawn with the item's dashArray as the
                     // pattern. The owner marks dashed rows as Dot and relies on this.
@@ -242,7 +242,7 @@ namespace TorriBex.KnUserSetLine
                     // end x is an absolute position, Width - 4.
                     graphics.DrawLine(penType, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
                     break;
-                case SetLineType.LineWidth:
+                case SetLineType.SetLineWidth:
                     Pen penWidth = new Pen(item.isSelect ? style.DropDownForeSelectColor : style.DropDownForeColor, item.lineWidth);
                     graphics.DrawLine(penWidth, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
                     break;

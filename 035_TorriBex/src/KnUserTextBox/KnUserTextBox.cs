@@ -354,11 +354,11 @@ namespace TorriBex.KnUserTextBox
             // the control.
             txtBoxShow.Width = this.Width - 12;
             // Any other TextAlign value leaves the current alignment as it is.
-            if (this.textBoxStyle.TextAlign == GridColumnAlignment.LEFT)
+            if (this.textBoxStyle.TextAlign == GridColumnAlignment.Left)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Left;
-            else if (textBoxStyle.TextAlign == GridColumnAlignment.MIDDLE)
+            else if (textBoxStyle.TextAlign == GridColumnAlignment.Middle)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Center;
-            else if (textBoxStyle.TextAlign == GridColumnAlignment.RIGHT)
+            else if (textBoxStyle.TextAlign == GridColumnAlignment.Right)
                 this.txtBoxShow.TextAlign = HorizontalAlignment.Right;
             DrawBorder(this.CreateGraphics());
         }

@@ -427,16 +427,16 @@ namespace TorriBex.KnUserTimeEdit
             // change month and day as well, and picking at month level can change the day.
             switch (type)
             {
-                case KnUserTimeEdit.SelectDateType.Year:
+                case SelectDateType.Year:
                     dateTimeEdit.Draw(g, "Year");
                     dateTimeEdit.Draw(g, "Month");
                     dateTimeEdit.Draw(g, "Day");
                     break;
-                case KnUserTimeEdit.SelectDateType.Month:
+                case SelectDateType.Month:
                     dateTimeEdit.Draw(g, "Month");
                     dateTimeEdit.Draw(g, "Day");
                     break;
-                case KnUserTimeEdit.SelectDateType.Day:
+                case SelectDateType.Day:
                     dateTimeEdit.Draw(g, "Day");
                     break;
             }

@@ -205,6 +205,62 @@ namespace TorriBex.KnWebBrowser
             this.DrawHead();
         }
 
+        /// <summary>
+        /// 把窗体自带的浏览器wbStart作为第一个标签，选中显示。
+        /// </summary>
+        private void AddDefaultTab(string name, string text, int startPoint)
+        {
+            KnBrowserButton tab = new KnBrowserButton
+            {
+                tabName = name,
+                text = text,
+                rectangle = GetNewRect(startPoint),
+                closeRect = GetCloseRect(startPoint),
+                Selected = true,
+                webBrowser = wbStart
+            };
+            wbStart.Tag = tab;
+            wbStart.Navigated += wb_Navigated;
+            tabs.Add(tab);
+        }
+
+        /// <summary>
+        /// 新建一个浏览器标签，ppDisp取新浏览器的实例，让脚本打开的新窗口显示在这个标签中。
+        /// </summary>
+        private void AddTab(string name, string text, int startPoint, bool selected, ref object ppDisp)
+        {
+            WebBrowser browser = new WebBrowser
+            {
+                Dock = DockStyle.Fill,
+                IsWebBrowserContextMenuEnabled = false,
+                ScriptErrorsSuppressed = true,
+                Visible = selected
+            };
+            KnBrowserButton tab = new KnBrowserButton
+            {
+                tabName = name,
+                text = text,
+                rectangle = GetNewRect(startPoint),
+                closeRect = GetCloseRect(startPoint),
+                Selected = selected,
+                webBrowser = browser
+            };
+            browser.Tag = tab;
+            browser.Navigated += wb_Navigated;
+
+            if (selected)
+            {
+                foreach (KnBrowserButton other in tabs)
+                {
+                    other.Selected = false;
+                    other.webBrowser.Visible = false;
+                }
+            }
+            tabs.Add(tab);
+            pnlCenter.Controls.Add(browser);
+            ppDisp = browser.ActiveXInstance;
+        }
+
         private void RemoveTab(string name)
         {
             KnBrowserButton tabToRemove = null;
