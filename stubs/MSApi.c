@@ -171,8 +171,9 @@ static int split(char *s, char **f, int max)
 
 static void copystr(char *dst, size_t size, const char *src)
 {
+    size_t n = src ? strnlen(src, size - 1) : 0;
     memset(dst, 0, size);
-    if (src) strncpy(dst, src, size - 1);
+    if (n) memcpy(dst, src, n);
 }
 
 static double round_tick(double v, double tick)

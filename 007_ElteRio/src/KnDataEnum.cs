@@ -87,6 +87,17 @@ namespace ElteRio
         /// </summary>
         KnEventBus,
         EventTickMark,
+        /// <summary>
+        /// Target of the tool bars' list-panel messages (KnTools, MultiViewTools); nothing
+        /// registers it yet, so messages to it are dropped.
+        /// </summary>
+        ADAPTERPOSICOM,
+        /// <summary>
+        /// History trades and orders of an instrument, asked for by the split windows
+        /// (KNMultiWindow) when a chart becomes active; nothing registers it yet, so the request is
+        /// dropped.
+        /// </summary>
+        ADAPTERHISTORYDEALCONSIGN,
     }
 
     public enum KnDataMessage : int

@@ -762,5 +762,32 @@ namespace ElteRio
         SetSelectInstrumentNum,
         UnmaskInvalidEvents,
         ReceiveMouseClick,
+        /// <summary>
+        /// Sent by the tool bars (KnTools, MultiViewTools) on every button click and on
+        /// switching between the lists and the charts; no adapter acts on these yet, so they
+        /// are dropped.
+        /// </summary>
+        REDRAWLINES,
+        CLEARCHARTDATA,
+        SETHANDLEBREAK,
+        HIDEOPTIONAL,
+        SELECTEDCOLUMNCHANGE,
+        SHOWPOSITIONPANEL,
+        TOOLBUTTONNOVISIBLE,
+        VISIBLEMARKETWINDOW,
+        /// <summary>
+        /// Sent by the split windows (KNMultiWindow): a chart that loses the active pane stops its
+        /// real-time timer; the history trades and orders of the active chart's instrument are
+        /// requested (instrumentId, bool x4, KNTOffset, KNTDirection, KNTHedgeFlag, int, source).
+        /// No adapter acts on these yet.
+        /// </summary>
+        REALTIMETIMERSTOP,
+        REQUESTHISTORYDEALCONSIGN,
+        /// <summary>
+        /// Sent by the quote board (KNMarketGrid): an exchange's data arrived, and the workspace
+        /// layout is reset before the intraday chart is shown. No adapter acts on these yet.
+        /// </summary>
+        SETEXCHANGERECEIVED,
+        RESETSPACECONFIGURATION,
     }
 }

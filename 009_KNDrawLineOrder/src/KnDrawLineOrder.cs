@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using TorriBex.KnFrameForm;
 using DorriVik.BravaTor;
+using BravaTor = DorriVik.BravaTor;
 using ElteRio;
 using ElteRio.UI;
 
@@ -51,29 +52,29 @@ namespace KNDrawLineOrder
             TorriBex.KnButton.KnButton btn = sender as TorriBex.KnButton.KnButton;
             // These defaults only take effect for a sender whose Name matches none of the four
             // branches; such a click is sent as buy-open.
-            BravaTor.KNTDirection direction = BravaTor.KNTDirection.KNT_DIRECTION_BUY;
-            BravaTor.KNTOffset offset = BravaTor.KNTOffset.KNT_OFFSET_OPEN;
+            BravaTor.KNTDirection direction = BravaTor.KNTDirection.Buy;
+            BravaTor.KNTOffset offset = BravaTor.KNTOffset.Open;
             // The match is on the control's Name string, so renaming a button in the designer
             // silently turns its click into the default buy-open.
             if (btn.Name == @"btnBuyOpen")
             {
-                direction = BravaTor.KNTDirection.KNT_DIRECTION_BUY;
-                offset = BravaTor.KNTOffset.KNT_OFFSET_OPEN;
+                direction = BravaTor.KNTDirection.Buy;
+                offset = BravaTor.KNTOffset.Open;
             }
             else if (btn.Name == @"btnSellOpen")
             {
-                direction = BravaTor.KNTDirection.KNT_DIRECTION_SELL;
-                offset = BravaTor.KNTOffset.KNT_OFFSET_OPEN;
+                direction = BravaTor.KNTDirection.Sell;
+                offset = BravaTor.KNTOffset.Open;
             }
             else if (btn.Name == @"btnSellflat")
             {
-                direction = BravaTor.KNTDirection.KNT_DIRECTION_SELL;
-                offset = BravaTor.KNTOffset.KNT_OFFSET_CLOSE;
+                direction = BravaTor.KNTDirection.Sell;
+                offset = BravaTor.KNTOffset.Close;
             }
             else if (btn.Name == @"btnBuyFlat")
             {
-                direction = BravaTor.KNTDirection.KNT_DIRECTION_BUY;
-                offset = BravaTor.KNTOffset.KNT_OFFSET_CLOSE;
+                direction = BravaTor.KNTDirection.Buy;
+                offset = BravaTor.KNTOffset.Close;
             }
 
             // If the owner chart handles its own input, the order goes to that window's active
@@ -88,23 +89,23 @@ namespace KNDrawLineOrder
                     argument[1] 买卖
                     argument[2] 开平
                     **/
-                    adapter.SendMessage(KnOperMessage.SET_PLUGIN_INFO, new object[] { Convert.ToInt32( upDownVolume.ValueText), direction, offset });
+                    adapter.SendMessage(KnOperMessage.DRAWLINE, new object[] { Convert.ToInt32( upDownVolume.ValueText), direction, offset });
                 }
             }
             else
             {
                 // Only the exact type strings Candlestick and Tick are routed; any other type
                 // drops the click without sending anything.
-                string instType = KnAdapters.GetAssignData(KnAdapter.INSTRUMENT_ADAPTER, KnOperMessage.GET_INSTRUMENT_DATATYPE, null).ToString();
+                string instType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null).ToString();
                 if (instType == @"Candlestick")
                 {
                     // The payload order is lot size, direction, offset, the same as in the
                     // owner-handled branch above.
-                    KnAdapters.SendMessage(KnAdapter.CANDLESTICK_ADAPTER, KnOperMessage.SET_PLUGIN_INFO, new object[] { Convert.ToInt32(upDownVolume.ValueText), direction, offset });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.DRAWLINE, new object[] { Convert.ToInt32(upDownVolume.ValueText), direction, offset });
                 }
                 else if (instType == @"Tick")
                 {
-                    KnAdapters.SendMessage(KnAdapter.TICK_ADAPTER, KnOperMessage.SET_PLUGIN_INFO, new object[] { Convert.ToInt32(upDownVolume.ValueText), direction, offset });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.DRAWLINE, new object[] { Convert.ToInt32(upDownVolume.ValueText), direction, offset });
                 }
             }
         }

@@ -149,9 +149,9 @@ namespace KNFundDetail
 
             int index = 0;
             // Buttons are laid out right to left on a 33 px pitch as 23x23 squares. At Width 993,
-            // TradeRate sits at X=960 and ServerFund at X=927. Without the VELDEDEX market type,
+            // TradeRate sits at X=960 and ServerFund at X=927. Outside the ForeignMarket type,
             // ServerFund takes X=960.
-            if (KnDataCenter.AppConfig.MarketType == KnMarketType.KN)
+            if (KnDataCenter.AppConfig.MarketType == KnMarketType.ForeignMarket)
             {
                 index += 33;
                 KnButton btnExchangeRate = new KnButton();
@@ -427,7 +427,7 @@ namespace KNFundDetail
             subAccount.FundTypeName = "账户：";
             int subAccountWidth = fundsStyle.FundsItemWidth;
             KNTTradeLoginField loginField = new KNTTradeLoginField();
-            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), out loginField))
+            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginField))
             {
                 Bitmap bit = new Bitmap(10,10);
                 Graphics graphic = Graphics.FromImage(bit);
@@ -557,7 +557,7 @@ namespace KNFundDetail
             if (fundName == "subAccountName")
             {
                 KNTTradeLoginField loginField = new KNTTradeLoginField();
-                if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), out loginField))
+                if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginField))
                 {
                     width = (int)KnFontHelper.CalculateTextSize(this.CreateGraphics(), loginField.subAccountName, fundsStyle.FundsDataFont).Width + 90;
                 }
@@ -811,7 +811,7 @@ namespace KNFundDetail
             if (isMouseDown)
             {
                 this.Cursor = Cursors.SizeNS;
-                KnAdapters.SendMessage(KnAdapter.KnTradeMain, KnOperMessage.ChangeHeight, new object[] { "KnFundDetail", e.Location.Y });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMAINFORM, KnOperMessage.CHANGECONTROLPROPRETY, new object[] { "KnFundDetail", e.Location.Y });
             }
             else if (e.Location.Y > 10)
             {
@@ -911,7 +911,7 @@ namespace KNFundDetail
                 this.Cursor = Cursors.SizeNS;
                 // During a drag, the mouse Y in this control is sent to the main trading window,
                 // which changes the panel height.
-                KnAdapters.SendMessage(KnAdapter.KnTradeMain, KnOperMessage.ChangeHeight, new object[] { "KnFundDetail", e.Location.Y });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMAINFORM, KnOperMessage.CHANGECONTROLPROPRETY, new object[] { "KnFundDetail", e.Location.Y });
             }
             else
             {

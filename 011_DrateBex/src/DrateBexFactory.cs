@@ -129,12 +129,12 @@ namespace DrateBex
 
             foreach (var item in layers)
             {
-                if (item.GetLayerType() == KnlayerType.Head)
+                if (item.GetLayerType() == KnlayerType.KnHead)
                 {
                     item.SetRectangle(new Rectangle(rectangle.X, rectangle.Y + height, rectangle.Width, style.headStyle.Height));
                     height = rectangle.Y + height + style.headStyle.Height;
                 }
-                else if (item.GetLayerType() == KnlayerType.Levels)
+                else if (item.GetLayerType() == KnlayerType.Knlevels)
                 {
                     int temHeight = 0;
                     if (leves == 1)
@@ -152,12 +152,12 @@ namespace DrateBex
                     item.SetRectangle(new Rectangle(rectangle.X, rectangle.Y + height, rectangle.Width, temHeight));
                     height = rectangle.Y + height + temHeight;
                 }
-                else if (item.GetLayerType() == KnlayerType.Handicap)
+                else if (item.GetLayerType() == KnlayerType.KnInfo)
                 {
                     item.SetRectangle(new Rectangle(rectangle.X, rectangle.Y + height, rectangle.Width, style.handicapStyle.Height));
                     height = rectangle.Y + height + style.handicapStyle.Height;
                 }
-                else if (item.GetLayerType() == KnlayerType.Detial)
+                else if (item.GetLayerType() == KnlayerType.KnDetail)
                 {
                     item.SetRectangle(new Rectangle(rectangle.X, rectangle.Y + height, rectangle.Width, rectangle.Height - height));
                     height = rectangle.Y + height + rectangle.Height - height;
@@ -266,7 +266,7 @@ namespace DrateBex
         {
             KnLayer layer = new KnHeadLayer();
             layer.SetRectangle(new Rectangle(0, 0, rectangle.Width, style.headStyle.Height));
-            layer.SetLayerType(KnlayerType.Head);
+            layer.SetLayerType(KnlayerType.KnHead);
             layers.Add(layer);
             layer.SetStyle( style);
 
@@ -298,7 +298,7 @@ namespace DrateBex
                 temHeight = style.levesStyle.TenLevesHeight;
             }
             layer.SetRectangle(new Rectangle(0, rect.Y + rect.Height, rectangle.Width, temHeight));
-            layer.SetLayerType(KnlayerType.Levels);
+            layer.SetLayerType(KnlayerType.Knlevels);
             layer.SetStyle( style);
             layers.Add(layer);
         }
@@ -309,7 +309,7 @@ namespace DrateBex
             Rectangle rect = layers.Last().GetRectangle();
 
             layer.SetRectangle(new Rectangle(0, rect.Y + rect.Height, rectangle.Width, style.handicapStyle.Height));
-            layer.SetLayerType(KnlayerType.Handicap);
+            layer.SetLayerType(KnlayerType.KnInfo);
             layer.SetStyle( style);
             layers.Add(layer);
         }
@@ -320,7 +320,7 @@ namespace DrateBex
             Rectangle rect = layers.Last().GetRectangle();
             // The detail layer fills from the bottom of the info layer to the bottom of the panel.
             layer.SetRectangle(new Rectangle(0, rect.Y + rect.Height, rectangle.Width, rectangle.Height - (rect.Y + rect.Height)));
-            layer.SetLayerType(KnlayerType.Detial);
+            layer.SetLayerType(KnlayerType.KnDetail);
             layer.SetStyle( style);
             layers.Add(layer);
         }
@@ -393,7 +393,7 @@ namespace DrateBex
             foreach (var item in layers)
             {
                 item.SetWidth(rectangle.Width);
-                if (item.GetLayerType() == KnlayerType.Detial)
+                if (item.GetLayerType() == KnlayerType.KnDetail)
                 {
                     // The detail layer takes its top from the layer before it in the list, so it
                     // must never be first.

@@ -8,7 +8,6 @@ using ElteRio;
 using ElteRio.Entity;
 using ElteRio.MarketAdapter;
 using ElteRio.UI;
-using ElteRio.Utility;
 using KNPlugin;
 using TorriBex.KnInstrumentsSelector;
 using KNMultiWindow;
@@ -17,12 +16,12 @@ using DorriVik.BravaTor;
 namespace DrateBex
 {
     /// <summary>
-    /// Registers the panel with the window host under the title "盘口"; NonenableSaveWork marks this
-    /// window type in the host.
+    /// Registers the panel with the window host under the title "盘口" as a Handicap window (a chart-like pane
+    /// that links to the chart instrument).
     /// </summary>
     [KNWindowDescription("盘口"
-        , AdapterType = KnAdapter.TypeMarketGrid
-        , WindowType = KNWindowType.NonenableSaveWork
+        , AdapterType = KnAdapter.ADAPTERHANDICAP
+        , WindowType = KNWindowType.Handicap
         , Icon = "addhandicap"
         , IconHover = "addhandicap_m")]
     public class DrateBexMap : UserControl, KNMultiWindow.IKNWindow, KnIPlugin
@@ -138,11 +137,11 @@ namespace DrateBex
             adapter.OnReceiveStartLevels += new DrateBexAdapter.ReceiveStartLevels(adapter_OnReceiveStartLevels);
             adapter.OnSetStyle += new DrateBexAdapter.SetStyle(adapter_OnSetStyle);
             adapter.OnReciveConnected +=new DrateBexAdapter.ReciveDisconnected(adapter_OnReciveConnected);
-            // The INIT item is queued last, but the loop works through items in order, so the
+            // The Initialize item is queued last, but the loop works through items in order, so the
             // factory is built before any data item that lands after it.
             lock (buffer)
             {
-                buffer.Add(new DrateBexBuffer<bool>() { type = DrateBexBufferEnum.INIT,data1 = true});
+                buffer.Add(new DrateBexBuffer<bool>() { type = DrateBexBufferEnum.Initialize,data1 = true});
             }
         }
 
@@ -162,9 +161,9 @@ namespace DrateBex
         {
             lock (buffer)
             {
-                buffer.Add(new DrateBexBuffer<DrateBexfactorStyle>() { type = DrateBexBufferEnum.STYLE, data1 = style });
+                buffer.Add(new DrateBexBuffer<DrateBexfactorStyle>() { type = DrateBexBufferEnum.SetStyle, data1 = style });
             }
-            // The style is also kept here for the INIT step, which applies this.style when it runs
+            // The style is also kept here for the Initialize step, which applies this.style when it runs
             // later on the render thread.
             this.style = style;
 
@@ -179,7 +178,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<bool>()
                 {
-                    type = DrateBexBufferEnum.STARTLEVELS,
+                    type = DrateBexBufferEnum.LevelsChange,
                     data1 = useLevels
                 });
             }
@@ -257,7 +256,7 @@ namespace DrateBex
         {
             lock (buffer)
             {
-                buffer.Add(new DrateBexBuffer<KNMarketDepthField>() { type = DrateBexBufferEnum.DEPTHMARKET, data1 = data});
+                buffer.Add(new DrateBexBuffer<KNMarketDepthField>() { type = DrateBexBufferEnum.Levels, data1 = data});
             }
         }
 
@@ -268,7 +267,7 @@ namespace DrateBex
             lock (buffer)
             {
                 buffer.Add(new DrateBexBuffer<KNInstrumentField, KNDtSrvMarketDataField, KNMarketDepthField>()
-                { type = DrateBexBufferEnum.INSTRUMENTINFO, data1 = instrument, data2 = market, data3 = depthMarket});
+                { type = DrateBexBufferEnum.InstrumentChange, data1 = instrument, data2 = market, data3 = depthMarket});
             }
         }
 
@@ -278,7 +277,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<KNDtSrvMarketDataField, int>()
                 {
-                    type = DrateBexBufferEnum.TICKMARKET,
+                    type = DrateBexBufferEnum.TickMarket,
                     data1 = data,
                     data2 = volume
                 });
@@ -291,7 +290,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<KNDtSrvRtnTradeDetailField>()
                 {
-                    type = DrateBexBufferEnum.TRADEDETAIL,
+                    type = DrateBexBufferEnum.TreadDetail,
                     data1 = data
                 });
             }
@@ -307,7 +306,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<Rectangle>()
                 {
-                    type = DrateBexBufferEnum.SIZECHANGE,
+                    type = DrateBexBufferEnum.SizeChanged,
                     data1 = ClientRectangle
                 });
             }
@@ -319,7 +318,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<Point, int, int>()
                 {
-                     type = DrateBexBufferEnum.MOUSEDOWN,
+                     type = DrateBexBufferEnum.MouseDown,
                      data1 = e.Location,
                      data2 = e.Clicks,
                      data3 = e.Button == MouseButtons.Left ? 0 : 1
@@ -338,7 +337,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<Point>()
                 {
-                    type = DrateBexBufferEnum.MOUSEMOVE,
+                    type = DrateBexBufferEnum.MouseMove,
                     data1 = e.Location
                 });
             }
@@ -375,7 +374,7 @@ namespace DrateBex
                 Boolean draw = false;
                 foreach (DrateBexBufferParent item in bufferArray)
                 {
-                    if (item.type == DrateBexBufferEnum.INIT)
+                    if (item.type == DrateBexBufferEnum.Initialize)
                     {
                         // The factory is built here and not in the constructor, so building and
                         // later drawing happen on the same thread.
@@ -394,7 +393,7 @@ namespace DrateBex
 
                         handicapFactory.SetLevelsText("买", "卖");
                     }
-                    else if (item.type == DrateBexBufferEnum.INSTRUMENTINFO)
+                    else if (item.type == DrateBexBufferEnum.InstrumentChange)
                     {
                         // The last market comes before the instrument and depth, since the factory
                         // may use it when the instrument is set.
@@ -404,32 +403,32 @@ namespace DrateBex
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.TICKMARKET)
+                    else if (item.type == DrateBexBufferEnum.TickMarket)
                     {
                         handicapFactory.UpdateMarket(item.GetData1<KNDtSrvMarketDataField>()
                             , item.GetData2<int>());
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.TRADEDETAIL)
+                    else if (item.type == DrateBexBufferEnum.TreadDetail)
                     {
                         handicapFactory.AddTradeDetail(item.GetData1<KNDtSrvRtnTradeDetailField>());
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.SIZECHANGE)
+                    else if (item.type == DrateBexBufferEnum.SizeChanged)
                     {
                         handicapFactory.SizeChange(item.GetData1<Rectangle>());
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.MOUSEDOWN)
+                    else if (item.type == DrateBexBufferEnum.MouseDown)
                     {
                         handicapFactory.MouseDown(item.GetData1<Point>());
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.MOUSEMOVE)
+                    else if (item.type == DrateBexBufferEnum.MouseMove)
                     {
                         // Cursor is set from the render thread, not through Invoke like the
                         // drawing.
@@ -437,24 +436,24 @@ namespace DrateBex
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.DEPTHMARKET)
+                    else if (item.type == DrateBexBufferEnum.Levels)
                     {
                         handicapFactory.DepthMarket(item.GetData1<KNMarketDepthField>());
 
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.DRAW)
+                    else if (item.type == DrateBexBufferEnum.Paint)
                     {
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.STARTLEVELS)
+                    else if (item.type == DrateBexBufferEnum.LevelsChange)
                     {
                         handicapFactory.SetLevels(item.GetData1<bool>());
                         draw = true;
                     }
-                    else if (item.type == DrateBexBufferEnum.STYLE)
+                    else if (item.type == DrateBexBufferEnum.SetStyle)
                     {
-                        // A new style resets all label texts too, the same set INIT uses.
+                        // A new style resets all label texts too, the same set Initialize uses.
                         handicapFactory.SetStyle(item.GetData1<DrateBexfactorStyle>());
                         handicapFactory.SetButtonText("一档行情",
                            "五档行情",
@@ -475,7 +474,7 @@ namespace DrateBex
                     }
                 }
 
-                // Only INIT and an empty pass give no draw; every other item asks for one.
+                // Only Initialize and an empty pass give no draw; every other item asks for one.
                 if (!draw) continue;
 
                 // The whole panel goes into one bitmap, then is copied to the screen in one call
@@ -495,7 +494,7 @@ namespace DrateBex
         }
 
         /// <summary>
-        /// A repaint from Windows only queues a DRAW item; the screen updates on the next render
+        /// A repaint from Windows only queues a Paint item; the screen updates on the next render
         /// pass.
         /// </summary>
         private void DrateBexMap_Paint(object sender, PaintEventArgs e)
@@ -504,7 +503,7 @@ namespace DrateBex
             {
                 buffer.Add(new DrateBexBuffer<bool>()
                 {
-                    type = DrateBexBufferEnum.DRAW,
+                    type = DrateBexBufferEnum.Paint,
                     data1 = true
                 });
             }
@@ -538,7 +537,7 @@ namespace DrateBex
 
             if (!string.IsNullOrEmpty(instrument))
             {
-                adapter.SendMessage(KnOperMessage.InstrumentChange, instrument);
+                adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, instrument);
                 this.Parameters["InstrumentId"] = instrument;
                 NeedSaveCount++;
             }
@@ -563,7 +562,7 @@ namespace DrateBex
                 {
                     if (sendMessage)
                     {
-                        adapter.SendMessage(KnOperMessage.InstrumentChange, instrument);
+                        adapter.SendMessage(KnOperMessage.CUTINSTRUMENT, instrument);
                     }
                     Parameters["InstrumentId"] = instrument;
                     NeedSaveCount++;
@@ -623,7 +622,7 @@ namespace DrateBex
                     KnIAdapter tmpAdapter = InputManager.GetActiveMarketGridAdapter(form);
                     if (tmpAdapter != null)
                     {
-                        tradeDetail.instrument = tmpAdapter.GetAssignData(KnOperMessage.InstrumentActive) as String;
+                        tradeDetail.instrument = tmpAdapter.GetAssignData(KnOperMessage.GETSELECTEDROW) as String;
                     }
                 }
                 else

@@ -1,6 +1,5 @@
 using ElteRio;
 using System.Drawing;
-using ElteRio.Utility;
 
 namespace DrateBex
 {
@@ -12,9 +11,9 @@ namespace DrateBex
         #region 公共方法
         public override void UpdateInstrument(KNInstrumentField instrument, KNDtSrvMarketDataField market)
         {
-            // A Switch instrument gets "主" after the product name, e.g. product "X", id "X01"
+            // A Dominant (main continuous) instrument gets "主" after the product name, e.g. product "X", id "X01"
             // gives "X主(X01)".
-            if (instrument.fieldType == KNInstrumentFieldType.Switch)
+            if (instrument.fieldType == KNInstrumentFieldType.Dominant)
             {
                 textValue = string.Format("{0}({1})", instrument.szProductName + "主", instrument.szInstrumentID);
             }

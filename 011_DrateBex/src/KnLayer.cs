@@ -2,7 +2,6 @@ using ElteRio;
 using System.Drawing;
 using DorriVik;
 using DorriVik.BravaTor;
-using ElteRio.Utility;
 
 namespace DrateBex
 {

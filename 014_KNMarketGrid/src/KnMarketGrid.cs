@@ -25,7 +25,7 @@ namespace KNMarketGrid
     /// <summary>
     /// 行情区域
     /// </summary>
-    [KNWindowDescription("自选", WindowType = KNWindowType.RunningWindow, AdapterType = KnAdapter.OptionalAdapter, HasInstanceLimit = true, Icon = "addoptional", IconHover = "addoptional_m")]
+    [KNWindowDescription("自选", WindowType = KNWindowType.MarketGrid, AdapterType = KnAdapter.ADAPTEROPTIONAL, HasInstanceLimit = true, Icon = "addoptional", IconHover = "addoptional_m")]
     public partial class KnMarketGrid : UserControl, IKNWindow, KnIPlugin
     {
         /// <summary>
@@ -185,7 +185,7 @@ namespace KNMarketGrid
         /// </summary>
         public void Initialize()
         {
-            if (adapter.GetAdapterType() == KnAdapter.Null)
+            if (adapter.GetAdapterType() == KnAdapter.UNKNOWNADAPTER)
             {
                 throw new InvalidOperationException("在调用Initialize前，适配器类型必须设置");
             }
@@ -222,7 +222,7 @@ namespace KNMarketGrid
             adapter.SetOptionalInstruments(OptionalInstruments);
 
             //设置表格样式文件路径
-            if (adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
             {
                 this.gridStyleFilePath = Resources.optionalGridStyleFilePath;
                 this.gridColumnsFilePath = Resources.optionalGridColumnsFilePath;
@@ -481,7 +481,7 @@ namespace KNMarketGrid
         /// </summary>
         private bool CheckInstrumentPermit(string instrumentID)
         {
-            if (adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
             {
                 //自选表格，则是判断当前合约是否在自选表格中
                 return OptionalInstruments.Contains(instrumentID);
@@ -509,7 +509,7 @@ namespace KNMarketGrid
         /// <param name="data"></param>
         private void adapter_OnReceiveExhcangeData(KNDtSrvExchangeField data)
         {
-            adapter.SendMessage(KnOperMessage.SetExchangeReceived, new object[] { data.szExchangeID });
+            adapter.SendMessage(KnOperMessage.SETEXCHANGERECEIVED, new object[] { data.szExchangeID });
         }
 
         /// <summary>
@@ -538,7 +538,7 @@ namespace KNMarketGrid
                 }
                 else if (columnName == "preClosePrice" || columnName == "settlementPrice")
                 {
-                    p.Value.Compare = CompareResult.Result2;
+                    p.Value.Compare = CompareResult.EQUALITY;
                     continue;
                 }
                 else if (
@@ -744,7 +744,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_1 = DealUserGridColumn("instrumentName", "合约名称", 0, X, width, _columnFont2);
             // The name column is fixed on the left, so it stays visible when the grid scrolls
             // sideways.
-            columnField_1.fixType = GridColumnFixed.Left;
+            columnField_1.fixType = GridColumnFixed.FixedLeft;
             columnField_1.columnAlignment = GridColumnAlignment.Left;
             columnField_1.headerAlignment = GridColumnAlignment.Left;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_1);
@@ -753,7 +753,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_2 = DealUserGridColumn("lastPrice", "最新价", 1, X, width, _columnFont);
             columnField_2.columnAlignment = GridColumnAlignment.Left;
             columnField_2.headerAlignment = GridColumnAlignment.Left;
-            columnField_2.dataType = GridColumnDataType.Double;
+            columnField_2.dataType = GridColumnDataType.Number;
             // isCheckChange opts the column into the short highlight that DealCheckChangeData and
             // the checker thread manage. Only last, bid and ask set it.
             columnField_2.isCheckChange = true;
@@ -765,7 +765,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_3 = DealUserGridColumn("bidPrice", "买一价", 2, X, width, _columnFont);
             columnField_3.columnAlignment = GridColumnAlignment.Left;
             columnField_3.headerAlignment = GridColumnAlignment.Left;
-            columnField_3.dataType = GridColumnDataType.Double;
+            columnField_3.dataType = GridColumnDataType.Number;
             columnField_3.isCheckChange = true;
             columnField_3.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_3);
@@ -774,14 +774,14 @@ namespace KNMarketGrid
             KnGridColumnField columnField_4 = DealUserGridColumn("bidVolume", "买一量", 3, X, width, _columnFont);
             columnField_4.columnAlignment = GridColumnAlignment.Left;
             columnField_4.headerAlignment = GridColumnAlignment.Left;
-            columnField_4.dataType = GridColumnDataType.Double;
+            columnField_4.dataType = GridColumnDataType.Number;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_4);
 
             X += width; width = 80;
             KnGridColumnField columnField_5 = DealUserGridColumn("askPrice", "卖一价", 4, X, width, _columnFont);
             columnField_5.columnAlignment = GridColumnAlignment.Left;
             columnField_5.headerAlignment = GridColumnAlignment.Left;
-            columnField_5.dataType = GridColumnDataType.Double;
+            columnField_5.dataType = GridColumnDataType.Number;
             columnField_5.isCheckChange = true;
             columnField_5.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_5);
@@ -790,7 +790,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_6 = DealUserGridColumn("askVolume", "卖一量", 5, X, width, _columnFont);
             columnField_6.columnAlignment = GridColumnAlignment.Left;
             columnField_6.headerAlignment = GridColumnAlignment.Left;
-            columnField_6.dataType = GridColumnDataType.Double;
+            columnField_6.dataType = GridColumnDataType.Number;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_6);
 
 
@@ -798,7 +798,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_7 = DealUserGridColumn("ulValue", "涨跌", 6, X, width, _columnFont);
             columnField_7.columnAlignment = GridColumnAlignment.Left;
             columnField_7.headerAlignment = GridColumnAlignment.Left;
-            columnField_7.dataType = GridColumnDataType.Double;
+            columnField_7.dataType = GridColumnDataType.Number;
             columnField_7.isCheckRiseFall = true;
             columnField_7.isAllowColumnSort = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_7);
@@ -807,7 +807,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_8 = DealUserGridColumn("ulRange", "幅度%", 7, X, width, _columnFont);
             columnField_8.columnAlignment = GridColumnAlignment.Left;
             columnField_8.headerAlignment = GridColumnAlignment.Left;
-            columnField_8.dataType = GridColumnDataType.Double;
+            columnField_8.dataType = GridColumnDataType.Number;
             columnField_8.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_8);
 
@@ -815,7 +815,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_9 = DealUserGridColumn("preSettlementPrice", "昨结", 8, X, width, _columnFont);
             columnField_9.columnAlignment = GridColumnAlignment.Left;
             columnField_9.headerAlignment = GridColumnAlignment.Left;
-            columnField_9.dataType = GridColumnDataType.Double;
+            columnField_9.dataType = GridColumnDataType.Number;
             columnField_9.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_9);
 
@@ -823,21 +823,21 @@ namespace KNMarketGrid
             KnGridColumnField columnField_10 = DealUserGridColumn("tradeVolume", "成交量", 9, X, width, _columnFont);
             columnField_10.columnAlignment = GridColumnAlignment.Left;
             columnField_10.headerAlignment = GridColumnAlignment.Left;
-            columnField_10.dataType = GridColumnDataType.Double;
+            columnField_10.dataType = GridColumnDataType.Number;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_10);
 
             X += width; width = 80;
             KnGridColumnField columnField_11 = DealUserGridColumn("openInterest", "持仓量", 10, X, width, _columnFont);
             columnField_11.columnAlignment = GridColumnAlignment.Left;
             columnField_11.headerAlignment = GridColumnAlignment.Left;
-            columnField_11.dataType = GridColumnDataType.Double;
+            columnField_11.dataType = GridColumnDataType.Number;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_11);
 
             X += width; width = 80;
             KnGridColumnField columnField_12 = DealUserGridColumn("upperLimitPrice", "涨停", 11, X, width, _columnFont);
             columnField_12.columnAlignment = GridColumnAlignment.Left;
             columnField_12.headerAlignment = GridColumnAlignment.Left;
-            columnField_12.dataType = GridColumnDataType.Double;
+            columnField_12.dataType = GridColumnDataType.Number;
             columnField_12.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_12);
 
@@ -845,7 +845,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_13 = DealUserGridColumn("lowerLimitPrice", "跌停", 12, X, width, _columnFont);
             columnField_13.columnAlignment = GridColumnAlignment.Left;
             columnField_13.headerAlignment = GridColumnAlignment.Left;
-            columnField_13.dataType = GridColumnDataType.Double;
+            columnField_13.dataType = GridColumnDataType.Number;
             columnField_13.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_13);
 
@@ -853,7 +853,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_14 = DealUserGridColumn("openPrice", "今开", 13, X, width, _columnFont);
             columnField_14.columnAlignment = GridColumnAlignment.Left;
             columnField_14.headerAlignment = GridColumnAlignment.Left;
-            columnField_14.dataType = GridColumnDataType.Double;
+            columnField_14.dataType = GridColumnDataType.Number;
             columnField_14.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_14);
 
@@ -861,7 +861,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_15 = DealUserGridColumn("highestPrice", "最高", 14, X, width, _columnFont);
             columnField_15.columnAlignment = GridColumnAlignment.Left;
             columnField_15.headerAlignment = GridColumnAlignment.Left;
-            columnField_15.dataType = GridColumnDataType.Double;
+            columnField_15.dataType = GridColumnDataType.Number;
             columnField_15.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_15);
 
@@ -869,7 +869,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_16 = DealUserGridColumn("lowestPrice", "最低", 15, X, width, _columnFont);
             columnField_16.columnAlignment = GridColumnAlignment.Left;
             columnField_16.headerAlignment = GridColumnAlignment.Left;
-            columnField_16.dataType = GridColumnDataType.Double;
+            columnField_16.dataType = GridColumnDataType.Number;
             columnField_16.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_16);
 
@@ -877,7 +877,7 @@ namespace KNMarketGrid
             KnGridColumnField columnField_17 = DealUserGridColumn("preClosePrice", "昨收", 16, X, width, _columnFont);
             columnField_17.columnAlignment = GridColumnAlignment.Left;
             columnField_17.headerAlignment = GridColumnAlignment.Left;
-            columnField_17.dataType = GridColumnDataType.Double;
+            columnField_17.dataType = GridColumnDataType.Number;
             columnField_17.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_17);
 
@@ -885,14 +885,14 @@ namespace KNMarketGrid
             KnGridColumnField columnField_18 = DealUserGridColumn("preOpenInterest", "昨持仓量", 17, X, width, _columnFont);
             columnField_18.columnAlignment = GridColumnAlignment.Left;
             columnField_18.headerAlignment = GridColumnAlignment.Left;
-            columnField_18.dataType = GridColumnDataType.Double;
+            columnField_18.dataType = GridColumnDataType.Number;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_18);
 
             X += width; width = 80;
             KnGridColumnField columnField_19 = DealUserGridColumn("settlementPrice", "结算价", 18, X, width, _columnFont);
             columnField_19.columnAlignment = GridColumnAlignment.Left;
             columnField_19.headerAlignment = GridColumnAlignment.Left;
-            columnField_19.dataType = GridColumnDataType.Double;
+            columnField_19.dataType = GridColumnDataType.Number;
             columnField_19.isCheckRiseFall = true;
             AddDefaultColumn(new TorriBex.KNGrid.KnUserGridColumn(), new KnGridColumnStyle(), columnField_19);
 
@@ -927,7 +927,7 @@ namespace KNMarketGrid
             return new KnGridColumnField()
             {
                 dataType = GridColumnDataType.String,
-                fixType = GridColumnFixed.None,
+                fixType = GridColumnFixed.NoFixed,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -950,7 +950,7 @@ namespace KNMarketGrid
                 minColumnWidth = 40,
                 columnIndex = columnIndex,
                 dropList = new List<string>(),
-                footerType = FooterType.FRedrawValue,
+                footerType = FooterType.Number,
                 columnAlignment = GridColumnAlignment.Left,
                 headerAlignment = GridColumnAlignment.Left,
             };
@@ -1020,11 +1020,11 @@ namespace KNMarketGrid
                     rowColumn.DisplayText = DealDataValidity(rowColumn.Value, rowColumn.StringFormat, instrumentField);
                     // The upper limit always takes Result0's colour and the lower limit Result1's,
                     // not a computed comparison.
-                    rowColumn.TextColor = gridStyle.GetULColor(CompareResult.Result0);
+                    rowColumn.TextColor = gridStyle.GetULColor(CompareResult.GT);
                     break;
                 case "lowerLimitPrice":
                     rowColumn.DisplayText = DealDataValidity(rowColumn.Value, rowColumn.StringFormat, instrumentField);
-                    rowColumn.TextColor = gridStyle.GetULColor(CompareResult.Result1);
+                    rowColumn.TextColor = gridStyle.GetULColor(CompareResult.LT);
                     break;
                 case "openPrice":
                     rowColumn.DisplayText = DealDataValidity(rowColumn.Value, rowColumn.StringFormat, instrumentField);
@@ -1109,13 +1109,13 @@ namespace KNMarketGrid
                 return;
             }
 
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractTableInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractBottomInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.TabAdapter, KnOperMessage.SetVisible, new object[] { "Tick", true });
-            KnAdapters.SendMessage(KnAdapter.PackageAdapter, KnOperMessage.SetInfoOptionalIndex, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSCROLLBARVISIBLE, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Tick", true });
 
-            KnAdapters.SendMessage(KnAdapter.MarketInfoAdapter, KnOperMessage.SetInstrument, instrumentId);
-            KnAdapters.SendMessage(KnAdapter.LoadFile, KnOperMessage.SetInstrument, instrumentId);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrumentId);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instrumentId);
         }
 
         /// <summary>
@@ -1124,16 +1124,16 @@ namespace KNMarketGrid
         /// </summary>
         private void grid_SetWidthValidEvent(object sender, int valid, int width)
         {
-            object selectedTable = KnAdapters.GetAssignData(KnAdapter.TabAdapter, KnOperMessage.ActiveTable);
+            object selectedTable = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB);
             if (selectedTable != null &&
                 selectedTable.ToString() != "Market" &&
                 selectedTable.ToString() != "Optional")
             {
-                KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractBottomInfo, new object[] { false });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSCROLLBARVISIBLE, new object[] { false });
                 return;
             }
 
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.ShowTableInfo, new object[] { width, valid });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSCROLLWIDTHVALID, new object[] { width, valid });
         }
 
         private void grid_ColumnMovedEvent(object sender, string columnName, int nowColumnIndex)
@@ -1154,7 +1154,7 @@ namespace KNMarketGrid
             else
             {
                 SelectRowKey = selectRowKey;
-                if (adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+                if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
                 {
                     this.btnRemoveOptional.Visible = selectRowKey == "" ? false : true;
                     this.btnIntoOptional.Visible = false;
@@ -1217,7 +1217,7 @@ namespace KNMarketGrid
                 {
                     foreach (var item in adapters)
                     {
-                        item.SendMessage(KnOperMessage.SetInstrument, new object[] { rowKey });
+                        item.SendMessage(KnOperMessage.CUTINSTRUMENT, new object[] { rowKey });
                     }
                 }
             }
@@ -1233,7 +1233,7 @@ namespace KNMarketGrid
         /// </summary>
         private string DealDataValidity(double data, string stringFormat, KNInstrumentField instrumentField, bool isPrice = true)
         {
-            if (instrumentField.fieldType == KNInstrumentFieldType.Leg && isPrice) //组合合约中的单腿合约
+            if (instrumentField.fieldType == KNInstrumentFieldType.Combination && isPrice) //组合合约中的单腿合约
             {
                 if (KnFuncHelp.CheckDataValidity2(data))
                 {
@@ -1317,8 +1317,8 @@ namespace KNMarketGrid
                 isPriceChange = false;
             }
 
-            KnAdapters.SendMessage(KnAdapter.OrderInsertAdapter,
-                KnOperMessage.SetOrderInsertInstrument,
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT,
+                KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT,
                 new object[] { instrumentId.ToString(), false, isClick, false, isPriceChange, KNTOffset.Open, GetOrderDiretion(direction), KNTHedgeFlag.Speculation, price, "Market" });
         }
 
@@ -1412,7 +1412,7 @@ namespace KNMarketGrid
                 // No duplicate check here. A second add of the same ID gives a second entry and a
                 // second file line.
                 OptionalInstruments.Add(instrumentId);
-                if (adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+                if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
                 {
                     WriteIntoTxt(instrumentId);
                 }
@@ -1420,7 +1420,7 @@ namespace KNMarketGrid
             else
             {
                 OptionalInstruments.Remove(instrumentId);
-                if (adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+                if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
                 {
                     WriteAllIntoTxt(OptionalInstruments);
 
@@ -1594,7 +1594,7 @@ namespace KNMarketGrid
             lock (PermitInstrumentList)
             {
                 this.PermitInstrumentList.Clear();
-                if (sizerType == ExchangeSizerType.ExchageNormal)
+                if (sizerType == ExchangeSizerType.Exchange)
                 {
                     var instruments = KnDataCenter.GetInstrumentInfoByExchange(exchangeID);
                     foreach (var p in instruments)
@@ -1664,7 +1664,7 @@ namespace KNMarketGrid
         /// </summary>
         private void adapter_OnSetNeedRefresh(string tabName)
         {
-            if (this.adapter.GetAdapterType() == KnAdapter.OptionalAdapter)
+            if (this.adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
             {
                 if (tabName == "Optional")
                 {
@@ -1672,7 +1672,7 @@ namespace KNMarketGrid
                     return;
                 }
             }
-            else if (this.adapter.GetAdapterType() == KnAdapter.MarketAdapter)
+            else if (this.adapter.GetAdapterType() == KnAdapter.ADAPTERMARKETGRID)
             {
                 if (tabName == "Market")
                 {
@@ -1724,7 +1724,7 @@ namespace KNMarketGrid
         {
             get
             {
-                if (this.adapter.GetAdapterType() != KnAdapter.OptionalAdapter)
+                if (this.adapter.GetAdapterType() != KnAdapter.ADAPTEROPTIONAL)
                 {
                     return "行情列表";
                 }
@@ -1775,15 +1775,15 @@ namespace KNMarketGrid
             gridColumnStyles.Clear();
             gridColumnStyles = grid.GetGridColumnsStyle();
 
-            KnAdapters.SendMessage(KnAdapter.StyleAdapter, KnOperMessage.OpenSetColumnStyle,
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM,
                 new object[] { gridColumnStyles.ToArray().ToDictionary(p => p.Key, p => p.Value.Copy()), "行情数据" });
 
             // The StyleAdapter reports the dialog result as a boxed bool. Anything else makes this
             // cast throw.
-            if (!(bool)KnAdapters.GetAssignData(KnAdapter.StyleAdapter, KnOperMessage.IsSetColumnStyleOk))
+            if (!(bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID))
                 return;
 
-            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.StyleAdapter, KnOperMessage.ColumnStyle);
+            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
             grid.ResetColumns(gridColumnStyles);
 
             grid.SetColumnWidth();
@@ -1887,7 +1887,7 @@ namespace KNMarketGrid
             adapter.SetOptionalInstruments(OptionalInstruments);
             this.Parameters["Instruments"] = this.OptionalInstruments;
             this.NeedSaveCount++;
-            KnAdapters.SendMessage(KnAdapter.OptionalAdapter, KnOperMessage.DoOptional, new object[] { SelectRowKey });
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ADDMARKETOPTIONAL, new object[] { SelectRowKey });
         }
 
         /// <summary>
@@ -1898,14 +1898,14 @@ namespace KNMarketGrid
         {
             string instrumentID = SelectRowKey;
             KnAdapter adapterType = this.adapter.GetAdapterType();
-            if (adapterType == KnAdapter.OptionalAdapter)
+            if (adapterType == KnAdapter.ADAPTEROPTIONAL)
             {
-                KnDataCenter.RemoveOptionalInstrument((Guid)this.adapter.GetAssignData(KnOperMessage.GetTabGUID),
+                KnDataCenter.RemoveOptionalInstrument((Guid)this.adapter.GetAssignData(KnOperMessage.GETGUID),
                     instrumentID);
             }
-            else if (adapterType == KnAdapter.MarketAdapter)
+            else if (adapterType == KnAdapter.ADAPTERMARKETGRID)
             {
-                KnDataCenter.RemoveOptionalInstrument((Guid)KnAdapters.GetDefaultAdapter(KnAdapter.OptionalAdapter).GetAssignData(KnOperMessage.GetTabGUID),
+                KnDataCenter.RemoveOptionalInstrument((Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL).GetAssignData(KnOperMessage.GETGUID),
                     instrumentID);
             }
             if (!OptionalInstruments.Contains(SelectRowKey))
@@ -1917,15 +1917,15 @@ namespace KNMarketGrid
 
             // A market panel asks the optional panel to drop the row. The optional panel rewrites
             // its file, tells the market panel (except in window mode), and removes its own row.
-            if (adapter.GetAdapterType() == KnAdapter.MarketAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTERMARKETGRID)
             {
-                KnAdapters.SendMessage(KnAdapter.OptionalAdapter, KnOperMessage.DoRemoveOptional, new object[] { SelectRowKey });
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.REMOVEMARKETOPTIONAL, new object[] { SelectRowKey });
             }
             else
             {
                 WriteAllIntoTxt(OptionalInstruments);
                 if (!this.isWindowModeInitialized)
-                    KnAdapters.SendMessage(KnAdapter.MarketAdapter, KnOperMessage.DoRemoveOptional, new object[] { SelectRowKey });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.REMOVEMARKETOPTIONAL, new object[] { SelectRowKey });
                 grid.RemoveRow(SelectRowKey);
             }
         }
@@ -1988,21 +1988,21 @@ namespace KNMarketGrid
         /// </summary>
         private void btnTickMap_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceConfigAdapter, KnOperMessage.ResetSpaceConfiguration, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceConfigAdapter, KnOperMessage.SetClickedView, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceAdapter, KnOperMessage.InitClickedView, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceConfigAdapter, KnOperMessage.ResetInstrument, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.LoadFile, KnOperMessage.ResetInstrument, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractTableInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractBottomInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.TabAdapter, KnOperMessage.SetVisible, new object[] { "Tick", true });
-            KnAdapters.SendMessage(KnAdapter.PackageAdapter, KnOperMessage.SetInfoOptionalIndex, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RESETSPACECONFIGURATION, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETFOCUSPNL, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SHOWCHARTWINDOW, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARINSTRUMENT, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSCROLLBARVISIBLE, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Tick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Tick", true });
             // The instrument comes from whichever panel's tab is selected, Market or the optional
             // one, not necessarily from this panel.
-            var instrument = KnAdapters.GetAssignData(KnAdapters.GetAssignData(KnAdapter.TabAdapter, KnOperMessage.SelectedTable).ToString() == "Market" ? KnAdapter.MarketAdapter : KnAdapter.OptionalAdapter,
-                KnOperMessage.SelectedInstrument).ToString();
-            KnAdapters.SendMessage(KnAdapter.MarketInfoAdapter, KnOperMessage.SetInstrument, instrument);
-            KnAdapters.SendMessage(KnAdapter.LoadFile, KnOperMessage.SetInstrument, instrument);
+            var instrument = KnAdapters.GetAssignData(KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString() == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL,
+                KnOperMessage.GETSELECTEDROW).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instrument);
         }
 
         /// <summary>
@@ -2010,19 +2010,19 @@ namespace KNMarketGrid
         /// </summary>
         private void btnCandlistickMap_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractTableInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.WorkSpace, KnOperMessage.RetractBottomInfo, new object[] { false });
-            KnAdapters.SendMessage(KnAdapter.TabAdapter, KnOperMessage.SetVisible, new object[] { "Candlestick", true });
-            KnAdapters.SendMessage(KnAdapter.PackageAdapter, KnOperMessage.SetInfoOptionalIndex, new object[] { "Candlestick", true });
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceAdapter, KnOperMessage.InitClickedView, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.LoadFile, KnOperMessage.ResetInstrument, new object[] { });
-            var instrument = KnAdapters.GetAssignData(KnAdapters.GetAssignData(KnAdapter.TabAdapter, KnOperMessage.SelectedTable).ToString() == "Market" ? KnAdapter.MarketAdapter : KnAdapter.OptionalAdapter,
-             KnOperMessage.SelectedInstrument).ToString();
-            KnAdapters.SendMessage(KnAdapter.MarketInfoAdapter, KnOperMessage.SetInstrument, instrument);
-            KnAdapters.SendMessage(KnAdapter.WorkSpaceConfigAdapter, KnOperMessage.SetInstrument, instrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSCROLLBARVISIBLE, new object[] { false });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Candlestick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { "Candlestick", true });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SHOWCHARTWINDOW, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARINSTRUMENT, new object[] { });
+            var instrument = KnAdapters.GetAssignData(KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString() == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL,
+             KnOperMessage.GETSELECTEDROW).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrument);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instrument);
 
-            var instrument2 = KnAdapters.GetAssignData(KnAdapter.WorkSpaceConfigAdapter, KnOperMessage.GetInstrument).ToString();
-            KnAdapters.SendMessage(KnAdapter.PackageAdapter, KnOperMessage.SetInfoOptionalIndex, new object[] { instrument2, true });
+            var instrument2 = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { instrument2, true });
         }
 
         private void btnExportData_Click(object sender, EventArgs e)
@@ -2067,7 +2067,7 @@ namespace KNMarketGrid
         {
             if (form == null) { throw new ArgumentNullException("form"); }
             KnMarketGrid instance = new KnMarketGrid();
-            instance.SetParam(KnAdapter.OptionalAdapter);
+            instance.SetParam(KnAdapter.ADAPTEROPTIONAL);
             instance.Initialize();
 
             if (parameters != null)
@@ -2089,7 +2089,7 @@ namespace KNMarketGrid
                 }
                 else
                 {
-                    instance.adapter.SendMessage(KnOperMessage.SetOptionalInstruments);
+                    instance.adapter.SendMessage(KnOperMessage.OPTIONALREFERDATA);
                 }
             }
 
@@ -2125,7 +2125,7 @@ namespace KNMarketGrid
             this.menuItemInstrumentsManagement.Text = "合约管理";
 
             var instruments = Parameters["Instruments"];
-            adapter.SendMessage(KnOperMessage.SetOptionalInstruments);
+            adapter.SendMessage(KnOperMessage.OPTIONALREFERDATA);
             if (WindowModeInitialized != null)
                 WindowModeInitialized(this, EventArgs.Empty);
         }
@@ -2152,7 +2152,7 @@ namespace KNMarketGrid
                 case "AdapterType":
                     if (parameter.Value != null)
                     {
-                        this.adapter.SetAdapterType(KnAdapter.OptionalAdapter);
+                        this.adapter.SetAdapterType(KnAdapter.ADAPTEROPTIONAL);
                     }
                     break;
                 default:
@@ -2198,7 +2198,7 @@ namespace KNMarketGrid
 
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                KnDataCenter.ClearOptionalInstrument((Guid)this.adapter.GetAssignData(KnOperMessage.GetTabGUID));
+                KnDataCenter.ClearOptionalInstrument((Guid)this.adapter.GetAssignData(KnOperMessage.GETGUID));
                 this.OptionalInstruments.Clear();
                 this.OptionalInstruments.AddRange(dialog.SelectedInstrumentsId);
                 if (windowModeInitialized)
@@ -2231,7 +2231,7 @@ namespace KNMarketGrid
                 adapter.SetOptionalInstruments(OptionalInstruments);
             }
             // Sent whether the dialog was accepted or cancelled.
-            this.adapter.SendMessage(KnOperMessage.SetOptionalInstruments);
+            this.adapter.SendMessage(KnOperMessage.OPTIONALREFERDATA);
 
         }
 
@@ -2240,12 +2240,12 @@ namespace KNMarketGrid
         /// </summary>
         private void OpenInNewWindow()
         {
-            var adapterType = KnAdapters.GetAssignData(KnAdapter.TabAdapter, KnOperMessage.SelectedTable).ToString() == "Market" ? KnAdapter.MarketAdapter : KnAdapter.OptionalAdapter;
-            string instrumentID = KnAdapters.GetAssignData(adapterType, KnOperMessage.SelectedInstrument).ToString();
+            var adapterType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString() == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
+            string instrumentID = KnAdapters.GetAssignData(adapterType, KnOperMessage.GETSELECTEDROW).ToString();
 
             if (this.mapping.ContainsKey(instrumentID))
             {
-                KnAdapters.GetAdapterFromPlugin(mapping[instrumentID]).SendMessage(KnOperMessage.OpenWorkWindow);
+                KnAdapters.GetAdapterFromPlugin(mapping[instrumentID]).SendMessage(KnOperMessage.SWITHTOTHISWINDOW);
             }
             else
             {

@@ -10,6 +10,7 @@ using ElteRio;
 namespace KNMarketGrid
 {
     using IxveZa = global::IxveZa.IxveZa;
+    using BravaTor = DorriVik.BravaTor;
     public partial class KnSetMarketGridStyle : TorriBex.KnFrameForm.KnFrameForm
     {
         /// <summary>
@@ -125,8 +126,8 @@ namespace KNMarketGrid
             this.editEvenRowColor.SelectColor = gridStyle.EvenRowBackColor;
             this.editFocuseRowBackColor.SelectColor = gridStyle.FocuseRowBackColor;
             this.editFocuseRowRectangleColor.SelectColor = gridStyle.FocuseRowRectangleColor;
-            this.cbFocuseBackColor.Checked = gridStyle.DrawFocuseRow == BravaTor.DrawFocuseRowType.DrawFloodFocuseRow;
-            this.cbFocuseRectangleColor.Checked = gridStyle.DrawFocuseRow == BravaTor.DrawFocuseRowType.DrawRectangleRolFocuseRow;
+            this.cbFocuseBackColor.Checked = gridStyle.DrawFocuseRow == BravaTor.DrawFocuseRowType.DrawBackColor;
+            this.cbFocuseRectangleColor.Checked = gridStyle.DrawFocuseRow == BravaTor.DrawFocuseRowType.DrawRectangle;
             this.checkUseReseau.Checked = gridStyle.IsUseReseau;
             this.editReseauColor.SelectColor = gridStyle.ReseauColor;
             this.checkUseTitleLine.Checked = gridStyle.IsHeaderDrawLine;
@@ -242,8 +243,8 @@ namespace KNMarketGrid
             KnGridColumnField kNGridColumn = new KnGridColumnField();
             Font ft = KnFontHelper.GetFont(new string[] {"宋体", "16"});
 
-            kNGridColumn.dataType = BravaTor.GridColumnDataType.vString;
-            kNGridColumn.fixType = BravaTor.GridColumnFixed.Null;
+            kNGridColumn.dataType = BravaTor.GridColumnDataType.String;
+            kNGridColumn.fixType = BravaTor.GridColumnFixed.NoFixed;
             kNGridColumn.name = "";
             kNGridColumn.caption = "";
             kNGridColumn.visible = true;
@@ -261,7 +262,7 @@ namespace KNMarketGrid
             kNGridColumn.minColumnWidth = 30;
             kNGridColumn.columnIndex = columnIndex;
             kNGridColumn.dropList = new List<string>();
-            kNGridColumn.footerType = BravaTor.FooterType.Count;
+            kNGridColumn.footerType = BravaTor.FooterType.Number;
             kNGridColumn.columnAlignment = BravaTor.GridColumnAlignment.Left;
 
             switch (strColumnName)
@@ -489,7 +490,7 @@ namespace KNMarketGrid
             {
                 return;
             }
-            gridStyle.DrawFocuseRow = BravaTor.DrawFocuseRowType.DrawRectangleRolFocuseRow;
+            gridStyle.DrawFocuseRow = BravaTor.DrawFocuseRowType.DrawRectangle;
             PushDataToGrid();
         }
 
@@ -499,7 +500,7 @@ namespace KNMarketGrid
             {
                 return;
             }
-            gridStyle.DrawFocuseRow = BravaTor.DrawFocuseRowType.DrawFloodFocuseRow;
+            gridStyle.DrawFocuseRow = BravaTor.DrawFocuseRowType.DrawBackColor;
             PushDataToGrid();
         }
 
@@ -543,7 +544,7 @@ namespace KNMarketGrid
             }
             // If the default skin cannot be fetched, the error is logged and the current style is
             // kept unchanged.
-            object obj = KnAdapters.GetAssignData(KnAdapter.Parameter, KnOperMessage.GetDefaultSkin);
+            object obj = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETDEFAULTSKINSTYLE);
             if (obj == null)
             {
                 IxveZa.Write(IxveZaEnum.ERROR, "获取默认皮肤时出错。");

@@ -166,7 +166,7 @@ namespace KNMultiViewTools
         /// names used for line tools must not equal any fixed button name. A null tag is stored as
         /// an empty string.
         /// </summary>
-        private void AppendButton(string name, string text, bool visible, string tag, ToolType toolType, int x, int y, int width, int height, KnDrawLineBoxType type = KnDrawLineBoxType.MoveLine, KnCustomDrawType lineType = KnCustomDrawType.HorizontalLine, KnDrawLineFuncButton buttonType = KnDrawLineFuncButton.BackDrawLine)
+        private void AppendButton(string name, string text, bool visible, string tag, ToolType toolType, int x, int y, int width, int height, KnDrawLineBoxType type = KnDrawLineBoxType.Line, KnCustomDrawType lineType = KnCustomDrawType.Horizontal, KnDrawLineFuncButton buttonType = KnDrawLineFuncButton.SetLine)
         {
             KnToolBtn button = new KnToolBtn();
             button.Name = name;
@@ -182,11 +182,11 @@ namespace KNMultiViewTools
             button.buttonType = buttonType;
 
             // Line-tool buttons take their caption from the enum value rather than from text.
-            if (toolType == ToolType.Optional && type == KnDrawLineBoxType.MoveLine)
+            if (toolType == ToolType.DRAWLINETOOL && type == KnDrawLineBoxType.Line)
             {
                 button.Text = KnEnumReflection.ReflectionCustomDrawType(lineType);
             }
-            else if (toolType == ToolType.Optional && type == KnDrawLineBoxType.ButtonOper)
+            else if (toolType == ToolType.DRAWLINETOOL && type == KnDrawLineBoxType.FuncButton)
             {
                 button.Text = KnEnumReflection.ReflectionDrawLineFuncButton(buttonType);
             }
@@ -255,7 +255,7 @@ namespace KNMultiViewTools
                 var tool = item.Value;
                 // Drawing-line tools and the sizer button are not listed here; line tools are
                 // toggled through the draw-line box instead.
-                if (item.Value.ToolType == ToolType.Optional || tool.Name == toolStyle.SizerButtonName)
+                if (item.Value.ToolType == ToolType.DRAWLINETOOL || tool.Name == toolStyle.SizerButtonName)
                 {
                     continue;
                 }
@@ -427,66 +427,66 @@ namespace KNMultiViewTools
         {
             int x = toolStyle.ToolButtonLeftMargin;
             int width = toolStyle.ToolButtonWidth;
-            AppendButton(@"Tick", GetResources("btn4Tag"), true, null, ToolType.Market, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Tick", GetResources("btn4Tag"), true, null, ToolType.FUNC, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Candlestick", GetResources("btn5Tag"), true, null, ToolType.Market, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Candlestick", GetResources("btn5Tag"), true, null, ToolType.FUNC, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"DrawLineOrder", GetResources("btn6Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"DrawLineOrder", GetResources("btn6Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Day", GetResources("btn7Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Day", GetResources("btn7Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Week", GetResources("btn8Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Week", GetResources("btn8Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Month", GetResources("btn9Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Month", GetResources("btn9Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Season", GetResources("btn10Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Season", GetResources("btn10Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Year", GetResources("btn11Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Year", GetResources("btn11Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"OneMinutes", GetResources("btn12Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"OneMinutes", GetResources("btn12Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"ThreeMinutes", GetResources("btn13Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"ThreeMinutes", GetResources("btn13Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"FiveMinutes", GetResources("btn14Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"FiveMinutes", GetResources("btn14Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"FifteenMinutes", GetResources("btn15Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"FifteenMinutes", GetResources("btn15Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"ThirtyMinutes", GetResources("btn16Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"ThirtyMinutes", GetResources("btn16Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"OneHour", GetResources("btn17Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"OneHour", GetResources("btn17Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"FourHour", GetResources("btn28Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"FourHour", GetResources("btn28Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"Custom", GetResources("btn29Tag"), true, null, ToolType.CandlestickPeriod, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Custom", GetResources("btn29Tag"), true, null, ToolType.KLINETIMESET, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"TrunLeft", GetResources("btn18Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"TrunLeft", GetResources("btn18Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"TrunRight", GetResources("btn19Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"TrunRight", GetResources("btn19Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"ZoomIn", GetResources("btn20Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"ZoomIn", GetResources("btn20Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"ZoomOut", GetResources("btn21Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"ZoomOut", GetResources("btn21Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"UpChangeInstrument", GetResources("btn22Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"UpChangeInstrument", GetResources("btn22Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"DownChangeInstrument", GetResources("btn23Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"DownChangeInstrument", GetResources("btn23Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"HandicapVisible", GetResources("btn24Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"HandicapVisible", GetResources("btn24Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
-            AppendButton(@"ClearLine", GetResources("btn25Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"ClearLine", GetResources("btn25Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += toolStyle.ToolButtonWidth;
-            AppendButton(@"Refresh", GetResources("btn26Tag"), true, null, ToolType.Option, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            AppendButton(@"Refresh", GetResources("btn26Tag"), true, null, ToolType.OPERATE, x, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             x += width;
 
             foreach (KnCustomDrawType type in Enum.GetValues(typeof(KnCustomDrawType)))
             {
                 // Line-tool buttons start hidden and one width left of the control, so nothing
                 // shows until the user enables them.
-                AppendButton(type.ToString(), "", false, null, ToolType.Optional, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.MoveLine, type);
+                AppendButton(type.ToString(), "", false, null, ToolType.DRAWLINETOOL, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.Line, type);
             }
             foreach (KnDrawLineFuncButton type in Enum.GetValues(typeof(KnDrawLineFuncButton)))
             {
-                AppendButton(type.ToString(), "", false, null, ToolType.Optional, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.ButtonOper, KnCustomDrawType.HorizontalLine, type);
+                AppendButton(type.ToString(), "", false, null, ToolType.DRAWLINETOOL, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Horizontal, type);
             }
             // Creates selectBtn just past the last fixed button, and must run before the first
             // paint.
@@ -577,8 +577,8 @@ namespace KNMultiViewTools
                 contextMenuStrip1.Show(point.X, point.Y);
                 // Opening the visibility menu cancels any line being drawn on the chart and
                 // redraws the existing lines.
-                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.NULL_DRAWLINE, new object[] { });
-                KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.REFRESH_DRAWLINES, new object[] { });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE, new object[] { });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REDRAWLINES, new object[] { });
             }
             foreach (var item in DictionaryToolBtns)
             {
@@ -614,20 +614,20 @@ namespace KNMultiViewTools
         {
             // Picks which quote list to read the selected instrument from, based on whether
             // DomeControl reports "Market".
-            KnAdapter quoteAdapter = KnAdapters.GetAssignData(KnAdapter.DomeControl, KnOperMessage.MarketOrOptionnal).ToString() == "Market" ? KnAdapter.MarketControl : KnAdapter.OptionalControl;
+            KnAdapter quoteAdapter = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString() == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
 
             // Every branch below that checks section is compared against this value.
             string section = "Candlestick";
 
             // Every tool click first cancels a pending draw-line operation on the chart and
             // redraws the lines, whichever button was pressed.
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.NULL_DRAWLINE, new object[] { });
-            KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.REFRESH_DRAWLINES, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REDRAWLINES, new object[] { });
             //行情
-            if (button.ToolType == ToolType.Market)
+            if (button.ToolType == ToolType.FUNC)
             {
-                KnAdapters.SendMessage(KnAdapter.DomeControl, KnOperMessage.SET_OPTION_MARKETVISIBLE, new object[] { false });
-                KnAdapters.SendMessage(KnAdapter.DomeControl, KnOperMessage.SELECT_MARKET_PANEL, new object[] { button.Name, true });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETHANDLEBREAK, new object[] { false });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { button.Name, true });
                 if (button.Name == @"Market" || button.Name == @"Optional")
                 {
                     string instrumentID = string.Empty;
@@ -637,66 +637,66 @@ namespace KNMultiViewTools
                     }
                     if (section == "Tick")
                     {
-                        instrumentID = KnAdapters.GetAssignData(KnAdapter.Tick, KnOperMessage.GETINSTRUMENTID).ToString();
+                        instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                     }
                     else if (section == "Candlestick")
                     {
-                        instrumentID = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.GET_INSTRUMENT_ID).ToString();
+                        instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                     }
                     if (instrumentID == string.Empty)
                     {
-                        instrumentID = KnAdapters.GetAssignData(KnAdapter.OptionalControl, KnOperMessage.GetOptionalSelInstrument).ToString();
+                        instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                     }
-                    KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CLEAR_DATA, new object[] { });
-                    KnAdapters.SendMessage(KnAdapter.OptionalControl, KnOperMessage.Optional_Reset, new object[] { });
-                    KnAdapters.SendMessage(KnAdapter.OptionalControl, KnOperMessage.Optional_ChangeInstrument, new object[] { instrumentID });
-                    KnAdapters.SendMessage(KnAdapter.OptionalControl, KnOperMessage.SELECT_INSTRUMENT, new object[] { instrumentID });
-                    KnAdapters.SendMessage(KnAdapter.Market, KnOperMessage.BELOW_USE_INSTRUMENT_VISIBLE, new object[] { true });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA, new object[] { });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.HIDEOPTIONAL, new object[] { });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SELECTEDCOLUMNCHANGE, new object[] { instrumentID });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, new object[] { instrumentID });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.SHOWPOSITIONPANEL, new object[] { true });
                 }
                 else
                 {
-                    KnAdapters.SendMessage(KnAdapter.Market, KnOperMessage.BELOW_USE_INSTRUMENT_VISIBLE, new object[] { false });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.SHOWPOSITIONPANEL, new object[] { false });
                 }
                 if (button.Name == @"Candlestick")
                 {
-                    string instrument = KnAdapters.GetAssignData(quoteAdapter, KnOperMessage.GetOptionalSelInstrument).ToString();
-                    string period = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.GET_PRIOD, new object[] { }).ToString();
+                    string instrument = KnAdapters.GetAssignData(quoteAdapter, KnOperMessage.GETSELECTEDROW).ToString();
+                    string period = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT, new object[] { }).ToString();
                     if (section == "Tick")
                     {
-                        instrument = KnAdapters.GetAssignData(KnAdapter.Tick, KnOperMessage.GETINSTRUMENTID).ToString();
+                        instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                     }
                     if (instrument == "")
                     {
-                        instrument = KnAdapters.GetAssignData(KnAdapter.MarketControl, KnOperMessage.GetOptionalSelInstrument).ToString();
+                        instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                     }
-                    KnAdapters.SendMessage(KnAdapter.HttpMarket, KnOperMessage.SET_DURING_INSTRUMENT_ID, new object[] { instrument });
-                    KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.SELECT_SET_INSTRUMENT, new object[] { instrument });
-                    KnAdapters.SendMessage(KnAdapter.ClientMarketData, KnOperMessage.SET_CANDLESTICK_INSTRUMENT, new object[] { period, true });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { period, true });
                 }
                 if (button.Name == @"Tick")
                 {
-                    string instrument = KnAdapters.GetAssignData(quoteAdapter, KnOperMessage.GetOptionalSelInstrument).ToString();
+                    string instrument = KnAdapters.GetAssignData(quoteAdapter, KnOperMessage.GETSELECTEDROW).ToString();
                     if (section == "Candlestick")
                     {
-                        instrument = KnAdapters.GetAssignData(KnAdapter.Candlestick, KnOperMessage.GET_INSTRUMENT_ID).ToString();
+                        instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                     }
                     if (instrument == "")
                     {
-                        instrument = KnAdapters.GetAssignData(KnAdapter.MarketControl, KnOperMessage.GetOptionalSelInstrument).ToString();
+                        instrument = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                     }
-                    KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CLEAR_DATA, new object[] { });
-                    KnAdapters.SendMessage(KnAdapter.HttpMarket, KnOperMessage.SET_DURING_INSTRUMENT_ID, new object[] { instrument });
-                    KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.SELECT_SET_INSTRUMENT, new object[] { instrument });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA, new object[] { });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument });
                 }
             }
             //周期
-            else if (button.ToolType == ToolType.CandlestickPeriod)
+            else if (button.ToolType == ToolType.KLINETIMESET)
             {
                 if (button.Name == @"Custom")
                 {
                     // "Custom" has no fixed unit and period; the chart opens its own period dialog
                     // instead.
-                    CandlestickAdapter.SendMessage(KnOperMessage.SHOW_SELF_DEFINED_CYCLE_WINDOW, new object[0]);
+                    CandlestickAdapter.SendMessage(KnOperMessage.CUSTOMCYCLE, new object[0]);
                 }
                 else
                 {
@@ -705,15 +705,15 @@ namespace KNMultiViewTools
                     // Maps the button name to the chart's unit/period pair, e.g. "FifteenMinutes"
                     // becomes unit 1, period 15.
                     GetUnitPeriod(button.Name, out unit, out period);
-                    CandlestickAdapter.SendMessage(KnOperMessage.SET_UNIT_PERIOD, new object[] { unit, period });
+                    CandlestickAdapter.SendMessage(KnOperMessage.CUTPERIODUNIT, new object[] { unit, period });
                 }
             }
             //选项
-            else if (button.ToolType == ToolType.Option)
+            else if (button.ToolType == ToolType.OPERATE)
             {
                 if (button.Name == @"Back")
                 {
-                    KnAdapters.SendMessage(KnAdapter.Candlestick, KnOperMessage.CLEAR_DATA, new object[] { });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA, new object[] { });
                     KnDataCenter.ReturnOperRecord();
                 }
                 //画线下单
@@ -723,9 +723,9 @@ namespace KNMultiViewTools
                     // one, the login form is shown instead.
                     if (KnDataCenter.AccountConnectStatus.Count > 0)
                     {
-                        var idTemp = CandlestickAdapter.GetAssignData(KnOperMessage.GET_INSTRUMENT_ID, new object[] { }).ToString();
+                        var idTemp = CandlestickAdapter.GetAssignData(KnOperMessage.GETCANDLESTICKINSTRUMENT, new object[] { }).ToString();
                         KNInstrumentField inst = new KNInstrumentField();
-                        KnMsApi.AdjustInstrumentId(idTemp, ref inst);
+                        KnMsApi.AdjustInstrumentId(idTemp, out inst);
                         // The instrument's type must allow chart-based ordering, otherwise a
                         // message box is shown and nothing opens.
                         if (!KnDataCenter.JudgeTradeAuthority(inst.fieldType))
@@ -737,8 +737,8 @@ namespace KNMultiViewTools
                         // placement continues only if the dialog reports it was accepted.
                         if (!KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind)
                         {
-                            KnAdapters.SendMessage(KnAdapter.RiskConditionTip, KnOperMessage.SHOW_RISKCONDITION_TIPS, true);
-                            if (!((bool)KnAdapters.GetAssignData(KnAdapter.RiskConditionTip, KnOperMessage.IS_SHOW_RISKCONDITION_DG, new object[] { })))
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, true);
+                            if (!((bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT, new object[] { })))
                             {
                                 return;
                             }
@@ -753,12 +753,12 @@ namespace KNMultiViewTools
                         var adapter = KnAdapters.GetAdapterFromPlugin(plugin);
                         // Passes the form's draw-line style and this control's form as the owner
                         // of the order window.
-                        adapter.SendMessage(KnOperMessage.DrawLineOrder, style.drawLineStyle, this.FindForm());
-                        adapter.SendMessage(KnOperMessage.SHOW, new object[] { });
+                        adapter.SendMessage(KnOperMessage.DRAWLINESTYLE, style.drawLineStyle, this.FindForm());
+                        adapter.SendMessage(KnOperMessage.SHOWDRAWLINE, new object[] { });
                     }
                     else
                     {
-                        KnAdapters.SendMessage(KnAdapter.AccountCapital, KnOperMessage.SHOWLOGINFORM, new object[] { });
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SHOWTRADELOGINFORM, new object[] { });
                     }
                 }
                 else if (button.Name == @"Refresh")
@@ -773,14 +773,14 @@ namespace KNMultiViewTools
                 {
                     if (section == "Candlestick")
                     {
-                        CandlestickAdapter.SendMessage(KnOperMessage.ReConnection, new object[] { });
+                        CandlestickAdapter.SendMessage(KnOperMessage.CLEARALLLINES, new object[] { });
                     }
                 }
             }
             //多类型
-            else if (button.ToolType == ToolType.Optional)
+            else if (button.ToolType == ToolType.DRAWLINETOOL)
             {
-                CandlestickAdapter.SendMessage(KnOperMessage.SHOWDRAWTOOLS, new object[] { button.lineType });
+                CandlestickAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, new object[] { button.lineType });
             }
 
 
@@ -788,11 +788,11 @@ namespace KNMultiViewTools
             // instead.
             if (button.Name != @"Market")
             {
-                KnAdapters.SendMessage(KnAdapter.Market, KnOperMessage.Market_Visible, new object[] { false });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.TOOLBUTTONNOVISIBLE, new object[] { false });
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.Market, KnOperMessage.Market_VisibleChange, new object[] { "", true, true });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.VISIBLEMARKETWINDOW, new object[] { "", true, true });
             }
 
             //调出向左
@@ -800,22 +800,22 @@ namespace KNMultiViewTools
             {
                 // TrunLeft and TrunRight send the same step, 500, with opposite signs. ZoomIn and
                 // ZoomOut do the same with 5.
-                CandlestickAdapter.SendMessage(KnOperMessage.MOVE, new object[] { 500 });
+                CandlestickAdapter.SendMessage(KnOperMessage.SCROLLCHART, new object[] { 500 });
             }
             //调出向右
             if (button.Name == @"TrunRight" && section == "Candlestick")
             {
-                CandlestickAdapter.SendMessage(KnOperMessage.MOVE, new object[] { -500 });
+                CandlestickAdapter.SendMessage(KnOperMessage.SCROLLCHART, new object[] { -500 });
             }
             //放大
             if (button.Name == @"ZoomIn" && section == "Candlestick")
             {
-                CandlestickAdapter.SendMessage(KnOperMessage.ZOOM, new object[] { 5 });
+                CandlestickAdapter.SendMessage(KnOperMessage.ZOOMCHART, new object[] { 5 });
             }
             //缩小
             if (button.Name == @"ZoomOut" && section == "Candlestick")
             {
-                CandlestickAdapter.SendMessage(KnOperMessage.ZOOM, new object[] { -5 });
+                CandlestickAdapter.SendMessage(KnOperMessage.ZOOMCHART, new object[] { -5 });
             }
             //显示挂单列表
             if (button.Name == @"HandicapVisible")
@@ -824,7 +824,7 @@ namespace KNMultiViewTools
                 {
                     if (section == "Candlestick")
                     {
-                        HandicapAdapter.SendMessage(KnOperMessage.HandicapMouseDown, new object[] { });
+                        HandicapAdapter.SendMessage(KnOperMessage.SETHANDICAPVISIBLE, new object[] { });
                     }
                 }
             }
@@ -926,19 +926,19 @@ namespace KNMultiViewTools
             {
                 // Option and Optional buttons are momentary: they run their action but are never
                 // left selected.
-                case ToolType.Option:
+                case ToolType.OPERATE:
                     {
                         button.IsSelect = false;
                         InvokeShowButton(g, button);
                     }
                     break;
-                case ToolType.Optional:
+                case ToolType.DRAWLINETOOL:
                     {
                         button.IsSelect = false;
                         InvokeShowButton(g, button);
                     }
                     break;
-                case ToolType.Market:
+                case ToolType.FUNC:
                     {
                         // Picking a market view other than Candlestick clears every selected
                         // button of other types, such as the period selection. Picking Candlestick
@@ -973,7 +973,7 @@ namespace KNMultiViewTools
                             }
                         }
                     } break;
-                case ToolType.CandlestickPeriod:
+                case ToolType.KLINETIMESET:
                     {
                         // Period buttons act as a radio group too, so exactly one period stays
                         // highlighted.

@@ -405,7 +405,7 @@ namespace KNMultiWindow
                     if (KNWindowManager.IsChartControl(Window.GetType()))
                     {
                         //被插窗口的合约ID
-                        var instrumentid = KnAdapters.GetAdapterFromPlugin((KnIPlugin)Window).GetAssignData(KnOperMessage.CGetCurrentInstrumentId).ToString();
+                        var instrumentid = KnAdapters.GetAdapterFromPlugin((KnIPlugin)Window).GetAssignData(KnOperMessage.GETINSTRUMENT).ToString();
                         if (!string.IsNullOrEmpty(instrumentid))
                         {
                             if (KNWindowManager.IsChartControl(tuple.Item1))
@@ -418,9 +418,9 @@ namespace KNMultiWindow
                     else if (KNWindowManager.IsMarketGridControl(window.GetType()))
                     {
                         var adapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)Window);
-                        var instrumentid = adapter.GetAssignData(KnOperMessage.COptionedInstrumentId).ToString();
+                        var instrumentid = adapter.GetAssignData(KnOperMessage.GETSELECTEDROW).ToString();
                         if (string.IsNullOrEmpty(instrumentid))
-                            instrumentid = adapter.GetAssignData(KnOperMessage.CMainInstrumentId).ToString();
+                            instrumentid = adapter.GetAssignData(KnOperMessage.GETDEFAULTROW).ToString();
                         // A market grid with no instrument id at all cancels the replacement
                         // entirely.
                         if (string.IsNullOrEmpty(instrumentid))

@@ -107,7 +107,7 @@ namespace KNMultiWindow
         public static void ChangeContentType(KNWindowControl windowControl, Type newType)
         {
             KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(windowControl.Window);
-            String instrumentId = adapter.GetAssignData(KnOperMessage.DM_GetInstrumentId).ToString();
+            String instrumentId = adapter.GetAssignData(KnOperMessage.GETINSTRUMENT).ToString();
             if (String.IsNullOrEmpty(instrumentId) == false)
             {
                 KeyValuePair<String, Object>[] parameters = new KeyValuePair<String, Object>[1];
@@ -181,7 +181,7 @@ namespace KNMultiWindow
             if (attributes.Length > 0)
             {
                 KNWindowDescriptionAttribute attr = attributes[0] as KNWindowDescriptionAttribute;
-                return attr.AdapterType == KnAdapter.Candlestick || attr.AdapterType == KnAdapter.Handicap || attr.AdapterType == KnAdapter.Tick;
+                return attr.AdapterType == KnAdapter.ADAPTERCHART || attr.AdapterType == KnAdapter.ADAPTERHANDICAP || attr.AdapterType == KnAdapter.ADAPTERTICKMAP;
             }
             return false;
         }
@@ -247,10 +247,10 @@ namespace KNMultiWindow
             {
                 KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(windowConfig.Instance);
                 KnAdapter adapterType = adapter.GetAdapterType();
-                if (adapterType == KnAdapter.Candlestick || adapterType == KnAdapter.Handicap || adapterType == KnAdapter.Tick)
+                if (adapterType == KnAdapter.ADAPTERCHART || adapterType == KnAdapter.ADAPTERHANDICAP || adapterType == KnAdapter.ADAPTERTICKMAP)
                 {
-                    String instrumentId = adapter.GetAssignData(KnOperMessage.DM_GetInstrumentId).ToString();
-                    KnAdapters.SendMessage(KnAdapter.HistoryDealConsign, KnOperMessage.DM_RequestHistoryDealConsign, instrumentId, false, false, true, true, KNTOffset.DealOffset_Unknow, KNTDirection.Direction_None, KNTHedgeFlag.HedgeFlag_Speculation, 0, "WindowModeAdapter");
+                    String instrumentId = adapter.GetAssignData(KnOperMessage.GETINSTRUMENT).ToString();
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERHISTORYDEALCONSIGN, KnOperMessage.REQUESTHISTORYDEALCONSIGN, instrumentId, false, false, true, true, KNTOffset.Unknown, KNTDirection.None, KNTHedgeFlag.Speculation, 0, "WindowModeAdapter");
                 }
             }
             KNWindowManager.SaveConfig();
@@ -849,9 +849,9 @@ namespace KNMultiWindow
                 KnIAdapter active = ElteRio.UI.InputManager.GetActiveAdapter(windowControl.FindForm());
                 if (active != null && adapter != active)
                 {
-                    if (active.GetAdapterType() == KnAdapter.Candlestick)
+                    if (active.GetAdapterType() == KnAdapter.ADAPTERCHART)
                     {
-                        active.SendMessage(KnOperMessage.DM_RealTimeTimerStop);
+                        active.SendMessage(KnOperMessage.REALTIMETIMERSTOP);
                     }
                 }
                 windowControl.IsSelected = true;
@@ -860,10 +860,10 @@ namespace KNMultiWindow
                 ElteRio.UI.InputManager.SetActiveAdapter(windowControl.FindForm(), adapter);
                 ElteRio.UI.InputManager.SetIsHandleMessage(windowControl.FindForm(), true);
                 KnAdapter adapterType = adapter.GetAdapterType();
-                if (adapterType == KnAdapter.Candlestick || adapterType == KnAdapter.Handicap || adapterType == KnAdapter.Tick)
+                if (adapterType == KnAdapter.ADAPTERCHART || adapterType == KnAdapter.ADAPTERHANDICAP || adapterType == KnAdapter.ADAPTERTICKMAP)
                 {
-                    String instrumentId = adapter.GetAssignData(KnOperMessage.DM_GetInstrumentId).ToString();
-                    KnAdapters.SendMessage(KnAdapter.HistoryDealConsign, KnOperMessage.DM_RequestHistoryDealConsign, instrumentId, false, false, true, true, KNTOffset.DealOffset_Unknow, KNTDirection.Direction_None, KNTHedgeFlag.HedgeFlag_Speculation, 0, "WindowModeAdapter");
+                    String instrumentId = adapter.GetAssignData(KnOperMessage.GETINSTRUMENT).ToString();
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERHISTORYDEALCONSIGN, KnOperMessage.REQUESTHISTORYDEALCONSIGN, instrumentId, false, false, true, true, KNTOffset.Unknown, KNTDirection.None, KNTHedgeFlag.Speculation, 0, "WindowModeAdapter");
                 }
             };
 
@@ -900,7 +900,7 @@ namespace KNMultiWindow
                     KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(windowControl.Window);
                     if (adapter != null)
                     {
-                        KNCandlestickConfigObject.RemoveConfig((Guid)adapter.GetAssignData(KnOperMessage.DM_GetConfigGuid));
+                        KNCandlestickConfigObject.RemoveConfig((Guid)adapter.GetAssignData(KnOperMessage.GETGUID));
                     }
                 }
 

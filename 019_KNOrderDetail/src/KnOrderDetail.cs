@@ -84,13 +84,13 @@ namespace KNOrderDetail
 
             // Orders in these statuses are dropped from the grid. The main-window view clears this
             // set on Load, so there every order stays visible.
-            LimitTradeStatusList.Add(KNTOrderStatus.AllTrade, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.AllTrade));
-            LimitTradeStatusList.Add(KNTOrderStatus.Cancel, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Cancel));
-            LimitTradeStatusList.Add(KNTOrderStatus.Fail_election_condition, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Fail_election_condition));
-            LimitTradeStatusList.Add(KNTOrderStatus.Cancel_election_condition, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Cancel_election_condition));
-            LimitTradeStatusList.Add(KNTOrderStatus.Success_election_condition, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Success_election_condition));
+            LimitTradeStatusList.Add(KNTOrderStatus.AllTraded, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.AllTraded));
+            LimitTradeStatusList.Add(KNTOrderStatus.Canceled, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Canceled));
+            LimitTradeStatusList.Add(KNTOrderStatus.Error, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Error));
+            LimitTradeStatusList[KNTOrderStatus.Canceled] = KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Canceled);
+            LimitTradeStatusList.Add(KNTOrderStatus.Touched, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Touched));
 
-            LimitTradeStatusList.Add(KNTOrderStatus.undead, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.undead));
+            LimitTradeStatusList.Add(KNTOrderStatus.Unknown, KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Unknown));
 
             KnAdapters.RegisterAdapter(adapter);
 
@@ -115,10 +115,10 @@ namespace KNOrderDetail
             adapter.SetAdapterType((KnAdapter)param[0]);
 
             //设置对于适配器的样式
-            gridStyle = adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter ? delegateStyle.delegateGridStyle : delegateStyle.positionDelegateGridStyle;
+            gridStyle = adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? delegateStyle.delegateGridStyle : delegateStyle.positionDelegateGridStyle;
             // The column-style file is chosen per adapter type, so the two views keep separate
             // column layouts.
-            columnsFilePath = adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter ? Properties.Resources.DelegateGridColumnsFilePath : Properties.Resources.PositionDelegateGridColumnsFilePath;
+            columnsFilePath = adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? Properties.Resources.DelegateGridColumnsFilePath : Properties.Resources.PositionDelegateGridColumnsFilePath;
         }
 
         public void UnInitialize()
@@ -162,7 +162,7 @@ namespace KNOrderDetail
 
             #region 自定义标签操作注册
 
-            if (adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL)
             {
                 // Assumes this control sits three levels below a KnTabUserControl in the
                 // main-window layout; the cast throws otherwise.
@@ -315,7 +315,7 @@ namespace KNOrderDetail
         /// </summary>
         /// <param name="datas"></param>
         /// <param name="type"></param>
-        private void PushDataToGrid(Dictionary<string, DataRow> datas, List<string> tempList, GridPushDataType type = GridPushDataType.Increment)
+        private void PushDataToGrid(Dictionary<string, DataRow> datas, List<string> tempList, GridPushDataType type = GridPushDataType.AddData)
         {
             // An empty batch with no deletions skips the cross-thread call and the repaint.
             if (datas.Count == 0 && tempList.Count == 0) return;
@@ -394,7 +394,7 @@ namespace KNOrderDetail
                 data["hedgeFlag"] = KnEnumReflection.ReflectionHedgeFlag(orderField.hedgeFlag);
                 // Market orders show the text "市价" instead of a price; other orders use the
                 // instrument's tick-based format.
-                data["limitPrice"] = orderField.orderPriceType == KNTRspOrderPriceType.MarketPriceType ? "市价" : orderField.limitPrice.ToString(priceformat);
+                data["limitPrice"] = orderField.orderPriceType == KNTRspOrderPriceType.AnyPrice ? "市价" : orderField.limitPrice.ToString(priceformat);
                 data["volumeTotalOriginal"] = orderField.volumeTotalOriginal;
                 data["volumeTraded"] = orderField.volumeTraded;
                 data["volumeTotal"] = orderField.volumeTotal;
@@ -463,7 +463,7 @@ namespace KNOrderDetail
             dataRow["direction"] = KnEnumReflection.ReflectionDirection(data.direction);
             dataRow["offsetFlag"] = KnEnumReflection.ReflectionOffset(data.offsetFlag);
             dataRow["hedgeFlag"] = KnEnumReflection.ReflectionHedgeFlag(data.hedgeFlag);
-            dataRow["limitPrice"] = data.orderPriceType == KNTRspOrderPriceType.MarketPriceType ? "市价" : data.limitPrice.ToString(priceformat);
+            dataRow["limitPrice"] = data.orderPriceType == KNTRspOrderPriceType.AnyPrice ? "市价" : data.limitPrice.ToString(priceformat);
             dataRow["volumeTotalOriginal"] = data.volumeTotalOriginal;
             dataRow["volumeTraded"] = data.volumeTraded;
             dataRow["volumeTotal"] = data.volumeTotal;
@@ -492,14 +492,14 @@ namespace KNOrderDetail
         {
             delegateStyle = sendDelegateStyle;
             // The style object is selected by adapter type, matching the choice made in SetParam.
-            gridStyle = adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter ? delegateStyle.delegateGridStyle : delegateStyle.positionDelegateGridStyle;
+            gridStyle = adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? delegateStyle.delegateGridStyle : delegateStyle.positionDelegateGridStyle;
 
             this.BackColor = delegateStyle.GridPanelBackColor;
             pnlRight.Width = delegateStyle.ButtonPanelWidth + 3;
             pnlRight.BackColor = delegateStyle.GridPanelBackColor;
             pnlButton.BackColor = delegateStyle.ButtonPanelBackColor;
 
-            if (adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL)
                 renderer.SetToolStripType(delegateStyle.delegateGridStyle.toolStripStyle);
             else
                 renderer.SetToolStripType(delegateStyle.positionDelegateGridStyle.toolStripStyle);
@@ -620,36 +620,36 @@ namespace KNOrderDetail
             KnGridColumnStyle columnStyle = new KnGridColumnStyle();
             // The fourth number is the column's x offset in pixels. The offsets do not follow the
             // index order; orderStatus, for example, sits at 570.
-            DealUserGridColumn(gridCcolumn, columnStyle, "instrumentID", "合约代码", 0, 0, 80, viewNameFont, true, FooterType.Count);
+            DealUserGridColumn(gridCcolumn, columnStyle, "instrumentID", "合约代码", 0, 0, 80, viewNameFont, true, FooterType.Number);
             #endregion
 
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "买卖", 1, 80, 50, viewNameFont, false, FooterType.Count);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, viewNameFont, false, FooterType.Count);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "买卖", 1, 80, 50, viewNameFont, false, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, viewNameFont, false, FooterType.Number);
 
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderStatus", "委托状态", 3, 570, 70, viewNameFont, false, FooterType.Count);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderStatus", "委托状态", 3, 570, 70, viewNameFont, false, FooterType.Number);
 
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "limitPrice", "委托价", 4, 230, 66, viewNameFont, false, FooterType.Count);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "limitPrice", "委托价", 4, 230, 66, viewNameFont, false, FooterType.Number);
             DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volumeTotalOriginal", "委托手数", 5, 330, 70, viewNameFont, true, FooterType.Sum);
             DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volumeTraded", "成交手数", 6, 410, 73, viewNameFont, true, FooterType.Sum);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volumeTotal", "剩余手数", 7, 490, 72, viewNameFont, false, FooterType.Count);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volumeTotal", "剩余手数", 7, 490, 72, viewNameFont, false, FooterType.Number);
             DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "frozenCommission", "冻结手续费", 8, 650, 87, viewNameFont, true, FooterType.Sum, "0.00");
             DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "frozenMargin", "冻结保证金", 9, 750, 83, viewNameFont, true, FooterType.Sum, "0.00");
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderStatusMsg", "状态信息", 10, 950, 100, viewNameFont, false, FooterType.Count);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 11, 180, 46, viewNameFont, false, FooterType.Count);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "insertTime", "委托时间", 12, 850, 82, viewNameFont, false, FooterType.Count);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderIndex", "报单编号", 13, 1050, 100, viewNameFont, false, FooterType.Count);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "operatorID", "操作员", 14, 1150, 80, viewNameFont, false, FooterType.Count);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderStatusMsg", "状态信息", 10, 950, 100, viewNameFont, false, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 11, 180, 46, viewNameFont, false, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "insertTime", "委托时间", 12, 850, 82, viewNameFont, false, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderIndex", "报单编号", 13, 1050, 100, viewNameFont, false, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "operatorID", "操作员", 14, 1150, 80, viewNameFont, false, FooterType.Number);
         }
 
         /// <summary>
         /// 生成表格列并添加到表格和列样式中
         /// </summary>
-        private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.Count, string footerFormat = "0")
+        private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.Number, string footerFormat = "0")
         {
             KnGridColumnField columnField = new KnGridColumnField
             {
                 dataType = GridColumnDataType.String,
-                fixType = GridColumnFixed.None,
+                fixType = GridColumnFixed.NoFixed,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -677,7 +677,7 @@ namespace KNOrderDetail
                 headerAlignment = GridColumnAlignment.Left
             };
 
-            if (adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL)
             {
                 grid.SetScrollBarStyle(true, delegateStyle.delegateGridStyle.GridHScrollBarStyle);
                 grid.SetScrollBarStyle(false, delegateStyle.delegateGridStyle.GridVScrollBarStyle);
@@ -794,19 +794,19 @@ namespace KNOrderDetail
         /// <returns></returns>
         private Color GetOrderStatusColor(string orderStatus)
         {
-            if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.AllTrade))
+            if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.AllTraded))
                 return Color.Green;
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Cancel))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Canceled))
                 return Color.Purple;
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.PartTradeNotQueueing))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.PartTradedNotQueueing))
                 return Color.Blue;
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.NotTouchedQuene))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.NotTouched))
                 return Color.FromArgb(64, 64, 0);
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Success_election_condition))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Touched))
                 return Color.FromArgb(64, 64, 0);
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Cancel_election_condition))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Canceled))
                 return Color.FromArgb(64, 64, 0);
-            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Fail_election_condition))
+            else if (orderStatus == KnEnumReflection.ReflectionOrderStatus(KNTOrderStatus.Error))
                 return Color.Red;
             else
                 return Color.Red;
@@ -945,7 +945,7 @@ namespace KNOrderDetail
         private void ExAllCancel()
         {
             // With confirmation turned on, cancelling the dialog aborts the cancel-all.
-            if (KnDataCenter.sysConfig.lOperationalAffirm && !KnShowDialog.ShowDialog(delegateStyle.dialogStyle, KnOperationEnum.Cancel, KnOrderInsterType.ProtectOrder))
+            if (KnDataCenter.sysConfig.lOperationalAffirm && !KnShowDialog.ShowDialog(delegateStyle.dialogStyle, KnOperationEnum.OperationOrder, KnOrderInsterType.OperationCancel))
                 return;
             KnTradeApi.KNCancelAllOrder();
         }
@@ -970,7 +970,7 @@ namespace KNOrderDetail
                 return;
             }
 
-            if (KnDataCenter.sysConfig.lOperationalAffirm && !KnShowDialog.ShowDialog(delegateStyle.dialogStyle, KnOperationEnum.Cancel, KnOrderInsterType.ProtectOrder, orderRef.instrumentID, orderRef.direction, orderRef.offsetFlag, orderRef.hedgeFlag, orderRef.volumeTotalOriginal, orderRef.limitPrice.ToString(), orderRef.insertTime))
+            if (KnDataCenter.sysConfig.lOperationalAffirm && !KnShowDialog.ShowDialog(delegateStyle.dialogStyle, KnOperationEnum.OperationOrder, KnOrderInsterType.OperationCancel, orderRef.instrumentID, orderRef.direction, orderRef.offsetFlag, orderRef.hedgeFlag, orderRef.volumeTotalOriginal, orderRef.limitPrice.ToString(), orderRef.insertTime))
                 return;
             IxveZa.Write(IxveZaEnum.INFO, "[Order] 撤单按钮撤单。");
             KnTradeApi.KNReqCancelOrderAction(orderRef.orderIndex);
@@ -982,17 +982,17 @@ namespace KNOrderDetail
         {
             gridColumnStyles = grid.GetGridColumnsStyle();
 
-            KnAdapters.SendMessage(KnAdapter.FrmSetGridAdapter, KnOperMessage.SetColumnStyle, new object[] { gridColumnStyles, adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter ? "委托信息" : "挂单" });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { gridColumnStyles, adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? "委托信息" : "挂单" });
 
             // The settings dialog reports whether the user confirmed; only then is the new style
             // read back and applied.
-            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.FrmSetGridAdapter, KnOperMessage.IsAssignDataSend);
+            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             if (!result)
             {
                 return;
             }
 
-            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.FrmSetGridAdapter, KnOperMessage.GetColumnStyle);
+            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
             grid.ResetColumns(gridColumnStyles);
             grid.SetColumnWidth();
             grid.UpdateColumnSortByIndex();
@@ -1004,21 +1004,21 @@ namespace KNOrderDetail
 
         private void btnSetGridStyle_Click(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.FrmSetGridAdapter, KnOperMessage.SetGridStyle, new object[] { gridStyle.Copy(), adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter ? "委托信息" : "挂单", adapter.GetAdapterType() });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDSTYLEFORM, new object[] { gridStyle.Copy(), adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? "委托信息" : "挂单", adapter.GetAdapterType() });
 
-            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.FrmSetGridAdapter, KnOperMessage.IsAssignDataSend);
+            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             if (!result)
             {
                 return;
             }
-            gridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.FrmSetGridAdapter, KnOperMessage.GetGridStyle);
+            gridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDSTYLE);
             // Column styles are re-applied under the new grid style and then saved to this view's
             // file.
             grid.SetGridColumnsStyle(gridColumnStyles, gridStyle, new List<string> { });
             KnDealBinaryFile.SaveBinaryFile(gridColumnStyles, columnsFilePath);
 
             //为了及时保存
-            if (adapter.GetAdapterType() == KnAdapter.KNFrmMainDelegateAdapter)
+            if (adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL)
             {
                 delegateStyle.delegateGridStyle = gridStyle;
             }
@@ -1054,7 +1054,7 @@ namespace KNOrderDetail
             if (isMouseDown)
             {
                 this.Cursor = Cursors.SizeNS;
-                KnAdapters.SendMessage(KnAdapter.FrmMainAdapter, KnOperMessage.MoveDelegate, new object[] { "KnOrderDetail", e.Location.Y });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMAINFORM, KnOperMessage.CHANGECONTROLPROPRETY, new object[] { "KnOrderDetail", e.Location.Y });
             }
             else if (e.Location.Y <= 10)
             {
@@ -1106,11 +1106,11 @@ namespace KNOrderDetail
             }
             if (grid.ExportDataToExcle(KnDataCenter.IndividualConfig.ImportPath, "委托数据.csv"))
             {
-                KnMessageShow.ShowDialog("导出表格数据成功！");
+                KnMessageShow.ShowDialog("导出表格数据成功！", "系统提示");
             }
             else
             {
-                KnMessageShow.ShowDialog("导出表格数据失败！");
+                KnMessageShow.ShowDialog("导出表格数据失败！", "系统提示");
             }
         }
         #endregion

@@ -621,7 +621,7 @@ namespace KNOrderInsert
             // 
             // btnBuy_1
             // 
-            this.btnBuy_1.ButtonStyle = DorriVik.BravaTor.EnumButtonStyle.ChangeBuySell;
+            this.btnBuy_1.ButtonStyle = DorriVik.BravaTor.EnumButtonStyle.Buy;
             this.btnBuy_1.ButtonText = "买 入";
             this.btnBuy_1.ButtonWithPrice = false;
             this.btnBuy_1.Location = new System.Drawing.Point(14, 87);
@@ -731,7 +731,7 @@ namespace KNOrderInsert
             // 
             // btnClose_3
             // 
-            this.btnClose_3.ButtonStyle = DorriVik.BravaTor.EnumButtonStyle.NoPosition;
+            this.btnClose_3.ButtonStyle = DorriVik.BravaTor.EnumButtonStyle.Close;
             this.btnClose_3.ButtonText = "无 仓";
             this.btnClose_3.ButtonWithPrice = true;
             this.btnClose_3.Location = new System.Drawing.Point(254, 31);

@@ -32,7 +32,7 @@ namespace KNOrderInsert
             // This must stay the first step. It gives lblHedgeFlag.Tag a value before any handler
             // calls GetHedgeFlag. No instrument is selected yet, so the refresh message inside
             // SetHedgeValue returns early.
-            SetHedgeValue(KNTHedgeFlag.Speculate);
+            SetHedgeValue(KNTHedgeFlag.Speculation);
 
             txtInstrument.AddProducts(KnDataCenter.GetAllProductInfo());
             var instruments = KnDataCenter.GetAllInstrumentInfo()
@@ -82,7 +82,7 @@ namespace KNOrderInsert
             menuHedge.Font = KnFontHelper.MenuDefaultFont;
         }
 
-        private KNTAccountType accoutType = KNTAccountType.v50;
+        private KNTAccountType accoutType = KNTAccountType.Real;
 
         /// <summary>
         /// 设置价格类型
@@ -93,20 +93,20 @@ namespace KNOrderInsert
             accoutType = accountType;
             var priceTypeList = new Dictionary<string, KNTPriceType>();
 
-            // Account type k50 only offers market orders, and the price box is forced to market at
+            // Account type Mirror only offers market orders, and the price box is forced to market at
             // 0. All other types get the full list.
-            if (accountType != KNTAccountType.k50)
+            if (accountType != KNTAccountType.Mirror)
             {
-                priceTypeList.Add("限价", KNTPriceType.Limit);
-                priceTypeList.Add("最新价", KNTPriceType.Last);
-                priceTypeList.Add("对手价", KNTPriceType.Counterparty);
-                priceTypeList.Add("挂单价", KNTPriceType.Order);
-                priceTypeList.Add("市价", KNTPriceType.Market);
+                priceTypeList.Add("限价", KNTPriceType.LimitPrice);
+                priceTypeList.Add("最新价", KNTPriceType.LastPrice);
+                priceTypeList.Add("对手价", KNTPriceType.CompetitorsPrice);
+                priceTypeList.Add("挂单价", KNTPriceType.ListPrice);
+                priceTypeList.Add("市价", KNTPriceType.MarketPrice);
             }
             else
             {
-                priceTypeList.Add("市价", KNTPriceType.Market);
-                pudPrice.SetPriceType(KNTPriceType.Market, 0);
+                priceTypeList.Add("市价", KNTPriceType.MarketPrice);
+                pudPrice.SetPriceType(KNTPriceType.MarketPrice, 0);
             }
             pudPrice.SetPriceType(priceTypeList);
         }
@@ -412,11 +412,11 @@ namespace KNOrderInsert
 
             // Position keys are built by joining login key, instrument, side and hedge flag. This
             // path always uses Speculate, whatever flag is selected.
-            var longPositionKey = firstTradeLoginInfoKey + instrumentInfo.szInstrumentID + KNTSide.Long + KNTHedgeFlag.Speculate;
+            var longPositionKey = firstTradeLoginInfoKey + instrumentInfo.szInstrumentID + KNTSide.Bull + KNTHedgeFlag.Speculation;
             var longPosition = new KNTPositionTotalField();
             var bLongPosition = KnDataCenter.GetPositionField(longPositionKey, ref longPosition);
 
-            var shortPositionKey = firstTradeLoginInfoKey + instrumentInfo.szInstrumentID + KNTSide.Short + KNTHedgeFlag.Speculate;
+            var shortPositionKey = firstTradeLoginInfoKey + instrumentInfo.szInstrumentID + KNTSide.Bear + KNTHedgeFlag.Speculation;
             var shortPosition = new KNTPositionTotalField();
             var bShortPosition = KnDataCenter.GetPositionField(shortPositionKey, ref shortPosition);
 
@@ -438,12 +438,12 @@ namespace KNOrderInsert
         /// </summary>
         private void pudPrice_OnValueChanged()
         {
-            KNTPriceType priceType = KNTPriceType.Limit;
+            KNTPriceType priceType = KNTPriceType.LimitPrice;
             double price = 0;
             GetPrice(ref priceType, ref price);
             // Only a limit price is copied to the buttons. The other types keep the market-derived
             // prices set elsewhere.
-            if (priceType != KNTPriceType.Limit)
+            if (priceType != KNTPriceType.LimitPrice)
             {
                 return;
             }
@@ -478,11 +478,11 @@ namespace KNOrderInsert
             // box is restored to the current type at the market price for the selected direction.
             if (instrumentID == null || GetInstrument() == string.Empty)
             {
-                pudPrice.SetPriceType(KNTPriceType.Limit, 0);
+                pudPrice.SetPriceType(KNTPriceType.LimitPrice, 0);
                 SetControlFocus(pudPrice);
                 return;
             }
-            KNTPriceType type = KNTPriceType.Limit;
+            KNTPriceType type = KNTPriceType.LimitPrice;
             double price = 0;
             GetPrice(ref type, ref price);
             KNDtSrvMarketDataField marketInfo = new KNDtSrvMarketDataField();
@@ -507,6 +507,17 @@ namespace KNOrderInsert
         {
             // The volume box's value is truncated to int.
             return (int)pudVolume.data;
+        }
+
+        /// <summary>
+        /// 获取价格类型和价格
+        /// </summary>
+        /// <param name="priceType">价格框选中的价格类型</param>
+        /// <param name="price">价格框的数值</param>
+        private void GetPrice(ref KNTPriceType priceType, ref double price)
+        {
+            priceType = pudPrice.GetPriceType();
+            price = pudPrice.data;
         }
 
         /// <summary>
@@ -900,7 +911,7 @@ namespace KNOrderInsert
             if (productParams.productParamItems.ContainsKey(instrumentID))
             {
                 var instrumentTmp = productParams.productParamItems[instrumentID];
-                if ((instrumentTmp.direction == KNProductParamDirection.Both || instrumentTmp.direction == item) &&
+                if ((instrumentTmp.direction == KNProductParamDirection.All || instrumentTmp.direction == item) &&
                     (instrumentTmp.scop == priceScop || instrumentTmp.scop == KnOverPriceScop.All))
                 {
                     instrumentItem = instrumentTmp;
@@ -910,7 +921,7 @@ namespace KNOrderInsert
             if (productParams.productParamItems.ContainsKey(instrumentField.szProductID))
             {
                 var productTmp = productParams.productParamItems[instrumentField.szProductID];
-                if ((productTmp.direction == KNProductParamDirection.Both || productTmp.direction == item) &&
+                if ((productTmp.direction == KNProductParamDirection.All || productTmp.direction == item) &&
                     (productTmp.scop == priceScop || productTmp.scop == KnOverPriceScop.All))
                 {
                     productItem = productTmp;
@@ -1031,7 +1042,7 @@ namespace KNOrderInsert
         /// <param name="bOffset">是否三键下单板</param>
         /// <param name="offset">开平仓标识</param>
         /// <returns></returns>
-        public  int GetCloseDefaultVolume(string subAccount, string instrumentID, KNTDirection direction, KNTHedgeFlag hedgeFlag = KNTHedgeFlag.Speculate, bool bOffset = false, KNTOffset offset = KNTOffset.Close)
+        public  int GetCloseDefaultVolume(string subAccount, string instrumentID, KNTDirection direction, KNTHedgeFlag hedgeFlag = KNTHedgeFlag.Speculation, bool bOffset = false, KNTOffset offset = KNTOffset.Close)
         {
             int closeableVolume = 0;
             // When tCloseDefaultVolume is 0, the closable quantity is taken from the position. Any
@@ -1055,9 +1066,9 @@ namespace KNOrderInsert
                     {
                         closeableVolume = positionTotal.tdClosableVolume + positionTotal.ydClosableVolume;
                     }
-                    // Markets other than KnMarketType.T replace all of the above with the single
+                    // Markets other than KnMarketType.ChinaMarket replace all of the above with the single
                     // closableVolume field.
-                    if (KnDataCenter.AppConfig.MarketType != KnMarketType.T)
+                    if (KnDataCenter.AppConfig.MarketType != KnMarketType.ChinaMarket)
                     {
                         closeableVolume = positionTotal.closableVolume;
                     }
@@ -1090,34 +1101,34 @@ namespace KNOrderInsert
             // Quotes are subscribed through the Market adapter or the KNConfig adapter, depending
             // on the configured quote source. Chart adapters are told about the switch according
             // to the curve type.
-            string quoteType = KnAdapters.GetAssignData(KnAdapter.Config, KnOperMessage.GetConfigItemValue, null).ToString();
+            string quoteType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID, null).ToString();
             if (quoteType == "Market")
             {
-                KnAdapters.SendMessage(KnAdapter.Market, KnOperMessage.Subscribe, new object[] { instrument.szInstrumentID, KnOperMessage.Subscribe });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.ORDERINSERTCUTINSTRUMENT, new object[] { instrument.szInstrumentID, KnOperMessage.ORDERINSERTCUTINSTRUMENT });
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.KNConfig, KnOperMessage.Subscribe, new object[] { instrument.szInstrumentID, KnOperMessage.Subscribe });
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ORDERINSERTCUTINSTRUMENT, new object[] { instrument.szInstrumentID, KnOperMessage.ORDERINSERTCUTINSTRUMENT });
             }
 
 
-            string curveType = KnAdapters.GetAssignData(KnAdapter.Config, KnOperMessage.GetQuoteCurveType, null).ToString();
+            string curveType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null).ToString();
 
             if (curveType == "Candlestick")
             {
-                KnAdapters.SendMessage(KnAdapter.K, KnOperMessage.ChangeInstrument, new object[] { instrument.szInstrumentID });
-                KnAdapters.SendMessage(KnAdapter.TimeShare, KnOperMessage.ChangeInstrument, new object[] { instrument.szInstrumentID });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrument.szInstrumentID });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument.szInstrumentID });
             }
             else if (curveType == "Tick")
             {
-                KnAdapters.SendMessage(KnAdapter.K, KnOperMessage.ChangeInstrument, new object[] { instrument.szInstrumentID });
-                KnAdapters.SendMessage(KnAdapter.Tick, KnOperMessage.ChangeInstrument, new object[] { instrument.szInstrumentID });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrument.szInstrumentID });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrument.szInstrumentID });
             }
 
             // Arguments in order: instrument, offset-changed, direction-changed, hedge-changed,
             // use-given-price, offset, direction, hedge, price, source. This matches
             // OpenCloseBuySellClick.
-            KnAdapters.SendMessage(KnAdapter.Timeline, KnOperMessage.InsertTopInstrument,
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT,
                 new object[]
                 {
                     instrument.szInstrumentID, false, false, true, true, KNTOffset.Open, KNTDirection.Buy,
@@ -1265,10 +1276,10 @@ namespace KNOrderInsert
             var tradeLoginInfo = new KNTTradeLoginField();
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tradeLoginInfo))
             {
-                // A k50 account always gets market orders, whatever priceType was requested.
-                if (tradeLoginInfo.accountType == KNTAccountType.k50)
+                // A Mirror account always gets market orders, whatever priceType was requested.
+                if (tradeLoginInfo.accountType == KNTAccountType.Mirror)
                 {
-                    priceType = KNTPriceType.Market;
+                    priceType = KNTPriceType.MarketPrice;
                 }
             }
             pudPrice.SetPriceType(priceType, 0);
@@ -1276,20 +1287,20 @@ namespace KNOrderInsert
             var longAnyPrice = GetMarketPrice(market, priceType, KNTDirection.Sell);
             pudPrice.SetTick(instrument.dbPriceTick);
 
-            if (priceType == KNTPriceType.Limit)
+            if (priceType == KNTPriceType.LimitPrice)
             {
                 if (OrderChannelType == KnOrderChannelType.Key1)
                 {
                     // In Key1, a limit order is seeded with the counterparty price for the order's
                     // direction. Example: a buy uses the ask. A given price replaces it.
-                    var anyPrice = GetMarketPrice(market, KNTPriceType.Counterparty,
+                    var anyPrice = GetMarketPrice(market, KNTPriceType.CompetitorsPrice,
                         direction == KNTDirection.Buy ? KNTDirection.Sell : KNTDirection.Buy);
                     anyPrice = useAppointPrice ? appointPrice : anyPrice;
-                    pudPrice.SetPriceType(KNTPriceType.Limit, anyPrice);
+                    pudPrice.SetPriceType(KNTPriceType.LimitPrice, anyPrice);
                 }
                 else
                 {
-                    pudPrice.SetPriceType(KNTPriceType.Limit, useAppointPrice ? appointPrice : shortAnyPrice);
+                    pudPrice.SetPriceType(KNTPriceType.LimitPrice, useAppointPrice ? appointPrice : shortAnyPrice);
                 }
             }
 
@@ -1301,13 +1312,13 @@ namespace KNOrderInsert
 
             // The given price only applies to the buttons for limit orders. Other types show the
             // market-derived price.
-            btnBuy_2.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : longAnyPrice);
+            btnBuy_2.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : longAnyPrice);
             btnSell_2.Tick = instrument.dbPriceTick;
-            btnSell_2.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : shortAnyPrice);
+            btnSell_2.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : shortAnyPrice);
             btnBuy_3.Tick = instrument.dbPriceTick;
-            btnBuy_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : longAnyPrice);
+            btnBuy_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : longAnyPrice);
             btnSell_3.Tick = instrument.dbPriceTick;
-            btnSell_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : shortAnyPrice);
+            btnSell_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : shortAnyPrice);
             btnClose_3.Tick = instrument.dbPriceTick;
 
             AfterChangeInstrument();
@@ -1355,7 +1366,7 @@ namespace KNOrderInsert
             {
                 // When called from a position row, the caller's direction is used as is, and the
                 // price comes from the opposite side.
-                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : GetMarketPrice(market, priceType, (direction == KNTDirection.Buy ? KNTDirection.Sell : KNTDirection.Buy)));
+                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : GetMarketPrice(market, priceType, (direction == KNTDirection.Buy ? KNTDirection.Sell : KNTDirection.Buy)));
                 btnClose_3.SetText((direction == KNTDirection.Buy) ? "买 平" : "卖 平");
                 btnClose_3.direction = direction;
                 btnClose_3.validFlag = true;
@@ -1376,7 +1387,7 @@ namespace KNOrderInsert
             {
                 // A long position is closed by selling. The price uses the Buy-side lookup,
                 // matching the sell buttons.
-                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : GetMarketPrice(
+                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : GetMarketPrice(
                     market, priceType, KNTDirection.Buy));
                 btnClose_3.SetText("卖 平");
                 btnClose_3.direction = KNTDirection.Sell;
@@ -1387,7 +1398,7 @@ namespace KNOrderInsert
             //空仓
             if (bSellPosition)
             {
-                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.Limit) ? appointPrice : GetMarketPrice(
+                btnClose_3.SetPrice(useAppointPrice && (priceType == KNTPriceType.LimitPrice) ? appointPrice : GetMarketPrice(
                     market, priceType, KNTDirection.Sell));
                 btnClose_3.SetText("买 平");
                 btnClose_3.direction = KNTDirection.Buy;
@@ -1414,12 +1425,12 @@ namespace KNOrderInsert
                 return;
             }
             var longPosition = new KNTPositionTotalField();
-            var bLong = KnDataCenter.GetPositionBySideHedge(firstTradeLoginInfoKey, GetInstrument(), true, true, KNTSide.Long, GetHedgeFlag(),
+            var bLong = KnDataCenter.GetPositionBySideHedge(firstTradeLoginInfoKey, GetInstrument(), true, true, KNTSide.Bull, GetHedgeFlag(),
                 ref longPosition);
             var shortPosition = new KNTPositionTotalField();
-            var bShort = KnDataCenter.GetPositionBySideHedge(firstTradeLoginInfoKey, GetInstrument(), true, true, KNTSide.Short, GetHedgeFlag(),
+            var bShort = KnDataCenter.GetPositionBySideHedge(firstTradeLoginInfoKey, GetInstrument(), true, true, KNTSide.Bear, GetHedgeFlag(),
                 ref shortPosition);
-            KNTPriceType priceType = KNTPriceType.Limit;
+            KNTPriceType priceType = KNTPriceType.LimitPrice;
             double txtprice = 0;
             GetPrice(ref priceType, ref txtprice);
             var marketInfo = new KNDtSrvMarketDataField();
@@ -1436,7 +1447,7 @@ namespace KNOrderInsert
             {
                 // A limit order shows the typed price. Other types show the market price for the
                 // closing side.
-                btnClose_3.SetPrice(priceType == KNTPriceType.Limit ? txtprice : GetMarketPrice(marketInfo, priceType, KNTDirection.Buy));
+                btnClose_3.SetPrice(priceType == KNTPriceType.LimitPrice ? txtprice : GetMarketPrice(marketInfo, priceType, KNTDirection.Buy));
                 btnClose_3.SetText("卖 平");
                 btnClose_3.direction = KNTDirection.Sell;
                 btnClose_3.validFlag = true;
@@ -1445,7 +1456,7 @@ namespace KNOrderInsert
 
             if (bShort)
             {
-                btnClose_3.SetPrice(priceType == KNTPriceType.Limit ? txtprice : GetMarketPrice(marketInfo, priceType, KNTDirection.Sell));
+                btnClose_3.SetPrice(priceType == KNTPriceType.LimitPrice ? txtprice : GetMarketPrice(marketInfo, priceType, KNTDirection.Sell));
                 btnClose_3.SetText("买 平");
                 btnClose_3.direction = KNTDirection.Buy;
                 btnClose_3.validFlag = true;
@@ -1476,25 +1487,25 @@ namespace KNOrderInsert
             double price = 0;
             switch (priceType)
             {
-                case KNTPriceType.Limit:
+                case KNTPriceType.LimitPrice:
                     price = (marketData.nLastPrice);
                     break;
-                case KNTPriceType.Last:
+                case KNTPriceType.LastPrice:
                     price = (marketData.nLastPrice);
                     break;
-                case KNTPriceType.Counterparty:
+                case KNTPriceType.CompetitorsPrice:
                     // Counterparty and Order read the book from opposite ends. For Buy,
                     // Counterparty gives BidPrice1 and Order gives AskPrice1; for Sell, the
                     // reverse.
                     price = (direction == KNTDirection.Buy ? marketData.BidPrice1 : marketData.AskPrice1);
                     break;
-                case KNTPriceType.Order:
+                case KNTPriceType.ListPrice:
                     price = (direction == KNTDirection.Buy ? marketData.AskPrice1 : marketData.BidPrice1);
                     break;
-                case KNTPriceType.Any:
+                case KNTPriceType.AnyPrice:
                     price = GetAnyPrice(marketData, direction);
                     break;
-                case KNTPriceType.Market:
+                case KNTPriceType.MarketPrice:
                     price = (marketData.nLastPrice);
                     break;
             }
@@ -1594,11 +1605,11 @@ namespace KNOrderInsert
         public void Reset()
         {
             txtInstrument.ShowText = "";
-            // A k50 account resets to market. Others reset to the configured switch-instrument
+            // A Mirror account resets to market. Others reset to the configured switch-instrument
             // price type. Volume goes to 0 and direction to buy/open.
-            if (accoutType == KNTAccountType.k50)
+            if (accoutType == KNTAccountType.Mirror)
             {
-                pudPrice.SetPriceType(KNTPriceType.Market, 0);
+                pudPrice.SetPriceType(KNTPriceType.MarketPrice, 0);
             }
             else
             {
@@ -1859,12 +1870,12 @@ namespace KNOrderInsert
                 return;
             }
 
-            KNTPriceType priceType = KNTPriceType.Limit;
+            KNTPriceType priceType = KNTPriceType.LimitPrice;
             double txtprice = 0;
             GetPrice(ref priceType, ref txtprice);
             // The typed price is only to be used as given for a limit order.
-            var useAppointPrice = (priceType == KNTPriceType.Limit);
-            KnAdapters.SendMessage(KnAdapter.Timeline, KnOperMessage.InsertTopInstrument, new object[]
+            var useAppointPrice = (priceType == KNTPriceType.LimitPrice);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT, new object[]
                                    {
                                        instrumentID, bOffset, bDirection, bHedge, useAppointPrice, offset, direction, hedge,
                                        txtprice, "OrderChannel"
@@ -1888,14 +1899,14 @@ namespace KNOrderInsert
             // never paid for them.
             this.Invoke(new Action(() =>
             {
-                KNTPriceType type = KNTPriceType.Limit;
+                KNTPriceType type = KNTPriceType.LimitPrice;
                 double price = 0;
                 GetPrice(ref type, ref price);
                 // A limit price that has already been filled in (isUpdate true) is the trader's
                 // own price, so it is left alone. Every other price type follows the market on
                 // each quote. This step also sets isUpdate, so only the first quote seeds an empty
                 // limit price.
-                if (type == KNTPriceType.Limit && pudPrice.isUpdate)
+                if (type == KNTPriceType.LimitPrice && pudPrice.isUpdate)
                 {
                     return;
                 }
@@ -2071,13 +2082,13 @@ namespace KNOrderInsert
                 return;
             }
 
-            KNTPriceType priceType = KNTPriceType.Limit;
+            KNTPriceType priceType = KNTPriceType.LimitPrice;
             double txtprice = 0;
             GetPrice(ref priceType, ref txtprice);
             List<int> orderLocalIds = new List<int>();
             if (KnDataCenter.sysConfig.tIOrderAffirm)
             {
-                if (!KnShowDialog.ShowDialog(thisStyle.dialogStyle, KnOperationEnum.Trade, KnOrderInsterType.Normal,
+                if (!KnShowDialog.ShowDialog(thisStyle.dialogStyle, KnOperationEnum.OperationOrder, KnOrderInsterType.OperationOrderInster,
                     instrumentID, direction, offset, GetHedgeFlag(), GetVolume(), priceType))
                 {
                     return;
@@ -2086,10 +2097,10 @@ namespace KNOrderInsert
 
             // Manual orders use the Manuals over-price scope. The extra ticks are passed
             // separately from the price.
-            var overTick = GetOverpriceTick(instrumentID, direction, KnOverPriceScop.Manuals);
+            var overTick = GetOverpriceTick(instrumentID, direction, KnOverPriceScop.OrderInsert);
             IxveZa.Write(IxveZaEnum.Trace, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                 instrumentID, KnEnumReflection.ReflectionDirection(direction), KnEnumReflection.ReflectionOffset(offset), KnEnumReflection.ReflectionHedgeFlag(GetHedgeFlag()), GetVolume(), KnEnumReflection.ReflectionPriceType(priceType), txtprice, overTick);
-            KnTradeApi.KNReqOrderInsert(instrumentID, direction, offset, GetHedgeFlag(), GetVolume(), priceType, txtprice, overTick, ref orderLocalIds);
+            KnTradeApi.KNReqOrderInsert(instrumentID, direction, offset, GetHedgeFlag(), GetVolume(), priceType, txtprice, overTick, out orderLocalIds);
         }
 
         /// <summary>
@@ -2178,25 +2189,25 @@ namespace KNOrderInsert
             {
                 return;
             }
-            var priceType = KNTPriceType.Limit;
+            var priceType = KNTPriceType.LimitPrice;
             double price = 0;
             GetPrice(ref priceType, ref price);
             List<int> orderLocalIds = new List<int>();
             if (KnDataCenter.sysConfig.tIOrderAffirm)
             {
-                if (!KnShowDialog.ShowDialog(thisStyle.dialogStyle, KnOperationEnum.Trade, KnOrderInsterType.Normal, instrumentID,
+                if (!KnShowDialog.ShowDialog(thisStyle.dialogStyle, KnOperationEnum.OperationOrder, KnOrderInsterType.OperationOrderInster, instrumentID,
                 btnClose_3.direction, KNTOffset.Close, GetHedgeFlag(), GetVolume(), priceType))
                 {
                     return;
                 }
             }
-            var overTick = GetOverpriceTick(instrumentID, btnClose_3.direction, KnOverPriceScop.Manuals);
+            var overTick = GetOverpriceTick(instrumentID, btnClose_3.direction, KnOverPriceScop.OrderInsert);
             IxveZa.Write(IxveZaEnum.Trace, KnFuncHelp.GetLogPrefix("KnOrderChannel") + "下单板报单 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                 instrumentID, KnEnumReflection.ReflectionDirection(btnClose_3.direction), KnEnumReflection.ReflectionOffset(KNTOffset.Close), KnEnumReflection.ReflectionHedgeFlag(GetHedgeFlag()), GetVolume(), KnEnumReflection.ReflectionPriceType(priceType), price, overTick);
             // This path always closes with the button's stored direction and the Close offset, and
             // goes through the Auto insert call.
             KnTradeApi.KNReqOrderInsertAuto(instrumentID, btnClose_3.direction, KNTOffset.Close, GetHedgeFlag(),
-                GetVolume(), priceType, price, overTick, ref orderLocalIds);
+                GetVolume(), priceType, price, overTick, out orderLocalIds);
             AfterInsertOrder();
         }
 
@@ -2269,7 +2280,7 @@ namespace KNOrderInsert
             KnDataCenter.GetInstrumentInfo(instrumentID, ref instrumentInfo);
 
 
-            KNTPriceType priceType = KNTPriceType.Limit;
+            KNTPriceType priceType = KNTPriceType.LimitPrice;
             double txtprice = 0;
             GetPrice(ref priceType, ref txtprice);
             var ifFormShow = false;
@@ -2277,24 +2288,24 @@ namespace KNOrderInsert
             // not load, the condition order does not open.
             if (!KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind)
             {
-                KnAdapters.SendMessage(KnAdapter.ConditionOneTimeTipUILoading, KnOperMessage.ReloadValueForConditionOneTimeTip, new object[] { true });
-                ifFormShow = (bool)KnAdapters.GetAssignData(KnAdapter.ConditionOneTimeTipUILoading, KnOperMessage.GetIfConditionOneTimeTipUILoadSuccess, new object[0]);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, new object[] { true });
+                ifFormShow = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT, new object[0]);
                 if (!ifFormShow)
                 {
                     return;
                 }
             }
 
-            KnAdapters.SendMessage(KnAdapter.ConditionUILoading, KnOperMessage.ReloadStyleForConditionUI, new object[] { thisStyle.conditionStyle });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.SENDSETCONDITIONSTYLE, new object[] { thisStyle.conditionStyle });
             // The condition editor is seeded with Speculate, not the selected hedge flag. It is
             // only added when the editor returns a non-null condition.
-            KnAdapters.SendMessage(KnAdapter.ConditionUILoading, KnOperMessage.ReloadValueForConditionEditUI, new object[] { firstTradeLoginInfoKey, instrumentID, GetDirection(), GetOffset(), KNTHedgeFlag.Speculate, priceType, txtprice, 0, GetVolume(), instrumentInfo.dbPriceTick });
-            ifFormShow = (bool)KnAdapters.GetAssignData(KnAdapter.ConditionUILoading, KnOperMessage.GetIfConditionEditUILoadSuccess, new object[0]);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.SENDSETCONDITIONDATA, new object[] { firstTradeLoginInfoKey, instrumentID, GetDirection(), GetOffset(), KNTHedgeFlag.Speculation, priceType, txtprice, 0, GetVolume(), instrumentInfo.dbPriceTick });
+            ifFormShow = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.GETSETCONDITIONRESULT, new object[0]);
             if (!ifFormShow)
             {
                 return;
             }
-            ElteRio.Condition.KnCondition condition = (ElteRio.Condition.KnCondition)KnAdapters.GetAssignData(KnAdapter.ConditionUILoading, KnOperMessage.GetEditConditionValue, new object[0]);
+            ElteRio.Condition.KnCondition condition = (ElteRio.Condition.KnCondition)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.GETSETCONDITIONDATA, new object[0]);
             if (condition == null)
             {
                 return;
@@ -2334,12 +2345,12 @@ namespace KNOrderInsert
             KNTHedgeFlag now = (KNTHedgeFlag)(byte)lblHedgeFlag.Tag.ToString()[0];
             menuHedge.Items.Clear();
             // The menu lists only the two flags that are not currently selected.
-            if (now != KNTHedgeFlag.Speculate)
+            if (now != KNTHedgeFlag.Speculation)
             {
 
                 ToolStripMenuItem item = new ToolStripMenuItem();
-                item.Text = KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculate);
-                item.Tag = (char)KNTHedgeFlag.Speculate;
+                item.Text = KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation);
+                item.Tag = (char)KNTHedgeFlag.Speculation;
                 menuHedge.Items.Add(item);
             }
             if (now != KNTHedgeFlag.Arbitrage)

@@ -171,39 +171,39 @@ namespace KNOrderInsert
 
             KNTPositionTotalField buyPosition = new KNTPositionTotalField();
             bool buyExists = KnDataCenter.GetPositionBySideHedge(subAccountKey, param.instrumentData.szInstrumentID, true,
-                                                                param.bHedge, KNTSide.sBuy, param.hedge, ref buyPosition);
+                                                                param.bHedge, KNTSide.Bull, param.hedge, ref buyPosition);
             KNTPositionTotalField sellPosition = new KNTPositionTotalField();
             bool sellExists = KnDataCenter.GetPositionBySideHedge(subAccountKey, param.instrumentData.szInstrumentID, true,
-                                                                param.bHedge, KNTSide.sSell, param.hedge, ref sellPosition);
+                                                                param.bHedge, KNTSide.Bear, param.hedge, ref sellPosition);
 
             bool fromPosition = param.fromSource == "Position";
 
-            KNTDirection direction = KNTDirection.dBuy;
+            KNTDirection direction = KNTDirection.Buy;
             // An existing buy position defaults the direction to sell, so a click offers to close
             // it. This applies only when the request sets no direction and auto-offset is on.
             if (!param.bDirection && KnDataCenter.sysConfig.tCutInstrumentOffset == 0 && buyExists)
-                direction = KNTDirection.dSell;
+                direction = KNTDirection.Sell;
             else
                 direction = param.direction;
 
-            KNTOffset offset = KNTOffset.oOpen;
+            KNTOffset offset = KNTOffset.Open;
             if (!param.bOffset && KnDataCenter.sysConfig.tCutInstrumentOffset == 0)
             {
                 // When opposite-side today volume is closable, close-today is used. Otherwise a
                 // plain close is used. With no opposite position, the offset stays open.
-                if (direction == KNTDirection.dBuy && sellExists)//买且有卖仓  直接平仓
+                if (direction == KNTDirection.Buy && sellExists)//买且有卖仓  直接平仓
                 {
                     if (sellPosition.tdClosableVolume != 0)
-                        offset = KNTOffset.oCloseToday;
+                        offset = KNTOffset.CloseToday;
                     else
-                        offset = KNTOffset.oClose;
+                        offset = KNTOffset.Close;
                 }
-                else if (direction == KNTDirection.dSell && buyExists)//卖且有买仓  直接平仓
+                else if (direction == KNTDirection.Sell && buyExists)//卖且有买仓  直接平仓
                 {
                     if (buyPosition.tdClosableVolume != 0)
-                        offset = KNTOffset.oCloseToday;
+                        offset = KNTOffset.CloseToday;
                     else
-                        offset = KNTOffset.oClose;
+                        offset = KNTOffset.Close;
                 }
             }
             else
@@ -213,19 +213,19 @@ namespace KNOrderInsert
                 // position, even when an explicit offset was supplied.
                 if (fromPosition)
                 {
-                    if (direction == KNTDirection.dBuy && sellExists)//买且有卖仓  直接平仓
+                    if (direction == KNTDirection.Buy && sellExists)//买且有卖仓  直接平仓
                     {
                         if (sellPosition.tdClosableVolume != 0)
-                            offset = KNTOffset.oCloseToday;
+                            offset = KNTOffset.CloseToday;
                         else
-                            offset = KNTOffset.oClose;
+                            offset = KNTOffset.Close;
                     }
-                    else if (direction == KNTDirection.dSell && buyExists)//卖且有买仓  直接平仓
+                    else if (direction == KNTDirection.Sell && buyExists)//卖且有买仓  直接平仓
                     {
                         if (buyPosition.tdClosableVolume != 0)
-                            offset = KNTOffset.oCloseToday;
+                            offset = KNTOffset.CloseToday;
                         else
-                            offset = KNTOffset.oClose;
+                            offset = KNTOffset.Close;
                     }
                 }
                     
@@ -234,9 +234,9 @@ namespace KNOrderInsert
             KNTHedgeFlag hedge = KNTHedgeFlag.Speculation;
             // A closing order must carry the hedge flag of the position it closes, taken from the
             // opposite side. Opening orders and explicit requests use the requested flag.
-            if (!param.bHedge && offset != KNTOffset.oOpen)
+            if (!param.bHedge && offset != KNTOffset.Open)
             {
-                if (direction == KNTDirection.dBuy)
+                if (direction == KNTDirection.Buy)
                 {
                     hedge = sellPosition.hedgeFlag;
                 }
@@ -265,16 +265,16 @@ namespace KNOrderInsert
             int buyCloseVolume = (buyExists) ? buyPosition.closableVolume : 0;
             int sellCloseVolume = (sellExists) ? sellPosition.closableVolume : 0;
 
-            orderChannel.SetCloseAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.dSell, buyCloseVolume);
-            orderChannel.SetCloseAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.dBuy, sellCloseVolume);
+            orderChannel.SetCloseAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.Sell, buyCloseVolume);
+            orderChannel.SetCloseAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.Buy, sellCloseVolume);
 
             // When the panel switches to a different instrument than the adapter holds, the open
             // volumes are reset to 0. This keeps the previous contract's figures from showing
             // until fresh values arrive.
             if (adapter.instrumentID != param.instrumentData.szInstrumentID)
             {
-                orderChannel.SetOpenAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.dBuy, 0);
-                orderChannel.SetOpenAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.dSell, 0);
+                orderChannel.SetOpenAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.Buy, 0);
+                orderChannel.SetOpenAvailableVolume(param.instrumentData.szInstrumentID, KNTDirection.Sell, 0);
             }
         }
 
@@ -349,8 +349,8 @@ namespace KNOrderInsert
 
         void adapter_OnReceiveAvailableVolume(KNTAvailableOpenVolume data)
         {
-            orderChannel.SetOpenAvailableVolume(data.instrumentID, KNTDirection.dBuy, data.buyOpenVolume);
-            orderChannel.SetOpenAvailableVolume(data.instrumentID, KNTDirection.dSell, data.sellOpenVolume);
+            orderChannel.SetOpenAvailableVolume(data.instrumentID, KNTDirection.Buy, data.buyOpenVolume);
+            orderChannel.SetOpenAvailableVolume(data.instrumentID, KNTDirection.Sell, data.sellOpenVolume);
         }
 
         /// <summary>
@@ -360,7 +360,7 @@ namespace KNOrderInsert
         /// </summary>
         void adapter_OnReceiveAvailableCloseVolume(string instrumentID, KNTDirection direction, int volume)
         {
-            orderChannel.SetCloseAvailableVolume(instrumentID, direction == KNTDirection.dBuy ? KNTDirection.dSell : KNTDirection.dBuy, volume);
+            orderChannel.SetCloseAvailableVolume(instrumentID, direction == KNTDirection.Buy ? KNTDirection.Sell : KNTDirection.Buy, volume);
         }
 
         void adapter_OnSetProductDefaultVolum(ProductDefaultVolums productDefaultVolums)
@@ -523,24 +523,24 @@ namespace KNOrderInsert
 
                 if (KnDataCenter.sysConfig.kOperationalAffirm)
                 {
-                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.Insert,
-                                                    KnOrderInsterType.Auto, instrumentID, KNTDirection.dBuy, KNTOffset.oOpen, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktBuyOpenPriceType))
+                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
+                                                    KnOrderInsterType.OperationOrderInsterAuto, instrumentID, KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktBuyOpenPriceType))
                     {
                         return false;
                     }
                 }
 
-                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dBuy,KnOverPriceScop.btnOrder);
+                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.Buy,KnOverPriceScop.QuickInsert);
 
                 IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速买开 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
                     instrumentID,
-                    KnEnumReflection.ReflectionDirection(KNTDirection.dBuy),
-                    KnEnumReflection.ReflectionOffset(KNTOffset.oOpen),
+                    KnEnumReflection.ReflectionDirection(KNTDirection.Buy),
+                    KnEnumReflection.ReflectionOffset(KNTOffset.Open),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation),volume, KnEnumReflection.ReflectionPriceType(KnDataCenter.sysConfig.ktBuyOpenPriceType), 0, overTick);
 
-                KnTradeApi.KNReqOrderInsert(instrumentID, KNTDirection.dBuy, KNTOffset.oOpen, KNTHedgeFlag.Speculation, volume,
-                    KnDataCenter.sysConfig.ktBuyOpenPriceType, 0, overTick, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsert(instrumentID, KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, volume,
+                    KnDataCenter.sysConfig.ktBuyOpenPriceType, 0, overTick, out orderIndexList);
             }
             else if (KnDataCenter.sysConfig.ktSellOpen == key)
             {
@@ -548,77 +548,77 @@ namespace KNOrderInsert
 
                 if (KnDataCenter.sysConfig.kOperationalAffirm)
                 {
-                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.Insert,
-                                                    KnOrderInsterType.Auto, instrumentID, KNTDirection.dSell, KNTOffset.oOpen, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktSellOpenPriceType))
+                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
+                                                    KnOrderInsterType.OperationOrderInsterAuto, instrumentID, KNTDirection.Sell, KNTOffset.Open, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktSellOpenPriceType))
                     {
                         return false;
                     }
                 }
 
-                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dSell, KnOverPriceScop.btnOrder);
+                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.Sell, KnOverPriceScop.QuickInsert);
 
                 IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速卖开 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
-                    instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dSell),
-                    KnEnumReflection.ReflectionOffset(KNTOffset.oOpen),
+                    instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.Sell),
+                    KnEnumReflection.ReflectionOffset(KNTOffset.Open),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation), volume, KnEnumReflection.ReflectionPriceType(KnDataCenter.sysConfig.ktSellOpenPriceType), 0, overTick);
 
-                KnTradeApi.KNReqOrderInsert(instrumentID, KNTDirection.dSell, KNTOffset.oOpen, KNTHedgeFlag.Speculation, volume,
-                    KnDataCenter.sysConfig.ktSellOpenPriceType, 0, overTick, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsert(instrumentID, KNTDirection.Sell, KNTOffset.Open, KNTHedgeFlag.Speculation, volume,
+                    KnDataCenter.sysConfig.ktSellOpenPriceType, 0, overTick, out orderIndexList);
             }
             else if (KnDataCenter.sysConfig.ktBuyClose == key)
             {
                 // Buy-close volume is taken from the sell-side position, because buying closes
                 // shorts. Sell-close below mirrors this.
-                volume = orderChannel.GetCloseDefaultVolume(subAccountKey, instrumentID, KNTDirection.dSell,
-                                                            KNTHedgeFlag.Speculation, false, KNTOffset.oClose);
+                volume = orderChannel.GetCloseDefaultVolume(subAccountKey, instrumentID, KNTDirection.Sell,
+                                                            KNTHedgeFlag.Speculation, false, KNTOffset.Close);
 
                 if (KnDataCenter.sysConfig.kOperationalAffirm)
                 {
-                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.Insert,
-                                                    KnOrderInsterType.Auto, instrumentID, KNTDirection.dBuy, KNTOffset.oClose, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktBuyClosePriceType))
+                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
+                                                    KnOrderInsterType.OperationOrderInsterAuto, instrumentID, KNTDirection.Buy, KNTOffset.Close, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktBuyClosePriceType))
                     {
                         return false;
                     }
                 }
 
-                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dBuy, KnOverPriceScop.btnOrder);
+                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.Buy, KnOverPriceScop.QuickInsert);
 
                 IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速买平 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
-                     instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dBuy), KnEnumReflection.ReflectionOffset(KNTOffset.oClose),
+                     instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.Buy), KnEnumReflection.ReflectionOffset(KNTOffset.Close),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation), volume,
                     KnEnumReflection.ReflectionPriceType(KnDataCenter.sysConfig.ktBuyClosePriceType), 0, overTick);
 
                 // Close orders go through the auto variant with only the generic close offset.
                 // Choosing between today and older volume is left to that call.
-                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.dBuy, KNTOffset.oClose, KNTHedgeFlag.Speculation, volume,
-                    KnDataCenter.sysConfig.ktBuyClosePriceType, 0, overTick, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.Buy, KNTOffset.Close, KNTHedgeFlag.Speculation, volume,
+                    KnDataCenter.sysConfig.ktBuyClosePriceType, 0, overTick, out orderIndexList);
             }
             else if (KnDataCenter.sysConfig.ktSellClose == key)
             {
-                volume = orderChannel.GetCloseDefaultVolume(subAccountKey, instrumentID, KNTDirection.dBuy,
-                                                    KNTHedgeFlag.Speculation, false, KNTOffset.oClose);
+                volume = orderChannel.GetCloseDefaultVolume(subAccountKey, instrumentID, KNTDirection.Buy,
+                                                    KNTHedgeFlag.Speculation, false, KNTOffset.Close);
 
                 if (KnDataCenter.sysConfig.kOperationalAffirm)
                 {
-                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.Insert,
-                                                    KnOrderInsterType.Auto, instrumentID, KNTDirection.dSell, KNTOffset.oClose, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktSellClosePriceType))
+                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
+                                                    KnOrderInsterType.OperationOrderInsterAuto, instrumentID, KNTDirection.Sell, KNTOffset.Close, KNTHedgeFlag.Speculation, volume, KnDataCenter.sysConfig.ktSellClosePriceType))
                     {
                         return false;
                     }
                 }
 
-                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.dSell, KnOverPriceScop.btnOrder);
+                int overTick = orderChannel.GetOverpriceTick(instrumentID, KNTDirection.Sell, KnOverPriceScop.QuickInsert);
 
                 IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("KnOrderInsert")
                     + "快速卖平 instrumentID:{0},direction:{1},offsetFlag:{2},hedgeFlag:{3},volume:{4},priceType:{5},price:{6},overTick:{7}",
-                    instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.dSell), KnEnumReflection.ReflectionOffset(KNTOffset.oClose),
+                    instrumentID, KnEnumReflection.ReflectionDirection(KNTDirection.Sell), KnEnumReflection.ReflectionOffset(KNTOffset.Close),
                     KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation), volume,
                     KnEnumReflection.ReflectionPriceType(KnDataCenter.sysConfig.ktSellClosePriceType), 0, overTick);
 
-                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.dSell, KNTOffset.oClose, KNTHedgeFlag.Speculation, volume,
-                    KnDataCenter.sysConfig.ktSellClosePriceType, 0, overTick, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.Sell, KNTOffset.Close, KNTHedgeFlag.Speculation, volume,
+                    KnDataCenter.sysConfig.ktSellClosePriceType, 0, overTick, out orderIndexList);
             }
             else if (KnDataCenter.sysConfig.ktCancelOrder == key)
             {
@@ -628,8 +628,8 @@ namespace KNOrderInsert
                 // confirmations are enabled.
                 if (KnDataCenter.sysConfig.kOperationalAffirm && nonCusOrer.Count != 0)
                 {
-                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.Insert,
-                        KnOrderInsterType.Cancel, nonCusOrer))
+                    if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
+                        KnOrderInsterType.OperationCancel, nonCusOrer))
                     {
                         return false;
                     }
@@ -669,23 +669,23 @@ namespace KNOrderInsert
         /// </summary>
         private void ExClearPosition(string subAccountID,string instrumentID)
         {
-            string buyPositionKey = subAccountID + instrumentID + KNTSide.sBuy.ToString() + KNTHedgeFlag.Speculation.ToString();
+            string buyPositionKey = subAccountID + instrumentID + KNTSide.Bull.ToString() + KNTHedgeFlag.Speculation.ToString();
             KNTPositionTotalField buyPositon = new KNTPositionTotalField();
             bool b = KnDataCenter.GetPositionField(buyPositionKey, ref buyPositon);
-            string sellPositionKey = subAccountID + instrumentID + KNTSide.sSell.ToString() + KNTHedgeFlag.Speculation.ToString();
+            string sellPositionKey = subAccountID + instrumentID + KNTSide.Bear.ToString() + KNTHedgeFlag.Speculation.ToString();
             KNTPositionTotalField sellPositon = new KNTPositionTotalField();
             bool s = KnDataCenter.GetPositionField(sellPositionKey, ref sellPositon);
 
             List<int> orderIndexList = new List<int>();
             if (b)
             {
-                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.dSell,
-                    KNTOffset.oClose, KNTHedgeFlag.Speculation, buyPositon.tdPosition+buyPositon.ydPosition, KNTPriceType.Market, 0, 0, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.Sell,
+                    KNTOffset.Close, KNTHedgeFlag.Speculation, buyPositon.tdPosition+buyPositon.ydPosition, KNTPriceType.MarketPrice, 0, 0, out orderIndexList);
             }
             if (s)
             {
-                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.dBuy,
-                KNTOffset.oClose, KNTHedgeFlag.Speculation, sellPositon.tdPosition + sellPositon.ydPosition, KNTPriceType.Market, 0, 0, ref orderIndexList);
+                KnTradeApi.KNReqOrderInsertAuto(instrumentID, KNTDirection.Buy,
+                KNTOffset.Close, KNTHedgeFlag.Speculation, sellPositon.tdPosition + sellPositon.ydPosition, KNTPriceType.MarketPrice, 0, 0, out orderIndexList);
             }
         }
 

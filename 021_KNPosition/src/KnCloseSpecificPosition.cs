@@ -20,7 +20,7 @@ namespace KNPosition
         /// <summary>
         /// Quick is the default, which matches the radio button checked on Load.
         /// </summary>
-        private KNTPriceType priceType = KNTPriceType.KNTPriceType_Quick;
+        private KNTPriceType priceType = KNTPriceType.CompetitorsPrice;
 
         private KnFlatSelectStyle Style = new KnFlatSelectStyle();
 
@@ -81,21 +81,21 @@ namespace KNPosition
             if (radioButton.Name == "rbtnQukui")
             {
                 txtPrice.Enabled = false;
-                priceType = KNTPriceType.KNTPriceType_Quick;
+                priceType = KNTPriceType.CompetitorsPrice;
                 return;
             }
             
             if (radioButton.Name == "rBtnFollow")
             {
                 txtPrice.Enabled = false;
-                priceType = KNTPriceType.KNTPriceType_QueueMinus1;
+                priceType = KNTPriceType.ListPrice;
                 return;
             }
             
             if (radioButton.Name == "rBtnAppoint")
             {
                 txtPrice.Enabled = true;
-                priceType = KNTPriceType.KNTPriceType_LimitPrice;
+                priceType = KNTPriceType.LimitPrice;
             }
         }
 
@@ -104,14 +104,14 @@ namespace KNPosition
             List<int> list = new List<int>();
             // The closing order goes to the opposite side: a long (Buy) position closes with Sell,
             // and anything else closes with Buy.
-            KNTSide knTSide = KNTSide.KNT_SIDE_Buy;
-            if (position.side == KNTSide.KNT_SIDE_Buy)
+            KNTSide knTSide = KNTSide.Bull;
+            if (position.side == KNTSide.Bull)
             {
-                knTSide = KNTSide.KNT_SIDE_Sell;
+                knTSide = KNTSide.Bear;
             }
             else
             {
-                knTSide = KNTSide.KNT_SIDE_Buy;
+                knTSide = KNTSide.Bull;
             }
 
             // Only an upper bound is checked here, so an empty box (Convert.ToInt32 of "" throws)
@@ -153,8 +153,8 @@ namespace KNPosition
 
                 IxveZa.Write(IxveZaEnum.INFO, "[Position] 快速平仓按钮平仓。");
                 KnTradeApi.KNReqOrderInsertAuto(position.instrumentID, KnFuncHelp.GetDirectionBySide(knTSide),
-                    KNTOffset.KNT_OF_Close, position.hedgeFlag, Convert.ToInt32(texVolume.ShowText), priceType,
-                    Convert.ToDouble(txtPrice.ShowText), 0, ref list);
+                    KNTOffset.Close, position.hedgeFlag, Convert.ToInt32(texVolume.ShowText), priceType,
+                    Convert.ToDouble(txtPrice.ShowText), 0, out list);
             }
             else
             {
@@ -162,8 +162,8 @@ namespace KNPosition
                 // Quick and follow modes send a price of 0.0, so the price comes from priceType
                 // rather than from txtPrice.
                 KnTradeApi.KNReqOrderInsertAuto(position.instrumentID, KnFuncHelp.GetDirectionBySide(knTSide),
-                    KNTOffset.KNT_OF_Close, position.hedgeFlag, Convert.ToInt32(texVolume.ShowText), priceType, 0.0, 0,
-                    ref list);
+                    KNTOffset.Close, position.hedgeFlag, Convert.ToInt32(texVolume.ShowText), priceType, 0.0, 0,
+                    out list);
             }
 
             Close();

@@ -357,13 +357,13 @@ namespace KNPosition
             {
                 grid.Invoke(new Action(() =>
                 {
-                    grid.PushData(positions, GridPushDataType.ContinuityDataPush);
+                    grid.PushData(positions, GridPushDataType.AddData);
                     grid.RemoveRows(deleteList);
                 }));
             }
             else
             {
-                grid.PushData(positions, GridPushDataType.ContinuityDataPush);
+                grid.PushData(positions, GridPushDataType.AddData);
                 grid.RemoveRows(deleteList);
             }
         }
@@ -646,18 +646,18 @@ namespace KNPosition
 
                 // Closing sends the opposite side: a buy position closes with a sell order, and a
                 // sell position with a buy order.
-                KNTDirection direction = KnFuncHelp.GetDirectionBySide(field.side == KNTSide.KNTS_Buy ? KNTSide.KNTS_Sell : KNTSide.KNTS_Buy);
+                KNTDirection direction = KnFuncHelp.GetDirectionBySide(field.side == KNTSide.Bull ? KNTSide.Bear : KNTSide.Bull);
                 List<int> requestIDs = new List<int>();
 
                 // When confirmation is enabled, cancelling the dialog sends no order.
                 if (KnDataCenter.sysConfig.lOperationalAffirm)
                 {
                     if (!KnShowDialog.ShowDialog(gridStyle.dialogStyle,
-                    KnOperationEnum.PingCang,
-                    KnOrderInsterType.Position,
+                    KnOperationEnum.OperationQuick,
+                    KnOrderInsterType.OperationClosePosition,
                     field.instrumentID,
                     direction,
-                    KNTOffset.KNTO_Close,
+                    KNTOffset.Close,
                     field.hedgeFlag,
                     volume, KnDataCenter.sysConfig.lClosePriceType))
                     {
@@ -665,7 +665,7 @@ namespace KNPosition
                     }
                 }
                 IxveZa.Write(IxveZaEnum.Trace, "[Position] 双击持仓平仓。");
-                KnTradeApi.KNReqOrderInsertAuto(field.instrumentID, direction, KNTOffset.KNTO_Close, field.hedgeFlag, volume, KnDataCenter.sysConfig.lClosePriceType, 0.0001, 0, ref requestIDs);
+                KnTradeApi.KNReqOrderInsertAuto(field.instrumentID, direction, KNTOffset.Close, field.hedgeFlag, volume, KnDataCenter.sysConfig.lClosePriceType, 0.0001, 0, out requestIDs);
             }
         }
 
@@ -743,28 +743,28 @@ namespace KNPosition
                     return;
 
                 string instrumentId = grid.GetRowCellText("instrumentID", selectRowKey).ToString();
-                string openPriceType = KnAdapters.GetAssignData(KnAdapterType.CommonSet, KnCommonSetOperMessage.CurOpenOrderPriceType, null).ToString();
+                string openPriceType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID, null).ToString();
                 // Which quote feed gets the subscription depends on the current open-order price
                 // type.
-                if (openPriceType == KnSidePart.Market.ToString())
+                if (openPriceType == "Market")
                 {
-                    KnAdapters.SendMessage(KnAdapterType.MarketSubscribe, KnMarketOperMessage.SubSelectData, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.POSITIONCUTINSTRUMENT, new object[] { instrumentId });
                 }
                 else
                 {
-                    KnAdapters.SendMessage(KnAdapterType.QuoteSubscribe, KnQuoteOperMessage.SubSelectData, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.POSITIONCUTINSTRUMENT, new object[] { instrumentId });
                 }
-                string kchartOrTick = KnAdapters.GetAssignData(KnAdapterType.CommonSet, KnCommonSetOperMessage.KchartOrTick, null).ToString();
+                string kchartOrTick = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null).ToString();
                 //分时走势线
-                if (kchartOrTick == KchartOrTick.Candlestick.ToString())
+                if (kchartOrTick == "Candlestick")
                 {
-                    KnAdapters.SendMessage(KnAdapterType.Candlestick, KnCandlestickOperMessage.SetInstrucment, new object[] { instrumentId });
-                    KnAdapters.SendMessage(KnAdapterType.Tick, KnTickOperMessage.SetInstrucment, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrumentId });
                 }
-                else if (kchartOrTick == KchartOrTick.Tick.ToString())
+                else if (kchartOrTick == "Tick")
                 {
-                    KnAdapters.SendMessage(KnAdapterType.Candlestick, KnCandlestickOperMessage.SetInstrucment, new object[] { instrumentId });
-                    KnAdapters.SendMessage(KnAdapterType.TimeSeries, KnTimeSeriesOperMessage.SetInstrucment, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, new object[] { instrumentId });
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, new object[] { instrumentId });
                 }
                 //设置下单面板的选项信息
                 object sideobj = grid.GetRowCellText("side", selectRowKey);
@@ -781,8 +781,8 @@ namespace KNPosition
                 KNTHedgeFlag deFlag = KnFuncHelp.GetHedgeFlagByHedgeName(hedgeFlag.ToString());
                 // Prefills the order panel with the opposite direction of the clicked position.
                 // The side text is compared with the displayed side name, not with the enum.
-                KnAdapters.SendMessage(KnAdapterType.TradePlate, KnTradePlateOperMessage.SetInstrumentIDSideByPosition,
-                    new object[] { instrumentId, true, true, true, false, KNTOffset.KNTO_Open, KnFuncHelp.GetDirectionBySide(side == KnEnumReflection.ReflectionSide(KNTSide.KNTS_Buy) ? KNTSide.KNTS_Sell : KNTSide.KNTS_Buy), deFlag, 0, "Position" });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT,
+                    new object[] { instrumentId, true, true, true, false, KNTOffset.Open, KnFuncHelp.GetDirectionBySide(side == KnEnumReflection.ReflectionSide(KNTSide.Bull) ? KNTSide.Bear : KNTSide.Bull), deFlag, 0, "Position" });
 
                 // The stop-loss dialog only opens for clicks on the profitMsg or lossMsg cells.
                 if (selectColumnName != "profitMsg" && selectColumnName != "lossMsg")
@@ -799,16 +799,16 @@ namespace KNPosition
                 // When the tip is enabled, the flow shows it first and stops if the user declines.
                 if (!KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind)
                 {
-                    KnAdapters.SendMessage(KnAdapterType.ShowRiskPriceTip, KnShowRiskPriceTipMessage.SetBtnNextShow, new object[] { true });
-                    bool showFlag = (bool)KnAdapters.GetAssignData(KnAdapterType.ShowRiskPriceTip, KnShowRiskPriceTipMessage.GetBtnNextShow);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, new object[] { true });
+                    bool showFlag = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT);
                     if (showFlag == false)
                     {
                         return;
                     }
                 }
                 //选中条件单标签
-                KnAdapters.SendMessage(KnAdapterType.RiskPriceSet, KnRiskPriceSetOperMessage.SetSelectParams, new object[] { KnDataCenter.GetFirstTradeLoginInfoKey(), pf.instrumentID, pf.side, pf.hedgeFlag });
-                KnAdapters.SendMessage(KnAdapterType.RiskPriceSet, KnRiskPriceSetOperMessage.RequestRiskLately, new object[] { });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.POSITIONINFO, new object[] { KnDataCenter.GetFirstTradeLoginInfoKey(), pf.instrumentID, pf.side, pf.hedgeFlag });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.RISKSET, new object[] { });
 
             }
             else//右键打开menu设置
@@ -836,12 +836,12 @@ namespace KNPosition
             switch (rowColumn.ColumnName)
             {
                 case "side":
-                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionSide(KNTSide.KNTS_Buy) ? Color.Red : Color.Green;
-                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionSide(KNTSide.KNTS_Buy) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
+                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionSide(KNTSide.Bull) ? Color.Red : Color.Green;
+                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionSide(KNTSide.Bull) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
                     break;
                 case "hedgeFlag":
-                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.KNTBF_Speculate) ? Color.Red : Color.Green;
-                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.KNTBF_Speculate) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
+                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation) ? Color.Red : Color.Green;
+                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
                     break;
                 default:
                     break;
@@ -911,31 +911,31 @@ namespace KNPosition
             Font columnFont = gridStyle.positionGridStyle.RowUseFont;
             // The X offsets are the running sum of the earlier widths. For example side starts at
             // 80 because instrumentID is 80 wide, and volume starts at 160.
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, 1.0f, columnFont, true, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "side", "买卖", 1, 80, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "总持仓", 2, 160, 64, 0.8f, columnFont, true, FooterType.FooterSum, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tdVolume", "今持仓", 3, 224, 72, 0.9f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "closeVolume", "可平量", 4, 296, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "positionProfit", "逐日盈亏", 5, 376, 80, 1.0f, columnFont, true, FooterType.FooterSum, "0.00");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "traitProfit", "逐笔盈亏", 6, 456, 80, 1.0f, columnFont, true, FooterType.FooterSum, "0.00");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "margin", "保证金", 7, 536, 80, 1.0f, columnFont, true, FooterType.FooterSum, "0.00");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "avgPrice", "持仓均价", 8, 616, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "openAvgPrice", "开仓均价", 9, 696, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "lastPrice", "最新价", 10, 776, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "lossMsg", "止损", 11, 856, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "profitMsg", "止盈", 12, 936, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
-            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 13, 1016, 80, 1.0f, columnFont, false, FooterType.FooterCount, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, 1.0f, columnFont, true, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "side", "买卖", 1, 80, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "总持仓", 2, 160, 64, 0.8f, columnFont, true, FooterType.Sum, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tdVolume", "今持仓", 3, 224, 72, 0.9f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "closeVolume", "可平量", 4, 296, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "positionProfit", "逐日盈亏", 5, 376, 80, 1.0f, columnFont, true, FooterType.Sum, "0.00");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "traitProfit", "逐笔盈亏", 6, 456, 80, 1.0f, columnFont, true, FooterType.Sum, "0.00");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "margin", "保证金", 7, 536, 80, 1.0f, columnFont, true, FooterType.Sum, "0.00");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "avgPrice", "持仓均价", 8, 616, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "openAvgPrice", "开仓均价", 9, 696, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "lastPrice", "最新价", 10, 776, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "lossMsg", "止损", 11, 856, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "profitMsg", "止盈", 12, 936, 80, 1.0f, columnFont, false, FooterType.Number, "0");
+            DealUserPositionGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 13, 1016, 80, 1.0f, columnFont, false, FooterType.Number, "0");
         }
 
         /// <summary>
         /// 创建持仓表格列
         /// </summary>
-        private KnGridColumnField DealUserPositionGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, float ratio, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.FooterCount, string footerFormat = "0")
+        private KnGridColumnField DealUserPositionGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, float ratio, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.Number, string footerFormat = "0")
         {
             KnGridColumnField columnField = new KnGridColumnField()
             {
                 dataType = GridColumnDataType.String,
-                fixType = GridColumnFixed.None,
+                fixType = GridColumnFixed.NoFixed,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -987,14 +987,14 @@ namespace KNPosition
         {
             gridColumnStyles.Clear();
             gridColumnStyles = grid.GetGridColumnsStyle();
-            KnAdapters.SendMessage(KnAdapterType.ColumnStyle, KnColumnStyleOperMessage.ShowGridColumns, new object[] { gridColumnStyles, "持仓信息" });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { gridColumnStyles, "持仓信息" });
             // Nothing is applied or saved when the dialog is cancelled.
-            bool result = (bool)KnAdapters.GetAssignData(KnAdapterType.ColumnStyle, KnColumnStyleOperMessage.DialogResult);
+            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             if (!result)
             {
                 return;
             }
-            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapterType.ColumnStyle, KnColumnStyleOperMessage.ReceiveGridColumns);
+            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
             // Applying the new layout means resetting columns, widths, sort order, footers and row
             // ranges before the redraw. The result is then saved so it persists.
             grid.ResetColumns(gridColumnStyles);
@@ -1012,13 +1012,13 @@ namespace KNPosition
         {
             // Passes a copy, so edits in the style dialog do not touch the live style unless they
             // are accepted.
-            KnAdapters.SendMessage(KnAdapterType.TableStyle, KnTableStyleOperMessage.ShowTableStyle, new object[] { gridStyle.positionGridStyle.Copy(), "持仓信息", adapter.GetAdapterType() });
-            bool result = (bool)KnAdapters.GetAssignData(KnAdapterType.TableStyle, KnTableStyleOperMessage.DialogResult);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDSTYLEFORM, new object[] { gridStyle.positionGridStyle.Copy(), "持仓信息", adapter.GetAdapterType() });
+            bool result = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             if (!result)
             {
                 return;
             }
-            gridStyle.positionGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapterType.TableStyle, KnTableStyleOperMessage.ReceiveTableStyle);
+            gridStyle.positionGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDSTYLE);
             grid.SetGridColumnsStyle(gridColumnStyles, gridStyle.positionGridStyle, new List<string>());
             KnDealBinaryFile.SaveBinaryFile<Dictionary<string, KnGridColumnStyle>>(gridColumnStyles, Resources.PositionGridColumnsFilePath);
             KnClassPropertyHelper.AssignmentClass<KnGridStyle, KnUserGridStyle>(gridStyle.positionGridStyle, grid.UserGridStyle);
@@ -1042,8 +1042,8 @@ namespace KNPosition
                 KnMessageShow.ShowDialog("请选择一笔持仓设置止损止盈！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            KnAdapters.SendMessage(KnAdapterType.RiskPriceSet, KnRiskPriceSetOperMessage.SetSelectParams, new object[] { KnDataCenter.GetFirstTradeLoginInfoKey(), pf.instrumentID, pf.side, pf.hedgeFlag });
-            KnAdapters.SendMessage(KnAdapterType.RiskPriceSet, KnRiskPriceSetOperMessage.RequestRiskLately, new object[] { });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.POSITIONINFO, new object[] { KnDataCenter.GetFirstTradeLoginInfoKey(), pf.instrumentID, pf.side, pf.hedgeFlag });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.RISKSET, new object[] { });
         }
 
         void KnPosition_MouseMove(object sender, MouseEventArgs e)
@@ -1053,7 +1053,7 @@ namespace KNPosition
                 Cursor = Cursors.SizeNS;
                 // While dragging, the offset from the bottom edge is sent so the host can resize
                 // the tab area.
-                KnAdapters.SendMessage(KnAdapterType.Setup, KnSetupOperMessage.ChangeTabControlHeight, new object[] { "KnPosition", e.Location.Y - Height });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMAINFORM, KnOperMessage.CHANGECONTROLPROPRETY, new object[] { "KnPosition", e.Location.Y - Height });
             }
             else
             {
@@ -1155,14 +1155,14 @@ namespace KNPosition
             // type.
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tlf) && tlf.accountType == (KNTAccountType.CFD))
             {
-                type = KNTPriceType.KNTPT_LimitPrice;
+                type = KNTPriceType.LimitPrice;
             }
 
             if (KnDataCenter.sysConfig.lOperationalAffirm)
             {
                 if (!KnShowDialog.ShowDialog(gridStyle.dialogStyle,
-                   KnOperationEnum.QuanKai,
-                   KnOrderInsterType.Lock,
+                   KnOperationEnum.OperationQuick,
+                   KnOrderInsterType.OperationLockOrder,
                    pf.instrumentID,
                    KnFuncHelp.GetDirectionSide(pf.side),
                     pf.hedgeFlag,
@@ -1187,23 +1187,23 @@ namespace KNPosition
             // the specific-close dialog instead.
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tlf) && tlf.accountType == (KNTAccountType.CFD))
             {
-                KNTDirection side = KnFuncHelp.GetDirectionBySide(pf.side == KNTSide.KNTS_Buy ? KNTSide.KNTS_Sell : KNTSide.KNTS_Buy);
+                KNTDirection side = KnFuncHelp.GetDirectionBySide(pf.side == KNTSide.Bull ? KNTSide.Bear : KNTSide.Bull);
                 List<int> orderIDList = new List<int>();
                 IxveZa.Write(IxveZaEnum.Trace, "[Position] 快速平仓按钮平仓。");
                 if (KnDataCenter.sysConfig.lOperationalAffirm)
                 {
                     if (!KnShowDialog.ShowDialog(gridStyle.dialogStyle,
-                    KnOperationEnum.PingCang,
-                    KnOrderInsterType.Position,
+                    KnOperationEnum.OperationQuick,
+                    KnOrderInsterType.OperationClosePosition,
                     pf.instrumentID,
                     KnFuncHelp.GetDirectionSide(pf.side),
                     pf.hedgeFlag,
-                    pf.ydPosition + pf.tdPosition, KNTPriceType.KNTPT_LimitPrice))
+                    pf.ydPosition + pf.tdPosition, KNTPriceType.LimitPrice))
                     {
                         return;
                     }
                 }
-                KnTradeApi.KNReqOrderInsertAuto(pf.instrumentID, side, KNTOffset.KNTO_Close, pf.hedgeFlag, (pf.tdPosition + pf.ydPosition), KNTPriceType.KNTPT_LimitPrice, 0.00, 0, ref orderIDList);
+                KnTradeApi.KNReqOrderInsertAuto(pf.instrumentID, side, KNTOffset.Close, pf.hedgeFlag, (pf.tdPosition + pf.ydPosition), KNTPriceType.LimitPrice, 0.00, 0, out orderIDList);
             }
             else
             {
@@ -1227,13 +1227,13 @@ namespace KNPosition
             // For CFD accounts the reverse always uses a limit price.
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tlf) && tlf.accountType == (KNTAccountType.CFD))
             {
-                type = KNTPriceType.KNTPT_LimitPrice;
+                type = KNTPriceType.LimitPrice;
             }
             if (KnDataCenter.sysConfig.lOperationalAffirm)
             {
                 if (!KnShowDialog.ShowDialog(gridStyle.dialogStyle,
-                    KnOperationEnum.PingCang,
-                    KnOrderInsterType.OpposeOpening,
+                    KnOperationEnum.OperationQuick,
+                    KnOrderInsterType.OperationBackHand,
                 pf.instrumentID,
                 KnFuncHelp.GetDirectionSide(pf.side),
                 pf.hedgeFlag,
@@ -1261,7 +1261,7 @@ namespace KNPosition
                 return;
             }
             // Clears every position with limit-price orders.
-            KnTradeApi.KNClearAllPosition(KNTPriceType.KNTPT_LimitPrice, 0);
+            KnTradeApi.KNClearAllPosition(KNTPriceType.LimitPrice, 0);
         }
         #endregion
     }

@@ -41,7 +41,7 @@ namespace KNSearchEngine
         { 
             Rectangle desktopArea = Screen.GetWorkingArea(this);
             Point showPoint = point;
-            int height = (int)KnAdapters.GetAssignData(KnAdapter.VARIETY, VarietyEnum.Sugget_Height);
+            int height = (int)KnAdapters.GetAssignData(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.GETBOTTOMSTATUSHEIGHT);
           // When the popup would run past the bottom of the working area, it is shown above the
           // anchor point instead, shifted up by its own height plus the suggestion height.
           if (point.Y - desktopArea.Location.Y + this.Height > desktopArea.Height)
@@ -88,7 +88,7 @@ namespace KNSearchEngine
             // Combination contracts are refused with a dialog and never reach SendMessage.
             if (!KnDataCenter.CanSwitchToDetailInfo(tempInstrument.fieldType))
             {
-                KnMessageBox.KnMessageShow.ShowDialog(string.Format("组合合约暂不支持查看分时"), "提示");
+                TorriBex.KnMessageBox.KnMessageShow.ShowDialog(string.Format("组合合约暂不支持查看分时"), "提示");
             }
             else
                 SendMessage(listViewItem);
@@ -104,22 +104,22 @@ namespace KNSearchEngine
                 return;
             // An entry whose stored type is not INSTRUMENT is treated as an indicator: it goes to
             // the chart and nothing else is switched.
-            if (keyValuePairs.FirstOrDefault(o => o.Key.ToString() == item.displayText).Value.valueType != KnKeyBoardEnum.INSTRUMENT)
+            if (keyValuePairs.FirstOrDefault(o => o.Key.ToString() == item.displayText).Value.valueType != KnKeyBoardEnum.InstremuntID)
             {
-                KnAdapters.SendMessage(KnAdapter.INSTRUMENTBILLBOARD, InstrumentBillboardEnum.SETINDICATOR, KnFuncHelp.IndicatorTostring(item.value.ToString().Trim()));
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINDICATOR, KnFuncHelp.IndicatorTostring(item.value.ToString().Trim()));
                 return;
             }
             // The current suggest mode decides which view the contract is routed to.
-            string currentName = KnAdapters.GetAssignData(KnAdapter.KEYBOARD, KeyBoardEnum.GETSUGGESTMODEL, null).ToString();
+            string currentName = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB, null).ToString();
 
             // The quote pane is hidden and its push stopped before any view receives the new
             // contract.
-            KnAdapters.SendMessage(KnAdapter.QUOTEBILLBOARD, QuotationEnum.SHOWPANE, false);
-            KnAdapters.SendMessage(KnAdapter.QUOTEBILLBOARD, QuotationEnum.SETPUSH, false);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.SETHANDICAPVISIBLE, false);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.UNSUB, false);
 
             if (currentName == "Candlestick")
             {
-                KnAdapters.SendMessage(KnAdapter.INSTRUMENTBILLBOARD, InstrumentBillboardEnum.SETINSTRUMENT, item.value);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, item.value);
             }
             string getName = string.Empty;
             // Market, Tick and Optional modes all lead to the Tick view; every other mode leads to
@@ -127,25 +127,25 @@ namespace KNSearchEngine
             if (currentName == "Market" || currentName == "Tick" || currentName == "Optional")
             {
                 getName = "Tick";
-                KnAdapters.SendMessage(KnAdapter.DETAIL, DetailEnum.SETINSTRUMENT, item.value);
-                KnAdapters.SendMessage(KnAdapter.MAIN, MainEnum.SWITCHSUGGESTSERVERDATA, new object[] { "Tick", true });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, item.value);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Tick", true });
             }
             else
             {
                 getName = "Candlestick";
-                KnAdapters.SendMessage(KnAdapter.MAIN, MainEnum.SWITCHSUGGESTSERVERDATA, new object[] { "Candlestick", true });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, new object[] { "Candlestick", true });
             }
 
-            KnAdapters.SendMessage(KnAdapter.INSTRUMENTBILLBOARD, InstrumentBillboardEnum.REFRESHINSTRUMENTINFO);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REFRESH);
             //收藏夹加载 
-            KnAdapters.SendMessage(KnAdapter.OPTIONAL, OptionalEnum.REFLOWFLASH);
-            KnAdapters.SendMessage(KnAdapter.DETAIL, DetailEnum.REFRESHINSTRUMENTINFO);
-            KnAdapters.SendMessage(KnAdapter.QUOTEBILLBOARD, QuotationEnum.SETINSTRUMENT, item.value);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.OPTIONALREFERDATA);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.REFRESH);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, item.value);
             // Order entry starts as an open, buy, speculation order with quantity 0 for the picked
             // contract.
-            KnAdapters.SendMessage(KnAdapter.ORDER, OrderEnum.INIT, item.value, false, false, false, false, KNTOffset.开仓, KNTDirection.买, KNTHedgeFlag.投机, 0, "Contract");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.CUTINSTRUMENTTOSETORDERINSERT, item.value, false, false, false, false, KNTOffset.Open, KNTDirection.Buy, KNTHedgeFlag.Speculation, 0, "Contract");
             // The database switch comes last, after every view holds the new contract.
-            KnAdapters.SendMessage(KnAdapter.VARIETY, VarietyEnum.SWITCHDATABASE, getName, true);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, getName, true);
         }
 
 

@@ -93,6 +93,10 @@ namespace KNTools
 
             ResetButtonImage();
 
+            // IsEnabled is not stored and starts false, so every button is enabled here until a
+            // screen sends its own group.
+            SetToolEnableState(ToolGroup.Default);
+
             toolTip.AutoPopDelay = 5000;
             toolTip.InitialDelay = 100;
             toolTip.ReshowDelay = 300;
@@ -232,13 +236,13 @@ namespace KNTools
         {
             switch (toolGroup)
             {
-                case ToolGroup.ALL:
+                case ToolGroup.Default:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = true;
                     }
                     break;
-                case ToolGroup.STOCK_OPTIONAL:
+                case ToolGroup.TabNoContent:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = false;
@@ -247,14 +251,14 @@ namespace KNTools
                     this.DictionaryToolBtns["Market"].IsEnabled = true;
                     this.DictionaryToolBtns["Optional"].IsEnabled = true;
                     break;
-                case ToolGroup.NO_CHART:
+                case ToolGroup.TabTickSelected:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = false;
                         item.Value.IsSelect = false;
                         // With no chart, period buttons stay enabled so choosing one can open a
                         // chart. Tick shows as selected.
-                        if (item.Value.ToolType == ToolType.TYPE_PERIOD)
+                        if (item.Value.ToolType == ToolType.KLINETIMESET)
                             item.Value.IsEnabled = true;
                     }
                     this.DictionaryToolBtns["Market"].IsEnabled = true;
@@ -265,7 +269,7 @@ namespace KNTools
                     this.DictionaryToolBtns["Tick"].IsSelect = true;
                     this.DictionaryToolBtns["Refresh"].IsEnabled = true;
                     break;
-                case ToolGroup.CANDLESTICK:
+                case ToolGroup.TabCandletickChartSelected:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = true;
@@ -275,7 +279,7 @@ namespace KNTools
                     // selected.
                     this.DictionaryToolBtns["Candlestick"].IsSelect = true;
                     break;
-                case ToolGroup.NO_BUTTON:
+                case ToolGroup.TabOptionalSelected:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = false;
@@ -285,7 +289,7 @@ namespace KNTools
                     this.DictionaryToolBtns["Optional"].IsEnabled = true;
                     this.DictionaryToolBtns["Optional"].IsSelect = true;
                     break;
-                case ToolGroup.MARKET_OPTIONAL:
+                case ToolGroup.TabHandicapSelected:
                     foreach (var item in DictionaryToolBtns)
                     {
                         item.Value.IsEnabled = false;
@@ -318,8 +322,8 @@ namespace KNTools
                 menuStrip.Renderer = renderer;
                 menuStrip.Show(point.X, point.Y);
 
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.InitCandlestick);
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ClearDrawLine);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REDRAWLINES);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE);
             }
 
             foreach (var item in DictionaryToolBtns)
@@ -327,25 +331,25 @@ namespace KNTools
                 if (item.Value.Visible && !item.Value.OverWidth && item.Value.IsEnabled && item.Value.VerfyEnter(e.Location))
                 {
                     // 合法性检查
-                    KnAdapter adapterType = KnAdapters.GetAssignData(KnAdapter.AdapterTypeStatus, KnOperMessage.GetStatus).ToString() == "Market" ? KnAdapter.AdapterTypeMarket : KnAdapter.AdapterTypeOptional;
+                    KnAdapter adapterType = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString() == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
                     if (item.Value.Name == "Tick" || item.Value.Name == "Candlestick")
                     {
                         string instId = string.Empty;
-                        string statusValue = KnAdapters.GetAssignData(KnAdapter.AdapterTypeStatus, KnOperMessage.GetStatusValue).ToString();
+                        string statusValue = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
                         KNInstrumentField insField = new KNInstrumentField();
                         if (statusValue == "Tick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                         else if (statusValue == "Candlestick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCandlestickInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                         else
                         {
-                            instId = KnAdapters.GetAssignData(adapterType, KnOperMessage.ReqEnvironmentInstId) as string;
+                            instId = KnAdapters.GetAssignData(adapterType, KnOperMessage.GETSELECTEDROW) as string;
                             if (string.IsNullOrEmpty(instId))
                             {
-                                if (adapterType == KnAdapter.AdapterTypeOptional)
-                                    instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeMarket, KnOperMessage.ReqEnvironmentInstId).ToString();
-                                else if (adapterType == KnAdapter.AdapterTypeMarket)
-                                    instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeOptional, KnOperMessage.ReqEnvironmentInstId).ToString();
+                                if (adapterType == KnAdapter.ADAPTEROPTIONAL)
+                                    instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
+                                else if (adapterType == KnAdapter.ADAPTERMARKETGRID)
+                                    instId = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                             }
                         }
                         // A failed lookup cancels the click with no message.
@@ -402,15 +406,15 @@ namespace KNTools
             {
                 default:
                     return;
-                case ToolType.TYPE_FUNCTION:
+                case ToolType.OPERATE:
                     button.IsSelect = false;
                     InvokeShowButton(graphics, button);
                     return;
-                case ToolType.TYPE_LINEDRAW:
+                case ToolType.DRAWLINETOOL:
                     button.IsSelect = false;
                     InvokeShowButton(graphics, button);
                     return;
-                case ToolType.TYPE_CLASSIFY:
+                case ToolType.FUNC:
                     // Choosing any classify button except Candlestick clears selections in other
                     // groups, such as the period. Candlestick keeps the chosen period highlighted.
                     if (button.Name != "Candlestick")
@@ -444,7 +448,7 @@ namespace KNTools
                         }
                     }
                     break;
-                case ToolType.TYPE_PERIOD:
+                case ToolType.KLINETIMESET:
                     foreach (var item in DictionaryToolBtns)
                     {
                         if (item.Value.ToolType == button.ToolType)
@@ -476,7 +480,7 @@ namespace KNTools
         {
             if (activeAdapter == null)
                 throw new ArgumentNullException("activeAdapter");
-            if (adapterType != KnAdapter.AdapterTypeCandlestick && adapterType != KnAdapter.AdapterTypeTick)
+            if (adapterType != KnAdapter.ADAPTERCHART && adapterType != KnAdapter.ADAPTERTICKMAP)
                 throw new ArgumentOutOfRangeException("adapterType只能是K线或分时适配器类型中的一个");
 
             var winControl = KNWindowManager.GetWindowControl(activeAdapter);
@@ -540,63 +544,63 @@ namespace KNTools
                             handled = false;
                             break;
                         case "Candlestick":
-                            HandleCandlestickOrTickMap(activeAdapter, KnAdapter.AdapterTypeCandlestick, ref handled);
+                            HandleCandlestickOrTickMap(activeAdapter, KnAdapter.ADAPTERCHART, ref handled);
                             break;
                         case "Tick":
-                            HandleCandlestickOrTickMap(activeAdapter, KnAdapter.AdapterTypeTick, ref handled);
+                            HandleCandlestickOrTickMap(activeAdapter, KnAdapter.ADAPTERTICKMAP, ref handled);
                             break;
                         case "UpChangeInstrument":
                             // Instrument stepping on this path is honoured only for the optional
                             // list: -1 moves up and 1 moves down.
-                            if (adapterType == KnAdapter.AdapterTypeOptional)
+                            if (adapterType == KnAdapter.ADAPTEROPTIONAL)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.ChangeInstrument, -1);
+                                activeAdapter.SendMessage(KnOperMessage.CHANGESELECTEDROW, -1);
                             }
                             break;
                         case "DownChangeInstrument":
-                            if (adapterType == KnAdapter.AdapterTypeOptional)
+                            if (adapterType == KnAdapter.ADAPTEROPTIONAL)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.ChangeInstrument, 1);
+                                activeAdapter.SendMessage(KnOperMessage.CHANGESELECTEDROW, 1);
                             }
                             break;
                         case "TrunLeft":
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERCHART)
                             {
                                 // Scroll and zoom apply only to a candlestick adapter. Scrolling
                                 // sends 500 or -500, with left positive. Zooming changes bar width
                                 // by 5 or -5, with ZoomIn positive.
-                                activeAdapter.SendMessage(KnOperMessage.MoveKlinePos, 500);
+                                activeAdapter.SendMessage(KnOperMessage.SCROLLCHART, 500);
                             }
                             break;
                         case "TrunRight":
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERCHART)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.MoveKlinePos, -500);
+                                activeAdapter.SendMessage(KnOperMessage.SCROLLCHART, -500);
                             }
                             break;
                         case "ZoomIn":
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERCHART)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.SetKlineWidth, 5);
+                                activeAdapter.SendMessage(KnOperMessage.ZOOMCHART, 5);
                             }
                             break;
                         case "ZoomOut":
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERCHART)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.SetKlineWidth, -5);
+                                activeAdapter.SendMessage(KnOperMessage.ZOOMCHART, -5);
                             }
                             break;
                     }
 
                     // Period buttons also work from a tick chart. The window content is first
                     // swapped for a candlestick chart, and the new period is then applied to it.
-                    if (button.ToolType == ToolType.TYPE_PERIOD)
+                    if (button.ToolType == ToolType.KLINETIMESET)
                     {
-                        if (adapterType == KnAdapter.AdapterTypeTick)
+                        if (adapterType == KnAdapter.ADAPTERTICKMAP)
                         {
                             // 当前在分时图画面，切换到K线图
                             KNWindowControl winControl = KNWindowManager.GetWindowControl(activeAdapter);
-                            var candlestickKvp = KNWindowManager.GetWindowTypes().FirstOrDefault(x => (x.Item1.GetCustomAttributes(false).FirstOrDefault() as KNWindowDescriptionAttribute).AdapterType == KnAdapter.AdapterTypeCandlestick);
+                            var candlestickKvp = KNWindowManager.GetWindowTypes().FirstOrDefault(x => (x.Item1.GetCustomAttributes(false).FirstOrDefault() as KNWindowDescriptionAttribute).AdapterType == KnAdapter.ADAPTERCHART);
                             KNWindowManager.ChangeContentType(winControl, candlestickKvp.Item1);
 
                             // ChangeContentType replaces the active adapter, so it is fetched
@@ -607,17 +611,17 @@ namespace KNTools
 
                         if (button.Name == "Custom")
                         {
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
-                                activeAdapter.SendMessage(KnOperMessage.ChangeKLine);
+                            if (adapterType == KnAdapter.ADAPTERCHART)
+                                activeAdapter.SendMessage(KnOperMessage.CUSTOMCYCLE);
                         }
                         else
                         {
                             int unit = 1, period = 1;
                             GetUnitPeriod(button.Name, out unit, out period);
 
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERCHART)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.ChangeKLinePeriod, unit, period);
+                                activeAdapter.SendMessage(KnOperMessage.CUTPERIODUNIT, unit, period);
 
                                 // A detached tab window stores its page configuration in Tag.
                                 // Otherwise the selected page of the main tab control is used.
@@ -629,18 +633,18 @@ namespace KNTools
                             }
                         }
                     }
-                    else if (button.ToolType == ToolType.TYPE_FUNCTION)
+                    else if (button.ToolType == ToolType.OPERATE)
                     {
                         if (button.Name == "DrawLineOrder")
                         {
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick || adapterType == KnAdapter.AdapterTypeTick)
+                            if (adapterType == KnAdapter.ADAPTERCHART || adapterType == KnAdapter.ADAPTERTICKMAP)
                             {
                                 // Draw-line ordering needs at least one connected trading account.
                                 // Otherwise the login dialog is requested instead.
                                 if (KnDataCenter.AccountConnectStatus.Count > 0)
                                 {
                                     // 判断合约类型是否支持该功能
-                                    var dictionaryObj = activeAdapter.GetAssignData(KnOperMessage.ReqKLineCustomData);
+                                    var dictionaryObj = activeAdapter.GetAssignData(KnOperMessage.GETINSTRUMENT);
                                     // Without instrument data from the chart, the click is dropped
                                     // silently.
                                     if (dictionaryObj == null)
@@ -649,7 +653,7 @@ namespace KNTools
                                     }
                                     var instrumentId = dictionaryObj.ToString();
                                     ElteRio.KNInstrumentField field = new ElteRio.KNInstrumentField();
-                                    KnMsApi.AdjustInstrumentId(instrumentId, ref field);
+                                    KnMsApi.AdjustInstrumentId(instrumentId, out field);
                                     // Instrument types without trade authority are refused with a
                                     // message naming the type.
                                     if (!KnDataCenter.JudgeTradeAuthority(field.fieldType))
@@ -663,19 +667,19 @@ namespace KNTools
                                     // result is unboxed straight to bool.
                                     if (!KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind)
                                     {
-                                        KnAdapters.SendMessage(KnAdapter.AdapterTypeRiskCondition, KnOperMessage.ShowRiskCondition, true);
-                                        bool dailogResult = (bool)KnAdapters.GetAssignData(KnAdapter.AdapterTypeRiskCondition, KnOperMessage.GetDialogResult);
+                                        KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, true);
+                                        bool dailogResult = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT);
                                         if (!dailogResult)
                                             return;
                                     }
 
                                     // The container must be shown before entering order mode,
                                     // because EnterDrawLineOrder acts on it.
-                                    KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ShowDrawLineContanier, KnDataCenter.KnFormSkin.drawLineStyle, this.FindForm());
-                                    KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.EnterDrawLineOrder);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.DRAWLINESTYLE, KnDataCenter.KnFormSkin.drawLineStyle, this.FindForm());
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.SHOWDRAWLINE);
                                 }
                                 else
-                                    KnAdapters.SendMessage(KnAdapter.AdapterTypeMessageBox, KnOperMessage.ReqShowLoginTradeDialog);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SHOWTRADELOGINFORM);
                             }
                         }
                         else if (button.Name == "Refresh")
@@ -686,32 +690,32 @@ namespace KNTools
                             if (!canRefresh)
                                 return;
 
-                            if (adapterType == KnAdapter.AdapterTypeTick)
-                                activeAdapter.SendMessage(KnOperMessage.Refresh);
-                            else if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                            if (adapterType == KnAdapter.ADAPTERTICKMAP)
+                                activeAdapter.SendMessage(KnOperMessage.REFRESH);
+                            else if (adapterType == KnAdapter.ADAPTERCHART)
                                 HandleRefresh(activeAdapter, adapterType);
                         }
                         else if (button.Name == "ClearLine")
                         {
-                            if (adapterType == KnAdapter.AdapterTypeCandlestick || adapterType == KnAdapter.AdapterTypeTick)
+                            if (adapterType == KnAdapter.ADAPTERCHART || adapterType == KnAdapter.ADAPTERTICKMAP)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.DeleteDrawLine);
+                                activeAdapter.SendMessage(KnOperMessage.CLEARALLLINES);
                             }
                         }
                     }
-                    else if (button.ToolType == ToolType.TYPE_LINEDRAW)
+                    else if (button.ToolType == ToolType.DRAWLINETOOL)
                     {
                         // Drawing tools act only on a candlestick adapter. Custom-draw buttons
                         // send their line type and function buttons send their button type.
-                        if (adapterType == KnAdapter.AdapterTypeCandlestick)
+                        if (adapterType == KnAdapter.ADAPTERCHART)
                         {
-                            if (button.type == KnDrawLineBoxType.CUSTOMDRAW)
+                            if (button.type == KnDrawLineBoxType.Line)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.DrawLineToolMode, button.lineType);
+                                activeAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, button.lineType);
                             }
-                            else if (button.type == KnDrawLineBoxType.FUNCTIONBUTTON)
+                            else if (button.type == KnDrawLineBoxType.FuncButton)
                             {
-                                activeAdapter.SendMessage(KnOperMessage.DrawLineToolFunction, button.buttonType);
+                                activeAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON, button.buttonType);
                             }
                         }
                     }
@@ -726,25 +730,25 @@ namespace KNTools
             {
                 // Broadcast path. The status adapter reports the list in use ("Market", otherwise
                 // treated as optional) and the current view ("Tick", "Candlestick" or a list).
-                string adapterStatus = KnAdapters.GetAssignData(KnAdapter.AdapterTypeStatus, KnOperMessage.GetStatus).ToString();
-                KnAdapter currentType = adapterStatus == "Market" ? KnAdapter.AdapterTypeMarket : KnAdapter.AdapterTypeOptional;
-                string statusValue = KnAdapters.GetAssignData(KnAdapter.AdapterTypeStatus, KnOperMessage.GetStatusValue).ToString();
+                string adapterStatus = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETLASTSELECTGRID).ToString();
+                KnAdapter currentType = adapterStatus == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
+                string statusValue = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
 
                 // Every broadcast click first resets the candlestick chart, clears drawn lines on
                 // both charts and leaves draw-line order mode.
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.InitCandlestick);
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ClearDrawLine);
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.ClearDrawLine);
-                KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ExitDrawLineOrder);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REDRAWLINES);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CANCLEDRAWINGCUSTOMLINE);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.CLOSEDRAWLINE);
 
                 // 进入分类或周期状态,开启状态处理
-                if (button.ToolType == ToolType.TYPE_CLASSIFY)
+                if (button.ToolType == ToolType.FUNC)
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetHandleBreak, false);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETHANDLEBREAK, false);
                     // Choosing the optional list also returns the tab control to its first page.
                     if (KNTabPageManager.GetSelectTabIndex() != 0 && button.Name == "Optional")
                         KNTabPageManager.SetSelectedTabIndex(0);
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetStatus, button.Name, true);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, button.Name, true);
                     if (button.Name == "Market" || button.Name == "Optional")
                     {
                         string instId = string.Empty;
@@ -754,23 +758,23 @@ namespace KNTools
                         if (instId == string.Empty)
                             instId = KnDataCenter.GetEnvironmentIns("Optional");
                         if (statusValue == "Tick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                         else if (statusValue == "Candlestick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCandlestickInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                         if (instId == string.Empty)
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeOptional, KnOperMessage.ReqEnvironmentInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
 
                         // Both lists are pointed at the instrument last shown, so the list opens
                         // on it.
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.GetHandleBreak);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeOptional, KnOperMessage.Hide);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeOptional, KnOperMessage.SelectedColumnChange, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeOptional, KnOperMessage.LocateInstrument, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypePosiCom, KnOperMessage.Show, true);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.HIDEOPTIONAL);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SELECTEDCOLUMNCHANGE, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.SHOWPOSITIONPANEL, true);
                     }
                     else
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypePosiCom, KnOperMessage.Show, false);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.SHOWPOSITIONPANEL, false);
                     }
 
                     if (button.Name == "Candlestick")
@@ -778,95 +782,95 @@ namespace KNTools
                         // When switching to candlestick, the instrument comes from the current
                         // list, from the tick chart if that is in view, or from the market list
                         // when the result is empty.
-                        string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
-                        string commod = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCommodityKLCal).ToString();
+                        string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
+                        string commod = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
                         if (statusValue == "Tick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                         if (instId == "")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeMarket, KnOperMessage.ReqEnvironmentInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
 
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instId);
                         // The skin change carries the commodity from the candlestick calculation
                         // along with the new chart.
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeSKin, KnOperMessage.SkinChange, commod, true);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, commod, true);
                     }
 
                     // When switching to tick, the instrument follows the candlestick chart when
                     // that is in view, with the market list as the fallback.
                     if (button.Name == "Tick")
                     {
-                        string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
+                        string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
                         if (statusValue == "Candlestick")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCandlestickInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                         if (instId == "")
-                            instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeMarket, KnOperMessage.ReqEnvironmentInstId).ToString();
+                            instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
 
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.GetHandleBreak);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instId);
                     }
                 }
-                else if (button.ToolType == ToolType.TYPE_PERIOD)
+                else if (button.ToolType == ToolType.KLINETIMESET)
                 {
                     string instId = string.Empty;
                     if (statusValue == "Tick")
-                        instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                        instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                     else if (statusValue == "Candlestick")
-                        instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCandlestickInstId).ToString();
+                        instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                     else
                     {
                         // The as-cast avoids a null reference when the list has no environment
                         // instrument, and the other list is tried then.
-                        instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId) as string;
+                        instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW) as string;
                         if (string.IsNullOrEmpty(instId))
                         {
-                            if (currentType == KnAdapter.AdapterTypeOptional)
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeMarket, KnOperMessage.ReqEnvironmentInstId).ToString();
-                            else if (currentType == KnAdapter.AdapterTypeMarket)
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeOptional, KnOperMessage.ReqEnvironmentInstId).ToString();
+                            if (currentType == KnAdapter.ADAPTEROPTIONAL)
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
+                            else if (currentType == KnAdapter.ADAPTERMARKETGRID)
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                         }
                     }
                     if (button.Name == "Custom")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ChangeKLine);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUSTOMCYCLE);
                     }
                     else
                     {
                         int unit = 1, period = 1;
                         GetUnitPeriod(button.Name, out unit, out period);
 
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ChangeKLinePeriod, unit, period);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTPERIODUNIT, unit, period);
                         // The instrument is fetched again from the current list, replacing the
                         // value worked out above.
-                        instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
+                        instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
 
                         // 发送合约代码消息
                         if (statusValue != "Candlestick")
                         {
                             if (statusValue == "Tick")
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                             if (instId == "")
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeMarket, KnOperMessage.ReqEnvironmentInstId).ToString();
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
 
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqInstType, instId);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instId);
                         }
 
                         // A period change always ends in candlestick state, with its button
                         // selected and the position panel hidden.
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetHandleBreak, false);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetStatus, "Candlestick", true);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETHANDLEBREAK, false);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
                         SetToolSelect("Candlestick", true);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypePosiCom, KnOperMessage.Show, false);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.SHOWPOSITIONPANEL, false);
                     }
                 }
-                else if (button.ToolType == ToolType.TYPE_FUNCTION)
+                else if (button.ToolType == ToolType.OPERATE)
                 {
                     if (button.Name == "Back")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.GetHandleBreak);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ExitDrawLineOrder);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARCHARTDATA);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.CLOSEDRAWLINE);
                         KnDataCenter.ReturnOperRecord();
                     }
                     else if (button.Name == "DrawLineOrder")
@@ -884,18 +888,18 @@ namespace KNTools
                             string instId = string.Empty;
 
                             if (statusValue == "Tick")
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstId).ToString();
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                             else if (statusValue == "Candlestick")
-                                instId = KnAdapters.GetAssignData(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqCandlestickInstId).ToString();
+                                instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                             else
-                                instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
+                                instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
 
                             // No instrument means no order mode, with no message shown.
                             if (instId == string.Empty)
                                 return;
 
                             ElteRio.KNInstrumentField field = new ElteRio.KNInstrumentField();
-                            KnMsApi.AdjustInstrumentId(instId, ref field);
+                            KnMsApi.AdjustInstrumentId(instId, out field);
                             if (!KnDataCenter.JudgeTradeAuthority(field.fieldType))
                             {
                                 KnMessageShow.ShowDialog(string.Format("{0}不支持画线下单！", KnDataCenter.ReflectionInstrumentType(field.fieldType)), "提示");
@@ -904,39 +908,39 @@ namespace KNTools
 
                             if (!KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind)
                             {
-                                KnAdapters.SendMessage(KnAdapter.AdapterTypeRiskCondition, KnOperMessage.ShowRiskCondition, true);
-                                bool dialogResult = (bool)KnAdapters.GetAssignData(KnAdapter.AdapterTypeRiskCondition, KnOperMessage.GetDialogResult);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, true);
+                                bool dialogResult = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT);
                                 if (!dialogResult)
                                     return;
                             }
 
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ShowDrawLineContanier, KnDataCenter.KnFormSkin.drawLineStyle, this.FindForm());
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.EnterDrawLineOrder);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.DRAWLINESTYLE, KnDataCenter.KnFormSkin.drawLineStyle, this.FindForm());
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.SHOWDRAWLINE);
 
                             // When started from a list, draw-line ordering moves the view to the
                             // tick chart of that instrument.
                             if (statusValue != "Candlestick" && statusValue != "Tick")
                             {
-                                KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetHandleBreak, false);
-                                KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.SetStatus, "Tick", true);
-                                KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                                KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstType, instId);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETHANDLEBREAK, false);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Tick", true);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instId);
                             }
                         }
                         else
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeMessageBox, KnOperMessage.ReqShowLoginTradeDialog);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTRADELOGIN, KnOperMessage.SHOWTRADELOGINFORM);
                     }
                     else if (button.Name == "Refresh")
                     {
                         // K线图
                         if (statusValue == "Candlestick" && canRefresh)
                         {
-                            var activeAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.AdapterTypeCandlestick);
+                            var activeAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERCHART);
                             HandleRefresh(activeAdapter, activeAdapter.GetAdapterType());
                         }
                         else if (statusValue == "Tick" && canRefresh)
                         {
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.Refresh);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.REFRESH);
                         }
 
                         RefreshCD();
@@ -945,96 +949,96 @@ namespace KNTools
                     {
                         if (statusValue == "Candlestick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.DeleteDrawLine);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARALLLINES);
                         }
                         else if (statusValue == "Tick")
                         {
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.DeleteDrawLine);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CLEARALLLINES);
                         }
                     }
 
                 }
-                else if (button.ToolType == ToolType.TYPE_LINEDRAW)
+                else if (button.ToolType == ToolType.DRAWLINETOOL)
                 {
                     if (statusValue == "Candlestick")
                     {
-                        if (button.type == KnDrawLineBoxType.CUSTOMDRAW)
+                        if (button.type == KnDrawLineBoxType.Line)
                         {
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.DrawLineToolMode, button.lineType);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RECEIVEDRAWLINETYPE, button.lineType);
                         }
-                        else if (button.type == KnDrawLineBoxType.FUNCTIONBUTTON)
+                        else if (button.type == KnDrawLineBoxType.FuncButton)
                         {
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.DrawLineToolFunction, button.buttonType);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON, button.buttonType);
                         }
                     }
                 }
 
                 // 显示选择窗体
                 if (button.Name != "Market")
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypePosiCom, KnOperMessage.ToolButtonNoVisible, false);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.TOOLBUTTONNOVISIBLE, false);
                 else
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypePosiCom, KnOperMessage.VisibleMarketWindow, "", true, true);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERPOSICOM, KnOperMessage.VISIBLEMARKETWINDOW, "", true, true);
 
                 // Stepping instruments leaves order mode first. The chart in view is then reloaded
                 // with the instrument now selected in the list.
                 if (button.Name == "UpChangeInstrument")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ExitDrawLineOrder);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.CLOSEDRAWLINE);
                     if (adapterStatus == "Market")
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeMarket, KnOperMessage.ChangeInstrument, -1);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGESELECTEDROW, -1);
                     else if (adapterStatus == "Optional")
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeOptional, KnOperMessage.ChangeInstrument, -1);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CHANGESELECTEDROW, -1);
 
-                    string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
+                    string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
                     if (statusValue == "Candlestick")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instId);
                     }
                     else if (statusValue == "Tick")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instId);
                     }
                 }
 
                 if (button.Name == "DownChangeInstrument")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeDrawLineOrder, KnOperMessage.ExitDrawLineOrder);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.CLOSEDRAWLINE);
                     if (adapterStatus == "Market")
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeMarket, KnOperMessage.ChangeInstrument, 1);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGESELECTEDROW, 1);
                     else if (adapterStatus == "Optional")
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeOptional, KnOperMessage.ChangeInstrument, 1);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CHANGESELECTEDROW, 1);
 
-                    string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.ReqEnvironmentInstId).ToString();
+                    string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
                     if (statusValue == "Candlestick")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instId);
                     }
                     else if (statusValue == "Tick")
                     {
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeKAssister, KnOperMessage.ReqInstType, instId);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeTick, KnOperMessage.ReqInstType, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instId);
                     }
                 }
 
                 // K线操作
                 if (button.Name == "TrunLeft" && statusValue == "Candlestick")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.MoveKlinePos, 500);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SCROLLCHART, 500);
                 }
                 if (button.Name == "TrunRight" && statusValue == "Candlestick")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.MoveKlinePos, -500);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SCROLLCHART, -500);
                 }
                 if (button.Name == "ZoomIn" && statusValue == "Candlestick")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.SetKlineWidth, 5);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.ZOOMCHART, 5);
                 }
                 if (button.Name == "ZoomOut" && statusValue == "Candlestick")
                 {
-                    KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.SetKlineWidth, -5);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.ZOOMCHART, -5);
                 }
 
                 // The handicap toggle only acts on chart views. The candlestick chart refreshes
@@ -1044,8 +1048,8 @@ namespace KNTools
                     if (statusValue == "Candlestick" || statusValue == "Tick")
                     {
                         if (statusValue == "Candlestick")
-                            KnAdapters.SendMessage(KnAdapter.AdapterTypeCandlestick, KnOperMessage.CheckUiStat);
-                        KnAdapters.SendMessage(KnAdapter.AdapterTypeStatus, KnOperMessage.CheckUiStat, true);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETHANDICAPVISIBLE);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETHANDICAPVISIBLE, true);
                     }
                 }
             }
@@ -1059,10 +1063,10 @@ namespace KNTools
         /// </summary>
         private void HandleRefresh(KnIAdapter activeAdapter, KnAdapter adapterType)
         {
-            var curInstId = activeAdapter.GetAssignData(KnOperMessage.ReqKLineCustomData) as string;
+            var curInstId = activeAdapter.GetAssignData(KnOperMessage.GETINSTRUMENT) as string;
             // The unit comes back as an object and is unboxed straight to int. The adapter must
             // answer CurUnit with a boxed int.
-            var curUnit = (int)activeAdapter.GetAssignData(KnOperMessage.CurUnit);
+            var curUnit = (int)activeAdapter.GetAssignData(KnOperMessage.GETUNIT);
 
             // ToArray takes a snapshot of the open forms first, so windows opening or closing
             // during the refresh do not change the sequence being walked.
@@ -1081,13 +1085,13 @@ namespace KNTools
             }
             else
             {
-                var defaultAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.AdapterTypeCandlestick);
-                var defaultCandlestickInstId = defaultAdapter.GetAssignData(KnOperMessage.ReqKLineCustomData) as string;
-                var defaultCandlestickUnit = (int)defaultAdapter.GetAssignData(KnOperMessage.CurUnit);
+                var defaultAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERCHART);
+                var defaultCandlestickInstId = defaultAdapter.GetAssignData(KnOperMessage.GETINSTRUMENT) as string;
+                var defaultCandlestickUnit = (int)defaultAdapter.GetAssignData(KnOperMessage.GETUNIT);
                 // The default chart is refreshed only when it matches both the instrument and the
                 // unit of the active chart.
                 if (defaultCandlestickInstId == curInstId && defaultCandlestickUnit == curUnit)
-                    defaultAdapter.SendMessage(KnOperMessage.Refresh);
+                    defaultAdapter.SendMessage(KnOperMessage.REFRESH);
             }
 
             RefreshCD();
@@ -1103,14 +1107,14 @@ namespace KNTools
             foreach (var item in candlestickWindows)
             {
                 var winAdapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)item);
-                if (winAdapter.GetAdapterType() != KnAdapter.AdapterTypeCandlestick)
+                if (winAdapter.GetAdapterType() != KnAdapter.ADAPTERCHART)
                     continue;
 
-                var candlestickInstId = winAdapter.GetAssignData(KnOperMessage.ReqKLineCustomData) as string;
-                var candlestickUnit = (int)winAdapter.GetAssignData(KnOperMessage.CurUnit);
+                var candlestickInstId = winAdapter.GetAssignData(KnOperMessage.GETINSTRUMENT) as string;
+                var candlestickUnit = (int)winAdapter.GetAssignData(KnOperMessage.GETUNIT);
                 if (candlestickInstId == currentInstrumentId && candlestickUnit == currentUnit)
                 {
-                    winAdapter.SendMessage(KnOperMessage.Refresh);
+                    winAdapter.SendMessage(KnOperMessage.REFRESH);
                 }
             }
         }
@@ -1248,69 +1252,69 @@ namespace KNTools
             // layout starts at DrawLineOrder.
             if (!this.IsTabContentWindowTool)
             {
-                this.AppendButton("Back", GetResources("btn1Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+                this.AppendButton("Back", GetResources("btn1Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
                 btnLocX += ItemWidth;
-                this.AppendButton("Optional", GetResources("btn2Tag"), true, null, ToolType.TYPE_CLASSIFY, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+                this.AppendButton("Optional", GetResources("btn2Tag"), true, null, ToolType.FUNC, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
                 btnLocX += ItemWidth;
-                this.AppendButton("Market", GetResources("btn3Tag"), true, null, ToolType.TYPE_CLASSIFY, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+                this.AppendButton("Market", GetResources("btn3Tag"), true, null, ToolType.FUNC, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
                 btnLocX += ItemWidth;
-                this.AppendButton("Tick", GetResources("btn4Tag"), true, null, ToolType.TYPE_CLASSIFY, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+                this.AppendButton("Tick", GetResources("btn4Tag"), true, null, ToolType.FUNC, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
                 btnLocX += ItemWidth;
-                this.AppendButton("Candlestick", GetResources("btn5Tag"), true, null, ToolType.TYPE_CLASSIFY, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+                this.AppendButton("Candlestick", GetResources("btn5Tag"), true, null, ToolType.FUNC, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
                 btnLocX += ItemWidth;
             }
 
-            this.AppendButton("DrawLineOrder", GetResources("btn6Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("DrawLineOrder", GetResources("btn6Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
 
-            this.AppendButton("Day", GetResources("btn7Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Day", GetResources("btn7Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("Week", GetResources("btn8Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Week", GetResources("btn8Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("Month", GetResources("btn9Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Month", GetResources("btn9Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("Season", GetResources("btn10Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Season", GetResources("btn10Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("Year", GetResources("btn11Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Year", GetResources("btn11Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("OneMinutes", GetResources("btn12Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("OneMinutes", GetResources("btn12Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("ThreeMinutes", GetResources("btn13Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("ThreeMinutes", GetResources("btn13Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("FiveMinutes", GetResources("btn14Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("FiveMinutes", GetResources("btn14Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("FifteenMinutes", GetResources("btn15Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("FifteenMinutes", GetResources("btn15Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("ThirtyMinutes", GetResources("btn16Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("ThirtyMinutes", GetResources("btn16Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("OneHour", GetResources("btn17Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("OneHour", GetResources("btn17Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
-            this.AppendButton("FourHour", GetResources("btn28Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-
-            this.AppendButton("Custom", GetResources("btn29Tag"), true, null, ToolType.TYPE_PERIOD, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("FourHour", GetResources("btn28Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
 
-            this.AppendButton("TrunLeft", GetResources("btn18Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-            this.AppendButton("TrunRight", GetResources("btn19Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-            this.AppendButton("ZoomIn", GetResources("btn20Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-            this.AppendButton("ZoomOut", GetResources("btn21Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-            this.AppendButton("UpChangeInstrument", GetResources("btn22Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
-            btnLocX += ItemWidth;
-            this.AppendButton("DownChangeInstrument", GetResources("btn23Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Custom", GetResources("btn29Tag"), true, null, ToolType.KLINETIMESET, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
 
-            this.AppendButton("HandicapVisible", GetResources("btn24Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("TrunLeft", GetResources("btn18Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+            this.AppendButton("TrunRight", GetResources("btn19Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+            this.AppendButton("ZoomIn", GetResources("btn20Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+            this.AppendButton("ZoomOut", GetResources("btn21Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+            this.AppendButton("UpChangeInstrument", GetResources("btn22Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+            this.AppendButton("DownChangeInstrument", GetResources("btn23Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
 
-            this.AppendButton("ClearLine", GetResources("btn25Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("HandicapVisible", GetResources("btn24Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            btnLocX += ItemWidth;
+
+            this.AppendButton("ClearLine", GetResources("btn25Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += toolStyle.ToolButtonWidth;
 
-            this.AppendButton("Refresh", GetResources("btn26Tag"), true, null, ToolType.TYPE_FUNCTION, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
+            this.AppendButton("Refresh", GetResources("btn26Tag"), true, null, ToolType.OPERATE, btnLocX, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight);
             btnLocX += ItemWidth;
 
             foreach (KnCustomDrawType lineValue in Enum.GetValues(typeof(KnCustomDrawType)))
@@ -1318,14 +1322,14 @@ namespace KNTools
                 // Drawing-line buttons start hidden at a negative X, one width left of the
                 // control. They never take space on the bar. They exist so the draw-line box can
                 // list them and toggle their Visible flag.
-                this.AppendButton(lineValue.ToString(), "", false, null, ToolType.TYPE_LINEDRAW, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.CUSTOMDRAW, lineValue);
+                this.AppendButton(lineValue.ToString(), "", false, null, ToolType.DRAWLINETOOL, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.Line, lineValue);
             }
 
             foreach (KnDrawLineFuncButton lineValue in Enum.GetValues(typeof(KnDrawLineFuncButton)))
             {
-                // Function buttons of the draw-line box pass Parallel only to fill the positional
+                // Function buttons of the draw-line box pass PassWay only to fill the positional
                 // lineType parameter. Their behaviour comes from buttonType.
-                this.AppendButton(lineValue.ToString(), "", false, null, ToolType.TYPE_LINEDRAW, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.FUNCTIONBUTTON, KnCustomDrawType.Parallel, lineValue);
+                this.AppendButton(lineValue.ToString(), "", false, null, ToolType.DRAWLINETOOL, -toolStyle.ToolButtonWidth, toolStyle.ToolButtonTopMargin, toolStyle.ToolButtonWidth, toolStyle.ToolButtonHeight, KnDrawLineBoxType.FuncButton, KnCustomDrawType.PassWay, lineValue);
             }
 
             IniSelectBtn(btnLocX);
@@ -1456,7 +1460,7 @@ namespace KNTools
                 this.DictionaryToolBtns[name].MiniImgDefault = new Bitmap(1, 1);
         }
 
-        private void AppendButton(string name, string text, bool visible, string tag, ToolType toolType, int x, int y, int width, int height, KnDrawLineBoxType type = KnDrawLineBoxType.CUSTOMDRAW, KnCustomDrawType lineType = KnCustomDrawType.Parallel, KnDrawLineFuncButton buttonType = KnDrawLineFuncButton.GiveUpDrawLine)
+        private void AppendButton(string name, string text, bool visible, string tag, ToolType toolType, int x, int y, int width, int height, KnDrawLineBoxType type = KnDrawLineBoxType.Line, KnCustomDrawType lineType = KnCustomDrawType.PassWay, KnDrawLineFuncButton buttonType = KnDrawLineFuncButton.SetLine)
         {
             KnToolBtn button = new KnToolBtn();
             button.Name = name;
@@ -1467,11 +1471,11 @@ namespace KNTools
             button.type = type;
             button.lineType = lineType;
             button.buttonType = buttonType;
-            if (toolType == ToolType.TYPE_LINEDRAW && type == KnDrawLineBoxType.CUSTOMDRAW)
+            if (toolType == ToolType.DRAWLINETOOL && type == KnDrawLineBoxType.Line)
             {
                 button.Text = KnEnumReflection.ReflectionCustomDrawType(lineType);
             }
-            else if (toolType == ToolType.TYPE_LINEDRAW && type == KnDrawLineBoxType.FUNCTIONBUTTON)
+            else if (toolType == ToolType.DRAWLINETOOL && type == KnDrawLineBoxType.FuncButton)
             {
                 button.Text = KnEnumReflection.ReflectionDrawLineFuncButton(buttonType);
             }
@@ -1535,7 +1539,7 @@ namespace KNTools
             foreach (var item in DictionaryToolBtns)
             {
                 KnToolBtn button = item.Value as KnToolBtn;
-                if (item.Value.ToolType != ToolType.TYPE_LINEDRAW && button.Name != toolStyle.SizerButtonName)
+                if (item.Value.ToolType != ToolType.DRAWLINETOOL && button.Name != toolStyle.SizerButtonName)
                 {
                     menuStrip.Items.Add(button.Text);
                     menuStrip.Items[menuStrip.Items.Count - 1].Tag = button.Name;

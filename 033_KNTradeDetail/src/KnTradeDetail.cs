@@ -251,7 +251,7 @@ namespace KNTradeDetail
 			}
 		}
 
-		private void PushDataToGrid(Dictionary<string, DataRow> datas, GridPushDataType type = GridPushDataType.KEY)
+		private void PushDataToGrid(Dictionary<string, DataRow> datas, GridPushDataType type = GridPushDataType.AddData)
 		{
 			if (grid.InvokeRequired)
 			{
@@ -259,13 +259,13 @@ namespace KNTradeDetail
 				// buffer thread.
 				grid.Invoke(new Action(() =>
 				{
-					grid.PushData(datas, GridPushDataType.KEY);									/* 推送数据 */
+					grid.PushData(datas, GridPushDataType.AddData);									/* 推送数据 */
 					grid.RefreshBitmap();
 				}));
 			}
 			else
 			{
-				grid.PushData(datas, GridPushDataType.KEY);									/* 推送数据 */
+				grid.PushData(datas, GridPushDataType.AddData);									/* 推送数据 */
 				grid.RefreshBitmap();
 			}
 		}
@@ -499,11 +499,11 @@ namespace KNTradeDetail
 				case "direction":
 					// The cell is compared against the displayed text of LONG, not the enum. A buy
 					// shows red and left-aligned, and anything else shows green and right-aligned.
-					rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.LONG) ? Color.Red : Color.Green;
-					rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.LONG) ? GridColumnAlignment.LEFT : GridColumnAlignment.RIGHT;
+					rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.Buy) ? Color.Red : Color.Green;
+					rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.Buy) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
 					break;
 				case "offsetFlag":
-					rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionOffset(KNTOffset.OPEN) ? Color.Red : Color.Green;
+					rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionOffset(KNTOffset.Open) ? Color.Red : Color.Green;
 					break;
 			}
 		}
@@ -537,20 +537,20 @@ namespace KNTradeDetail
 
 			// Each default x is the previous x plus the previous width: 0+80=80, 80+50=130,
 			// 130+50=180, and so on up to 785+60=845 for operatorID.
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, columnFont, true, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "方向", 1, 80, 50, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, columnFont, false, FooterType.NONE);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, columnFont, true, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "方向", 1, 80, 50, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, columnFont, false, FooterType.Number);
 			// Only volume and commission draw a footer, and that footer is a sum.
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "成交手数", 3, 180, 65, columnFont, true, FooterType.SUM);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "commission", "手续费", 4, 245, 65, columnFont, true, FooterType.SUM, "0.00");
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "price", "成交价", 5, 310, 60, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeID", "成交编号", 6, 370, 80, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderIndex", "报单编号", 7, 450, 75, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeDate", "成交日期", 8, 525, 80, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeTime", "成交时间", 9, 605, 80, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeType", "成交类型", 10, 685, 100, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 11, 785, 60, columnFont, false, FooterType.NONE);
-			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "operatorID", "操作员", 12, 845, 100, columnFont, false, FooterType.NONE);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "成交手数", 3, 180, 65, columnFont, true, FooterType.Sum);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "commission", "手续费", 4, 245, 65, columnFont, true, FooterType.Sum, "0.00");
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "price", "成交价", 5, 310, 60, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeID", "成交编号", 6, 370, 80, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "orderIndex", "报单编号", 7, 450, 75, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeDate", "成交日期", 8, 525, 80, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeTime", "成交时间", 9, 605, 80, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tradeType", "成交类型", 10, 685, 100, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 11, 785, 60, columnFont, false, FooterType.Number);
+			DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "operatorID", "操作员", 12, 845, 100, columnFont, false, FooterType.Number);
 			
 		}
 
@@ -616,12 +616,12 @@ namespace KNTradeDetail
 		/// <param name="footerType"></param>
 		/// <param name="footerFormat"></param>
 		/// <returns></returns>
-		private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.NONE, string footerFormat = "0")
+		private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X, int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.Number, string footerFormat = "0")
 		{
 			KnGridColumnField gridColumn = new KnGridColumnField
 			{
-				dataType = GridColumnDataType.STRING,			 /* 数据类型  */
-				fixType = GridColumnFixed.LEFT,					 /* 停留 */
+				dataType = GridColumnDataType.String,			 /* 数据类型  */
+				fixType = GridColumnFixed.FixedLeft,					 /* 停留 */
 				name = columnName,                               /* 列名 */
 				caption = caption,                               /* 标题 */
 				visible = true,                                  /* 是否可见 */          
@@ -645,8 +645,8 @@ namespace KNTradeDetail
 				dropList = new List<string>(),					 /* 下拉列表 */
 				footerType = footerType,                         /* 状态栏统计类型 */
 				footerFormat = footerFormat,                     /* 状态栏统计格式 */
-				columnAlignment = GridColumnAlignment.LEFT,		 /* 列对齐 */
-				headerAlignment = GridColumnAlignment.LEFT		 /* 表头对齐 */
+				columnAlignment = GridColumnAlignment.Left,		 /* 列对齐 */
+				headerAlignment = GridColumnAlignment.Left		 /* 表头对齐 */
 			};
 
 			// Only these two columns allow user colour and alignment. They are also the ones
@@ -660,8 +660,8 @@ namespace KNTradeDetail
 			if (columnName == "volume" || columnName == "commission" || columnName == "price" ||
 					columnName == "tradeID" || columnName == "orderIndex" || columnName == "orderIndex")
 			{
-				gridColumn.columnAlignment = GridColumnAlignment.RIGHT;
-				gridColumn.headerAlignment = GridColumnAlignment.RIGHT;
+				gridColumn.columnAlignment = GridColumnAlignment.Right;
+				gridColumn.headerAlignment = GridColumnAlignment.Right;
 			}
 
 			knGridColumn.IniUserGridColumn(gridColumn);
@@ -683,14 +683,14 @@ namespace KNTradeDetail
 			gridColumnStyles = grid.GetGridColumnsStyle();                  /* 获取记录表格列 */
 			// The column dialog runs through the adapter message bus. Its outcome is read back via
 			// MSG_GET_RES_STATE.
-			KnAdapters.SendMessage(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_SET_RECORD_COLUMNS, gridColumnStyles, "成交明细");
-			var msgState = (bool)KnAdapters.GetAssignData(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_GET_RES_STATE);
+			KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, gridColumnStyles, "成交明细");
+			var msgState = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
 
 			// When the state is false, the grid and the saved file are left unchanged.
 			if (!msgState)
 				return;
 
-			gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_GET_RECORD_COLUMNS);
+			gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
 			// After a reset, widths, order, footers and the bitmap are rebuilt before saving, so
 			// the file matches what is shown.
 			grid.ResetColumns(gridColumnStyles);
@@ -709,13 +709,13 @@ namespace KNTradeDetail
 		/// <param name="e"></param>
 		void btnSetGridStyle_Click(object sender, EventArgs e)
 		{
-			KnAdapters.SendMessage(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_SET_RECORD_STYLE, 
+			KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDSTYLEFORM, 
 				recordStyle.recordGridStyle.Copy(), "成交明细", adapter.GetAdapterType());           /* 发送历史记录类型和表格样式属性 */
-			var msgState = (bool)KnAdapters.GetAssignData(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_GET_RES_STATE);                       /* 获取消息状态 */
+			var msgState = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);                       /* 获取消息状态 */
 			if (!msgState)
 				return;
 
-			recordStyle.recordGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.USERCONTROLSENDER, KnOperMessage.MSG_GET_RECORD_STYLE);              /* 获取成交表格样式 */
+			recordStyle.recordGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDSTYLE);              /* 获取成交表格样式 */
 
 			grid.SetGridColumnsStyle(gridColumnStyles, recordStyle.recordGridStyle, new List<string>());
 			KnDealBinaryFile.SaveBinaryFile(gridColumnStyles, Properties.Resources.RecordGridColumnsFilePath);	/* 存储成交表格列 */

@@ -109,7 +109,8 @@ namespace DorriVik.BravaTor
     public enum KNTDirection : byte
     {
         Buy = (byte)'0',
-        Sell = (byte)'1'
+        Sell = (byte)'1',
+        None = 0//不限方向(查询条件)
     }
     /*交易的开平标志*/
     public enum KNTOffset : byte
@@ -120,7 +121,8 @@ namespace DorriVik.BravaTor
         CloseToday = (byte)'3',
         CloseYesterday = (byte)'4',
         ForceOff = (byte)'5',
-        LocalForceClose = (byte)'6'//本地强平
+        LocalForceClose = (byte)'6',//本地强平
+        Unknown = 0//不限开平(查询条件)
     }
 
     /*交易类型*/
@@ -218,7 +220,8 @@ namespace DorriVik.BravaTor
         Real = (byte)'0',
         Simulation = (byte)'1',
         Mirror = (byte)'2',//镜像用户 规则推送使用
-        SimulateArbitrage = (byte)'3'//模拟套利账户
+        SimulateArbitrage = (byte)'3',//模拟套利账户
+        CFD = (byte)'4'//差价合约账户
     }
 
     /// <summary>

@@ -638,6 +638,21 @@ namespace TorriBex.KnFrameForm
 
         #region 窗体
 
+        /// <summary>
+        /// ShowIcon = false adds WS_EX_DLGMODALFRAME, which would give the borderless form a
+        /// dialog frame and shrink its client area; the frame is drawn by this form itself.
+        /// </summary>
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams cp = base.CreateParams;
+                if (FormBorderStyle == FormBorderStyle.None)
+                    cp.ExStyle &= ~0x00000001;   // WS_EX_DLGMODALFRAME
+                return cp;
+            }
+        }
+
         protected override void WndProc(ref Message m)
         {
             // Messages that arrive before the handle exists are dropped entirely, without even
