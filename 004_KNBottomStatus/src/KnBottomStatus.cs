@@ -219,7 +219,7 @@ namespace KNBottomStatus
             noticeRectangle.SettrumpetImage(trumpetImage4);
             InvokeDraw(pnlMain.CreateGraphics());
             // A click opens the notice window in the main form with the current notice data.
-            KnAdapters.SendMessage(KnAdapter.KaMessageMain, KnOperMessage.Omw_ShowNoticeForm, KnDataCenter.GetNoticeField());
+            KnAdapters.SendMessage(KnAdapter.ADAPTERNOTICECOENTNT, KnOperMessage.SHOWNOTICECOENTNT, KnDataCenter.GetNoticeField());
 
         }
         #region "设置图标函数"
@@ -290,7 +290,7 @@ namespace KNBottomStatus
 
         private void texKeyBoard_Leave(object sender, EventArgs e)
         {
-            KnAdapters.SendMessage(KnAdapter.KaMessageForm, KnOperMessage.Omw_CloseFormKeyParent);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE);
         }
 
         private void txtKeyBoard_OnTextValueChanged(object sender, EventArgs e)
@@ -307,12 +307,12 @@ namespace KNBottomStatus
                     // the whole bar.
                     textBottom = this.PointToScreen(txtKeyBoard.Location);
                     textBottom.Y = this.PointToScreen(Location).Y + this.Height;
-                    temp = ((ElteRio.KnAdapters.GetAssignData(KnAdapter.KaMessageTrade, KnOperMessage.Mmw_GetOfferInfo))).ToString();
-                    KnAdapters.SendMessage(KnAdapter.KaMessageForm, KnOperMessage.Omw_SetShowPostion, textBottom);
-                    KnAdapters.SendMessage(KnAdapter.KaMessageForm, KnOperMessage.Omw_ShowForm, txtKeyBoard.ShowText, temp);
+                    temp = ((ElteRio.KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB))).ToString();
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARD, textBottom);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDVALUE, txtKeyBoard.ShowText, temp);
                 }
                 else
-                    KnAdapters.SendMessage(KnAdapter.KaMessageForm, KnOperMessage.Omw_CloseFormKeyParent);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE);
                 // The caret goes to the end of the text, and IsFouse marks that the box owns
                 // typing. While it is set, the adapter's key and backspace handlers append
                 // nothing.

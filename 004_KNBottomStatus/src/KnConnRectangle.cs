@@ -1,7 +1,6 @@
 using System.Drawing;
 using DorriVik;
 using DorriVik.BravaTor;
-using DorriVik.Utils;
 
 namespace KNBottomStatus
 {

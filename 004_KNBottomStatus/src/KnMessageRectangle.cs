@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DorriVik;
 using DorriVik.BravaTor;
-using DorriVik.Utils;
 using ElteRio;
 using ElteRio.TradeApi;
 
@@ -74,7 +73,7 @@ namespace KNBottomStatus
             // Rejected orders and plain messages use the error colour. The order field is read
             // even when a message is shown, so a message set before any order needs order to be
             // non-null.
-            g.DrawString(strOrder, style.BottomStatusMessageFont, new SolidBrush(order.orderStatus == DorriVik.BravaTor.KNTOrderStatus.Rejected || !isShowOrder ? style.BottomErrorOrderForeColor : style.BottomOrderForeColor), rectangle.X + rectangle.Width - sizeOrder.Width, rectangle.Y + (rectangle.Height - sizeOrder.Height + 4) / 2);
+            g.DrawString(strOrder, style.BottomStatusMessageFont, new SolidBrush(order.orderStatus == DorriVik.BravaTor.KNTOrderStatus.Error || !isShowOrder ? style.BottomErrorOrderForeColor : style.BottomOrderForeColor), rectangle.X + rectangle.Width - sizeOrder.Width, rectangle.Y + (rectangle.Height - sizeOrder.Height + 4) / 2);
         }
 
     }

@@ -1018,7 +1018,7 @@ namespace KNMarketGrid
                     break;
                 case "upperLimitPrice":
                     rowColumn.DisplayText = DealDataValidity(rowColumn.Value, rowColumn.StringFormat, instrumentField);
-                    // The upper limit always takes Result0's colour and the lower limit Result1's,
+                    // The upper limit always takes the rise (GT) colour and the lower limit the fall (LT) one,
                     // not a computed comparison.
                     rowColumn.TextColor = gridStyle.GetULColor(CompareResult.GT);
                     break;
@@ -1778,7 +1778,7 @@ namespace KNMarketGrid
             KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM,
                 new object[] { gridColumnStyles.ToArray().ToDictionary(p => p.Key, p => p.Value.Copy()), "行情数据" });
 
-            // The StyleAdapter reports the dialog result as a boxed bool. Anything else makes this
+            // The set-grid adapter reports the dialog result as a boxed bool. Anything else makes this
             // cast throw.
             if (!(bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID))
                 return;
@@ -1877,7 +1877,7 @@ namespace KNMarketGrid
 
         /// <summary>
         /// The menu adds the right-clicked row, not the selected one. The optional panel is told
-        /// through DoOptional, and NeedSaveCount marks the layout as changed.
+        /// through ADDMARKETOPTIONAL, and NeedSaveCount marks the layout as changed.
         /// </summary>
         private void btnIntoOptional_Click(object sender, EventArgs e)
         {

@@ -200,7 +200,9 @@ namespace DorriVik.BravaTor
         TRADEDISCONNECT = 0,
         TRADECONNECT = 1,
         MARKETDISCONNECT = 2,
-        MARKETCONNECT = 3
+        MARKETCONNECT = 3,
+        ReconnectFail = 4,//重新连接失败
+        CloseReconnectFail = 5//重新连接失败后关闭
     }
 
     /// <summary>
