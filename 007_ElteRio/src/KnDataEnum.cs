@@ -98,6 +98,12 @@ namespace ElteRio
         /// dropped.
         /// </summary>
         ADAPTERHISTORYDEALCONSIGN,
+        /// <summary>
+        /// The expanded market panel (K-line box, trend menu, portable order book) that the tab
+        /// strip (KNTabControl) tells about tab switches; nothing registers it yet, so messages to
+        /// it are dropped.
+        /// </summary>
+        ADAPTEREXPAND,
     }
 
     public enum KnDataMessage : int

@@ -31,7 +31,7 @@ namespace KNMultiTab
 
             // The toolbar takes the shared skin's tool style through its adapter before it is
             // added to the panel.
-            adapter.SendMessage(KnOperMessage.OM_ChangeStyle, new object[] { KnDataCenter.KnFormSkin.toolStyle});
+            adapter.SendMessage(KnOperMessage.SETTOOLSTYLE, new object[] { KnDataCenter.KnFormSkin.toolStyle});
             this.panelToolBar.Controls.Add(this.knTool1);
             this.knTool1.Dock = DockStyle.Fill;
 

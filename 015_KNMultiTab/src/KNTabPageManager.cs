@@ -20,7 +20,7 @@ namespace KNMultiTab
 {
     public static class KNTabPageManager
     {
-        private static KnMyMultiTabControl tabControl;
+        private static KnMultiTabControl tabControl;
 
         private static List<TabPageConfiguration> tabPageConfigurations;
 
@@ -94,7 +94,7 @@ namespace KNMultiTab
             return KNWindowManager.GetTabWindows(guid).Select(x => KnAdapters.GetAdapterFromPlugin((KnIPlugin)x)).ToArray();
         }
 
-        public static void Initialize(KnMyMultiTabControl tabControl, Action<Control> homePageInitCallback)
+        public static void Initialize(KnMultiTabControl tabControl, Action<Control> homePageInitCallback)
         {
             if (tabControl == null)
                 throw new ArgumentNullException("tabControl");
@@ -102,7 +102,7 @@ namespace KNMultiTab
                 throw new InvalidOperationException("主页初始化回调没有赋值");
             // Period-unit changes come in through this message, so the toolbar can follow the
             // active window's period.
-            KnAdapters.RegisterEventHandler(KnOperMessage.OPER_CUT_CYCLE_UINT, (KnIAdapter adapter) => HandleCutPeriodUnitMessage(adapter));
+            KnAdapters.RegisterEventHandler(KnOperMessage.CUTPERIODUNIT, (KnIAdapter adapter) => HandleCutPeriodUnitMessage(adapter));
 
             // Lets InputManager find the market grid of the tab or floating window that has focus.
             InputManager.QueryActiveMarketGridAdapter = (form) => GetActiveMarketGridAdapter(form);
@@ -207,7 +207,7 @@ namespace KNMultiTab
             foreach (var item in wnds)
             {
                 KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)item);
-                if (adapter.GetAdapterType() == KnAdapter.ADAPTERMARKET)
+                if (adapter.GetAdapterType() == KnAdapter.ADAPTEROPTIONAL)
                 {
                     return adapter;
                 }
@@ -337,7 +337,7 @@ namespace KNMultiTab
                 tabContentWindow.IsWindowToTabHandled = false;
 
                 // 强制重绘
-                KnAdapters.SendMessage(KnAdapter.ADAPTERCB, KnOperMessage.ENVENT_FORM_REFRESH_STYLE, KnDataCenter.KnFormSkin.drawLineStyle, tabContentWindow);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERDRAWLINE, KnOperMessage.DRAWLINESTYLE, KnDataCenter.KnFormSkin.drawLineStyle, tabContentWindow);
 
                 InputManager.SetIsHandleMessage(tabContentWindow, true);
 
@@ -453,7 +453,7 @@ namespace KNMultiTab
                         hasInitialized = true;
                     }
                     // INFO: 切换到首页TAB,刷新下自选商品报价
-                    KnAdapters.SendMessage(KnAdapter.ADAPTERHQSRV, KnOperMessage.OPER_REFESH_SELF_BLOCK_QUOTE, true);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL, true);
                 }
                 else
                 {
@@ -463,8 +463,8 @@ namespace KNMultiTab
                         TabPageConfiguration config = knTab.AimControl == null ? null : (knTab.AimControl.Tag as TabPageConfiguration);
                         // With a null config this line would dereference null. It runs only when
                         // the tab has a hosting control.
-                        bool haveMarket = KNWindowManager.GetTabWindows(config.Guid).Any(x => KnAdapters.GetAdapterFromPlugin((KnIPlugin)x).GetAdapterType() == KnAdapter.ADAPTERMARKET);
-                        KnAdapters.SendMessage(KnAdapter.ADAPTERHQSRV, KnOperMessage.OPER_REFESH_SELF_BLOCK_QUOTE, haveMarket);
+                        bool haveMarket = KNWindowManager.GetTabWindows(config.Guid).Any(x => KnAdapters.GetAdapterFromPlugin((KnIPlugin)x).GetAdapterType() == KnAdapter.ADAPTEROPTIONAL);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL, haveMarket);
                     }
                     EnsureActiveAdapters((sender as Control).FindForm(), knTab.AimControl.Tag as TabPageConfiguration);
                 }
@@ -486,7 +486,7 @@ namespace KNMultiTab
             {
                 // The home tab has no configuration. Its subscription is the instrument currently
                 // shown by the default market adapter.
-                Guid instrumentId = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERMARKET).GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                Guid instrumentId = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL).GetAssignData(KnOperMessage.GETGUID);
                 KnDataCenter.AddRefInstrumentsl(instrumentId);
             }
             else
@@ -497,17 +497,17 @@ namespace KNMultiTab
                     KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)item);
                     if (adapter != null)
                     {
-                        Guid id = (Guid)adapter.GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                        Guid id = (Guid)adapter.GetAssignData(KnOperMessage.GETGUID);
                         KnDataCenter.AddRefInstrumentsl(id);
                         switch (adapter.GetAdapterType())
                         {
-                            case KnAdapter.ADAPTERPERIOD:
-                                adapter.SendMessage(KnOperMessage.OPER_MARKET_SUBDATA_BY_ID);
-                                break;
                             case KnAdapter.ADAPTERCHART:
+                                adapter.SendMessage(KnOperMessage.SUB);
                                 break;
-                            case KnAdapter.ADAPTERORDER:
-                                adapter.SendMessage(KnOperMessage.OPER_MARKET_SUBDATA_BY_ID);
+                            case KnAdapter.ADAPTERTICKMAP:
+                                break;
+                            case KnAdapter.ADAPTERHANDICAP:
+                                adapter.SendMessage(KnOperMessage.SUB);
                                 break;
                         }
                     }
@@ -576,15 +576,15 @@ namespace KNMultiTab
                 // 自选
                 if (tab.DisplayIndex == 0)
                 {
-                    KnAdapters.SendMessage(KnAdapter.ADAPTERHQSRV, KnOperMessage.OPER_REFESH_SELF_BLOCK_QUOTE, true);
-                    Guid insId = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERMARKET).GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL, true);
+                    Guid insId = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL).GetAssignData(KnOperMessage.GETGUID);
                     KnDataCenter.AddRefInstrumentsl(insId);
 
                     KnIAdapter toolAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTOOLS);
                     if (toolAdapter != null)
                     {
-                        toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_SELECT);
-                        toolAdapter.SendMessage(KnOperMessage.OPER_CHECK_PERIOD_BTNSTATE, "Optional", true);
+                        toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabOptionalSelected);
+                        toolAdapter.SendMessage(KnOperMessage.SETTOOLITEMSELECTED, "Optional", true);
                     }
                     return;
                 }
@@ -607,7 +607,7 @@ namespace KNMultiTab
                     if (!KNWindowManager.LoadTabPageWindows(tabPageConfiguration.Guid, tab.AimControl, tabPageConfiguration.RootLayoutInfoGuid))
                     {
                         CreateDefaultTabPageControl(tabPageConfiguration, tab.AimControl);
-                        KnAdapters.SendMessage(KnAdapter.ADAPTERHQSRV, KnOperMessage.OPER_REFESH_SELF_BLOCK_QUOTE, false);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL, false);
                     }
                 }
                 else
@@ -629,19 +629,19 @@ namespace KNMultiTab
                                 {
                                     InputManager.SetActiveAdapter(form, adapter);
                                 }
-                                Guid id = (Guid)adapter.GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                                Guid id = (Guid)adapter.GetAssignData(KnOperMessage.GETGUID);
                                 KnDataCenter.AddRefInstrumentsl(id);
 
                                 switch (adapter.GetAdapterType())
                                 {
-                                    case KnAdapter.ADAPTERPERIOD:
-                                        adapter.SendMessage(KnOperMessage.OPER_MARKET_SUBDATA_BY_ID);
-                                        break;
                                     case KnAdapter.ADAPTERCHART:
-                                        adapter.SendMessage(KnOperMessage.OPER_MARKET_SUBDATA_BY_ID);
+                                        adapter.SendMessage(KnOperMessage.SUB);
                                         break;
-                                    case KnAdapter.ADAPTERORDER:
-                                        adapter.SendMessage(KnOperMessage.OPER_MARKET_SUBDATA_BY_ID);
+                                    case KnAdapter.ADAPTERTICKMAP:
+                                        adapter.SendMessage(KnOperMessage.SUB);
+                                        break;
+                                    case KnAdapter.ADAPTERHANDICAP:
+                                        adapter.SendMessage(KnOperMessage.SUB);
                                         break;
                                 }
                             }
@@ -651,8 +651,8 @@ namespace KNMultiTab
 
                 // Tells the quote service whether this tab shows a market grid that needs
                 // self-block quotes.
-                bool haveMarket = KNWindowManager.GetTabWindows(tabPageConfiguration.Guid).Any(x => KnAdapters.GetAdapterFromPlugin((KnIPlugin)x).GetAdapterType() == KnAdapter.ADAPTERMARKET);
-                KnAdapters.SendMessage(KnAdapter.ADAPTERHQSRV, KnOperMessage.OPER_REFESH_SELF_BLOCK_QUOTE, haveMarket);
+                bool haveMarket = KNWindowManager.GetTabWindows(tabPageConfiguration.Guid).Any(x => KnAdapters.GetAdapterFromPlugin((KnIPlugin)x).GetAdapterType() == KnAdapter.ADAPTEROPTIONAL);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL, haveMarket);
                 EnsureActiveAdapters(form, tabPageConfiguration);
             }
         }
@@ -673,7 +673,7 @@ namespace KNMultiTab
             // ResetTabState.
             if (lastSelectedTab.DisplayIndex == 0)
             {
-                Guid mid = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERMARKET).GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                Guid mid = (Guid)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL).GetAssignData(KnOperMessage.GETGUID);
                 KnDataCenter.ReleaseInstruments(mid, false);
             }
             else
@@ -688,7 +688,7 @@ namespace KNMultiTab
                             KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)item);
                             if (adapter != null)
                             {
-                                Guid id = (Guid)adapter.GetAssignData(KnOperMessage.OPER_GET_CUR_MARKET_ID);
+                                Guid id = (Guid)adapter.GetAssignData(KnOperMessage.GETGUID);
                                 // Each AddRefInstrumentsl on selection needs a matching
                                 // ReleaseInstruments here when leaving, or the instrument stays
                                 // subscribed.
@@ -696,13 +696,13 @@ namespace KNMultiTab
 
                                 switch (adapter.GetAdapterType())
                                 {
-                                    case KnAdapter.ADAPTERPERIOD:
-                                        adapter.SendMessage(KnOperMessage.OPER_MARKET_UNSUBDATA_BY_ID);
-                                        break;
                                     case KnAdapter.ADAPTERCHART:
+                                        adapter.SendMessage(KnOperMessage.UNSUB);
                                         break;
-                                    case KnAdapter.ADAPTERORDER:
-                                        adapter.SendMessage(KnOperMessage.OPER_MARKET_UNSUBDATA_BY_ID);
+                                    case KnAdapter.ADAPTERTICKMAP:
+                                        break;
+                                    case KnAdapter.ADAPTERHANDICAP:
+                                        adapter.SendMessage(KnOperMessage.UNSUB);
                                         break;
                                 }
                             }
@@ -829,7 +829,7 @@ namespace KNMultiTab
                 toolAdapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTOOLS);
                 if (GetSelectTabIndex() == 0)
                 {
-                    toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_SELECT);
+                    toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabOptionalSelected);
                     return;
                 }
             }
@@ -857,7 +857,7 @@ namespace KNMultiTab
                 // NOTE: 如果子窗口被清空了，那么就设置为空
                 InputManager.SetActiveAdapter(form, null);
 
-                toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_DEFAULT);
+                toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabNoContent);
             }
             else
             {
@@ -871,20 +871,20 @@ namespace KNMultiTab
                 {
                     switch (currentActiveAdapter.GetAdapterType())
                     {
+                        case KnAdapter.ADAPTERTICKMAP:
+                            toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabTickSelected);
+                            break;
                         case KnAdapter.ADAPTERCHART:
-                            toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_CHART);
-                            break;
-                        case KnAdapter.ADAPTERPERIOD:
-                            toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_PERIOD);
+                            toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabCandletickChartSelected);
                             // NOTE: 更新下变化
-                            string periodStr = (currentActiveAdapter.GetAssignData(KnOperMessage.OPER_GET_PERIOD)).ToString();
-                            toolAdapter.SendMessage(KnOperMessage.OPER_CHECK_PERIOD_BTNSTATE, periodStr, true);
+                            string periodStr = (currentActiveAdapter.GetAssignData(KnOperMessage.GETPERIODUNIT)).ToString();
+                            toolAdapter.SendMessage(KnOperMessage.SETTOOLITEMSELECTED, periodStr, true);
                             break;
-                        case KnAdapter.ADAPTERORDER:
-                            toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_ORDER);
+                        case KnAdapter.ADAPTERHANDICAP:
+                            toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabHandicapSelected);
                             break;
-                        case KnAdapter.ADAPTERMARKET:
-                            toolAdapter.SendMessage(KnOperMessage.OPER_UPDATE_TOOL_STATE, ToolGroup.VISIBLE_MARKET);
+                        case KnAdapter.ADAPTEROPTIONAL:
+                            toolAdapter.SendMessage(KnOperMessage.SETTOOLGROUP, ToolGroup.TabOptionalSelected);
                             break;
                         default:
                             break;

@@ -250,7 +250,7 @@ namespace KNTabControl
                 Control obj = (Control)control;
                 if (joinTab == "Optional")
                 {
-                    KnMyMultiTabControl multiTabControl = new KnMyMultiTabControl();
+                    TorriBex.KnMultiTabControl.KnMultiTabControl multiTabControl = new TorriBex.KnMultiTabControl.KnMultiTabControl();
                     multiTabControl.Dock = DockStyle.Fill;
                     // The watchlist panel is not added directly. It is wrapped in a multi-tab
                     // control, and the tab page manager places the supplied control into each page
@@ -366,7 +366,7 @@ namespace KNTabControl
         {
             if (zoomButton.VerfyEnter(e.Location))
             {
-                KnAdapters.SendMessage(KnAdapter.InterExplorerAdapter, KnOperMessage.SysSwitchTradeCmd);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMAINFORM, KnOperMessage.TRADECLICK);
                 return;
             }
             else if (e.Location.Y < tabStyle.HeaderMargin)
@@ -393,27 +393,27 @@ namespace KNTabControl
             if (button.Name == "Tick" || button.Name == "Candlestick")
             {
                 string instrumentId = string.Empty;
-                string shitftName = KnAdapters.GetAssignData(KnAdapter.ExpandAdapter, KnOperMessage.GetShiftShowName).ToString();
+                string shitftName = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
 
                 KNInstrumentField insField = new KNInstrumentField();
                 if (shitftName == "Tick")
                 {
-                    instrumentId = KnAdapters.GetAssignData(KnAdapter.TickAdapter, KnOperMessage.GetSelectedInstrumentId).ToString();
+                    instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                 }
                 else if (shitftName == "Candlestick")
                 {
-                    instrumentId = KnAdapters.GetAssignData(KnAdapter.CandlestickAdapter, KnOperMessage.GetSelectedInstrumentId).ToString();
+                    instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                 }
                 else
                 {
-                    KnAdapter kAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.UserInstrumentAdapter : KnAdapter.InstrumentAdapter;
-                    instrumentId = KnAdapters.GetAssignData(kAdapter, KnOperMessage.SelectedInstrument) as string;
+                    KnAdapter kAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.ADAPTEROPTIONAL : KnAdapter.ADAPTERMARKETGRID;
+                    instrumentId = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW) as string;
                     if (string.IsNullOrEmpty(instrumentId))
                     {
-                        if (kAdapter == KnAdapter.UserInstrumentAdapter)
-                            instrumentId = KnAdapters.GetAssignData(KnAdapter.InstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
-                        else if (kAdapter == KnAdapter.InstrumentAdapter)
-                            instrumentId = KnAdapters.GetAssignData(KnAdapter.UserInstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
+                        if (kAdapter == KnAdapter.ADAPTEROPTIONAL)
+                            instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
+                        else if (kAdapter == KnAdapter.ADAPTERMARKETGRID)
+                            instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                     }
                 }
                 KnDataCenter.GetInstrumentInfo(instrumentId, ref insField);
@@ -447,7 +447,7 @@ namespace KNTabControl
                 }
                 else
                 {
-                    KnDataCenter.AddOperRecord(this.adapter.GetAdapterType(), KnOperMessage.SetMarketVisible, new object[] { adapter.GetActivateTab(), true });
+                    KnDataCenter.AddOperRecord(this.adapter.GetAdapterType(), KnOperMessage.SETTABSELECTED, new object[] { adapter.GetActivateTab(), true });
                 }
                 ShiftShowControl(btn.Value);
                 SendMessageToAdapter(btn.Value);
@@ -489,11 +489,11 @@ namespace KNTabControl
         {
             if (adapter.GetActivateTab() == "Market")
             {
-                KnAdapters.SendMessage(KnAdapter.InstrumentAdapter, KnOperMessage.SetInstrumentListCollapse, true);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.OPENSETCOLUMNSTYLE, true);
             }
             else if (adapter.GetActivateTab() == "Optional")
             {
-                KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.SetInstrumentListCollapse, true);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.OPENSETCOLUMNSTYLE, true);
             }
         }
 
@@ -502,12 +502,12 @@ namespace KNTabControl
         /// </summary>
         private void ShiftShowControl(KnTabBtn button)
         {
-            KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.SetInstrumentTabPageMode, button.Name);
-            KnAdapters.SendMessage(KnAdapter.InstrumentAdapter, KnOperMessage.SetInstrumentTabPageMode, button.Name);
+            KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SETMARKETNEEDREFRESH, button.Name);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETNEEDREFRESH, button.Name);
 
             if (button.Name == "Optional")
             {
-                KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.AdjustInstrumentFieldShow);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ADJUSTINSTRUMENTFIELDSHOW);
                 // Page index 0 of the watchlist's multi-tab control is treated differently.
                 // Keyboard input is handled by this form only when a page other than the first is
                 // selected.
@@ -518,7 +518,7 @@ namespace KNTabControl
             {
                 InputManager.SetIsHandleMessage(this.FindForm(), false);
                 //去掉画线
-                KnAdapters.GetDefaultAdapter(KnAdapter.TimeshareAdapter).SendMessage(KnOperMessage.KillMouseMenuItem, ToolGroup.DrawingGroup);
+                KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTICKMAP).SendMessage(KnOperMessage.CANCLEDRAWINGCUSTOMLINE, ToolType.DRAWLINETOOL);
             }
             foreach (KeyValuePair<string, KnTabBtn> para in TabBtns)
             {
@@ -567,27 +567,27 @@ namespace KNTabControl
             // page other than the first.
             if (button.Name != "Optional" || KNTabPageManager.GetSelectTabIndex() == 0)
             {
-                KnAdapters.SendMessage(KnAdapter.TimeshareAdapter, KnOperMessage.SetMarketVisible, button.Name, true);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETMARKETVISIBLE, button.Name, true);
             }
-            KnAdapters.SendMessage(KnAdapter.ChartAdapter, KnOperMessage.ResetFocus);
-            KnAdapters.SendMessage(KnAdapter.TickAdapter, KnOperMessage.SetFocusDispose);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.RESETFOCUS);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETFOCUSDISPOSE);
 
             if (button.Name != "Market")
             {
-                KnAdapters.SendMessage(KnAdapter.ExpandAdapter, KnOperMessage.KLineBoxVisible, false);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEREXPAND, KnOperMessage.KLINEBOXVISIBLE, false);
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.ExpandAdapter, KnOperMessage.ChangeTrendMenu, "", true, true);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEREXPAND, KnOperMessage.CHANGETRENDMENU, "", true, true);
             }
 
             if (button.Name == "Market")
             {
-                KnAdapters.SendMessage(KnAdapter.ExpandAdapter, KnOperMessage.SwitchPortableDisk, true);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEREXPAND, KnOperMessage.SWITCHPORTABLEDISK, true);
             }
             else
             {
-                KnAdapters.SendMessage(KnAdapter.ExpandAdapter, KnOperMessage.SwitchPortableDisk, false);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEREXPAND, KnOperMessage.SWITCHPORTABLEDISK, false);
             }
 
             if (button.Name == "Market")  //进入行情
@@ -599,25 +599,25 @@ namespace KNTabControl
                 // also falls back to an environment instrument when both are empty.
                 if (this.adapter.GetLastActivateTab() == "Tick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.TickAdapter, KnOperMessage.GetSelectedInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                 }
                 else if (this.adapter.GetLastActivateTab() == "Candlestick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.CandlestickAdapter, KnOperMessage.GetSelectedKLineInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                 }
 
                 if (newInsId == string.Empty)
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.InstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                 }
 
                 // The chart's candlestick, auxiliary chart and focus are released before the list
                 // selects the instrument.
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveCandlestick);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveAuxChart);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.SetFocusDispose);
-                KnAdapters.SendMessage(KnAdapter.InstrumentAdapter, KnOperMessage.SelectInstrument, newInsId);
-                KnAdapters.SendMessage(KnAdapter.InstrumentAdapter, KnOperMessage.SetAdapterSelectInstrument, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REMOVEAUXCHART);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETFOCUSDISPOSE);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETINSTRUMENT, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETINSTRUMENT, newInsId);
             }
             else if (button.Name == "Optional") //进入自选
             {
@@ -625,81 +625,81 @@ namespace KNTabControl
 
                 if (this.adapter.GetLastActivateTab() == "Tick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.TickAdapter, KnOperMessage.GetSelectedInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                 }
                 else if (this.adapter.GetLastActivateTab() == "Candlestick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.CandlestickAdapter, KnOperMessage.GetSelectedKLineInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                 }
 
                 if (newInsId == string.Empty)
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.UserInstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                 }
                 if (newInsId == string.Empty)
                 {
                     newInsId = KnDataCenter.GetEnvironmentIns("Optional");
                 }
 
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveCandlestick);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveAuxChart);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.SetFocusDispose);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REMOVEAUXCHART);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETFOCUSDISPOSE);
 
-                KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.EnterOptional);
-                KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.SelectInstrument, newInsId);
-                KnAdapters.SendMessage(KnAdapter.UserInstrumentAdapter, KnOperMessage.SetAdapterSelectInstrument, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ALLOWREFRESHOPTIONAL);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.CUTMARKETINSTRUMENT, newInsId);
             }
             else if (button.Name == "Candlestick")
             {
-                KnAdapter upAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.UserInstrumentAdapter : KnAdapter.InstrumentAdapter;
-                string newInsId = KnAdapters.GetAssignData(upAdapter, KnOperMessage.SelectedInstrument).ToString();
+                KnAdapter upAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.ADAPTEROPTIONAL : KnAdapter.ADAPTERMARKETGRID;
+                string newInsId = KnAdapters.GetAssignData(upAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                 // An instrument coming from the intraday chart takes priority over the list
                 // selection. An empty result falls back to the market list.
                 if (this.adapter.GetLastActivateTab() == "Tick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.TickAdapter, KnOperMessage.GetSelectedInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                 }
 
                 if (newInsId == "")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.InstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                 }
 
                 // The candlestick itself is not removed here because the chart is reinitialised
                 // with the new instrument just below.
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveAuxChart);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.SetFocusDispose);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REMOVEAUXCHART);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETFOCUSDISPOSE);
 
-                KnAdapters.SendMessage(KnAdapter.HandicapAdapter, KnOperMessage.InitInstrument, newInsId);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.InitInstrument, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, newInsId);
 
                 // The intraday side is given the instrument the candlestick chart actually shows
                 // after initialisation, which may differ from the one requested.
-                string instrumentId = KnAdapters.GetAssignData(KnAdapter.CandlestickAdapter, KnOperMessage.GetCurShowInstrumentId).ToString();
-                KnAdapters.SendMessage(KnAdapter.TimeshareAdapter, KnOperMessage.SetMarketVisible, instrumentId, true);
+                string instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.SETMARKETVISIBLE, instrumentId, true);
             }
             else if (button.Name == "Tick")
             {
-                KnAdapter upAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.UserInstrumentAdapter : KnAdapter.InstrumentAdapter;
-                string newInsId = KnAdapters.GetAssignData(upAdapter, KnOperMessage.SelectedInstrument).ToString();
+                KnAdapter upAdapter = this.adapter.GetLastActivateGridTab() == "Optional" ? KnAdapter.ADAPTEROPTIONAL : KnAdapter.ADAPTERMARKETGRID;
+                string newInsId = KnAdapters.GetAssignData(upAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                 if (this.adapter.GetLastActivateTab() == "Candlestick")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.CandlestickAdapter, KnOperMessage.GetSelectedKLineInstrumentId).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                 }
 
                 if (newInsId == "")
                 {
-                    newInsId = KnAdapters.GetAssignData(KnAdapter.InstrumentAdapter, KnOperMessage.SelectedInstrument).ToString();
+                    newInsId = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                 }
 
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveCandlestick);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.RemoveAuxChart);
-                KnAdapters.SendMessage(KnAdapter.CandlestickAdapter, KnOperMessage.SetFocusDispose);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CLEARINSTRUMENT);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.REMOVEAUXCHART);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.SETFOCUSDISPOSE);
 
-                KnAdapters.SendMessage(KnAdapter.HandicapAdapter, KnOperMessage.InitInstrument, newInsId);
-                KnAdapters.SendMessage(KnAdapter.TickAdapter, KnOperMessage.InitInstrument, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, newInsId);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, newInsId);
             }
         }
 
