@@ -140,7 +140,7 @@ typedef struct {
 typedef struct {
     char exchange[16], product[32], id[32], name[64];
     double tick, mult, ratio, preSettle, commission;
-    double last, bid1, ask1; /* from PushDepthMarketData; 0 = none yet */
+    double last, bid1, ask1, upper, lower; /* from PushDepthMarketData; 0 = none yet */
 } Instrument;
 
 typedef struct {
@@ -186,7 +186,7 @@ typedef struct Ev {
 } Ev;
 
 static KnTradeApiCallback g_cb;
-static int g_cbSet, g_worker;
+static int g_cbSet, g_worker; /* g_worker: a worker thread is running (under g_qlock) */
 static pthread_mutex_t g_qlock = PTHREAD_MUTEX_INITIALIZER;
 static pthread_cond_t g_qcond = PTHREAD_COND_INITIALIZER;
 static Ev *g_head, *g_tail;
@@ -213,12 +213,19 @@ static Ev *ev_new(int kind, const void *data, size_t size, int err, const char *
     return e;
 }
 
+static void *worker(void *arg);
+
+/* queue an event; the worker thread runs while there is work and ends after a short idle
+ * spell, so no thread of this library outlives the client's use of it (Mono waits at exit for
+ * threads that have run managed callbacks) */
 static void ev_push(Ev *e)
 {
+    pthread_t th;
     pthread_mutex_lock(&g_qlock);
     if (g_tail) g_tail->next = e; else g_head = e;
     g_tail = e;
-    pthread_cond_signal(&g_qcond);
+    if (g_worker) pthread_cond_signal(&g_qcond);
+    else if (pthread_create(&th, NULL, worker, NULL) == 0) { pthread_detach(th); g_worker = 1; }
     pthread_mutex_unlock(&g_qlock);
 }
 
@@ -258,7 +265,17 @@ static void *worker(void *arg)
     (void)arg;
     for (;;) {
         pthread_mutex_lock(&g_qlock);
-        while (!g_head) pthread_cond_wait(&g_qcond, &g_qlock);
+        while (!g_head) {
+            struct timespec until;
+            clock_gettime(CLOCK_REALTIME, &until);
+            until.tv_nsec += 300000000L;
+            if (until.tv_nsec >= 1000000000L) { until.tv_sec++; until.tv_nsec -= 1000000000L; }
+            if (pthread_cond_timedwait(&g_qcond, &g_qlock, &until) != 0 && !g_head) {
+                g_worker = 0;
+                pthread_mutex_unlock(&g_qlock);
+                return NULL;
+            }
+        }
         Ev *e = g_head;
         g_head = e->next;
         if (!g_head) g_tail = NULL;
@@ -316,7 +333,7 @@ static int ins_find(const char *id)
             Instrument base = g_ins[i], *n = ins_add();
             *n = base;
             SCPY(n->id, id);
-            n->last = n->bid1 = n->ask1 = 0;
+            n->last = n->bid1 = n->ask1 = n->upper = n->lower = 0;
             return g_nins - 1;
         }
     return -1;
@@ -409,7 +426,7 @@ static double pos_margin(const Position *p)
 static double pos_profit(const Position *p, double basis)
 {
     const Instrument *in = &g_ins[p->ins];
-    return sign_of(p->side) * (ref_price(in) * (p->yd + p->td) - basis) * in->mult;
+    return sign_of(p->side) * (ref_price(in) * (p->yd + p->td) - basis) * in->mult + 0.0; /* no -0 */
 }
 
 static int order_live(const Order *o)
@@ -492,7 +509,9 @@ static int splits_today(const Instrument *in)
 }
 
 /* ---- matching ---- */
-static void fill_order(Account *a, Order *o, double price)
+/* fill the rest of an order at price; with mark set the position and fund updates follow the
+ * trade and order reports at once, else the caller sends them */
+static void fill_order(Account *a, Order *o, double price, int mark)
 {
     Instrument *in = &g_ins[o->ins];
     KNTOrderField *f = &o->f;
@@ -506,18 +525,17 @@ static void fill_order(Account *a, Order *o, double price)
         p->td += vol; p->tdOpen += price * vol; p->tdHold += price * vol;
     } else {
         int y = o->closeYd, t = o->closeTd;
-        double holdOut = 0, openOut = 0;
-        if (y) {
-            holdOut += p->ydHold / p->yd * y; openOut += p->ydOpen / p->yd * y;
-            p->ydHold -= p->ydHold / p->yd * y; p->ydOpen -= p->ydOpen / p->yd * y;
+        double holdOut = 0, out;
+        if (y) { /* the closed lots leave at their average basis */
+            out = p->ydHold / p->yd * y; holdOut += out; p->ydHold -= out;
+            p->ydOpen -= p->ydOpen / p->yd * y;
             p->yd -= y; p->ydFrozen -= y;
         }
         if (t) {
-            holdOut += p->tdHold / p->td * t; openOut += p->tdOpen / p->td * t;
-            p->tdHold -= p->tdHold / p->td * t; p->tdOpen -= p->tdOpen / p->td * t;
+            out = p->tdHold / p->td * t; holdOut += out; p->tdHold -= out;
+            p->tdOpen -= p->tdOpen / p->td * t;
             p->td -= t; p->tdFrozen -= t;
         }
-        (void)openOut;
         a->closeProfit += sign_of(side) * (price * vol - holdOut) * in->mult;
     }
     a->commission += comm;
@@ -547,8 +565,7 @@ static void fill_order(Account *a, Order *o, double price)
     if (cur) {
         emit(EV_RTN_TRADE, t, sizeof *t, 0, NULL, 0);
         emit(EV_RTN_ORDER, f, sizeof *f, 0, NULL, 0);
-        emit_pos(a, p);
-        emit_fund(a);
+        if (mark) { emit_pos(a, p); emit_fund(a); }
     }
 }
 
@@ -600,7 +617,12 @@ static void order_insert(Account *a, const char *id, char dir, char off, char he
     if (!err) {
         double base = ref_price(in), tick = in->tick > 0 ? in->tick : 1, limit = 0;
         switch (ptype) {
-        case PT_LIMIT: limit = price > 0 ? price : base + overTick * tick; break;
+        case PT_LIMIT:
+            limit = price > 0 ? price : base + overTick * tick; /* no price given: the last price */
+            if (price > 0 && in->upper > 0 && (price > in->upper + 1e-9 || price < in->lower - 1e-9)) {
+                err = 32; msg = "报单价格超出涨跌停板";
+            }
+            break;
         case PT_LAST: limit = base + overTick * tick; break;
         case PT_COMPETITOR: limit = (dir == D_BUY ? (in->ask1 > 0 ? in->ask1 : base) : (in->bid1 > 0 ? in->bid1 : base)) + overTick * tick; break;
         case PT_LIST: limit = (dir == D_BUY ? (in->bid1 > 0 ? in->bid1 : base) : (in->ask1 > 0 ? in->ask1 : base)) + overTick * tick; break;
@@ -646,22 +668,23 @@ static void order_insert(Account *a, const char *id, char dir, char off, char he
         if (off == OF_OPEN || f->frozenCommission > 0) emit_fund(a);
         if (off != OF_OPEN) emit_pos(a, pos_get(a, ins, dir == D_BUY ? SIDE_SHORT : SIDE_LONG, hedge, 0));
     }
-    if (!err && (po->market || crosses(po, in->last))) fill_order(a, po, in->last);
+    if (!err && (po->market || crosses(po, in->last))) fill_order(a, po, in->last, 1);
 }
 
 static int order_cancel(Account *a, Order *o)
 {
+    Position *p = NULL;
     if (!order_live(o)) return 0;
     if (o->f.offsetFlag != OF_OPEN) {
-        Position *p = pos_get(a, o->ins, o->f.direction == D_BUY ? SIDE_SHORT : SIDE_LONG, o->f.hedgeFlag, 0);
+        p = pos_get(a, o->ins, o->f.direction == D_BUY ? SIDE_SHORT : SIDE_LONG, o->f.hedgeFlag, 0);
         if (p) { p->ydFrozen -= o->closeYd; p->tdFrozen -= o->closeTd; }
-        if (p && is_current(a)) emit_pos(a, p);
     }
     o->f.orderStatus = OS_CANCELED;
     o->f.frozenMargin = 0; o->f.frozenCommission = 0;
     SCPY(o->f.orderStatusMsg, "已撤单");
     if (is_current(a)) {
         emit(EV_RTN_ORDER, &o->f, sizeof o->f, 0, NULL, 0);
+        if (p) emit_pos(a, p);
         emit_fund(a);
     }
     return 1;
@@ -689,12 +712,11 @@ static void close_position(Account *a, Position *p, char ptype, int overTick)
 }
 
 /* ---- exported API ---- */
+/* the table is copied: the caller may free or reuse its block */
 EXPORT void SetMsgCallBack(void *pCallback)
 {
-    pthread_t th;
     pthread_mutex_lock(&g_lock);
     if (pCallback) { memcpy(&g_cb, pCallback, sizeof g_cb); g_cbSet = 1; }
-    if (!g_worker && pthread_create(&th, NULL, worker, NULL) == 0) { pthread_detach(th); g_worker = 1; }
     pthread_mutex_unlock(&g_lock);
 }
 
@@ -746,7 +768,8 @@ EXPORT int Login(const char *address, const char *subAccountID, const char *pass
     for (int i = 0; i < a->ntrades; i++) emit(EV_RTN_TRADE, &a->trades[i], sizeof(KNTTradeField), 0, NULL, 0);
     emit_status(0, 90, "正在查询持仓和资金...");
     emit_status(1, 100, "数据加载完成");
-    for (int i = 0; i < a->npos; i++) emit_pos(a, &a->pos[i]);
+    for (int i = 0; i < a->npos; i++)
+        if (a->pos[i].yd + a->pos[i].td > 0) emit_pos(a, &a->pos[i]);
     emit_fund(a);
 
     KNTNoticeField n;
@@ -1075,17 +1098,21 @@ EXPORT int PushDepthMarketData(const KNDtSrvMarketDataField *md)
     in->last = md->nLastPrice;
     in->bid1 = md->BidPrice1 > 0 && md->BidPrice1 < 1e300 ? md->BidPrice1 : 0;
     in->ask1 = md->AskPrice1 > 0 && md->AskPrice1 < 1e300 ? md->AskPrice1 : 0;
+    if (md->UpperLimitPrice > 0 && md->UpperLimitPrice < 1e300 && md->LowerLimitPrice >= 0 && md->LowerLimitPrice < md->UpperLimitPrice) {
+        in->upper = md->UpperLimitPrice;
+        in->lower = md->LowerLimitPrice;
+    }
     for (int k = 0; k < g_nacc; k++) {
         Account *a = &g_acc[k];
+        int filled = 0, held = 0;
         for (int i = 0; i < a->norders; i++) {
             Order *o = &a->orders[i];
-            if (o->ins == ins && order_live(o) && crosses(o, in->last)) fill_order(a, o, o->f.limitPrice);
+            if (o->ins == ins && order_live(o) && crosses(o, in->last)) { fill_order(a, o, o->f.limitPrice, 0); filled = 1; }
         }
-        if (!moved || !is_current(a)) continue;
-        int held = 0;
+        if ((!moved && !filled) || !is_current(a)) continue;
         for (int i = 0; i < a->npos; i++)
-            if (a->pos[i].ins == ins && a->pos[i].yd + a->pos[i].td > 0) { emit_pos(a, &a->pos[i]); held = 1; }
-        if (held) emit_fund(a);
+            if (a->pos[i].ins == ins && (filled || a->pos[i].yd + a->pos[i].td > 0)) { emit_pos(a, &a->pos[i]); held = 1; }
+        if (held || filled) emit_fund(a);
     }
     pthread_mutex_unlock(&g_lock);
     return 1;

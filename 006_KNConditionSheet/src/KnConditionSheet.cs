@@ -291,33 +291,33 @@ namespace KNConditionSheet
 
             string conditionTrigger = string.Empty;
 
-            if (data.conditionTrigger == KnTrigger.KnWhenCallAuction)
+            if (data.conditionTrigger == KnTrigger.CallAuction)
             {
                 conditionTrigger = "集合竞价时";
             }
-            else if (data.conditionTrigger == KnTrigger.KnWhenExchangeOpen)
+            else if (data.conditionTrigger == KnTrigger.Manual)
             {
                 conditionTrigger = "预埋，手动发出";
             }
-            else if (data.conditionTrigger == KnTrigger.KnWhenOpening)
+            else if (data.conditionTrigger == KnTrigger.OnExchange)
             {
                 conditionTrigger = "交易所开盘时";
             }
-            else if (data.conditionTrigger == KnTrigger.KnWhenTimer)
+            else if (data.conditionTrigger == KnTrigger.Time)
             {
                 conditionTrigger = string.Format("时间达到{0}", data.ti_Time.ToString());
             }
-            else if (data.conditionTrigger == KnTrigger.KnForPrice)
+            else if (data.conditionTrigger == KnTrigger.Price)
             {
-                if (data.ti_mPriceType == KNTMarketPrice.TMarketPrice_LastPrice)
+                if (data.ti_mPriceType == KNTMarketPrice.AskPrice)
                 {
                     conditionTrigger = "卖一价";
                 }
-                else if (data.ti_mPriceType == KNTMarketPrice.TMarketPrice_BuyPrice1)
+                else if (data.ti_mPriceType == KNTMarketPrice.BidPrice)
                 {
                     conditionTrigger = "买一价";
                 }
-                else if (data.ti_mPriceType == KNTMarketPrice.TMarketPrice_LatestPrice)
+                else if (data.ti_mPriceType == KNTMarketPrice.LastPrice)
                 {
                     conditionTrigger = "最新价";
                 }
@@ -328,15 +328,15 @@ namespace KNConditionSheet
                 // part is left empty, but the count and value are still written.
                 conditionTrigger = string.Format("{0} 连续 {1} 次 ", conditionTrigger, data.ti_Continuous.ToString());
 
-                if (data.ti_Judge == CompareResult1.KnMoreEqual)
+                if (data.ti_Judge == CompareResult1.GTEQUALITY)
                 {
                     conditionTrigger += "大于等于";
                 }
-                else if (data.ti_Judge == CompareResult1.KnLessEqual)
+                else if (data.ti_Judge == CompareResult1.LTEQUALITY)
                 {
                     conditionTrigger += "小于等于";
                 }
-                else if (data.ti_Judge == CompareResult1.KnEqual)
+                else if (data.ti_Judge == CompareResult1.EQUALITY)
                 {
                     conditionTrigger += "等于";
                 }
@@ -406,33 +406,33 @@ namespace KNConditionSheet
                     // Buy rows are drawn red and left-aligned; any other direction is drawn green
                     // and right-aligned. The test compares display text, so it relies on the same
                     // reflection helper used in StructToDataRow.
-                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.KnBuy) ? Color.Red : Color.Green;
-                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.KnBuy) ? GridColumnAlignment.goLeft : GridColumnAlignment.goRight;
+                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.Buy) ? Color.Red : Color.Green;
+                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionDirection(KNTDirection.Buy) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
                     break;
 
                 case "offsetFlag":
-                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionOffset(KNTOffset.KnOpen) ? Color.Red : Color.Green;
+                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionOffset(KNTOffset.Open) ? Color.Red : Color.Green;
                     break;
 
                 case "hedgeFlag":
-                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.TH_Speculation) ? Color.Red : Color.Green;
-                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.TH_Speculation) ? GridColumnAlignment.goLeft : GridColumnAlignment.goRight;
+                    rowColumn.TextColor = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation) ? Color.Red : Color.Green;
+                    rowColumn.ColumnAlignment = rowColumn.Text == KnEnumReflection.ReflectionHedgeFlag(KNTHedgeFlag.Speculation) ? GridColumnAlignment.Left : GridColumnAlignment.Right;
                     break;
 
                 case "status":
-                    if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.KnActivated))
+                    if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.Complete))
                     {
                         rowColumn.TextColor = Color.Blue;
                     }
-                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.KnUnActivated))
+                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.WaitComplete))
                     {
                         rowColumn.TextColor = Color.Green;
                     }
-                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.KnWaiting))
+                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.WaitRspOrder))
                     {
                         rowColumn.TextColor = Color.Magenta;
                     }
-                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.KnWarning))
+                    else if (rowColumn.Text == KnConditionEnumReflection.ReflectionConditionStatus(KnConditionStatus.Error))
                     {
                         rowColumn.TextColor = Color.Red;
                     }
@@ -523,31 +523,31 @@ namespace KNConditionSheet
             // The x offsets are running sums of the widths before each column. For example,
             // direction starts at 80 because instrumentID is 80 wide, and offsetFlag starts at 130
             // = 80 + 50. Changing one width means shifting every later x.
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, columnFont, true, FooterType.goCount, "0");
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "买卖", 1, 80, 50, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, columnFont, footerType: FooterType.goCount);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "instrumentID", "合约代码", 0, 0, 80, columnFont, true, FooterType.Number, "0");
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "direction", "买卖", 1, 80, 50, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "offsetFlag", "开平", 2, 130, 50, columnFont, footerType: FooterType.Number);
             // Only instrumentID and status draw footers; the instrumentID footer uses format "0".
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "status", "状态", 3, 180, 80, columnFont, true, FooterType.goNothing);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "overPrice", "超价", 4, 260, 40, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "手数", 5, 300, 50, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "price", "价格", 6, 350, 70, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tiggerType", "触发条件", 7, 420, 210, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "cancel", "自动撤单", 8, 630, 80, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "againInsert", "重新下单", 9, 710, 80, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "priceType", "价格类型", 10, 790, 80, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "time", "预埋时间", 11, 870, 75, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tiggerTime", "触发时间", 12, 945, 75, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 13, 1020, 50, columnFont, footerType: FooterType.goCount);
-            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "id", "编号", 14, 1070, 100, columnFont, footerType: FooterType.goCount);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "status", "状态", 3, 180, 80, columnFont, true, FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "overPrice", "超价", 4, 260, 40, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "volume", "手数", 5, 300, 50, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "price", "价格", 6, 350, 70, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tiggerType", "触发条件", 7, 420, 210, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "cancel", "自动撤单", 8, 630, 80, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "againInsert", "重新下单", 9, 710, 80, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "priceType", "价格类型", 10, 790, 80, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "time", "预埋时间", 11, 870, 75, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "tiggerTime", "触发时间", 12, 945, 75, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "hedgeFlag", "投保", 13, 1020, 50, columnFont, footerType: FooterType.Number);
+            DealUserGridColumn(new KnUserGridColumn(), new KnGridColumnStyle(), "id", "编号", 14, 1070, 100, columnFont, footerType: FooterType.Number);
         }
 
         private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn, KnGridColumnStyle columnStyle, string columnName, string caption, int columnIndex, int X,
-            int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.goCount, string footerFormat = "0")
+            int width, Font columnFont, bool isDrawFooter = false, FooterType footerType = FooterType.Number, string footerFormat = "0")
         {
             KnGridColumnField field = new KnGridColumnField
             {
-                dataType = GridColumnDataType.goString,
-                fixType = GridColumnFixed.goCanScroll,
+                dataType = GridColumnDataType.String,
+                fixType = GridColumnFixed.NoFixed,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -571,16 +571,16 @@ namespace KNConditionSheet
                 dropList = new List<string>(),
                 footerType = footerType,
                 footerFormat = footerFormat,
-                columnAlignment = GridColumnAlignment.goLeft,
-                headerAlignment = GridColumnAlignment.goLeft,
+                columnAlignment = GridColumnAlignment.Left,
+                headerAlignment = GridColumnAlignment.Left,
             };
 
             // Numeric columns are right-aligned in both the cells and the header; every other
             // column stays left-aligned.
             if (columnName == "overPrice" || columnName == "volume" || columnName == "price")
             {
-                field.columnAlignment = GridColumnAlignment.goRight;
-                field.headerAlignment = GridColumnAlignment.goRight;
+                field.columnAlignment = GridColumnAlignment.Right;
+                field.headerAlignment = GridColumnAlignment.Right;
             }
 
             knGridColumn.IniUserGridColumn(field);
@@ -595,18 +595,18 @@ namespace KNConditionSheet
         private void btnSetColumnsStyle_Click(object sender, EventArgs e)
         {
             gridColumnStyles = grid.GetGridColumnsStyle();
-            KnAdapters.SendMessage(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDCOLUMNSTYLE, gridColumnStyles, "条件预埋");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, gridColumnStyles, "条件预埋");
 
             // Nothing changes unless the configuration plugin reports that the user confirmed. The
             // cast assumes it always returns a bool.
-            if (!(bool)KnAdapters.GetAssignData(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDSTYLECONFIRM))
+            if (!(bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID))
             {
                 return;
             }
 
             // The edited columns are applied to the grid, then the widths, sort order, footers and
             // row ranges are recomputed before the grid is redrawn, and the layout is saved last.
-            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDCOLUMNSSTYLE);
+            gridColumnStyles = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
             grid.ResetColumns(gridColumnStyles);
             grid.SetColumnWidth();
             grid.UpdateColumnSortByIndex();
@@ -620,15 +620,15 @@ namespace KNConditionSheet
         private void btnSetGridStyle_Click(object sender, EventArgs e)
         {
             // A copy of the style is sent, so edits the user cancels do not change conditionStyle.
-            KnAdapters.SendMessage(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDUSERSTYLE,
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDSTYLEFORM,
                   conditionStyle.conditionGridStyle.Copy(), "条件预埋", this.adapter.GetAdapterType());
 
-            if (!(bool)KnAdapters.GetAssignData(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDSTYLECONFIRM))
+            if (!(bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID))
             {
                 return;
             }
 
-            this.conditionStyle.conditionGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.CONFIGPLUGIN, KnOperMessage.KN_OM_SETGRIDUSERSTYLEINFO);
+            this.conditionStyle.conditionGridStyle = (KnGridStyle)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDSTYLE);
             // The new grid style is copied into the column styles, and that layout is saved before
             // the grid's own user style is updated.
             grid.SetGridColumnsStyle(gridColumnStyles, this.conditionStyle.conditionGridStyle, new List<string>());

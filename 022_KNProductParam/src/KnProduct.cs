@@ -8,18 +8,14 @@ using System.Windows.Forms;
 using ElteRio;
 using KNPlugin;
 using TorriBex.KnFrameForm;
-using TorriBex.KnMenuStrip;
 using TorriBex.KnButton;
-using TorriBex.KnScrollBar;
 using TorriBex.KnUserDevideLine;
 using TorriBex.KnUserDropDown;
 using TorriBex.KnUserTextBox;
 using TorriBex.KnUserGroupBox;
-using TorriBex.KnDataDisplayControl;
 using TorriBex.KnNumberUpDown;
 using TorriBex.KNGrid;
 using TorriBex.KnMessageBox;
-using TorriBex.KnUserRichTextBox;
 using DorriVik;
 using DorriVik.BravaTor;
 using KNProductParam.Properties;
@@ -56,9 +52,9 @@ namespace KNProductParam
             ReadProductParamsFile();
             // Only the product dropdown can be typed into, so its Value can be null and every
             // handler checks for that.
-            cbProductID.DropDownStyle = DropDownStyle.Editable;
-            cbPriceDirection.DropDownStyle = DropDownStyle.NotEditable;
-            cbPriceScop.DropDownStyle = DropDownStyle.NotEditable;
+            cbProductID.DropDownStyle = DropDownStyle.DropDown;
+            cbPriceDirection.DropDownStyle = DropDownStyle.DropDownList;
+            cbPriceScop.DropDownStyle = DropDownStyle.DropDownList;
             InitProductInstruments();
             InitOverPirceDirection();
             InitOverPirceScop();
@@ -161,9 +157,11 @@ namespace KNProductParam
             // change only the dictionary and the grid, so closing with Cancel throws away those
             // edits.
             KnDealBinaryFile.SaveBinaryFile<KnProductParams>(productParams, Resources.ProductParamsFilePath);
-            // The trade module and the keyboard module each get the same KnProductParams instance.
-            KnAdapters.SendMessage(KnAdapter.KNADAPTER_SN_TRADE_TRADE, KnOperMessage.KNMSG_PSN_PUSH_PRODUCTPARAMS, new object[]{productParams});
-            KnAdapters.SendMessage(KnAdapter.KNADAPTER_SN_KEYBOARD, KnOperMessage.KNMSG_PSN_PUSH_PRODUCTPARAMS, new object[] { productParams });
+            // The trade modules (order panel, positions) and the keyboard module each get the same
+            // KnProductParams instance.
+            KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETPRODUCTPARAMS, new object[]{productParams});
+            KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETPRODUCTPARAMS, new object[] { productParams });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.SETPRODUCTPARAMS, new object[] { productParams });
             this.Close();
         }
 
@@ -434,8 +432,8 @@ namespace KNProductParam
         {
             KnGridColumnField item = new KnGridColumnField()
             {
-                dataType = GridColumnDataType.STRING,
-                fixType = GridColumnFixed.NOTFIXED,
+                dataType = GridColumnDataType.String,
+                fixType = GridColumnFixed.NoFixed,
                 name = columnName,
                 caption = caption,
                 visible = true,
@@ -457,9 +455,9 @@ namespace KNProductParam
                 minColumnWidth = 40,
                 columnIndex = columnIndex,
                 dropList = new List<string>(),
-                footerType =  FooterType.FOOTER_OBJ,
-                columnAlignment = GridColumnAlignment.CENTER,
-                headerAlignment = GridColumnAlignment.CENTER
+                footerType =  FooterType.Number,
+                columnAlignment = GridColumnAlignment.Middle,
+                headerAlignment = GridColumnAlignment.Middle
             };
             // No column built in CreateDefaultColume has either of these names.
             if (columnName == "side" || columnName == "hedgeFlag")

@@ -138,10 +138,10 @@ namespace KNRiskConfirm
         {
             // Either combo can enable the adjustment rows, so both combos are tested whichever one
             // changed.
-            if ((KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText,false)) == KnRiskInsertOrderType.BidPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.BidPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice)
+            if ((KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText,false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice)
             {
                 chkBuy.Enabled = true;
                 label6.Enabled = true;
@@ -176,10 +176,10 @@ namespace KNRiskConfirm
         /// </summary>
         void comStopEntrust_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if ((KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.BidPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.BidPrice ||
-                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice)
+            if ((KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+                (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice)
             {
                 chkBuy.Enabled = true;
                 label6.Enabled = true;
@@ -218,7 +218,7 @@ namespace KNRiskConfirm
         {
             List<String> s = new List<string>();
             KNTTradeLoginField loginfield = new KNTTradeLoginField();
-            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginfield) && loginfield.accountType == KNTAccountType.KNT_AT_Futures)
+            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginfield) && loginfield.accountType == KNTAccountType.Mirror)
             {
 
                 s = new List<string>() { "快速价" };
@@ -372,25 +372,25 @@ namespace KNRiskConfirm
         {
             if (data == "对手价")
             {
-                return KnRiskInsertOrderType.BidPrice;
+                return KnRiskInsertOrderType.CompetitorsPrice;
             }
             else if (data == "挂单价")
             {
-                return KnRiskInsertOrderType.DefaultPrice;
+                return KnRiskInsertOrderType.ListPrice;
             }
             else if (data == "快速价")
             {
-                return KnRiskInsertOrderType.FastPrice;
+                return KnRiskInsertOrderType.AnyPrice;
             }
             else if (data == "止损价" || data == "止盈价")
             {
-                return KnRiskInsertOrderType.WithdrawPrice;
+                return KnRiskInsertOrderType.RiskPrice;
             }
             else if (data == "最新价")
             {
                 if (isPriceType)
                 {
-                    return KnRiskMarketPriceType.KNT_RMPT_LastPrice;
+                    return KnRiskMarketPriceType.LastPrice;
                 }
                 else
                 {
@@ -399,15 +399,15 @@ namespace KNRiskConfirm
             }
             else if (data == "买卖价")
             {
-                return KnRiskMarketPriceType.KNT_RMPT_BuyOrSellPrice;
+                return KnRiskMarketPriceType.AskBidPrice;
             }
             else if (data == "本交易日有效")
             {
-                return KnRiskValidity.ValiDayThis;
+                return KnRiskValidity.Intraday;
             }
             else if (data == "触发前永久有效")
             {
-                return KnRiskValidity.ValiForever;
+                return KnRiskValidity.Forever;
             }
             return null;
         }
@@ -416,9 +416,9 @@ namespace KNRiskConfirm
         {
             switch (type)
             {
-                case KnRiskMarketPriceType.KNT_RMPT_LastPrice:
+                case KnRiskMarketPriceType.LastPrice:
                     return "最新价";
-                case KnRiskMarketPriceType.KNT_RMPT_BuyOrSellPrice:
+                case KnRiskMarketPriceType.AskBidPrice:
                     return "买卖价";
                 default:
                     return String.Empty;
@@ -433,7 +433,7 @@ namespace KNRiskConfirm
         String OrdeTypeTostring(KnRiskInsertOrderType type, int flag)
         {
             KNTTradeLoginField loginfield = new KNTTradeLoginField();
-            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginfield) && loginfield.accountType == KNTAccountType.KNT_AT_Futures)
+            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginfield) && loginfield.accountType == KNTAccountType.Mirror)
             {
                 return "快速价";
             }
@@ -443,13 +443,13 @@ namespace KNRiskConfirm
                 {
                     case KnRiskInsertOrderType.LastPrice:
                         return "最新价";
-                    case KnRiskInsertOrderType.BidPrice:
+                    case KnRiskInsertOrderType.CompetitorsPrice:
                         return "对手价";
-                    case KnRiskInsertOrderType.DefaultPrice:
+                    case KnRiskInsertOrderType.ListPrice:
                         return "挂单价";
-                    case KnRiskInsertOrderType.FastPrice:
+                    case KnRiskInsertOrderType.AnyPrice:
                         return "快速价";
-                    case KnRiskInsertOrderType.WithdrawPrice:
+                    case KnRiskInsertOrderType.RiskPrice:
                         if (flag == 0)
                             return "止损价";
                         else
@@ -464,9 +464,9 @@ namespace KNRiskConfirm
         {
             switch (type)
             {
-                case KnRiskValidity.ValiDayThis:
+                case KnRiskValidity.Intraday:
                     return "本交易日有效";
-                case KnRiskValidity.ValiForever:
+                case KnRiskValidity.Forever:
                     return "触发前永久有效";
                 default:
                     return String.Empty;
@@ -524,10 +524,10 @@ namespace KNRiskConfirm
             // order mode maps to BidPrice or DefaultPrice. This matches the "only opponent/pending
             // price" hint in label16 and label17. The same test is repeated in both order-mode
             // handlers, so keep all three copies in sync.
-            if ((KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.BidPrice ||
-            (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice ||
-            (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.BidPrice ||
-            (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.DefaultPrice)
+            if ((KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+            (KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice ||
+            (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||
+            (KnRiskInsertOrderType)(StringToEnum(comTradersEntrust.ShowText, false)) == KnRiskInsertOrderType.ListPrice)
             {
                 chkBuy.Enabled = true;
                 label6.Enabled = true;

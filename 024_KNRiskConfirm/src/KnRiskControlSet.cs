@@ -99,9 +99,9 @@ namespace KNRiskConfirm
             // name into structTable, which only gets its columns from the grid here.
             IniGrid();
 
-            this.comInstrument.DropDownStyle = DropDownStyle.InputValue;
-            this.comDirection.DropDownStyle = DropDownStyle.ReadOnly;
-            this.comFlag.DropDownStyle = DropDownStyle.ReadOnly;
+            this.comInstrument.DropDownStyle = DropDownStyle.DropDown;
+            this.comDirection.DropDownStyle = DropDownStyle.DropDownList;
+            this.comFlag.DropDownStyle = DropDownStyle.DropDownList;
 
             InitInstruments();
 
@@ -258,8 +258,8 @@ namespace KNRiskConfirm
         {
             KnGridColumnField knGridColumnField = new KnGridColumnField()
             {
-                dataType = GridColumnDataType.STRING,
-                fixType = GridColumnFixed.NONE,
+                dataType = GridColumnDataType.String,
+                fixType = GridColumnFixed.NoFixed,
                 name = strColumnName,
                 caption = "",
                 visible = true,
@@ -278,8 +278,8 @@ namespace KNRiskConfirm
                 minColumnWidth = 40,
                 columnIndex = columnIndex,
                 dropList = new List<string>(),
-                footerType = FooterType.FOOT_OR_NONE,
-                columnAlignment = GridColumnAlignment.CENTER
+                footerType = FooterType.Number,
+                columnAlignment = GridColumnAlignment.Middle
             };
 
             // Fields not listed here keep an empty caption but are still shown.
@@ -362,7 +362,7 @@ namespace KNRiskConfirm
                     return;
                 }
                 this.comInstrument.Value = info.InstrumentID;
-                this.comDirection.ShowText = (info.Direction == KNTDirection.KNF_TD_Buy ? "买" : "卖");
+                this.comDirection.ShowText = (info.Direction == KNTDirection.Buy ? "买" : "卖");
                 this.upDownStop.ValueText = info.LossPoint.ToString();
                 this.upDownPorfit.ValueText = info.ProfitPoint.ToString();
                 this.comFlag.ShowText = (info.Status == KnRiskPointSetFlag.TakeEffect ? "生效" : "停止");
@@ -557,11 +557,11 @@ namespace KNRiskConfirm
         {
             if (str == "买")
             {
-                return KNTDirection.KNF_TD_Buy;
+                return KNTDirection.Buy;
             }
             else
             {
-                return KNTDirection.KNF_TD_Sell;
+                return KNTDirection.Sell;
             }
         }
 

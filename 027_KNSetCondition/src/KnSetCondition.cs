@@ -67,31 +67,31 @@ namespace KNSetCondition
             // Strategy accounts get a static list holding only the quick price, so no limit price
             // can be typed in. Other accounts keep the editable dropdown from the designer.
             KNTTradeLoginField tradeLoginField = new KNTTradeLoginField();
-            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tradeLoginField) && tradeLoginField.accountType == KNTAccountType.KNT_ACCOUNTTYPE_Strategy)
+            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tradeLoginField) && tradeLoginField.accountType == KNTAccountType.Mirror)
             {
-                this.cbMessagePriceType.DropDownStyle = DropDownStyle.Static;
-                this.priceTypes.Add("快速价", KNTPriceType.KNT_PRICETYPE_Quick);
+                this.cbMessagePriceType.DropDownStyle = DropDownStyle.DropDownList;
+                this.priceTypes.Add("快速价", KNTPriceType.AnyPrice);
                 this.cbMessagePriceType.AddItems(this.priceTypes.ToDictionary(p => p.Key, p => (object)p.Value));
             }
             else
             {
-                this.priceTypes.Add("限价", KNTPriceType.KNT_PRICETYPE_Limit);
-                this.priceTypes.Add("最新价", KNTPriceType.KNT_PRICETYPE_NewPrice);
-                this.priceTypes.Add("挂单价", KNTPriceType.KNT_PRICETYPE_TouchHand);
-                this.priceTypes.Add("快速价", KNTPriceType.KNT_PRICETYPE_Quick);
-                this.priceTypes.Add("对手价", KNTPriceType.KNT_PRICETYPE_Rival);
+                this.priceTypes.Add("限价", KNTPriceType.LimitPrice);
+                this.priceTypes.Add("最新价", KNTPriceType.LastPrice);
+                this.priceTypes.Add("挂单价", KNTPriceType.ListPrice);
+                this.priceTypes.Add("快速价", KNTPriceType.AnyPrice);
+                this.priceTypes.Add("对手价", KNTPriceType.CompetitorsPrice);
                 this.cbMessagePriceType.AddItems(this.priceTypes.ToDictionary(p => p.Key, p => (object)p.Value));
             } 
 
             // Market price the trigger compares against. Index 0 (latest price) is the default.
-            this.marketPrices.Add("最新价", KNTMarketPrice.KNT_MARKET_NewPrice);
-            this.marketPrices.Add("买一价", KNTMarketPrice.KNT_MARKET_BidPrice);
-            this.marketPrices.Add("卖一价", KNTMarketPrice.KNT_MARKET_AskPrice);
+            this.marketPrices.Add("最新价", KNTMarketPrice.LastPrice);
+            this.marketPrices.Add("买一价", KNTMarketPrice.BidPrice);
+            this.marketPrices.Add("卖一价", KNTMarketPrice.AskPrice);
             this.cbPO_CPriceType.AddItems(this.marketPrices.ToDictionary(p => p.Key, p => (object)p.Value));
             this.cbPO_CPriceType.SelectIndex = 0;
-            this.compares.Add(">=", CompareResult1.KNF_Greater);
-            this.compares.Add("=", CompareResult1.KNF_Equal);
-            this.compares.Add("<=", CompareResult1.KNF_Less);
+            this.compares.Add(">=", CompareResult1.GTEQUALITY);
+            this.compares.Add("=", CompareResult1.EQUALITY);
+            this.compares.Add("<=", CompareResult1.LTEQUALITY);
 
             this.cbPO_CComparType.AddItems(this.compares.ToDictionary(p => p.Key, p => (object)p.Value));
             this.cbPO_CComparType.SelectIndex = 0;
@@ -190,8 +190,8 @@ namespace KNSetCondition
             SizeF sizeF = KnFontHelper.CalculateTextSize(this.CreateGraphics(), user, this.lblUserID.Font);
             this.lblInstrument.Location = new Point(sizeF.Width < 70 ? 144 : 170, 25);
 
-            this.cbDirection.Text = direction == KNTDirection.KNT_D_Buy ? "买入" : "卖出";
-            this.cbOpenClose.Text = offset == KNTOffset.KNT_OF_Open ? "开仓" : "平仓";
+            this.cbDirection.Text = direction == KNTDirection.Buy ? "买入" : "卖出";
+            this.cbOpenClose.Text = offset == KNTOffset.Open ? "开仓" : "平仓";
 
             // nudPO_CPrice steps by the instrument's min tick. The continuous count starts at 1,
             // the floor Load sets for it.
@@ -201,7 +201,7 @@ namespace KNSetCondition
 
             // A limit price is shown as text, formatted to the tick's decimals. Any other type is
             // selected by its enum value. btnConfirm tells the two apart through Value.
-            if (priceType == KNTPriceType.KNT_PRICETYPE_Limit)
+            if (priceType == KNTPriceType.LimitPrice)
             {
                 this.cbMessagePriceType.Text = price.ToString(KnFuncHelp.GetPriceFormat(minTick));
             }
@@ -213,7 +213,7 @@ namespace KNSetCondition
             // Only limit, latest and rival prices unlock over-ticks and the auto-cancel option
             // here. Any later change of price type re-decides this in
             // cbMessagePriceType_SelectedIndexChanged.
-            if (priceType == KNTPriceType.KNT_PRICETYPE_Limit || priceType == KNTPriceType.KNT_PRICETYPE_NewPrice || priceType == KNTPriceType.KNT_PRICETYPE_Rival)
+            if (priceType == KNTPriceType.LimitPrice || priceType == KNTPriceType.LastPrice || priceType == KNTPriceType.CompetitorsPrice)
             {
                 this.cbPO_EnabledCancel.Enabled = true;
                 this.lbl1.Enabled = this.cbPO_EnabledCancel.Enabled;
@@ -229,7 +229,7 @@ namespace KNSetCondition
             // Each call replaces the condition, so edits from an earlier IniView are dropped. The
             // account is always the first trade login, not the user passed in.
             this.condition = new KnCondition();
-            this.condition.conditionStatus = KnConditionStatus.CndiStatus_AllowEdit;
+            this.condition.conditionStatus = KnConditionStatus.WaitComplete;
             this.condition.conditionStatusMessage = string.Empty;
             this.condition.ai_SubAccountID = KnDataCenter.GetFirstTradeLoginInfoKey();
             this.condition.ai_InstrumentID = instrument;
@@ -238,10 +238,10 @@ namespace KNSetCondition
         private void KnSetCondition_Load(object sender, EventArgs e)
         {
             // Makes the fixed lists pick-only, so their Text always matches a known item.
-            this.cbDirection.DropDownStyle = DropDownStyle.Static;
-            this.cbOpenClose.DropDownStyle = DropDownStyle.Static;
-            this.cbPO_CPriceType.DropDownStyle = DropDownStyle.Static;
-            this.cbPO_CComparType.DropDownStyle = DropDownStyle.Static;
+            this.cbDirection.DropDownStyle = DropDownStyle.DropDownList;
+            this.cbOpenClose.DropDownStyle = DropDownStyle.DropDownList;
+            this.cbPO_CPriceType.DropDownStyle = DropDownStyle.DropDownList;
+            this.cbPO_CComparType.DropDownStyle = DropDownStyle.DropDownList;
             IniShow();
             this.dateEdit.TimeValue = DateTime.Now;
 
@@ -321,9 +321,9 @@ namespace KNSetCondition
         {
             if (this.cbMessagePriceType.Value != null && this.cbMessagePriceType.Value is KNTPriceType)
             {
-                if ((KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.KNT_PRICETYPE_Rival ||
-                     (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.KNT_PRICETYPE_TouchHand ||
-                     (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.KNT_PRICETYPE_NewPrice)
+                if ((KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.CompetitorsPrice ||
+                     (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.ListPrice ||
+                     (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.LastPrice)
                  {
                      this.nudOverPoint.Enabled = true;
                      this.cbPO_EnabledCancel.Enabled = true;
@@ -331,7 +331,7 @@ namespace KNSetCondition
                  }
             }
           
-            if (this.cbMessagePriceType.Value != null && this.cbMessagePriceType.Value is KNTPriceType && (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.KNT_PRICETYPE_Limit)
+            if (this.cbMessagePriceType.Value != null && this.cbMessagePriceType.Value is KNTPriceType && (KNTPriceType)this.cbMessagePriceType.Value == KNTPriceType.LimitPrice)
             {
                 double inputValue = 0;
                 KNDtSrvMarketDataField marketFiled = new KNDtSrvMarketDataField();
@@ -489,23 +489,23 @@ namespace KNSetCondition
         {
             // Defaults to the price trigger. Time and manual override it; the continuous radio
             // leaves it as is.
-            KnTrigger trigger = KnTrigger.CndiTri_SpecifyPrice;
+            KnTrigger trigger = KnTrigger.Price;
 
             if (this.rbPO_CTypeTime.Checked)
             {
-                trigger = KnTrigger.CndiTri_SpecifyTime;
+                trigger = KnTrigger.Time;
             }
             if (this.rbPO_CTypeByHand.Checked)
             {
-                trigger = KnTrigger.CndiTri_ManualOut;
+                trigger = KnTrigger.Manual;
             }
             this.condition.conditionTrigger = trigger;
             // Stamps the creation time and trading day when Confirm is pressed.
             this.condition.conditionTime = DateTime.Now;
             this.condition.conditionTradeDay = KnDataCenter.tradDay;
-            this.condition.ai_Direction = this.cbDirection.Text == "买入" ? KNTDirection.KNT_D_Buy : KNTDirection.KNT_D_Sell;
-            this.condition.ai_Offset = this.cbOpenClose.Text == "开仓" ? KNTOffset.KNT_OF_Open : KNTOffset.KNT_OF_Close;
-            this.condition.ai_HedgeFlag = KNTHedgeFlag.KNT_HF_Speculation;
+            this.condition.ai_Direction = this.cbDirection.Text == "买入" ? KNTDirection.Buy : KNTDirection.Sell;
+            this.condition.ai_Offset = this.cbOpenClose.Text == "开仓" ? KNTOffset.Open : KNTOffset.Close;
+            this.condition.ai_HedgeFlag = KNTHedgeFlag.Speculation;
             // A non-null Value means a named price type was picked, so the price is 0. Otherwise
             // the text is parsed as a limit price, and bad input aborts with a message while the
             // dialog stays open.
@@ -524,7 +524,7 @@ namespace KNSetCondition
                 }
 
                 this.condition.ai_Price = t;
-                this.condition.ai_PriceType = KNTPriceType.KNT_PRICETYPE_Limit;
+                this.condition.ai_PriceType = KNTPriceType.LimitPrice;
             }
             // Every field is copied whatever the trigger mode, so inputs disabled for the chosen
             // mode still carry their reset or default values.

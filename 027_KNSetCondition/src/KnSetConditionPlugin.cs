@@ -88,7 +88,7 @@ namespace KNSetCondition
 
         void setCondition_OnShowRiskConditionTip()
         {
-            KnAdapters.SendMessage(KnAdapter.AdapterTrade, KnOperMessage.op_Trade_ShowRiskNotifyTbl, false);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, false);
         }
     }
 }

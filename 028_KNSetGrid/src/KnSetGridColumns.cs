@@ -112,10 +112,10 @@ namespace KNSetGrid
 
         private void IniDictionary()
         {
-            DictionaryAlign.Add(GridColumnAlignment.Near, "左对齐");
-            DictionaryAlign.Add(GridColumnAlignment.Center, "居中");
-            DictionaryAlign.Add(GridColumnAlignment.Far, "右对齐");
-            DictionaryFix.Add(GridColumnFixed.UnFixed, "不冻结");
+            DictionaryAlign.Add(GridColumnAlignment.Left, "左对齐");
+            DictionaryAlign.Add(GridColumnAlignment.Middle, "居中");
+            DictionaryAlign.Add(GridColumnAlignment.Right, "右对齐");
+            DictionaryFix.Add(GridColumnFixed.NoFixed, "不冻结");
             DictionaryFix.Add(GridColumnFixed.FixedLeft, "左冻结");
             DictionaryFix.Add(GridColumnFixed.FixedRight, "右冻结");
         }
@@ -189,36 +189,36 @@ namespace KNSetGrid
                     // Text that matches none of the options leaves the current alignment as it is.
                     if (value == "左对齐")
                     {
-                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Near;
+                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Left;
                     }
                     else if (value == "右对齐")
                     {
-                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Far;
+                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Right;
 
                     }
                     if (value == "居中")
                     {
-                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Center;
+                        gridColumnStyles[rowKey].HeaderAlignment = GridColumnAlignment.Middle;
                     }
                     break;
                 case "单元格对齐":
                     if (value == "左对齐")
                     {
-                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Near;
+                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Left;
                     }
                     else if (value == "右对齐")
                     {
-                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Far;
+                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Right;
                     }
                     if (value == "居中")
                     {
-                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Center;
+                        gridColumnStyles[rowKey].ColumnAlignment = GridColumnAlignment.Middle;
                     }
                     break;
                 case "冻结方式":
                     if (value == "不冻结")
                     {
-                        gridColumnStyles[rowKey].FixedType = GridColumnFixed.UnFixed;
+                        gridColumnStyles[rowKey].FixedType = GridColumnFixed.NoFixed;
                     }
                     else if (value == "左冻结")
                     {
@@ -332,7 +332,7 @@ namespace KNSetGrid
         {
             // Defaults shared by every column are a string type, left freeze, near alignment and
             // width 100. The switch below only overrides what differs for each named column.
-            KnGridColumnField gridColumn = new KnGridColumnField() { dataType = GridColumnDataType.String, fixType = GridColumnFixed.FixedLeft, name = "", caption = "", visible = true, isCheckChange = false, isCheckRiseFall = false, isPriceData = false, isDrawFooter = false, isSelectToMove = false, drawChangeColumnIco = false, columnFont = columnFont, backColor = gridStyle.GridBackColor, foreColor = gridStyle.GridForeColor, x = X, columnWidth = Convert.ToInt32(100), widthRatio = 1.0f, minColumnWidth = 40, columnIndex = columnIndex, dropList = new List<string>(), dropDictionary = new Dictionary<string, string>(), footerType = FooterType.Blank ,columnAlignment=GridColumnAlignment.Near,headerAlignment=GridColumnAlignment.Near};
+            KnGridColumnField gridColumn = new KnGridColumnField() { dataType = GridColumnDataType.String, fixType = GridColumnFixed.FixedLeft, name = "", caption = "", visible = true, isCheckChange = false, isCheckRiseFall = false, isPriceData = false, isDrawFooter = false, isSelectToMove = false, drawChangeColumnIco = false, columnFont = columnFont, backColor = gridStyle.GridBackColor, foreColor = gridStyle.GridForeColor, x = X, columnWidth = Convert.ToInt32(100), widthRatio = 1.0f, minColumnWidth = 40, columnIndex = columnIndex, dropList = new List<string>(), dropDictionary = new Dictionary<string, string>(), footerType = FooterType.Number ,columnAlignment=GridColumnAlignment.Left,headerAlignment=GridColumnAlignment.Left};
             switch (strColumnName)
             {
                 case "名称":
@@ -356,7 +356,7 @@ namespace KNSetGrid
                     gridColumn.columnWidth = Convert.ToInt32(60);
                     break;
                 case "列头对齐":
-                    gridColumn.dataType = GridColumnDataType.DropDownList;
+                    gridColumn.dataType = GridColumnDataType.Combox;
                     gridColumn.name = strColumnName;
                     gridColumn.caption = "列头对齐";
                     gridColumn.dropList = new List<string>() { "左对齐", "居中", "右对齐" };
@@ -366,14 +366,14 @@ namespace KNSetGrid
                     gridColumn.dropDictionary = new Dictionary<string, string>() { { "左对齐", "左对齐" }, { "居中", "居中" }, { "右对齐", "右对齐" } };
                     break;
                 case "单元格对齐":
-                    gridColumn.dataType = GridColumnDataType.DropDownList;
+                    gridColumn.dataType = GridColumnDataType.Combox;
                     gridColumn.name = strColumnName;
                     gridColumn.caption = "单元格对齐";
                     gridColumn.dropList = new List<string>() { "左对齐", "居中", "右对齐" };
                     gridColumn.dropDictionary = new Dictionary<string, string>() { { "左对齐", "左对齐" }, { "居中", "居中" }, { "右对齐", "右对齐" } };
                     break;
                 case "冻结方式":
-                    gridColumn.dataType = GridColumnDataType.DropDownList;
+                    gridColumn.dataType = GridColumnDataType.Combox;
                     gridColumn.name = strColumnName;
                     gridColumn.caption = "冻结方式";
                     gridColumn.dropList = new List<string>() { "不冻结", "左冻结", "右冻结" };

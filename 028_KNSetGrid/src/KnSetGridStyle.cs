@@ -90,7 +90,7 @@ namespace KNSetGrid
 		/// <summary>
 		/// 默认的类型
 		/// </summary>
-	    private KnAdapter adapterType = KnAdapter.KnAdapterGridStyle;
+	    private KnAdapter adapterType = KnAdapter.ADAPTERSETGRID;
 		#endregion
 
 		#region 构造函数
@@ -308,8 +308,8 @@ namespace KNSetGrid
 		private KnGridColumnField DealUserGridColumn(KnUserGridColumn knGridColumn,string strColumnName,int columnIndex,int X, Font columnFont)
 		{																										   
 			KnGridColumnField columnField = new KnGridColumnField();
-			columnField.dataType = GridColumnDataType.ColumnDataBangDing;
-			columnField.fixType = GridColumnFixed.ColumnNormal;
+			columnField.dataType = GridColumnDataType.String;
+			columnField.fixType = GridColumnFixed.NoFixed;
 			columnField.name = "";
 			columnField.caption = "";
 			columnField.visible = true;
@@ -328,8 +328,8 @@ namespace KNSetGrid
 			columnField.minColumnWidth = 30;
 			columnField.columnIndex = columnIndex;
 			columnField.dropList = new List<string>();
-			columnField.footerType = FooterType.FooterNone;
-			columnField.columnAlignment = GridColumnAlignment.AlignNear;
+			columnField.footerType = FooterType.Number;
+			columnField.columnAlignment = GridColumnAlignment.Left;
 			// A name not listed here keeps the empty name and caption set above.
 			switch (strColumnName)
 			{
@@ -591,7 +591,7 @@ namespace KNSetGrid
 				// Answering anything but OK leaves the style untouched.
 				return;
 			}
-		    object obj = KnAdapters.GetAssignData(adapterType, KnOperMessage.KnBinaryGetDefaultSkin);
+		    object obj = KnAdapters.GetAssignData(adapterType, KnOperMessage.GETDEFAULTSKINSTYLE);
 			// If no default is returned, the error is logged and the current style is kept.
 			if (obj == null)
 			{

@@ -68,7 +68,7 @@ namespace KNSystemParams
             // visible. The Visible flags are set here, before Load runs, and nothing shown ever
             // turns them back on.
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref fLoginInfo)
-                && fLoginInfo.accountType == KNTAccountType.KNT_ACCOUNT_DAZHENG)
+                && fLoginInfo.accountType == KNTAccountType.Mirror)
             {
                 // These panels are docked Top, so hiding one pulls the rows below it up instead of
                 // leaving a gap. The hidden radio buttons still have handlers, so the stored price
@@ -125,8 +125,8 @@ namespace KNSystemParams
             cbDoubleClickPositionClose.Checked = systemParams.lDoubleClickClose;
             cbDoubleClickPositionClose.CheckedChanged += new KnUserCheckBox.CheckedStatusChanged(cbDoubleClickPositionClose_CheckedChanged);
             //双击平仓下单价格
-            radioButton5.Checked = (systemParams.lClosePriceType == KNTPriceType.KNT_P_COMPETITIVE_PRICE);
-            radioButton6.Checked = (systemParams.lClosePriceType == KNTPriceType.KNT_P_FAST_DONE_PRICE);
+            radioButton5.Checked = (systemParams.lClosePriceType == KNTPriceType.CompetitorsPrice);
+            radioButton6.Checked = (systemParams.lClosePriceType == KNTPriceType.AnyPrice);
             radioButton5.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radioButton5_CheckedChanged);
             radioButton6.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radioButton6_CheckedChanged);
             //双击平仓下单手数
@@ -138,16 +138,16 @@ namespace KNSystemParams
             cbRapidOpposite.Checked = systemParams.lReversePosition;
             cbRapidOpposite.CheckedChanged += new KnUserCheckBox.CheckedStatusChanged(cbRapidOpposite_CheckedChanged);
 
-            radiocbRapidOpposite_1.Checked = systemParams.lRPositionPriceType == KNTPriceType.KNT_P_COMPETITIVE_PRICE;
-            radiocbRapidOpposite_2.Checked = systemParams.lRPositionPriceType == KNTPriceType.KNT_P_FAST_DONE_PRICE;
+            radiocbRapidOpposite_1.Checked = systemParams.lRPositionPriceType == KNTPriceType.CompetitorsPrice;
+            radiocbRapidOpposite_2.Checked = systemParams.lRPositionPriceType == KNTPriceType.AnyPrice;
             radiocbRapidOpposite_1.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radiocbRapidOpposite_1_CheckedChanged);
             radiocbRapidOpposite_2.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radiocbRapidOpposite_2_CheckedChanged);
             //快速锁仓
             cbRapidLock.Checked = systemParams.lLockPosition;
             cbRapidLock.CheckedChanged += new KnUserCheckBox.CheckedStatusChanged(cbRapidLock_CheckedChanged);
             //快速锁仓下单价格
-            radioButton2.Checked = (systemParams.lLPositionPriceType == KNTPriceType.KNT_P_COMPETITIVE_PRICE);
-            radioButton1.Checked = (systemParams.lLPositionPriceType == KNTPriceType.KNT_P_FAST_DONE_PRICE);
+            radioButton2.Checked = (systemParams.lLPositionPriceType == KNTPriceType.CompetitorsPrice);
+            radioButton1.Checked = (systemParams.lLPositionPriceType == KNTPriceType.AnyPrice);
             radioButton2.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radioButton2_CheckedChanged);
             radioButton1.CheckedChanged += new KnRadioButton.CheckedStatusChanged(radioButton1_CheckedChanged);
 
@@ -160,23 +160,23 @@ namespace KNSystemParams
             // unchecked case keeps the current value, so only the newly checked button of the pair
             // writes. If it wrote on uncheck too, the result would depend on which event fired
             // last.
-            systemParams.lLPositionPriceType = radioButton1.Checked ? KNTPriceType.KNT_P_FAST_DONE_PRICE : systemParams.lLPositionPriceType;
+            systemParams.lLPositionPriceType = radioButton1.Checked ? KNTPriceType.AnyPrice : systemParams.lLPositionPriceType;
         }
         //接受 快速锁仓（对手价） check 状态变动
         private void radioButton2_CheckedChanged(object sender, EventArgs e)
         {
-            systemParams.lLPositionPriceType = radioButton2.Checked ? KNTPriceType.KNT_P_COMPETITIVE_PRICE : systemParams.lLPositionPriceType;
+            systemParams.lLPositionPriceType = radioButton2.Checked ? KNTPriceType.CompetitorsPrice : systemParams.lLPositionPriceType;
         }
 
         //接受 快速反手（快速成交价） check 状态变动
         private void radiocbRapidOpposite_2_CheckedChanged(object sender, EventArgs e)
         {
-            systemParams.lRPositionPriceType = radiocbRapidOpposite_2.Checked ? KNTPriceType.KNT_P_FAST_DONE_PRICE : systemParams.lRPositionPriceType;
+            systemParams.lRPositionPriceType = radiocbRapidOpposite_2.Checked ? KNTPriceType.AnyPrice : systemParams.lRPositionPriceType;
         }
         //接受 快速反手（对手价） check 状态变动
         private void radiocbRapidOpposite_1_CheckedChanged(object sender, EventArgs e)
         {
-            systemParams.lRPositionPriceType = radiocbRapidOpposite_1.Checked ? KNTPriceType.KNT_P_COMPETITIVE_PRICE : systemParams.lRPositionPriceType;
+            systemParams.lRPositionPriceType = radiocbRapidOpposite_1.Checked ? KNTPriceType.CompetitorsPrice : systemParams.lRPositionPriceType;
         }
         //接受 双击平仓默认手数（开仓默认量）check 状态变动
         private void radioButton3_CheckedChanged(object sender, EventArgs e)
@@ -195,12 +195,12 @@ namespace KNSystemParams
         //接受双击平仓默认价格（快速成交价）check 状态变动
         private void radioButton6_CheckedChanged(object sender, EventArgs e)
         {
-            systemParams.lClosePriceType = radioButton6.Checked ? KNTPriceType.KNT_P_FAST_DONE_PRICE : systemParams.lClosePriceType;
+            systemParams.lClosePriceType = radioButton6.Checked ? KNTPriceType.AnyPrice : systemParams.lClosePriceType;
         }
         //接受双击平仓默认价格（对手价）check 状态变动
         private void radioButton5_CheckedChanged(object sender, EventArgs e)
         {
-            systemParams.lClosePriceType = radioButton5.Checked ? KNTPriceType.KNT_P_COMPETITIVE_PRICE : systemParams.lClosePriceType;
+            systemParams.lClosePriceType = radioButton5.Checked ? KNTPriceType.CompetitorsPrice : systemParams.lClosePriceType;
 
         }
 

@@ -83,17 +83,17 @@ namespace KNSystemParams
             var field = new KNTTradeLoginField();
             if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref field))
             {
-                if (field.accountType != KNTAccountType.KNT_BROKER)
+                if (field.accountType != KNTAccountType.Mirror)
                 {
-                    priceTypes.Add(KNTPriceType.KNT_LIMIT, "限价");
-                    priceTypes.Add(KNTPriceType.KNT_LAST, "最新价");
-                    priceTypes.Add(KNTPriceType.KNT_ANOTHERSIDE, "对手价");
-                    priceTypes.Add(KNTPriceType.KNT_OWNSIDE, "挂单价");
-                    priceTypes.Add(KNTPriceType.KNT_MARKET, "市价");
+                    priceTypes.Add(KNTPriceType.LimitPrice, "限价");
+                    priceTypes.Add(KNTPriceType.LastPrice, "最新价");
+                    priceTypes.Add(KNTPriceType.CompetitorsPrice, "对手价");
+                    priceTypes.Add(KNTPriceType.ListPrice, "挂单价");
+                    priceTypes.Add(KNTPriceType.MarketPrice, "市价");
                 }
                 else
                 {
-                    priceTypes.Add(KNTPriceType.KNT_MARKET, "市价");
+                    priceTypes.Add(KNTPriceType.MarketPrice, "市价");
                 }
             }
         }
@@ -169,7 +169,7 @@ namespace KNSystemParams
             if (priceTypes.ContainsKey(systemParams.tCutInstrumentPriceType))
                 cbDefaultPrice.Text = priceTypes[systemParams.tCutInstrumentPriceType];
             else
-                cbDefaultPrice.Text = priceTypes[KNTPriceType.KNT_MARKET];
+                cbDefaultPrice.Text = priceTypes[KNTPriceType.MarketPrice];
             cbDefaultPrice.SelectedIndexChanged += cbDefaultPrice_SelectedIndexChanged;
             // This narrows the designer range of 0 to 99999 down to 1 to 10000 for both volume
             // boxes.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DorriVik.BravaTor;
-using DorriVik.KnUtil;
 using ElteRio;
 using ElteRio.TradeApi;
 using TorriBex.KnMessageBox;
@@ -71,16 +70,16 @@ namespace KNSystemParams
             KNTTradeLoginField tradeLoginField = new KNTTradeLoginField();
             // Only the first trade login is used to choose the price types, even if more than one
             // login is present.
-            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), out tradeLoginField))
+            if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref tradeLoginField))
             {
-                if (tradeLoginField.accountType == KNTAccountType.kAccountTypeOption)
-                    priceTypes.Add(KNTPriceType.kOptPriceTypeMakerPrice, "做市商价");
+                if (tradeLoginField.accountType == KNTAccountType.Option)
+                    priceTypes.Add(KNTPriceType.MakerPrice, "做市商价");
                 else
                 {
-                    priceTypes.Add(KNTPriceType.kPriceTypeLastPrice, "最新价");
-                    priceTypes.Add(KNTPriceType.kPriceTypeOpponentPrice, "对手价");
-                    priceTypes.Add(KNTPriceType.kPriceTypeOrderPrice, "挂单价");
-                    priceTypes.Add(KNTPriceType.kPriceTypeQuickPrice, "快速价");
+                    priceTypes.Add(KNTPriceType.LastPrice, "最新价");
+                    priceTypes.Add(KNTPriceType.CompetitorsPrice, "对手价");
+                    priceTypes.Add(KNTPriceType.ListPrice, "挂单价");
+                    priceTypes.Add(KNTPriceType.AnyPrice, "快速价");
                 }
             }
         }

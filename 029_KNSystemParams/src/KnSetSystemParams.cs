@@ -62,16 +62,16 @@ namespace KNSystemParams
             {
                 // For this account type every order-panel and shortcut price type is forced to
                 // PriceType_Bourse, overriding what was saved.
-                if (field.accountType == DorriVik.BravaTor.KNTAccountType.AccountType_Bourse)
+                if (field.accountType == DorriVik.BravaTor.KNTAccountType.SimulateArbitrage)
                 {
-                    systemParams.tCutInstrumentPriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.lClosePriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.lRPositionPriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.lLPositionPriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.ktBuyOpenPriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.ktSellOpenPriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.ktBuyClosePriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
-                    systemParams.ktSellClosePriceType = DorriVik.BravaTor.KNTPriceType.PriceType_Bourse;
+                    systemParams.tCutInstrumentPriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.lClosePriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.lRPositionPriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.lLPositionPriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.ktBuyOpenPriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.ktSellOpenPriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.ktBuyClosePriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
+                    systemParams.ktSellClosePriceType = DorriVik.BravaTor.KNTPriceType.CompetitorsPrice;
 
                 }
                 
@@ -114,13 +114,14 @@ namespace KNSystemParams
             ElteRio.KnDataCenter.sysConfig = systemParams;
             DorriVik.KnDealBinaryFile.SaveBinaryFile(individualConfig, configStyle.IndividualFilePath);
             ElteRio.KnDataCenter.IndividualConfig = individualConfig;
-            // Some modules receive the new config in the message; the trading tool and main form
-            // get no arguments and must read it from the data center.
-            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ObjType_MarketTipsPlugin, ElteRio.KnOperMessage.OperMessage_UpdateIndividualConfig, new object[] { individualConfig });
-            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ObjType_MarketPlugin, ElteRio.KnOperMessage.OperMessage_MarketPlugin_UpdateConfig, new object[] { systemParams });
-            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ObjType_ChartPlugIn, ElteRio.KnOperMessage.OperMessage_MarketPlugin_UpdateConfig, new object[] { systemParams });
-            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ObjType_TradingToolPlugin, ElteRio.KnOperMessage.OperMessage_UpdateIndividualConfig, new object[0]);
-            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ObjType_MainForm, ElteRio.KnOperMessage.OperMessage_UpdateIndividualConfig, new object[0]);
+            // Each listener gets the new config in the message; the intraday and candlestick
+            // charts re-read it from the data center.
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERTICKMAP, ElteRio.KnOperMessage.INDIVIDUALCONFIGCHANGE, new object[] { individualConfig });
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERMARKETGRID, ElteRio.KnOperMessage.SETMARKETSYSTEMPARAMS, new object[] { systemParams });
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERCHART, ElteRio.KnOperMessage.INDIVIDUALCONFIGCHANGE, new object[] { systemParams });
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERORDERINSERT, ElteRio.KnOperMessage.SETSYSTEMPARAMS, new object[] { systemParams });
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERPOSITION, ElteRio.KnOperMessage.SETSYSTEMPARAMS, new object[] { systemParams });
+            ElteRio.KnAdapters.SendMessage(ElteRio.KnAdapter.ADAPTERMAINFORM, ElteRio.KnOperMessage.INDIVIDUALCONFIGCHANGE, new object[] { individualConfig });
             DialogResult = System.Windows.Forms.DialogResult.OK;
             Close();
         }

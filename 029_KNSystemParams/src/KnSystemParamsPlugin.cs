@@ -1,6 +1,5 @@
 using System;
 using KNPlugin;
-using DorriVik.Interface;
 using DorriVik.BravaTor;
 using System.Windows.Forms;
 using ElteRio.ConfigAdapter;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Diagnostics;
 using KnVersionUpdate.KnVersionGrid;
+using KnVersion;
 
 using System.Runtime.InteropServices;
 

@@ -162,7 +162,8 @@ namespace DorriVik.BravaTor
         CompetitorsPrice = (byte)'2',
         ListPrice = (byte)'3',
         AnyPrice = (byte)'4',
-        MarketPrice = (byte)'5'//市价
+        MarketPrice = (byte)'5',//市价
+        MakerPrice = (byte)'6'//做市商价(期权账户)
     }
 
     /*交易权限*/
@@ -223,7 +224,8 @@ namespace DorriVik.BravaTor
         Simulation = (byte)'1',
         Mirror = (byte)'2',//镜像用户 规则推送使用
         SimulateArbitrage = (byte)'3',//模拟套利账户
-        CFD = (byte)'4'//差价合约账户
+        CFD = (byte)'4',//差价合约账户
+        Option = (byte)'5'//期权账户
     }
 
     /// <summary>

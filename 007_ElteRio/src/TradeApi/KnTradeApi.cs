@@ -229,7 +229,7 @@ namespace ElteRio.TradeApi
                 var key = KnDataCenter.GetFirstTradeLoginInfoKey() + instrumentID + (direction == KNTDirection.Buy ? KNTSide.Bear : KNTSide.Bull).ToString() + hedgeFlag.ToString();
                 int yesNetPosition = 0;
                 int currentNetPosition = 0;
-                KnDataCenter.GetPositionCloseVolume(key, out yesNetPosition, out currentNetPosition);  //获取对应方向平仓手数
+                KnDataCenter.GetPositionCloseVolume(key, out currentNetPosition, out yesNetPosition);  //获取对应方向平仓手数
                 // Yesterday's position is closed first. Example: with 8 lots from yesterday and
                 // volume 5, all 5 go out as CloseYesterday. With 3 lots from yesterday and volume
                 // 5, 3 go out as CloseYesterday and the other 2 as a plain Close.

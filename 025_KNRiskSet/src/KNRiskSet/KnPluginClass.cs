@@ -85,7 +85,7 @@ namespace KNRiskSet
 
         void riskSet_OnShowRiskConditionTip()
         {
-            KnAdapters.SendMessage(KnAdapter.MessageRoute, KnOperMessage.ShowPositionPlugin, false);
+            KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, false);
         }
 
         void adapter_EventPositionChange(KNTPositionTotalField data)
