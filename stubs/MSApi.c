@@ -171,9 +171,9 @@ static int split(char *s, char **f, int max)
 
 static void copystr(char *dst, size_t size, const char *src)
 {
-    size_t n = src ? strnlen(src, size - 1) : 0;
+    size_t n = 0;
     memset(dst, 0, size);
-    if (n) memcpy(dst, src, n);
+    while (src && n < size - 1 && src[n]) { dst[n] = src[n]; n++; }
 }
 
 static double round_tick(double v, double tick)
@@ -827,6 +827,73 @@ static void push_quote(MsHandle *h, const Inst *in, int64_t t, int step, int req
     if (h->cb.onRtnMarketData) h->cb.onRtnMarketData(h, &m, reqID);
 }
 
+/*
+ * Callbacks run on a short-lived thread per batch, joined before the next one,
+ * so the long-lived threads never enter managed code: Mono keeps a native
+ * thread that called a delegate attached until it ends, and would wait for it
+ * at exit.
+ */
+static __thread int tl_inCallback;
+
+typedef struct { void *(*fn)(void *); void *arg; } CallbackRun;
+
+static void *callback_thread(void *arg)
+{
+    CallbackRun *c = arg;
+    tl_inCallback = 1;
+    return c->fn(c->arg);
+}
+
+static void in_callback_thread(void *(*fn)(void *), void *arg)
+{
+    pthread_t t;
+    CallbackRun c = { fn, arg };
+    if (pthread_create(&t, NULL, callback_thread, &c) == 0) pthread_join(t, NULL);
+}
+
+typedef struct { MsHandle *h; Job *j; int connected; } JobRun;
+
+static void *run_job(void *arg)
+{
+    JobRun *r = arg;
+    MsHandle *h = r->h;
+    Job *j = r->j;
+    if (j->kind == J_CONNECT) { do_connect(h); return NULL; }
+    pthread_mutex_lock(&h->cbLock);
+    if (!r->connected) {
+        if (h->cb.onError) h->cb.onError(h, -2, "not connected to the market server");
+    } else switch (j->kind) {
+    case J_EXCHANGE: answer_exchanges(h, j->reqID); break;
+    case J_PRODUCT: answer_products(h, j->a, j->reqID); break;
+    case J_INSTRUMENT: answer_instruments(h, j->a, j->b, j->i1, j->reqID); break;
+    case J_CANDLE: answer_candles(h, j); break;
+    case J_HISTORY: answer_history(h, j); break;
+    case J_TRADEDETAIL: answer_trade_detail(h, j); break;
+    case J_SNAPSHOT: {
+        Inst *in = find_inst(j->a);
+        int64_t t; int step;
+        cursor(h, &t, &step);
+        if (in) push_quote(h, in, t, step, j->reqID);
+        break;
+    }
+    case J_DEPTHACK: {
+        Inst *in = find_inst(j->b);
+        if (h->cb.onRspSubMarketDepth)
+            h->cb.onRspSubMarketDepth(h, j->a, j->b, in ? 0 : -1, in ? "" : "unknown instrument", j->reqID);
+        int64_t t; int step; Quote q;
+        cursor(h, &t, &step);
+        if (in && quote_at(in, t, step, &q)) {
+            KNMarketDepthField m;
+            fill_depth(in, &q, j->i1, &m);
+            if (h->cb.onRtnMarketDepth) h->cb.onRtnMarketDepth(h, &m);
+        }
+        break;
+    }
+    }
+    pthread_mutex_unlock(&h->cbLock);
+    return NULL;
+}
+
 static void *worker_main(void *arg)
 {
     MsHandle *h = arg;
@@ -837,48 +904,16 @@ static void *worker_main(void *arg)
         Job *j = h->head;
         h->head = j->next;
         if (!h->head) h->tail = NULL;
-        int connected = h->connected;
+        JobRun r = { h, j, h->connected };
         pthread_mutex_unlock(&h->lock);
-
-        if (j->kind == J_CONNECT) { do_connect(h); free(j); continue; }
-        pthread_mutex_lock(&h->cbLock);
-        if (!connected) {
-            if (h->cb.onError) h->cb.onError(h, -2, "not connected to the market server");
-        } else switch (j->kind) {
-        case J_EXCHANGE: answer_exchanges(h, j->reqID); break;
-        case J_PRODUCT: answer_products(h, j->a, j->reqID); break;
-        case J_INSTRUMENT: answer_instruments(h, j->a, j->b, j->i1, j->reqID); break;
-        case J_CANDLE: answer_candles(h, j); break;
-        case J_HISTORY: answer_history(h, j); break;
-        case J_TRADEDETAIL: answer_trade_detail(h, j); break;
-        case J_SNAPSHOT: {
-            Inst *in = find_inst(j->a);
-            int64_t t; int step;
-            cursor(h, &t, &step);
-            if (in) push_quote(h, in, t, step, j->reqID);
-            break;
-        }
-        case J_DEPTHACK: {
-            Inst *in = find_inst(j->b);
-            if (h->cb.onRspSubMarketDepth)
-                h->cb.onRspSubMarketDepth(h, j->a, j->b, in ? 0 : -1, in ? "" : "unknown instrument", j->reqID);
-            int64_t t; int step; Quote q;
-            cursor(h, &t, &step);
-            if (in && quote_at(in, t, step, &q)) {
-                KNMarketDepthField m;
-                fill_depth(in, &q, j->i1, &m);
-                if (h->cb.onRtnMarketDepth) h->cb.onRtnMarketDepth(h, &m);
-            }
-            break;
-        }
-        }
-        pthread_mutex_unlock(&h->cbLock);
+        in_callback_thread(run_job, &r);
         free(j);
     }
 }
 
-static void replay_tick(MsHandle *h)
+static void *replay_tick(void *arg)
 {
+    MsHandle *h = arg;
     int nmd, ndp, ncd;
     int64_t t; int step;
     pthread_mutex_lock(&h->lock);
@@ -938,6 +973,16 @@ static void replay_tick(MsHandle *h)
         pthread_mutex_unlock(&h->cbLock);
     }
     free(md); free(dp); free(cd);
+    return NULL;
+}
+
+static void *drop_feed(void *arg)
+{
+    MsHandle *h = arg;
+    pthread_mutex_lock(&h->cbLock);
+    if (h->cb.onDisconnected) h->cb.onDisconnected(h);
+    pthread_mutex_unlock(&h->cbLock);
+    return NULL;
 }
 
 static void *replay_main(void *arg)
@@ -960,12 +1005,8 @@ static void *replay_main(void *arg)
         }
         int started = h->curT != 0;
         pthread_mutex_unlock(&h->lock);
-        if (drop) {
-            pthread_mutex_lock(&h->cbLock);
-            if (h->cb.onDisconnected) h->cb.onDisconnected(h);
-            pthread_mutex_unlock(&h->cbLock);
-        }
-        if (started && g_ntimeline) replay_tick(h);
+        if (drop) in_callback_thread(drop_feed, h);
+        if (started && g_ntimeline) in_callback_thread(replay_tick, h);
     }
 }
 
@@ -1012,11 +1053,9 @@ EXPORT void KNDtSrvApiDestroyHandle(void *handle)
     h->stop = 1;
     pthread_cond_broadcast(&h->cond);
     pthread_mutex_unlock(&h->lock);
-    pthread_t self = pthread_self();
-    if (h->started >= 1 && !pthread_equal(self, h->worker)) pthread_join(h->worker, NULL);
-    if (h->started >= 2 && !pthread_equal(self, h->replay)) pthread_join(h->replay, NULL);
-    if (pthread_equal(self, h->worker) || (h->started >= 2 && pthread_equal(self, h->replay)))
-        return; /* destroyed from its own callback: the block is left alive */
+    if (tl_inCallback) return; /* destroyed from its own callback: the block is left alive */
+    if (h->started >= 1) pthread_join(h->worker, NULL);
+    if (h->started >= 2) pthread_join(h->replay, NULL);
     while (h->head) { Job *j = h->head; h->head = j->next; free(j); }
     free(h->hosts); free(h->ports); free(h->md.v); free(h->depth.v); free(h->candle.v);
     pthread_cond_destroy(&h->cond);

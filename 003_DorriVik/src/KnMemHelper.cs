@@ -29,9 +29,9 @@ namespace DorriVik
         }
 
         /// <summary>
-        /// Reads a UTF-8 text of at most length bytes at ptr + offset, ending at the first NUL.
+        /// Reads a UTF-8 text of at most length bytes at ptr + offset, ending at the first NUL (callers pass the field size first).
         /// </summary>
-        public static string ByteChangeToUtf8(int offset, int length, IntPtr ptr)
+        public static string ByteChangeToUtf8(int length, int offset, IntPtr ptr)
         {
             if (ptr == IntPtr.Zero || length <= 0)
             {

@@ -477,7 +477,7 @@ namespace KNRiskConfirm
             // ValueText is parsed with Convert.ToInt32, so it must hold an integer string.
             param.LossContinuousCount = Convert.ToInt32(upDownStop.ValueText);
             // The watched-price combos are converted with isPriceType true so that "最新价" becomes
-            // KNT_RMPT_LastPrice.
+            // KnRiskMarketPriceType.LastPrice.
             param.LossMarketPriceType = (KnRiskMarketPriceType)(StringToEnum(comStop.Text, true));
             param.ProfitContinuousCount = Convert.ToInt32(upDownTraders.ValueText);
             param.ProfitMarketPriceType = (KnRiskMarketPriceType)(StringToEnum(comTraders.Text, true));
@@ -521,7 +521,7 @@ namespace KNRiskConfirm
             upDownEntrust.ValueText = param.NeedAgainInsert ? Convert.ToString(param.CancelTime) : Convert.ToString(5);
             comValidity.Text = ValidityTostring(param.RiskDefaultValidity);
             // The buy and sell tick adjustment rows are enabled only when the loss or the profit
-            // order mode maps to BidPrice or DefaultPrice. This matches the "only opponent/pending
+            // order mode maps to CompetitorsPrice or ListPrice. This matches the "only opponent/pending
             // price" hint in label16 and label17. The same test is repeated in both order-mode
             // handlers, so keep all three copies in sync.
             if ((KnRiskInsertOrderType)(StringToEnum(comStopEntrust.ShowText, false)) == KnRiskInsertOrderType.CompetitorsPrice ||

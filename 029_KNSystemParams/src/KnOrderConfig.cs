@@ -165,10 +165,10 @@ namespace KNSystemParams
             foreach (var type in priceTypes)
                 cbDefaultPrice.AddItem(type.Value, type.Key);
             // A stored price type that this account does not offer falls back to market. Market is
-            // present in both branches of IniPriceTypes.
+            // present in both branches of IniPriceTypes; before a trade login the list is empty.
             if (priceTypes.ContainsKey(systemParams.tCutInstrumentPriceType))
                 cbDefaultPrice.Text = priceTypes[systemParams.tCutInstrumentPriceType];
-            else
+            else if (priceTypes.ContainsKey(KNTPriceType.MarketPrice))
                 cbDefaultPrice.Text = priceTypes[KNTPriceType.MarketPrice];
             cbDefaultPrice.SelectedIndexChanged += cbDefaultPrice_SelectedIndexChanged;
             // This narrows the designer range of 0 to 99999 down to 1 to 10000 for both volume
