@@ -207,11 +207,12 @@ namespace KNMultiWindow
 
         protected override void OnLoad(EventArgs e)
         {
-            // The empty-state content is added only when no window exists at load, in row 2
-            // alongside the content panel.
+            // The empty-state content is added only when no window exists at load, inside the
+            // content panel (row 2 holds panel1 already; a second control there would be moved to
+            // the 20 px row 3).
             if (Window == null)
             {
-                container.Controls.Add(defaultContent, 0, 2);
+                PnlContent.Controls.Add(defaultContent);
             }
             base.OnLoad(e);
         }

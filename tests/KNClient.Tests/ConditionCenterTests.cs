@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using DorriVik.BravaTor;
 using ElteRio.Condition;
 using Xunit;

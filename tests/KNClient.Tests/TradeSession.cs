@@ -146,7 +146,7 @@ namespace KNClient.Tests
             {
                 if (watch.ElapsedMilliseconds > milliseconds)
                 {
-                    Assert.True(false, "timed out waiting for " + what);
+                    Assert.Fail("timed out waiting for " + what);
                 }
                 Thread.Sleep(10);
             }
