@@ -416,19 +416,6 @@ namespace KNRiskSet
             {
                 error = "浮动价差只调整止损价，请先设置止损价！";
             }
-            else if (!KnFuncHelp.CheckDoubleZero(lastPrice))
-            {
-                // A price on the wrong side of the market would be hit at once.
-                bool bull = side == KNTSide.Bull;
-                if (!KnFuncHelp.CheckDoubleZero(lossPrice) && (bull ? lossPrice >= lastPrice : lossPrice <= lastPrice))
-                {
-                    error = bull ? "多头止损价须低于最新价！" : "空头止损价须高于最新价！";
-                }
-                else if (!KnFuncHelp.CheckDoubleZero(profitPrice) && (bull ? profitPrice <= lastPrice : profitPrice >= lastPrice))
-                {
-                    error = bull ? "多头止盈价须高于最新价！" : "空头止盈价须低于最新价！";
-                }
-            }
             if (error != null)
             {
                 KnMessageShow.ShowDialog(error, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
