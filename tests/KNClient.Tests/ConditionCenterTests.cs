@@ -17,7 +17,7 @@ namespace KNClient.Tests
         [Fact]
         public void PriceConditionFiresAfterItsRunOfMatchingTicksAndItsOrderIsFilled()
         {
-            TradeSession.LoginOk("10001");
+            TradeSession.Open();
             TradeSession.Instrument("DCE", "m", "m2705", 1);
 
             var fired = new ConcurrentQueue<string>();

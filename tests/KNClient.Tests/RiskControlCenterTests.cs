@@ -18,7 +18,7 @@ namespace KNClient.Tests
         [Fact]
         public void LongIsStoppedOnlyBelowItsStopPriceAndClosedFromYesterdaysPosition()
         {
-            TradeSession.LoginOk("10001");
+            TradeSession.Open();
             TradeSession.Instrument("SHFE", "rb", "rb2701", 1);
             // yesterday's long of stubs/data/positions.csv
             TradeSession.WaitUntil(() => TradeSession.Position("10001", "rb2701", KNTSide.Bull).ydPosition == 5, "the opening long");

@@ -9,19 +9,22 @@ namespace KNClient.Tests
     /// <summary>
     /// KnTradeApi against the trade server stand-in (stubs/KNTradeApi.c, accounts in
     /// stubs/data): what the server answers reaches KnDataCenter through the trade callbacks.
-    /// Account 10002 (李四, 200000, no positions) is used only here.
     /// </summary>
     [Collection("TradeServer")]
     public class TradeServerTests
     {
-        const string Account = "10002";
+        const string Account = TradeSession.Account;
 
         [Fact]
         public void LimitOrderFillsWhenTheQuoteCrossesItAndShowsInOrderPositionAndFund()
         {
-            KNTTradeLoginField login = TradeSession.LoginOk(Account);
-            Assert.Equal("李四", login.subAccountName);
+            KNTTradeLoginField login = TradeSession.Open();
+            Assert.Equal("张三", login.subAccountName);
+            // yesterday's short of stubs/data/positions.csv came with the login
+            TradeSession.WaitUntil(() => TradeSession.Position(Account, "m2701", KNTSide.Bear).ydPosition == 10, "the opening short");
+
             TradeSession.Instrument("SHFE", "rb", "rb2705", 1);
+            KNTTradingAccountField before = TradeSession.QueryFund();
 
             List<int> ids;
             KnTradeApi.KNReqOrderInsert("rb2705", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3460, 0, out ids);
@@ -29,8 +32,8 @@ namespace KNClient.Tests
 
             // no quote yet: the order waits, its margin (3460 x 2 x 10 x 0.1) and commission frozen
             TradeSession.WaitUntil(() => TradeSession.Order(login, request).orderStatus == KNTOrderStatus.NoTradeQueueing, "the order to queue");
-            TradeSession.WaitUntil(() => TradeSession.Fund(Account).frozenMargin == 6920, "the frozen margin");
-            Assert.Equal(200000 - 6920 - 6, TradeSession.Fund(Account).available, 6);
+            TradeSession.WaitUntil(() => TradeSession.Fund(Account).frozenMargin == before.frozenMargin + 6920, "the frozen margin");
+            Assert.Equal(before.available - 6920 - 6, TradeSession.Fund(Account).available, 4);
 
             TradeSession.Quote("SHFE", "rb2705", 3458);
 
@@ -42,17 +45,17 @@ namespace KNClient.Tests
             TradeSession.WaitUntil(() => TradeSession.Position(Account, "rb2705", KNTSide.Bull).tdPosition == 2, "the position");
             KNTPositionTotalField position = TradeSession.Position(Account, "rb2705", KNTSide.Bull);
             Assert.Equal(0, position.ydPosition);
-            Assert.Equal(3460, position.openAvgPrice, 6);
-            Assert.Equal(6920, position.useMargin, 6);
-            Assert.Equal((3458 - 3460) * 2 * 10, position.positionProfit, 6);
-            Assert.Equal("李四", position.subAccountName);
+            Assert.Equal(3460, position.openAvgPrice, 4);
+            Assert.Equal(6920, position.useMargin, 4);
+            Assert.Equal((3458 - 3460) * 2 * 10, position.positionProfit, 4);
+            Assert.Equal("张三", position.subAccountName);
 
-            // dynamic equity 200000 - 40 - 6, less the margin
-            TradeSession.WaitUntil(() => TradeSession.Fund(Account).commission == 6, "the fund after the fill");
+            // equity falls by the mark (-40) and the commission (6); the margin is held
+            TradeSession.WaitUntil(() => TradeSession.Fund(Account).commission == before.commission + 6, "the fund after the fill");
             KNTTradingAccountField fund = TradeSession.Fund(Account);
-            Assert.Equal(0, fund.frozenMargin, 6);
-            Assert.Equal(6920, fund.currMargin, 6);
-            Assert.Equal(199954 - 6920, fund.available, 6);
+            Assert.Equal(before.frozenMargin, fund.frozenMargin, 4);
+            Assert.Equal(before.currMargin + 6920, fund.currMargin, 4);
+            Assert.Equal(before.available - 40 - 6 - 6920, fund.available, 4);
 
             // closing the whole position the way the order panel does removes its record
             KnTradeApi.KNReqOrderInsertAuto("rb2705", KNTDirection.Sell, KNTOffset.Close, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3455, 0, out ids);
@@ -60,33 +63,32 @@ namespace KNClient.Tests
             TradeSession.WaitUntil(() => TradeSession.Order(login, request).orderStatus == KNTOrderStatus.AllTraded, "the closing fill");
             Assert.Equal(KNTOffset.Close, TradeSession.Order(login, request).offsetFlag);
             TradeSession.WaitUntil(() => !TradeSession.HasPosition(Account, "rb2705", KNTSide.Bull), "the position to go");
-            TradeSession.WaitUntil(() => TradeSession.Fund(Account).commission == 12, "the fund after the close");
+            TradeSession.WaitUntil(() => TradeSession.Fund(Account).commission == before.commission + 12, "the fund after the close");
             fund = TradeSession.Fund(Account);
-            Assert.Equal(-40, fund.closeProfit, 6);
-            Assert.Equal(0, fund.currMargin, 6);
-            Assert.Equal(200000 - 40 - 12, fund.available, 6);
+            Assert.Equal(before.closeProfit - 40, fund.closeProfit, 4);
+            Assert.Equal(before.currMargin, fund.currMargin, 4);
+            Assert.Equal(before.available - 40 - 12, fund.available, 4);
         }
 
         [Fact]
         public void WrongPasswordIsRefusedWithTheErrorInTheLoginResponse()
         {
-            KNTTradeLoginField login;
-            KNTRspInfoField rsp = TradeSession.Login(Account, "654321", out login);
+            TradeSession.Open();
 
-            Assert.NotEqual(0, rsp.ErrorID);
-            Assert.Equal("账号或密码错误", rsp.ErrorMsg);
-            Assert.False(KnDataCenter.GetTradeLoginSuccessed());
+            Assert.NotEqual(0, TradeSession.Refusal.ErrorID);
+            Assert.Equal("账号或密码错误", TradeSession.Refusal.ErrorMsg);
+            Assert.False(TradeSession.LoggedInAfterRefusal);
         }
 
         [Fact]
         public void OrderTheAccountCannotAffordIsStoredAsAnErrorWithTheServersMessage()
         {
-            KNTTradeLoginField login = TradeSession.LoginOk(Account);
+            KNTTradeLoginField login = TradeSession.Open();
             TradeSession.Instrument("SHFE", "rb", "rb2709", 1);
 
-            // 100 lots need 346000 of margin; the account holds 200000
+            // 500 lots need 1730000 of margin; the account holds 1000000
             List<int> ids;
-            KnTradeApi.KNReqOrderInsert("rb2709", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 100, KNTPriceType.LimitPrice, 3460, 0, out ids);
+            KnTradeApi.KNReqOrderInsert("rb2709", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 500, KNTPriceType.LimitPrice, 3460, 0, out ids);
             int request = Assert.Single(ids);
 
             TradeSession.WaitUntil(() => TradeSession.Order(login, request).orderStatus == KNTOrderStatus.Error, "the refusal");

@@ -27,14 +27,27 @@ namespace KNClient.Tests
     /// </summary>
     static class TradeSession
     {
-        static readonly object gate = new object();
-        static bool started;
+        public const string Account = "10001";
 
-        public static void Start()
+        static readonly object gate = new object();
+        static bool opened;
+        static KNTTradeLoginField login;
+
+        /// <summary>The answer to the mistyped password the session began with.</summary>
+        public static KNTRspInfoField Refusal;
+        public static bool LoggedInAfterRefusal;
+
+        /// <summary>
+        /// The one trade session of this process: a user who first mistypes the password, then
+        /// logs in as 10001. It logs in only once: a second login in the same process can leave
+        /// KnDataCenter holding the previous login (SetTradeLoginField, called on the trade
+        /// thread, and SetTradingSubAccountName, on the status thread, race).
+        /// </summary>
+        public static KNTTradeLoginField Open()
         {
             lock (gate)
             {
-                if (started) return;
+                if (opened) return login;
                 // Program.Main runs from the exe's folder; the stand-in reads ./StubData from there.
                 Environment.CurrentDirectory = Path.GetDirectoryName(typeof(KnTradeApi).Assembly.Location);
 
@@ -54,18 +67,26 @@ namespace KNClient.Tests
                 // KnClient starts these once the main window has loaded
                 KnRiskControlCenter.StartRiskControlCenter();
                 KnRiskControlCenter.SetRiskCenterRuning(true);
-                started = true;
+
+                KNTTradeLoginField refused;
+                Refusal = Login(Account, "654321", out refused);
+                LoggedInAfterRefusal = KnDataCenter.GetTradeLoginSuccessed();
+                KNTRspInfoField rsp = Login(Account, "123456", out login);
+                Assert.True(rsp.ErrorID == 0, "login refused: " + rsp.ErrorMsg);
+                opened = true;
+                return login;
             }
         }
 
         /// <summary>
-        /// Logs in and waits for the login response; on success also for the load to complete.
+        /// Logs in and waits for the login response; on success also for the load to complete and
+        /// the account info to be applied.
         /// </summary>
-        public static KNTRspInfoField Login(string account, string password, out KNTTradeLoginField login)
+        static KNTRspInfoField Login(string account, string password, out KNTTradeLoginField login)
         {
-            Start();
             var answered = new ManualResetEventSlim();
             var loaded = new ManualResetEventSlim();
+            var named = new ManualResetEventSlim();
             KNTTradeLoginField gotLogin = new KNTTradeLoginField();
             KNTRspInfoField gotRsp = new KNTRspInfoField();
             KnReceiveData.ReceiveTradeLogin onLogin = (l, r) =>
@@ -77,8 +98,13 @@ namespace KNClient.Tests
             {
                 if (done && answered.IsSet) loaded.Set();
             };
+            KnReceiveData.ReceiveSubAccountInfo onInfo = info =>
+            {
+                if (info.subAccountID == account) named.Set();
+            };
             KnReceiveData.OnReceiveTradeLogin += onLogin;
             KnReceiveData.OnReceiveTradeLoginStatus += onStatus;
+            KnReceiveData.OnReceiveSubAccountInfo += onInfo;
             try
             {
                 Assert.True(KnTradeApi.KNTradeLogin("127.0.0.1:9200", account, password), "Login was not sent");
@@ -86,23 +112,17 @@ namespace KNClient.Tests
                 if (gotRsp.ErrorID == 0)
                 {
                     Assert.True(loaded.Wait(5000), "login load did not complete for " + account);
+                    Assert.True(named.Wait(5000), "no account info for " + account);
                 }
             }
             finally
             {
                 KnReceiveData.OnReceiveTradeLogin -= onLogin;
                 KnReceiveData.OnReceiveTradeLoginStatus -= onStatus;
+                KnReceiveData.OnReceiveSubAccountInfo -= onInfo;
             }
             login = gotLogin;
             return gotRsp;
-        }
-
-        public static KNTTradeLoginField LoginOk(string account, string password = "123456")
-        {
-            KNTTradeLoginField login;
-            KNTRspInfoField rsp = Login(account, password, out login);
-            Assert.True(rsp.ErrorID == 0, "login refused: " + rsp.ErrorMsg);
-            return login;
         }
 
         /// <summary>

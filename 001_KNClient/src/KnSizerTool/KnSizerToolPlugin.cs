@@ -57,16 +57,20 @@ namespace KNSizerTool
             exchangeSizer.Dock = DockStyle.Fill;
             pnlScroll.Dock = DockStyle.Right;
             pnlScroll.Controls.Add(scrollBar);
-            scrollBar.Visible = false;
             pnlExchange.Controls.Add(exchangeSizer);
             pnlExchange.Controls.Add(pnlScroll);
 
             productSizer.Height = RowHeight;
             productSizer.Dock = DockStyle.Fill;
-            productSizer.Visible = false;
             pnlSizer.Controls.Add(productSizer);
             pnlSizer.Controls.Add(pnlExchange);
+            // The controls draw through CreateGraphics from here on; creating the handles top-down
+            // first keeps each child window inside its parent (Mono parents a child whose handle
+            // comes first elsewhere).
+            pnlSizer.CreateControl();
             ApplyStyle();
+            scrollBar.Visible = false;
+            productSizer.Visible = false;
 
             exchangeSizer.OnSelectExchangeSizer += exchangeSizer_OnSelectExchangeSizer;
             productSizer.OnSelectProductSizer += productSizer_OnSelectProductSizer;

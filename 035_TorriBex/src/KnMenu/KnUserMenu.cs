@@ -270,7 +270,9 @@ namespace TorriBex.KnMenu
         private void MenuShow_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
             // ItemClicked is raised only for top-level popup items. Nested items report through
-            // child_Click, and both report the item Name.
+            // child_Click, and both report the item Name. The list closes first (Mono raises this
+            // before closing it, and a dialog opened by the item would leave it on screen).
+            MenuShow.Close();
             if (OnMenuStripSelectItem == null)
                 return;
             OnMenuStripSelectItem(e.ClickedItem.Name);
