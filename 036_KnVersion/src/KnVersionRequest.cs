@@ -93,10 +93,9 @@ namespace KnVersion
 
         static bool ProcessIsRuning(string name)
         {
-            var processes = Process.GetProcesses();
-            var me = processes.Where(i => (i.ProcessName.ToString()) == name);
-
-            return me.Count() > 1;
+            // GetProcessesByName skips a process that exits during the scan, where reading
+            // ProcessName of every process would throw under Mono.
+            return Process.GetProcessesByName(name).Length > 1;
         }
 
         public static bool UpdateExeUpgrade(string curUpdateExeVersion, KnVersionResult version, string versionPath)

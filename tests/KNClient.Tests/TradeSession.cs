@@ -126,6 +126,27 @@ namespace KNClient.Tests
         }
 
         /// <summary>
+        /// The account's funds as the server holds them now (the fund query's answer).
+        /// </summary>
+        public static KNTTradingAccountField QueryFund()
+        {
+            var answered = new ManualResetEventSlim();
+            KNTTradingAccountField fund = new KNTTradingAccountField();
+            KnReceiveData.ReceiveRspSubAccountFund onFund = f => { fund = f; answered.Set(); };
+            KnReceiveData.OnReceiveRspSubAccountFund += onFund;
+            try
+            {
+                Assert.True(KnTradeApi.KNReqQrySubAccountFund(), "fund query was not sent");
+                Assert.True(answered.Wait(5000), "no answer to the fund query");
+            }
+            finally
+            {
+                KnReceiveData.OnReceiveRspSubAccountFund -= onFund;
+            }
+            return fund;
+        }
+
+        /// <summary>
         /// The instrument as the market-data server's instrument answer stores it.
         /// </summary>
         public static void Instrument(string exchange, string product, string instrumentID, double tick)

@@ -774,6 +774,9 @@ namespace TorriBex.KnFrameForm
             this.Controls.Add(this.pnlFunc);
             this.Controls.Add(this.pnlMain);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            // Subclasses handle Enter and hot keys in the form's own KeyDown/KeyUp (KnTradeLogin,
+            // KnClient); OneInstrumentsDialog's designer turns this back off.
+            this.KeyPreview = true;
             this.Name = "KnFrameForm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.KnFrameForm_FormClosing);
             this.Load += new System.EventHandler(this.KnMdiForm_Load);
