@@ -195,18 +195,23 @@ namespace ElteRio
             // The trade-day comparison must run before the Clear below, because Clear discards the
             // entry it compares against. A change is detected only when the same key logs in again
             // with a different tradeDay.
-            if (TradeLoginField.ContainsKey(key))
+            // Locked like SetTradingSubAccountName, which writes a snapshot back from the status
+            // thread: without it an older login could overwrite the one the trade thread sets.
+            lock (TradeLoginField)
             {
-                if (TradeLoginField[key].tradeDay != value.tradeDay)
+                if (TradeLoginField.ContainsKey(key))
                 {
-                    Console.WriteLine("交易日变更。");
-                    TradeDayIsChange = true;
+                    if (TradeLoginField[key].tradeDay != value.tradeDay)
+                    {
+                        Console.WriteLine("交易日变更。");
+                        TradeDayIsChange = true;
+                    }
                 }
+                // The dictionary never holds more than one login. Each call replaces whatever account
+                // was stored before, so First() elsewhere always means the most recent login.
+                TradeLoginField.Clear();
+                TradeLoginField.Add(key, value);
             }
-            // The dictionary never holds more than one login. Each call replaces whatever account
-            // was stored before, so First() elsewhere always means the most recent login.
-            TradeLoginField.Clear();
-            TradeLoginField.Add(key, value);
         }
 
         /// <summary>
