@@ -39,9 +39,8 @@ namespace KNClient.Tests
 
         /// <summary>
         /// The one trade session of this process: a user who first mistypes the password, then
-        /// logs in as 10001. It logs in only once: a second login in the same process can leave
-        /// KnDataCenter holding the previous login (SetTradeLoginField, called on the trade
-        /// thread, and SetTradingSubAccountName, on the status thread, race).
+        /// logs in as 10001. It logs in only once: the stand-in and KnDataCenter keep that session
+        /// for the whole process.
         /// </summary>
         public static KNTTradeLoginField Open()
         {
