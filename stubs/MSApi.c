@@ -20,7 +20,8 @@
  * onError and onDisconnected). Once connected, a replay thread moves a cursor
  * through today's minutes (starting at 09:30, wrapping back there at the end)
  * once a second, REPLAY_STEPS ticks per 1-minute bar walking open -> low/high
- * -> close; subscribed instruments get quotes, trade details, 5-level depth and
+ * -> close; subscribed instruments get quotes, trade details, depth (up to 10
+ * levels, as many as the subscription asks: the order book shows 1, 5 or 10) and
  * the forming bar of each subscribed candlestick unit. History queries
  * (candlesticks in minute/hour/day/week/month/quarter/year units aggregated from
  * the minute bars, intraday minute records, trade details) are answered up to
@@ -45,7 +46,7 @@
 #define EXPORT __attribute__((visibility("default")))
 #define UTC8 28800
 #define REPLAY_STEPS 5
-#define DEPTH_LEVELS 5
+#define DEPTH_LEVELS 10
 #define MAXDAYS 64
 
 /* ---- wire structs (Pack = 1, as the C# StructLayout declarations) ---- */

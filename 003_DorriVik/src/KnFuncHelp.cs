@@ -533,11 +533,12 @@ namespace DorriVik
         }
 
         /// <summary>
-        /// True when the text holds digits only (empty text included).
+        /// True when the text holds letters and digits only, the characters of an instrument code
+        /// or of pinyin initials (empty text included).
         /// </summary>
         public static bool isLegalNumber(string text)
         {
-            return text != null && Regex.IsMatch(text, @"^\d*$");
+            return text != null && Regex.IsMatch(text, @"^[A-Za-z0-9]*$");
         }
 
         /// <summary>

@@ -297,8 +297,8 @@ namespace KNBottomStatus
         {
             Point textBottom;
             string temp;
-            // Only numeric text drives the lookup popup. Any other text empties the box, which
-            // raises this handler again with empty text.
+            // Only letters and digits drive the lookup popup. Any other text empties the box,
+            // which raises this handler again with empty text.
             if (KnFuncHelp.isLegalNumber(txtKeyBoard.ShowText))
             {
                 if (txtKeyBoard.ShowText != string.Empty)
@@ -522,9 +522,10 @@ namespace KNBottomStatus
             }
             if (!txtKeyBoard.IsFouse)
             {
-                // The key's enum name is lower-cased and appended, for example Keys.A becomes "a".
-                // Focus then moves to the box so further typing goes there directly.
-                txtKeyBoard.ShowText += key.ToString().ToLower();
+                // The key's character is lower-cased and appended: Keys.A becomes "a", Keys.D2 and
+                // Keys.NumPad2 become "2". Focus then moves to the box so further typing goes there
+                // directly.
+                txtKeyBoard.ShowText += key.ToString().Substring(key.ToString().Length - 1).ToLower();
                 this.txtKeyBoard.Focus();
                 txtKeyBoard.IsFouse = true;
                 txtKeyBoard.SetSelect(txtKeyBoard.ShowText.Length, 0);

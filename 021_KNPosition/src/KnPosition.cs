@@ -1244,9 +1244,9 @@ namespace KNPosition
                 }
             }
             bool result = KnTradeApi.KNBankHandPosition(pf.instrumentID, KnFuncHelp.GetDirectionBySide(pf.side), pf.hedgeFlag, type, 0);
-            // A true result from KNBankHandPosition is treated as failure, and the user is told
+            // KNBankHandPosition answers false when the reverse could not be sent; the user is told
             // so.
-            if (result)
+            if (!result)
             {
                 KnMessageShow.ShowDialog("反手失败，可平量不足或者持仓不存在！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -49,6 +49,8 @@ namespace KNSearchEngine
                 showPoint.Y = point.Y - this.Height - height;
             }
 
+            // Placed here, not centred on the screen when first shown.
+            StartPosition = FormStartPosition.Manual;
             Location = showPoint;
             BackColor = style.BackColor;
         }

@@ -513,10 +513,15 @@ namespace KNTabControl
                 // selected.
                 bool isOptional = KNTabPageManager.GetSelectTabIndex() != 0;
                 InputManager.SetIsHandleMessage(this.FindForm(), isOptional);
+                // The tool bar takes the group of the watchlist page in view again.
+                KNTabPageManager.EnsureActiveAdapters(this.FindForm(), KNTabPageManager.GetSelectedTabPageConfiguration());
             }
             else
             {
                 InputManager.SetIsHandleMessage(this.FindForm(), false);
+                // The watchlist pages narrow the tool bar to their own group; the other views use
+                // every button.
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLGROUP, ToolGroup.Default);
                 //去掉画线
                 KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTICKMAP).SendMessage(KnOperMessage.CANCLEDRAWINGCUSTOMLINE, ToolType.DRAWLINETOOL);
             }

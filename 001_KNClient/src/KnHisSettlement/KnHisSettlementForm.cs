@@ -37,11 +37,11 @@ namespace KNHisSettlement
             lblDate.Size = new Size(70, 18);
             lblDate.Text = "结算日期:";
             dateEdit.Location = new Point(80, 8);
-            dateEdit.Size = new Size(110, 25);
+            dateEdit.Size = new Size(140, 25);
             dateEdit.DateTimeFormat = DateTimeEditFormat.Date;
             dateEdit.TimeValue = DateTime.Today;
             btnQuery.ButtonText = "查询";
-            btnQuery.Location = new Point(200, 8);
+            btnQuery.Location = new Point(230, 8);
             btnQuery.Size = new Size(80, 25);
             btnQuery.OnButtonMouseClick += btnQuery_OnButtonMouseClick;
             ritchBoxData.BorderStyle = BorderStyle.FixedSingle;

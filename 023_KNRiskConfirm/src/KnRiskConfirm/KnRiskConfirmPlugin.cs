@@ -50,7 +50,7 @@ namespace KNRiskConfirm
                 {
                     foreach (KnRiskControl item in group.Values)
                     {
-                        text.AppendFormat("{0}  {1}  {2}手  止损:{3}  止盈:{4}\r\n", item.InstrumentID, item.Side, item.Volume, item.LossPrice, item.ProfitPrice);
+                        text.AppendFormat("{0}  {1}  {2}手  止损:{3}  止盈:{4}\r\n", item.InstrumentID, DorriVik.KnEnumReflection.ReflectionSide(item.Side), item.Volume, item.LossPrice, item.ProfitPrice);
                     }
                 }
             }

@@ -132,8 +132,10 @@ namespace KNRiskSet
             pnlGrid.Location = new Point(6, 152);
             pnlGrid.Size = new Size(628, 220);
 
+            // the bar holds the tip link; the buttons sit beside it on pnlMain, whose light back
+            // colour their text is drawn on (a KnButton is filled with its parent's colour)
             pnlBottom.Location = new Point(0, 378);
-            pnlBottom.Size = new Size(640, 40);
+            pnlBottom.Size = new Size(326, 40);
             lblShowTip.AutoSize = true;
             lblShowTip.Cursor = Cursors.Hand;
             lblShowTip.Font = new Font(Font, FontStyle.Underline);
@@ -141,26 +143,26 @@ namespace KNRiskSet
             lblShowTip.Text = "止损止盈风险提示";
             lblShowTip.MouseClick += lblShowTip_MouseClick;
             btnDelete.ButtonText = "删除";
-            btnDelete.Location = new Point(336, 7);
+            btnDelete.Location = new Point(336, 385);
             btnDelete.Size = new Size(90, 26);
             btnDelete.OnButtonMouseClick += btnDelete_Click;
             btnDeleteAll.ButtonText = "全部删除";
-            btnDeleteAll.Location = new Point(436, 7);
+            btnDeleteAll.Location = new Point(436, 385);
             btnDeleteAll.Size = new Size(90, 26);
             btnDeleteAll.OnButtonMouseClick += btnDeleteAll_Click;
             btnClose.ButtonText = "关闭";
-            btnClose.Location = new Point(536, 7);
+            btnClose.Location = new Point(536, 385);
             btnClose.Size = new Size(90, 26);
             btnClose.OnButtonMouseClick += (s, e) => Close();
             pnlBottom.Controls.Add(lblShowTip);
-            pnlBottom.Controls.Add(btnDelete);
-            pnlBottom.Controls.Add(btnDeleteAll);
-            pnlBottom.Controls.Add(btnClose);
 
             pnlMain.Controls.Add(pnlTop);
             pnlMain.Controls.Add(gbSet);
             pnlMain.Controls.Add(pnlGrid);
             pnlMain.Controls.Add(pnlBottom);
+            pnlMain.Controls.Add(btnDelete);
+            pnlMain.Controls.Add(btnDeleteAll);
+            pnlMain.Controls.Add(btnClose);
 
             AutoScaleMode = AutoScaleMode.None;
             ClientSize = new Size(660, 460);

@@ -111,7 +111,8 @@ namespace KNRiskConditionTip
             lblTitle.TextAlign = ContentAlignment.MiddleCenter;
             lblTitle.Text = "止损止盈及条件单风险提示书";
             pnlContent.Location = new Point(0, 36);
-            pnlContent.Size = new Size(520, 274);
+            // the buttons sit on the content panel: their white text is drawn on its (grey) back colour
+            pnlContent.Size = new Size(520, 344);
             txtTip.Location = new Point(8, 6);
             txtTip.Size = new Size(504, 220);
             txtTip.Padding = new Padding(6);
@@ -126,18 +127,18 @@ namespace KNRiskConditionTip
             pnlContent.Controls.Add(txtTip);
             pnlContent.Controls.Add(chkNoMind);
             btnAgree.ButtonText = needAgree ? "同意" : "关闭";
-            btnAgree.Location = new Point(needAgree ? 320 : 420, 316);
+            btnAgree.Location = new Point(needAgree ? 320 : 420, 280);
             btnAgree.Size = new Size(90, 28);
             btnAgree.OnButtonMouseClick += (s, e) => { DialogResult = DialogResult.OK; };
             btnDisagree.ButtonText = "不同意";
-            btnDisagree.Location = new Point(420, 316);
+            btnDisagree.Location = new Point(420, 280);
             btnDisagree.Size = new Size(90, 28);
             btnDisagree.Visible = needAgree;
             btnDisagree.OnButtonMouseClick += (s, e) => { DialogResult = DialogResult.Cancel; };
             pnlMain.Controls.Add(lblTitle);
             pnlMain.Controls.Add(pnlContent);
-            pnlMain.Controls.Add(btnAgree);
-            pnlMain.Controls.Add(btnDisagree);
+            pnlContent.Controls.Add(btnAgree);
+            pnlContent.Controls.Add(btnDisagree);
             AutoScaleMode = AutoScaleMode.None;
             ClientSize = new Size(520, 380);
             IsAllowMaximized = false;

@@ -494,7 +494,9 @@ namespace KnVersionUpdate.KnVersionMessageBox
             // KnMessageBox
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // SetClientSize fixes the box at 180 px high, unscaled (as TorriBex's message box
+            // is): a font scale would push the buttons below its edge.
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(350, 180);
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(350, 180);
