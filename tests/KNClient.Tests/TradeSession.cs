@@ -152,7 +152,8 @@ namespace KNClient.Tests
         {
             KnDataCenter.AppendInstrumentInfo(new[]
             {
-                new KNInstrumentField { szExchangeID = exchange, szProductID = product, szInstrumentID = instrumentID, dbPriceTick = tick, fieldType = KNInstrumentFieldType.Normal }
+                // a marshalled answer holds empty strings, never null, where it has no value
+                new KNInstrumentField { szExchangeID = exchange, szProductID = product, szInstrumentID = instrumentID, szInstrumentName = "", szOpenCloseTime = "", dbPriceTick = tick, fieldType = KNInstrumentFieldType.Normal }
             });
         }
 
