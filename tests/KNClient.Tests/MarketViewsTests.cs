@@ -1,0 +1,383 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using DorriVik;
+using DorriVik.BravaTor;
+using ElteRio;
+using KNPlugin;
+using Xunit;
+
+namespace KNClient.Tests
+{
+    /// <summary>
+    /// Issue 7: the quote board and the optional list (KnMarketGrid), the instrument search
+    /// (KnSearchEngine, fed by the status bar's box) and the order book (DrateBex), started and
+    /// styled the way KnClient starts them and driven through the messages and clicks that reach
+    /// them in the program.
+    /// </summary>
+    [Collection("TradeServer")]
+    public class MarketViewsTests
+    {
+        [Fact]
+        public void QuoteBoardShowsTheChosenExchangesLiveQuotesFlashesChangesAndDoubleClickOpensTheIntradayView()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2906", "螺纹钢2906");
+            MarketViews.AddInstrument("DCE", "m", "m2906", "豆粕2906");
+            TradeSession.Quote("SHFE", "rb2906", 3600);
+            TradeSession.Quote("DCE", "m2906", 3000);
+
+            // the sizer's exchange button
+            v.Ui(() =>
+            {
+                KnDataCenter.ClearMarketInstrument();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
+            });
+            MarketViews.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3600", "rb2906 on the board");
+            TradeSession.Quote("DCE", "m2906", 3001);
+            TradeSession.Quote("SHFE", "rb2906", 3612);
+            MarketViews.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3612", "the new price");
+            MarketViews.Wait(() => v.Ui(() => { var l = (IList)MarketViews.Field(v.Board, "CheckChangeDataLists"); lock (l) return l.Count > 0; }), "the changed cell to flash");
+            Assert.False(v.Ui(() => v.BoardGrid.ContainRow("m2906")), "another exchange's instrument on the board");
+
+            v.Ui(() => v.ClickRow(v.BoardGrid, "rb2906", true));
+            MarketViews.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "rb2906", "the order book to take rb2906");
+            Assert.Equal("Tick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+        }
+
+        [Fact]
+        public void InstrumentAddedToTheOptionalListIsInItsFileForTheNextStartAndRemovedFromIt()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2907", "螺纹钢2907");
+            TradeSession.Quote("SHFE", "rb2907", 3500);
+            v.Ui(() =>
+            {
+                KnDataCenter.ClearMarketInstrument();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
+            });
+            MarketViews.Wait(() => v.Cell(v.Board, "rb2907", "lastPrice") == "3500", "rb2907 on the board");
+
+            // 加入自选 on the board's row menu
+            v.Ui(() => v.ClickRow(v.BoardGrid, "rb2907", false));
+            v.Ui(() => ((ToolStripItem)MarketViews.Field(v.Board, "btnIntoOptional")).PerformClick());
+            Assert.Contains("rb2907", MarketViews.OptionalFile());
+            var optional = (KNMarketGrid.KnMarketGrid)KnAdapters.GetPluginFromAdapter(KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL));
+            var optionalGrid = (TorriBex.KNGrid.KnGrid)MarketViews.Field(optional, "grid");
+            MarketViews.Wait(() => v.On(optional, () => optionalGrid.ContainRow("rb2907")), "the row in the optional list");
+
+            // the next start reads the list from its file
+            var next = new KNMarketGrid.KnMarketGrid();
+            next.ReadInstrumentsFromTxt();
+            Assert.Contains("rb2907", (List<string>)MarketViews.Field(next, "OptionalInstruments"));
+
+            // 删除自选 on the optional list's row menu
+            v.On(optional, () =>
+            {
+                v.ClickRow(optionalGrid, "rb2907", false);
+                ((ToolStripItem)MarketViews.Field(optional, "btnRemoveOptional")).PerformClick();
+                return true;
+            });
+            Assert.DoesNotContain("rb2907", MarketViews.OptionalFile());
+            Assert.False(v.On(optional, () => optionalGrid.ContainRow("rb2907")));
+        }
+
+        [Fact]
+        public void KeysTypedInTheMainWindowOpenTheSearchAndUpDownEnterSwitchTheViewsToTheChosenInstrument()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "hc", "hc2908", "热卷2908");
+            MarketViews.AddInstrument("SHFE", "hc", "hc2909", "热卷2909");
+            TradeSession.Quote("SHFE", "hc2909", 3400);
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true));
+
+            // a digit key is the digit (Keys.D2 is "2"), and digits alone search the codes
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.D2));
+            Assert.Equal("2", v.Ui(() => v.SearchBox.ShowText));
+            Assert.Contains("hc2908", v.SearchList());
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.Enter));
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE));
+
+            // "r" from the main window, then "j" typed in the box: the pinyin initials of 热卷
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.R));
+            v.Ui(() => ((TextBox)MarketViews.Field(v.SearchBox, "txtBoxShow")).Text = v.SearchBox.ShowText + "j");
+            Assert.True((bool)v.Ui(() => KnAdapters.GetAssignData(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.GETKEYBOARDFLAG)), "the search did not open");
+            Assert.Equal(new[] { "hc2908", "hc2909" }, v.SearchList());
+
+            // Down then Enter picks the next one
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYDOWN));
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYENTER));
+            MarketViews.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "hc2909", "the order book to take hc2909");
+            Assert.Equal("Tick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE));
+        }
+
+        [Fact]
+        public void OrderBookShowsTheChosenInstrumentsDepthAtOneLevelThenFiveFromItsMenu()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2910", "螺纹钢2910");
+            TradeSession.Quote("SHFE", "rb2910", 3700);
+            MarketViews.Depth("SHFE", "rb2910", 3699, 3701, 10);
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, "rb2910"));
+
+            object factory = MarketViews.Field(v.Book, "handicapFactory");
+            object levels = ((IList)MarketViews.Field(factory, "layers")).Cast<object>().Single(l => l is DrateBex.KnLevelsLayer);
+            Func<KNMarketDepthField> depth = () => (KNMarketDepthField)MarketViews.Field(levels, "depthField");
+            MarketViews.Wait(() => depth().contractId == "rb2910", "rb2910's depth in the order book");
+            Assert.Equal(1, (int)MarketViews.Field(levels, "leves"));
+            Assert.Equal(3695f, depth().bid[4].price);
+
+            // ▼ opens the menu, 五档行情 is its second entry
+            Rectangle oper = KnDataCenter.KnFormSkin.handicapStyle.hadicaButtoonStyle.OperRect;
+            v.Ui(() => MarketViews.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oper.X + oper.Width / 2, oper.Y + oper.Height / 2, 0)));
+            v.Ui(() => MarketViews.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 181, 59, 0)));
+            MarketViews.Wait(() => (int)MarketViews.Field(levels, "leves") == 5, "five levels");
+        }
+    }
+
+    /// <summary>
+    /// The market views of the main window on one form and UI thread, opened once for the process.
+    /// Shared plug-ins another test class has started already (the tab strip, the optional list)
+    /// are used as they are.
+    /// </summary>
+    class MarketViews
+    {
+        const string OptionalFilePath = ".\\DataConfig\\OptionalInstruments.txt";
+
+        static MarketViews opened;
+        Form host;
+        public KNMarketGrid.KnMarketGrid Board;
+        public DrateBex.DrateBexMap Book;
+        public TorriBex.KnUserTextBox.KnUserTextBox SearchBox;
+
+        public TorriBex.KNGrid.KnGrid BoardGrid { get { return (TorriBex.KNGrid.KnGrid)Field(Board, "grid"); } }
+
+        public static MarketViews Open()
+        {
+            if (opened != null) return opened;
+            TradeSession.Open();
+            var views = new MarketViews();
+            var ready = new ManualResetEventSlim();
+            Exception failure = null;
+            var ui = new Thread(() =>
+            {
+                try
+                {
+                    views.host = views.Build();
+                    views.host.Shown += (s, e) => ready.Set();
+                    Application.Run(views.host);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                    ready.Set();
+                }
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ready.Wait(20000), "the market views did not open");
+            Assert.Null(failure);
+            MarketViews.Wait(() => views.Ui(() => Field(views.Board, "grid") != null && views.Book.IsHandleCreated), "the views to load");
+            return opened = views;
+        }
+
+        Form Build()
+        {
+            Directory.CreateDirectory("DataConfig");
+            KnDataCenter.AppConfig = KnFileHelper.XmlDeserializeFromFile<KnAppConfig>(".\\Config\\AppConfig.xml");
+            if (KnDataCenter.KnFormSkin == null) KnDataCenter.GetFormSkin(".\\Skin\\Skin1.xml");
+            KnFormStyle skin = KnDataCenter.KnFormSkin;
+            KnPlugins.LoadPlugins();
+            var form = new Form { Size = new Size(1200, 700), StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
+
+            if (KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTAB) == null)
+            {
+                KnPlugins.GetPlugin("KnTabControl").Initialize();
+            }
+            KnIPlugin search = KnPlugins.GetPlugin("KnSearchEngine");
+            search.Initialize();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.SETKEYBOARDSTYLE, form, skin.serchEnginStyle);
+
+            KnIPlugin board = KnPlugins.GetPlugin("KnMarketGrid");
+            Board = (KNMarketGrid.KnMarketGrid)board.GetControl();
+            board.SetParam(KnAdapter.ADAPTERMARKETGRID);
+            board.Initialize();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.SETMARKETGRIDSTYLE, skin.marketGridStyle);
+            Board.Dock = DockStyle.Fill;
+            form.Controls.Add(Board);
+
+            if (KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL) == null)
+            {
+                KnIPlugin optional = KnPlugins.GetNewPlugin("KnMarketGrid");
+                var optionalControl = (Control)optional.GetControl();
+                optional.SetParam(KnAdapter.ADAPTEROPTIONAL);
+                optional.Initialize();
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.SETMARKETGRIDSTYLE, skin.optionalGridStyle);
+                optionalControl.Dock = DockStyle.Bottom;
+                form.Controls.Add(optionalControl);
+            }
+
+            KnIPlugin book = KnPlugins.GetPlugin("DrateBex");
+            Book = (DrateBex.DrateBexMap)book.GetControl();
+            book.Initialize();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.SETHANDICAPSTYLE, skin.handicapStyle);
+            Book.Dock = DockStyle.Right;
+            Book.Width = 260;
+            form.Controls.Add(Book);
+
+            KnIPlugin bottom = KnPlugins.GetPlugin("KnBottomStatus");
+            bottom.Initialize();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETBOTTOMSTATUSSTYLE, skin.bottomStatusStyle);
+            var bar = (Control)bottom.GetControl();
+            bar.Dock = DockStyle.Bottom;
+            bar.Height = 30;
+            form.Controls.Add(bar);
+            SearchBox = (TorriBex.KnUserTextBox.KnUserTextBox)Field(bar, "txtKeyBoard");
+            return form;
+        }
+
+        /// <summary>The instrument as the market-data server's instrument answer stores it, with its name.</summary>
+        public static void AddInstrument(string exchange, string product, string instrumentID, string name)
+        {
+            KnDataCenter.AppendInstrumentInfo(new[]
+            {
+                new KNInstrumentField { szExchangeID = exchange, szProductID = product, szInstrumentID = instrumentID, szInstrumentName = name, szOpenCloseTime = "21:00-23:00,09:00-10:15,10:30-11:30,13:30-15:00", dbPriceTick = 1, fieldType = KNInstrumentFieldType.Normal }
+            });
+        }
+
+        /// <summary>Depth pushed by the market-data server: levels one tick apart from bid/ask 1.</summary>
+        public static void Depth(string exchange, string instrumentID, double bid1, double ask1, int count)
+        {
+            var depth = new KNMarketDepthField
+            {
+                exchangeId = exchange, contractId = instrumentID, updateTime = DateTimeOffset.Now.ToUnixTimeSeconds(), bidDepth = count, askDepth = count,
+                bid = new MarketDepthLevel[64], ask = new MarketDepthLevel[64]
+            };
+            for (int i = 0; i < count; i++)
+            {
+                depth.bid[i] = new MarketDepthLevel { price = (float)(bid1 - i), volume = 10 + i };
+                depth.ask[i] = new MarketDepthLevel { price = (float)(ask1 + i), volume = 20 + i };
+            }
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(depth));
+            try
+            {
+                Marshal.StructureToPtr(depth, ptr, false);
+                KnMsCallback.FOnRtnMarketDepth(IntPtr.Zero, ptr);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+        }
+
+        public static string[] OptionalFile()
+        {
+            return File.Exists(OptionalFilePath) ? File.ReadAllLines(OptionalFilePath) : new string[0];
+        }
+
+        /// <summary>The codes the search pop-up lists, top to bottom.</summary>
+        public List<string> SearchList()
+        {
+            return Ui(() =>
+            {
+                var popup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is KNSearchEngine.KnContractFrom);
+                return popup == null ? new List<string>() : ((IDictionary)MarketViews.Field(popup, "keyValuePairs")).Keys.Cast<object>()
+                    .Select(k => k.ToString().Split('|')[0].Trim()).ToList();
+            });
+        }
+
+        public string Cell(Control grid, string key, string column)
+        {
+            return Ui(() =>
+            {
+                var g = grid is TorriBex.KNGrid.KnGrid ? (TorriBex.KNGrid.KnGrid)grid : (TorriBex.KNGrid.KnGrid)Field(grid, "grid");
+                if (g == null || !g.ContainRow(key)) return null;
+                object text = g.GetRowCellText(column, key);
+                return text == null ? null : text.ToString().Trim();
+            });
+        }
+
+        /// <summary>A left click on the row's name, as a double click when asked.</summary>
+        public void ClickRow(TorriBex.KNGrid.KnGrid grid, string key, bool twice)
+        {
+            object row = ((IDictionary)Field(grid, "DictionaryGridRows"))[key];
+            Rectangle r = (Rectangle)row.GetType().GetProperty("RowRange").GetValue(row, null);
+            var e = new MouseEventArgs(MouseButtons.Left, 1, r.X + 5, r.Y + r.Height / 2, 0);
+            Call(grid, "OnMouseDown", e);
+            Call(grid, "OnMouseUp", e);
+            if (twice) Call(grid, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, e.X, e.Y, 0));
+        }
+
+        /// <summary>
+        /// Runs on the views' thread while this thread keeps pumping: a window another test class
+        /// made on this thread may be called back (Invoke) from there.
+        /// </summary>
+        public void Ui(Action action)
+        {
+            Ui<bool>(() => { action(); return true; });
+        }
+
+        public T Ui<T>(Func<T> func)
+        {
+            IAsyncResult done = host.BeginInvoke(func);
+            while (!done.IsCompleted)
+            {
+                Application.DoEvents();
+                Thread.Sleep(2);
+            }
+            return (T)host.EndInvoke(done);
+        }
+
+        public static void Wait(Func<bool> condition, string what)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out waiting for " + what);
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>Runs on the control's own thread, wherever that is.</summary>
+        public T On<T>(Control control, Func<T> func)
+        {
+            if (!control.InvokeRequired) return func();
+            IAsyncResult done = control.BeginInvoke(func);
+            while (!done.IsCompleted)
+            {
+                Application.DoEvents();
+                Thread.Sleep(2);
+            }
+            return (T)control.EndInvoke(done);
+        }
+
+        public static object Field(object target, string name)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
+                if (m != null) return m.Invoke(target, args);
+            }
+            throw new MissingMethodException(target.GetType().Name, name);
+        }
+    }
+}
