@@ -725,9 +725,9 @@ namespace KNBottomStatus
             if (result == lastVerifyMouseResult)
                 return;
             lastVerifyMouseResult = result;
-            if (result == (int) MouseVerify.MarketRectangle)
+            if (result == (int) MouseVerify.TradeRectangle)
                 toolTip.Hide(pnlConnect);
-            else if (result == (int) MouseVerify.TradeRectangle)
+            else if (result == (int) MouseVerify.MarketRectangle)
                 toolTip.Show(GetToolTipShow(result), pnlConnect);
             else
                 toolTip.Hide(pnlConnect);
@@ -744,7 +744,7 @@ namespace KNBottomStatus
         private string GetToolTipShow(int result)
         {
             string toolShow = string.Empty;
-            if (result == (int) MouseVerify.TradeRectangle)
+            if (result == (int) MouseVerify.MarketRectangle)
             {
                 // Tag is only a bool after a status event has arrived. A null Tag counts as
                 // disconnected and shows the disconnected text.
@@ -752,7 +752,7 @@ namespace KNBottomStatus
                                ? KnDataCenter.MarketServerName + " "
                                : "行情已断连";
             }
-            else if (result == (int)MouseVerify.MarketRectangle)
+            else if (result == (int)MouseVerify.TradeRectangle)
             {
                 toolShow = string.Empty;
             }

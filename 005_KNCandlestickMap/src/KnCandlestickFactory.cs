@@ -2318,9 +2318,9 @@ namespace KNCandlestickMap
         #region
 
         /// <summary>
-        /// Finds the first layer containing the point. The main layer reports VOL as its indicator.
-        /// Time comes from the main-layer bar under the point and value from the chosen layer's
-        /// axis.
+        /// Finds the first layer containing the point. The main layer reports the candlestick, its
+        /// first indicator, so GetLayerByIndicator finds it again. Time comes from the main-layer
+        /// bar under the point and value from the chosen layer's axis.
         /// </summary>
         public bool GetDataByPoint(Point point1, ref KnMapLayer layer, ref IndicatorEnum indicator, ref long time, ref double value)
         {
@@ -2334,7 +2334,7 @@ namespace KNCandlestickMap
 
             if (layer.layerType == LayerMapType.KnMainlayer)
             {
-                indicator = IndicatorEnum.KnIndicatorVOL;
+                indicator = IndicatorEnum.KnIndicatorCandlestick;
             }
             else
             {
