@@ -203,10 +203,10 @@ namespace KNNoticeCoentent
                     else
                     {
                         temSizeF = KnFontHelper.CalculateTextSize(g, tempCharacter, style.foreFont);
-                        // Each character's measured width is reduced by 6 to tighten spacing; the
-                        // row wraps once that would pass 35 pixels short of the panel's right
-                        // edge.
-                        if ((resultX + temSizeF.Width - 1 * 6) > (pnlMain.Width - 35))
+                        // Each character advances by its measured width (Mono's MeasureString adds
+                        // no padding around the glyph, so none is taken off); the row wraps once
+                        // that would pass 35 pixels short of the panel's right edge.
+                        if ((resultX + temSizeF.Width) > (pnlMain.Width - 35))
                         {
                             resultY += messageHeight;
                             resultX = 15;
@@ -218,7 +218,7 @@ namespace KNNoticeCoentent
                         {
                             g.DrawString(tempCharacter, style.foreFont, style.fontBrush, resultX, resultY - offsetY * messageHeight);
                         }
-                        resultX = resultX + (int)Math.Ceiling(temSizeF.Width) - 1 * 6;
+                        resultX = resultX + (int)Math.Ceiling(temSizeF.Width);
                     }
                 }
                 // Two empty rows separate consecutive notices; rowCount includes them, so the last
