@@ -1,0 +1,208 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorriVik;
+using DorriVik.BravaTor;
+using ElteRio;
+using KNPlugin;
+using KNMultiTab;
+using Xunit;
+
+namespace KNClient.Tests
+{
+    /// <summary>
+    /// The tool bar (issue 11) and the tab strip beside the main view, joined the way KnClient
+    /// joins them: both plug-ins from KnPlugins, initialised, on one form, with the watchlist page
+    /// handed to the tab strip through its adapter.
+    /// </summary>
+    [Collection("TradeServer")]
+    public class WorkspaceToolsTests
+    {
+        [Fact]
+        public void SelectMenuHidesAToolButtonAndTheBarKeepsItInItsFile()
+        {
+            var desk = Desk.Open();
+            KNTools.KnTools tools = desk.Tools;
+            Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
+
+            // 选择 opens the drop-down; clicking an entry there toggles that button
+            Desk.Press(tools, Desk.Field<KnToolBtn>(tools, "selectBtn"));
+            var menu = Desk.Field<ContextMenuStrip>(tools, "menuStrip");
+            ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(x => (string)x.Tag == "ZoomIn");
+            menu.Close();
+            Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+            try
+            {
+                Assert.False(tools.DictionaryToolBtns["ZoomIn"].Visible);
+                var saved = KnDealBinaryFile.LoadBinaryFile<System.Collections.Generic.Dictionary<string, KnToolBtn>>(Desk.ToolBtnsFile);
+                Assert.False(saved["ZoomIn"].Visible);
+                Assert.True(saved["ZoomOut"].Visible);
+            }
+            finally
+            {
+                Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+            }
+            Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
+        }
+
+        [Fact]
+        public void TabStripSwitchesTheMainViewAndLeavingTheWatchlistEnablesTheChartButtonsAgain()
+        {
+            var desk = Desk.Open();
+            var tab = desk.Tab;
+            KNTabPageManager.SetSelectedTabIndex(0);
+
+            // the watchlist narrows the bar to its own group: no zooming there
+            desk.Click(tab, "Optional");
+            Assert.Equal("Optional", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+            Assert.False(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
+
+            // K线 (as the tool bar's K线 button and the keys select it) shows the chart's panel
+            // only, and the chart buttons work on it again
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
+            Application.DoEvents();
+            Assert.Equal("Candlestick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+            Assert.True(desk.Views["Candlestick"].Visible);
+            Assert.False(desk.Views["Market"].Visible);
+            Assert.True(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
+            Assert.True(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
+
+            // back on the watchlist the bar takes the watchlist's group again
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true);
+            Application.DoEvents();
+            Assert.False(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
+            Assert.True(desk.Tools.DictionaryToolBtns["Market"].IsEnabled);
+        }
+
+        [Fact]
+        public void AWorkspaceTabAddedAndRenamedIsKeptInItsFile()
+        {
+            var desk = Desk.Open();
+            var multi = desk.MultiTab;
+            int before = multi.Tabs.Length;
+
+            // the + button: a new page at the end, which the manager builds and saves
+            Desk.Call(multi, "ClickAddBtn");
+            Application.DoEvents();
+            Assert.Equal(before + 1, multi.Tabs.Length);
+            var added = multi.Tabs.OrderBy(x => x.DisplayIndex).Last();
+            var config = added.AimControl.Tag as TabPageConfiguration;
+            Assert.NotNull(config);
+            Assert.Equal("新标签页", config.Text);
+
+            // a rename ends in the tab strip's edit box
+            Desk.Call(multi, "editText_OnEditTabTitle", added.DisplayIndex, "RB");
+            var saved = KnFileHelper.XmlDeserializeFromFile<TabPageConfiguration[]>(Desk.TabPagesFile);
+            var page = saved.Single(x => x.Guid == config.Guid);
+            Assert.Equal("RB", page.Text);
+            Assert.Equal(config.RootLayoutInfoGuid, page.RootLayoutInfoGuid);
+            KNTabPageManager.SetSelectedTabIndex(0);
+        }
+    }
+
+    /// <summary>The tool bar and the tab strip on one form, opened once for the process.</summary>
+    class Desk
+    {
+        public const string ToolBtnsFile = ".\\DataConfig\\ToolBtns.dat";
+        public const string TabPagesFile = ".\\DataConfig\\TabPageConfiguration.xml";
+
+        static Desk opened;
+        static Exception failure;
+
+        public Form Form;
+        public KNTools.KnTools Tools;
+        public KNTabControl.KnTabControl Tab;
+        public TorriBex.KnMultiTabControl.KnMultiTabControl MultiTab;
+        public readonly System.Collections.Generic.Dictionary<string, Control> Views = new System.Collections.Generic.Dictionary<string, Control>();
+
+        public static Desk Open()
+        {
+            if (opened != null) return opened;
+            if (failure != null) throw new InvalidOperationException("the desk did not open", failure);
+            try
+            {
+                opened = Build();
+            }
+            catch (Exception ex)
+            {
+                failure = ex;
+                throw;
+            }
+            return opened;
+        }
+
+        static Desk Build()
+        {
+            TradeSession.Open();
+            Directory.CreateDirectory("DataConfig");
+            File.Delete(ToolBtnsFile);
+            File.Delete(TabPagesFile);
+            // the main window's skin, which its windows read their colours from
+            KnDataCenter.GetFormSkin(".\\Skin\\Skin1.xml");
+            KnPlugins.LoadPlugins();
+
+            var desk = new Desk();
+            desk.Form = new Form { Width = 1200, Height = 700 };
+            // the intraday chart's adapter is told to drop its drawing when the strip leaves it
+            KnPlugins.GetPlugin("KnTick").Initialize();
+            desk.Tools = (KNTools.KnTools)KnPlugins.GetPlugin("KnTools");
+            desk.Tools.Initialize();
+            desk.Tools.Dock = DockStyle.Top;
+            desk.Tab = (KNTabControl.KnTabControl)KnPlugins.GetPlugin("KnTabControl");
+            desk.Tab.Initialize();
+            desk.Tab.Dock = DockStyle.Fill;
+            desk.Form.Controls.Add(desk.Tab);
+            desk.Form.Controls.Add(desk.Tools);
+            desk.Form.Show();
+            Application.DoEvents();
+
+            // the watchlist is a quote grid of its own kind, as KnClient makes it
+            KnIPlugin optional = KnPlugins.GetNewPlugin("KnMarketGrid");
+            optional.SetParam(KnAdapter.ADAPTEROPTIONAL);
+            optional.Initialize();
+            foreach (string name in new[] { "Market", "Optional", "Candlestick", "Tick" })
+            {
+                var view = name == "Optional" ? (Control)optional.GetControl() : new Panel();
+                view.Dock = DockStyle.Fill;
+                desk.Views[name] = view;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 0, view, name);
+            }
+            Control up = desk.Views["Optional"];
+            while (!(up is TorriBex.KnMultiTabControl.KnMultiTabControl)) up = up.Parent;
+            desk.MultiTab = (TorriBex.KnMultiTabControl.KnMultiTabControl)up;
+            Application.DoEvents();
+            return desk;
+        }
+
+        /// <summary>A click on the tab strip's button of that name, where the user clicks it.</summary>
+        public void Click(KNTabControl.KnTabControl tab, string name)
+        {
+            var buttons = Field<System.Collections.IDictionary>(tab, "TabBtns");
+            var button = buttons[name];
+            int x = (int)button.GetType().GetProperty("X").GetValue(button, null);
+            int y = (int)button.GetType().GetProperty("Y").GetValue(button, null);
+            var strip = Field<Panel>(tab, "pnlTab");
+            Call(tab, "pnlTab_MouseClick", strip, new MouseEventArgs(MouseButtons.Left, 1, x + 5, y + 5, 0));
+            Application.DoEvents();
+        }
+
+        /// <summary>A press on a tool-bar button, where the user presses it.</summary>
+        public static void Press(KNTools.KnTools tools, KnToolBtn button)
+        {
+            Call(tools, "KnTools_MouseDown", tools, new MouseEventArgs(MouseButtons.Left, 1, button.X + 2, button.Y + 2, 0));
+            Application.DoEvents();
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+        }
+    }
+}
