@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
 using DorriVik;
 using DorriVik.BravaTor;
@@ -24,85 +26,97 @@ namespace KNClient.Tests
         public void SelectMenuHidesAToolButtonAndTheBarKeepsItInItsFile()
         {
             var desk = Desk.Open();
-            KNTools.KnTools tools = desk.Tools;
-            Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
+            desk.Ui(() =>
+            {
+                KNTools.KnTools tools = desk.Tools;
+                Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
 
-            // 选择 opens the drop-down; clicking an entry there toggles that button
-            Desk.Press(tools, Desk.Field<KnToolBtn>(tools, "selectBtn"));
-            var menu = Desk.Field<ContextMenuStrip>(tools, "menuStrip");
-            ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(x => (string)x.Tag == "ZoomIn");
-            menu.Close();
-            Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
-            try
-            {
-                Assert.False(tools.DictionaryToolBtns["ZoomIn"].Visible);
-                var saved = KnDealBinaryFile.LoadBinaryFile<System.Collections.Generic.Dictionary<string, KnToolBtn>>(Desk.ToolBtnsFile);
-                Assert.False(saved["ZoomIn"].Visible);
-                Assert.True(saved["ZoomOut"].Visible);
-            }
-            finally
-            {
+                // 选择 opens the drop-down; clicking an entry there toggles that button
+                Desk.Press(tools, Desk.Field<KnToolBtn>(tools, "selectBtn"));
+                var menu = Desk.Field<ContextMenuStrip>(tools, "menuStrip");
+                ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(x => (string)x.Tag == "ZoomIn");
+                menu.Close();
                 Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
-            }
-            Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
+                try
+                {
+                    Assert.False(tools.DictionaryToolBtns["ZoomIn"].Visible);
+                    var saved = KnDealBinaryFile.LoadBinaryFile<System.Collections.Generic.Dictionary<string, KnToolBtn>>(Desk.ToolBtnsFile);
+                    Assert.False(saved["ZoomIn"].Visible);
+                    Assert.True(saved["ZoomOut"].Visible);
+                }
+                finally
+                {
+                    Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+                }
+                Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
+            });
         }
 
         [Fact]
         public void TabStripSwitchesTheMainViewAndLeavingTheWatchlistEnablesTheChartButtonsAgain()
         {
             var desk = Desk.Open();
-            var tab = desk.Tab;
-            KNTabPageManager.SetSelectedTabIndex(0);
+            desk.Ui(() =>
+            {
+                var tab = desk.Tab;
+                KNTabPageManager.SetSelectedTabIndex(0);
 
-            // the watchlist narrows the bar to its own group: no zooming there
-            desk.Click(tab, "Optional");
-            Assert.Equal("Optional", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
-            Assert.False(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
+                // the watchlist narrows the bar to its own group: no zooming there
+                desk.Click(tab, "Optional");
+                Assert.Equal("Optional", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+                Assert.False(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
 
-            // K线 (as the tool bar's K线 button and the keys select it) shows the chart's panel
-            // only, and the chart buttons work on it again
-            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
-            Application.DoEvents();
-            Assert.Equal("Candlestick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
-            Assert.True(desk.Views["Candlestick"].Visible);
-            Assert.False(desk.Views["Market"].Visible);
-            Assert.True(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
-            Assert.True(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
+                // K线 (as the tool bar's K线 button and the keys select it) shows the chart's panel
+                // only, and the chart buttons work on it again
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
+                Application.DoEvents();
+                Assert.Equal("Candlestick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
+                Assert.True(desk.Views["Candlestick"].Visible);
+                Assert.False(desk.Views["Market"].Visible);
+                Assert.True(desk.Tools.DictionaryToolBtns["ZoomIn"].IsEnabled);
+                Assert.True(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
 
-            // back on the watchlist the bar takes the watchlist's group again
-            KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true);
-            Application.DoEvents();
-            Assert.False(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
-            Assert.True(desk.Tools.DictionaryToolBtns["Market"].IsEnabled);
+                // back on the watchlist the bar takes the watchlist's group again
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true);
+                Application.DoEvents();
+                Assert.False(desk.Tools.DictionaryToolBtns["Day"].IsEnabled);
+                Assert.True(desk.Tools.DictionaryToolBtns["Market"].IsEnabled);
+            });
         }
 
         [Fact]
         public void AWorkspaceTabAddedAndRenamedIsKeptInItsFile()
         {
             var desk = Desk.Open();
-            var multi = desk.MultiTab;
-            int before = multi.Tabs.Length;
+            desk.Ui(() =>
+            {
+                var multi = desk.MultiTab;
+                int before = multi.Tabs.Length;
 
-            // the + button: a new page at the end, which the manager builds and saves
-            Desk.Call(multi, "ClickAddBtn");
-            Application.DoEvents();
-            Assert.Equal(before + 1, multi.Tabs.Length);
-            var added = multi.Tabs.OrderBy(x => x.DisplayIndex).Last();
-            var config = added.AimControl.Tag as TabPageConfiguration;
-            Assert.NotNull(config);
-            Assert.Equal("新标签页", config.Text);
+                // the + button: a new page at the end, which the manager builds and saves
+                Desk.Call(multi, "ClickAddBtn");
+                Application.DoEvents();
+                Assert.Equal(before + 1, multi.Tabs.Length);
+                var added = multi.Tabs.OrderBy(x => x.DisplayIndex).Last();
+                var config = added.AimControl.Tag as TabPageConfiguration;
+                Assert.NotNull(config);
+                Assert.Equal("新标签页", config.Text);
 
-            // a rename ends in the tab strip's edit box
-            Desk.Call(multi, "editText_OnEditTabTitle", added.DisplayIndex, "RB");
-            var saved = KnFileHelper.XmlDeserializeFromFile<TabPageConfiguration[]>(Desk.TabPagesFile);
-            var page = saved.Single(x => x.Guid == config.Guid);
-            Assert.Equal("RB", page.Text);
-            Assert.Equal(config.RootLayoutInfoGuid, page.RootLayoutInfoGuid);
-            KNTabPageManager.SetSelectedTabIndex(0);
+                // a rename ends in the tab strip's edit box
+                Desk.Call(multi, "editText_OnEditTabTitle", added.DisplayIndex, "RB");
+                var saved = KnFileHelper.XmlDeserializeFromFile<TabPageConfiguration[]>(Desk.TabPagesFile);
+                var page = saved.Single(x => x.Guid == config.Guid);
+                Assert.Equal("RB", page.Text);
+                Assert.Equal(config.RootLayoutInfoGuid, page.RootLayoutInfoGuid);
+                KNTabPageManager.SetSelectedTabIndex(0);
+            });
         }
     }
 
-    /// <summary>The tool bar and the tab strip on one form, opened once for the process.</summary>
+    /// <summary>
+    /// The tool bar and the tab strip on one form and its own UI thread, opened once for the
+    /// process. A tab strip another test class has started already is used as it is.
+    /// </summary>
     class Desk
     {
         public const string ToolBtnsFile = ".\\DataConfig\\ToolBtns.dat";
@@ -121,21 +135,32 @@ namespace KNClient.Tests
         {
             if (opened != null) return opened;
             if (failure != null) throw new InvalidOperationException("the desk did not open", failure);
-            try
+            TradeSession.Open();
+            Desk desk = null;
+            var ready = new ManualResetEventSlim();
+            var ui = new Thread(() =>
             {
-                opened = Build();
-            }
-            catch (Exception ex)
-            {
-                failure = ex;
-                throw;
-            }
-            return opened;
+                try
+                {
+                    desk = Build();
+                    ready.Set();
+                    Application.Run(desk.Form);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                    ready.Set();
+                }
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            if (!ready.Wait(20000)) failure = new TimeoutException("the desk did not open");
+            if (failure != null) throw new InvalidOperationException("the desk did not open", failure);
+            return opened = desk;
         }
 
         static Desk Build()
         {
-            TradeSession.Open();
             Directory.CreateDirectory("DataConfig");
             File.Delete(ToolBtnsFile);
             File.Delete(TabPagesFile);
@@ -151,7 +176,10 @@ namespace KNClient.Tests
             desk.Tools.Initialize();
             desk.Tools.Dock = DockStyle.Top;
             desk.Tab = (KNTabControl.KnTabControl)KnPlugins.GetPlugin("KnTabControl");
-            desk.Tab.Initialize();
+            if (KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERTAB) == null)
+            {
+                desk.Tab.Initialize();
+            }
             desk.Tab.Dock = DockStyle.Fill;
             desk.Form.Controls.Add(desk.Tab);
             desk.Form.Controls.Add(desk.Tools);
@@ -174,6 +202,29 @@ namespace KNClient.Tests
             desk.MultiTab = (TorriBex.KnMultiTabControl.KnMultiTabControl)up;
             Application.DoEvents();
             return desk;
+        }
+
+        /// <summary>
+        /// Runs on the desk's thread while this thread keeps pumping (a window another test class
+        /// made on this thread may be called back from there); a desk that stops answering fails.
+        /// </summary>
+        public void Ui(Action action)
+        {
+            Exception thrown = null;
+            IAsyncResult done = Form.BeginInvoke(new Action(() =>
+            {
+                try { action(); }
+                catch (Exception ex) { thrown = ex; }
+            }));
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!done.IsCompleted)
+            {
+                if (watch.ElapsedMilliseconds > 20000) throw new TimeoutException("the desk stopped answering");
+                Application.DoEvents();
+                Thread.Sleep(2);
+            }
+            Form.EndInvoke(done);
+            if (thrown != null) ExceptionDispatchInfo.Capture(thrown).Throw();
         }
 
         /// <summary>A click on the tab strip's button of that name, where the user clicks it.</summary>

@@ -1,0 +1,485 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using DorriVik;
+using DorriVik.BravaTor;
+using DorriVik.KnCandlestick;
+using ElteRio;
+using ElteRio.CacheFile;
+using ElteRio.ChartApi;
+using KNPlugin;
+using Xunit;
+
+namespace KNClient.Tests
+{
+    /// <summary>
+    /// Issue 8: the K-line chart (KnCandlestick) and the intraday chart (KnTick), made by the
+    /// plug-in layer as KnClient makes them, styled from the skin, told the instrument through
+    /// their adapters and fed the market-data server's answers through its callbacks, with the
+    /// stand-in's own 1-minute bars (StubData/bars/rb2701.csv).
+    /// </summary>
+    [Collection("TradeServer")]
+    public class ChartViewsTests
+    {
+        [Fact]
+        public void KLineShowsTheBarsWithMaOnTheMainChartMacdAndVolBelowAndFiveMinutesReaggregatesThem()
+        {
+            var c = Charts.OpenKLine("rb2791");
+            double[][] bars = Charts.StubBars(40);
+            c.Answer(bars);
+            Charts.Wait(() => c.LastIndex() == 39, "forty 1-minute bars");
+
+            Assert.Equal("KnIndicatorCandlestick,KnIndicatorMA", string.Join(",", c.Indicators(LayerMapType.KnMainlayer).Take(2)));
+            Assert.Equal("KnIndicatorVOL,KnIndicatorMACD", string.Join(",", c.SubIndicators()));
+            double ma5 = bars.Skip(35).Average(b => b[3]);
+            Charts.Wait(() => c.Text(IndicatorEnum.KnIndicatorMA, "ma1") == "MA5:" + ma5.ToString("f4"), "MA5 of the last five closes");
+            Assert.Equal(bars[39][4].ToString("f4"), c.Text(IndicatorEnum.KnIndicatorVOL, "volTitle").Split(')')[1]);
+            Assert.StartsWith("DIFF:", c.Text(IndicatorEnum.KnIndicatorMACD, "diff"));
+
+            // 周期设置 → 5分钟
+            c.Ui(() => c.MenuItem("FiveMinuteMenuItem").PerformClick());
+            c.Answer(bars);
+            Charts.Wait(() => c.LastIndex() == 7, "eight 5-minute bars");
+            KNCandlestickData first = c.Bar(0);
+            var five = bars.Take(5).ToArray();
+            Assert.Equal(new[] { five[0][0], five.Max(b => b[1]), five.Min(b => b[2]), five[4][3], five.Sum(b => b[4]) },
+                new[] { first.value.open, first.value.high, first.value.low, first.value.close, first.value.volume });
+            c.Close();
+        }
+
+        [Fact]
+        public void InsertAddsASubChartThatTakesKdjFromTheSearchAndDeleteRemovesIt()
+        {
+            var c = Charts.OpenKLine("rb2792");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+
+            // Insert, then KDJ typed in the search
+            c.Key(Keys.Insert);
+            Charts.Wait(() => c.SubIndicators().Count == 3, "a third sub-chart");
+            c.Send(KnOperMessage.CUTINDICATOR, "KnIndicatorKDJ");
+            Charts.Wait(() => c.SubIndicators().Last() == IndicatorEnum.KnIndicatorKDJ, "KDJ in the new sub-chart");
+            Charts.Wait(() => c.Text(IndicatorEnum.KnIndicatorKDJ, "k").StartsWith("K:") && c.Text(IndicatorEnum.KnIndicatorKDJ, "k") != "K:0", "the K value");
+            Assert.Equal(IndicatorEnum.KnIndicatorVOL, c.SubIndicators()[0]);
+
+            // Delete takes the selected sub-chart, else the newest: the KDJ one
+            c.Key(Keys.Delete);
+            Charts.Wait(() => c.SubIndicators().Count == 2, "the sub-chart removed");
+            Assert.DoesNotContain(IndicatorEnum.KnIndicatorKDJ, c.SubIndicators());
+            c.Close();
+        }
+
+        [Fact]
+        public void TrendLineDrawnOnTheMainChartStaysOnItAndIsSavedWhenThePluginIsUnloaded()
+        {
+            var c = Charts.OpenKLine("rb2793");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
+            Point from = new Point(main.X + main.Width / 4, main.Y + main.Height * 3 / 4);
+            Point to = new Point(main.X + main.Width / 2, main.Y + main.Height / 4);
+
+            // the draw-line tools' trend button, then two clicks on the main chart
+            c.Send(KnOperMessage.RECEIVEDRAWLINETYPE, KnCustomDrawType.Trend);
+            c.Click(from);
+            c.Click(to);
+            Charts.Wait(() => c.Lines().Count == 1, "the trend line stored");
+            var line = c.Lines()[0];
+            Assert.Equal("KnIndicatorCandlestick", line.cdIndicatorName);
+            double low = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).CoordinateAxisGetValueByPx(main.Y + main.Height * 3 / 4));
+            Assert.True(line.cdData[0].yValue < line.cdData[1].yValue && Math.Abs(line.cdData[0].yValue - low) < 3, "the line's prices are not where it was drawn");
+
+            // closing the program unloads the plug-in: the drawings are written to their file
+            File.Delete(Charts.LinesFile);
+            c.Ui(() => c.Plugin.UnInitialize());
+            Assert.True(File.Exists(Charts.LinesFile), "the drawings were not saved");
+            var saved = KnDealBinaryFile.LoadBinaryFile<List<KNCandlestickMap.LineTools.CustomDrawSerializeObject>>(Charts.LinesFile, new KNCandlestickMap.LineTools.CustomDrawSerializeObjectBinder());
+            var again = saved.SelectMany(s => s.CustomDraws).Single(d => d.cdInstrumentID == "rb2793");
+            Assert.Equal(line.cdData.Select(d => d.yValue), again.cdData.Select(d => d.yValue));
+            Assert.Equal("KnIndicatorCandlestick", again.cdIndicatorName);
+            c.Close();
+        }
+
+        [Fact]
+        public void IntradayChartShowsTheDaysMinutePriceAverageVolumeAndOpenInterest()
+        {
+            var t = Charts.OpenTick("rb2794");
+            double[][] bars = Charts.StubBars(30);
+            t.AnswerTicks(bars);
+            Charts.Wait(() => t.TickCount() == 30, "thirty minutes on the intraday chart");
+            KNTimeAxisField last = t.Tick(29);
+            Assert.Equal(bars[29][3], last.price);
+            Assert.Equal((int)bars[29][4], last.volume);
+            Assert.Equal((int)bars[29][5], last.openInterest);
+            Assert.Equal(Charts.Minute(29), last.time);
+            t.Close();
+        }
+    }
+
+    /// <summary>A chart plug-in in a window of its own on the charts' UI thread.</summary>
+    class Charts
+    {
+        public const string LinesFile = "自定义画线";
+        const string LayoutFile = "指标公式";
+        static Thread ui;
+        static Form root;
+        static bool started;
+
+        public KnIPlugin Plugin;
+        public Control View;
+        Form host;
+        string instrument;
+
+        /// <summary>The K-line chart for a new instrument, as KnClient starts it.</summary>
+        public static Charts OpenKLine(string instrumentID)
+        {
+            return Open("KnCandlestick", instrumentID, skin =>
+            {
+                var c = new Charts();
+                c.Plugin = KnPlugins.GetNewPlugin("KnCandlestick");
+                c.Plugin.Initialize();
+                c.Send(KnOperMessage.SETCANDLESTICKSTYLE, skin.candlestickStyle);
+                c.Send(KnOperMessage.SETPOSITIONLINESTYLE, skin.positionLineStyle.Copy());
+                c.Send(KnOperMessage.SETCONDITIONLINESTYLE, skin.conditionLineStyle.Copy());
+                return c;
+            });
+        }
+
+        /// <summary>The intraday chart for a new instrument, as KnClient starts it.</summary>
+        public static Charts OpenTick(string instrumentID)
+        {
+            return Open("KnTick", instrumentID, skin =>
+            {
+                var c = new Charts();
+                c.Plugin = KnPlugins.GetNewPlugin("KnTick");
+                c.Plugin.Initialize();
+                c.Send(KnOperMessage.SETTICKSTYLE, skin.tickStyle);
+                c.Send(KnOperMessage.SETPOSITIONLINESTYLE, skin.positionLineStyle.Copy());
+                c.Send(KnOperMessage.SETCONDITIONLINESTYLE, skin.conditionLineStyle.Copy());
+                return c;
+            });
+        }
+
+        static Charts Open(string id, string instrumentID, Func<KnFormStyle, Charts> make)
+        {
+            Start();
+            MarketViews.AddInstrument("SHFE", "rb", instrumentID, "螺纹钢" + instrumentID.Substring(2));
+            // today's quote: the intraday chart takes its trading day from it
+            TradeSession.Quote("SHFE", instrumentID, 3500);
+            Charts c = null;
+            Invoke(() =>
+            {
+                c = make(KnDataCenter.KnFormSkin);
+                c.instrument = instrumentID;
+                c.View = (Control)c.Plugin.GetControl();
+                c.View.Dock = DockStyle.Fill;
+                c.host = new Form { Size = new Size(1000, 600), StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) };
+                c.host.Controls.Add(c.View);
+                c.host.Show();
+            });
+            Wait(() => c.Ui(() => c.View.IsHandleCreated), "the chart to load");
+            c.Send(KnOperMessage.CUTINSTRUMENT, instrumentID);
+            return c;
+        }
+
+        static void Start()
+        {
+            if (started) return;
+            TradeSession.Open();
+            // the per-user files of earlier runs: the chart starts with its default panes
+            File.Delete(LayoutFile);
+            File.Delete(LinesFile);
+            if (Directory.Exists("CacheData")) Directory.Delete("CacheData", true);
+            Directory.CreateDirectory("DataConfig");
+            KnDataCenter.AppConfig = KnFileHelper.XmlDeserializeFromFile<KnAppConfig>(".\\Config\\AppConfig.xml");
+            if (KnDataCenter.KnFormSkin == null) KnDataCenter.GetFormSkin(".\\Skin\\Skin1.xml");
+            // Program.Main starts the candlestick cache before the login
+            KnCacheCenter.StartCacheCenter();
+            KnPlugins.LoadPlugins();
+            var ready = new ManualResetEventSlim();
+            ui = new Thread(() =>
+            {
+                root = new Form();
+                root.Load += (s, e) => ready.Set();
+                Application.Run(root);
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ready.Wait(10000), "the charts' thread did not start");
+            started = true;
+        }
+
+        static void Invoke(Action action)
+        {
+            IAsyncResult done = root.BeginInvoke(action);
+            while (!done.IsCompleted)
+            {
+                Application.DoEvents();
+                Thread.Sleep(2);
+            }
+            root.EndInvoke(done);
+        }
+
+        public T Ui<T>(Func<T> func)
+        {
+            T result = default(T);
+            Invoke(() => result = func());
+            return result;
+        }
+
+        public void Ui(Action action)
+        {
+            Invoke(action);
+        }
+
+        /// <summary>A look at the chart's state, which its render thread may be changing meanwhile.</summary>
+        public T Read<T>(Func<T> func)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    return Ui(func);
+                }
+                catch (InvalidOperationException) when (i < 50)
+                {
+                    Thread.Sleep(10);
+                }
+            }
+        }
+
+        public void Close()
+        {
+            Ui(() => host.Close());
+        }
+
+        public static void Wait(Func<bool> condition, string what)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out waiting for " + what);
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>A message to this chart's adapter, as KnAdapters.SendMessage hands it on.</summary>
+        public void Send(KnOperMessage message, params object[] args)
+        {
+            var adapter = (KnIAdapter)Field(Plugin, "adapter");
+            Invoke(() => adapter.SendMessage(message, args));
+        }
+
+        /// <summary>
+        /// The first rows of the stand-in's day session for rb2701 (09:00 on): open, high, low,
+        /// close, volume, open interest. The tests play them as today's.
+        /// </summary>
+        public static double[][] StubBars(int count)
+        {
+            return File.ReadAllLines(Path.Combine("StubData", "bars", "rb2701.csv")).Skip(1)
+                .Select(l => l.Split(','))
+                .Where(f => f[0] == "20250303" && string.CompareOrdinal(f[1], "09:00") >= 0)
+                .Take(count)
+                .Select(f => f.Skip(2).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray())
+                .ToArray();
+        }
+
+        public static long Minute(int i)
+        {
+            return new DateTimeOffset(DateTime.Today.AddHours(9)).ToUnixTimeSeconds() + 60 * i;
+        }
+
+        /// <summary>Answers every history query the chart has pending, as the market-data server does.</summary>
+        public void Answer(double[][] bars)
+        {
+            var adapter = Field(Plugin, "adapter");
+            var pending = (IDictionary)Field(adapter, "candlestickQueryField");
+            Wait(() => { lock (pending) return pending.Count > 0; }, "the chart's history query");
+            int[] ids;
+            lock (pending) ids = pending.Keys.Cast<int>().ToArray();
+            long day = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+            var rows = bars.Select((b, i) => new KNDtSrvRspCandlestickDataField
+            {
+                tradeDay = day, updateTime = Minute(i), unit = 1, open = b[0], high = b[1], low = b[2], close = b[3], volume = (int)b[4], position = (int)b[5]
+            }).ToArray();
+            int size = Marshal.SizeOf(typeof(KNDtSrvRspCandlestickDataField));
+            IntPtr ptr = Marshal.AllocHGlobal(size * rows.Length);
+            try
+            {
+                for (int i = 0; i < rows.Length; i++) Marshal.StructureToPtr(rows[i], ptr + size * i, false);
+                foreach (int id in ids) KnMsCallback.FOnRspSubCandlestickData(IntPtr.Zero, instrument, ptr, rows.Length, id);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+            Wait(() => { lock (pending) return !ids.Any(id => pending.Contains(id)); }, "the answers to reach the chart");
+        }
+
+        /// <summary>Answers the intraday chart's history query minute by minute, as the market-data server does.</summary>
+        public void AnswerTicks(double[][] bars)
+        {
+            var adapter = Field(Plugin, "adapter");
+            var pending = (IDictionary)Field(adapter, "tickQueryField");
+            Wait(() => { lock (pending) return pending.Count > 0; }, "the chart's history query");
+            int id;
+            lock (pending) id = pending.Keys.Cast<int>().Last();
+            int size = Marshal.SizeOf(typeof(KNDtSrvRspHistoryDataField));
+            IntPtr ptr = Marshal.AllocHGlobal(size);
+            try
+            {
+                double amount = 0, volume = 0;
+                for (int i = 0; i < bars.Length; i++)
+                {
+                    amount += bars[i][3] * bars[i][4];
+                    volume += bars[i][4];
+                    // the server counts the day's volume up to that minute
+                    var tick = new KNDtSrvRspHistoryDataField { dtpTime = Minute(i), NewPrice = bars[i][3], AvgPrice = amount / volume, Volume = (int)volume, Holdings = (int)bars[i][5] };
+                    Marshal.StructureToPtr(tick, ptr, false);
+                    KnMsCallback.FOnRspHistoryData(IntPtr.Zero, ptr, id);
+                }
+                KnMsCallback.FOnRspHistoryData(IntPtr.Zero, IntPtr.Zero, id);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ptr);
+            }
+        }
+
+        object Factory { get { return Field(View, View is KNCandlestickMap.KnCandlestickMap ? "candlestickFactory" : "tickFactory"); } }
+
+        public KNCandlestickMap.KnMapLayer Layer(LayerMapType type)
+        {
+            var layers = (IDictionary)Field(Factory, "layers");
+            return layers.Contains(type) ? (KNCandlestickMap.KnMapLayer)layers[type] : null;
+        }
+
+        public List<IndicatorEnum> Indicators(LayerMapType type)
+        {
+            return Read(() => Layer(type).GetUseIndicator());
+        }
+
+        /// <summary>The first indicator of each sub-chart, top to bottom.</summary>
+        public List<IndicatorEnum> SubIndicators()
+        {
+            return Read(() => ((IDictionary)Field(Factory, "layers")).Values.Cast<KNCandlestickMap.KnMapLayer>()
+                .Where(l => l.layerType != LayerMapType.KnMainlayer)
+                .OrderBy(l => l.GetRelativeRectangle(0).Y)
+                .Select(l => l.GetUseIndicator().First()).ToList());
+        }
+
+        /// <summary>A value shown in an indicator's title row.</summary>
+        public string Text(IndicatorEnum indicator, string element)
+        {
+            return Read(() =>
+            {
+                foreach (KNCandlestickMap.KnMapLayer layer in ((IDictionary)Field(Factory, "layers")).Values)
+                {
+                    var list = (IDictionary)Field(layer, "indicatorList");
+                    if (list.Contains(indicator)) return ((KNCandlestickMap.KnTextElement)Field(list[indicator], element)).tempText;
+                }
+                return "";
+            });
+        }
+
+        public int LastIndex()
+        {
+            return Ui(() =>
+            {
+                int index = -1;
+                var factory = (KNCandlestickMap.KnCandlestickFactory)Factory;
+                return factory.GetFactorHandel() != IntPtr.Zero && factory.GetLastCandlestickDataIndex(ref index) ? index : -1;
+            });
+        }
+
+        public KNCandlestickData Bar(int index)
+        {
+            return Ui(() =>
+            {
+                var bar = new KNCandlestickData();
+                Assert.True(((KNCandlestickMap.KnCandlestickFactory)Factory).GetCandlestickDataByIndex(index, ref bar));
+                return bar;
+            });
+        }
+
+        public ToolStripMenuItem MenuItem(string name)
+        {
+            return (ToolStripMenuItem)Field(View, name);
+        }
+
+        /// <summary>A key let go over the chart, as the main window hands it to the chart's adapter.</summary>
+        public void Key(Keys key)
+        {
+            Send(KnOperMessage.KEYBOARDEVENT, new KeyEventArgs(key), false);
+        }
+
+        /// <summary>A left click at a point of the chart, where the user clicks.</summary>
+        public void Click(Point p)
+        {
+            Ui(() =>
+            {
+                Call(View, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+                Call(View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+                Call(View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+            });
+            Thread.Sleep(100);
+        }
+
+        /// <summary>The drawings the chart shows.</summary>
+        public List<KNCandlestickMap.LineTools.KnCustomDraw> Lines()
+        {
+            return Read(() => ((IDictionary)Field(Field(View, "knCustomDrawFactory"), "completeCustom")).Values
+                .Cast<KNCandlestickMap.LineTools.KnCustomDraw>().Where(l => l.cdInstrumentID == instrument).ToList());
+        }
+
+        public int TickCount()
+        {
+            return Ui(() =>
+            {
+                // the minutes with data, from the first one
+                IntPtr handle = (IntPtr)Field(Factory, "factoryHandle");
+                int count = 0;
+                while (handle != IntPtr.Zero && KnIChart.KNGetTimeAxisData(handle, count) != IntPtr.Zero) count++;
+                return count;
+            });
+        }
+
+        public KNTimeAxisField Tick(int index)
+        {
+            return Ui(() => (KNTimeAxisField)Marshal.PtrToStructure(KnIChart.KNGetTimeAxisData((IntPtr)Field(Factory, "factoryHandle"), index), typeof(KNTimeAxisField)));
+        }
+
+        public static object Field(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        static void Call(object owner, string name, params object[] args)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
+                if (m != null)
+                {
+                    m.Invoke(owner, args);
+                    return;
+                }
+            }
+            throw new MissingMethodException(owner.GetType().Name, name);
+        }
+    }
+}
