@@ -278,14 +278,17 @@ namespace ElteRio
         public static string GetFirstTradeLoginInfoKey()
         {
             // An empty string means no account has logged in, or the stored login was replaced by
-            // nothing.
-            if (TradeLoginField.Count == 0)
+            // nothing. Read under the lock SetTradeLoginField writes under.
+            lock (TradeLoginField)
             {
-                return "";
-            }
-            else
-            {
-                return TradeLoginField.First().Value.subAccountID;
+                if (TradeLoginField.Count == 0)
+                {
+                    return "";
+                }
+                else
+                {
+                    return TradeLoginField.First().Value.subAccountID;
+                }
             }
         }
 
