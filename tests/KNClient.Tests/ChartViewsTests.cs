@@ -17,6 +17,7 @@ using ElteRio.CacheFile;
 using ElteRio.ChartApi;
 using KNPlugin;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -456,30 +457,6 @@ namespace KNClient.Tests
         public KNTimeAxisField Tick(int index)
         {
             return Ui(() => (KNTimeAxisField)Marshal.PtrToStructure(KnIChart.KNGetTimeAxisData((IntPtr)Field(Factory, "factoryHandle"), index), typeof(KNTimeAxisField)));
-        }
-
-        public static object Field(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(owner);
-            }
-            throw new MissingFieldException(owner.GetType().Name, name);
-        }
-
-        static void Call(object owner, string name, params object[] args)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                if (m != null)
-                {
-                    m.Invoke(owner, args);
-                    return;
-                }
-            }
-            throw new MissingMethodException(owner.GetType().Name, name);
         }
     }
 }

@@ -15,6 +15,7 @@ using ElteRio.TradeApi;
 using KNPlugin;
 using TorriBex.KnTabUserControl;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -88,8 +89,8 @@ namespace KNClient.Tests
                     Views.Set(form, "cbDirection", "买入");
                     Views.Set(form, "cbOpenClose", "开仓");
                     Views.Number(form, "nudVolume", "1");
-                    ((TorriBex.KnRadioButton.KnRadioButton)Views.Field(form, "rbPO_CTypeTime")).Checked = true;
-                    ((TorriBex.KnUserTimeEdit.KnDateEdit)Views.Field(form, "dateEdit")).TimeValue = at;
+                    ((TorriBex.KnRadioButton.KnRadioButton)Reflect.Field(form, "rbPO_CTypeTime")).Checked = true;
+                    ((TorriBex.KnUserTimeEdit.KnDateEdit)Reflect.Field(form, "dateEdit")).TimeValue = at;
                 });
                 Assert.Equal(KnTrigger.Time, condition.conditionTrigger);
 
@@ -113,7 +114,7 @@ namespace KNClient.Tests
                 Views.Set(form, "cbDirection", "买入");
                 Views.Set(form, "cbOpenClose", "开仓");
                 Views.Number(form, "nudVolume", "1");
-                ((TorriBex.KnRadioButton.KnRadioButton)Views.Field(form, "rbPO_CTypeByHand")).Checked = true;
+                ((TorriBex.KnRadioButton.KnRadioButton)Reflect.Field(form, "rbPO_CTypeByHand")).Checked = true;
             });
             Assert.Equal(KnTrigger.Manual, manual.conditionTrigger);
             var far = new List<KnCondition>();
@@ -144,8 +145,8 @@ namespace KNClient.Tests
             KnDataCenter.IndividualConfig.ImportPath = dir;
             try
             {
-                Form box = Views.OpenModal(() => ((ToolStripItem)Views.Field(Views.Sheet, "btnExportData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
-                Assert.Equal("导出表格数据成功！", Views.Ui(() => (string)Views.Field(box, "showText")));
+                Form box = Views.OpenModal(() => ((ToolStripItem)Reflect.Field(Views.Sheet, "btnExportData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
+                Assert.Equal("导出表格数据成功！", Views.Ui(() => (string)Reflect.Field(box, "showText")));
                 Views.Ui(() => box.DialogResult = DialogResult.OK);
                 // one file per encoding, its name led by the encoding's
                 string csv = File.ReadAllText(Directory.GetFiles(dir, "(utf-8)条件单数据.csv").Single());
@@ -175,7 +176,7 @@ namespace KNClient.Tests
                 {
                     Views.Number(param, "upDownStop", "3");
                     Views.Set(param, "comValidity", "触发前永久有效");
-                    Views.Press(Views.Field(param, "btnOK"));
+                    Views.Press(Reflect.Field(param, "btnOK"));
                 });
                 TradeSession.WaitUntil(() => Views.Ui(() => !param.Visible), "the parameter form to close");
                 Assert.Equal(3, KnRiskControlCenter.GetRiskParams().LossContinuousCount);
@@ -189,8 +190,8 @@ namespace KNClient.Tests
                     Views.Number(points, "upDownStop", "4");
                     Views.Number(points, "upDownPorfit", "6");
                     Views.Set(points, "comFlag", "生效");
-                    Views.Press(Views.Field(points, "btnSubmit"));
-                    Views.Press(Views.Field(points, "btnOk"));
+                    Views.Press(Reflect.Field(points, "btnSubmit"));
+                    Views.Press(Reflect.Field(points, "btnOk"));
                 });
                 TradeSession.WaitUntil(() => Views.Ui(() => !points.Visible), "the point form to close");
 
@@ -252,24 +253,24 @@ namespace KNClient.Tests
                     KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.POSITIONINFO, new object[] { Account, "rb2908", KNTSide.Bull, KNTHedgeFlag.Speculation });
                     KnAdapters.SendMessage(KnAdapter.ADAPTERRISKSET, KnOperMessage.RISKSET, new object[] { });
                 }, f => f.GetType().Name == "KnRiskSet");
-                TradeSession.WaitUntil(() => Views.Ui(() => ((Label)Views.Field(dialog, "lblPosition")).Text) == "持仓：2手", "the position in the dialog");
+                TradeSession.WaitUntil(() => Views.Ui(() => ((Label)Reflect.Field(dialog, "lblPosition")).Text) == "持仓：2手", "the position in the dialog");
                 Views.Ui(() =>
                 {
                     Views.Number(dialog, "nudVolume", "1");
                     Views.Number(dialog, "nudLoss", "4090");
-                    Views.Press(Views.Field(dialog, "btnAdd"));
+                    Views.Press(Reflect.Field(dialog, "btnAdd"));
                 });
                 KnRiskControl stop = KnRiskControlCenter.GetRiskControlList(group).Values.Single();
                 Assert.Equal(4090, stop.LossPrice);
                 Assert.Equal(1, stop.Volume);
-                var grid = (Control)Views.Field(dialog, "grid");
+                var grid = (Control)Reflect.Field(dialog, "grid");
                 Assert.Equal("4090", Views.Ui(() => Views.Cell(grid, stop.RiskControlID, "LossPrice")));
 
                 TradeSession.Quote("SHFE", "rb2908", 4089);
                 TradeSession.WaitUntil(() => TradeSession.Position(Account, "rb2908", KNTSide.Bull).tdPosition == 1, "the stopped lot to close");
                 TradeSession.WaitUntil(() => !Views.Ui(() => Views.HasRow(grid, stop.RiskControlID)), "the stop to leave the dialog");
                 Assert.Empty(KnRiskControlCenter.GetRiskControlList(group));
-                Views.Ui(() => Views.Press(Views.Field(dialog, "btnClose")));
+                Views.Ui(() => Views.Press(Reflect.Field(dialog, "btnClose")));
                 TradeSession.WaitUntil(() => Views.Ui(() => !dialog.Visible), "the dialog to close");
             }
             finally
@@ -292,7 +293,7 @@ namespace KNClient.Tests
                     KnAdapters.SendMessage(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.OPENRISKCONDITIONTIP, new object[] { true });
                     answer = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERRISKCONDITIONTIP, KnOperMessage.GETRISKCONDITIONTIPRESULT, new object[0]);
                 }, f => f.GetType().Name == "KnRiskConditionTipForm");
-                Views.Ui(() => Views.Press(Views.Field(tip, "btnDisagree")));
+                Views.Ui(() => Views.Press(Reflect.Field(tip, "btnDisagree")));
                 TradeSession.WaitUntil(() => Views.Ui(() => !answer), "the declined answer");
                 Assert.False(KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind);
 
@@ -303,8 +304,8 @@ namespace KNClient.Tests
                 }, f => f.GetType().Name == "KnRiskConditionTipForm");
                 Views.Ui(() =>
                 {
-                    ((TorriBex.KnUserCheckBox.KnUserCheckBox)Views.Field(tip, "chkNoMind")).Checked = true;
-                    Views.Press(Views.Field(tip, "btnAgree"));
+                    ((TorriBex.KnUserCheckBox.KnUserCheckBox)Reflect.Field(tip, "chkNoMind")).Checked = true;
+                    Views.Press(Reflect.Field(tip, "btnAgree"));
                 });
                 TradeSession.WaitUntil(() => Views.Ui(() => answer), "the agreed answer");
                 Assert.True(KnDataCenter.sysConfig.riskConditionTipNextTimeNoMind);
@@ -329,14 +330,14 @@ namespace KNClient.Tests
             }, f => f.GetType().Name == "KnSetCondition");
 
             // a limit price that is no number is refused with a message; the dialog stays open
-            Views.Ui(() => ((TorriBex.KnUserDropDown.KnUserDropDown)Views.Field(form, "cbMessagePriceType")).Text = "abc");
-            Form box = Views.OpenModal(() => Views.Press(Views.Field(form, "btnConfirm")), f => f.GetType().Name == "KnMessageBox");
-            Assert.Equal("下单价格输入错误", Views.Ui(() => (string)Views.Field(box, "showText")));
+            Views.Ui(() => ((TorriBex.KnUserDropDown.KnUserDropDown)Reflect.Field(form, "cbMessagePriceType")).Text = "abc");
+            Form box = Views.OpenModal(() => Views.Press(Reflect.Field(form, "btnConfirm")), f => f.GetType().Name == "KnMessageBox");
+            Assert.Equal("下单价格输入错误", Views.Ui(() => (string)Reflect.Field(box, "showText")));
             Views.Ui(() => box.DialogResult = DialogResult.OK);
             TradeSession.WaitUntil(() => Views.Ui(() => !box.Visible), "the message to close");
             Assert.True(Views.Ui(() => form.Visible));
 
-            Views.Ui(() => Views.Press(Views.Field(form, "btnCancle")));
+            Views.Ui(() => Views.Press(Reflect.Field(form, "btnCancle")));
             TradeSession.WaitUntil(() => Views.Ui(() => done), "the dialog to close");
             Assert.False(result);
             var waiting = new List<KnCondition>();
@@ -491,31 +492,6 @@ namespace KNClient.Tests
             public static T Ui<T>(Func<T> func)
             {
                 return (T)host.Invoke(func);
-            }
-
-            public static object Field(object target, string name)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                    if (f != null) return f.GetValue(target);
-                }
-                throw new MissingFieldException(target.GetType().Name, name);
-            }
-
-            public static object Property(object target, string name)
-            {
-                return target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-            }
-
-            public static object Call(object target, string name, params object[] args)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                    if (m != null) return m.Invoke(target, args);
-                }
-                throw new MissingMethodException(target.GetType().Name, name);
             }
         }
     }

@@ -13,6 +13,7 @@ using DorriVik.BravaTor;
 using ElteRio;
 using KNPlugin;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -44,7 +45,7 @@ namespace KNClient.Tests
             TradeSession.Quote("DCE", "m2906", 3001);
             TradeSession.Quote("SHFE", "rb2906", 3612);
             MarketViews.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3612", "the new price");
-            MarketViews.Wait(() => v.Ui(() => { var l = (IList)MarketViews.Field(v.Board, "CheckChangeDataLists"); lock (l) return l.Count > 0; }), "the changed cell to flash");
+            MarketViews.Wait(() => v.Ui(() => { var l = (IList)Reflect.Field(v.Board, "CheckChangeDataLists"); lock (l) return l.Count > 0; }), "the changed cell to flash");
             Assert.False(v.Ui(() => v.BoardGrid.ContainRow("m2906")), "another exchange's instrument on the board");
 
             v.Ui(() => v.ClickRow(v.BoardGrid, "rb2906", true));
@@ -67,22 +68,22 @@ namespace KNClient.Tests
 
             // 加入自选 on the board's row menu
             v.Ui(() => v.ClickRow(v.BoardGrid, "rb2907", false));
-            v.Ui(() => ((ToolStripItem)MarketViews.Field(v.Board, "btnIntoOptional")).PerformClick());
+            v.Ui(() => ((ToolStripItem)Reflect.Field(v.Board, "btnIntoOptional")).PerformClick());
             Assert.Contains("rb2907", MarketViews.OptionalFile());
             var optional = (KNMarketGrid.KnMarketGrid)KnAdapters.GetPluginFromAdapter(KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL));
-            var optionalGrid = (TorriBex.KNGrid.KnGrid)MarketViews.Field(optional, "grid");
+            var optionalGrid = (TorriBex.KNGrid.KnGrid)Reflect.Field(optional, "grid");
             MarketViews.Wait(() => v.On(optional, () => optionalGrid.ContainRow("rb2907")), "the row in the optional list");
 
             // the next start reads the list from its file
             var next = new KNMarketGrid.KnMarketGrid();
             next.ReadInstrumentsFromTxt();
-            Assert.Contains("rb2907", (List<string>)MarketViews.Field(next, "OptionalInstruments"));
+            Assert.Contains("rb2907", (List<string>)Reflect.Field(next, "OptionalInstruments"));
 
             // 删除自选 on the optional list's row menu
             v.On(optional, () =>
             {
                 v.ClickRow(optionalGrid, "rb2907", false);
-                ((ToolStripItem)MarketViews.Field(optional, "btnRemoveOptional")).PerformClick();
+                ((ToolStripItem)Reflect.Field(optional, "btnRemoveOptional")).PerformClick();
                 return true;
             });
             Assert.DoesNotContain("rb2907", MarketViews.OptionalFile());
@@ -107,7 +108,7 @@ namespace KNClient.Tests
 
             // "r" from the main window, then "j" typed in the box: the pinyin initials of 热卷
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.R));
-            v.Ui(() => ((TextBox)MarketViews.Field(v.SearchBox, "txtBoxShow")).Text = v.SearchBox.ShowText + "j");
+            v.Ui(() => ((TextBox)Reflect.Field(v.SearchBox, "txtBoxShow")).Text = v.SearchBox.ShowText + "j");
             Assert.True((bool)v.Ui(() => KnAdapters.GetAssignData(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.GETKEYBOARDFLAG)), "the search did not open");
             Assert.Equal(new[] { "hc2908", "hc2909" }, v.SearchList());
 
@@ -128,18 +129,18 @@ namespace KNClient.Tests
             MarketViews.Depth("SHFE", "rb2910", 3699, 3701, 10);
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, "rb2910"));
 
-            object factory = MarketViews.Field(v.Book, "handicapFactory");
-            object levels = ((IList)MarketViews.Field(factory, "layers")).Cast<object>().Single(l => l is DrateBex.KnLevelsLayer);
-            Func<KNMarketDepthField> depth = () => (KNMarketDepthField)MarketViews.Field(levels, "depthField");
+            object factory = Reflect.Field(v.Book, "handicapFactory");
+            object levels = ((IList)Reflect.Field(factory, "layers")).Cast<object>().Single(l => l is DrateBex.KnLevelsLayer);
+            Func<KNMarketDepthField> depth = () => (KNMarketDepthField)Reflect.Field(levels, "depthField");
             MarketViews.Wait(() => depth().contractId == "rb2910", "rb2910's depth in the order book");
-            Assert.Equal(1, (int)MarketViews.Field(levels, "leves"));
+            Assert.Equal(1, (int)Reflect.Field(levels, "leves"));
             Assert.Equal(3695f, depth().bid[4].price);
 
             // ▼ opens the menu, 五档行情 is its second entry
             Rectangle oper = KnDataCenter.KnFormSkin.handicapStyle.hadicaButtoonStyle.OperRect;
-            v.Ui(() => MarketViews.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oper.X + oper.Width / 2, oper.Y + oper.Height / 2, 0)));
-            v.Ui(() => MarketViews.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 181, 59, 0)));
-            MarketViews.Wait(() => (int)MarketViews.Field(levels, "leves") == 5, "five levels");
+            v.Ui(() => Reflect.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oper.X + oper.Width / 2, oper.Y + oper.Height / 2, 0)));
+            v.Ui(() => Reflect.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 181, 59, 0)));
+            MarketViews.Wait(() => (int)Reflect.Field(levels, "leves") == 5, "five levels");
         }
     }
 
@@ -289,7 +290,7 @@ namespace KNClient.Tests
             return Ui(() =>
             {
                 var popup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is KNSearchEngine.KnContractFrom);
-                return popup == null ? new List<string>() : ((IDictionary)MarketViews.Field(popup, "keyValuePairs")).Keys.Cast<object>()
+                return popup == null ? new List<string>() : ((IDictionary)Reflect.Field(popup, "keyValuePairs")).Keys.Cast<object>()
                     .Select(k => k.ToString().Split('|')[0].Trim()).ToList();
             });
         }
@@ -358,26 +359,6 @@ namespace KNClient.Tests
                 Thread.Sleep(2);
             }
             return (T)control.EndInvoke(done);
-        }
-
-        public static object Field(object target, string name)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (f != null) return f.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
-
-        public static object Call(object target, string name, params object[] args)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                if (m != null) return m.Invoke(target, args);
-            }
-            throw new MissingMethodException(target.GetType().Name, name);
         }
     }
 }

@@ -13,6 +13,7 @@ using ElteRio;
 using ElteRio.TradeApi;
 using KNPlugin;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -67,7 +68,7 @@ namespace KNClient.Tests
             };
             foreach (var entry in entries)
             {
-                Form dialog = Dialogs.OpenModal(() => Dialogs.Call(Dialogs.Menu, "menu_OnMenuStripSelectItem", entry.Key), f => f.Text == entry.Value);
+                Form dialog = Dialogs.OpenModal(() => Reflect.Call(Dialogs.Menu, "menu_OnMenuStripSelectItem", entry.Key), f => f.Text == entry.Value);
                 Dialogs.Ui(() => dialog.Close());
                 TradeSession.WaitUntil(() => Dialogs.Ui(() => !dialog.Visible), entry.Value + " to close");
             }
@@ -79,14 +80,14 @@ namespace KNClient.Tests
             KnDataCenter.sysConfig = new KnSystemParams();
             Assert.True(KnDataCenter.sysConfig.lDoubleClickCancel);
             Form dialog = Dialogs.OpenModal(() => KnAdapters.SendMessage(KnAdapter.ADAPTERSYSTEMPARAMS, KnOperMessage.SHOWSYSTEMPARAMS), f => f.Text == "系统参数设置");
-            var tabs = (TorriBex.KnTabUserControl.KnTabUserControl)Dialogs.Field(dialog, "TabUserControl");
+            var tabs = (TorriBex.KnTabUserControl.KnTabUserControl)Reflect.Field(dialog, "TabUserControl");
             Dialogs.Ui(() => tabs.SetSelectTab("listOperate"));
 
             // 列表操作: untick 双击挂单撤单, then 确定
-            object listOperate = Dialogs.Field(dialog, "listOperate");
-            Dialogs.Ui(() => Dialogs.Call(Dialogs.Field(listOperate, "cbDoubleClickCancelOrder"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+            object listOperate = Reflect.Field(dialog, "listOperate");
+            Dialogs.Ui(() => Reflect.Call(Reflect.Field(listOperate, "cbDoubleClickCancelOrder"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
             Assert.True(KnDataCenter.sysConfig.lDoubleClickCancel, "the dialog edits a copy until 确定");
-            Dialogs.Ui(() => Dialogs.Call(Dialogs.Field(dialog, "btnConfirm"), "OnClick", EventArgs.Empty));
+            Dialogs.Ui(() => Reflect.Call(Reflect.Field(dialog, "btnConfirm"), "OnClick", EventArgs.Empty));
             TradeSession.WaitUntil(() => Dialogs.Ui(() => !dialog.Visible), "the dialog to close");
 
             // the orders grid reads the live parameters; the next start reads the files
@@ -100,11 +101,11 @@ namespace KNClient.Tests
         {
             KnDataCenter.sysConfig = new KnSystemParams();
             Form dialog = Dialogs.OpenModal(() => KnAdapters.SendMessage(KnAdapter.ADAPTERSYSTEMPARAMS, KnOperMessage.SHOWSYSTEMPARAMS), f => f.Text == "系统参数设置");
-            var tabs = (TorriBex.KnTabUserControl.KnTabUserControl)Dialogs.Field(dialog, "TabUserControl");
+            var tabs = (TorriBex.KnTabUserControl.KnTabUserControl)Reflect.Field(dialog, "TabUserControl");
             Dialogs.Ui(() => tabs.SetSelectTab("listOperate"));
-            object listOperate = Dialogs.Field(dialog, "listOperate");
-            Dialogs.Ui(() => Dialogs.Call(Dialogs.Field(listOperate, "cbDoubleClickCancelOrder"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
-            Dialogs.Ui(() => Dialogs.Call(Dialogs.Field(dialog, "btnCancle"), "OnClick", EventArgs.Empty));
+            object listOperate = Reflect.Field(dialog, "listOperate");
+            Dialogs.Ui(() => Reflect.Call(Reflect.Field(listOperate, "cbDoubleClickCancelOrder"), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)));
+            Dialogs.Ui(() => Reflect.Call(Reflect.Field(dialog, "btnCancle"), "OnClick", EventArgs.Empty));
             TradeSession.WaitUntil(() => Dialogs.Ui(() => !dialog.Visible), "the dialog to close");
 
             Assert.True(KnDataCenter.sysConfig.lDoubleClickCancel);
@@ -127,12 +128,12 @@ namespace KNClient.Tests
                 confirmed = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
                 result = (Dictionary<string, KnGridColumnStyle>)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETSETGRIDCOLUMNSTYLES);
             }, f => f.Text == "列表头设置[测试]");
-            Control grid = (Control)Dialogs.Field(dialog, "grid");
+            Control grid = (Control)Reflect.Field(dialog, "grid");
             // the check cell takes its state from its text as it is drawn
-            TradeSession.WaitUntil(() => Dialogs.Ui(() => (bool)Dialogs.Property(Dialogs.Cell(grid, "bidVolume1", "显示"), "IsChecked")), "the column rows drawn");
+            TradeSession.WaitUntil(() => Dialogs.Ui(() => (bool)Reflect.Property(Dialogs.Cell(grid, "bidVolume1", "显示"), "IsChecked")), "the column rows drawn");
 
             Dialogs.Ui(() => Dialogs.ClickCell(grid, "bidVolume1", "显示"));
-            Dialogs.Ui(() => Dialogs.Click(Dialogs.Field(dialog, "btnConfirm")));
+            Dialogs.Ui(() => Dialogs.Click(Reflect.Field(dialog, "btnConfirm")));
             TradeSession.WaitUntil(() => result != null, "the dialog's answer");
 
             Assert.True(confirmed);
@@ -159,7 +160,7 @@ namespace KNClient.Tests
                 KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, columns, "测试");
                 confirmed = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             }, f => f.Text == "列表头设置[测试]");
-            Dialogs.Ui(() => Dialogs.Click(Dialogs.Field(dialog, "btnClose")));
+            Dialogs.Ui(() => Dialogs.Click(Reflect.Field(dialog, "btnClose")));
             TradeSession.WaitUntil(() => confirmed != null, "the dialog's answer");
 
             Assert.False(confirmed.Value);
@@ -172,10 +173,10 @@ namespace KNClient.Tests
             Form dialog = Dialogs.OpenModal(() => KnAdapters.SendMessage(KnAdapter.ADAPTERPRODUCTPARAM, KnOperMessage.OPENFORM), f => f.Text == "品种参数设置");
             Dialogs.Ui(() =>
             {
-                ((TorriBex.KnUserDropDown.KnUserDropDown)Dialogs.Field(dialog, "cbProductID")).Value = "rb2909";
-                ((TorriBex.KnNumberUpDown.KnNumberUpDown)Dialogs.Field(dialog, "upDownDefaultVolume")).ValueText = "7";
-                Dialogs.Click(Dialogs.Field(dialog, "btnCommit"));
-                Dialogs.Click(Dialogs.Field(dialog, "btnSave"));
+                ((TorriBex.KnUserDropDown.KnUserDropDown)Reflect.Field(dialog, "cbProductID")).Value = "rb2909";
+                ((TorriBex.KnNumberUpDown.KnNumberUpDown)Reflect.Field(dialog, "upDownDefaultVolume")).ValueText = "7";
+                Dialogs.Click(Reflect.Field(dialog, "btnCommit"));
+                Dialogs.Click(Reflect.Field(dialog, "btnSave"));
             });
             TradeSession.WaitUntil(() => Dialogs.Ui(() => !dialog.Visible), "the dialog to close");
 
@@ -184,8 +185,8 @@ namespace KNClient.Tests
             int volume = Dialogs.Ui(() =>
             {
                 var orderInsert = new KNOrderInsert.KnOrderInsert();
-                Dialogs.Call(orderInsert, "ReadProductParamsFile");
-                var channel = (KNOrderInsert.KnOrderChannel)Dialogs.Field(orderInsert, "orderChannel");
+                Reflect.Call(orderInsert, "ReadProductParamsFile");
+                var channel = (KNOrderInsert.KnOrderChannel)Reflect.Field(orderInsert, "orderChannel");
                 int v = channel.GetOpenDefaultVolume("rb2909");
                 orderInsert.Dispose();
                 return v;
@@ -222,11 +223,11 @@ namespace KNClient.Tests
         {
             KnDataCenter.RspSettlementConfirm = false;
             Form dialog = Dialogs.OpenModeless(() => KnAdapters.SendMessage(KnAdapter.ADAPTERSETTLEMENT, KnOperMessage.SETTLEMENT), f => f.Text == "结算单");
-            var content = (RichTextBox)Dialogs.Field(dialog, "ritchBoxData");
+            var content = (RichTextBox)Reflect.Field(dialog, "ritchBoxData");
             TradeSession.WaitUntil(() => Dialogs.Ui(() => content.Text).Contains("账户: " + TradeSession.Account), "the statement");
-            Assert.Equal("确认", Dialogs.Ui(() => ((TorriBex.KnButton.KnButton)Dialogs.Field(dialog, "btnOk")).ButtonText));
+            Assert.Equal("确认", Dialogs.Ui(() => ((TorriBex.KnButton.KnButton)Reflect.Field(dialog, "btnOk")).ButtonText));
 
-            Dialogs.Ui(() => Dialogs.Click(Dialogs.Field(dialog, "btnOk")));
+            Dialogs.Ui(() => Dialogs.Click(Reflect.Field(dialog, "btnOk")));
 
             TradeSession.WaitUntil(() => KnDataCenter.RspSettlementConfirm, "the confirmation");
             Assert.False(Dialogs.Ui(() => dialog.Visible));
@@ -236,10 +237,10 @@ namespace KNClient.Tests
         public void HistorySettlementQueriesTheChosenDay()
         {
             Form dialog = Dialogs.OpenModal(() => KnAdapters.SendMessage(KnAdapter.ADAPTERHISSETTLEMENT, KnOperMessage.HISSETTLEMENT), f => f.Text == "历史结算单");
-            var content = (RichTextBox)Dialogs.Field(dialog, "ritchBoxData");
+            var content = (RichTextBox)Reflect.Field(dialog, "ritchBoxData");
             Assert.Equal("请选择日期后点击查询。", Dialogs.Ui(() => content.Text));
 
-            Dialogs.Ui(() => Dialogs.Click(Dialogs.Field(dialog, "btnQuery")));
+            Dialogs.Ui(() => Dialogs.Click(Reflect.Field(dialog, "btnQuery")));
 
             TradeSession.WaitUntil(() => Dialogs.Ui(() => content.Text).Contains("账户: " + TradeSession.Account), "the statement");
             Dialogs.Ui(() => dialog.Close());
@@ -351,31 +352,6 @@ namespace KNClient.Tests
             public static T Ui<T>(Func<T> func)
             {
                 return (T)host.Invoke(func);
-            }
-
-            public static object Field(object target, string name)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                    if (f != null) return f.GetValue(target);
-                }
-                throw new MissingFieldException(target.GetType().Name, name);
-            }
-
-            public static object Property(object target, string name)
-            {
-                return target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-            }
-
-            public static object Call(object target, string name, params object[] args)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                    if (m != null) return m.Invoke(target, args);
-                }
-                throw new MissingMethodException(target.GetType().Name, name);
             }
         }
     }

@@ -14,6 +14,7 @@ using ElteRio;
 using ElteRio.TradeApi;
 using KNPlugin;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -55,19 +56,19 @@ namespace KNClient.Tests
         {
             var bar = desk.Bar;
             // the trade session is up when the bar starts: its icon runs
-            Assert.True(desk.Ui(() => ((System.Windows.Forms.Timer)Desk.Field(bar, "tradeTimer")).Enabled), "the trade connection is not shown");
+            Assert.True(desk.Ui(() => ((System.Windows.Forms.Timer)Reflect.Field(bar, "tradeTimer")).Enabled), "the trade connection is not shown");
 
             // the market server answers the connect: the callback names the server, then tells the bar
             KnDataCenter.MarketServerName = "本地行情";
-            desk.Ui(() => Desk.Call(Desk.Field(bar, "adapter"), "KnReceiveData_OnReceiveMarketConnected"));
-            Assert.True(desk.Ui(() => ((System.Windows.Forms.Timer)Desk.Field(bar, "marketTimer")).Enabled), "the market connection is not shown");
+            desk.Ui(() => Reflect.Call(Reflect.Field(bar, "adapter"), "KnReceiveData_OnReceiveMarketConnected"));
+            Assert.True(desk.Ui(() => ((System.Windows.Forms.Timer)Reflect.Field(bar, "marketTimer")).Enabled), "the market connection is not shown");
             Assert.Equal("本地行情", desk.Hover(150));
             Assert.Null(desk.Hover(40));
 
-            desk.Ui(() => Desk.Call(Desk.Field(bar, "adapter"), "KnReceiveData_OnReceiveMarketDisconnected"));
-            Assert.False(desk.Ui(() => ((System.Windows.Forms.Timer)Desk.Field(bar, "marketTimer")).Enabled));
-            object conn = Desk.Field(bar, "connRectangle");
-            Assert.Same(Desk.Field(bar, "disconnectImage"), Desk.Field(conn, "marketImage"));
+            desk.Ui(() => Reflect.Call(Reflect.Field(bar, "adapter"), "KnReceiveData_OnReceiveMarketDisconnected"));
+            Assert.False(desk.Ui(() => ((System.Windows.Forms.Timer)Reflect.Field(bar, "marketTimer")).Enabled));
+            object conn = Reflect.Field(bar, "connRectangle");
+            Assert.Same(Reflect.Field(bar, "disconnectImage"), Reflect.Field(conn, "marketImage"));
             Assert.Equal("行情已断连", desk.Hover(150));
         }
 
@@ -75,18 +76,18 @@ namespace KNClient.Tests
         public void MessageAreaShowsTheLatestOrderAndThenItsCancel()
         {
             var bar = desk.Bar;
-            object area = Desk.Field(bar, "messageRectangle");
+            object area = Reflect.Field(bar, "messageRectangle");
             TradeSession.Instrument("SHFE", "rb", "rb3101", 1);
             TradeSession.Quote("SHFE", "rb3101", 3600);
             List<int> ids;
             Assert.True(KnTradeApi.KNReqOrderInsert("rb3101", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 1, KNTPriceType.LimitPrice, 3500, 0, out ids));
-            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Desk.Field(area, "order")).instrumentID == "rb3101"), "the order in the message area");
+            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).instrumentID == "rb3101"), "the order in the message area");
 
             int index = 0;
             Desk.Wait(() => (index = TradeSession.Order(TradeSession.Open(), ids[0]).orderIndex) != 0, "the order's index");
             Assert.True(KnTradeApi.KNReqCancelOrderAction(index));
-            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Desk.Field(area, "order")).orderStatus == KNTOrderStatus.Canceled), "the cancel in the message area");
-            Assert.True(desk.Ui(() => (bool)Desk.Field(area, "isShowOrder")));
+            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).orderStatus == KNTOrderStatus.Canceled), "the cancel in the message area");
+            Assert.True(desk.Ui(() => (bool)Reflect.Field(area, "isShowOrder")));
         }
 
         [Fact]
@@ -105,27 +106,27 @@ namespace KNClient.Tests
             {
                 Marshal.Copy(bytes, 0, ptr, bytes.Length);
                 KnTradeCallBack.ReceiveRtnNotice(ptr);
-                var ticker = (TorriBex.KnRollingLabel.KnRollingLabel)Desk.Field(desk.Bar, "noticeLabel");
+                var ticker = (TorriBex.KnRollingLabel.KnRollingLabel)Reflect.Field(desk.Bar, "noticeLabel");
                 Desk.Wait(() => desk.Ui(() => ticker.Text) == text, "the notice in the ticker");
 
                 // a click on the ticker opens the list
-                var label = (Label)Desk.Field(ticker, "lblText");
-                Form window = desk.OpenModal(() => Desk.Call(label, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0)), f => f is KNNoticeCoentent.KnNoticeCoentnt);
-                var shown = desk.Ui(() => (List<string>)Desk.Field(window, "messageData"));
+                var label = (Label)Reflect.Field(ticker, "lblText");
+                Form window = desk.OpenModal(() => Reflect.Call(label, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0)), f => f is KNNoticeCoentent.KnNoticeCoentnt);
+                var shown = desk.Ui(() => (List<string>)Reflect.Field(window, "messageData"));
                 Assert.Equal(KnDataCenter.GetNoticeField().Select(n => n.noticeCentent), shown);
                 Assert.Contains(text, shown);
 
                 // each character takes its own width: the long one wraps over the rows its text needs
-                Panel panel = desk.Ui(() => (Panel)Desk.Field(window, "pnlMain"));
-                Desk.Wait(() => desk.Ui(() => (int)Desk.Field(window, "rowCount")) > 0, "the list to be drawn");
+                Panel panel = desk.Ui(() => (Panel)Reflect.Field(window, "pnlMain"));
+                Desk.Wait(() => desk.Ui(() => (int)Reflect.Field(window, "rowCount")) > 0, "the list to be drawn");
                 float width = desk.Ui(() =>
                 {
                     using (var g = panel.CreateGraphics())
                     {
-                        return text.Sum(c => KnFontHelper.CalculateTextSize(g, c.ToString(), ((KnNoticeCoentntStyle)Desk.Field(window, "style")).foreFont).Width);
+                        return text.Sum(c => KnFontHelper.CalculateTextSize(g, c.ToString(), ((KnNoticeCoentntStyle)Reflect.Field(window, "style")).foreFont).Width);
                     }
                 });
-                int rows = desk.Ui(() => (int)Desk.Field(window, "rowCount"));
+                int rows = desk.Ui(() => (int)Reflect.Field(window, "rowCount"));
                 Assert.True(rows - 2 * shown.Count >= (int)(width / panel.Width), "the long notice is squeezed into " + (rows - 2 * shown.Count) + " extra rows");
                 desk.Ui(() => window.Close());
             }
@@ -139,14 +140,14 @@ namespace KNClient.Tests
         public void MarketDisconnectShowsTheToastBottomRightAndItClosesItself()
         {
             object adapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERDISCONNECT);
-            Desk.Call(adapter, "KnReceiveData_OnReceiveMarketDisconnected");
+            Reflect.Call(adapter, "KnReceiveData_OnReceiveMarketDisconnected");
             KNDisconnect.KnDisconnect toast = null;
             Desk.Wait(() => (toast = Desk.Forms().OfType<KNDisconnect.KnDisconnect>().FirstOrDefault(f => f.IsHandleCreated && Desk.On(f, () => f.Visible))) != null, "the toast");
 
-            Assert.StartsWith("行情服务器断开", Desk.On(toast, () => ((Label)Desk.Field(toast, "labDisconnect")).Text));
+            Assert.StartsWith("行情服务器断开", Desk.On(toast, () => ((Label)Reflect.Field(toast, "labDisconnect")).Text));
             Rectangle screen = Screen.PrimaryScreen.Bounds;
             Assert.Equal(new Point(screen.Width - toast.Width, screen.Height - toast.Height), Desk.On(toast, () => toast.Location));
-            var timer = (System.Windows.Forms.Timer)Desk.Field(toast, "timer");
+            var timer = (System.Windows.Forms.Timer)Reflect.Field(toast, "timer");
             Assert.True(Desk.On(toast, () => timer.Enabled && timer.Interval == 5000), "the toast does not close after 5 s");
             // its own timer closes it (run short here)
             Desk.On(toast, () => timer.Interval = 50);
@@ -164,7 +165,7 @@ namespace KNClient.Tests
             List<int> ids;
             Assert.True(KnTradeApi.KNReqOrderInsert("rb3102", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3605, 0, out ids));
             Form tip = desk.Wait(f => f is KNAfterwardsTip.KnAfterwardsTipFrom);
-            var box = (RichTextBox)Desk.Field(tip, "ritchBoxData");
+            var box = (RichTextBox)Reflect.Field(tip, "ritchBoxData");
             Desk.Wait(() => desk.Ui(() => box.Text).Contains("成交 -> 合约：rb3102，方向：买，开平：开仓"), "the fill in the tip");
             Assert.Equal("系统信息", desk.Ui(() => tip.Text));
 
@@ -341,26 +342,6 @@ namespace KNClient.Tests
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-            }
-
-            public static object Field(object target, string name)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                    if (f != null) return f.GetValue(target);
-                }
-                throw new MissingFieldException(target.GetType().Name, name);
-            }
-
-            public static object Call(object target, string name, params object[] args)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                    if (m != null) return m.Invoke(target, args);
-                }
-                throw new MissingMethodException(target.GetType().Name, name);
             }
         }
     }

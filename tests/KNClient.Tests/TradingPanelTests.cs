@@ -14,6 +14,7 @@ using ElteRio.TradeApi;
 using KNPlugin;
 using TorriBex.KnTabUserControl;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -104,17 +105,17 @@ namespace KNClient.Tests
             Desk.Ui(() => Desk.MainTabs.SetSelectTab("Position"));
             Desk.Ui(() => Desk.ClickRow(Desk.Positions, row));
             TradeSession.WaitUntil(() => Desk.Ui(() => Desk.Channel.GetInstrument()) == "rb2801", "the order panel to take the position's instrument");
-            Assert.True(Desk.Ui(() => (bool)Desk.Property(Desk.Field(Desk.Channel, "rbSell"), "Checked")), "a long position prefills a sell");
+            Assert.True(Desk.Ui(() => (bool)Reflect.Property(Reflect.Field(Desk.Channel, "rbSell"), "Checked")), "a long position prefills a sell");
 
             // 快速平仓 opens the close dialog; 2 of the 5 lots at the quick price
             Form dialog = Desk.OpenModal(() => Desk.ClickFunc(Desk.MainTabs, "quickClose"), f => f.GetType().Name == "KnCloseSpecificPosition");
-            Desk.Ui(() => ((TorriBex.KnUserTextBox.KnUserTextBox)Desk.Field(dialog, "texVolume")).ShowText = "2");
-            Desk.Ui(() => Desk.Call(Desk.Field(dialog, "btnOk"), "OnClick", EventArgs.Empty));
+            Desk.Ui(() => ((TorriBex.KnUserTextBox.KnUserTextBox)Reflect.Field(dialog, "texVolume")).ShowText = "2");
+            Desk.Ui(() => Reflect.Call(Reflect.Field(dialog, "btnOk"), "OnClick", EventArgs.Empty));
             TradeSession.WaitUntil(() => Desk.RowOf(Desk.Positions, "rb2801", "volume") == "3", "the quick close");
 
             // 全部清仓: the question comes first; 取消 keeps the positions, 确定 closes them
             Form ask = Desk.OpenModal(() => Desk.ClickFunc(Desk.MainTabs, "clearPosition"), f => f.GetType().Name == "KnMessageBox");
-            Assert.Equal("是否要清全部仓位?", Desk.Ui(() => (string)Desk.Field(ask, "showText")));
+            Assert.Equal("是否要清全部仓位?", Desk.Ui(() => (string)Reflect.Field(ask, "showText")));
             Desk.Press(ask, "button1");   // 取消
             Thread.Sleep(300);
             Assert.True(TradeSession.HasPosition(Account, "rb2801", KNTSide.Bull));
@@ -153,9 +154,9 @@ namespace KNClient.Tests
             TradeSession.Instrument("SHFE", "rb", "rb2803", 1);
             TradeSession.Quote("SHFE", "rb2803", 3600);
             Desk.PickFromQuoteBoard("rb2803");
-            Desk.Ui(() => ((TextBox)Desk.Field(Desk.Field(Desk.Channel, "pudVolume"), "txtShow")).Text = "0");
+            Desk.Ui(() => ((TextBox)Reflect.Field(Reflect.Field(Desk.Channel, "pudVolume"), "txtShow")).Text = "0");
             Assert.Equal(1, Desk.Ui(() => Desk.Channel.GetVolume()));
-            Assert.Equal("1", Desk.Ui(() => ((TextBox)Desk.Field(Desk.Field(Desk.Channel, "pudVolume"), "txtShow")).Text));
+            Assert.Equal("1", Desk.Ui(() => ((TextBox)Reflect.Field(Reflect.Field(Desk.Channel, "pudVolume"), "txtShow")).Text));
 
             List<int> ids;
             KnTradeApi.KNReqOrderInsert("rb2803", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3610, 0, out ids);
@@ -164,8 +165,8 @@ namespace KNClient.Tests
             Desk.Ui(() => Desk.ClickRow(Desk.Positions, TradeSession.PositionKey(Account, "rb2803", KNTSide.Bull)));
             int orders = KnDataCenter.GetNotOrderByInstrumentId("rb2803").Count + Desk.Keys(Desk.Orders, "rb2803", null, null).Count;
             Form dialog = Desk.OpenModal(() => Desk.ClickFunc(Desk.MainTabs, "quickClose"), f => f.GetType().Name == "KnCloseSpecificPosition");
-            Desk.Ui(() => ((TorriBex.KnUserTextBox.KnUserTextBox)Desk.Field(dialog, "texVolume")).ShowText = "0");
-            Desk.Ui(() => Desk.Call(Desk.Field(dialog, "btnOk"), "OnClick", EventArgs.Empty));
+            Desk.Ui(() => ((TorriBex.KnUserTextBox.KnUserTextBox)Reflect.Field(dialog, "texVolume")).ShowText = "0");
+            Desk.Ui(() => Reflect.Call(Reflect.Field(dialog, "btnOk"), "OnClick", EventArgs.Empty));
             Thread.Sleep(500);
             Assert.Equal(orders, KnDataCenter.GetNotOrderByInstrumentId("rb2803").Count + Desk.Keys(Desk.Orders, "rb2803", null, null).Count);
             Assert.Equal(2, TradeSession.Position(Account, "rb2803", KNTSide.Bull).tdPosition);
@@ -182,17 +183,17 @@ namespace KNClient.Tests
 
             // no folder set: the code says so and writes nothing
             KnDataCenter.IndividualConfig.ImportPath = Path.Combine(Path.GetTempPath(), "kn-no-such-dir-" + Guid.NewGuid());
-            Form box = Desk.OpenModal(() => ((ToolStripItem)Desk.Field(Desk.PositionControl, "tsmiImputData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
-            Assert.Equal("导出数据默认路径未设置，请设置后再导出数据！", Desk.Ui(() => (string)Desk.Field(box, "showText")));
+            Form box = Desk.OpenModal(() => ((ToolStripItem)Reflect.Field(Desk.PositionControl, "tsmiImputData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
+            Assert.Equal("导出数据默认路径未设置，请设置后再导出数据！", Desk.Ui(() => (string)Reflect.Field(box, "showText")));
             Desk.Press(box, "button1");
 
             string folder = Path.Combine(Path.GetTempPath(), "kn-export-" + Guid.NewGuid());
             Directory.CreateDirectory(folder);
             KnDataCenter.IndividualConfig.ImportPath = folder;
-            box = Desk.OpenModal(() => ((ToolStripItem)Desk.Field(Desk.PositionControl, "tsmiImputData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
-            Assert.Equal("导出表格数据成功！", Desk.Ui(() => (string)Desk.Field(box, "showText")));
+            box = Desk.OpenModal(() => ((ToolStripItem)Reflect.Field(Desk.PositionControl, "tsmiImputData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
+            Assert.Equal("导出表格数据成功！", Desk.Ui(() => (string)Reflect.Field(box, "showText")));
             Desk.Press(box, "button1");
-            box = Desk.OpenModal(() => ((ToolStripItem)Desk.Field(Desk.TradesControl, "btnExportData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
+            box = Desk.OpenModal(() => ((ToolStripItem)Reflect.Field(Desk.TradesControl, "btnExportData")).PerformClick(), f => f.GetType().Name == "KnMessageBox");
             Desk.Press(box, "button1");
 
             // the grid writes one file per encoding, named after it
@@ -205,9 +206,9 @@ namespace KNClient.Tests
         {
             Form window = Desk.OpenModeless(() =>
             {
-                var buttons = (IDictionary)Desk.Field(Desk.Funds, "ButtonsDictionary");
-                Rectangle rect = (Rectangle)Desk.Property(buttons["ServerFund"], "ButtonRect");
-                Desk.Call(Desk.Funds, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, rect.X + 5, rect.Y + 5, 0));
+                var buttons = (IDictionary)Reflect.Field(Desk.Funds, "ButtonsDictionary");
+                Rectangle rect = (Rectangle)Reflect.Property(buttons["ServerFund"], "ButtonRect");
+                Reflect.Call(Desk.Funds, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, rect.X + 5, rect.Y + 5, 0));
             }, f => f.GetType().Name == "KnIrregularGridFrom" && f.Visible);
             Desk.Ui(() => window.Close());
         }
@@ -420,31 +421,6 @@ namespace KNClient.Tests
                 IAsyncResult call = host.BeginInvoke(func);
                 Assert.True(call.AsyncWaitHandle.WaitOne(10000), "the trade panel stopped answering");
                 return (T)host.EndInvoke(call);
-            }
-
-            public static object Field(object target, string name)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                    if (f != null) return f.GetValue(target);
-                }
-                throw new MissingFieldException(target.GetType().Name, name);
-            }
-
-            public static object Property(object target, string name)
-            {
-                return target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-            }
-
-            public static object Call(object target, string name, params object[] args)
-            {
-                for (Type t = target.GetType(); t != null; t = t.BaseType)
-                {
-                    MethodInfo m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args.Select(a => a.GetType()).ToArray(), null);
-                    if (m != null) return m.Invoke(target, args);
-                }
-                throw new MissingMethodException(target.GetType().Name, name);
             }
         }
     }
