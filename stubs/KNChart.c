@@ -651,12 +651,14 @@ static void ind_records(Ind *x)
     int n = f->n;
     Axis *ax = x->x, *ay = x->y;
     int b = (ax && ax->barSize > 0) ? ax->barSize : 1;
-    int left = ax ? x_left(ax) : 0, right = ax ? ax->rightIndex : -1;
+    int left = ax ? x_left(ax) : 0;
     int w = (int)lround(b * 0.7); if (w < 1) w = 1; if (w > b) w = b;
     int gap = (b - w) / 2;
-    #define SLOTX(i) (((i) >= left && (i) <= right) ? ((i) - left) * b : -1)
-    #define CENTX(i) (((i) >= left && (i) <= right) ? ((i) - left) * b + b / 2 : -1)
-    #define BARX(i)  (((i) >= left && (i) <= right) ? ((i) - left) * b + gap : -1)
+    /* bars left of the view get -1; bars right of it keep their place past the axis end
+       (the chart's scroll limit reads the newest bar's x even when it is off screen) */
+    #define SLOTX(i) ((i) >= left ? ((i) - left) * b : -1)
+    #define CENTX(i) ((i) >= left ? ((i) - left) * b + b / 2 : -1)
+    #define BARX(i)  ((i) >= left ? ((i) - left) * b + gap : -1)
     if (x->type == I_CANDLE) {
         for (int i = 0; i < n; i++) {
             KNCandlestickData *d = &f->bars[i];
@@ -1284,6 +1286,19 @@ EXPORT void *KNCreateTickChart(const char *contractID, const char *openCloseTime
     t->vol = calloc(t->total, sizeof(int)); t->oi = calloc(t->total, sizeof(int));
     t->rec = calloc(t->total, sizeof(KNTimeAxisField));
     tick_reset(t);
+    /* the engine keeps a contract's minutes of the day: a chart made again for them starts
+       with what the last one held (the client then asks only for what came after) */
+    for (int i = 0; i < g_nticks; i++) {
+        Tick *o = g_ticks[i];
+        if (o->magic != MAGIC_DEAD || !o->has || o->total != t->total || strcmp(o->contract, t->contract) || strcmp(o->tradingDay, t->tradingDay)) continue;
+        memcpy(t->has, o->has, t->total * sizeof(int)); memcpy(t->tm, o->tm, t->total * sizeof(int64_t));
+        memcpy(t->price, o->price, t->total * sizeof(double)); memcpy(t->avg, o->avg, t->total * sizeof(double));
+        memcpy(t->vol, o->vol, t->total * sizeof(int)); memcpy(t->oi, o->oi, t->total * sizeof(int));
+        t->first = o->first; t->last = o->last; t->lastTime = o->lastTime; t->lastSlot = o->lastSlot;
+        t->cumBase = o->cumBase; t->cumKnown = o->cumKnown;
+        free(o->has); free(o->tm); free(o->price); free(o->avg); free(o->vol); free(o->oi);
+        o->has = NULL; o->tm = NULL; o->price = o->avg = NULL; o->vol = o->oi = NULL;
+    }
     t->priceLen = t->volumeLen = t->positionLen = t->timeLen = 100;
     t->dirty = 1;
     g_ticks = realloc(g_ticks, (g_nticks + 1) * sizeof *g_ticks);
@@ -1297,9 +1312,9 @@ EXPORT void KNDestoryTickChart(void *tickChart)
     LOCK();
     Tick *t = as_tick(tickChart);
     if (t) {
-        free(t->has); free(t->tm); free(t->price); free(t->avg); free(t->vol); free(t->oi);
+        /* the minutes stay with the husk until a chart for the same contract and day takes them */
         free(t->rec); free(t->pa); free(t->va);
-        t->has = NULL; t->tm = NULL; t->price = t->avg = NULL; t->vol = t->oi = NULL; t->rec = NULL; t->pa = NULL; t->va = NULL;
+        t->rec = NULL; t->pa = NULL; t->va = NULL;
         t->magic = MAGIC_DEAD;
     }
     UNLOCK();

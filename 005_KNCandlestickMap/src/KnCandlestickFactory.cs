@@ -1503,9 +1503,9 @@ namespace KNCandlestickMap
         /// <param name="condition"></param>
         public  void ReceiveConditionData(KnCondition condition)
         {
-            // Any status other than UnTrigger removes the line, so triggered or cancelled
-            // conditions disappear.
-            if (condition.conditionStatus == KnConditionStatus.Start)
+            // Any status other than WaitComplete (未触发) removes the line, so triggered or
+            // cancelled conditions disappear.
+            if (condition.conditionStatus == KnConditionStatus.WaitComplete)
             {
                 KnDrawLineSingle line = new KnDrawLineSingle()
                 {

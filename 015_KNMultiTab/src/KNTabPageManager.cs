@@ -727,7 +727,10 @@ namespace KNMultiTab
 
         private static void TabControl_OnSwapTabs(KnMultiTab tab1, KnMultiTab tab2)
         {
-            SwapDisplayIndex(tab1.DisplayIndex, tab2.DisplayIndex);
+            // The strip has already swapped the two tabs' contents. The configurations are
+            // renumbered from the strip's order rather than looked up by display index, because a
+            // deleted or floated tab leaves the saved indexes out of step with the strip's keys.
+            UpdateTabPageDisplayIndex();
         }
 
         private static void TabControl_OnRemoveTab(KnMultiTab tab, CancelEventArgs e)

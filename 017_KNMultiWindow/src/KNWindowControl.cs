@@ -528,7 +528,9 @@ namespace KNMultiWindow
             // the cursor; without the shift the hit test would find the dragged panel itself.
             currPoint.Offset(-5, -5);//设置偏移量防止捕捉到自己
             var ctrl = Control.FromHandle(WindowFromPoint(currPoint));
-            if (ctrl == null)
+            // The window system may not have moved the floating form yet (X11 moves it after this
+            // event), so a hit on the form itself is skipped like a miss.
+            if (ctrl == null || ctrl.FindForm() == sender)
             {
                 return;
             }

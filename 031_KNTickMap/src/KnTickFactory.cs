@@ -409,9 +409,9 @@ namespace KNTickMap
         /// <param name="condition"></param>
         public void ReceiveConditionData(KnCondition condition)
         {
-            // Only running conditions keep a line; any other status removes the line with that ID,
-            // and an unknown ID is ignored.
-            if (condition.conditionStatus == KnConditionStatus.Start)
+            // Only running (untriggered, WaitComplete) conditions keep a line; any other status
+            // removes the line with that ID, and an unknown ID is ignored.
+            if (condition.conditionStatus == KnConditionStatus.WaitComplete)
             {
                 var dLineData = new KnDrawLineSingle
                 {
@@ -683,8 +683,8 @@ namespace KNTickMap
                 kcondition.ai_PriceType = KNTPriceType.LimitPrice; //委托價格類型 
                 kcondition.ti_mPriceType = KNTMarketPrice.LastPrice; //對象價格類別
                 // Trigger direction is set from where the line sits against the last price: a line
-                // above the market uses CR_Less, a line below uses CR_Greater.
-                kcondition.ti_Judge = drawLineSingle.price> marketField.nLastPrice? CompareResult1.LTEQUALITY: CompareResult1.GTEQUALITY; //條件邏輯
+                // above the market waits for Greater, a line below for Less.
+                kcondition.ti_Judge = drawLineSingle.price> marketField.nLastPrice? CompareResult1.GTEQUALITY: CompareResult1.LTEQUALITY; //條件邏輯
                 kcondition.ti_Value = drawLineSingle.price;
                 kcondition.fu_Cancel = false; //取消失敗是否重新下單
                 kcondition.fu_AnewOrder = false; //下單失敗是否重新下單

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -108,6 +109,44 @@ namespace KNClient.Tests
                 var page = saved.Single(x => x.Guid == config.Guid);
                 Assert.Equal("RB", page.Text);
                 Assert.Equal(config.RootLayoutInfoGuid, page.RootLayoutInfoGuid);
+                KNTabPageManager.SetSelectedTabIndex(0);
+            });
+        }
+
+        [Fact]
+        public void DeletingATabAsksFirstAndALaterDragKeepsTheStripOrderInItsFile()
+        {
+            var desk = Desk.Open();
+            desk.Ui(() =>
+            {
+                var multi = desk.MultiTab;
+                for (int i = 0; i < 3; i++) Desk.Call(multi, "ClickAddBtn");
+                Application.DoEvents();
+                Func<int, TorriBex.KnMultiTabControl.KnMultiTab> at = k => multi.Tabs.OrderBy(x => x.DisplayIndex).ElementAt(k);
+                int n = multi.Tabs.Length;
+                var middle = (TabPageConfiguration)at(n - 2).AimControl.Tag;
+                Func<TabPageConfiguration[]> saved = () => KnFileHelper.XmlDeserializeFromFile<TabPageConfiguration[]>(Desk.TabPagesFile);
+
+                // the tab's cross asks first: Cancel keeps the tab, OK removes it from the strip and the file
+                desk.Press(at(n - 2).RectCloseBtnRange, "button1_OnButtonMouseClick");
+                Assert.Equal(n, multi.Tabs.Length);
+                Assert.Contains(saved(), x => x.Guid == middle.Guid);
+                desk.Press(at(n - 2).RectCloseBtnRange, "button2_OnButtonMouseClick");
+                Assert.Equal(n - 1, multi.Tabs.Length);
+                Assert.DoesNotContain(saved(), x => x.Guid == middle.Guid);
+
+                // the last tab dragged left over the one before it: the file follows the strip
+                object moved = at(n - 2).AimControl.Tag;
+                var strip = Desk.Field<Panel>(multi, "pnlTab");
+                int offset = Desk.Field<int>(multi, "offsetX");
+                Rectangle last = at(n - 2).RectRange, before = at(n - 3).RectRange;
+                int y = last.Y + last.Height / 2;
+                Desk.Call(multi, "pnlTab_MouseDown", strip, new MouseEventArgs(MouseButtons.Left, 1, last.X + 20 + offset, y, 0));
+                Desk.Call(multi, "pnlTab_MouseMove", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
+                Desk.Call(multi, "pnlTab_MouseUp", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
+                Assert.Same(moved, at(n - 3).AimControl.Tag);
+                var order = multi.Tabs.Skip(1).OrderBy(x => x.DisplayIndex).Select(x => ((TabPageConfiguration)x.AimControl.Tag).Guid);
+                Assert.Equal(order, saved().OrderBy(x => x.DisplayIndex).Select(x => x.Guid));
                 KNTabPageManager.SetSelectedTabIndex(0);
             });
         }
@@ -236,6 +275,27 @@ namespace KNClient.Tests
             int y = (int)button.GetType().GetProperty("Y").GetValue(button, null);
             var strip = Field<Panel>(tab, "pnlTab");
             Call(tab, "pnlTab_MouseClick", strip, new MouseEventArgs(MouseButtons.Left, 1, x + 5, y + 5, 0));
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// A press on the tab strip at that rectangle, answering the confirmation it opens with
+        /// that button of the message box.
+        /// </summary>
+        public void Press(Rectangle at, string answer)
+        {
+            var multi = MultiTab;
+            Action reply = null;
+            int tries = 500;
+            reply = () =>
+            {
+                var box = Application.OpenForms.OfType<TorriBex.KnMessageBox.KnMessageBox>().FirstOrDefault();
+                if (box != null) Call(box, answer, box, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                else if (--tries > 0) Form.BeginInvoke(reply);
+            };
+            Form.BeginInvoke(reply);
+            int x = at.X + at.Width / 2 + Field<int>(multi, "offsetX"), y = at.Y + at.Height / 2;
+            Call(multi, "pnlTab_MouseDown", Field<Panel>(multi, "pnlTab"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             Application.DoEvents();
         }
 

@@ -78,7 +78,9 @@ namespace ElteRio.ISM
                 }
                 if (item.RefCount == 0)
                 {
-                    if (item.State == SubcriptionState.SubcriptionSucess)
+                    // a dominant id and its bound instrument are one subscription at the server:
+                    // it stays while the other name is still in use
+                    if (item.State == SubcriptionState.SubcriptionSucess && !SharedAtServer(item))
                     {
                         DoUnsub(key, item);
                     }
@@ -157,6 +159,13 @@ namespace ElteRio.ISM
         private static int GetUnit(SubcriptionType type, object[] args)
         {
             return type == SubcriptionType.CandlestickData && args != null && args.Length > 0 ? Convert.ToInt32(args[0]) : 0;
+        }
+
+        private static bool SharedAtServer(SubcriptionItem item)
+        {
+            string bound = KnMsApi.AdjustInstrumentId(item.InstrumentID);
+            return subcriptions.Values.Any(x => x != item && x.Type == item.Type && x.Unit == item.Unit && x.RefCount > 0
+                && x.State == SubcriptionState.SubcriptionSucess && KnMsApi.AdjustInstrumentId(x.InstrumentID) == bound);
         }
 
         private static void DoSub(string key, SubcriptionItem item)
