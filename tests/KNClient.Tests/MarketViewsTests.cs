@@ -41,15 +41,15 @@ namespace KNClient.Tests
                 KnDataCenter.ClearMarketInstrument();
                 KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
             });
-            MarketViews.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3600", "rb2906 on the board");
+            Charts.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3600", "rb2906 on the board");
             TradeSession.Quote("DCE", "m2906", 3001);
             TradeSession.Quote("SHFE", "rb2906", 3612);
-            MarketViews.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3612", "the new price");
-            MarketViews.Wait(() => v.Ui(() => { var l = (IList)Reflect.Field(v.Board, "CheckChangeDataLists"); lock (l) return l.Count > 0; }), "the changed cell to flash");
+            Charts.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3612", "the new price");
+            Charts.Wait(() => v.Ui(() => { var l = (IList)Reflect.Field(v.Board, "CheckChangeDataLists"); lock (l) return l.Count > 0; }), "the changed cell to flash");
             Assert.False(v.Ui(() => v.BoardGrid.ContainRow("m2906")), "another exchange's instrument on the board");
 
             v.Ui(() => v.ClickRow(v.BoardGrid, "rb2906", true));
-            MarketViews.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "rb2906", "the order book to take rb2906");
+            Charts.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "rb2906", "the order book to take rb2906");
             Assert.Equal("Tick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
         }
 
@@ -64,7 +64,7 @@ namespace KNClient.Tests
                 KnDataCenter.ClearMarketInstrument();
                 KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
             });
-            MarketViews.Wait(() => v.Cell(v.Board, "rb2907", "lastPrice") == "3500", "rb2907 on the board");
+            Charts.Wait(() => v.Cell(v.Board, "rb2907", "lastPrice") == "3500", "rb2907 on the board");
 
             // 加入自选 on the board's row menu
             v.Ui(() => v.ClickRow(v.BoardGrid, "rb2907", false));
@@ -72,7 +72,7 @@ namespace KNClient.Tests
             Assert.Contains("rb2907", MarketViews.OptionalFile());
             var optional = (KNMarketGrid.KnMarketGrid)KnAdapters.GetPluginFromAdapter(KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL));
             var optionalGrid = (TorriBex.KNGrid.KnGrid)Reflect.Field(optional, "grid");
-            MarketViews.Wait(() => v.On(optional, () => optionalGrid.ContainRow("rb2907")), "the row in the optional list");
+            Charts.Wait(() => v.On(optional, () => optionalGrid.ContainRow("rb2907")), "the row in the optional list");
 
             // the next start reads the list from its file
             var next = new KNMarketGrid.KnMarketGrid();
@@ -115,7 +115,7 @@ namespace KNClient.Tests
             // Down then Enter picks the next one
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYDOWN));
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYENTER));
-            MarketViews.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "hc2909", "the order book to take hc2909");
+            Charts.Wait(() => (KnAdapters.GetAssignData(KnAdapter.ADAPTERHANDICAP, KnOperMessage.GETINSTRUMENT) as string) == "hc2909", "the order book to take hc2909");
             Assert.Equal("Tick", KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB));
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE));
         }
@@ -132,7 +132,7 @@ namespace KNClient.Tests
             object factory = Reflect.Field(v.Book, "handicapFactory");
             object levels = ((IList)Reflect.Field(factory, "layers")).Cast<object>().Single(l => l is DrateBex.KnLevelsLayer);
             Func<KNMarketDepthField> depth = () => (KNMarketDepthField)Reflect.Field(levels, "depthField");
-            MarketViews.Wait(() => depth().contractId == "rb2910", "rb2910's depth in the order book");
+            Charts.Wait(() => depth().contractId == "rb2910", "rb2910's depth in the order book");
             Assert.Equal(1, (int)Reflect.Field(levels, "leves"));
             Assert.Equal(3695f, depth().bid[4].price);
 
@@ -140,7 +140,7 @@ namespace KNClient.Tests
             Rectangle oper = KnDataCenter.KnFormSkin.handicapStyle.hadicaButtoonStyle.OperRect;
             v.Ui(() => Reflect.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, oper.X + oper.Width / 2, oper.Y + oper.Height / 2, 0)));
             v.Ui(() => Reflect.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 181, 59, 0)));
-            MarketViews.Wait(() => (int)Reflect.Field(levels, "leves") == 5, "five levels");
+            Charts.Wait(() => (int)Reflect.Field(levels, "leves") == 5, "five levels");
         }
     }
 
@@ -186,7 +186,7 @@ namespace KNClient.Tests
             ui.Start();
             Assert.True(ready.Wait(20000), "the market views did not open");
             Assert.Null(failure);
-            MarketViews.Wait(() => views.Ui(() => Field(views.Board, "grid") != null && views.Book.IsHandleCreated), "the views to load");
+            Charts.Wait(() => views.Ui(() => Field(views.Board, "grid") != null && views.Book.IsHandleCreated), "the views to load");
             return opened = views;
         }
 
@@ -335,17 +335,6 @@ namespace KNClient.Tests
                 Thread.Sleep(2);
             }
             return (T)host.EndInvoke(done);
-        }
-
-        public static void Wait(Func<bool> condition, string what)
-        {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out waiting for " + what);
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
         }
 
         /// <summary>Runs on the control's own thread, wherever that is.</summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -34,7 +33,7 @@ namespace KNClient.Tests
                 TabPageConfiguration page;
                 KNWindowControl kline = NewPage(desk, out page), book = Split(kline);
                 // the windows' instruments reach the file on the manager's next save round
-                Pump(() => kline.WindowConfiguration.Parameters != null && book.WindowConfiguration.Parameters != null);
+                Charts.Wait(() => kline.WindowConfiguration.Parameters != null && book.WindowConfiguration.Parameters != null, "the instruments in the configurations");
 
                 // a restart: the manager starts empty, reads TabPageWindows.dat, and the page's
                 // layout is loaded when its tab is first selected
@@ -79,7 +78,7 @@ namespace KNClient.Tests
                 // the title is pressed and moved: the pane is lifted into a floating form
                 Point cursor = desk.Tools.PointToScreen(new Point(40, 10));
                 Cursor.Position = cursor;
-                Pump(() => Control.MousePosition == cursor);
+                Charts.Wait(() => Control.MousePosition == cursor, "the cursor on the title");
                 Call(kline, "LblTitlebar_MouseDown", title, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Call(kline, "LblTitlebar_MouseMove", title, new MouseEventArgs(MouseButtons.Left, 0, 20, 8, 0));
                 var floating = (Form)kline.Parent;
@@ -87,9 +86,9 @@ namespace KNClient.Tests
                 // the floating form still covers the point the hit test probes (as where the
                 // window system has not moved it yet)
                 floating.Location = new Point(cursor.X - 50, cursor.Y - 50);
-                Pump(() => floating.Bounds.Contains(cursor));
+                Charts.Wait(() => floating.Bounds.Contains(cursor), "the floating form over the cursor");
                 MethodInfo windowFromPoint = typeof(KNWindowControl).GetMethod("WindowFromPoint", BindingFlags.NonPublic | BindingFlags.Static);
-                Pump(() => Control.FromHandle((IntPtr)windowFromPoint.Invoke(null, new object[] { new Point(cursor.X - 5, cursor.Y - 5) }))?.FindForm() == floating);
+                Charts.Wait(() => Control.FromHandle((IntPtr)windowFromPoint.Invoke(null, new object[] { new Point(cursor.X - 5, cursor.Y - 5) }))?.FindForm() == floating, "the hit test to find the floating form");
                 Call(kline, "Form_LocationChanged", floating, EventArgs.Empty);
 
                 Call(kline, "LblTitlebar_MouseUp", title, new MouseEventArgs(MouseButtons.Left, 1, 20, 8, 0));
@@ -119,7 +118,7 @@ namespace KNClient.Tests
         /// <summary>A new workspace tab (the + button) whose empty pane gets an rb2701 K-line (新增K线).</summary>
         static KNWindowControl NewPage(Desk desk, out TabPageConfiguration page)
         {
-            Desk.Call(desk.MultiTab, "ClickAddBtn");
+            Call(desk.MultiTab, "ClickAddBtn");
             Application.DoEvents();
             Control tab = desk.MultiTab.Tabs.OrderBy(x => x.DisplayIndex).Last().AimControl;
             page = (TabPageConfiguration)tab.Tag;
@@ -137,17 +136,6 @@ namespace KNClient.Tests
             KNWindowControl added = KNWindowManager.AddWindow(pane, null, KNWindowPosition.Right, null);
             KNWindowManager.SetContent(pane.WindowConfiguration.TabGuid, added, typeof(DrateBex.DrateBexMap), Rb);
             return added;
-        }
-
-        static void Pump(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(5);
-            }
         }
     }
 }

@@ -81,12 +81,12 @@ namespace KNClient.Tests
             TradeSession.Quote("SHFE", "rb3101", 3600);
             List<int> ids;
             Assert.True(KnTradeApi.KNReqOrderInsert("rb3101", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 1, KNTPriceType.LimitPrice, 3500, 0, out ids));
-            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).instrumentID == "rb3101"), "the order in the message area");
+            Charts.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).instrumentID == "rb3101"), "the order in the message area");
 
             int index = 0;
-            Desk.Wait(() => (index = TradeSession.Order(TradeSession.Open(), ids[0]).orderIndex) != 0, "the order's index");
+            Charts.Wait(() => (index = TradeSession.Order(TradeSession.Open(), ids[0]).orderIndex) != 0, "the order's index");
             Assert.True(KnTradeApi.KNReqCancelOrderAction(index));
-            Desk.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).orderStatus == KNTOrderStatus.Canceled), "the cancel in the message area");
+            Charts.Wait(() => desk.Ui(() => ((KNTOrderField)Reflect.Field(area, "order")).orderStatus == KNTOrderStatus.Canceled), "the cancel in the message area");
             Assert.True(desk.Ui(() => (bool)Reflect.Field(area, "isShowOrder")));
         }
 
@@ -107,7 +107,7 @@ namespace KNClient.Tests
                 Marshal.Copy(bytes, 0, ptr, bytes.Length);
                 KnTradeCallBack.ReceiveRtnNotice(ptr);
                 var ticker = (TorriBex.KnRollingLabel.KnRollingLabel)Reflect.Field(desk.Bar, "noticeLabel");
-                Desk.Wait(() => desk.Ui(() => ticker.Text) == text, "the notice in the ticker");
+                Charts.Wait(() => desk.Ui(() => ticker.Text) == text, "the notice in the ticker");
 
                 // a click on the ticker opens the list
                 var label = (Label)Reflect.Field(ticker, "lblText");
@@ -118,7 +118,7 @@ namespace KNClient.Tests
 
                 // each character takes its own width: the long one wraps over the rows its text needs
                 Panel panel = desk.Ui(() => (Panel)Reflect.Field(window, "pnlMain"));
-                Desk.Wait(() => desk.Ui(() => (int)Reflect.Field(window, "rowCount")) > 0, "the list to be drawn");
+                Charts.Wait(() => desk.Ui(() => (int)Reflect.Field(window, "rowCount")) > 0, "the list to be drawn");
                 float width = desk.Ui(() =>
                 {
                     using (var g = panel.CreateGraphics())
@@ -142,7 +142,7 @@ namespace KNClient.Tests
             object adapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERDISCONNECT);
             Reflect.Call(adapter, "KnReceiveData_OnReceiveMarketDisconnected");
             KNDisconnect.KnDisconnect toast = null;
-            Desk.Wait(() => (toast = Desk.Forms().OfType<KNDisconnect.KnDisconnect>().FirstOrDefault(f => f.IsHandleCreated && Desk.On(f, () => f.Visible))) != null, "the toast");
+            Charts.Wait(() => (toast = Desk.Forms().OfType<KNDisconnect.KnDisconnect>().FirstOrDefault(f => f.IsHandleCreated && Desk.On(f, () => f.Visible))) != null, "the toast");
 
             Assert.StartsWith("行情服务器断开", Desk.On(toast, () => ((Label)Reflect.Field(toast, "labDisconnect")).Text));
             Rectangle screen = Screen.PrimaryScreen.Bounds;
@@ -151,7 +151,7 @@ namespace KNClient.Tests
             Assert.True(Desk.On(toast, () => timer.Enabled && timer.Interval == 5000), "the toast does not close after 5 s");
             // its own timer closes it (run short here)
             Desk.On(toast, () => timer.Interval = 50);
-            Desk.Wait(() => !Desk.Forms().OfType<KNDisconnect.KnDisconnect>().Any(), "the toast to close");
+            Charts.Wait(() => !Desk.Forms().OfType<KNDisconnect.KnDisconnect>().Any(), "the toast to close");
         }
 
         [Fact]
@@ -166,14 +166,14 @@ namespace KNClient.Tests
             Assert.True(KnTradeApi.KNReqOrderInsert("rb3102", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3605, 0, out ids));
             Form tip = desk.Wait(f => f is KNAfterwardsTip.KnAfterwardsTipFrom);
             var box = (RichTextBox)Reflect.Field(tip, "ritchBoxData");
-            Desk.Wait(() => desk.Ui(() => box.Text).Contains("成交 -> 合约：rb3102，方向：买，开平：开仓"), "the fill in the tip");
+            Charts.Wait(() => desk.Ui(() => box.Text).Contains("成交 -> 合约：rb3102，方向：买，开平：开仓"), "the fill in the tip");
             Assert.Equal("系统信息", desk.Ui(() => tip.Text));
 
             Assert.True(KnTradeApi.KNReqOrderInsert("rb3102", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 1, KNTPriceType.LimitPrice, 3500, 0, out ids));
             int index = 0;
-            Desk.Wait(() => (index = TradeSession.Order(TradeSession.Open(), ids[0]).orderIndex) != 0, "the resting order");
+            Charts.Wait(() => (index = TradeSession.Order(TradeSession.Open(), ids[0]).orderIndex) != 0, "the resting order");
             Assert.True(KnTradeApi.KNReqCancelOrderAction(index));
-            Desk.Wait(() => desk.Ui(() => box.Text).Contains("撤单 -> 报单编号：" + index + "，合约：rb3102"), "the cancel in the same tip");
+            Charts.Wait(() => desk.Ui(() => box.Text).Contains("撤单 -> 报单编号：" + index + "，合约：rb3102"), "the cancel in the same tip");
             Assert.DoesNotContain("下单 ->", desk.Ui(() => box.Text));
             Assert.Single(Desk.Forms().OfType<KNAfterwardsTip.KnAfterwardsTipFrom>());
             desk.Ui(() => tip.Close());
@@ -212,7 +212,7 @@ namespace KNClient.Tests
                 ui.Start();
                 Assert.True(ready.Wait(20000), "the status bar did not open");
                 Assert.Null(failure);
-                Wait(() => Ui(() => Field(Bar, "connRectangle") != null), "the status bar to load");
+                Charts.Wait(() => Ui(() => Field(Bar, "connRectangle") != null), "the status bar to load");
             }
 
             Form Build()
@@ -289,7 +289,7 @@ namespace KNClient.Tests
             public Form Wait(Func<Form, bool> which)
             {
                 Form found = null;
-                Wait(() => (found = Ui(() => Forms().FirstOrDefault(f => f.Visible && which(f)))) != null, "the window to open");
+                Charts.Wait(() => (found = Ui(() => Forms().FirstOrDefault(f => f.Visible && which(f)))) != null, "the window to open");
                 return found;
             }
 
@@ -330,17 +330,6 @@ namespace KNClient.Tests
                     catch (InvalidOperationException)
                     {
                     }
-                }
-            }
-
-            public static void Wait(Func<bool> condition, string what)
-            {
-                var watch = System.Diagnostics.Stopwatch.StartNew();
-                while (!condition())
-                {
-                    Assert.True(watch.ElapsedMilliseconds < 5000, "timed out waiting for " + what);
-                    Application.DoEvents();
-                    Thread.Sleep(10);
                 }
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,6 +11,7 @@ using ElteRio;
 using KNPlugin;
 using KNMultiTab;
 using Xunit;
+using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
@@ -33,11 +33,11 @@ namespace KNClient.Tests
                 Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
 
                 // 选择 opens the drop-down; clicking an entry there toggles that button
-                Desk.Press(tools, Desk.Field<KnToolBtn>(tools, "selectBtn"));
-                var menu = Desk.Field<ContextMenuStrip>(tools, "menuStrip");
+                Desk.Press(tools, (KnToolBtn)Field(tools, "selectBtn"));
+                var menu = (ContextMenuStrip)Field(tools, "menuStrip");
                 ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(x => (string)x.Tag == "ZoomIn");
                 menu.Close();
-                Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+                Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
                 try
                 {
                     Assert.False(tools.DictionaryToolBtns["ZoomIn"].Visible);
@@ -47,7 +47,7 @@ namespace KNClient.Tests
                 }
                 finally
                 {
-                    Desk.Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+                    Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
                 }
                 Assert.True(tools.DictionaryToolBtns["ZoomIn"].Visible);
             });
@@ -95,7 +95,7 @@ namespace KNClient.Tests
                 int before = multi.Tabs.Length;
 
                 // the + button: a new page at the end, which the manager builds and saves
-                Desk.Call(multi, "ClickAddBtn");
+                Call(multi, "ClickAddBtn");
                 Application.DoEvents();
                 Assert.Equal(before + 1, multi.Tabs.Length);
                 var added = multi.Tabs.OrderBy(x => x.DisplayIndex).Last();
@@ -104,7 +104,7 @@ namespace KNClient.Tests
                 Assert.Equal("新标签页", config.Text);
 
                 // a rename ends in the tab strip's edit box
-                Desk.Call(multi, "editText_OnEditTabTitle", added.DisplayIndex, "RB");
+                Call(multi, "editText_OnEditTabTitle", added.DisplayIndex, "RB");
                 var saved = KnFileHelper.XmlDeserializeFromFile<TabPageConfiguration[]>(Desk.TabPagesFile);
                 var page = saved.Single(x => x.Guid == config.Guid);
                 Assert.Equal("RB", page.Text);
@@ -120,7 +120,7 @@ namespace KNClient.Tests
             desk.Ui(() =>
             {
                 var multi = desk.MultiTab;
-                for (int i = 0; i < 3; i++) Desk.Call(multi, "ClickAddBtn");
+                for (int i = 0; i < 3; i++) Call(multi, "ClickAddBtn");
                 Application.DoEvents();
                 Func<int, TorriBex.KnMultiTabControl.KnMultiTab> at = k => multi.Tabs.OrderBy(x => x.DisplayIndex).ElementAt(k);
                 int n = multi.Tabs.Length;
@@ -137,13 +137,13 @@ namespace KNClient.Tests
 
                 // the last tab dragged left over the one before it: the file follows the strip
                 object moved = at(n - 2).AimControl.Tag;
-                var strip = Desk.Field<Panel>(multi, "pnlTab");
-                int offset = Desk.Field<int>(multi, "offsetX");
+                var strip = (Panel)Field(multi, "pnlTab");
+                int offset = (int)Field(multi, "offsetX");
                 Rectangle last = at(n - 2).RectRange, before = at(n - 3).RectRange;
                 int y = last.Y + last.Height / 2;
-                Desk.Call(multi, "pnlTab_MouseDown", strip, new MouseEventArgs(MouseButtons.Left, 1, last.X + 20 + offset, y, 0));
-                Desk.Call(multi, "pnlTab_MouseMove", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
-                Desk.Call(multi, "pnlTab_MouseUp", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
+                Call(multi, "pnlTab_MouseDown", strip, new MouseEventArgs(MouseButtons.Left, 1, last.X + 20 + offset, y, 0));
+                Call(multi, "pnlTab_MouseMove", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
+                Call(multi, "pnlTab_MouseUp", strip, new MouseEventArgs(MouseButtons.Left, 1, before.X + 20 + offset, y, 0));
                 Assert.Same(moved, at(n - 3).AimControl.Tag);
                 var order = multi.Tabs.Skip(1).OrderBy(x => x.DisplayIndex).Select(x => ((TabPageConfiguration)x.AimControl.Tag).Guid);
                 Assert.Equal(order, saved().OrderBy(x => x.DisplayIndex).Select(x => x.Guid));
@@ -269,11 +269,11 @@ namespace KNClient.Tests
         /// <summary>A click on the tab strip's button of that name, where the user clicks it.</summary>
         public void Click(KNTabControl.KnTabControl tab, string name)
         {
-            var buttons = Field<System.Collections.IDictionary>(tab, "TabBtns");
+            var buttons = (System.Collections.IDictionary)Field(tab, "TabBtns");
             var button = buttons[name];
-            int x = (int)button.GetType().GetProperty("X").GetValue(button, null);
-            int y = (int)button.GetType().GetProperty("Y").GetValue(button, null);
-            var strip = Field<Panel>(tab, "pnlTab");
+            int x = (int)Property(button, "X");
+            int y = (int)Property(button, "Y");
+            var strip = (Panel)Field(tab, "pnlTab");
             Call(tab, "pnlTab_MouseClick", strip, new MouseEventArgs(MouseButtons.Left, 1, x + 5, y + 5, 0));
             Application.DoEvents();
         }
@@ -294,8 +294,8 @@ namespace KNClient.Tests
                 else if (--tries > 0) Form.BeginInvoke(reply);
             };
             Form.BeginInvoke(reply);
-            int x = at.X + at.Width / 2 + Field<int>(multi, "offsetX"), y = at.Y + at.Height / 2;
-            Call(multi, "pnlTab_MouseDown", Field<Panel>(multi, "pnlTab"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            int x = at.X + at.Width / 2 + (int)Field(multi, "offsetX"), y = at.Y + at.Height / 2;
+            Call(multi, "pnlTab_MouseDown", (Panel)Field(multi, "pnlTab"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             Application.DoEvents();
         }
 
@@ -304,16 +304,6 @@ namespace KNClient.Tests
         {
             Call(tools, "KnTools_MouseDown", tools, new MouseEventArgs(MouseButtons.Left, 1, button.X + 2, button.Y + 2, 0));
             Application.DoEvents();
-        }
-
-        public static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
-        }
-
-        public static object Call(object owner, string name, params object[] args)
-        {
-            return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
         }
     }
 }
