@@ -241,7 +241,10 @@ namespace KNClient.Tests
             Invoke(action);
         }
 
-        /// <summary>A look at the chart's state, which its render thread may be changing meanwhile.</summary>
+        /// <summary>
+        /// A look at the chart's state, which its render thread may be changing meanwhile (Mono's
+        /// EndInvoke hands the UI thread's exception on inside a TargetInvocationException).
+        /// </summary>
         public T Read<T>(Func<T> func)
         {
             for (int i = 0; ; i++)
@@ -250,7 +253,7 @@ namespace KNClient.Tests
                 {
                     return Ui(func);
                 }
-                catch (InvalidOperationException) when (i < 50)
+                catch (Exception ex) when (i < 50 && (ex is InvalidOperationException || ex.InnerException is InvalidOperationException))
                 {
                     Thread.Sleep(10);
                 }

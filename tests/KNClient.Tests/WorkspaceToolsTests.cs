@@ -244,8 +244,9 @@ namespace KNClient.Tests
         }
 
         /// <summary>
-        /// Runs on the desk's thread while this thread keeps pumping (a window another test class
-        /// made on this thread may be called back from there); a desk that stops answering fails.
+        /// Runs on the desk's thread; a desk that stops answering fails. This thread doesn't pump
+        /// meanwhile: it holds no window, and pumping here races the desk's thread in Mono's X11
+        /// driver.
         /// </summary>
         public void Ui(Action action)
         {
@@ -255,13 +256,7 @@ namespace KNClient.Tests
                 try { action(); }
                 catch (Exception ex) { thrown = ex; }
             }));
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!done.IsCompleted)
-            {
-                if (watch.ElapsedMilliseconds > 20000) throw new TimeoutException("the desk stopped answering");
-                Application.DoEvents();
-                Thread.Sleep(2);
-            }
+            if (!done.AsyncWaitHandle.WaitOne(20000)) throw new TimeoutException("the desk stopped answering");
             Form.EndInvoke(done);
             if (thrown != null) ExceptionDispatchInfo.Capture(thrown).Throw();
         }
