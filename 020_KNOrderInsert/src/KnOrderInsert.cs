@@ -124,7 +124,7 @@ namespace KNOrderInsert
 
             orderChannel.ResetLockImage();
 
-            FuncControl quick = TabUserControl.NewFuncControl("quick", "快速", ControlType.Toggle, "All", false);
+            FuncControl quick = TabUserControl.NewFuncControl("quick", "快速", ControlType.CheckBox, "All", false);
             TabUserControl.AddFuncControl(quick);
 
             TabUserControl.OnChangeSelectTab += new KnTabUserControl.ChangeSelectTab(TabUserControl_OnChangeSelectTab);

@@ -202,6 +202,49 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void QuickSwitchOnMakesTheHotkeysSendOrdersOfThePickedInstrumentWithItsProductLotsOffSendsNothing()
+        {
+            KnSystemParams config = KnDataCenter.sysConfig;
+            string buyOpen = config.ktBuyOpen, sellOpen = config.ktSellOpen;
+            bool affirm = config.kOperationalAffirm;
+            object productParams = Desk.Ui(() => Field(Desk.Channel, "productParams"));
+            try
+            {
+                // 设置 → 系统参数 → 快捷键操作: 买开 F2, 卖开 F3; 设置 → 品种参数: rb 4 lots, saved
+                config.ktBuyOpen = "F2";
+                config.ktSellOpen = "F3";
+                config.kOperationalAffirm = false;
+                var lots = new KnProductParams();
+                lots.productParamItems.Add("rb", new KnProductParamItem { productID = "rb", defaultVolume = 4 });
+                Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETPRODUCTPARAMS, new object[] { lots }));
+                TradeSession.Instrument("SHFE", "rb", "rb2805", 1);
+                TradeSession.Quote("SHFE", "rb2805", 3600);
+                Desk.PickFromQuoteBoard("rb2805");
+
+                Desk.PressKey(Keys.F2);
+                Thread.Sleep(500);
+                Assert.Empty(Desk.Keys(Desk.Orders, "rb2805", null, null));
+
+                // 快速 on the order panel's tab strip; the main window then passes keys to the panel
+                Desk.Ui(() => Desk.ClickFunc(Desk.OrderTabs, "quick"));
+                Assert.True((bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.ORDERINSERTQUICK));
+                Desk.PressKey(Keys.F2);
+                Desk.PressKey(Keys.F3);
+                TradeSession.WaitUntil(() => Desk.Keys(Desk.Orders, "rb2805", null, null).Count == 2, "the two quick orders");
+                Assert.Equal(new[] { "买 开仓 4", "卖 开仓 4" }, Desk.Keys(Desk.Orders, "rb2805", null, null)
+                    .Select(k => Desk.Cell(Desk.Orders, k, "direction") + " " + Desk.Cell(Desk.Orders, k, "offsetFlag") + " " + Desk.Cell(Desk.Orders, k, "volumeTotalOriginal")).OrderBy(t => t != "买 开仓 4"));
+            }
+            finally
+            {
+                Desk.Ui(() => { if ((bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.ORDERINSERTQUICK)) Desk.ClickFunc(Desk.OrderTabs, "quick"); });
+                Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETPRODUCTPARAMS, new object[] { productParams }));
+                config.ktBuyOpen = buyOpen;
+                config.ktSellOpen = sellOpen;
+                config.kOperationalAffirm = affirm;
+            }
+        }
+
+        [Fact]
         public void ServerFundButtonOpensTheServersFundsWindow()
         {
             Form window = Desk.OpenModeless(() =>
@@ -342,6 +385,12 @@ namespace KNClient.Tests
                 });
             }
 
+            /// <summary>As the main window passes a released key to the order panel.</summary>
+            public static void PressKey(Keys key)
+            {
+                Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SHORTCUTTOSETORDERINSERT, "KeyUp", host, new KeyEventArgs(key)));
+            }
+
             /// <summary>Clicks a button of the program's message box.</summary>
             public static void Press(Form box, string button)
             {
@@ -351,7 +400,8 @@ namespace KNClient.Tests
             public static void ClickFunc(KnTabUserControl tabs, string name)
             {
                 var func = (FuncControl)((IDictionary)Field(tabs, "FuncControls"))[name];
-                Rectangle r = func.ControlRectangle;
+                // a check box is clicked on its tick box
+                Rectangle r = func.ControlType == ControlType.CheckBox ? func.ControlCheckRectangle : func.ControlRectangle;
                 Call(tabs, "pnlTab_MouseClick", Field(tabs, "pnlTab"), new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
             }
 

@@ -6,7 +6,6 @@ namespace TorriBex.KnTabUserControl
     public enum ControlType
     {
         Button,
-        CheckBox,
-        Toggle
+        CheckBox
     }
 }
