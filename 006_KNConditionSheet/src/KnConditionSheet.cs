@@ -595,7 +595,7 @@ namespace KNConditionSheet
         private void btnSetColumnsStyle_Click(object sender, EventArgs e)
         {
             gridColumnStyles = grid.GetGridColumnsStyle();
-            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, gridColumnStyles, "条件预埋");
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, grid.GetGridColumnsStyle(), "条件预埋");
 
             // Nothing changes unless the configuration plugin reports that the user confirmed. The
             // cast assumes it always returns a bool.

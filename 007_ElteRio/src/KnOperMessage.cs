@@ -790,12 +790,11 @@ namespace ElteRio
         SETEXCHANGERECEIVED,
         RESETSPACECONFIGURATION,
         /// <summary>
-        /// Sent by the tab strip (KNTabControl) on a tab switch: the watchlist adjusts its shown
-        /// fields, the intraday chart hears which tab or instrument is visible (string, bool), the
+        /// Sent by the tab strip (KNTabControl) on a tab switch: the intraday chart hears which tab
+        /// or instrument is visible (string, bool), the
         /// charts release their focus and auxiliary charts, and the expanded panel shows or hides
         /// its K-line box, trend menu and portable order book. No adapter acts on these yet.
         /// </summary>
-        ADJUSTINSTRUMENTFIELDSHOW,
         SETMARKETVISIBLE,
         RESETFOCUS,
         SETFOCUSDISPOSE,

@@ -982,7 +982,7 @@ namespace KNOrderDetail
         {
             gridColumnStyles = grid.GetGridColumnsStyle();
 
-            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { gridColumnStyles, adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? "委托信息" : "挂单" });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { grid.GetGridColumnsStyle(), adapter.GetAdapterType() == KnAdapter.ADAPTERORDERDETAIL ? "委托信息" : "挂单" });
 
             // The settings dialog reports whether the user confirmed; only then is the new style
             // read back and applied.

@@ -987,7 +987,7 @@ namespace KNPosition
         {
             gridColumnStyles.Clear();
             gridColumnStyles = grid.GetGridColumnsStyle();
-            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { gridColumnStyles, "持仓信息" });
+            KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, new object[] { grid.GetGridColumnsStyle(), "持仓信息" });
             // Nothing is applied or saved when the dialog is cancelled.
             bool result = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
             if (!result)

@@ -507,7 +507,7 @@ namespace KNTabControl
 
             if (button.Name == "Optional")
             {
-                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.ADJUSTINSTRUMENTFIELDSHOW);
+                KnAdapters.SendMessage(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.OPTIONALREFERDATA);
                 // Page index 0 of the watchlist's multi-tab control is treated differently.
                 // Keyboard input is handled by this form only when a page other than the first is
                 // selected.

@@ -683,7 +683,7 @@ namespace KNTradeDetail
 			gridColumnStyles = grid.GetGridColumnsStyle();                  /* 获取记录表格列 */
 			// The column dialog runs through the adapter message bus. Its outcome is read back via
 			// MSG_GET_RES_STATE.
-			KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, gridColumnStyles, "成交明细");
+			KnAdapters.SendMessage(KnAdapter.ADAPTERSETGRID, KnOperMessage.SHOWSETGRIDCOLUMNFORM, grid.GetGridColumnsStyle(), "成交明细");
 			var msgState = (bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETGRID, KnOperMessage.GETISCONFIRMTOSETGRID);
 
 			// When the state is false, the grid and the saved file are left unchanged.

@@ -142,6 +142,67 @@ namespace KNClient.Tests
             v.Ui(() => Reflect.Call(v.Book, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 181, 59, 0)));
             Charts.Wait(() => (int)Reflect.Field(levels, "leves") == 5, "five levels");
         }
+
+        [Fact]
+        public void HeaderClickSortsTheQuoteBoardByThatColumnAndAgainTheOtherWay()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2911", "螺纹钢2911");
+            MarketViews.AddInstrument("SHFE", "au", "au2911", "黄金2911");
+            TradeSession.Quote("SHFE", "rb2911", 3300);
+            TradeSession.Quote("SHFE", "au2911", 3500);
+            v.Ui(() =>
+            {
+                KnDataCenter.ClearMarketInstrument();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
+            });
+            Charts.Wait(() => v.Cell(v.Board, "rb2911", "lastPrice") == "3300" && v.Cell(v.Board, "au2911", "lastPrice") == "3500", "both on the board");
+            Func<List<string>> order = () => v.Ui(() => ((IDictionary)Field(v.BoardGrid, "DictionaryGridRows")).Keys.Cast<string>().Where(k => k.EndsWith("2911")).ToList());
+
+            // a click on the 最新价 header, then another
+            object column = v.Ui(() => Call(v.BoardGrid, "SearchColumnByName", "lastPrice"));
+            var e = new MouseEventArgs(MouseButtons.Left, 1, (int)Property(column, "X") + (int)Property(column, "ColumnWidth") / 2, 5, 0);
+            Action click = () => v.Ui(() => { Call(v.BoardGrid, "OnMouseDown", e); Call(v.BoardGrid, "OnMouseUp", e); });
+            click();
+            Assert.Equal(new[] { "au2911", "rb2911" }, order());
+            click();
+            Assert.Equal(new[] { "rb2911", "au2911" }, order());
+        }
+
+        [Fact]
+        public void OptionalTabAfterARestartListsTheSavedInstrumentsOfEveryExchangeWithTheirPrices()
+        {
+            var v = MarketViews.Open();
+            var desk = Desk.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2912", "螺纹钢2912");
+            MarketViews.AddInstrument("DCE", "i", "i2912", "铁矿石2912");
+            var optional = (KNMarketGrid.KnMarketGrid)KnAdapters.GetPluginFromAdapter(KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL));
+            var optionalGrid = (TorriBex.KNGrid.KnGrid)Field(optional, "grid");
+            string[] saved = MarketViews.OptionalFile();
+            try
+            {
+                // the list the last run saved, read as the optional list starts
+                File.WriteAllLines(MarketViews.OptionalFilePath, new[] { "rb2912", "i2912" });
+                v.On(optional, () =>
+                {
+                    optional.ReadInstrumentsFromTxt();
+                    ((ElteRio.MarketAdapter.KnMarketAdapter)Field(optional, "adapter")).SetOptionalInstruments((List<string>)Field(optional, "OptionalInstruments"));
+                    return true;
+                });
+                TradeSession.Quote("SHFE", "rb2912", 3310);
+                TradeSession.Quote("DCE", "i2912", 810);
+                Charts.Wait(() => v.Cell(optionalGrid, "i2912", "lastPrice") == "810", "the quote");
+                // nothing shown yet, as right after the start
+                v.On(optional, () => { optionalGrid.ClearRowDatas(); return true; });
+
+                desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true));
+                Charts.Wait(() => v.Cell(optionalGrid, "rb2912", "lastPrice") == "3310" && v.Cell(optionalGrid, "i2912", "lastPrice") == "810", "both saved instruments");
+            }
+            finally
+            {
+                File.WriteAllLines(MarketViews.OptionalFilePath, saved);
+            }
+        }
     }
 
     /// <summary>
@@ -151,7 +212,7 @@ namespace KNClient.Tests
     /// </summary>
     class MarketViews
     {
-        const string OptionalFilePath = ".\\DataConfig\\OptionalInstruments.txt";
+        public const string OptionalFilePath = ".\\DataConfig\\OptionalInstruments.txt";
 
         static MarketViews opened;
         Form host;

@@ -261,7 +261,7 @@ namespace KNClient.Tests
         /// panel, pnlFunds with the funds strip, and the tab control with 我的持仓 (positions over
         /// the second orders view), 成交记录 and 交易委托.
         /// </summary>
-        static class Desk
+        internal static class Desk
         {
             static Form host;
             public static KnTabUserControl MainTabs, OrderTabs;
