@@ -759,7 +759,6 @@ namespace ElteRio
         UpdateTradeButton,
         BtnMarket_Click,
         ExchangeSubWindow,
-        SetSelectInstrumentNum,
         UnmaskInvalidEvents,
         ReceiveMouseClick,
         /// <summary>

@@ -311,15 +311,16 @@ namespace KNTickMap
             KnAdapter kAdapter = windowActiveType == "Market" ? KnAdapter.ADAPTERMARKETGRID : KnAdapter.ADAPTEROPTIONAL;
 
             string selectInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
-            // Read before the selection moves, just like selectInstrument, so the two strings are
-            // always equal here and the check below always passes.
+            // Read before the selection moves; selectInstrument is read again after the move, so
+            // the check below passes only when the selection stayed where it was.
             string firstSelectedInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
             // Only whole notches of ±120 move the selection: up selects the previous row, down the
             // next. Other deltas only send the tick-mark click below.
             if (e.Delta == 120)
             {
-                KnAdapters.SendMessage(kAdapter, KnOperMessage.SetSelectInstrumentNum, -1);
+                KnAdapters.SendMessage(kAdapter, KnOperMessage.CHANGESELECTEDROW, -1);
+                selectInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                 // UnmaskInvalidEvents is sent before SetInstrumentId, so that the
                 // instrument-change events from the depth line and tick windows are not filtered
@@ -330,7 +331,8 @@ namespace KNTickMap
             }
             else if (e.Delta == -120)
             {
-                KnAdapters.SendMessage(kAdapter, KnOperMessage.SetSelectInstrumentNum, 1);
+                KnAdapters.SendMessage(kAdapter, KnOperMessage.CHANGESELECTEDROW, 1);
+                selectInstrument = KnAdapters.GetAssignData(kAdapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                 KnAdapters.SendMessage(KnAdapter.KnEventBus, KnOperMessage.UnmaskInvalidEvents);
                 KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, selectInstrument);
