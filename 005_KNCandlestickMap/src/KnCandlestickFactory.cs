@@ -1176,7 +1176,7 @@ namespace KNCandlestickMap
             Marshal.StructureToPtr(field, ptr, false);
             Marshal.Copy(buff, 0, ptr, buff.Length);
             if (factoryHandle == IntPtr.Zero) return;
-            KnIChart.KNFactoryUpdateMarketData(factoryHandle, ptr, 1, 1);
+            KnIChart.KNFactoryUpdateMarketData(factoryHandle, ptr, 1, data.unit);
 
             //只有当前光标不显示，才更新数据展示
             if (!isDrawCross)

@@ -995,6 +995,13 @@ namespace KNCandlestickMap
 
         void KnCandlestickMap_MouseWheel(object sender, MouseEventArgs e)
         {
+            lock (buffer)
+            {
+                KnCandlstickBuffer<int> set = new KnCandlstickBuffer<int>();
+                set.type = KnCandlestickBufferEnum.MouseWheel;
+                set.data1 = e.Delta;
+                buffer.Add(set);
+            }
         }
         void KnCandlestickMap_MouseMove(object sender, MouseEventArgs e)
         {

@@ -123,6 +123,53 @@ namespace KNClient.Tests
             Assert.Equal(Charts.Minute(29), last.time);
             t.Close();
         }
+
+        [Fact]
+        public void WheelOverTheKLineZoomsInAndOutAsTheUpAndDownKeysDo()
+        {
+            var c = Charts.OpenKLine("rb2795");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            Func<int> barSize = () => c.Ui(() => KnIChart.KNCoordinateAxisGetBarSize((IntPtr)Field(Field(c.View, "candlestickFactory"), "xAxisHandle")));
+            Action<int> wheel = delta => c.Ui(() => Call(c.View, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, c.View.Width / 2, c.View.Height / 3, delta)));
+            int before = barSize();
+
+            wheel(120);
+            Charts.Wait(() => barSize() == before + 5, "the wheel up to widen the bars");
+            wheel(-120);
+            wheel(-120);
+            Charts.Wait(() => barSize() == before - 5, "the wheel down to narrow them");
+            c.Close();
+        }
+
+        [Fact]
+        public void BackFromTheDayChartTheMinuteChartHasNoneOfTheDaysLiveBars()
+        {
+            var c = Charts.OpenKLine("rb2796");
+            double[][] bars = Charts.StubBars(40);
+            c.Answer(bars);
+            Charts.Wait(() => c.LastIndex() == 39, "forty 1-minute bars");
+
+            // 周期设置 → 日, and the server's live day bar, stamped at the day's start
+            c.Ui(() => c.MenuItem("DayMenuItem").PerformClick());
+            c.Answer(bars);
+            c.Answer(new double[0][]); // the chart's call for older days: none
+            long day = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+            var live = new KNDtSrvCandlestickDataField { instrumentId = "rb2796", tradeDay = day, updateTime = day, unit = (byte)KNPeriodUnit.KN_PERIOD_DAY, open = 3500, high = 3999, low = 3400, close = 3550, volume = 999999 };
+            IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(live));
+            Marshal.StructureToPtr(live, ptr, false);
+            KnMsCallback.FOnRtnCandlestickData(IntPtr.Zero, ptr);
+            Marshal.FreeHGlobal(ptr);
+            Charts.Wait(() => Enumerable.Range(0, c.LastIndex() + 1).Any(i => c.Bar(i).value.high == 3999), "the live day bar on the day chart");
+
+            // 周期设置 → 1分钟: the forty minutes, nothing of the day's bar
+            c.Ui(() => c.MenuItem("OneMinuteMenuItem").PerformClick());
+            c.Answer(bars);
+            Charts.Wait(() => c.LastIndex() >= 39, "the minute bars again");
+            Assert.Equal(39, c.LastIndex());
+            Assert.DoesNotContain(Enumerable.Range(0, 40), i => c.Bar(i).value.high == 3999);
+            c.Close();
+        }
     }
 
     /// <summary>A chart plug-in in a window of its own on the charts' UI thread.</summary>
