@@ -33,8 +33,8 @@ namespace IxveZa
         {
             try
             {
-                stream.Close();
                 writer.Close();
+                stream.Close();
                 stream = null;
                 writer = null;
             }

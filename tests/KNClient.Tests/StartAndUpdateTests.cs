@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -125,6 +126,23 @@ namespace KNClient.Tests
                 Assert.Equal("2.3.0.0", ProgramCopy.Config(dir, "Version"));
                 Assert.False(File.Exists(Path.Combine(dir, "ReleaseNotes.txt")));
                 Assert.False(File.Exists(Path.Combine(dir, "update.config")));
+            }
+        }
+
+        [Fact]
+        public void AnOpenedRowDrawsItsNotesAsWideAsTheirText()
+        {
+            using (var server = UpdateServer.Start(UpdateServer.StubRoot))
+            {
+                string dir = ProgramCopy.Make("notes", server.Url);
+                server.WriteAnswer(dir, "2.3.0.0");
+
+                var result = ProgramCopy.Run(ProgramCopy.TestDir, dir, UpdaterDomain.Notes);
+
+                Assert.True(result.Get("failure") == null, result.Get("failure"));
+                Assert.True(result.Get("notes").Split('\n').Length > 2, result.Get("notes"));
+                // characters drawn on top of each other make the line narrower than the text drawn whole
+                Assert.True(int.Parse(result.Get("drawn")) >= 0.9 * int.Parse(result.Get("whole")), result.Get("drawn") + " < " + result.Get("whole"));
             }
         }
 
@@ -256,16 +274,75 @@ namespace KNClient.Tests
                 .ShowDialog();
         }
 
+        /// <summary>
+        /// Opens the first row as its header's click does, draws its notes, and keeps the ink width
+        /// of the longest line beside that of the line drawn whole in the notes' font and colours.
+        /// </summary>
+        public static void Notes()
+        {
+            Form window = Open();
+            new Script(window, 10000)
+                .Wait("the version list", () => Listed(window) != null)
+                .Do(() =>
+                {
+                    object row = Rows(window).Values.Cast<object>().First();
+                    Reflect.Call(row, "SetContentShow");
+                    object style = Reflect.Field(row, "style");
+                    int rowHeight = (int)Reflect.Property(style, "ContentRowHeight");
+                    string notes = (string)Reflect.Field(Reflect.Field(row, "versionItem"), "content");
+                    string[] lines = notes.Split('\n');
+                    int longest = Array.IndexOf(lines, lines.OrderByDescending(l => l.Length).First());
+                    var panel = (Control)Reflect.Field(row, "pnlContent");
+                    using (var drawn = new Bitmap(panel.Width, panel.Height))
+                    using (var whole = new Bitmap(panel.Width, panel.Height))
+                    {
+                        using (Graphics g = Graphics.FromImage(drawn)) Reflect.Call(row, "DrawContent", g);
+                        using (Graphics g = Graphics.FromImage(whole))
+                        {
+                            g.Clear((Color)Reflect.Property(style, "ContentBackColor"));
+                            g.DrawString(lines[longest], (Font)Reflect.Property(style, "ContentFont"), new SolidBrush((Color)Reflect.Property(style, "ContentForeColor")), 1, 1);
+                        }
+                        Script.Put("notes", notes);
+                        Script.Put("drawn", Ink(drawn, 5 + longest * rowHeight, 5 + (longest + 1) * rowHeight));
+                        Script.Put("whole", Ink(whole, 1, rowHeight + 1));
+                    }
+                })
+                .Do(() => window.Close())
+                .Answer("closing", DialogResult.OK)
+                .ShowDialog();
+        }
+
+        /// <summary>The width of the dark pixels between rows top and bottom, inside the border.</summary>
+        static string Ink(Bitmap bitmap, int top, int bottom)
+        {
+            int left = int.MaxValue, right = -1;
+            for (int y = top; y < Math.Min(bottom, bitmap.Height - 1); y++)
+            {
+                for (int x = 1; x < bitmap.Width - 1; x++)
+                {
+                    if (bitmap.GetPixel(x, y).R >= 200) continue;
+                    left = Math.Min(left, x);
+                    right = Math.Max(right, x);
+                }
+            }
+            return (right - left + 1).ToString();
+        }
+
         static Form Open()
         {
             Assembly updater = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KnVersionUpdate.exe"));
             return (Form)Activator.CreateInstance(updater.GetType("KnVersionUpdate.KnNewVersion"));
         }
 
-        static string Listed(Form window)
+        static System.Collections.IDictionary Rows(Form window)
         {
             object grid = Field(window, "knVersionGrid1");
-            var rows = (System.Collections.IDictionary)grid.GetType().GetField("versionGridItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+            return (System.Collections.IDictionary)grid.GetType().GetField("versionGridItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid);
+        }
+
+        static string Listed(Form window)
+        {
+            var rows = Rows(window);
             return rows.Count == 0 ? null : string.Join(",", rows.Keys.Cast<string>());
         }
 

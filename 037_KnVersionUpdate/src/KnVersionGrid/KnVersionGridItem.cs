@@ -262,12 +262,11 @@ namespace KnVersionUpdate.KnVersionGrid
         private int GetContentHeight(Graphics graphics)
         {
             SizeF size;
-            // Layout starts 5 pixels from the top with a 20-pixel left margin; each glyph advance
-            // is reduced by 6 to offset the padding MeasureString adds.
+            // Layout starts 5 pixels from the top with a 20-pixel left margin; each glyph advances
+            // by its measured width (Mono's MeasureString adds no padding, so none is taken off).
             int height = 5;
             float sumWidth = 20;          
             int bWidth = 6;
-            int blae = 6;
             //计算文字的真实高度
             string strContent = "";
             for (int i = 0; i < versionItem.content.Length; i++)
@@ -296,12 +295,12 @@ namespace KnVersionUpdate.KnVersionGrid
                     //当前要绘制的文字宽度
                     size = graphics.MeasureString(strContent, style.ContentFont);
                     //本身加上测量宽度大于绘制矩形宽度
-                    if (sumWidth + size.Width - blae > pnlItem.Width)
+                    if (sumWidth + size.Width > pnlItem.Width)
                     {
                         height += style.ContentRowHeight;
                         sumWidth = 20;
                     }
-                    sumWidth += (int)Math.Ceiling(size.Width) - blae;
+                    sumWidth += (int)Math.Ceiling(size.Width);
                     continue;
                 }
             }
@@ -320,7 +319,6 @@ namespace KnVersionUpdate.KnVersionGrid
             int height = 5;//刚开始的 确定第一行的行头.+rowHeight进行换行
             float sumWidth = 20;//刚开始的坐标:来确定第一个字的起始位置 +size.Width来确定下一个字的位置
             int bWidth = 6;//当值是" "时,加上一个 空格
-            int blae = 6;
             SolidBrush foreTex = new SolidBrush(style.ContentForeColor);
             Bitmap bitmap = new Bitmap(pnlContent.Width, pnlContent.Height);
             Graphics g = Graphics.FromImage(bitmap);
@@ -351,19 +349,19 @@ namespace KnVersionUpdate.KnVersionGrid
                     //当前要绘制的文字宽度
                     size = g.MeasureString(strContent, style.ContentFont);
                     //本身加上测量宽度大于绘制矩形宽度
-                    if (sumWidth + size.Width - blae > pnlItem.Width)
+                    if (sumWidth + size.Width > pnlItem.Width)
                     {
                         //换行
                         height += style.ContentRowHeight;
                         sumWidth = 20;
                         // After a wrap the character starts the new line at the 20-pixel margin.
-                        g.DrawString(strContent, this.Font, foreTex, sumWidth, height);
+                        g.DrawString(strContent, style.ContentFont, foreTex, sumWidth, height);
                     }
                     else
                     {
-                        g.DrawString(strContent, this.Font, foreTex, sumWidth, height);
+                        g.DrawString(strContent, style.ContentFont, foreTex, sumWidth, height);
                     }
-                    sumWidth += (int)Math.Ceiling(size.Width) - blae;
+                    sumWidth += (int)Math.Ceiling(size.Width);
                     continue;
                 }
             }

@@ -1,0 +1,66 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using DorriVik;
+using DorriVik.BravaTor;
+using ElteRio;
+using Xunit;
+
+namespace KNClient.Tests
+{
+    /// <summary>The skins the menu 皮肤 switches between, and the log's close (issue 20).</summary>
+    public class AppearanceAndLogTests
+    {
+        [Fact]
+        public void SkinOneIsLightAndSkinTwoDarkWithReadableTextOnTheMainSurfaces()
+        {
+            // background and the text or line drawn on it, per main surface
+            var surfaces = new Func<KnFormStyle, Color[]>[]
+            {
+                s => new[] { s.marketGridStyle.GridBackColor, s.marketGridStyle.GridForeColor },
+                s => new[] { s.optionalGridStyle.GridBackColor, s.optionalGridStyle.GridForeColor },
+                s => new[] { s.positionStyle.positionGridStyle.GridBackColor, s.positionStyle.positionGridStyle.GridForeColor },
+                s => new[] { s.candlestickStyle.BackgroundStyle.BackgroundColor, s.candlestickStyle.BackgroundStyle.TextColor },
+                s => new[] { KnXmlHelper.DeserializeColor(s.tickStyle.BackgroundColor), s.tickStyle.TickTrendColor },
+                s => new[] { s.handicapStyle.BackgroundColor, s.handicapStyle.levesStyle.TextFontColor },
+            };
+            foreach (int flag in new[] { 1, 2 })
+            {
+                // the file the main window loads for SkinFlag = flag
+                KnDataCenter.GetFormSkin(Path.Combine(ProgramCopy.TestDir, "Skin", "Skin" + flag + ".xml"));
+                for (int i = 0; i < surfaces.Length; i++)
+                {
+                    Color[] pair = surfaces[i](KnDataCenter.KnFormSkin);
+                    string what = "skin " + flag + ", surface " + i + ": " + pair[0] + " / " + pair[1];
+                    Assert.True(flag == 1 ? pair[0].GetBrightness() > 0.8 : pair[0].GetBrightness() < 0.2, what);
+                    Assert.True(Math.Abs(pair[0].GetBrightness() - pair[1].GetBrightness()) > 0.45, what);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheLogEndsWithTheLastWholeLineWhenItCloses()
+        {
+            string dir = ProgramCopy.NewDir("log");
+            string previous = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                // as Program.Main opens it (seven lines of system information) and the main
+                // window's close ends it
+                IxveZa.IxveZa.InitIxveZa("", true);
+                IxveZa.IxveZa.UnInitializeLog();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previous;
+            }
+            string text = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "Log")).Single());
+            ProgramCopy.RemoveAll();
+
+            Assert.EndsWith("\n", text);
+            Assert.Equal(7, text.Split('\n').Count(line => line.Trim().Length > 0));
+        }
+    }
+}
