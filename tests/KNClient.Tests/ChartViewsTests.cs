@@ -170,6 +170,27 @@ namespace KNClient.Tests
             Assert.DoesNotContain(Enumerable.Range(0, 40), i => c.Bar(i).value.high == 3999);
             c.Close();
         }
+
+        [Fact]
+        public void AfterTheSearchPickTheKLineSubscribesToTheLiveBarsOnceAndTheRefreshButtonKeepsThat()
+        {
+            var subs = (IDictionary)typeof(ElteRio.ISM.KnInstrumentSubcriptionManager).GetField("subcriptions", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Func<int> users = () => { lock (subs) return subs.Contains("CandlestickData:rb2799:1") ? (int)Field(subs["CandlestickData:rb2799:1"], "RefCount") : 0; };
+            // the search pick: the instrument (OpenKLine), then the chart's REFRESH, before any answer
+            var c = Charts.OpenKLine("rb2799");
+            c.Send(KnOperMessage.REFRESH);
+            var pending = (IDictionary)Field(Field(c.Plugin, "adapter"), "candlestickQueryField");
+            // the server answers every query, the switch's own if it got out before the refresh
+            Charts.Wait(() => { if (pending.Count > 0) c.Answer(Charts.StubBars(40)); return users() == 1; }, "the live-bar subscription");
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+
+            // 刷新 later: the bars again, the subscription not counted twice
+            c.Send(KnOperMessage.REFRESH);
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars again");
+            Assert.Equal(1, users());
+            c.Close();
+        }
     }
 
     /// <summary>A chart plug-in in a window of its own on the charts' UI thread.</summary>

@@ -36,11 +36,7 @@ namespace KNClient.Tests
             TradeSession.Quote("DCE", "m2906", 3000);
 
             // the sizer's exchange button
-            v.Ui(() =>
-            {
-                KnDataCenter.ClearMarketInstrument();
-                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
-            });
+            v.ShowExchange("SHFE");
             Charts.Wait(() => v.Cell(v.Board, "rb2906", "lastPrice") == "3600", "rb2906 on the board");
             TradeSession.Quote("DCE", "m2906", 3001);
             TradeSession.Quote("SHFE", "rb2906", 3612);
@@ -59,11 +55,7 @@ namespace KNClient.Tests
             var v = MarketViews.Open();
             MarketViews.AddInstrument("SHFE", "rb", "rb2907", "螺纹钢2907");
             TradeSession.Quote("SHFE", "rb2907", 3500);
-            v.Ui(() =>
-            {
-                KnDataCenter.ClearMarketInstrument();
-                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
-            });
+            v.ShowExchange("SHFE");
             Charts.Wait(() => v.Cell(v.Board, "rb2907", "lastPrice") == "3500", "rb2907 on the board");
 
             // 加入自选 on the board's row menu
@@ -151,11 +143,7 @@ namespace KNClient.Tests
             MarketViews.AddInstrument("SHFE", "au", "au2911", "黄金2911");
             TradeSession.Quote("SHFE", "rb2911", 3300);
             TradeSession.Quote("SHFE", "au2911", 3500);
-            v.Ui(() =>
-            {
-                KnDataCenter.ClearMarketInstrument();
-                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
-            });
+            v.ShowExchange("SHFE");
             Charts.Wait(() => v.Cell(v.Board, "rb2911", "lastPrice") == "3300" && v.Cell(v.Board, "au2911", "lastPrice") == "3500", "both on the board");
             Func<List<string>> order = () => v.Ui(() => ((IDictionary)Field(v.BoardGrid, "DictionaryGridRows")).Keys.Cast<string>().Where(k => k.EndsWith("2911")).ToList());
 
@@ -221,6 +209,16 @@ namespace KNClient.Tests
         public TorriBex.KnUserTextBox.KnUserTextBox SearchBox;
 
         public TorriBex.KNGrid.KnGrid BoardGrid { get { return (TorriBex.KNGrid.KnGrid)Field(Board, "grid"); } }
+
+        /// <summary>The sizer's exchange button: the board shows that exchange's instruments.</summary>
+        public void ShowExchange(string exchangeID)
+        {
+            Ui(() =>
+            {
+                KnDataCenter.ClearMarketInstrument();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, exchangeID, true);
+            });
+        }
 
         public static MarketViews Open()
         {

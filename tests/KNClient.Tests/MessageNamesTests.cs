@@ -19,11 +19,7 @@ namespace KNClient.Tests
             var v = MarketViews.Open();
             MarketViews.AddInstrument("SHFE", "rb", "rb2932", "螺纹钢2932");
             TradeSession.Quote("SHFE", "rb2932", 3510);
-            v.Ui(() =>
-            {
-                KnDataCenter.ClearMarketInstrument();
-                KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGEEXCHANGE, "SHFE", true);
-            });
+            v.ShowExchange("SHFE");
             Charts.Wait(() => v.Cell(v.Board, "rb2931", "lastPrice") != null && v.Cell(v.Board, "rb2932", "lastPrice") != null, "both rows on the board");
 
             // the board's first row, double-clicked: the intraday view of it (the tab strip, on

@@ -87,6 +87,8 @@ namespace ElteRio.MarketAdapter
         /// 历史数据请求ID获取结果集合
         /// </summary>
         Dictionary<int, KnSubCandlestickRequst> subCandlestickRequsts = new Dictionary<int, KnSubCandlestickRequst>();
+        // Set by REFRESH when it drops a live subscription still waiting for its history answer.
+        bool refreshNeedSub = false;
 
         /// <summary>
         /// 蜡烛图样式
@@ -1082,18 +1084,18 @@ namespace ElteRio.MarketAdapter
                     break;
                 #endregion
                 #region 查询蜡烛图数据
-                // Queries with isNeedSub set to false, so this reload never creates a live
-                // subscription.
+                // Queries with isNeedSub set to false, so this reload creates no second live
+                // subscription, unless REFRESH dropped one that was still waiting.
                 case KnOperMessage.SELECTCANLESTICKDATA:
                     long time1 = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + Guid.ToString());
                     #region 发送查询请求
                     if (time1 == 0)
                     {
-                        CandlestickQuery(chartInstrumentID, chartUnit, (byte)GetCandlestickQueryTypePeriodNum(chartUnit), 1000, 0, 0, false, false, false);
+                        CandlestickQuery(chartInstrumentID, chartUnit, (byte)GetCandlestickQueryTypePeriodNum(chartUnit), 1000, 0, 0, false, false, refreshNeedSub);
                     }
                     else
                     {
-                        CandlestickQuery(chartInstrumentID, chartUnit, (byte)GetCandlestickQueryTypePeriodTime(chartUnit), 0, time1, 0, false, false, false);
+                        CandlestickQuery(chartInstrumentID, chartUnit, (byte)GetCandlestickQueryTypePeriodTime(chartUnit), 0, time1, 0, false, false, refreshNeedSub);
                     }
                     #endregion
                     break;
@@ -1383,6 +1385,7 @@ namespace ElteRio.MarketAdapter
                     }
                     lock (subCandlestickRequsts)
                     {
+                        refreshNeedSub = subCandlestickRequsts.Count != 0;
                         subCandlestickRequsts.Clear();
                     }
                     KnCacheCenter.ClearCache(chartInstrumentID, (byte)chartUnit);
