@@ -156,41 +156,6 @@ namespace KNClient.Tests
             click();
             Assert.Equal(new[] { "rb2911", "au2911" }, order());
         }
-
-        [Fact]
-        public void OptionalTabAfterARestartListsTheSavedInstrumentsOfEveryExchangeWithTheirPrices()
-        {
-            var v = MarketViews.Open();
-            var desk = Desk.Open();
-            MarketViews.AddInstrument("SHFE", "rb", "rb2912", "螺纹钢2912");
-            MarketViews.AddInstrument("DCE", "i", "i2912", "铁矿石2912");
-            var optional = (KNMarketGrid.KnMarketGrid)KnAdapters.GetPluginFromAdapter(KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTEROPTIONAL));
-            var optionalGrid = (TorriBex.KNGrid.KnGrid)Field(optional, "grid");
-            string[] saved = MarketViews.OptionalFile();
-            try
-            {
-                // the list the last run saved, read as the optional list starts
-                File.WriteAllLines(MarketViews.OptionalFilePath, new[] { "rb2912", "i2912" });
-                v.On(optional, () =>
-                {
-                    optional.ReadInstrumentsFromTxt();
-                    ((ElteRio.MarketAdapter.KnMarketAdapter)Field(optional, "adapter")).SetOptionalInstruments((List<string>)Field(optional, "OptionalInstruments"));
-                    return true;
-                });
-                TradeSession.Quote("SHFE", "rb2912", 3310);
-                TradeSession.Quote("DCE", "i2912", 810);
-                Charts.Wait(() => v.Cell(optionalGrid, "i2912", "lastPrice") == "810", "the quote");
-                // nothing shown yet, as right after the start
-                v.On(optional, () => { optionalGrid.ClearRowDatas(); return true; });
-
-                desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Optional", true));
-                Charts.Wait(() => v.Cell(optionalGrid, "rb2912", "lastPrice") == "3310" && v.Cell(optionalGrid, "i2912", "lastPrice") == "810", "both saved instruments");
-            }
-            finally
-            {
-                File.WriteAllLines(MarketViews.OptionalFilePath, saved);
-            }
-        }
     }
 
     /// <summary>

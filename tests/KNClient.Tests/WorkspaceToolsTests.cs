@@ -86,6 +86,45 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void OptionalTabAfterARestartListsTheSavedInstrumentsOfEveryExchangeWithTheirPrices()
+        {
+            var desk = Desk.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2912", "螺纹钢2912");
+            MarketViews.AddInstrument("DCE", "i", "i2912", "铁矿石2912");
+            var optional = (KNMarketGrid.KnMarketGrid)desk.Views["Optional"];
+            var grid = (TorriBex.KNGrid.KnGrid)Field(optional, "grid");
+            Func<string, string> price = key =>
+            {
+                string text = null;
+                desk.Ui(() => text = grid.ContainRow(key) ? grid.GetRowCellText("lastPrice", key)?.ToString().Trim() : null);
+                return text;
+            };
+            string[] saved = MarketViews.OptionalFile();
+            try
+            {
+                // the list the last run saved, read as the watchlist starts
+                File.WriteAllLines(MarketViews.OptionalFilePath, new[] { "rb2912", "i2912" });
+                desk.Ui(() =>
+                {
+                    optional.ReadInstrumentsFromTxt();
+                    ((ElteRio.MarketAdapter.KnMarketAdapter)Field(optional, "adapter")).SetOptionalInstruments((System.Collections.Generic.List<string>)Field(optional, "OptionalInstruments"));
+                });
+                TradeSession.Quote("SHFE", "rb2912", 3310);
+                TradeSession.Quote("DCE", "i2912", 810);
+                TradeSession.WaitUntil(() => price("i2912") == "810", "the quote");
+                // nothing shown yet, as right after the start
+                desk.Ui(() => grid.ClearRowDatas());
+
+                desk.Ui(() => desk.Click(desk.Tab, "Optional"));
+                TradeSession.WaitUntil(() => price("rb2912") == "3310" && price("i2912") == "810", "both saved instruments");
+            }
+            finally
+            {
+                File.WriteAllLines(MarketViews.OptionalFilePath, saved);
+            }
+        }
+
+        [Fact]
         public void AWorkspaceTabAddedAndRenamedIsKeptInItsFile()
         {
             var desk = Desk.Open();
