@@ -17,8 +17,6 @@ using static KNClient.Tests.Reflect;
 
 namespace KNClient.Tests
 {
-    using TradeDesk = TradingPanelTests.Desk;
-
     /// <summary>
     /// The settings dialogs and the account dialogs of the main menu (issue 13): system
     /// parameters, grid columns, product parameters, settlement, history settlement, password and
@@ -31,7 +29,6 @@ namespace KNClient.Tests
         const string SystemParamsFile = ".\\DataConfig\\SystemParams.dat";
         const string IndividualFile = ".\\DataConfig\\IndividualConfig.dat";
         const string ProductParamsFile = ".\\DataConfig\\ProductParams.dat";
-        const string PositionColumnsFile = ".\\DataConfig\\PositionGridColumns.dat";
 
         readonly KnSystemParams sysConfig;
         readonly KnIndividualConfig individualConfig;
@@ -44,7 +41,7 @@ namespace KNClient.Tests
             sysConfig = KnDataCenter.sysConfig;
             individualConfig = KnDataCenter.IndividualConfig;
             // the dialogs write the user's files: each test leaves them as it found them
-            foreach (string file in new[] { SystemParamsFile, IndividualFile, ProductParamsFile, PositionColumnsFile })
+            foreach (string file in new[] { SystemParamsFile, IndividualFile, ProductParamsFile })
             {
                 files[file] = File.Exists(file) ? File.ReadAllBytes(file) : null;
             }
@@ -170,62 +167,6 @@ namespace KNClient.Tests
         }
 
         [Fact]
-        public void PositionsColumnChangeCancelledInTheColumnDialogStaysUndoneInTheSavedLayout()
-        {
-            OpenPositions();
-            // 表格列头配置: untick 买卖, then 取消
-            Form dialog = TradeDesk.OpenModal(() => ((ToolStripItem)Field(TradeDesk.PositionControl, "tsmiColumeSet")).PerformClick(), f => f.Text == "列表头设置[持仓信息]");
-            Control grid = (Control)Field(dialog, "grid");
-            TradeSession.WaitUntil(() => TradeDesk.Ui(() => (bool)Property(Dialogs.Cell(grid, "side", "显示"), "IsChecked")), "the column rows drawn");
-            TradeDesk.Ui(() => Dialogs.ClickCell(grid, "side", "显示"));
-            TradeDesk.Ui(() => Dialogs.Click(Field(dialog, "btnClose")));
-            TradeSession.WaitUntil(() => TradeDesk.Ui(() => !dialog.Visible), "the dialog to close");
-
-            // the next 确定 in 表格样式配置 saves the grid's columns for the next start
-            Form style = TradeDesk.OpenModal(() => ((ToolStripItem)Field(TradeDesk.PositionControl, "tsmiStyleSet")).PerformClick(), f => f.Text == "表格样式设置[持仓信息]");
-            TradeDesk.Ui(() => Dialogs.Click(Field(style, "btnConfirm")));
-            TradeSession.WaitUntil(() => TradeDesk.Ui(() => !style.Visible), "the style dialog to close");
-            Assert.True(KnDealBinaryFile.LoadBinaryFile<Dictionary<string, KnGridColumnStyle>>(PositionColumnsFile)["side"].Visible);
-        }
-
-        [Fact]
-        public void PositionsFilterOpensFromTheColumnHeaderFiltersTheRowsAndShowAllDataShowsThemAgain()
-        {
-            OpenPositions();
-            Control grid = TradeDesk.Positions;
-            Func<List<string>> shown = () => TradeDesk.Ui(() => ((IDictionary)Field(grid, "DictionaryGridRows")).Values.Cast<object>()
-                .Where(r => (bool)Property(r, "Visible")).Select(r => TradeDesk.Cell(grid, (string)Property(r, "RowKeyValue"), "instrumentID")).ToList());
-            TradeSession.WaitUntil(() => shown().Distinct().Count() >= 2, "the positions");
-            int all = shown().Count;
-
-            // the filter mark at the right end of the 合约代码 header, pointed at and clicked
-            object column = TradeDesk.Ui(() => Call(grid, "SearchColumnByName", "instrumentID"));
-            var e = new MouseEventArgs(MouseButtons.Left, 1, (int)Property(column, "X") + (int)Property(column, "ColumnWidth") - 3, 5, 0);
-            TradeDesk.Ui(() => { Call(grid, "OnMouseMove", e); Call(grid, "OnMouseDown", e); });
-            // the pop-up is a tool strip, which Mono's ToolStripManager keeps a reference to
-            var list = TradeDesk.Ui(() => ((IEnumerable)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
-                .Cast<WeakReference>().Select(w => w.Target).OfType<TorriBex.KNGrid.KnFiterDropDown>().Single(d => d.Visible));
-            TradeDesk.Ui(() =>
-            {
-                ((TorriBex.KnUserCheckBox.KnUserCheckBox)((IDictionary)Field(list, "rbFiters"))["rb2701"]).Checked = true;
-                Dialogs.Click(Field(list, "btnConfirm"));
-            });
-            Assert.Equal(new[] { "rb2701" }, shown().Distinct());
-
-            // 显示所有数据 on the grid's menu
-            TradeDesk.Ui(() => ((ToolStripItem)Field(TradeDesk.PositionControl, "tsmiShowAllData")).PerformClick());
-            Assert.Equal(all, shown().Count);
-        }
-
-        /// <summary>The trade panel's positions grid, styled from the skin as KnClient styles it.</summary>
-        static void OpenPositions()
-        {
-            TradeDesk.Open();
-            if (KnDataCenter.KnFormSkin == null) KnDataCenter.GetFormSkin(".\\Skin\\Skin1.xml");
-            TradeDesk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETPOSITIONSTYLE, KnDataCenter.KnFormSkin.positionStyle));
-        }
-
-        [Fact]
         public void ProductDefaultVolumeIsSavedAndTheOrderPanelOpensWithItAfterRestart()
         {
             TradeSession.Instrument("SHFE", "rb", "rb2909", 1);
@@ -310,7 +251,7 @@ namespace KNClient.Tests
         /// window does, with the plug-ins of this issue started and styled the way KnClient
         /// starts them.
         /// </summary>
-        static class Dialogs
+        internal static class Dialogs
         {
             static Form host;
             public static KnIPlugin Menu;

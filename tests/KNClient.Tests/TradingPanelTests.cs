@@ -245,6 +245,79 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void PositionsColumnChangeCancelledInTheColumnDialogStaysUndoneInTheSavedLayout()
+        {
+            StylePositions();
+            const string PositionColumnsFile = ".\\DataConfig\\PositionGridColumns.dat";
+            byte[] saved = File.Exists(PositionColumnsFile) ? File.ReadAllBytes(PositionColumnsFile) : null;
+            // 表格列头配置: untick 买卖, then 取消
+            Form dialog = Desk.OpenModal(() => ((ToolStripItem)Field(Desk.PositionControl, "tsmiColumeSet")).PerformClick(), f => f.Text == "列表头设置[持仓信息]");
+            Control grid = (Control)Field(dialog, "grid");
+            TradeSession.WaitUntil(() => Desk.Ui(() => (bool)Property(SettingsDialogsTests.Dialogs.Cell(grid, "side", "显示"), "IsChecked")), "the column rows drawn");
+            Desk.Ui(() => SettingsDialogsTests.Dialogs.ClickCell(grid, "side", "显示"));
+            Desk.Ui(() => SettingsDialogsTests.Dialogs.Click(Field(dialog, "btnClose")));
+            TradeSession.WaitUntil(() => Desk.Ui(() => !dialog.Visible), "the dialog to close");
+
+            // the next 确定 in 表格样式配置 saves the grid's columns for the next start
+            Form style = Desk.OpenModal(() => ((ToolStripItem)Field(Desk.PositionControl, "tsmiStyleSet")).PerformClick(), f => f.Text == "表格样式设置[持仓信息]");
+            Desk.Ui(() => SettingsDialogsTests.Dialogs.Click(Field(style, "btnConfirm")));
+            TradeSession.WaitUntil(() => Desk.Ui(() => !style.Visible), "the style dialog to close");
+            try
+            {
+                Assert.True(KnDealBinaryFile.LoadBinaryFile<Dictionary<string, KnGridColumnStyle>>(PositionColumnsFile)["side"].Visible);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(PositionColumnsFile);
+                else File.WriteAllBytes(PositionColumnsFile, saved);
+            }
+        }
+
+        [Fact]
+        public void PositionsFilterOpensFromTheColumnHeaderFiltersTheRowsAndShowAllDataShowsThemAgain()
+        {
+            StylePositions();
+            Control grid = Desk.Positions;
+            Func<List<string>> shown = () => Desk.Ui(() => ((IDictionary)Field(grid, "DictionaryGridRows")).Values.Cast<object>()
+                .Where(r => (bool)Property(r, "Visible")).Select(r => Desk.Cell(grid, (string)Property(r, "RowKeyValue"), "instrumentID")).ToList());
+            TradeSession.WaitUntil(() => shown().Distinct().Count() >= 2, "the positions");
+            int all = shown().Count;
+
+            // the filter mark at the right end of the 合约代码 header, pointed at and clicked
+            object column = Desk.Ui(() => Call(grid, "SearchColumnByName", "instrumentID"));
+            var e = new MouseEventArgs(MouseButtons.Left, 1, (int)Property(column, "X") + (int)Property(column, "ColumnWidth") - 3, 5, 0);
+            Desk.Ui(() => { Call(grid, "OnMouseMove", e); Call(grid, "OnMouseDown", e); });
+            // the pop-up is a tool strip, which Mono's ToolStripManager keeps a reference to
+            var list = Desk.Ui(() => ((IEnumerable)typeof(ToolStripManager).GetField("toolstrips", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
+                .Cast<WeakReference>().Select(w => w.Target).OfType<TorriBex.KNGrid.KnFiterDropDown>().Single(d => d.Visible));
+            Desk.Ui(() =>
+            {
+                ((TorriBex.KnUserCheckBox.KnUserCheckBox)((IDictionary)Field(list, "rbFiters"))["rb2701"]).Checked = true;
+                SettingsDialogsTests.Dialogs.Click(Field(list, "btnConfirm"));
+            });
+            Assert.Equal(new[] { "rb2701" }, shown().Distinct());
+
+            // 显示所有数据 on the grid's menu
+            Desk.Ui(() => ((ToolStripItem)Field(Desk.PositionControl, "tsmiShowAllData")).PerformClick());
+            Assert.Equal(all, shown().Count);
+        }
+
+        /// <summary>
+        /// The positions grid styled from the skin as KnClient styles it, with the column and style
+        /// dialogs' plug-in.
+        /// </summary>
+        static void StylePositions()
+        {
+            Desk.Open();
+            if (KnDataCenter.KnFormSkin == null) KnDataCenter.GetFormSkin(".\\Skin\\Skin1.xml");
+            Desk.Ui(() =>
+            {
+                if (KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERSETGRID) == null) KnPlugins.GetPlugin("KnSetGrid").Initialize();
+                KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETPOSITIONSTYLE, KnDataCenter.KnFormSkin.positionStyle);
+            });
+        }
+
+        [Fact]
         public void ServerFundButtonOpensTheServersFundsWindow()
         {
             Form window = Desk.OpenModeless(() =>
