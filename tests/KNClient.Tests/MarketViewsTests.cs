@@ -156,6 +156,45 @@ namespace KNClient.Tests
             click();
             Assert.Equal(new[] { "rb2911", "au2911" }, order());
         }
+
+        [Fact]
+        public void FirstClickOnAProductTabAfterTheStartKeepsThatProductOnTheQuoteBoard()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2913", "螺纹钢2913");
+            MarketViews.AddInstrument("SHFE", "cu", "cu2913", "铜2913");
+            // the market-data server's exchange and product answers, there before the sizer starts
+            KnDataCenter.AppendExchangeInfo(new[] { new KNDtSrvExchangeField { szExchangeID = "SHFE", szExchangeName = "上海期货交易所", tag = "" } });
+            KnDataCenter.AppendProductInfo(new[]
+            {
+                new KNDtSrvProductField { szExchangeID = "SHFE", szProductID = "rb", szProductName = "螺纹钢", tag = "" },
+                new KNDtSrvProductField { szExchangeID = "SHFE", szProductID = "cu", szProductName = "铜", tag = "" }
+            });
+
+            // the sizer joined under the tab strip as KnClient joins it; its start shows the first exchange
+            var row = v.Ui(() =>
+            {
+                KnIPlugin sizer = KnPlugins.GetPlugin("KnSizerTool");
+                sizer.Initialize();
+                var control = (Control)sizer.GetControl();
+                control.Dock = DockStyle.Fill;
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSTYLE, KnDataCenter.KnFormSkin.sizerToolStyle);
+                KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.APPENDCONTROL, 1, control, "");
+                return (TorriBex.KNSizer.KnProductSizer)Field(sizer, "productSizer");
+            });
+            Charts.Wait(() => v.Ui(() => v.BoardGrid.ContainRow("rb2913") && v.BoardGrid.ContainRow("cu2913")), "SHFE on the board");
+
+            // the first click after the start, on 螺纹钢 where the row draws it
+            v.Ui(() =>
+            {
+                var button = ((Dictionary<string, TorriBex.KNSizer.KnProductButton>)Field(row, "productButtons")).Values.First(b => b.Text == "螺纹钢");
+                var e = new MouseEventArgs(MouseButtons.Left, 1, button.Rect.X + button.Rect.Width / 2, row.Height / 2, 0);
+                Call(row, "OnMouseDown", e);
+                Call(row, "OnMouseUp", e);
+            });
+            Charts.Wait(() => v.Ui(() => !v.BoardGrid.ContainRow("cu2913")), "the board to keep 螺纹钢 only");
+            Assert.True(v.Ui(() => v.BoardGrid.ContainRow("rb2913")));
+        }
     }
 
     /// <summary>

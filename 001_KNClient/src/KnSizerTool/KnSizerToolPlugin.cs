@@ -49,7 +49,9 @@ namespace KNSizerTool
         public void Initialize()
         {
             pnlSizer.Name = "KnSizerTool";
-            pnlSizer.Size = new Size(600, RowHeight);
+            // Two rows, as in the tab strip with the product row: adapter.Start below fills the product
+            // row before the strip holds this panel, and each product button takes the row's height.
+            pnlSizer.Size = new Size(600, 2 * RowHeight);
 
             pnlExchange.Height = RowHeight;
             pnlExchange.Dock = DockStyle.Top;
