@@ -15,13 +15,17 @@ namespace KNClient.Tests
         [Fact]
         public void SkinOneIsLightAndSkinTwoDarkWithReadableTextOnTheMainSurfaces()
         {
-            // background and the text or line drawn on it, per main surface
+            // background and the text or lines drawn on it, per main surface; the K-line chart (3)
+            // also draws its indicator labels (KnManagement's palette) and highest/lowest marks in
+            // fixed colours, and the intraday chart (4) its split-drag line in white, so both
+            // charts are dark in both skins
+            var palette = new KnColorStyle();
             var surfaces = new Func<KnFormStyle, Color[]>[]
             {
                 s => new[] { s.marketGridStyle.GridBackColor, s.marketGridStyle.GridForeColor },
                 s => new[] { s.optionalGridStyle.GridBackColor, s.optionalGridStyle.GridForeColor },
                 s => new[] { s.positionStyle.positionGridStyle.GridBackColor, s.positionStyle.positionGridStyle.GridForeColor },
-                s => new[] { s.candlestickStyle.BackgroundStyle.BackgroundColor, s.candlestickStyle.BackgroundStyle.TextColor },
+                s => new[] { s.candlestickStyle.BackgroundStyle.BackgroundColor, s.candlestickStyle.BackgroundStyle.TextColor, s.candlestickStyle.CandlestickStyle.MaxminPen.Color, palette.ColorHead, palette.ColorList[0], palette.ColorList[1] },
                 s => new[] { KnXmlHelper.DeserializeColor(s.tickStyle.BackgroundColor), s.tickStyle.TickTrendColor },
                 s => new[] { s.handicapStyle.BackgroundColor, s.handicapStyle.levesStyle.TextFontColor },
             };
@@ -32,10 +36,13 @@ namespace KNClient.Tests
                 for (int i = 0; i < surfaces.Length; i++)
                 {
                     Color[] pair = surfaces[i](KnDataCenter.KnFormSkin);
-                    string what = "skin " + flag + ", surface " + i + ": " + pair[0] + " / " + pair[1];
-                    Assert.True(flag == 1 ? pair[0].GetBrightness() > 0.8 : pair[0].GetBrightness() < 0.2, what);
-                    Assert.True(Math.Abs(pair[0].GetBrightness() - pair[1].GetBrightness()) > 0.45, what);
+                    string what = "skin " + flag + ", surface " + i + ": " + string.Join(" / ", pair);
+                    Assert.True(flag == 1 && (i < 3 || i > 4) ? pair[0].GetBrightness() > 0.8 : pair[0].GetBrightness() < 0.2, what);
+                    Assert.True(pair.Skip(1).All(c => Math.Abs(pair[0].GetBrightness() - c.GetBrightness()) > 0.45), what);
                 }
+                // the fund bar under the board stays light blue in both skins; its 0.00 values
+                KnFundDetailStyle fund = KnDataCenter.KnFormSkin.fundDetailStyle;
+                Assert.True(Math.Abs(fund.PnlBackColor.GetBrightness() - fund.EqualityColor.GetBrightness()) > 0.45, "skin " + flag + ", fund bar: " + fund.PnlBackColor + " / " + fund.EqualityColor);
             }
         }
 

@@ -136,6 +136,26 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void OrderBookSwitchedLiveFromSkinTwoToSkinOneDrawsInSkinOnesColours()
+        {
+            var v = MarketViews.Open();
+            object factory = Reflect.Field(v.Book, "handicapFactory");
+            foreach (int flag in new[] { 2, 1 })
+            {
+                // as the skin menu's switch hands every order book a copy of the new skin
+                KnDataCenter.GetFormSkin(".\\Skin\\Skin" + flag + ".xml");
+                DrateBexfactorStyle sent = KnDataCenter.KnFormSkin.handicapStyle.Copy();
+                v.Ui(() => { foreach (KnIAdapter a in KnAdapters.GetAdapters(KnAdapter.ADAPTERHANDICAP)) a.SendMessage(KnOperMessage.SETHANDICAPSTYLE, sent); });
+                Charts.Wait(() => Reflect.Field(factory, "style") == sent, "skin " + flag + " in the order book");
+            }
+            DrateBexfactorStyle skin = KnDataCenter.KnFormSkin.handicapStyle, drawn = (DrateBexfactorStyle)Reflect.Field(factory, "style");
+            Assert.Equal(skin.handicapStyle.VolumeFontColor, ((SolidBrush)drawn.handicapStyle.volumeFontBrush).Color);
+            Assert.Equal(skin.BackgroundFrameColor, drawn.BackgroundFramePen.Color);
+            Assert.Equal(skin.UpperColor, ((SolidBrush)drawn.GetULBrush(CompareResult.GT)).Color);
+            Assert.Equal(skin.LowerColor, ((SolidBrush)drawn.GetULBrush(CompareResult.LT)).Color);
+        }
+
+        [Fact]
         public void HeaderClickSortsTheQuoteBoardByThatColumnAndAgainTheOtherWay()
         {
             var v = MarketViews.Open();

@@ -473,6 +473,7 @@ namespace DorriVik.BravaTor
                 ValueBerth = this.ValueBerth,
                 ValueTopGap = this.ValueTopGap,
                 ValueWidth = this.ValueWidth,
+                VolumeFontColor = this.VolumeFontColor,
                 YestodayPreText = this.YestodayPreText,
                 YestodayText = this.YestodayText,
                 XmlValueFont = this.XmlValueFont,

@@ -205,9 +205,9 @@ namespace DorriVik.BravaTor
         /// <summary>
         /// Builds a new style whose nested styles come from their own Copy methods, so editing the
         /// copy's title, levels, detail, button or tool strip settings leaves this instance
-        /// untouched. The colours go through their property setters. When a colour equals the new
-        /// instance's default, the setter returns early and the default brush and pen are kept.
-        /// Those already carry that colour, so drawing still matches.
+        /// untouched. The colours go through their property setters. The frame, rising and falling
+        /// colours also go through their XML forms, which rebuild the pen and brushes: the frame
+        /// colour is a plain field, and the default brushes and pens are not the default colours.
         /// </summary>
         public DrateBexfactorStyle Copy()
         {
@@ -216,12 +216,15 @@ namespace DorriVik.BravaTor
                 headStyle = this.headStyle.Copy(),
                 BackgroundColor = this.BackgroundColor,
                 BackgroundFrameColor = this.BackgroundFrameColor,
+                XmlBackgroundFrameColor = this.XmlBackgroundFrameColor,
                 detailStyle = this.detailStyle.Copy(),
                 EqualityColor = this.EqualityColor,
                 hadicaButtoonStyle = this.hadicaButtoonStyle.Copy(),
                 handicapStyle = this.handicapStyle.Copy(),
                 LowerColor = this.LowerColor,
+                XmlLowerColor = this.XmlLowerColor,
                 UpperColor = this.UpperColor,
+                XmlUpperColor = this.XmlUpperColor,
                 levesStyle = this.levesStyle.Copy(),
                 toolStripStyle = this.toolStripStyle.Copy()
             };
