@@ -467,6 +467,7 @@ namespace DorriVik.BravaTor
                 RowHeight = this.RowHeight,
                 SettlementText = this.SettlementText,
                 SplitLineColor = this.SplitLineColor,
+                splitLineSize = this.splitLineSize,
                 TextFontColor = this.TextFontColor,
                 TopGap = this.TopGap,
                 TotalHandsText = this.TotalHandsText,
