@@ -16,8 +16,8 @@ namespace DorriVik.BravaTor
         private Color drawLineSingleColor = Color.White;
 
         /// <summary>
-        /// Always created as a dashed pen. The constructor sets the dash on this initial Pen, but
-        /// the colour setters build new Pens that have no dash pattern.
+        /// Always created as a dashed pen. The constructor sets the dash on this initial Pen, and
+        /// the colour setters give their new Pens the same dash pattern.
         /// </summary>
         [XmlIgnore]
         public Pen DrawLineSinglePen = new Pen(new SolidBrush(Color.White));
@@ -32,6 +32,8 @@ namespace DorriVik.BravaTor
             {
                 drawLineSingleColor = value;
                 DrawLineSinglePen = new Pen(new SolidBrush(value));
+                DrawLineSinglePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                DrawLineSinglePen.DashPattern = new float[2] { 3, 3 };
                 DrawLineSingBrush = new SolidBrush(value);
             }
         }
@@ -48,6 +50,8 @@ namespace DorriVik.BravaTor
             {
                 drawLineSingleColor = KnXmlHelper.DeserializeColor(value);
                 DrawLineSinglePen = new Pen(new SolidBrush(drawLineSingleColor));
+                DrawLineSinglePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+                DrawLineSinglePen.DashPattern = new float[2] { 3, 3 };
                 DrawLineSingBrush = new SolidBrush(drawLineSingleColor);
             }
         }
