@@ -122,8 +122,8 @@ namespace DorriVik.BravaTor
         }
 
         /// <summary>
-        /// CrossPen is not saved itself; it only follows DefautleColor when that colour is set
-        /// through the Color property.
+        /// CrossPen is not saved itself; it follows DefautleColor whenever that colour is set,
+        /// through the Color property or from XML.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
         public Pen CrossPen = new Pen(Color.White);
@@ -153,13 +153,13 @@ namespace DorriVik.BravaTor
             {
                 return KnXmlHelper.SerializeColor(defautleColor);
             }
-            // Loading from XML replaces only the brush; CrossPen keeps its white default. After
-            // deserialization the pen and DefautleColor can therefore differ until the Color
-            // property is set.
+            // Loading from XML rebuilds both the brush and CrossPen, so after deserialization the
+            // pen and DefautleColor share one colour.
             set
             {
                 defautleColor = KnXmlHelper.DeserializeColor(value);
                 DefautleBrush = new SolidBrush(defautleColor);
+                CrossPen = new Pen(defautleColor);
             }
         }
 
@@ -482,8 +482,8 @@ namespace DorriVik.BravaTor
             }
         }
         /// <summary>
-        /// PromptBtnBrush starts yellow, but promptBtnColor starts at (100,100,100). Until
-        /// PromptBtnColor is set, the colour that is saved differs from the brush used to draw.
+        /// PromptBtnBrush and promptBtnColor both start yellow, so the colour that is saved
+        /// matches the brush used to draw.
         /// </summary>
         [System.Xml.Serialization.XmlIgnore]
         public SolidBrush PromptBtnBrush = new SolidBrush(Color.Yellow);//提示
@@ -519,7 +519,7 @@ namespace DorriVik.BravaTor
         [System.Xml.Serialization.XmlIgnore]
         public SolidBrush ButtonSelected = new SolidBrush(Color.FromArgb(100, 100, 100));
 
-        private Color promptBtnColor = Color.FromArgb(100, 100, 100);
+        private Color promptBtnColor = Color.Yellow;
         [XmlIgnore]
         public Color PromptBtnColor
         {
