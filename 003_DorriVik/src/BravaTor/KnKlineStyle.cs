@@ -674,8 +674,10 @@ namespace DorriVik.BravaTor
             style.RectangleLowColor = this.RectangleLowColor;
             style.RectangleUpColor = this.RectangleUpColor;
             style.Symbol = this.Symbol;
-            // Only the fields that are listed here are carried over; TimeFont and the
-            // RectangleUpSolid and RectangleLowSolid flags keep their defaults in the copy.
+            // Only the fields that are listed here are carried over.
+            style.XmlTimeFont = this.XmlTimeFont;
+            style.RectangleUpSolid = this.RectangleUpSolid;
+            style.RectangleLowSolid = this.RectangleLowSolid;
             style.TimeColor = this.TimeColor;
             style.rightSymbol = this.rightSymbol;
             style.leftSymbol = this.leftSymbol;
