@@ -172,7 +172,7 @@ namespace DorriVik.BravaTor
 
         /// <summary>
         /// Copies the five colours through their setters, so each drawing object is new. The two
-        /// solid flags are not copied and return to their defaults.
+        /// solid flags are copied as well.
         /// </summary>
         public KnMACDStyle Copy()
         {
@@ -182,7 +182,9 @@ namespace DorriVik.BravaTor
                 DifLineColor = this.DifLineColor,
                 RectangleColor = this.RectangleColor,
                 RectangleLowColor = this.RectangleLowColor,
-                RectangleUpColor = this.RectangleUpColor
+                RectangleUpColor = this.RectangleUpColor,
+                RectangleUpSolid = this.RectangleUpSolid,
+                RectangleLowSolid = this.RectangleLowSolid
             };
         }
 
