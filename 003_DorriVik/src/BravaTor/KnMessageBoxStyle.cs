@@ -207,12 +207,17 @@ namespace DorriVik.BravaTor
         public KnMessageBoxStyle Copy()
         {
             #region 代码
-            // The object initializer only sets the five listed fields. All other members of the
-            // result keep their field initializer values, not the values of this instance.
+            // The object initializer sets every field of the result from this instance.
             return new KnMessageBoxStyle
             {
                 frameStyle = frameStyle,
                 buttonStyle = buttonStyle,
+                minWidth = minWidth,
+                maxWidth = maxWidth,
+                leftMargin = leftMargin,
+                textMargin = textMargin,
+                imageRectangle = imageRectangle,
+                messageFont = messageFont,
                 panelBackColor = panelBackColor,
                 panelForeColor = panelForeColor,
                 panelBorderColor = panelBorderColor
