@@ -94,8 +94,11 @@ namespace DorriVik.BravaTor
             if (SImage == null || Image == null) 
                 return;
 
-            // The clip is left set on the caller's Graphics after return, so later drawing on the
-            // same Graphics stays confined to this rectangle.
+            // The clip is confined to this rectangle while drawing and the caller's Graphics state
+            // is restored on return.
+            var state = g.Save();
+            try
+            {
             g.SetClip(Rect);
             
             // Clear fills only the clipped area, so an invisible button is still painted with its
@@ -106,6 +109,11 @@ namespace DorriVik.BravaTor
                 return;
 
             g.DrawImage(this.Selected ? this.SImage : this.Image, Rect.X, Rect.Y, Rect.Width, Rect.Height); 
+            }
+            finally
+            {
+                g.Restore(state);
+            }
         }
         public bool VerfyEnter(Point p){
 			// Edges are inclusive on both sides, so a 10x10 rect at 0,0 accepts points 0 to 10,
