@@ -53,8 +53,7 @@ namespace DorriVik.BravaTor
         /// </summary>
         private Color textColor = Color.Yellow;
         /// <summary>
-        /// TextBrush is never rebuilt: setting TextColor or XmlTextColor changes textColor only, so
-        /// drawing with this brush keeps yellow until it is replaced by hand.
+        /// Rebuilt from textColor by TextColor and XmlTextColor.
         /// </summary>
         [XmlIgnore]
         public Brush TextBrush = new SolidBrush(Color.Yellow);
@@ -189,10 +188,11 @@ namespace DorriVik.BravaTor
         [XmlIgnore]
         public Color TextColor
         {
-            // Only the field changes here; TextBrush is left as it was.
+            // The field changes and TextBrush is rebuilt from it.
             set
             {
                 textColor = value;
+                TextBrush = new SolidBrush(value);
             }
             get
             {
@@ -209,6 +209,7 @@ namespace DorriVik.BravaTor
             set
             {
                 textColor = KnXmlHelper.DeserializeColor(value);
+                TextBrush = new SolidBrush(textColor);
             }
             get
             {
@@ -286,6 +287,7 @@ namespace DorriVik.BravaTor
                 textColor = this.textColor,
                 textFont = this.textFont,
                 SellColor = this.SellColor,
+                TextColor = this.TextColor,
                 BackColor = this.BackColor,
                 BuyColor = this.BuyColor
             };
