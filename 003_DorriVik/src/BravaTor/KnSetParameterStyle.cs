@@ -118,7 +118,8 @@ namespace DorriVik.BravaTor
         }
         /// <summary>
         /// The nested styles are copied through their own Copy methods so the copy does not share
-        /// them. The colours are structs and are copied by value. Members not named in the
+        /// them; KnRichTextStyle has no Copy and KnRichTextBox only reads it, so the copy shares
+        /// it. The colours are structs and are copied by value. Members not named in the
         /// initializer keep the defaults of a new instance.
         /// </summary>
         public KnSetParameterStyle Copy()
@@ -128,6 +129,7 @@ namespace DorriVik.BravaTor
                 KnButtonStyle = this.KnButtonStyle.Copy(),
                 KnSetParameterFramaStyle = KnSetParameterFramaStyle.Copy(),
                 KnUserTextBoxStyle = this.KnUserTextBoxStyle.Copy(),
+                KnRichTextStyle = this.KnRichTextStyle,
                 ListViewBackColor = this.ListViewBackColor,
                 ListViewForeColor = this.ListViewForeColor,
                 PnlBackColor = this.PnlBackColor,
