@@ -27,11 +27,14 @@ namespace DorriVik
         /// </summary>
         public static void SetLastHandle(string fileName, IntPtr handle)
         {
-            if (!ioHandles.ContainsKey(fileName))
-                ioHandles.Add(fileName, new WaitInfo { Thread = Thread.CurrentThread, Handle = handle });
-            else
+            WaitInfo wi;
+            lock (ioHandles)
             {
-                var wi = ioHandles[fileName];
+                if (!ioHandles.TryGetValue(fileName, out wi))
+                    ioHandles.Add(fileName, new WaitInfo { Thread = Thread.CurrentThread, Handle = handle });
+            }
+            if (wi != null)
+            {
                 if (wi.Thread == Thread.CurrentThread)
                     // 同一个线程多次使用导致句柄被覆盖，就应该可以直接重用了。
                     wi.Handle = handle;
@@ -41,6 +44,7 @@ namespace DorriVik
                     Console.WriteLine("正在等待文件{0}关闭", fileName);
                     WaitHandleNative(lastHandle);
                     wi.Handle = handle;
+                    wi.Thread = Thread.CurrentThread;
                 }
             }
         }
@@ -52,13 +56,18 @@ namespace DorriVik
         {
             var result = true;
             var lastHandle = IntPtr.Zero;
-            if (ioHandles.ContainsKey(fileName))
+            WaitInfo wi;
+            lock (ioHandles)
+                ioHandles.TryGetValue(fileName, out wi);
+            if (wi != null)
             {
-                lastHandle = ioHandles[fileName].Handle;
+                lastHandle = wi.Handle;
+                if (lastHandle == IntPtr.Zero)
+                    return true;
                 Console.WriteLine("正在等待文件{0}关闭", fileName);
                 result = WaitHandleNative(lastHandle);
                 Console.WriteLine("等待{0}{1}", fileName, result ? "成功" : "失败");
-                ioHandles[fileName].Handle = IntPtr.Zero;
+                wi.Handle = IntPtr.Zero;
             }
             else
             {
