@@ -49,7 +49,7 @@ namespace DorriVik
             // A multi-byte character may also be split at the boundary.
             var value = new byte[100];
             GetPrivateProfileString(GetBytes(section, enCode), GetBytes(key, enCode), GetBytes("", enCode), value, value.Length, filePath);
-            return Encoding.GetEncoding(enCode).GetString(value, 0, 100).Trim();
+            return Encoding.GetEncoding(enCode).GetString(value, 0, 100).TrimEnd('\0').Trim();
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace DorriVik
                 filelength = (int)fs.Length; //获得文件长度 
                 Byte[] image = new Byte[filelength]; //建立一个字节数组 
                 fs.Read(image, 0, filelength); //按字节流读取 
-                img = Image.FromStream(fs);
+                img = Image.FromStream(new MemoryStream(image));
                 fs.Close();
             }
 
@@ -259,7 +259,7 @@ namespace DorriVik
                 filelength = (int)fs.Length; //获得文件长度 
                 Byte[] image = new Byte[filelength]; //建立一个字节数组 
                 fs.Read(image, 0, filelength); //按字节流读取 
-                img = Image.FromStream(fs);
+                img = Image.FromStream(new MemoryStream(image));
                 fs.Close();
                 image = null;
             }
