@@ -33,6 +33,10 @@ namespace DorriVik
                     bFormatter.Serialize(fStream, t);
                     fStream.Close();
                 }
+                catch (DirectoryNotFoundException)
+                {
+                    throw;
+                }
                 //如果在文件序列化重复操作异常
                 catch (IOException e)
                 {
