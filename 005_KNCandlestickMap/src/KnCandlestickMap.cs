@@ -531,7 +531,13 @@ namespace KNCandlestickMap
 
         private void KnCandlestickMap_Leave(object sender, EventArgs e)
         {
-            CloseStatics();
+            lock (buffer)
+            {
+                KnCandlstickBuffer<bool> set = new KnCandlstickBuffer<bool>();
+                set.type = KnCandlestickBufferEnum.EndStatistics;
+                set.data1 = true;
+                buffer.Add(set);
+            }
         }
         void adapter_OnHandicatorVistable()
         {
@@ -1654,6 +1660,8 @@ namespace KNCandlestickMap
                 bg.Render(g);
                 bg.Dispose();
                 bufferGraphics.Dispose();
+                bc.Dispose();
+                g.Dispose();
             }
 
 
