@@ -253,8 +253,7 @@ namespace KNCandlestickMap
         {
             double value = 0;
 
-            // Text that does not parse, such as "- -" or a value ending in "%", falls through to
-            // the fall brush.
+            // Text that does not parse, such as "- -", falls through to the fall brush.
             if (double.TryParse(tempData, out value) && value > 0)
             {
                 return style.RiseBrush;
@@ -327,7 +326,7 @@ namespace KNCandlestickMap
             
 
             //绘制十字光标
-            if (!drawFlag)
+            if (!drawFlag || candlestickData.Length == 0)
             {
                 return;
             }
@@ -370,7 +369,7 @@ namespace KNCandlestickMap
                     close = candlestickData[0].value.close.ToString(minPriceChange);
                     rise = rising.ToString(minPriceChange);
                     // Rise and percent text are parsed back to numbers in GetBrush(string), so
-                    // they must stay parseable; the "%" suffix makes rang never parse.
+                    // they must stay parseable; the "%" suffix is trimmed before rang is parsed.
                     rang = change.ToString("f2") + "%";
                 }
 
@@ -496,7 +495,7 @@ namespace KNCandlestickMap
                 graphics.DrawString(style.CrossStyle.RangeText, style.CrossStyle.TextFont, brush, point.X, point.Y + style.CrossStyle.TextTopGap);
 
                 point.Y += intervalHeight;
-                brush = GetBrush(rang, style.CrossStyle);
+                brush = GetBrush(rang.TrimEnd('%'), style.CrossStyle);
                 graphics.DrawString(rang, style.CrossStyle.ValueFont, brush, point.X, point.Y + style.CrossStyle.ValueTopGap);
 
 
