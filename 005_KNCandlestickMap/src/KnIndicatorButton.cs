@@ -10,7 +10,6 @@ using DorriVik;
 using ElteRio.ChartApi;
 using System;
 using System.Linq;
-using System.Threading;
 namespace KNCandlestickMap
 {
     
@@ -262,19 +261,14 @@ namespace KNCandlestickMap
                         }
                         owner.Invoke(new Action(() =>
                             {
-                                // The prompt is shown modally on a separate background thread, so
-                                // ShowDialog does not block the caller's UI thread. ClosePopup
-                                // later calls Close from whichever thread invokes it.
-                                Thread m_Thread = new Thread(new ThreadStart(() =>
-                                {
-                                    popup = new Ui.KnPromptBox("副图指标需要选中副图才可使用！");
-                                    popup.Owner = owner;
-                                    popup.FormClosing += box_FormClosing;
-                                    popup.SetStyle(style.PromptBoxStyle);
-                                    popup.ShowDialog();
-                                }));
-                                m_Thread.IsBackground = true;
-                                m_Thread.Start();
+                                // The prompt is shown modelessly on the owner's UI thread, so
+                                // Show does not block the caller. ClosePopup later calls Close
+                                // from whichever thread invokes it.
+                                popup = new Ui.KnPromptBox("副图指标需要选中副图才可使用！");
+                                popup.Owner = owner;
+                                popup.FormClosing += box_FormClosing;
+                                popup.SetStyle(style.PromptBoxStyle);
+                                popup.Show();
                             }));
                         return true;
                     }
