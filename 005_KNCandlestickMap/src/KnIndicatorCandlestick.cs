@@ -302,8 +302,8 @@ namespace KNCandlestickMap
                     Brush fillBrush = null;//填充样式
                     Pen fillPen = null;//填充内部样式
                     bool isDrawBrush = false;//填充外部
-                    // Equal open and close use the neutral style. Close above open uses the "Low"
-                    // set and close below open uses the "Up" set, as the branches are written.
+                    // Equal open and close use the neutral style. Close above open uses the "Up"
+                    // set and close below open uses the "Low" set.
                     CompareResult result = KnFuncHelp.CompareDouble(dataSet.value.open, dataSet.value.close);
                     if (result == CompareResult.EQUALITY)//开=收
                     {
@@ -312,14 +312,14 @@ namespace KNCandlestickMap
                         fillPen = style.CandlestickStyle.RectanglePen;
                         isDrawBrush = false;
                     }
-                    else if (result == CompareResult.LT)//开<收
+                    else if (result == CompareResult.GT)
                     {
                         linePen = style.CandlestickStyle.LineLowPen;
                         fillBrush = style.CandlestickStyle.RectangleLowBrush;
                         isDrawBrush = style.CandlestickStyle.RectangleLowSolid;
                         fillPen = style.CandlestickStyle.RectangleLowPen;
                     }
-                    else if (result == CompareResult.GT)
+                    else if (result == CompareResult.LT)//开<收
                     {
                         linePen = style.CandlestickStyle.LineUpPen;
                         fillBrush = style.CandlestickStyle.RectangleUpBrush;
