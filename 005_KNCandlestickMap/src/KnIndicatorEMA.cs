@@ -103,7 +103,7 @@ namespace KNCandlestickMap
                     !int.TryParse(iparams[1].ToString(), out value))
                 {
                     IxveZa.Write(IxveZaEnum.ERROR, "ema indicator params not is int:{0},{1},{2}", 
-                        iparams[0].ToString(), iparams[1].ToString());
+                        iparams[0].ToString(), iparams[1].ToString(), iparams[2].ToString());
 
                     return;
                 }
