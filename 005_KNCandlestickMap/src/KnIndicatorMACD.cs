@@ -317,6 +317,10 @@ namespace KNCandlestickMap
                     }
 
                     IntPtr cafPtrOne = KnIChart.KNCoordinateAxisGetCoordinate(xAxisHandle, i - 1);
+                    if (cafPtrOne == IntPtr.Zero)
+                    {
+                        continue;
+                    }
 
                     KNCoordinateField coordinatefieldOne = (KNCoordinateField)Marshal.PtrToStructure(cafPtrOne, typeof(KNCoordinateField));                    
 
