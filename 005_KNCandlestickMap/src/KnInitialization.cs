@@ -15,7 +15,7 @@ namespace KNCandlestickMap
     {
         /// <summary>
         /// This is static, so every instance shares one loaded settings object. It is loaded once,
-        /// by the first call to InitIndicatorInfo(Guid), and SaveIndicatorInfo writes the whole of
+        /// by the first call to InitIndicatorInfo, and SaveIndicatorInfo writes the whole of
         /// it, covering every chart, not just this one.
         /// </summary>
         private static DorriVik.KnCandlestick.KNCandlestickConfigObject KNCandlestickConfigObject;
@@ -339,15 +339,25 @@ namespace KNCandlestickMap
         }
 
         /// <summary>
-        /// This overload reads the file as a single KnCandlesTickConfig. When the file is missing,
-        /// it builds a three-pane default and saves it. SaveIndicatorInfo writes the shared static
-        /// object, not the config built here, and it throws if that object was never set.
+        /// This overload reads the shared settings object from the file and takes its first
+        /// config. When the file is missing, it builds a three-pane default and saves it.
+        /// SaveIndicatorInfo writes the shared static object, not the config built here, and it
+        /// throws if that object was never set.
         /// </summary>
         public void InitIndicatorInfo()
         {
             if (File.Exists(KNCandlestickMap.Properties.Resources.IndicatorFile))
             {
-                this.candlickTickConfig = DorriVik.KnDealBinaryFile.LoadBinaryFile<DorriVik.KnCandlestick.KnCandlesTickConfig>(KNCandlestickMap.Properties.Resources.IndicatorFile);
+                if (KnInitialization.KNCandlestickConfigObject == null)
+                {
+                    KnInitialization.KNCandlestickConfigObject = DorriVik.KnDealBinaryFile.LoadBinaryFile<DorriVik.KnCandlestick.KNCandlestickConfigObject>(KNCandlestickMap.Properties.Resources.IndicatorFile);
+                    if (KnInitialization.KNCandlestickConfigObject == null)
+                    {
+                        KnInitialization.KNCandlestickConfigObject = new DorriVik.KnCandlestick.KNCandlestickConfigObject();
+                    }
+                    DorriVik.KnCandlestick.KNCandlestickConfigObject.SetInstance(KnInitialization.KNCandlestickConfigObject);
+                }
+                this.candlickTickConfig = KnInitialization.KNCandlestickConfigObject.Configs.FirstOrDefault();
             }
             else
             {
@@ -646,7 +656,7 @@ namespace KNCandlestickMap
 
         /// <summary>
         /// Writes every chart's config in the shared object to the one file. It throws
-        /// InvalidOperationException until InitIndicatorInfo(Guid) has set that object.
+        /// InvalidOperationException until InitIndicatorInfo has set that object.
         /// </summary>
         public void SaveIndicatorInfo()
         {
