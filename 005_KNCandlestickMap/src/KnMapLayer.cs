@@ -135,9 +135,12 @@ namespace KNCandlestickMap
 
             // The current indicator is destroyed and dropped from the saved layout before the next
             // one is created, so the layer holds one switched indicator at a time.
-            DestoryIndicator(tempIndicator.indicatorType);
-            //从隔离层的配置
-            initialization.DelIndicator(layerType, tempIndicator.indicatorType);
+            if (tempIndicator != null && indicatorList.ContainsKey(tempIndicator.indicatorType))
+            {
+                DestoryIndicator(tempIndicator.indicatorType);
+                //从隔离层的配置
+                initialization.DelIndicator(layerType, tempIndicator.indicatorType);
+            }
             int getIndex = 0;
             // A negative direction moves forward through the default list and wraps from the last
             // entry to the first; any other direction moves backward and wraps from the first to
@@ -155,7 +158,7 @@ namespace KNCandlestickMap
             }
             else
             {
-                if (index == 0)
+                if (index <= 0)
                 {
                     getIndex = defaultConfig.Count - 1;
                 }
@@ -213,8 +216,11 @@ namespace KNCandlestickMap
                     break;
                 }
 
-                DestoryIndicator(lastConfig.indicatorType);
-                initialization.DelIndicator(layerType, lastConfig.indicatorType);
+                if (lastConfig != null && indicatorList.ContainsKey(lastConfig.indicatorType))
+                {
+                    DestoryIndicator(lastConfig.indicatorType);
+                    initialization.DelIndicator(layerType, lastConfig.indicatorType);
+                }
             }
 
             // If no default entry matches indicatorName, FirstOrDefault returns null and
