@@ -51,8 +51,13 @@ namespace KNCandlestickMap
             {
 
                 // A new bitmap and Graphics are created for every text on every cursor move just
-                // to measure width, and neither is disposed.
-                SizeF size = KnFontHelper.CalculateTextSize(Graphics.FromImage(new Bitmap(100, 100)), text.tempText, style.TextFont);
+                // to measure width, and both are disposed once measured.
+                SizeF size;
+                using (Bitmap measureBitmap = new Bitmap(100, 100))
+                using (Graphics measureGraphics = Graphics.FromImage(measureBitmap))
+                {
+                    size = KnFontHelper.CalculateTextSize(measureGraphics, text.tempText, style.TextFont);
+                }
                 text.SetTextPoint(new Point(point.X + textEndPoint, point.Y));
                 textEndPoint += (int)size.Width;
             }
