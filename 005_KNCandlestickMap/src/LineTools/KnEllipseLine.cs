@@ -170,8 +170,8 @@ namespace KNCandlestickMap.LineTools
             }
             else
             {
-                flagB = centerPoint.X - rectangle.X;
-                flagA = centerPoint.Y - rectangle.Y;
+                flagB = rectangle.Width / 2;
+                flagA = rectangle.Height / 2;
                 isFocusInXAxis = false;
             }
         }
