@@ -29,13 +29,13 @@ namespace KNCandlestickMap.LineTools
                 selected = cdData[1].selected = KnFuncHelp.GetLineSpace(cdData[1].virtualPoint.X, cdData[1].virtualPoint.Y, p.X, p.Y) <= 6.5;
             if (!this.selected)
                 selected = cdData[2].selected = KnFuncHelp.GetLineSpace(cdData[2].virtualPoint.X, cdData[2].virtualPoint.Y, p.X, p.Y) <= 6.5;
-            if (!this.selected)
+            if (!this.selected && cdData.Count >= 5)
                 selected = passWayLineSelected = CheckPointInPassWayLine(cdData[3].virtualPoint, cdData[4].virtualPoint, p);
             if (!this.selected)
                 selected = CheckPointInPassWayLine(cdData[0].virtualPoint, cdData[1].virtualPoint, p);
 
             //是否选中某条比率线
-            if (selected) return selected;
+            if (selected || cdData.Count < 5) return selected;
             Point a, b;
             if (cdData[3].virtualPoint.X < cdData[4].virtualPoint.X)
             {
