@@ -64,9 +64,8 @@ namespace KNCandlestickMap.LineTools
             }
 
 
-            // Returns true even when the curve test fails; callers must read selected, not the
-            // return value, once the band check passes.
-            return true;
+            // Returns whether an anchor or the curve itself was hit.
+            return selected;
         }
 
         /// <summary>
