@@ -70,14 +70,14 @@ namespace KNCandlestickMap.LineTools
                 return false;
             }
 
-            // Without auto-extend, these two checks reject clicks strictly between points 2 and 3,
-            // whichever side point 3 is on.
-            if (!isAutoExtend && point2.X < point3.X && p.X > point2.X && p.X < point3.X)
+            // Without auto-extend, these two checks reject clicks outside the span between points 2
+            // and 3, whichever side point 3 is on.
+            if (!isAutoExtend && point2.X < point3.X && (p.X < point2.X || p.X > point3.X))
             {
                 return false;
             }
 
-            if (!isAutoExtend && point2.X > point3.X && p.X < point2.X && p.X > point3.X)
+            if (!isAutoExtend && point2.X > point3.X && (p.X > point2.X || p.X < point3.X))
             {
                 return false;
             }
