@@ -146,7 +146,7 @@ namespace KNCandlestickMap.Ui
                 item.Value.isSelected = isSelected;
 
                 //绘制图形
-                DrawLineTool(pnlShow.CreateGraphics(), item.Value);
+                using (Graphics cellGraphics = pnlShow.CreateGraphics()) DrawLineTool(cellGraphics, item.Value);
 
                 //设置工具条 提示
                 if (!isSelected)
@@ -172,7 +172,7 @@ namespace KNCandlestickMap.Ui
                 // is cleared here. Otherwise a cell would stay highlighted.
                 item.Value.isSelected = false;
                 //绘制图形
-                DrawLineTool(pnlShow.CreateGraphics(), item.Value);
+                using (Graphics cellGraphics = pnlShow.CreateGraphics()) DrawLineTool(cellGraphics, item.Value);
             }
         }
         /// <summary>
@@ -361,6 +361,9 @@ namespace KNCandlestickMap.Ui
             }
             
             graphics.DrawImage(bitmap, 0, 0);
+            borderLinePen.Dispose();
+            imageGraphics.Dispose();
+            bitmap.Dispose();
         }
         /// <summary>
         /// 绘制单个画线工具
