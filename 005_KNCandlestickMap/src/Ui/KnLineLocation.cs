@@ -55,7 +55,7 @@ namespace KNCandlestickMap.Ui
             if (lineLocationStuct.data != null)
             {
                 // Without data the time box keeps its designer default and the price box stays
-                // empty, yet the step and price buttons still read data, which must then be set.
+                // empty, and the step and price buttons do nothing.
                 this.timeEdit.Value = KnTimeHelper.StampToDateTime(lineLocationStuct.data.xTime);
                 this.txtPrice.ShowText = lineLocationStuct.data.yValue.ToString(lineLocationStuct.priceFormat);
             }
@@ -84,6 +84,10 @@ namespace KNCandlestickMap.Ui
             // The target index is checked before anything changes: stepping past the first or last
             // candle makes the lookup fail and the click does nothing. Example: at index 0 a click
             // down asks for -1 and is ignored.
+            if (this.lineLocationStuct.data == null)
+            {
+                return;
+            }
             int candlestickIndex = this.lineLocationStuct.data.candlestickIndex + (isClickUp ? 1 : -1);//修改坐标索引
             if (!this.GetCandlestickData(candlestickIndex, ref candleskData))
             {
@@ -110,6 +114,10 @@ namespace KNCandlestickMap.Ui
             //获得时k线时间不变
             KNCandlestickData candleskData = new KNCandlestickData();
             // The price buttons keep the current candle and time and change only the price.
+            if (this.lineLocationStuct.data == null)
+            {
+                return;
+            }
             int candlestickIndex = this.lineLocationStuct.data.candlestickIndex;
 
             if (!this.GetCandlestickData(candlestickIndex, ref candleskData))
@@ -127,6 +135,10 @@ namespace KNCandlestickMap.Ui
 
         private void btnClose_OnButtonMouseClick(object sender, MouseEventArgs e)
         {
+            if (this.lineLocationStuct.data == null)
+            {
+                return;
+            }
             KNCandlestickData candleskData = new KNCandlestickData();
             int candlestickIndex = this.lineLocationStuct.data.candlestickIndex;
             if (!this.GetCandlestickData(candlestickIndex, ref candleskData))
@@ -142,6 +154,10 @@ namespace KNCandlestickMap.Ui
 
         private void btnHeight_OnButtonMouseClick(object sender, MouseEventArgs e)
         {
+            if (this.lineLocationStuct.data == null)
+            {
+                return;
+            }
             KNCandlestickData candleskData = new KNCandlestickData();
             int candlestickIndex = this.lineLocationStuct.data.candlestickIndex;
             if (!this.GetCandlestickData(candlestickIndex, ref candleskData))
@@ -157,6 +173,10 @@ namespace KNCandlestickMap.Ui
 
         private void btnLow_OnButtonMouseClick(object sender, MouseEventArgs e)
         {
+            if (this.lineLocationStuct.data == null)
+            {
+                return;
+            }
             KNCandlestickData candleskData = new KNCandlestickData();
             int candlestickIndex = this.lineLocationStuct.data.candlestickIndex;
             if (!this.GetCandlestickData(candlestickIndex, ref candleskData))
