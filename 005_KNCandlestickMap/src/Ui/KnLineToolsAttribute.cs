@@ -170,6 +170,7 @@ namespace KNCandlestickMap.Ui
                 txtLineValue.ShowText = branchDictionary.Count.ToString();
                 txtLineValue.Enabled = true;
                 pnlSetLineGrid.BorderStyle = BorderStyle.None;
+                pnlSetLineGrid.Enabled = true;
             }
         }
 
@@ -518,12 +519,8 @@ namespace KNCandlestickMap.Ui
                 return;
             }
 
-            if (!isOpen)
-            {
-                // On a refresh the old rows are removed first. On first open the grid was just
-                // created with no rows.
-                grid.ClearRowDatas();
-            }
+            // The grid is kept across opens, so the old rows are always removed first.
+            grid.ClearRowDatas();
 
             branchDictionary.Clear();
             int index = 1;
