@@ -835,7 +835,7 @@ namespace ElteRio.CacheFile
                                 });
                             }
                         }
-                        else if (endTime > oldData.minUpdateTime && endTime < oldData.maxUpdateTime)
+                        else if (endTime >= oldData.minUpdateTime && endTime <= oldData.maxUpdateTime)
                         {
                             List<KNDtSrvRspCandlestickDataField> qryData = new List<KNDtSrvRspCandlestickDataField>();
                             if (QryCandlestickDataByCount(unitFile, info.count, info.endTime, info.unit, ref qryData) && qryData.Count != 0)
