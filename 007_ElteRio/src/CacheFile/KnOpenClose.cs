@@ -285,9 +285,9 @@ namespace ElteRio.CacheFile
 
                             long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
-                            // From 02:00 on the first of March, 14 minus the weekday lands on the
-                            // second Sunday of March.
-                            long otherTime = tTime + (14 - day) * 24 * 60 * 60;
+                            // From 02:00 on the first of March, the days to the first Sunday plus
+                            // seven land on the second Sunday of March.
+                            long otherTime = tTime + ((7 - day) % 7 + 7) * 24 * 60 * 60;
 
                             return time >= otherTime ? 0 : 1;
                         }
@@ -299,9 +299,9 @@ namespace ElteRio.CacheFile
                             dt = dt.AddSeconds(0 - dt.Second);
                             long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
-                            // From 02:00 on the first of November, 7 minus the weekday lands on
-                            // the first Sunday of November.
-                            long otherTime = tTime + (7 - day) * 24 * 60 * 60;
+                            // From 02:00 on the first of November, 7 minus the weekday, modulo 7,
+                            // lands on the first Sunday of November.
+                            long otherTime = tTime + ((7 - day) % 7) * 24 * 60 * 60;
 
                             return time < otherTime ? 0 : 1;
                         }
