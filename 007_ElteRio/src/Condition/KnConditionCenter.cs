@@ -152,16 +152,19 @@ namespace ElteRio.Condition
                 }
                 // The status change above happens before these skips, but only stored copies
                 // count, so skipped items have no effect.
-                if (conditions.ContainsKey(item.conditionID))
+                lock (conditions)
                 {
-                    continue;
+                    if (conditions.ContainsKey(item.conditionID))
+                    {
+                        continue;
+                    }
+                    // Orders from any other trading day are dropped on reload.
+                    if (item.conditionTradeDay != KnDataCenter.tradDay)
+                    {
+                        continue;
+                    }
+                    conditions.Add(item.conditionID, item.Copy());
                 }
-                // Orders from any other trading day are dropped on reload.
-                if (item.conditionTradeDay != KnDataCenter.tradDay)
-                {
-                    continue;
-                }
-                conditions.Add(item.conditionID, item.Copy());
                 if (OnReceiveAddCondition != null)
                 {
                     OnReceiveAddCondition(item.Copy());
