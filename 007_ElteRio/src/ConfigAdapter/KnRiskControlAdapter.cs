@@ -143,21 +143,21 @@ namespace ElteRio.ConfigAdapter {
         }
 
         /// <summary>
-        /// Matches against the snapshot's hedge flag, side and sub-account. If the lookup failed,
-        /// these are defaults and may filter out every update.
+        /// Matches against the hedge flag, side and sub-account from the last POSITIONINFO, so
+        /// updates still match when the initial lookup found nothing.
         /// </summary>
         private void KnReceiveData_OnReceivePositionTotal(KNTPositionTotalField data) {
 
             if (data.instrumentID != instrumentID) {
                 return;
             }
-            if (data.hedgeFlag != positionData.hedgeFlag) {
+            if (data.hedgeFlag != positionInfo.hedgeFlag) {
                 return;
             }
-            if (data.side != positionData.side) {
+            if (data.side != positionInfo.direction) {
                 return;
             }
-            if (data.subAccountID != positionData.subAccountID) {
+            if (data.subAccountID != positionInfo.subAccount) {
                 return;
             }
             // Only a change in the total quantity (yesterday plus today) is forwarded; a move from
