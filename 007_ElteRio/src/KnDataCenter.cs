@@ -189,8 +189,8 @@ namespace ElteRio
             DateTime.TryParse(tmp, out t);
             // This is server time minus local time, both in the units of
             // KnTimeHelper.ConvertDateTimeInt. A positive value means the server clock is ahead of
-            // this machine. Every call overwrites it, including the calls made when a sub-account
-            // is renamed.
+            // this machine. Every call overwrites it; the sub-account rename path restores the
+            // previous value afterwards.
             ServerLocationTimeDiff = KnTimeHelper.ConvertDateTimeInt(t) - KnTimeHelper.ConvertDateTimeInt(DateTime.Now);
             // The trade-day comparison must run before the Clear below, because Clear discards the
             // entry it compares against. A change is detected only when the same key logs in again
@@ -251,13 +251,15 @@ namespace ElteRio
                     }
                     tmp.Add(value);
                 }
+                long timeDiff = ServerLocationTimeDiff;
                 foreach (KNTTradeLoginField loginInfo in tmp)
                 {
                     // The value goes back through SetTradeLoginField, so the rename also re-runs
-                    // the trade-day check and recomputes ServerLocationTimeDiff from the stored
-                    // loginTime.
+                    // the trade-day check. ServerLocationTimeDiff is restored afterwards, since
+                    // the stored loginTime no longer matches the current time.
                     SetTradeLoginField(GetTradeLoginInfoKey(loginInfo), loginInfo);
                 }
+                ServerLocationTimeDiff = timeDiff;
             }
         }
 
@@ -1950,10 +1952,11 @@ namespace ElteRio
             }
             if (PositionInstruments.ContainsKey(key))
             {
+                string realInstrument = PositionInstruments[key];
                 PositionInstruments.Remove(key);
-                // Here UnSubcription receives the instrumentID passed in, not the adjusted ID
-                // stored for the key.
-                KnInstrumentSubcriptionManager.UnSubcription(instrumentID, SubcriptionType.MarketData);
+                // UnSubcription receives the adjusted ID stored for the key, matching the
+                // subscription made in AddPositionInstrument.
+                KnInstrumentSubcriptionManager.UnSubcription(realInstrument, SubcriptionType.MarketData);
             }
             return true;
         }
@@ -2283,7 +2286,7 @@ namespace ElteRio
         {
             List<KNInstrumentField> list = new List<KNInstrumentField>();
             foreach (KNInstrumentField item in from a in InstrumentInfo
-                                               where a.Value.tag.Split(',').Contains(instrumentTag) && a.Value.szExchangeID == exchangeID
+                                               where a.Value.tag != null && a.Value.tag.Split(',').Contains(instrumentTag) && a.Value.szExchangeID == exchangeID
                                                select a.Value)
             {
                 if (!list.Contains(item))
