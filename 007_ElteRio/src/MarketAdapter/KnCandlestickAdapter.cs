@@ -1694,11 +1694,10 @@ namespace ElteRio.MarketAdapter
                 }
                 if (isNeedSub && removeKey != -1 && subCandlestickRequsts.ContainsKey(removeKey))
                 {
-                    // The whole dictionary is rebuilt rather than edited, so every entry for this
-                    // instrument and unit is dropped once the last pending query ID for one
+                    // The matching entries are removed from the dictionary in place, so every entry
+                    // for this instrument and unit is dropped once the last pending query ID for one
                     // subscription has answered, not only the entry that matched.
-                    subCandlestickRequsts = subCandlestickRequsts.Where(a => a.Value.instrumentID != instrumentID || a.Value.unit != unit)
-                        .ToDictionary(p => p.Key, p => p.Value);
+                    RemoveRequst(instrumentID, unit);
                 }
             }
             // The live bar subscription is requested only when every query tied to it has answered
