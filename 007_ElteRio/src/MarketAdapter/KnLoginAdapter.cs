@@ -73,22 +73,27 @@ namespace ElteRio.MarketAdapter
         /// </summary>
         private Dictionary<int, string> reqProduct = new Dictionary<int, string>();
         private Dictionary<int, string> reqExchange = new Dictionary<int, string>();
+        private int productReplyCount = 0;
+        private int instrumentReplyCount = 0;
 
         void KnReceiveData_OnReceiveInstrumentInfo(KNInstrumentField[] data, int requestID)
         {
             if (OnReceiveLoginStatus == null) return;
 
-            // An empty instrument reply adds no progress and, if it answers the last request,
-            // never brings status to 100.
-            if (data.Count() == 0) return;
+            // The last reply is the one that arrives once every product reply is in and every
+            // instrument request has been answered. KnMsApi.KNReqInstrument sends two queries
+            // (product classes 1 and 3) under one request ID, so each request gets two replies.
+            instrumentReplyCount++;
+            bool lastReply = productReplyCount == reqExchange.Count && instrumentReplyCount == 2 * reqProduct.Count;
+
+            // An empty instrument reply adds no progress unless it answers the last request.
+            if (data.Count() == 0 && !lastReply) return;
 
             // Integer division: each instrument reply adds 50 / product count, so 30 products add
             // 1 each and more than 50 products add 0, until the last reply sets 100.
             status += 50 / reqProduct.Count;
 
-            // The last reply is found by comparing requestID with the last key enumerated from
-            // reqProduct, which keeps growing as product replies arrive.
-            if (requestID == reqProduct.Last().Key)
+            if (lastReply)
             {
                 KnCacheCenter.RemovePastInstrumentWeight();
                 status = 100;
@@ -110,13 +115,17 @@ namespace ElteRio.MarketAdapter
                 // reply back to the product name used in the status text.
                 reqProduct.Add(KnMsApi.KNReqInstrument(reqExchange[requestID], field.szProductID), field.szProductID);
             }
+            productReplyCount++;
         }
 
         void KnReceiveData_OnReceiveExchangeInfo(KNDtSrvExchangeField[] data, int requestID)
         {
             if (OnReceiveLoginStatus == null) return;
-            // Progress restarts at 20 whenever the exchange list arrives.
+            // Progress restarts at 20 whenever the exchange list arrives. The requests of an
+            // earlier round that a dropped connection cut short count as answered.
             status = 20;
+            productReplyCount = reqExchange.Count;
+            instrumentReplyCount = 2 * reqProduct.Count;
             OnReceiveLoginStatus(status, "交易所查询完成...");
             foreach (KNDtSrvExchangeField field in data)
             {
