@@ -184,7 +184,8 @@ namespace ElteRio.MarketAdapter
 
                         foreach (var item in market)
                         {
-                            OnReceiveMarketData(item);
+                            ReceiveMarketData handler = OnReceiveMarketData;
+                            if (handler != null) handler(item);
                         }
                     }
                 }));
@@ -483,7 +484,6 @@ namespace ElteRio.MarketAdapter
                             IxveZa.Write(IxveZaEnum.ERROR, "[MarketAdapter] 添加到自选合约错误 :{0}", sendParams);
                             break;
                         }
-                        changeExchangeParams = sendParams;
                         if (OnDealInstrumentOptional == null)
                         {
                             break;
@@ -505,7 +505,6 @@ namespace ElteRio.MarketAdapter
                             IxveZa.Write(IxveZaEnum.ERROR, "[MarketAdapter] 从自选合约中删除错误:{0}", sendParams);
                             break;
                         }
-                        changeExchangeParams = sendParams;
                         if (OnDealInstrumentOptional == null)
                         {
                             break;
