@@ -678,10 +678,13 @@ namespace ElteRio.MarketAdapter
         #endregion
         #region ReceiveEditCondition
         /// <summary>
-        /// Unlike add, edits are forwarded whatever their contract is.
+        /// As with add, only edits for the chart's contract are forwarded.
         /// </summary>
         private void ReceiveEditCondition(KnCondition condition)
         {
+            if (chartInstrumentID != condition.ai_InstrumentID)
+            { return; }
+
             if (OnReceiveConditionData != null)
             {
                 OnReceiveConditionData(condition);
