@@ -160,16 +160,18 @@ namespace ElteRio.TradeApi
         {
             requestIDs = new List<int>();
             int maxInsertOrderVolume = GetMaxInsertOrderVolume(instrumentID, (char)priceType); // 单笔最大报单手数
+            bool allSent = true;
             // Each pass sends at most the per-order maximum, so an order is split into chunks.
             // Example: volume 25 with a maximum of 10 sends 10, 10, then 5.
             while (volume != 0)
             {
                 var sendVolume = maxInsertOrderVolume > volume ? volume : maxInsertOrderVolume;
                 // This guard is the only way out of the loop when the maximum is zero, since
-                // volume would otherwise never shrink. The remaining volume is then dropped
-                // silently, and the method still returns true.
+                // volume would otherwise never shrink. The remaining volume is then dropped,
+                // and the method returns false.
                 if (sendVolume == 0)    // 最大报单手数为0，不再报单
                 {
+                    allSent = false;
                     break;
                 }
                 volume -= sendVolume;
@@ -179,22 +181,22 @@ namespace ElteRio.TradeApi
                 // below still records the unsigned overTick the caller passed.
                 int unsignedOverTick = direction == KNTDirection.Buy ? overTick : -overTick;  // 买是+，卖是-
                 var result = ReqOrderInsert(instrumentID, (char)direction, (char)offsetFlag, (char)hedgeFlag, sendVolume, (char)priceType, price, unsignedOverTick, ptrRequestID);
+                if (!Convert.ToBoolean(result)) allSent = false;
 
                 // The native call writes the request id into this unmanaged int. It is read back
                 // before the block is freed, so the id must not be read after FreeHGlobal.
                 int requestID = Marshal.ReadInt32(ptrRequestID);
                 Marshal.FreeHGlobal(ptrRequestID);
                 // The id is collected even when the native call reports failure. Callers therefore
-                // get one id per chunk sent, and the result of each chunk shows up only in the
-                // log.
+                // get one id per chunk sent, and the result of each chunk shows up in the log
+                // and in the return value.
                 requestIDs.Add(requestID);
                 IxveZa.Write(IxveZaEnum.INFO, KnFuncHelp.GetLogPrefix("TradeApi") + "报单动作 合约id:{0},方向:{1},开平:{2},投保:{3},手数:{4},价格类型:{5},价格:{6},超价点数:{7},requestID:{8},返回结果:{9}",
                     instrumentID, KnEnumReflection.ReflectionDirection(direction), KnEnumReflection.ReflectionOffset(offsetFlag), KnEnumReflection.ReflectionHedgeFlag(hedgeFlag), sendVolume,
                     KnEnumReflection.ReflectionPriceType(priceType), price, overTick, requestID, result);
             }
-            // This always returns true, whatever the native results were and even if nothing was
-            // sent.
-            return true;
+            // This returns false if any native call failed or some volume was left unsent.
+            return allSent;
         }
 
         /// <summary>
@@ -213,12 +215,13 @@ namespace ElteRio.TradeApi
         public static bool KNReqOrderInsertAuto(string instrumentID, KNTDirection direction, KNTOffset offsetFlag, KNTHedgeFlag hedgeFlag, int volume, KNTPriceType priceType, double price, int overTick, out List<int> requestIDs)
         {
             requestIDs = new List<int>();
+            bool result = true;
             // 若选择开仓，直接报单开仓
             if (offsetFlag == KNTOffset.Open)
             {
                 // With Open, the order is sent as-is with no position lookup, and requestIDs is
                 // replaced by the list this call builds.
-                KNReqOrderInsert(instrumentID, direction, offsetFlag, hedgeFlag, volume, priceType, price, overTick, out requestIDs);
+                result = KNReqOrderInsert(instrumentID, direction, offsetFlag, hedgeFlag, volume, priceType, price, overTick, out requestIDs);
             }
             else   // 优先平昨仓
             {
@@ -235,7 +238,7 @@ namespace ElteRio.TradeApi
                 // 5, 3 go out as CloseYesterday and the other 2 as a plain Close.
                 if (yesNetPosition >= volume)                                                          // 有昨仓且昨仓大于平仓手数直接报昨平仓
                 {
-                    KNReqOrderInsert(instrumentID, direction, KNTOffset.CloseYesterday, hedgeFlag, volume, priceType, price, overTick, out requestIDs);
+                    result = KNReqOrderInsert(instrumentID, direction, KNTOffset.CloseYesterday, hedgeFlag, volume, priceType, price, overTick, out requestIDs);
                 }
                 else
                 {
@@ -244,18 +247,18 @@ namespace ElteRio.TradeApi
                         // This call replaces requestIDs with the ids of the CloseYesterday chunks.
                         // That is why the Close chunks below go into a separate list and are then
                         // appended.
-                        KNReqOrderInsert(instrumentID, direction, KNTOffset.CloseYesterday, hedgeFlag, yesNetPosition, priceType, price, overTick, out requestIDs);
+                        result = KNReqOrderInsert(instrumentID, direction, KNTOffset.CloseYesterday, hedgeFlag, yesNetPosition, priceType, price, overTick, out requestIDs);
                     }
                     // 剩余部分报平仓
                     List<int> ids;
                     // When there is no position from yesterday, the whole volume is sent here as
                     // Close. The ids from this call end up in the list after any CloseYesterday
                     // ids.
-                    KNReqOrderInsert(instrumentID, direction, KNTOffset.Close, hedgeFlag, volume - yesNetPosition, priceType, price, overTick, out ids);
+                    result &= KNReqOrderInsert(instrumentID, direction, KNTOffset.Close, hedgeFlag, volume - yesNetPosition, priceType, price, overTick, out ids);
                     requestIDs.AddRange(ids);
                 }
             }
-            return true;
+            return result;
         }
 
         /// <summary>
@@ -444,6 +447,8 @@ namespace ElteRio.TradeApi
         }
         #endregion [处理外部方法]
 
+        private static KnTradeCallBack.KnTradeApiCallback tradeApiCallback;
+
         /// <summary>
         /// 交易api初始化
         /// </summary>
@@ -474,6 +479,7 @@ namespace ElteRio.TradeApi
             callback.onRspExchangeRate = KnTradeCallBack.OnRspExchangeRate;
             callback.onRtnExchangeStatus = KnTradeCallBack.OnRspRtnExchangeStatus;
             callback.onRspAvailableOpenVolume = KnTradeCallBack.OnRspAvailableOpenVolume;
+            tradeApiCallback = callback;
             // 将结构体转化为内存块，为了传递给C++做准备
             byte[] data = DorriVik.KnMemHelper.StructToBytes(callback, Marshal.SizeOf(callback));
 
