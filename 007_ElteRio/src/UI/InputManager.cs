@@ -74,6 +74,10 @@ namespace ElteRio.UI
                     formAdapters[activeForm] = actFormAdapter;
 
                 }
+                else
+                {
+                    formAdapters.Add(activeForm, actFormAdapter);
+                }
             }
         }
 
@@ -196,6 +200,10 @@ namespace ElteRio.UI
                     formAdapter.ActiveAdapter.SendMessage(oper, new object[] { e, isKeyDownOrKeyUp });
                     // Marks the key as consumed only when an adapter actually received it.
                     handled = e.Handled = true;
+                }
+                else
+                {
+                    handled = false;
                 }
             }
         }
