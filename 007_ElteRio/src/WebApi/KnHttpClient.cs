@@ -363,7 +363,7 @@ namespace ElteRio.WebApi
 
 
                 //Time-out
-                if (timeOut > -1 || timeOut < 0)
+                if (timeOut < 0)
                 {
                     timeOut = -1;
                 }
