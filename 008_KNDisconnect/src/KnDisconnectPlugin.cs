@@ -66,7 +66,14 @@ namespace KNDisconnect
 
         private void InvokeOpenDisconnect(KnDisconnectEnum disConnect)
         {
-            OpenDisconnect(disConnect);
+            mainForm.BeginInvoke(new Action(() => OpenDisconnect(disConnect)));
+        }
+
+        private sealed class OwnerHandle : IWin32Window
+        {
+            private readonly IntPtr handle;
+            public OwnerHandle(IntPtr handle) { this.handle = handle; }
+            public IntPtr Handle { get { return handle; } }
         }
 
         /// <summary>
@@ -78,12 +85,13 @@ namespace KNDisconnect
         {
             // Each notice gets its own thread with its own message loop from Application.Run; the
             // thread ends when the form closes.
+            var owner = new OwnerHandle(mainForm.Handle);
             var thread = new Thread(() =>
             {
                 var form = new KnDisconnect(disConnect);
                 form.SetStyle(style);
-                // Owner is set from the notice thread to a form made on another thread.
-                form.Owner = mainForm;
+                // The owner is set from the notice thread by the main form's handle, read on the main form's thread.
+                form.Show(owner);
                 Application.Run(form);
             });
             thread.Start();
