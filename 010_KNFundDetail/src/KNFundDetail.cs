@@ -111,6 +111,15 @@ namespace KNFundDetail
         /// </summary>
         private void adapter_OnReceiveTradeRate(KNTExchangeRateField data, KNTRspInfoField pRspInfo)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action(() => adapter_OnReceiveTradeRate(data, pRspInfo)));
+                return;
+            }
+            if (tradeRateFrom == null || tradeRateFrom.IsDisposed)
+            {
+                return;
+            }
             LoadingTeadeRate(data, tradeRateFrom);
         }
 
@@ -294,6 +303,7 @@ namespace KNFundDetail
             {
                 InvokeDrawMonitorLine(graphics);
             }
+            graphics.Dispose();
         }
 
         /// <summary>
@@ -332,18 +342,18 @@ namespace KNFundDetail
         KnIrregularGridFrom subFundDetail;
         private void adapter_OnReceiveRspSubFundDetail(KNTTradingAccountField data)
         {
-            // Only one detail window is kept. An earlier one is closed before the new one is
-            // created.
-            if (subFundDetail != null)
-            {
-                subFundDetail.Close();
-                subFundDetail = null;
-            }
-
             // Data handlers may run off the UI thread, so the new window is built and shown
             // through Invoke on the control's thread.
             this.Invoke(new Action(() =>
             {
+                // Only one detail window is kept. An earlier one is closed before the new one is
+                // created.
+                if (subFundDetail != null)
+                {
+                    subFundDetail.Close();
+                    subFundDetail = null;
+                }
+
                 subFundDetail = new KnIrregularGridFrom();
                 subFundDetail.SetFromName("账户资金信息");
                 LoadingFundDetailData(data, subFundDetail, capitalStyle);
@@ -397,7 +407,7 @@ namespace KNFundDetail
                 SetFundValue("monitorLine", monitorLineField.monitorLine.ToString("0.00"));
             }
 
-            InvokeDrawMonitorLine(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) InvokeDrawMonitorLine(graphics);
         }
 
         private void IniFundsDictionary()
@@ -435,6 +445,8 @@ namespace KNFundDetail
                 // example, a name 60 px wide gives a cell 150 px wide. With no login field, it
                 // stays at FundsItemWidth.
                 subAccountWidth = (int)KnFontHelper.CalculateTextSize(graphic, loginField.subAccountName, fundsStyle.FundsDataFont).Width + 90;
+                graphic.Dispose();
+                bit.Dispose();
             }
             Rectangle rect = new Rectangle(leftMargin, topMargin, subAccountWidth, height);
             subAccount.Rect = rect;
@@ -559,7 +571,7 @@ namespace KNFundDetail
                 KNTTradeLoginField loginField = new KNTTradeLoginField();
                 if (KnDataCenter.GetTradeLoginField(KnDataCenter.GetFirstTradeLoginInfoKey(), ref loginField))
                 {
-                    width = (int)KnFontHelper.CalculateTextSize(this.CreateGraphics(), loginField.subAccountName, fundsStyle.FundsDataFont).Width + 90;
+                    using (Graphics graphics = this.CreateGraphics()) width = (int)KnFontHelper.CalculateTextSize(graphics, loginField.subAccountName, fundsStyle.FundsDataFont).Width + 90;
                 }
             }
             else if (fundName == "closeProfit" || fundName == "positionProfit")
@@ -663,11 +675,12 @@ namespace KNFundDetail
 
             // The bitmap is built even without a window handle, but it is only copied to the
             // screen once the handle exists.
-            if (!this.IsHandleCreated)
+            if (this.IsHandleCreated)
             {
-                return;
+                graphics.DrawImage(bmpTmp, 0, 0);
             }
-            graphics.DrawImage(bmpTmp, 0, 0);
+            graphicsTmp.Dispose();
+            bmpTmp.Dispose();
         }
 
         private void InvokeDrawButtons(Graphics graphics)
@@ -706,11 +719,12 @@ namespace KNFundDetail
                 graphicsTmp.DrawImage(btn.Selected ? btn.MoveImage : btn.Image, btn.ButtonRect.X, btn.ButtonRect.Y);
             }
 
-            if (!this.IsHandleCreated)
+            if (this.IsHandleCreated)
             {
-                return;
+                graphics.DrawImage(bmpTmp, 0, 0);
             }
-            graphics.DrawImage(bmpTmp, 0, 0);
+            graphicsTmp.Dispose();
+            bmpTmp.Dispose();
         }
 
         private void InvokeDrawMonitorLine(Graphics graphics)
@@ -756,11 +770,12 @@ namespace KNFundDetail
                 }
             }
 
-            if (!this.IsHandleCreated)
+            if (this.IsHandleCreated)
             {
-                return;
+                graphics.DrawImage(bmpTmp, 0, 0);
             }
-            graphics.DrawImage(bmpTmp, 0, 0);
+            graphicsTmp.Dispose();
+            bmpTmp.Dispose();
         }
 
         /// <summary>
@@ -887,6 +902,7 @@ namespace KNFundDetail
             InvokeDrawMonitorLine(graphics);
             InvokeDrawButtons(graphics);
             DrawBorder(graphics);
+            graphics.Dispose();
         }
 
         /// <summary>
@@ -901,6 +917,7 @@ namespace KNFundDetail
             InvokeDrawFunds(graphics, false);
             InvokeDrawMonitorLine(graphics);
             InvokeDrawButtons(graphics);
+            graphics.Dispose();
         }
 
         KNTMonitorLineField monitorLineField;
@@ -929,7 +946,7 @@ namespace KNFundDetail
                 }
                 if (isButtonModify)
                 {
-                    InvokeDrawButtons(this.CreateGraphics());
+                    using (Graphics graphics = this.CreateGraphics()) InvokeDrawButtons(graphics);
                 }
 
                 // The hand cursor over a button takes priority over the drag edge.
