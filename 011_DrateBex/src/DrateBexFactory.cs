@@ -436,6 +436,7 @@ namespace DrateBex
                 graphics.DrawLine(style.BackgroundFramePen, new Point(0, 0), new Point(0, rectangle.Height));
                 graphics.DrawLine(style.BackgroundFramePen, new Point(rectangle.Width, 0), new Point(rectangle.Width, rectangle.Height));
             }
+            graphics.Dispose();
             return bitmap;
         }
     }
