@@ -430,9 +430,10 @@ namespace DrateBex
                     }
                     else if (item.type == DrateBexBufferEnum.MouseMove)
                     {
-                        // Cursor is set from the render thread, not through Invoke like the
-                        // drawing.
-                        this.Cursor = handicapFactory.MouseMove(item.GetData1<Point>()) ? Cursors.Hand : Cursors.Default;
+                        // The cursor is chosen on the render thread and applied through Invoke
+                        // like the drawing.
+                        Cursor cursor = handicapFactory.MouseMove(item.GetData1<Point>()) ? Cursors.Hand : Cursors.Default;
+                        this.Invoke(new Action(() => { this.Cursor = cursor; }));
 
                         draw = true;
                     }
