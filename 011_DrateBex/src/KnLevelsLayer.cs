@@ -246,11 +246,11 @@ namespace DrateBex
             {
                 newY = style.levesStyle.TenLevesHeight / 2;
             }
-            // With no buy volume the whole bar is drawn with RisePen rather than split by the
-            // ratio.
+            // With no buy volume the whole bar is drawn in one pen, FallPen when there is sell
+            // volume and RisePen otherwise, rather than split by the ratio.
             if (buyVolume == 0)
             {
-                graphics.DrawLine(style.levesStyle.RisePen, new Point(rectangle.X, newY + rectangle.Y), new Point(rectangle.Width, newY + rectangle.Y));
+                graphics.DrawLine(price > 0 ? style.levesStyle.FallPen : style.levesStyle.RisePen, new Point(rectangle.X, newY + rectangle.Y), new Point(rectangle.Width, newY + rectangle.Y));
             }
             else
             {
