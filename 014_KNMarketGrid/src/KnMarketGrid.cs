@@ -364,7 +364,7 @@ namespace KNMarketGrid
                                 if (p.TimeTick >= 200)
                                 {
                                     temp.Add(p);
-                                    // Marked cells are dropped in the rebuild below. A cell that
+                                    // Marked cells are removed below. A cell that
                                     // is seen again later starts over with a new timer entry.
                                     p.RemoveFlag = true;
                                 }
@@ -374,9 +374,9 @@ namespace KNMarketGrid
                                 }
                             }
 
-                            // The list is rebuilt without the expired entries rather than edited
-                            // while the foreach is still walking it.
-                            CheckChangeDataLists = CheckChangeDataLists.Where(a => !a.RemoveFlag).ToList();
+                            // The expired entries are removed from the same list once the foreach
+                            // has finished walking it, so every lock uses one object.
+                            CheckChangeDataLists.RemoveAll(a => a.RemoveFlag);
                         }
 
                         // Invoke needs a window handle. Until the grid has one, expired cells are
