@@ -102,7 +102,7 @@ namespace KNMultiViewTools
             IniSelectBtn(selectBtn.X);
             ResetButtonImage();
 
-            RefrenshAllBtn(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) RefrenshAllBtn(graphics);
 
 
             if (drawLineBox != null && drawLineBox.Visible)
@@ -123,7 +123,7 @@ namespace KNMultiViewTools
                 item.Value.IsSelect = isSelected;
             }
             CheckAllBtn();
-            RefrenshAllBtn(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) RefrenshAllBtn(graphics);
         }
         /// <summary>
         /// Each parameter is expected to be a Tuple of a key and an adapter. "Candlestick" and
@@ -319,7 +319,7 @@ namespace KNMultiViewTools
             }
 
             CheckAllBtn();
-            RefrenshAllBtn(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) RefrenshAllBtn(graphics);
         }
 
         /// <summary>
@@ -352,6 +352,8 @@ namespace KNMultiViewTools
             KNDrawLibrary.DrawDragHandle(g, toolStyle.DragImageColor, 5, (toolStyle.ToolHeight - 18) / 2, 2, 6);
             DrawBorder(g);
             graphics.DrawImage(bmp, 0, 0);
+            g.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -1184,7 +1186,7 @@ namespace KNMultiViewTools
                 KnToolBtn button = DictionaryToolBtns[e.ClickedItem.Tag.ToString()];
                 button.Visible = !button.Visible;
                 CheckAllBtn();
-                RefrenshAllBtn(this.CreateGraphics());
+                using (Graphics graphics = this.CreateGraphics()) RefrenshAllBtn(graphics);
             }
         }
 
