@@ -499,11 +499,14 @@ namespace KNMultiWindow
 
         }
         /// <summary>
-        /// Called from the polling thread after release; it sets TopMost without Invoke.
+        /// Called from the polling thread after release; it sets TopMost through Invoke.
         /// </summary>
         private void ResetTopMost(Form form)
         {
-            form.TopMost = false;
+            this.Invoke(new Action(() =>
+            {
+                form.TopMost = false;
+            }));
         }
         private void TrackMousePosition(Form form)
         {
