@@ -118,10 +118,13 @@ namespace KNNoticeCoentent
                 // 477-pixel panel give 40 - 477/18 ≈ 13.5.
                 scrollBar.Maximum = rowCount - (pnlMain.Height * 1.0f / messageHeight);
                 scrollBar.SetSlide(pnlMain.Height, rowCount * messageHeight);
-                // Every paint resets the position to the top, so a repaint from any cause scrolls
-                // back to the first row.
-                scrollBar.SetValue(0);
-                offsetY = 0;
+                // A repaint keeps the current position, clamped to the new range.
+                if (offsetY > scrollBar.Maximum)
+                {
+                    offsetY = scrollBar.Maximum;
+                    Draw();
+                }
+                scrollBar.SetValue(offsetY);
                 scrollBar.Visible = true;
             }
             else
@@ -241,13 +244,18 @@ namespace KNNoticeCoentent
         {
             // Bitmap throws for a zero width or height.
             if (pnlMain.Width == 0 || pnlMain.Height == 0) return;
-            Bitmap objBitmap = new Bitmap(pnlMain.Width, pnlMain.Height);  //设置图片的长和宽
-            Graphics g = Graphics.FromImage(objBitmap);    //初始化g
-            g.Clear(style.PanelBackColor);
-            AutomaticTransfer(g);
-            // The whole panel is redrawn onto a fresh graphics each time, so paint and scroll
-            // redraws look the same.
-            pnlMain.CreateGraphics().DrawImage(objBitmap, 0, 0);
+            using (Bitmap objBitmap = new Bitmap(pnlMain.Width, pnlMain.Height))  //设置图片的长和宽
+            using (Graphics g = Graphics.FromImage(objBitmap))    //初始化g
+            {
+                g.Clear(style.PanelBackColor);
+                AutomaticTransfer(g);
+                // The whole panel is redrawn onto a fresh graphics each time, so paint and scroll
+                // redraws look the same.
+                using (Graphics panelGraphics = pnlMain.CreateGraphics())
+                {
+                    panelGraphics.DrawImage(objBitmap, 0, 0);
+                }
+            }
         }
     }
 }
