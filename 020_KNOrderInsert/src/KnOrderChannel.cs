@@ -185,11 +185,10 @@ namespace KNOrderInsert
                 }
                 else if (rbOpen.IsFocus || rbClose.IsFocus || rbCloseToday.IsFocus)
                 {
-                    // In Key1, Tab on an offset radio returns the checked offset radio itself, so
-                    // focus stays in the offset row.
+                    // In Key1, Tab on an offset radio moves on to the checked buy/sell radio.
                     if (OrderChannelType == KnOrderChannelType.Key1)
                     {
-                        SetControlFocus(GetOffsetRadioControl());
+                        SetControlFocus(rbBuy.Checked ? rbBuy : rbSell);
                     }
                     else
                     {
@@ -770,8 +769,10 @@ namespace KNOrderInsert
             // The lock image is chosen from locked/unlocked × hover/no hover and drawn straight
             // onto the panel surface. That is why Paint, MouseMove and MouseLeave all redraw it.
             Image image = isLock ? (isMouseIn ? lockClose_m : lockClose) : (isMouseIn ? lockOpen_m : lockOpen);
-            Graphics myGraphics = pnlLock.CreateGraphics();
-            pnlLock.CreateGraphics().DrawImage(image, 0, 0);
+            using (Graphics myGraphics = pnlLock.CreateGraphics())
+            {
+                myGraphics.DrawImage(image, 0, 0);
+            }
         }
 
         /// <summary>
@@ -2321,9 +2322,9 @@ namespace KNOrderInsert
         {
             lblHedgeFlag.Tag = (char)hedge;
             lblHedgeFlag.Text = KnEnumReflection.ReflectionHedgeFlag(hedge);
-            // Changing the hedge flag sends the same refresh message as a direction switch, with
-            // the new flag.
-            OpenCloseBuySellClick(false, KNTOffset.Open, true, KNTDirection.Sell, true, hedge);
+            // Changing the hedge flag sends the refresh message with the new flag and the current
+            // direction, marked as chosen as the buy/sell radios send it.
+            OpenCloseBuySellClick(false, KNTOffset.Open, true, GetDirection(), true, hedge);
         }
 
         /// <summary>
