@@ -333,6 +333,7 @@ namespace KNPosition
                 {
                     // Later updates overwrite earlier ones for the same key, so only the newest
                     // snapshot per key reaches the grid each pass.
+                    deleteList.RemoveAll(k => k == key);
                     if (positionBuffer.ContainsKey(key))
                     {
                         positionBuffer[key] = data;
