@@ -97,6 +97,8 @@ namespace KNSearchEngine
             }
             else
             {
+                if (contract == null)
+                    return;
                 // Show runs before LoadingData, so the list fills an already visible popup.
                 contract.Show();
                 contract.LoadingData(dataList);
