@@ -307,7 +307,7 @@ namespace KNTabControl
             // Status 1 marks the trading panel as shown and 0 as hidden, matching the icon pair
             // chosen above.
             zoomButton.Status = visible ? 1 : 0;
-            DrawZoomImage(pnlBottom.CreateGraphics());
+            DrawZoomImage(pnlTab.CreateGraphics());
         }
 
         /// <summary>
@@ -339,7 +339,7 @@ namespace KNTabControl
             if (entry != zoomButton.Selected)
             {
                 zoomButton.Selected = entry;
-                DrawZoomImage(pnlBottom.CreateGraphics());
+                DrawZoomImage(pnlTab.CreateGraphics());
             }
             //缩放按钮
             if (entry)
@@ -745,7 +745,9 @@ namespace KNTabControl
                 }
             }
             DrawZoomImage(g);
-            pnlTab.CreateGraphics().DrawImage(bitmap, 0, 0);
+            using (Graphics pg = pnlTab.CreateGraphics()) pg.DrawImage(bitmap, 0, 0);
+            g.Dispose();
+            bitmap.Dispose();
         }
 
         private void InvokeDrawButton(Graphics g, KnTabBtn button)
