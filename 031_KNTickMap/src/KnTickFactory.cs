@@ -383,7 +383,7 @@ namespace KNTickMap
             //已经存在，处理数据
             else
             {
-                // The replacing line gets no SetStyle call, unlike a newly added one.
+                // The replacing line gets the same style as a newly added one.
                 positionLine[data.side.ToString() + data.hedgeFlag.ToString()] = new KnPositionLine
                 {
                     avgPrice = data.avgPrice,
@@ -392,6 +392,7 @@ namespace KNTickMap
                     profitLoss = data.positionProfit,
                     volume = data.ydPosition + data.tdPosition
                 };
+                positionLine[data.side.ToString() + data.hedgeFlag.ToString()].SetStyle(postionStyle);
             }
         }
 
@@ -782,11 +783,11 @@ namespace KNTickMap
                 else
                 {
                     // The drag distance moves the split, and the new rate is stored as a
-                    // percentage of the whole control height; CalculateAxisLength then rebuilds
-                    // the layout from that rate.
+                    // percentage of the height without title and time axis; CalculateAxisLength
+                    // then rebuilds the layout from that rate.
                     mainHeight = mainHeight + yMoveDistance;
                     assistHeight = assistHeight - yMoveDistance;
-                    style.mainAxisHeightRate = mainHeight * 100f / rectangle.Height;
+                    style.mainAxisHeightRate = mainHeight * 100f / (rectangle.Height - style.titleStyle.rectangle.Height - style.buttonHeight);
                     CalculateAxisLength();
                     mPoint=new Point(0,0);
                 }
@@ -850,10 +851,14 @@ namespace KNTickMap
                 Array.Copy(arr, 0, byteArr, i * size, size);
             }
             Marshal.Copy(byteArr, 0, bufPtr, byteArr.Length);
-            // Without a chart handle the unmanaged buffer allocated above is not freed and the
-            // data is dropped.
-            if (factoryHandle == IntPtr.Zero) return;
+            // Without a chart handle the data is dropped.
+            if (factoryHandle == IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(bufPtr);
+                return;
+            }
             ChartApi.KnIChart.KNUpdateMarketData(factoryHandle, bufPtr, data.Count);
+            Marshal.FreeHGlobal(bufPtr);
             CalculationOffset();
         }
         
