@@ -1571,7 +1571,7 @@ namespace KNTools
 
         /// <summary>
         /// Toggles the clicked button's visibility, re-lays out the bar and saves the layout at
-        /// once, so the choice survives a restart.
+        /// once, so the choice survives a restart. A toolbar in a tab content window does not save.
         /// </summary>
         private void menuStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
@@ -1588,7 +1588,8 @@ namespace KNTools
             CheckAllBtn();
             RefrenshAllBtn(this.CreateGraphics());
 
-            KnDealBinaryFile.SaveBinaryFile<Dictionary<string, KnToolBtn>>(this.DictionaryToolBtns, Properties.Resources.ToolBtnsFilePath);
+            if (!this.IsTabContentWindowTool)
+                KnDealBinaryFile.SaveBinaryFile<Dictionary<string, KnToolBtn>>(this.DictionaryToolBtns, Properties.Resources.ToolBtnsFilePath);
         }
 
         /// <summary>
@@ -1610,7 +1611,7 @@ namespace KNTools
 
         /// <summary>
         /// Copies the checkbox state from the draw-line box into visibility for buttons with
-        /// matching keys, then re-lays out the bar and saves it.
+        /// matching keys, then re-lays out the bar and saves it, except in a tab content window.
         /// </summary>
         private void drawLineBox_OnGetLineToolButtons(Dictionary<string, LineToolButton> lineToolButtons)
         {
@@ -1624,7 +1625,8 @@ namespace KNTools
 
             CheckAllBtn();
             RefrenshAllBtn(this.CreateGraphics());
-            KnDealBinaryFile.SaveBinaryFile<Dictionary<string, KnToolBtn>>(this.DictionaryToolBtns, Properties.Resources.ToolBtnsFilePath);
+            if (!this.IsTabContentWindowTool)
+                KnDealBinaryFile.SaveBinaryFile<Dictionary<string, KnToolBtn>>(this.DictionaryToolBtns, Properties.Resources.ToolBtnsFilePath);
         }
 
         private void CheckAllBtn()
