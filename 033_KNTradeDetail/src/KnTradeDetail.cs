@@ -772,7 +772,7 @@ namespace KNTradeDetail
 			while (true)
 			{
 				Thread.Sleep(100);
-				if (tradeBuffer.Count == 0)
+				if (tradeBuffer.Count == 0 || grid == null || !grid.IsHandleCreated)
 					continue;
 
 				List<KNTTradeField> datas = new List<KNTTradeField>();
