@@ -24,9 +24,8 @@ namespace TorriBex.KNGrid
         private TorriBex.KnButton.KnButton btnCancle;
         private KnUserFitersStyle fiterStyle = new KnUserFitersStyle();
         /// <summary>
-        /// Keyed by the value text, so duplicate values in the list passed to IniView throw on Add.
-        /// Entries are never removed, so a second IniView call on the same instance collides with
-        /// the earlier keys.
+        /// Keyed by the value text, so duplicate values in the list passed to IniView are listed once.
+        /// Entries are cleared at the start of every IniView call on the same instance.
         /// </summary>
         private Dictionary<string, TorriBex.KnUserCheckBox.KnUserCheckBox> rbFiters = new Dictionary<string, TorriBex.KnUserCheckBox.KnUserCheckBox>();
         private TorriBex.KnUserCheckBox.KnUserCheckBox AllFiter = new TorriBex.KnUserCheckBox.KnUserCheckBox();
@@ -112,18 +111,12 @@ namespace TorriBex.KNGrid
         {
         }
 
-        /// <summary>
-        /// This overload only runs InitializeComponent, so the panels and buttons stay null and
-        /// ShowDropDown or SetFiterStyle would fail on an instance built this way.
-        /// </summary>
-        public KnFiterDropDown(System.ComponentModel.IContainer container)
+        public KnFiterDropDown(System.ComponentModel.IContainer container) : this()
         {
             ///
             /// Required for Windows.Forms Class Composition Designer support
             ///
             container.Add(this);
-
-            InitializeComponent();
         }
 
         /// <summary>
@@ -203,6 +196,12 @@ namespace TorriBex.KNGrid
         public void IniView(List<string> values, List<string> fiters)
         {
             if (fiters == null) fiters = new List<string>();
+            foreach (TorriBex.KnUserCheckBox.KnUserCheckBox old in rbFiters.Values)
+            {
+                pnlFiter.Controls.Remove(old);
+                old.Dispose();
+            }
+            rbFiters.Clear();
             values = values.OrderBy(a => a).ToList();
             AllFiter.AutoSize = true;
             AllFiter.ShowText = "(全部显示)";
@@ -214,6 +213,7 @@ namespace TorriBex.KNGrid
             pnlFiter.Controls.Add(AllFiter);
             foreach (string s in values)
             {
+                if (rbFiters.ContainsKey(s)) continue;
                 TorriBex.KnUserCheckBox.KnUserCheckBox cb = new TorriBex.KnUserCheckBox.KnUserCheckBox();
                 cb.AutoSize = true;
                 cb.ShowText = s;
@@ -351,7 +351,7 @@ namespace TorriBex.KNGrid
                 case (0x0084):    //实现调整光标
                     base.WndProc(ref m);
                     // LParam packs screen x in the low word and y in the high word.
-                    Point vPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                    Point vPoint = new Point((int)m.LParam.ToInt64() & 0xFFFF, (int)m.LParam.ToInt64() >> 16 & 0xFFFF);
                     vPoint = PointToClient(vPoint);
                     // Folds values that overflowed when a negative 16-bit coordinate was read as
                     // unsigned.
