@@ -665,6 +665,8 @@ namespace TorriBex.KNGrid
             _buffGraphics.Render(graphics);
             _buffGraphics.Dispose();
             g.Dispose();
+            context.Dispose();
+            graphics.Dispose();
         }
 
         #endregion
