@@ -404,6 +404,7 @@ namespace TorriBex.KNGrid
                 if (IsChangeColumnWidth == 2)
                 {
                     IsChangeColumnWidth = 0;
+                    isFocusColumnIndex = true;
                     if (OnChangeGridColumns != null) OnChangeGridColumns();
                 }
                 // Releasing over a different row moves the dragged row there. Releasing on the
@@ -452,7 +453,7 @@ namespace TorriBex.KNGrid
                 if (UserGridStyle.IsAllowSort)
                 {
                     // A header release sorts only when it did not finish a column move.
-                    // isFocusColumnIndex is never set true in this method.
+                    // isFocusColumnIndex is set true when the release finishes a column resize.
                     if (!isMoveColumn && !isFocusColumnIndex)
                         if (e.Location.Y < UserGridStyle.HeaderHeight)
                         {
