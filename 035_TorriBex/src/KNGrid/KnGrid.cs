@@ -525,6 +525,11 @@ namespace TorriBex.KNGrid
                         SelectRowIndex -= 1;
                         return;
                     }
+                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex - 1);
+                    if (previousRow != null)
+                    {
+                        previousRow.IsFocuseRow = false;
+                    }
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - lastVisibleIndex);
@@ -539,6 +544,8 @@ namespace TorriBex.KNGrid
                         SelectRowIndex -= 1;
                         return;
                     }
+                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex - 1);
+                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - firstVisibleIndex);
@@ -582,6 +589,8 @@ namespace TorriBex.KNGrid
                         SelectRowIndex += 1;
                         return;
                     }
+                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex + 1);
+                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - lastVisibleIndex);
@@ -596,6 +605,8 @@ namespace TorriBex.KNGrid
                         SelectRowIndex += 1;
                         return;
                     }
+                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex + 1);
+                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - firstVisibleIndex);
