@@ -186,7 +186,7 @@ namespace TorriBex.KNScrollBar
             this.BarValue = value;
             this.BarValue = this.BarValue > this.Maximum ? this.Maximum : this.BarValue;
             this.BarValue = this.BarValue < this.Minimum ? this.Minimum : this.BarValue;
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         /// <summary>
@@ -211,7 +211,7 @@ namespace TorriBex.KNScrollBar
                 if ((this.Height - 2 * scrollBarStyle.ButtonWidth) * (valid / allLength) == this.SlideLength) return;
                 this.SlideLength = Math.Max(10, (this.Height - 2 * scrollBarStyle.ButtonWidth) * (valid / allLength));
             }
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace TorriBex.KNScrollBar
                 SlideLength = ((float)(height - 2 * scrollBarStyle.ButtonWidth)) / (this.Height - 2 * scrollBarStyle.ButtonWidth) * SlideLength;
                 this.Height = height;
             }
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace TorriBex.KNScrollBar
         public void SetScrollBarStyle(KnScrollBarStyle style)
         {
             this.scrollBarStyle = style;
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
 
@@ -326,9 +326,9 @@ namespace TorriBex.KNScrollBar
             if (this.IsDisposed) return;
             if (!this.Visible) return;
             if (this.Width <= 0 || this.Height <= 0) return;
-            // Maximum is the divisor for thumb position, so zero or negative values skip drawing
-            // entirely.
-            if (this.Maximum <= 0) return;
+            // The range width is the divisor for thumb position, so an empty or inverted range
+            // skips drawing entirely.
+            if (this.Maximum <= this.Minimum) return;
 
             // Draws into an off-screen bitmap, then copies it in one step to avoid flicker.
             Bitmap bm = new Bitmap(this.Width, this.Height);
@@ -342,10 +342,10 @@ namespace TorriBex.KNScrollBar
             if (this.IsHorizon)
             {
                 // slideMaxLength is the distance the thumb's leading edge can travel. Position is
-                // BarValue/Maximum of that distance, ignoring Minimum. Example: width 335, buttons
-                // 17, thumb 75 gives travel 226; value 50 of 100 puts the thumb at 113+17 = 130.
+                // (BarValue-Minimum)/(Maximum-Minimum) of that distance. Example: width 335, buttons
+                // 17, thumb 75 gives travel 226; value 50 in 0 to 100 puts the thumb at 113+17 = 130.
                 float slideMaxLength = this.Width - SlideLength - 2 * scrollBarStyle.ButtonWidth;
-                float slideValue = (this.BarValue / this.Maximum) * slideMaxLength + scrollBarStyle.ButtonWidth;
+                float slideValue = ((this.BarValue - this.Minimum) / (this.Maximum - this.Minimum)) * slideMaxLength + scrollBarStyle.ButtonWidth;
                 this.slideRect = new RectangleF(slideValue, 0, SlideLength, this.Height);
                 leftBtnRect = new RectangleF(0, 0, scrollBarStyle.ButtonWidth, this.Height);
                 rightBtnRect = new RectangleF(this.Width - scrollBarStyle.ButtonWidth, 0, scrollBarStyle.ButtonWidth, this.Height);
@@ -369,7 +369,7 @@ namespace TorriBex.KNScrollBar
             else
             {
                 float slideMaxLength = this.Height - SlideLength - 2 * scrollBarStyle.ButtonWidth;
-                float slideValue = (this.BarValue / this.Maximum) * slideMaxLength + scrollBarStyle.ButtonWidth;
+                float slideValue = ((this.BarValue - this.Minimum) / (this.Maximum - this.Minimum)) * slideMaxLength + scrollBarStyle.ButtonWidth;
                 // Shortens the thumb so it never draws over the bottom arrow button.
                 float slideHeight = slideValue + SlideLength > this.Height - scrollBarStyle.ButtonWidth ? this.Height - scrollBarStyle.ButtonWidth - slideValue : SlideLength;//判断当前滑块绘制的最大y值是否大于范围值
                 this.slideRect = new RectangleF(0, slideValue, this.Width, slideHeight);
@@ -449,7 +449,7 @@ namespace TorriBex.KNScrollBar
             this.IsSelect = true;
             this.MouseSelectPoint = e.Location;
             this.LastMouseSelectValue = this.BarValue;
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         private void KnScrollBar_MouseUp(object sender, MouseEventArgs e)
@@ -458,7 +458,7 @@ namespace TorriBex.KNScrollBar
             isSelect = false;
             this.MouseSelectPoint = e.Location;
             this.LastMouseSelectValue = this.BarValue;
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         private void KnScrollBar_MouseMove(object sender, MouseEventArgs e)
@@ -470,17 +470,17 @@ namespace TorriBex.KNScrollBar
                 if (isMouseInSlide != slideRect.Contains(e.Location))
                 {
                     isMouseInSlide = slideRect.Contains(e.Location);
-                    this.RefreshScrollBar(this.CreateGraphics());
+                    using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
                 }
                 else if (isMouseInLeftButton != leftBtnRect.Contains(e.Location))
                 {
                     isMouseInLeftButton = leftBtnRect.Contains(e.Location);
-                    this.RefreshScrollBar(this.CreateGraphics());
+                    using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
                 }
                 else if (isMouseInRightButton != rightBtnRect.Contains(e.Location))
                 {
                     isMouseInRightButton = rightBtnRect.Contains(e.Location);
-                    this.RefreshScrollBar(this.CreateGraphics());
+                    using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
                 }
                 return;
             }
@@ -550,9 +550,8 @@ namespace TorriBex.KNScrollBar
             }
 
             if (selectValue == 0) return;
-            // Steps from LastMouseSelectValue, which MouseUp sets to the current value just before
-            // Click fires.
-            this.SetValue(DealSelecValue(this.LastMouseSelectValue) + selectValue);
+            // Steps from the current value.
+            this.SetValue(DealSelecValue(this.BarValue) + selectValue);
 
             if (BarValueChangedEvent == null) return;
             this.BarValueChangedEvent(this, BarValue);
@@ -566,7 +565,7 @@ namespace TorriBex.KNScrollBar
                 return;
             }
             this.isMouseInSlide = this.isMouseInLeftButton = this.isMouseInRightButton = false;
-            this.RefreshScrollBar(this.CreateGraphics());
+            using (Graphics cg = this.CreateGraphics()) this.RefreshScrollBar(cg);
         }
 
         /// <summary>
