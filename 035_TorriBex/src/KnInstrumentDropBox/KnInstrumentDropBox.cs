@@ -425,9 +425,9 @@ namespace TorriBex.KnInstrumentDropBox
 
         void txtBoxShow_KeyDown(object sender, KeyEventArgs e)
         {
-            // Every key is marked handled here, so the text box's default handling is skipped even
-            // for keys passed on to the host.
-            e.Handled = true;
+            // Keys are marked handled only while a list is open, so with no list open the text
+            // box's default handling runs for keys passed on to the host.
+            e.Handled = productDropdown.Visible || instrumentDropdown.Visible;
             // Arrow and Enter keys drive whichever list is open, the product list first; with
             // neither open they go to the host.
             if (e.KeyData == Keys.Down || e.KeyData == Keys.Right)
