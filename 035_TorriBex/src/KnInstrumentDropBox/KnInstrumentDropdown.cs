@@ -119,13 +119,12 @@ namespace TorriBex.KnInstrumentDropBox
             this.panelShow.LostFocus += this.panelShow_LostFocus;
         }
 
-        public KnInstrumentDropdown(IContainer container)
+        public KnInstrumentDropdown(IContainer container) : this()
         {
             ///<summary>
             /// Required for Windows.Forms Class Composition Designer support
             ///</summary>
             container.Add(this);
-            InitializeComponent();
         }
 
         /// <summary>
@@ -388,7 +387,7 @@ namespace TorriBex.KnInstrumentDropBox
                     this.ScrollEvent(false);
                     ShowItemText(item.instrument);
                 }
-                else if (index > this.offsetY + this.panelShow.Height / this.style.DropItemHeight)
+                else if (index >= this.offsetY + this.panelShow.Height / this.style.DropItemHeight)
                 {
                     this.ScrollEvent(true);
                     ShowItemText(item.instrument);
@@ -487,17 +486,22 @@ namespace TorriBex.KnInstrumentDropBox
             if (this.cbItems.Count == 0) return;
 
             int index = 0;
-            Bitmap bitmap = new Bitmap(this.panelShow.Width, this.panelShow.Height);
-            Graphics g = Graphics.FromImage(bitmap);
-            g.Clear(this.style.TextBackColor);
-            foreach (KeyValuePair<int, KnInstrumentItem> i in this.showItems)
+            using (Bitmap bitmap = new Bitmap(this.panelShow.Width, this.panelShow.Height))
+            using (Graphics g = Graphics.FromImage(bitmap))
             {
-                DrawItem(g, i.Value, index * this.style.DropItemHeight);
-                index++;
+                g.Clear(this.style.TextBackColor);
+                foreach (KeyValuePair<int, KnInstrumentItem> i in this.showItems)
+                {
+                    DrawItem(g, i.Value, index * this.style.DropItemHeight);
+                    index++;
+                }
+                // The rows are first drawn into an off-screen bitmap and then copied in one step,
+                // which avoids flicker during scrolling.
+                using (Graphics screen = this.panelShow.CreateGraphics())
+                {
+                    screen.DrawImage(bitmap, 0, 0);
+                }
             }
-            // The rows are first drawn into an off-screen bitmap and then copied in one step,
-            // which avoids flicker during scrolling.
-            this.panelShow.CreateGraphics().DrawImage(bitmap, 0, 0);
         }
 
         /// <summary>
