@@ -103,11 +103,10 @@ namespace TorriBex.KnInstrumentDropBox
         }
 
         public KnProductDropdown(IContainer container)
+            : this()
         {
             //Required for Windows.Forms Class Composition Designer support
             container.Add(this);
-
-            InitializeComponent();
         }
 
         public void ShowDropDown()
@@ -262,6 +261,9 @@ namespace TorriBex.KnInstrumentDropBox
             }
             Graphics g = panelShow.CreateGraphics();
             g.DrawImage(buffer, 0, 0);
+            g.Dispose();
+            gBuffer.Dispose();
+            buffer.Dispose();
         }
 
         private void DrawItem(Graphics g, KnProductItem item)
