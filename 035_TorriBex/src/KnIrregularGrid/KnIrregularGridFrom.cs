@@ -29,18 +29,19 @@ namespace TorriBex.KnIrregularGrid
 
         public void AddData(KnRows rows)
         {
-            // The row is appended before the thread check, so the redraw on the UI thread includes
+            // The row is appended on the UI thread, so the redraw on the UI thread includes
             // it.
-            rowsList.Add(rows);
             if (InvokeRequired)
             {
                 Invoke(new Action(() =>
                 {
+                    rowsList.Add(rows);
                     Draw();
                 }));
             }
             else
             {
+                rowsList.Add(rows);
                 Draw();
             }
         }
@@ -108,6 +109,7 @@ namespace TorriBex.KnIrregularGrid
             }
             //边框
             graphics.DrawRectangle(new Pen(style.BorderColor), 0, 0, panGrid.Width - 1, panGrid.Height - 1);
+            graphics.Dispose();
         }
 
         private void panGrid_Paint(object sender, PaintEventArgs e)
