@@ -247,6 +247,7 @@ namespace TorriBex.KnLoginTextBox
                     // Width - 1 and Height - 1 keep the right and bottom edges inside the window
                     // area. For a 100x20 box the rectangle runs from 0,0 to 99,19.
                     g.DrawRectangle(p, 0, 0, Width - 1, Height - 1);
+                    g.Dispose();
                     p.Dispose();
                 }
 
