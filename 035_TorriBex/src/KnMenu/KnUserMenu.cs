@@ -104,7 +104,7 @@ namespace TorriBex.KnMenu
                     Point p = new Point(item.Value.ItemRectangle.X, item.Value.ItemRectangle.Y + item.Value.ItemRectangle.Height);
                     // The popup anchor is the item's left edge, one pixel below the control's
                     // bottom edge, converted to screen coordinates.
-                    p = new Point(item.Value.ItemRectangle.X, this.Height + 1);
+                    p = new Point(item.Value.ItemRectangle.X + xOffset, this.Height + 1);
                     p = PointToScreen(p);
                     OnMenuMouseClick(item.Value.ItemName, p);
                 }
