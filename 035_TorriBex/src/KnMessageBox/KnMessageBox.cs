@@ -104,9 +104,9 @@ namespace TorriBex.KnMessageBox
                     break;
                 case MessageBoxButtons.AbortRetryIgnore:
                     SetButtonVisible(true, true, true);
-                    // For AbortRetryIgnore the rightmost button is labelled 取消 but returns Ignore,
+                    // For AbortRetryIgnore the rightmost button is labelled 忽略 and returns Ignore,
                     // so label and result must be changed together.
-                    SetButtonText("取消", "重试", "中止");
+                    SetButtonText("忽略", "重试", "中止");
                     break;
                 default:
                     break;
