@@ -109,14 +109,14 @@ namespace TorriBex.KnNumberUpDown {
 		/// <summary> 编辑状态下，是否需要验证输入数字在设定的最大最小值范围之内。 </summary>
 		[Category("行为")]
 		[Description("编辑状态下，是否需要验证输入数字在设定的最大最小值范围之内。")]
-		[DefaultValue(false)]
+		[DefaultValue(true)]
 		public bool TextChangeValidate {
 			get { return textChangeValidate; }
 			set { textChangeValidate = value; }
 		}
 
 		/// <summary>
-		/// The field starts true while DefaultValue says false. The designer compares against the
+		/// The field starts true, matching DefaultValue. The designer compares against the
 		/// attribute, not this field.
 		/// </summary>
 		private bool textChangeValidate = true;
@@ -379,8 +379,8 @@ namespace TorriBex.KnNumberUpDown {
 		#region 绘制图片
 
 		private void KnNumberUpDown_Paint(object sender, PaintEventArgs e) {
-			// Draws on a fresh Graphics from CreateGraphics instead of e.Graphics.
-			DrawImage(this.CreateGraphics());
+			// Draws on the Graphics supplied with the paint event.
+			DrawImage(e.Graphics);
 		}
 
 		private void DrawImage(Graphics g) {
