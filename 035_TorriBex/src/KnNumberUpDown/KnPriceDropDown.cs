@@ -120,11 +120,9 @@ namespace TorriBex.KnNumberUpDown
 			panelShow.LostFocus += panelShow_LostFocus;
 		}
 
-		public KnPriceDropDown(IContainer container)
+		public KnPriceDropDown(IContainer container) : this()
 		{
 			container.Add(this);
-
-			InitializeComponent();
 		}
 
 		/// <summary>
@@ -326,7 +324,7 @@ namespace TorriBex.KnNumberUpDown
 					ScrollEvent(false);
 					ShowItemText(item);
 				}
-				else if (index > offsetY + panelShow.Height / style.DropItemHeight)
+				else if (index + 1 > offsetY + panelShow.Height * 1f / style.DropItemHeight)
 				{
 					ScrollEvent(true);
 					ShowItemText(item);
