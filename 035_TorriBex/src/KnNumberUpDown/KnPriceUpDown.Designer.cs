@@ -120,7 +120,7 @@ namespace TorriBex.KnNumberUpDown
         /// <summary>
         /// 获得或设置数字编辑框的最小变动数
         /// </summary>
-        [System.ComponentModel.Category("行为"), System.ComponentModel.Description("获得或设置数字编辑框的最小变动数"), System.ComponentModel.DefaultValue(0.01)]
+        [System.ComponentModel.Category("行为"), System.ComponentModel.Description("获得或设置数字编辑框的最小变动数"), System.ComponentModel.DefaultValue(1.0)]
         public double Tick
         {
             get { return tick; }
@@ -420,7 +420,7 @@ namespace TorriBex.KnNumberUpDown
                     txtShow.Text = priceText;
                     SetSelect();
                 }
-                if (d_text < minValue)
+                if (d_text < minValue && !txtShow.Focused)
                 {
                     d_text = minValue;
                     priceText = minValue.ToString(stringFormat);
