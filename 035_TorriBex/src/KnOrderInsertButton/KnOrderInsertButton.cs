@@ -102,7 +102,8 @@ namespace TorriBex.KnOrderInsertButton
         public void SetPrice(string price)
         {
             PriceText = price;
-            InvokeDrawButton(CreateGraphics());
+            using (var screen = CreateGraphics())
+                InvokeDrawButton(screen);
         }
         /// <summary>
         /// 设置买卖按钮价位
@@ -113,7 +114,8 @@ namespace TorriBex.KnOrderInsertButton
             // Values rejected by CheckDataValidity show as zero in the current format, for example
             // "0" with the default format, instead of the raw value.
             priceText = KnFuncHelp.CheckDataValidity(price) ? price.ToString(stringFormat) : 0.ToString(stringFormat);
-            InvokeDrawButton(CreateGraphics());
+            using (var screen = CreateGraphics())
+                InvokeDrawButton(screen);
         }
         /// <summary>
         /// 代码级设置按钮显示内容
@@ -132,7 +134,8 @@ namespace TorriBex.KnOrderInsertButton
         public void SetText(string name)
         {
             ButtonText = name;
-            InvokeDrawButton(CreateGraphics());
+            using (var screen = CreateGraphics())
+                InvokeDrawButton(screen);
         }
 
         /// <summary>
@@ -166,14 +169,16 @@ namespace TorriBex.KnOrderInsertButton
         {
             Cursor = Cursors.Default;
             isMouseIn = false;
-            InvokeDrawButton(CreateGraphics());
+            using (var screen = CreateGraphics())
+                InvokeDrawButton(screen);
         }
 
         private void KnOrderInsertButton_MouseEnter(object sender, EventArgs e)
         {
             Cursor = Cursors.Hand;
             isMouseIn = true;
-            InvokeDrawButton(CreateGraphics());
+            using (var screen = CreateGraphics())
+                InvokeDrawButton(screen);
         }
 
         private void KnOrderInsertButton_Paint(object sender, PaintEventArgs e)
@@ -269,7 +274,10 @@ namespace TorriBex.KnOrderInsertButton
             }
             // The finished image is drawn through a new Graphics from CreateGraphics, not the
             // graphics argument, so it always lands on the control itself.
-            CreateGraphics().DrawImage((Image)backImage, 0, 0);
+            using (var screen = CreateGraphics())
+                screen.DrawImage((Image)backImage, 0, 0);
+            g.Dispose();
+            backImage.Dispose();
         }
     }
 }
