@@ -86,7 +86,7 @@ namespace TorriBex.KnRadioButton
             if(isFocus) Focus();
             this.isFocus = isFocus;
             // The focus rectangle is redrawn at once, without waiting for a paint message.
-            InvokeDrawImage(CreateGraphics());
+            DrawOnControlGraphics();
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace TorriBex.KnRadioButton
             set
             {
                 isChecked = value;
-                InvokeDrawImage(CreateGraphics());
+                DrawOnControlGraphics();
                 // Setting true unchecks sibling KnRadioButtons in the same Panel or GroupBox;
                 // setting false affects only this control.
                 SetParentControls();
@@ -186,7 +186,7 @@ namespace TorriBex.KnRadioButton
             // CheckedChanged.
             if (Checked)
             {
-                InvokeDrawImage(CreateGraphics());
+                DrawOnControlGraphics();
                 SetParentControls();
                 if(OnMouseClickEvent != null)
                 {
@@ -197,7 +197,7 @@ namespace TorriBex.KnRadioButton
             // Here the button is unchecked, so this always checks it; the Checked setter already
             // repaints and clears siblings, and the next two calls repeat that work.
             Checked = !Checked;
-            InvokeDrawImage(CreateGraphics());
+            DrawOnControlGraphics();
             SetParentControls();
             if (CheckedChanged == null) return;
             CheckedChanged(sender, e);
@@ -214,7 +214,7 @@ namespace TorriBex.KnRadioButton
             if (!isMouseIn) return;
             isMouseIn = false;
             Cursor = Cursors.Default;
-            InvokeDrawImage(CreateGraphics());
+            DrawOnControlGraphics();
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace TorriBex.KnRadioButton
             if (isMouseIn) return;
             isMouseIn = true;
             Cursor = Cursors.Hand;
-            InvokeDrawImage(CreateGraphics());
+            DrawOnControlGraphics();
         }
 
         /// <summary>
@@ -251,6 +251,14 @@ namespace TorriBex.KnRadioButton
         {
         }
 
+
+        private void DrawOnControlGraphics()
+        {
+            using (var g = CreateGraphics())
+            {
+                InvokeDrawImage(g);
+            }
+        }
 
         private void InvokeDrawImage(Graphics g)
         {
@@ -320,6 +328,8 @@ namespace TorriBex.KnRadioButton
                     , 1, textSize.Width + style.RadioMargin, Height - 2);
             }
             uiGraphics.DrawImage((Image)image, 0, 0);
+            g.Dispose();
+            image.Dispose();
         }
 
         /// <summary>
