@@ -129,7 +129,7 @@ namespace TorriBex.KnRichText
             this.offsetH = 0;
             // Draws straight onto the panel outside a Paint cycle, so the result holds only until
             // the next repaint.
-            OnRefresh(pnlShow.CreateGraphics());
+            using (Graphics pg = pnlShow.CreateGraphics()) OnRefresh(pg);
             this.SetVScrollBar();
             this.SetHScrollBar();
         }
@@ -182,13 +182,13 @@ namespace TorriBex.KnRichText
             // The bar reports its value in the same units as offsetH and offsetY, so it is copied
             // without conversion.
             this.offsetH = value;
-            OnRefresh(pnlShow.CreateGraphics());
+            using (Graphics pg = pnlShow.CreateGraphics()) OnRefresh(pg);
         }
 
         void scrollBarV_BarValueChangedEvent(object sender, float value)
         {
             this.offsetY = value;
-            OnRefresh(pnlShow.CreateGraphics());
+            using (Graphics pg = pnlShow.CreateGraphics()) OnRefresh(pg);
         }
 
         private void pnlShow_MouseMove(object sender, MouseEventArgs e)
@@ -285,7 +285,7 @@ namespace TorriBex.KnRichText
                 this.offsetY = System.Math.Max(this.offsetY - 1, scrollBarV.Minimum);
             }
             scrollBarV.SetValue(this.offsetY);
-            OnRefresh(pnlShow.CreateGraphics());
+            using (Graphics pg = pnlShow.CreateGraphics()) OnRefresh(pg);
         }
 
         /// <summary>
@@ -304,8 +304,8 @@ namespace TorriBex.KnRichText
                 // rows. Example: (300 - 200) / 20 = 5.
                 scrollBarV.Maximum = textFormat ? (analyticResult.Count - (int)Math.Ceiling(pnlShow.Height * 1.0f / style.RowHeight)) : (AllRowHeight - pnlShow.Height) * 1.0f / style.RowHeight;
                 scrollBarV.SetSlide(pnlShow.Height, AllRowHeight);
-                scrollBarV.SetValue(0);
-                offsetY = 0;
+                scrollBarV.SetValue(offsetY);
+                offsetY = scrollBarV.BarValue;
                 // Narrows the panel so the text does not run under the 10px bar.
                 pnlShow.Width = this.Width - 20;
                 scrollBarV.Visible = true;
@@ -333,9 +333,9 @@ namespace TorriBex.KnRichText
                 // 220.
                 scrollBarH.Maximum = AllRowWidth - pnlShow.Width;
                 scrollBarH.SetSlide(pnlShow.Width, AllRowWidth);
-                scrollBarH.SetValue(0);
+                offsetH = Math.Min(offsetH, scrollBarH.Maximum);
+                scrollBarH.SetValue(offsetH);
                 scrollBarH.LastMouseSelectValue = 0;
-                offsetH = 0;
                 pnlShow.Height = this.Height - 15;
                 scrollBarH.Visible = true;
             }
@@ -416,7 +416,10 @@ namespace TorriBex.KnRichText
             // Adds one row so the last line, which '\r' does not close, is counted.
             AllRowHeight = rowindex + style.RowHeight;
             AllRowWidth = 0;
-            pnlShow.CreateGraphics().DrawImage(bit, 0, 0);
+            using (Graphics pg = pnlShow.CreateGraphics()) pg.DrawImage(bit, 0, 0);
+            brush.Dispose();
+            g.Dispose();
+            bit.Dispose();
         }
 
         /// <summary>
@@ -430,6 +433,9 @@ namespace TorriBex.KnRichText
             }
             if (showText.Length == 0)
             {
+                AllRowHeight = 0;
+                AllRowWidth = 0;
+                using (Graphics pg = pnlShow.CreateGraphics()) pg.Clear(this.BackColor);
                 return;
             }
             Bitmap bit = new Bitmap(pnlShow.Width, pnlShow.Height);
@@ -467,10 +473,13 @@ namespace TorriBex.KnRichText
             // Slices of 10000 characters or more are not drawn. Only the background shows.
             if (printString.Length < 10000)
             {
-                g.DrawString(printString, this.Font, brush, 0, 0);
+                g.DrawString(printString, this.Font, brush, -offsetH, 0);
             }
 
-            pnlShow.CreateGraphics().DrawImage(bit, 0, 0);
+            using (Graphics pg = pnlShow.CreateGraphics()) pg.DrawImage(bit, 0, 0);
+            brush.Dispose();
+            g.Dispose();
+            bit.Dispose();
         }
         #endregion
 
