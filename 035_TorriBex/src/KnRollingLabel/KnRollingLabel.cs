@@ -122,6 +122,8 @@ namespace TorriBex.KnRollingLabel
         private void KnRollingLabel_SizeChanged(object sender, EventArgs e)
         {
             timer.Enabled = lblText.Width > this.Width;
+            if (!timer.Enabled)
+                lblText.Left = 0;
         }
 
         private void KnRollingLabel_MouseEnter(object sender, EventArgs e)
