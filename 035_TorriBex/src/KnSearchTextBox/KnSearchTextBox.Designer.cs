@@ -300,6 +300,7 @@ namespace TorriBex.KnSearchTextBox
             txtBoxShow.KeyDown += new System.Windows.Forms.KeyEventHandler(txtBoxShow_KeyDown);
             txtBoxShow.KeyPress += new System.Windows.Forms.KeyPressEventHandler(txtBoxShow_KeyPress);
             txtBoxShow.LostFocus += new EventHandler(txtBoxShow_LostFocus);
+            txtBoxShow.GotFocus += new EventHandler(txtBoxShow_Click);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(KnSearchTextBox_MouseMove);
             this.MouseLeave += new EventHandler(KnSearchTextBox_MouseLeave);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(KnSearchTextBox_MouseDown);
@@ -330,7 +331,7 @@ namespace TorriBex.KnSearchTextBox
 
         private void txtBoxShow_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
-            e.Handled = true;
+            e.Handled = false;
             if (OnTextKeyDown != null)
             {
                 OnTextKeyDown(this, e);
