@@ -450,7 +450,7 @@ namespace TorriBex.KnTabUserControl
             pnlMain.BackColor = tabStyle.TabPanelBackColor;
             pnlShow.BackColor = tabStyle.TabPanelBackColor;
             // The strip is drawn off-screen into a bitmap and then blitted in one step, which
-            // avoids flicker. The bitmap and its Graphics are not disposed.
+            // avoids flicker. The bitmap and its Graphics are disposed after the blit.
             Bitmap bmp = new Bitmap(Width, pnlTab.Height);
             Graphics g = Graphics.FromImage(bmp);
             g.Clear(tabStyle.TabPanelBackColor);
@@ -478,10 +478,15 @@ namespace TorriBex.KnTabUserControl
                     funcControl1.Value.ControlRectangle = new Rectangle(Width - funcControl1.Value.ControlRightMargin,
                                                                  (tabStyle.TabHeight + tabStyle.TabMargin - tabStyle.FuncButtonHeight) / 2,
                                                                  tabStyle.FuncButtonWidth, tabStyle.FuncButtonHeight);
+                    if (funcControl1.Value.ControlType == ControlType.CheckBox)
+                        funcControl1.Value.ControlCheckRectangle = new Rectangle(funcControl1.Value.ControlRectangle.X, funcControl1.Value.ControlRectangle.Y,
+                                                                                 tabStyle.FuncCheckBoxTickBoxWidth, tabStyle.FuncCheckBoxTickBoxWidth);
                     InvokeDrawControl(g, funcControl1.Value);
                 }
             }
             graphics.DrawImage(bmp, 0, 0);
+            g.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -496,6 +501,8 @@ namespace TorriBex.KnTabUserControl
             g.Clear(tabStyle.TabPanelBackColor);
             g.DrawRectangle(new Pen(tabStyle.TabBorderColor), pnlShow.Location.X - 1, pnlShow.Location.Y, pnlShow.Width + 2, pnlShow.Height + 1);
             graphics.DrawImage(bmp, 0, 0);
+            g.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
