@@ -122,14 +122,14 @@ namespace TorriBex.KnUserCheckBox
         {
             this.Cursor = Cursors.Hand;
             isMouseIn = true;
-            Draw(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) Draw(g);
         }
 
         private void KnUserCheckBox_MouseLeave(object sender, EventArgs e)
         {
             this.Cursor = Cursors.Default;
             isMouseIn = false;
-            Draw(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) Draw(g);
         }
 
         private void KnUserCheckBox_MouseDown(object sender, MouseEventArgs e)
@@ -226,6 +226,8 @@ namespace TorriBex.KnUserCheckBox
             g.DrawString(ShowText, checkBoxStyle.TextFont, new SolidBrush(color), tickBoxRange.X + tickBoxRange.Width + checkBoxStyle.TickBoxMargin, (Height - showTextSize.Height) / 2 + 1);
 
             gs.DrawImage(bitmap, 0, 0);
+            g.Dispose();
+            bitmap.Dispose();
         }
         #endregion
     }
