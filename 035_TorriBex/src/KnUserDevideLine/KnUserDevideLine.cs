@@ -88,7 +88,7 @@ namespace TorriBex.KnUserDevideLine
         {
             // A resize redraws straight away through a fresh Graphics instead of waiting for a
             // Paint message.
-            InvokeDrawControl(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) InvokeDrawControl(g);
         }
 
         private void KnUserDevideLine_Paint(object sender, PaintEventArgs e)
@@ -143,6 +143,8 @@ namespace TorriBex.KnUserDevideLine
                 }
             }
             g.DrawImage(bitmap, 0, 0);
+            graphics.Dispose();
+            bitmap.Dispose();
         }
         #endregion
 
