@@ -215,7 +215,10 @@ namespace TorriBex.KnUserDrawLineBox
                 if (i.Value.isSelected != isIn)
                 {
                     i.Value.isSelected = isIn;
-                    DrawLineToolButton(this.pnlShow.CreateGraphics(), i.Value, false);
+                    using (Graphics graphics = this.pnlShow.CreateGraphics())
+                    {
+                        DrawLineToolButton(graphics, i.Value, false);
+                    }
                 }
                 isIn = i.Value.rectangle.Contains(e.Location);
                 if (i.Value.isMouseIn == isIn) continue;
@@ -276,6 +279,8 @@ namespace TorriBex.KnUserDrawLineBox
             }
 
             graphics.DrawImage(drawImage, 0, 0);
+            g.Dispose();
+            drawImage.Dispose();
         }
 
         /// <summary>
