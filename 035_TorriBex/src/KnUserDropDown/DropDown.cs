@@ -198,10 +198,9 @@ namespace TorriBex.KnUserDropDown
         /// 构造函数
         /// </summary>
         /// <param name="container"></param>
-        public dropDown(IContainer container)
+        public dropDown(IContainer container) : this()
         {
             container.Add(this);
-            InitializeComponent();
         }
         #endregion
 
@@ -443,9 +442,9 @@ namespace TorriBex.KnUserDropDown
                 }
 
                 // panelShow.Height / DropItemHeight is the number of whole rows visible; an index
-                // past offsetY plus that count lies below the view, so the list scrolls one row
+                // at or past offsetY plus that count lies below the view, so the list scrolls one row
                 // instead of drawing off-screen.
-                if (index > offsetY + (panelShow.Height / style.DropItemHeight))
+                if (index >= offsetY + (panelShow.Height / style.DropItemHeight))
                 {
                     ScrollEvent(true);
                     ShowItemText(o);
@@ -620,7 +619,12 @@ namespace TorriBex.KnUserDropDown
                 row++;
             }
 
-            panelShow.CreateGraphics().DrawImage(myBitmap, 0, 0);
+            using (Graphics panelGraph = panelShow.CreateGraphics())
+            {
+                panelGraph.DrawImage(myBitmap, 0, 0);
+            }
+            graph.Dispose();
+            myBitmap.Dispose();
         }
 
         /// <summary>
@@ -768,6 +772,7 @@ namespace TorriBex.KnUserDropDown
                 DrawItem(graphic, item.Value, index * style.DropItemHeight);
                 index++;
             }
+            graphic.Dispose();
         }
 
         /// <summary>
