@@ -96,13 +96,12 @@ namespace TorriBex.KnUserGrid
         }
 
         /// <summary>
-        /// This overload only runs InitializeComponent; none of the panels, buttons or scroll bar
-        /// are built, so ShowDropDown and SetFiterStyle are not usable from it.
+        /// This overload builds the panels, buttons and scroll bar through the default constructor
+        /// and registers with the container.
         /// </summary>
-        public KnFiterDropDown(System.ComponentModel.IContainer container)
+        public KnFiterDropDown(System.ComponentModel.IContainer container) : this()
         {
             container.Add(this);
-            InitializeComponent();
         }
         #endregion
         #region 外观
@@ -197,6 +196,12 @@ namespace TorriBex.KnUserGrid
             // The handler is added on every call to IniView, as is AllFiter to the panel.
             AllFiter.CheckedChanged += new TorriBex.KnUserCheckBox.KnUserCheckBox.CheckedStatusChanged(AllFiter_CheckedChanged);
             pnlFiter.Controls.Add(AllFiter);
+            foreach (var old in rbFiters.Values)
+            {
+                pnlFiter.Controls.Remove(old);
+                old.Dispose();
+            }
+            rbFiters.Clear();
             foreach (var item in values)
             {
                 TorriBex.KnUserCheckBox.KnUserCheckBox curRadioBox = new TorriBex.KnUserCheckBox.KnUserCheckBox();
@@ -291,11 +296,11 @@ namespace TorriBex.KnUserGrid
 
         private void btnConfirm_OnButtonMouseClick(object sender, MouseEventArgs e)
         {
-            // Checked keys are appended to the values already held; unchecked boxes never remove a
-            // value kept from an earlier confirm.
+            // Checked keys are appended to the values already held; unchecked boxes remove their
+            // value if it was kept from an earlier confirm.
             foreach (var item in rbFiters)
             {
-                if (!item.Value.Checked) continue;
+                if (!item.Value.Checked) { fiterValues.Remove(item.Key); continue; }
                 if (fiterValues.Contains(item.Key)) continue;
                 fiterValues.Add(item.Key);
             }
@@ -336,7 +341,7 @@ namespace TorriBex.KnUserGrid
                     base.WndProc(ref m);
                     // LParam packs screen X in the low 16 bits and Y in the high 16 bits; both are
                     // masked as unsigned here.
-                    Point vPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                    Point vPoint = new Point((int)m.LParam.ToInt64() & 0xFFFF, (int)m.LParam.ToInt64() >> 16 & 0xFFFF);
                     vPoint = this.PointToClient(vPoint);
                     // Masking loses the sign of negative screen coordinates, so a client value
                     // above 0xFFFF is wrapped back down by 0xFFFF.
