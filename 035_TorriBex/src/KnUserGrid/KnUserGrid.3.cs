@@ -275,7 +275,7 @@ namespace TorriBex.KnUserGrid
                 {
                     item.Value.DisplayText = rowSource[gridColumn.Name].ToString();
                 }
-                item.Value.Text = item.Value.DisplayText;
+                item.Value.Text = rowSource[gridColumn.Name].ToString();
                 item.Value.IsTextChange = true;
                
                 if (gridColumn.ColumnDataType == GridColumnDataType.Number)
@@ -440,7 +440,7 @@ namespace TorriBex.KnUserGrid
                 if (!item.Value.IsSelectToFiter) continue;
                 if (!gridRow.ColumnNameList.ContainsKey(item.Value.Name)) continue;
                 // This overload checks the stored cell Text, so for price columns the filter sees
-                // the formatted text.
+                // the raw pushed text.
                 if (!item.Value.FiterValues.Contains(gridRow.SearchFromColumnNameList(item.Value.Name).Text)) return false;
             }
             return true;
