@@ -548,6 +548,7 @@ namespace TorriBex.KnUserGrid
             if (IsChangeColumnWidth == 2)
             {
                 IsChangeColumnWidth = 0;
+                isResetColumnSort = true;
                 if (OnChangeGridColumns != null)
                     OnChangeGridColumns();
             }
@@ -598,8 +599,8 @@ namespace TorriBex.KnUserGrid
             }
             #endregion
 
-            // A header click sorts only when no column was moved. A plain click picks the column
-            // up and drops it in place, so it still sorts.
+            // A header click sorts only when no column was moved or resized. A plain click picks
+            // the column up and drops it in place, so it still sorts.
             if (UserGridStyle.IsAllowSort)
             {
                 if (!isDataColumnChanged && !isResetColumnSort)
