@@ -697,9 +697,10 @@ namespace TorriBex.KnUserGrid
          if (currentRow == null)
          {
             // When nothing is selected, the row in the first visible slot takes the focus.
-            // GetDataGridRow can return null, and this line dereferences the result without
-            // checking.
+            // GetDataGridRow can return null, in which case nothing is focused.
             currentRow = GetDataGridRow(GetDataIndexByViewIndex(0));
+            if (currentRow == null)
+               return;
             currentRow.IsFocuseRow = true;
 
             DrawGridRow(g, currentRow);
@@ -711,6 +712,8 @@ namespace TorriBex.KnUserGrid
             if (focusDataIndex == -1)
             {
                currentRow = GetDataGridRow(GetDataIndexByViewIndex(0));
+               if (currentRow == null)
+                  return;
                currentRow.IsFocuseRow = true;
                DrawGridRow(g, currentRow);
                SendSelectRowChangeEvent(SelectRowIndex, SelectRowKey, null, null);
@@ -736,6 +739,7 @@ namespace TorriBex.KnUserGrid
                   // by the gap to endIndex; the focus does not move.
                   if (focusDataIndex == validRowCount - 1)
                   {
+                     currentRow.IsFocuseRow = true;
                      ScrollEvent(focusDataIndex - endIndex);
                      return;
                   }
@@ -785,6 +789,7 @@ namespace TorriBex.KnUserGrid
                   // current beginIndex.
                   if (focusDataIndex == 0)
                   {
+                     currentRow.IsFocuseRow = true;
                      ScrollEvent(0 - beginIndex);
                      return;
                   }
@@ -835,13 +840,14 @@ namespace TorriBex.KnUserGrid
          if (!DictionaryGridRows.ContainsKey(key))
             return;
          // An unknown key or the same key does nothing, so no redraw and no event.
-         // SelectRowChangedEvent is raised without a null check, so it needs a subscriber.
+         // SelectRowChangedEvent is raised only when it has a subscriber.
          if (SelectRowKey == key)
             return;
          SelectRowKey = key;
          SelectRowIndex = DictionaryGridRows[key].RowIndex;
          RefreshBitmap();
-         SelectRowChangedEvent(this, SelectRowIndex, SelectRowKey, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0), "");
+         if (SelectRowChangedEvent != null)
+            SelectRowChangedEvent(this, SelectRowIndex, SelectRowKey, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0), "");
 
       }
 
