@@ -28,11 +28,11 @@ namespace TorriBex.KnUserGroupBox
         public bool IsRounderRegion
         {
             get { return groupStyle.IsRounderRegion; }
-            set { groupStyle.IsRounderRegion = value; }
+            set { groupStyle.IsRounderRegion = value; isRounderRegion = value; }
         }
         /// <summary>
-        /// This field is what getRoundRegion reads, not the IsRounderRegion property, so the
-        /// rounded outline follows this field.
+        /// This field is what getRoundRegion reads; the IsRounderRegion setter writes it along
+        /// with the style.
         /// </summary>
         bool isRounderRegion = true;
 
@@ -155,7 +155,10 @@ namespace TorriBex.KnUserGroupBox
                 g.DrawLines(penOucter, getRoundRegion(g, false));
             }
 
-            CreateGraphics().DrawImage(bitmap, 0, 0);
+            using (Graphics screen = CreateGraphics())
+            {
+                screen.DrawImage(bitmap, 0, 0);
+            }
             g.Dispose();
             bitmap.Dispose();
         }
