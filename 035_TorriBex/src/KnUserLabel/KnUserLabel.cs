@@ -50,7 +50,7 @@ namespace TorriBex.KnUserLabel
                 SetWidthByText();
                 // Every set immediately repaints through a new Graphics from CreateGraphics, so
                 // the new text shows without waiting for a Paint message.
-                DrawLabel(this.CreateGraphics());
+                using (Graphics graphics = this.CreateGraphics()) DrawLabel(graphics);
             }
         }
 
@@ -70,7 +70,7 @@ namespace TorriBex.KnUserLabel
             set
             {
                 drawUnderLine = value;
-                DrawLabel(this.CreateGraphics());
+                using (Graphics graphics = this.CreateGraphics()) DrawLabel(graphics);
             }
         }
         bool drawUnderLine = false;
@@ -92,7 +92,7 @@ namespace TorriBex.KnUserLabel
                 drawBorderColor = value;
                 // This goes through InvokeDrawLabel, which returns early before the handle exists,
                 // so setting the colour from the designer before load does not draw.
-                InvokeDrawLabel(this.CreateGraphics());
+                using (Graphics graphics = this.CreateGraphics()) InvokeDrawLabel(graphics);
             }
         }
         Color drawBorderColor = Color.FromArgb(63, 158, 14);
@@ -178,7 +178,8 @@ namespace TorriBex.KnUserLabel
             // When AutoSize is off, the size set by the user is kept as is.
             if (!AutoSize) return;
 
-            SizeF size = this.CreateGraphics().MeasureString(Text, labelStyle.TextFont);
+            SizeF size;
+            using (Graphics graphics = this.CreateGraphics()) size = graphics.MeasureString(Text, labelStyle.TextFont);
 
             int width = (int)System.Math.Ceiling(size.Width);
             if (this.Width != width)
@@ -205,7 +206,7 @@ namespace TorriBex.KnUserLabel
 
             isMouseDown = true;
 
-            DrawLabel(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) DrawLabel(graphics);
         }
 
         private void KnUserLabel_MouseUp(object sender, MouseEventArgs e)
@@ -214,7 +215,7 @@ namespace TorriBex.KnUserLabel
             
             isMouseDown = false;
 
-            DrawLabel(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) DrawLabel(graphics);
         }
 
         private void KnUserLabel_Paint(object sender, PaintEventArgs e)
@@ -256,15 +257,15 @@ namespace TorriBex.KnUserLabel
             {
                 if (isRoundRegion)
                 {
-                    PointF[] borderPoints = KNDrawLibrary.GetRoundedRectangle(new Rectangle(0, 0, Width - 1, Height - 1), 2f);
-                    g.FillPolygon(new SolidBrush(labelStyle.LabelBackColor), borderPoints);
-                    g.DrawLines(new Pen(labelStyle.LabelBorderColor), borderPoints);
+                    PointF[] borderPoints = KNDrawLibrary.GetRoundedRectangle(new Rectangle(0, 0, Width - 1, Height - 1), (float)roundRadius);
+                    using (SolidBrush brush = new SolidBrush(labelStyle.LabelBackColor)) g.FillPolygon(brush, borderPoints);
+                    using (Pen pen = new Pen(labelStyle.LabelBorderColor)) g.DrawLines(pen, borderPoints);
                 }
                 else
                 {
                     Rectangle borderPoints = new Rectangle(0, 0, Width - 1, Height - 1);
-                    g.FillRectangle(new SolidBrush(labelStyle.LabelBackColor), borderPoints);
-                    g.DrawRectangle(new Pen(labelStyle.LabelBorderColor), borderPoints);
+                    using (SolidBrush brush = new SolidBrush(labelStyle.LabelBackColor)) g.FillRectangle(brush, borderPoints);
+                    using (Pen pen = new Pen(labelStyle.LabelBorderColor)) g.DrawRectangle(pen, borderPoints);
                 }
             }
 
@@ -272,6 +273,8 @@ namespace TorriBex.KnUserLabel
             // screen in that case.
             if (Text == null)
             {
+                g.Dispose();
+                bitmap.Dispose();
                 return;
             }
             
@@ -280,15 +283,16 @@ namespace TorriBex.KnUserLabel
             // Without TextCenter the text is left aligned at x = 0 and only centred vertically.
             // For example, Height 20 and text height 12 gives y = 4.
             PointF textPoint = TextCenter ? new PointF((Width - textSize.Width) / 2, (Height - textSize.Height) / 2) : new PointF(0, (Height - textSize.Height) / 2);//textpoint为字符串相对画布的位置
-            g.DrawString(Text, labelStyle.TextFont, new SolidBrush(isMouseDown ? linkColor : labelStyle.LabelForeColor), textPoint);
+            using (SolidBrush textBrush = new SolidBrush(isMouseDown ? linkColor : labelStyle.LabelForeColor)) g.DrawString(Text, labelStyle.TextFont, textBrush, textPoint);
 
             if (DrawUnderLine)
             {
-                g.DrawLine(new Pen(isMouseDown ? linkColor : labelStyle.LabelForeColor), textPoint.X, textPoint.Y + textSize.Height - 4, textPoint.X + textSize.Width - 2, textPoint.Y + textSize.Height - 4);
+                using (Pen linePen = new Pen(isMouseDown ? linkColor : labelStyle.LabelForeColor)) g.DrawLine(linePen, textPoint.X, textPoint.Y + textSize.Height - 4, textPoint.X + textSize.Width - 2, textPoint.Y + textSize.Height - 4);
             }
 
             // Everything is drawn off screen first and then copied in one step, to avoid flicker.
             gs.DrawImage(bitmap, 0, 0);
+            g.Dispose();
             bitmap.Dispose();
         }
 
