@@ -432,6 +432,7 @@ namespace TorriBex.KnUserListView
                 {
                     scrollBar.SetValue(0);
                     offsetY = 0;
+                    DrawItems(this.pnlShow.CreateGraphics());
                 }
             }
         }
@@ -660,14 +661,17 @@ namespace TorriBex.KnUserListView
             {
                 dicTemp.Value.itemIndex = index;
                 dicTemp.Value.rectRange = new RectangleF(0, dicTemp.Value.itemIndex * listViewStyle.ListViewItemHeight, this.pnlShow.Width, listViewStyle.ListViewItemHeight);
+                dicTemp.Value.isSelected = index == 0;
                 if (index == 0)
                 {
-                    dicTemp.Value.isSelected = true;
                     selectItem = dicTemp.Value;
                 }
                 dicShowListItems.Add(dicTemp.Value.itemIndex, dicTemp.Value);
                 index++;
             }
+            if (dicShowListItems.Count == 0)
+                selectItem = null;
+            selecListItems = dicShowListItems.Values.Where(o => o.isSelected).ToList();
         }
         /// <summary>
         /// 刷新绘制
@@ -685,6 +689,8 @@ namespace TorriBex.KnUserListView
         public void Clear()
         {
             dicShowListItems.Clear();
+            selectItem = null;
+            selecListItems.Clear();
             SetHScrollBar();
             SetScrollBar();
             DrawItems(this.pnlShow.CreateGraphics());
@@ -956,14 +962,16 @@ namespace TorriBex.KnUserListView
         {
             if (this.Width == 0 || this.Height == 0)
                 return;
-            Bitmap b = new Bitmap(pnlShow.Width, pnlShow.Height);
-            Graphics g = Graphics.FromImage(b);
-            g.Clear(listViewStyle.ListViewBackGroundColor);
-            foreach (KeyValuePair<int, KnListViewItems> item in dicShowListItems)
+            using (Bitmap b = new Bitmap(pnlShow.Width, pnlShow.Height))
+            using (Graphics g = Graphics.FromImage(b))
             {
-                DrawItem(g, item.Value);
+                g.Clear(listViewStyle.ListViewBackGroundColor);
+                foreach (KeyValuePair<int, KnListViewItems> item in dicShowListItems)
+                {
+                    DrawItem(g, item.Value);
+                }
+                graphics.DrawImage(b, 0, 0);
             }
-            graphics.DrawImage(b, 0, 0);
         }
 
         /// <summary>
@@ -1029,9 +1037,10 @@ namespace TorriBex.KnUserListView
             int valueTemp = 0;
             foreach (KeyValuePair<int, KnListViewItems> item in dicShowListItems)
             {
-                valueTemp = (int)Math.Ceiling(KnFontHelper.CalculateTextSize(pnlShow.CreateGraphics(), item.Value.displayText, listViewStyle.TextFont).Width);
+                valueTemp = (int)Math.Ceiling(KnFontHelper.CalculateTextSize(graphics, item.Value.displayText, listViewStyle.TextFont).Width);
                 maxValue = maxValue > valueTemp ? maxValue : valueTemp;
             }
+            graphics.Dispose();
             maxValue += listViewStyle.LeftMargin * 4;
             if (maxValue > this.pnlShow.Width)
             {
