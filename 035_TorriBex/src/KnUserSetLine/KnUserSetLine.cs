@@ -104,7 +104,7 @@ namespace TorriBex.KnUserSetLine
         public void SetStyle(KnSetLineDropDownStyle style)
         {
             this.style = style;
-            DrawImage(this.CreateGraphics(), false);
+            using (Graphics g = this.CreateGraphics()) DrawImage(g, false);
             if (this.dropDown == null)
                 return;
             dropDown.SetStyle(style);
@@ -198,7 +198,7 @@ namespace TorriBex.KnUserSetLine
         /// <param name="isSelected"></param>
         public void RefreshImage(bool isSelected)
         {
-            DrawImage(this.CreateGraphics(), isSelected);
+            using (Graphics g = this.CreateGraphics()) DrawImage(g, isSelected);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace TorriBex.KnUserSetLine
                 colorDialog.Color = selectColor;
                 colorDialog.ShowDialog();
                 selectColor = colorDialog.Color;
-                DrawImage(this.CreateGraphics(), false);
+                using (Graphics g = this.CreateGraphics()) DrawImage(g, false);
                 return;
             }
             // Prevents reopening while the list is already shown.
@@ -222,7 +222,7 @@ namespace TorriBex.KnUserSetLine
                 return;
             // Drawn with the selected border while the list is open. The drop-down restores the
             // normal border on close or loss of focus.
-            DrawImage(this.CreateGraphics(), true);
+            using (Graphics g = this.CreateGraphics()) DrawImage(g, true);
             dropDown.ShowDropDown();
         }
 
@@ -253,8 +253,9 @@ namespace TorriBex.KnUserSetLine
             graph.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
             Color borderColor = isSelected ? style.BorderSelectColor : style.BorderColor;
-            graph.DrawRectangle(new Pen(borderColor), new Rectangle(0, 0, this.Width - 1, this.Height - 1));
-            graph.DrawRectangle(new Pen(borderColor), new Rectangle(this.Width - 1 - buttonWidth, 0, buttonWidth, this.Height - 1));
+            Pen borderPen = new Pen(borderColor);
+            graph.DrawRectangle(borderPen, new Rectangle(0, 0, this.Width - 1, this.Height - 1));
+            graph.DrawRectangle(borderPen, new Rectangle(this.Width - 1 - buttonWidth, 0, buttonWidth, this.Height - 1));
 
             int triangleWidth = 8;
             int triangleHeight = 6;
@@ -262,12 +263,17 @@ namespace TorriBex.KnUserSetLine
             // (97, 9) through (101.5, 14) to (106, 9).
             int xMargin = (buttonRectange.Width - triangleWidth) / 2;
             int yMargin = (this.Height - triangleHeight) / 2;
-            graph.DrawLine(new Pen(borderColor, 1.7f), buttonRectange.X + xMargin, buttonRectange.Y + yMargin, buttonRectange.X + buttonRectange.Width / 2f, buttonRectange.Y + buttonRectange.Height - yMargin);
-            graph.DrawLine(new Pen(borderColor, 1.7f), buttonRectange.X + buttonRectange.Width - xMargin, buttonRectange.Y + yMargin, buttonRectange.X + buttonRectange.Width / 2f, buttonRectange.Y + buttonRectange.Height - yMargin);
+            Pen arrowPen = new Pen(borderColor, 1.7f);
+            graph.DrawLine(arrowPen, buttonRectange.X + xMargin, buttonRectange.Y + yMargin, buttonRectange.X + buttonRectange.Width / 2f, buttonRectange.Y + buttonRectange.Height - yMargin);
+            graph.DrawLine(arrowPen, buttonRectange.X + buttonRectange.Width - xMargin, buttonRectange.Y + yMargin, buttonRectange.X + buttonRectange.Width / 2f, buttonRectange.Y + buttonRectange.Height - yMargin);
 
             DrawLine(graph);
             
             graphics.DrawImage(bmp, 0, 0);
+            arrowPen.Dispose();
+            borderPen.Dispose();
+            graph.Dispose();
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -297,10 +303,12 @@ namespace TorriBex.KnUserSetLine
                     // End x is an absolute position, rect.Width - 6. With the sizes above, the
                     // line runs from x 6 to 81 at y 11.
                     graphics.DrawLine(penType, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
+                    penType.Dispose();
                     break;
                 case SetLineType.SetLineWidth:
                     Pen penWidth = new Pen(selectColor, selectLineWidth);
                     graphics.DrawLine(penWidth, rect.X + margin, rect.Y + rect.Height / 2, rect.Width - margin * 2, rect.Y + rect.Height / 2);
+                    penWidth.Dispose();
                     break;
             }
         }
