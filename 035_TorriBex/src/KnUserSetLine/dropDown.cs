@@ -74,9 +74,9 @@ namespace TorriBex.KnUserSetLine
         }
 
         public dropDown(IContainer container)
+            : this()
         {
             container.Add(this);
-            InitializeComponent();
         }
 
         /// <summary>
