@@ -365,9 +365,9 @@ namespace TorriBex.KnUserTextBox
 
         private void txtBoxShow_KeyDown(object sender, KeyEventArgs e)
         {
-            // Every key is marked handled before the subscriber runs; a subscriber can set Handled
-            // back to false.
-            e.Handled = true;
+            // Every key is left unhandled before the subscriber runs; a subscriber can set Handled
+            // to true.
+            e.Handled = false;
             if (this.OnTextKeyDown != null)
             {
                 this.OnTextKeyDown(this, e);
