@@ -39,11 +39,10 @@ namespace TorriBex.KnUserTimeEdit
         /// <summary>
         /// 日历
         /// </summary>
-        public KnCalendarDropDown(System.ComponentModel.IContainer container)
+        public KnCalendarDropDown(System.ComponentModel.IContainer container) : this()
         {
-            // This overload only registers with the container and does not create the panel.
+            // This overload creates the panel through the default constructor and registers with the container.
             container.Add(this);
-            this.InitializeComponent();
         }
 
         /// <summary>
@@ -393,6 +392,7 @@ namespace TorriBex.KnUserTimeEdit
             DrawCalendarNote(bufferGraphics);
 
             g.DrawImage(bitmap, 0, 0);
+            bufferGraphics.Dispose();
             bitmap.Dispose();
         }
 
@@ -827,6 +827,8 @@ namespace TorriBex.KnUserTimeEdit
                 default:
                     break;
             }
+
+            g.Dispose();
         }
 
         /// <summary>
@@ -981,6 +983,7 @@ namespace TorriBex.KnUserTimeEdit
 
                 SendSelectDate(DateValue, SelectDateType.Day);
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -1028,6 +1031,7 @@ namespace TorriBex.KnUserTimeEdit
 
                 SendSelectDate(DateValue, SelectDateType.Month);
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -1080,6 +1084,7 @@ namespace TorriBex.KnUserTimeEdit
 
                 SendSelectDate(DateValue, SelectDateType.Year);
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -1115,7 +1120,7 @@ namespace TorriBex.KnUserTimeEdit
                         // click on a month cell.
                         DateLevel = ShowDateLevel.Day;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                         return;
                     }
                     break;
@@ -1130,7 +1135,7 @@ namespace TorriBex.KnUserTimeEdit
                         // year cell.
                         DateLevel = ShowDateLevel.Month;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                         return;
                     }
                     break;
@@ -1255,13 +1260,13 @@ namespace TorriBex.KnUserTimeEdit
                     {
                         DateLevel = ShowDateLevel.Month;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                     }
                     else if (DateLevel == ShowDateLevel.Month)
                     {
                         DateLevel = ShowDateLevel.Year;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                     }
                     else
                     {
@@ -1344,6 +1349,8 @@ namespace TorriBex.KnUserTimeEdit
                     break;
             }
 
+            g.Dispose();
+
             // Every button press reports the new date, always as a Year-type change.
             SendSelectDate(DateValue, SelectDateType.Year);
         }
@@ -1378,7 +1385,7 @@ namespace TorriBex.KnUserTimeEdit
                         // A month click stays open and drills down to that month's days.
                         DateLevel = ShowDateLevel.Day;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                         return;
                     }
                     break;
@@ -1391,7 +1398,7 @@ namespace TorriBex.KnUserTimeEdit
                         OnSelectYear(p.Value.year, SelectDateType.Year);
                         DateLevel = ShowDateLevel.Month;
                         IniCalendarData();
-                        DrawCalendar(panelShow.CreateGraphics());
+                        using (Graphics g = panelShow.CreateGraphics()) DrawCalendar(g);
                         return;
                     }
                     break;
