@@ -132,7 +132,10 @@ namespace TorriBex.KnUserTimeEdit
             txtShow.Location = new Point(1, 5);
             txtShow.Width = this.Width - timeEditStyle.ImageWidth - 3;
             imageLocationX = txtShow.Width + txtShow.Location.X + 2;
-            DrawImage(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics())
+            {
+                DrawImage(g);
+            }
         }
         private void DrawImage(Graphics g)
         {
