@@ -151,7 +151,7 @@ namespace TorriBex.KnUserTimeEdit
             this.txtShow.Location = new Point(3, (this.Height - txtShow.Height) / 2 + 1);
             txtShow.Width = this.Width - timeEditStyle.ImageWidth - 6;
             imageLocationX = txtShow.Width + txtShow.Location.X + 2;
-            DrawImage(this.CreateGraphics());
+            DrawImage(e.Graphics);
         }
         private void DrawImage(Graphics g)
         {
