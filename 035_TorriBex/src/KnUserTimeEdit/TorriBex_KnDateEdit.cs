@@ -49,6 +49,7 @@ namespace TorriBex.KnUserTimeEdit
                 dateTimeEdit.SetArea(g);
                 DrawBorder(g);
                 dateTimeEdit.IniDraw(g);
+                g.Dispose();
             }
         }
 
@@ -178,6 +179,7 @@ namespace TorriBex.KnUserTimeEdit
             dateTimeEdit.SetArea(g);
             DrawBorder(g);
             dateTimeEdit.IniDraw(g);
+            g.Dispose();
         }
 
         /// <summary>
@@ -232,14 +234,20 @@ namespace TorriBex.KnUserTimeEdit
             // The outline uses Width-1 and Height-1 so the right and bottom edge lines fall inside
             // the bitmap.
             PointF[] points = KNDrawLibrary.GetRoundedRectangle(new Rectangle(0, 0, this.Width - 1, this.Height - 1), 2);
-            g2.FillPolygon(new SolidBrush(BackColor), points);
+            using (SolidBrush backBrush = new SolidBrush(BackColor))
+            {
+                g2.FillPolygon(backBrush, points);
+            }
             Pen p = new Pen(style.BorderColor);
             g2.DrawLines(p, points);
 
             //绘制上下操作按钮背景
             RectangleF rect = new RectangleF(imageLocationX, 0, style.ImageWidth - 1, this.Height - 1);
             PointF[] upDownBorderButtonPoints = GetPoints("Border", rect, true);
-            g2.FillPolygon(new SolidBrush(style.ImageBackColor), upDownBorderButtonPoints);
+            using (SolidBrush imageBackBrush = new SolidBrush(style.ImageBackColor))
+            {
+                g2.FillPolygon(imageBackBrush, upDownBorderButtonPoints);
+            }
             g2.DrawLines(p, upDownBorderButtonPoints);
 
             if (showUpDown == true)
@@ -257,6 +265,9 @@ namespace TorriBex.KnUserTimeEdit
             }
 
             g.DrawImage(bird_bmp, 0, 0);
+            p.Dispose();
+            g2.Dispose();
+            bird_bmp.Dispose();
         }
 
         /// <summary>
@@ -458,6 +469,7 @@ namespace TorriBex.KnUserTimeEdit
             dateTimeEdit.SetArea(g);
             DrawBorder(g);
             dateTimeEdit.IniDraw(g);
+            g.Dispose();
         }
 
         /// <summary>
@@ -501,7 +513,7 @@ namespace TorriBex.KnUserTimeEdit
         {
             // Non-digit characters are marked handled and ignored. A digit is passed to the
             // selected field, or to the last selected field, as a value from 0 to 9.
-            if (!char.IsNumber(e.KeyChar)) { e.Handled = true; return; }
+            if (e.KeyChar < '0' || e.KeyChar > '9') { e.Handled = true; return; }
 
             string operateItem = dateTimeEdit.GetSelectItem();
             dateTimeEdit.InputNumber(this.CreateGraphics(), operateItem, Convert.ToInt32(e.KeyChar.ToString()));
