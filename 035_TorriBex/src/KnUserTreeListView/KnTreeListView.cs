@@ -174,8 +174,10 @@ namespace TorriBex.KnUserTreeListView
             }
             // Draws onto a fresh panel Graphics as well as e.Graphics, so the image also reaches
             // the parts of the panel outside the clip region.
-            pnlShow.CreateGraphics().DrawImage(image, 0, 0);
+            using (Graphics panelGraphics = pnlShow.CreateGraphics()) panelGraphics.DrawImage(image, 0, 0);
             e.Graphics.DrawImage(image, 0, 0);
+            g.Dispose();
+            image.Dispose();
         }
         /// <summary>
         /// 结点变化
@@ -185,10 +187,12 @@ namespace TorriBex.KnUserTreeListView
         {
             KNInstrumentField pInstrument = KnDataCenter.GetAllInstrumentInfo().FirstOrDefault(x => x.szInstrumentID == value);
             RefreshItems();
-            // Searches only the first expanded top-level entry. It throws if no top-level entry is
-            // expanded, and also if the instrument ID is not found, because pInstrument is then
-            // null.
-            foreach (var item in rootItem.Children.FirstOrDefault(o => o.isExpend == true).Children)
+            // Searches only the first expanded top-level entry, and returns if no top-level entry
+            // is expanded. An unknown instrument ID gives a default KNInstrumentField whose
+            // szProductID is null, which matches no entry, so nothing scrolls.
+            KnTreeListViewItem expandedItem = rootItem.Children.FirstOrDefault(o => o.isExpend == true);
+            if (expandedItem == null) return;
+            foreach (var item in expandedItem.Children)
             {
                 // Assumes every child of that top-level entry carries a KNDtSrvProductField value;
                 // any other value type makes this cast throw.
@@ -324,11 +328,11 @@ namespace TorriBex.KnUserTreeListView
             bool isSelectThis = false;
             foreach (var item in KnTreeListViewItems.Children)
             {
+                isExpend = false;
                 if (item.childrenCount != 0)
                 {
-                    // isExpend is only reassigned for entries that have children. A childless
-                    // entry keeps the value left by the previous sibling, which feeds the isSelect
-                    // rule below.
+                    // isExpend is reset for every entry and only set for entries that have
+                    // children, which feeds the isSelect rule below.
                     isExpend = item.expendRectangle.Contains(p);
                     if (isExpend)
                     {
@@ -588,7 +592,9 @@ namespace TorriBex.KnUserTreeListView
                 DrawItem(g, item);
                 GetNode(item, g);
             }
-            pnlShow.CreateGraphics().DrawImage(image, 0, 0);
+            using (Graphics panelGraphics = pnlShow.CreateGraphics()) panelGraphics.DrawImage(image, 0, 0);
+            g.Dispose();
+            image.Dispose();
 
         }
 
@@ -688,18 +694,19 @@ namespace TorriBex.KnUserTreeListView
         {
             foreach (var inNode in KnTreeListViewItem.Children)
             {
+                int textWidth;
+                using (Graphics measureGraphics = pnlShow.CreateGraphics())
+                    textWidth = (int)Math.Ceiling(KnFontHelper.CalculateTextSize(measureGraphics, inNode.displayText, treeListViewStyle.TextFont).Width);
                 if (inNode.isExpend)
                 {
                     // The comparison adds 2*LeftMargin but the value stored adds only one
                     // LeftMargin. Row indentation is not included.
-                    maxLength = maxLength > (int)Math.Ceiling(KnFontHelper.CalculateTextSize(pnlShow.CreateGraphics(), inNode.displayText, treeListViewStyle.TextFont).Width) + treeListViewStyle.LeftMargin * 2
-                        ? maxLength : (int)Math.Ceiling(KnFontHelper.CalculateTextSize(pnlShow.CreateGraphics()
-                            , inNode.displayText, treeListViewStyle.TextFont).Width) + treeListViewStyle.LeftMargin;
+                    maxLength = maxLength > textWidth + treeListViewStyle.LeftMargin * 2
+                        ? maxLength : textWidth + treeListViewStyle.LeftMargin;
                     TreeListViewItemsMaxLength(inNode, ref maxLength);
                 }
-                else maxLength = maxLength > (int)Math.Ceiling(KnFontHelper.CalculateTextSize(pnlShow.CreateGraphics(), inNode.displayText, treeListViewStyle.TextFont).Width) + treeListViewStyle.LeftMargin * 2
-                    ? maxLength : (int)Math.Ceiling(KnFontHelper.CalculateTextSize(pnlShow.CreateGraphics()
-                        , inNode.displayText, treeListViewStyle.TextFont).Width) + treeListViewStyle.LeftMargin;
+                else maxLength = maxLength > textWidth + treeListViewStyle.LeftMargin * 2
+                    ? maxLength : textWidth + treeListViewStyle.LeftMargin;
             }
             return maxLength;
         }
