@@ -37,8 +37,8 @@ namespace TorriBex.KnWebBrowser
                     base.WndProc(ref m);  //控件原来信息处理
 
                     //获得当前鼠标所在位置
-                    Point vPoint = new Point((int)m.LParam & 0xFFFF,
-                        (int)m.LParam >> 16 & 0xFFFF);
+                    Point vPoint = new Point((short)((int)m.LParam.ToInt64() & 0xFFFF),
+                        (short)((int)m.LParam.ToInt64() >> 16 & 0xFFFF));
                     vPoint = PointToClient(vPoint);
 
                     // Corners are checked inside each side so that a corner point wins over the
@@ -461,19 +461,20 @@ namespace TorriBex.KnWebBrowser
                 // selected tab joins the page area.
                 Point[] points = new Point[] { tab.rectangle[0], tab.rectangle[1], tab.rectangle[2], tab.rectangle[3], tab.rectangle[4], tab.rectangle[5] };
 
-                tagGraphics.DrawLines(new Pen(borderColor), points);
+                using (Pen pen = new Pen(borderColor)) tagGraphics.DrawLines(pen, points);
 
-                tagGraphics.FillPolygon(new SolidBrush(backColor), tab.rectangle);
+                using (SolidBrush brush = new SolidBrush(backColor)) tagGraphics.FillPolygon(brush, tab.rectangle);
 
+                using (SolidBrush brush = new SolidBrush(tabTextColor))
                 tagGraphics.DrawString(tab.text, tabText,
-                    new SolidBrush(tabTextColor),
+                    brush,
                     new Point(tab.rectangle[0].X + Fenvolin_HTLEFT * 2, pnlHead.Height  - tabHeight + (tabHeight - Fenvolin_HTBOTTOM) / 2));
 
                 Color closeTempColor = tab.CSelected ? closeSelectColor : closeColor;
 
-                tagGraphics.DrawLine(new Pen(closeTempColor, 2f), new Point(tab.closeRect.X, tab.closeRect.Y), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y + tab.closeRect.Height));
+                using (Pen pen = new Pen(closeTempColor, 2f)) tagGraphics.DrawLine(pen, new Point(tab.closeRect.X, tab.closeRect.Y), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y + tab.closeRect.Height));
 
-                tagGraphics.DrawLine(new Pen(closeTempColor, 2f), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y), new Point(tab.closeRect.X, tab.closeRect.Y + tab.closeRect.Height));
+                using (Pen pen = new Pen(closeTempColor, 2f)) tagGraphics.DrawLine(pen, new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y), new Point(tab.closeRect.X, tab.closeRect.Y + tab.closeRect.Height));
             }
 
             foreach (KnBrowserButton tab in tabs)
@@ -483,26 +484,27 @@ namespace TorriBex.KnWebBrowser
 
                 Point[] points = new Point[] { tab.rectangle[0], tab.rectangle[1], tab.rectangle[2], tab.rectangle[3], tab.rectangle[4], tab.rectangle[5] };
 
-                tagGraphics.DrawLines(new Pen(borderColor), points);
+                using (Pen pen = new Pen(borderColor)) tagGraphics.DrawLines(pen, points);
 
-                tagGraphics.FillPolygon(new SolidBrush(frontColor), tab.rectangle);
+                using (SolidBrush brush = new SolidBrush(frontColor)) tagGraphics.FillPolygon(brush, tab.rectangle);
 
+                using (SolidBrush brush = new SolidBrush(tabTextColor))
                 tagGraphics.DrawString(tab.text, tabText,
-                    new SolidBrush(tabTextColor),
+                    brush,
                     new Point(tab.rectangle[0].X + Fenvolin_HTLEFT * 2, pnlHead.Height - tabHeight + (tabHeight - Fenvolin_HTBOTTOM) / 2));
 
                 Color closeTempColor = tab.CSelected ? closeSelectColor : closeColor;
 
-                tagGraphics.DrawLine(new Pen(closeTempColor, 2f), new Point(tab.closeRect.X, tab.closeRect.Y), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y + tab.closeRect.Height));
+                using (Pen pen = new Pen(closeTempColor, 2f)) tagGraphics.DrawLine(pen, new Point(tab.closeRect.X, tab.closeRect.Y), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y + tab.closeRect.Height));
 
-                tagGraphics.DrawLine(new Pen(closeTempColor, 2f), new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y), new Point(tab.closeRect.X, tab.closeRect.Y + tab.closeRect.Height));
+                using (Pen pen = new Pen(closeTempColor, 2f)) tagGraphics.DrawLine(pen, new Point(tab.closeRect.X + tab.closeRect.Width, tab.closeRect.Y), new Point(tab.closeRect.X, tab.closeRect.Y + tab.closeRect.Height));
             }
 
             Color fCloseColor = fCloseSelected ? closeSelectColor : closeColor;
 
-            tagGraphics.DrawLine(new Pen(fCloseColor, 2f), new Point(fCloseRect.X, fCloseRect.Y), new Point(fCloseRect.X + fCloseRect.Width, fCloseRect.Y + fCloseRect.Height));
+            using (Pen pen = new Pen(fCloseColor, 2f)) tagGraphics.DrawLine(pen, new Point(fCloseRect.X, fCloseRect.Y), new Point(fCloseRect.X + fCloseRect.Width, fCloseRect.Y + fCloseRect.Height));
 
-            tagGraphics.DrawLine(new Pen(fCloseColor, 2f), new Point(fCloseRect.X + fCloseRect.Width, fCloseRect.Y), new Point(fCloseRect.X, fCloseRect.Y + fCloseRect.Height));
+            using (Pen pen = new Pen(fCloseColor, 2f)) tagGraphics.DrawLine(pen, new Point(fCloseRect.X + fCloseRect.Width, fCloseRect.Y), new Point(fCloseRect.X, fCloseRect.Y + fCloseRect.Height));
 
 
             Color fMaxColor = fMaxSelected ? closeSelectColor : closeColor;
@@ -510,32 +512,36 @@ namespace TorriBex.KnWebBrowser
 
             if (this.WindowState == FormWindowState.Normal)
 
-                tagGraphics.DrawRectangle(new Pen(fMaxColor, 1.5f), fMaxRect);
+                using (Pen pen = new Pen(fMaxColor, 1.5f)) tagGraphics.DrawRectangle(pen, fMaxRect);
 
             else if (this.WindowState == FormWindowState.Maximized)
             {
-                tagGraphics.DrawRectangle(new Pen(fMaxColor, 1f), new Rectangle(fMaxRect.X + 2, fMaxRect.Y , fMaxRect.Width - 2, fMaxRect.Height - 2));
+                using (Pen pen = new Pen(fMaxColor, 1f)) tagGraphics.DrawRectangle(pen, new Rectangle(fMaxRect.X + 2, fMaxRect.Y , fMaxRect.Width - 2, fMaxRect.Height - 2));
 
-                tagGraphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(fMaxRect.X, fMaxRect.Y + 2, fMaxRect.Width - 2, fMaxRect.Height - 2));
+                using (SolidBrush brush = new SolidBrush(Color.White)) tagGraphics.FillRectangle(brush, new Rectangle(fMaxRect.X, fMaxRect.Y + 2, fMaxRect.Width - 2, fMaxRect.Height - 2));
 
-                tagGraphics.DrawRectangle(new Pen(fMaxColor, 1f), new Rectangle(fMaxRect.X, fMaxRect.Y + 2, fMaxRect.Width - 2, fMaxRect.Height - 2));
+                using (Pen pen = new Pen(fMaxColor, 1f)) tagGraphics.DrawRectangle(pen, new Rectangle(fMaxRect.X, fMaxRect.Y + 2, fMaxRect.Width - 2, fMaxRect.Height - 2));
             }
 
             Color fexfaceColor = fRefaceSelected ? closeSelectColor : closeColor;
 
-            tagGraphics.DrawEllipse(new Pen(fexfaceColor, 1.5f), fRefaceRect);
+            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
 
-            tagGraphics.DrawEllipse(new Pen(fexfaceColor, 1.5f), fRefaceRect);
+            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
 
             // White block erases a quarter of the circle to leave a gap for the refresh arrow
             // head.
-            tagGraphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(fRefaceRect.X + fRefaceRect.Width / 2 + 2, fRefaceRect.Y + fRefaceRect.Height / 2, fRefaceRect.Width / 2, fRefaceRect.Height / 2 + 4));
+            using (SolidBrush brush = new SolidBrush(Color.White)) tagGraphics.FillRectangle(brush, new Rectangle(fRefaceRect.X + fRefaceRect.Width / 2 + 2, fRefaceRect.Y + fRefaceRect.Height / 2, fRefaceRect.Width / 2, fRefaceRect.Height / 2 + 4));
 
-            tagGraphics.DrawLine(new Pen(fexfaceColor, 1.5f), new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width - 5, fRefaceRect.Y + fRefaceRect.Height / 2 - 2));
+            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width - 5, fRefaceRect.Y + fRefaceRect.Height / 2 - 2));
 
-            tagGraphics.DrawLine(new Pen(fexfaceColor, 1.5f), new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width + 1, fRefaceRect.Y + fRefaceRect.Height / 2 - 4));
+            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width + 1, fRefaceRect.Y + fRefaceRect.Height / 2 - 4));
 
-            pnlHead.CreateGraphics().DrawImage(tagBitmap, 0, 0);
+            using (Graphics headGraphics = pnlHead.CreateGraphics()) headGraphics.DrawImage(tagBitmap, 0, 0);
+
+            tagGraphics.Dispose();
+
+            tagBitmap.Dispose();
         }
         #endregion
 
