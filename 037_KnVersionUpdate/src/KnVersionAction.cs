@@ -40,7 +40,7 @@ namespace KnVersionUpdate
                 {
                     currentStatus += baseStatus;
 
-                    OnReceiveProgress(version.version, action.file, currentStatus, "开始下载版本 " + version.version + " 文件 " + action.file);
+                    SendReceivePrograss(version.version, action.file, currentStatus, "开始下载版本 " + version.version + " 文件 " + action.file);
 
                     continue;
                 }
