@@ -142,7 +142,7 @@ namespace KnVersionUpdate
             // Redraws only when hover state changes, not on every leave.
             if (!isMouseIn) return;
             isMouseIn = false;
-            Draw(CreateGraphics());
+            Invalidate();
         }
 
         private void KnButton_MouseEnter(object sender, EventArgs e)
@@ -155,11 +155,11 @@ namespace KnVersionUpdate
             // Redraws once on the first move inside the control, not on every move.
             if (isMouseIn) return;
             isMouseIn = true;
-            Draw(CreateGraphics());
+            Invalidate();
         }
         private void KnButton_Paint(object sender, PaintEventArgs e)
         {
-            Draw(CreateGraphics());
+            Draw(e.Graphics);
         }
 
         private void Draw(Graphics g)
