@@ -147,6 +147,7 @@ namespace KnVersionUpdate.KnVersionGrid
         {
             IniLayout();
             pnlScroll.Visible = false;
+            SetScrollBar();
             pnlItems.BackColor = this.style.MainBackColor;
             pnlShow.BackColor = this.style.MainBackColor;
             // Reapplies the current scroll offset once the control is shown.
@@ -241,7 +242,7 @@ namespace KnVersionUpdate.KnVersionGrid
         #region 样式绘制
         private void KnVersionGrid_Paint(object sender, PaintEventArgs e)
         {
-            DrawBorder(CreateGraphics());
+            DrawBorder(e.Graphics);
         }
         private void pnlTitle_SizeChanged(object sender, EventArgs e)
         {
@@ -258,13 +259,16 @@ namespace KnVersionUpdate.KnVersionGrid
             if (Width == 0 || Height == 0)
                 return;
             // Drawn into a bitmap first, then copied to the screen in one call.
-            Bitmap bitmap = new Bitmap(Width, Height);
-            Graphics g = Graphics.FromImage(bitmap);
-            g.Clear(style.ColumnBackColor);
-            // Width - 1 and Height - 1 keep the right and bottom edges of the border inside the
-            // control.
-            g.DrawRectangle(new Pen(style.BorderColor), 0, 0, Width - 1, Height - 1);
-            graphics.DrawImage(bitmap, 0, 0);
+            using (Bitmap bitmap = new Bitmap(Width, Height))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (Pen borderPen = new Pen(style.BorderColor))
+            {
+                g.Clear(style.ColumnBackColor);
+                // Width - 1 and Height - 1 keep the right and bottom edges of the border inside the
+                // control.
+                g.DrawRectangle(borderPen, 0, 0, Width - 1, Height - 1);
+                graphics.DrawImage(bitmap, 0, 0);
+            }
         }
         private void DrawColumns(Graphics graphics)
         {
@@ -288,8 +292,12 @@ namespace KnVersionUpdate.KnVersionGrid
             g.DrawString(message, style.ColumnFont, foreTex, statusRectangle.X + (statusRectangle.Width - size.Width) / 2, statusRectangle.Y + (statusRectangle.Height - size.Height) / 2);
 
             //绘制分割线
-            g.DrawLine(new Pen(style.TitleLineColor), 0, pnlTitle.Height - 1, pnlTitle.Width, pnlTitle.Height - 1);
+            using (Pen linePen = new Pen(style.TitleLineColor))
+                g.DrawLine(linePen, 0, pnlTitle.Height - 1, pnlTitle.Width, pnlTitle.Height - 1);
             graphics.DrawImage(bitmap, 0, 0);//将图形绘制到指定区域内
+            foreTex.Dispose();
+            g.Dispose();
+            bitmap.Dispose();
         }
         #endregion
 
