@@ -118,7 +118,7 @@ namespace KnVersionUpdate.KnVersionMessageBox
 
                 case MessageBoxButtons.AbortRetryIgnore:
                     this.SetButtonVisible(true, true, true);
-                    this.SetButtonText("取消", "重试", "中止");
+                    this.SetButtonText("忽略", "重试", "中止");
                     break;
             }
         }
@@ -239,6 +239,8 @@ namespace KnVersionUpdate.KnVersionMessageBox
                          this.stringFormat);
 
             graphics.DrawImage(bitmap, 0, 0);
+            g.Dispose();
+            bitmap.Dispose();
         }
 
         private void DrawIcon(Graphics graphics)

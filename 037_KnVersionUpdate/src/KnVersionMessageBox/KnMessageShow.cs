@@ -23,8 +23,7 @@ namespace KnVersionUpdate.KnVersionMessageBox
         /// </summary>
         public static DialogResult ShowDialog(string text, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            // The result follows the button mapping in KnMessageBox, which can differ from the
-            // standard MessageBox, e.g. Cancel in AbortRetryIgnore returns Ignore.
+            // The result follows the button mapping in KnMessageBox.
             KnMessageBox messageBox = new KnMessageBox();
             messageBox.IniView(text, title, buttons, icon);
             return messageBox.ShowDialog();
