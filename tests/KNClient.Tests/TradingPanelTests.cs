@@ -149,6 +149,41 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void PositionClosedAndReopenedWithinOneRefreshStaysInThePositionsList()
+        {
+            TradeSession.Instrument("SHFE", "rb", "rb2806", 1);
+            TradeSession.Quote("SHFE", "rb2806", 3600);
+            List<int> ids;
+            KnTradeApi.KNReqOrderInsert("rb2806", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3610, 0, out ids);
+            TradeSession.WaitUntil(() => Desk.RowOf(Desk.Positions, "rb2806", "volume") == "2", "the position row");
+
+            // the server's updates for a position closed and opened again before the list refreshes
+            KNTPositionTotalField open = TradeSession.Position(Account, "rb2806", KNTSide.Bull), closed = open;
+            closed.tdPosition = closed.ydPosition = 0;
+            KnReceiveData.PushPositionTotal(closed);
+            KnReceiveData.PushPositionTotal(open);
+            Thread.Sleep(1200);
+            Assert.Equal("2", Desk.RowOf(Desk.Positions, "rb2806", "volume"));
+        }
+
+        [Fact]
+        public void HedgeFlagPickedFromItsMenuKeepsTheChosenBuy()
+        {
+            TradeSession.Instrument("SHFE", "rb", "rb2807", 1);
+            TradeSession.Quote("SHFE", "rb2807", 3600);
+            List<int> ids;
+            KnTradeApi.KNReqOrderInsert("rb2807", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Hedge, 1, KNTPriceType.LimitPrice, 3610, 0, out ids);
+            TradeSession.WaitUntil(() => Desk.RowOf(Desk.Positions, "rb2807", "volume") == "1", "the hedge position row");
+            Desk.PickFromQuoteBoard("rb2807");
+            Assert.Equal(KNTDirection.Buy, Desk.Ui(() => Desk.Channel.GetDirection()));
+
+            // 套保 from the menu under the hedge label, with a 套保 long held
+            Desk.Ui(() => Call(Desk.Channel, "menuHedge_ItemClicked", Field(Desk.Channel, "menuHedge"), new ToolStripItemClickedEventArgs(new ToolStripMenuItem { Tag = (char)KNTHedgeFlag.Hedge })));
+            Assert.Equal(KNTHedgeFlag.Hedge, Desk.Ui(() => Desk.Channel.GetHedgeFlag()));
+            Assert.Equal(KNTDirection.Buy, Desk.Ui(() => Desk.Channel.GetDirection()));
+        }
+
+        [Fact]
         public void VolumeZeroIsRefusedTheOrderPanelKeepsOneAndQuickCloseSendsNothing()
         {
             TradeSession.Instrument("SHFE", "rb", "rb2803", 1);
