@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using DorriVik;
 using DorriVik.KnCandlestick;
@@ -502,19 +501,14 @@ namespace KNCandlestickMap
                 if (popup != null) return;
                 owner.Invoke(new Action(() =>
                 {
-                    // Runs ShowDialog on a separate background thread, so the modal box does not
-                    // block the owner's UI thread.
-                    Thread thread = new Thread(() =>
-                    {
-                        popup = new KnPromptBox("分析区域不能超过6个！");
+                    // Shown modelessly on the owner's UI thread, so the box does not block it.
+                    popup = new KnPromptBox("分析区域不能超过6个！");
 
-                        popup.Owner = owner;
-                        popup.FormClosing += box_FormClosing;
-                        popup.SetStyle(candlestickStyle.PromptBoxStyle);
+                    popup.Owner = owner;
+                    popup.FormClosing += box_FormClosing;
+                    popup.SetStyle(candlestickStyle.PromptBoxStyle);
 
-                        popup.ShowDialog();
-                    }) { IsBackground = true };
-                    thread.Start();
+                    popup.Show();
                 }));
 
 
