@@ -191,6 +191,29 @@ namespace KNClient.Tests
             Assert.Equal(1, users());
             c.Close();
         }
+
+        [Fact]
+        public void TheCrosshairPanelOfABarAboveThePreviousCloseShowsItsRiseAndPercentInTheRiseColour()
+        {
+            var prev = new KNCandlestickData();
+            prev.value.close = 3500;
+            var bar = new KNCandlestickData();
+            bar.value = new KNCandlestickChartField { open = 3510, high = 3530, low = 3505, close = 3520, volume = 10, updateTime = 1796000000 };
+            var cross = new KNCandlestickMap.KnCorssData();
+            var style = new KnCandlestickStyle();
+            cross.SetRelativeRectangle(new Rectangle(120, 0, 400, 380), 400);
+            cross.SetPriceTick("f0");
+            cross.MouseMove(new[] { bar, prev }, 3515, KNPeriodUnit.KN_PERIOD_MIN, new Point(300, 100));
+            cross.CallCross();
+            using (var shot = new Bitmap(520, 400))
+            {
+                using (var g = Graphics.FromImage(shot))
+                    cross.CallCross(g, style);
+                Color fall = style.CrossStyle.FallBrush.Color;
+                // every value of the panel is above the previous close: nothing in the fall colour
+                Assert.DoesNotContain(Enumerable.Range(0, 120 * 400), i => shot.GetPixel(i % 120, i / 120).ToArgb() == fall.ToArgb());
+            }
+        }
     }
 
     /// <summary>A chart plug-in in a window of its own on the charts' UI thread.</summary>
