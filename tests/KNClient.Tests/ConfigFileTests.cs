@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading.Tasks;
 using DorriVik;
 using DorriVik.BravaTor;
 using Xunit;
@@ -22,6 +23,16 @@ namespace KNClient.Tests
             Assert.Equal(15, loaded.LockScreenTime);
             Assert.False(loaded.EnableTradingSound);
             Assert.Equal("/tmp/x", loaded.ImportPath);
+        }
+
+        [Fact]
+        public void SavingIntoAMissingFolderFailsInsteadOfRetryingForever()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "IndividualConfig.dat");
+            var save = Task.Run(() => KnDealBinaryFile.SaveBinaryFile(new KnIndividualConfig(), path));
+
+            Assert.True(Task.WaitAny(new Task[] { save }, 10000) == 0, "the save still retries");
+            Assert.IsType<DirectoryNotFoundException>(save.Exception.InnerException);
         }
     }
 }

@@ -64,6 +64,8 @@ namespace KNClient.Tests
             // the chart draws the waiting condition's line
             object factory = Field(c.View, "candlestickFactory");
             Charts.Wait(() => c.Read(() => ((IDictionary)Field(factory, "conditionList")).Contains(condition.conditionID)), "the condition line");
+            // in the style's dashed pen, also once the skin's colour is loaded
+            Assert.NotEqual(System.Drawing.Drawing2D.DashStyle.Solid, c.Read(() => ((KnConditionLineStyle)Field(factory, "conditionLineStyle")).DrawLineSinglePen.DashStyle));
             c.Ui(() => box.Close());
             c.Close();
         }
