@@ -167,6 +167,40 @@ namespace KNClient.Tests
                 Assert.False(File.Exists(Path.Combine(dir, "update.config")));
             }
         }
+
+        [Fact]
+        public void MarketLoginReachesFullProgressWithTheLastInstrumentReplyEvenWhenThatProductHasNone()
+        {
+            // the market server's answers as its callbacks pass them on: the instruments of a
+            // product come in two replies (product classes 1 and 3) under the product's request ID
+            var adapter = new ElteRio.MarketAdapter.KnLoginAdapter();
+            var statuses = new List<double>();
+            adapter.OnReceiveLoginStatus += (status, message) => statuses.Add(status);
+            adapter.Start();
+            try
+            {
+                KnReceiveData.PushExchangeInfo(new[] { new KNDtSrvExchangeField { szExchangeID = "SHFE", tag = "" } }, 0);
+                int exchangeRequest = ((Dictionary<int, string>)Reflect.Field(adapter, "reqExchange")).Keys.Single();
+                KnReceiveData.PushProductInfo(new[]
+                {
+                    new KNDtSrvProductField { szExchangeID = "SHFE", szProductID = "rb", tag = "" },
+                    new KNDtSrvProductField { szExchangeID = "SHFE", szProductID = "wr", tag = "" }
+                }, exchangeRequest);
+                var products = ((Dictionary<int, string>)Reflect.Field(adapter, "reqProduct")).ToDictionary(p => p.Value, p => p.Key);
+                KnReceiveData.PushInstrumentInfo(new[] { new KNInstrumentField { szExchangeID = "SHFE", szProductID = "rb", szInstrumentID = "rb2910" } }, products["rb"]);
+                KnReceiveData.PushInstrumentInfo(new KNInstrumentField[0], products["rb"]);
+                KnReceiveData.PushInstrumentInfo(new KNInstrumentField[0], products["wr"]);
+                Assert.DoesNotContain(100.0, statuses);
+
+                // wr, the last product asked, has no instruments
+                KnReceiveData.PushInstrumentInfo(new KNInstrumentField[0], products["wr"]);
+                Assert.Equal(100.0, statuses.Last());
+            }
+            finally
+            {
+                adapter.Dispose();
+            }
+        }
     }
 
     /// <summary>The login, in its own domain: Program.Main's start, then the login plug-in.</summary>
