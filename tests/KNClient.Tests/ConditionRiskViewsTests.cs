@@ -344,6 +344,28 @@ namespace KNClient.Tests
             Assert.False(KnConditionCenter.GetConditionByInstrument("rb2910", ref waiting));
         }
 
+        [Fact]
+        public void FullWidthDigitTypedIntoTheConditionTimeIsIgnored()
+        {
+            TradeSession.Instrument("SHFE", "rb", "rb2914", 1);
+            TradeSession.Quote("SHFE", "rb2914", 4000);
+            bool done = false;
+            Form form = Views.OpenModal(() =>
+            {
+                Views.RunConditionDialog("rb2914", 1, KNTPriceType.LimitPrice, 4000);
+                done = true;
+            }, f => f.GetType().Name == "KnSetCondition");
+            var dateEdit = (TorriBex.KnUserTimeEdit.KnDateEdit)Reflect.Field(form, "dateEdit");
+            DateTime shown = Views.Ui(() => dateEdit.TimeValue);
+
+            // a Chinese input method in full-width mode types '５' into the time box
+            Views.Ui(() => Reflect.Call(dateEdit, "KnDateEdit_KeyPress", dateEdit, new KeyPressEventArgs('５')));
+            Assert.Equal(shown, Views.Ui(() => dateEdit.TimeValue));
+
+            Views.Ui(() => Views.Press(Reflect.Field(form, "btnCancle")));
+            TradeSession.WaitUntil(() => Views.Ui(() => done), "the dialog to close");
+        }
+
         /// <summary>
         /// A window of its own UI thread that holds the 我的条件单 sheet on a tab strip, as the main
         /// window does, with the condition and risk plug-ins started the way KnClient starts them.

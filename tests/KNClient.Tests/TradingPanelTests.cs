@@ -353,6 +353,23 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void UpOnTheTopOrderKeepsItFocused()
+        {
+            TradeSession.Instrument("SHFE", "rb", "rb2806", 1);
+            TradeSession.Quote("SHFE", "rb2806", 3600);
+            List<int> ids;
+            KnTradeApi.KNReqOrderInsert("rb2806", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 1, KNTPriceType.LimitPrice, 3500, 0, out ids);
+            TradeSession.WaitUntil(() => Desk.RowOf(Desk.Orders, "rb2806", "orderStatus") == "未成交", "the resting order");
+
+            // the user clicks the top row of 交易委托 and presses Up
+            Desk.Ui(() => Desk.MainTabs.SetSelectTab("Trade"));
+            object top = Desk.Ui(() => Call(Desk.Orders, "GetDataGridRow", Call(Desk.Orders, "GetDataIndexByViewIndex", 0)));
+            Desk.Ui(() => Desk.ClickRow(Desk.Orders, (string)Property(top, "RowKeyValue")));
+            Desk.Ui(() => ((TorriBex.KnUserGrid.KnUserGrid)Desk.Orders).VerticalScrollEvent(false));
+            Assert.True(Desk.Ui(() => (bool)Property(top, "IsFocuseRow")), "the top order lost the focus");
+        }
+
+        [Fact]
         public void ServerFundButtonOpensTheServersFundsWindow()
         {
             Form window = Desk.OpenModeless(() =>
