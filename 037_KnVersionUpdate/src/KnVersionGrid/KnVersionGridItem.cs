@@ -187,12 +187,12 @@ namespace KnVersionUpdate.KnVersionGrid
 
         private void pnlContent_Paint(object sender, PaintEventArgs e)
         {
-            DrawContent(pnlContent.CreateGraphics());
+            DrawContent(e.Graphics);
         }
 
         private void pnlItem_Paint(object sender, PaintEventArgs e)
         {
-            InvokeDrawItem(pnlItem.CreateGraphics());
+            InvokeDrawItem(e.Graphics);
         }
 
         private void pnlItem_MouseDown(object sender, MouseEventArgs e)
@@ -253,6 +253,8 @@ namespace KnVersionUpdate.KnVersionGrid
             g.DrawImage(versionItem.status ? download_finish : download_default, statusRectangle.X + (statusRectangle.Width - download_default.Width) / 2, (pnlItem.Height - download_default.Height + 2) / 2);
             g.DrawRectangle(new Pen(style.ItemBorderColor), 0, 0, pnlItem.Width - 1, pnlItem.Height - 1);
             graphics.DrawImage(bitmap, 0, 0);//将图形绘制到指定区域内
+            g.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
@@ -368,6 +370,9 @@ namespace KnVersionUpdate.KnVersionGrid
 
             g.DrawRectangle(new Pen(style.ContentBorderColor), 0, 0, pnlContent.Width - 1, pnlContent.Height - 1);
             graphics.DrawImage(bitmap, 0, 0);//将图形绘制到指定区域内
+            foreTex.Dispose();
+            g.Dispose();
+            bitmap.Dispose();
         }
 
         #endregion
