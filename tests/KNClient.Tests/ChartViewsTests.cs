@@ -125,6 +125,25 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheIntradaySplitLineDraggedDownStaysWhereTheMouseLetsGo()
+        {
+            var t = Charts.OpenTick("rb2788");
+            object factory = Field(t.View, "tickFactory");
+            Func<int> split = () => t.Read(() => (int)Field(factory, "mainHeight"));
+            Charts.Wait(() => split() > 0, "the intraday chart's layout");
+            int before = split();
+            int y = t.Read(() => ((KnTickStyle)Field(factory, "style")).titleStyle.rectangle.Height) + before;
+            t.Ui(() =>
+            {
+                Call(t.View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 300, y, 0));
+                Call(t.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 300, y + 40, 0));
+            });
+            Charts.Wait(() => split() != before, "the split to move");
+            Assert.InRange(split(), before + 39, before + 40);
+            t.Close();
+        }
+
+        [Fact]
         public void WheelOverTheKLineZoomsInAndOutAsTheUpAndDownKeysDo()
         {
             var c = Charts.OpenKLine("rb2795");

@@ -54,6 +54,37 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void HidingAButtonOnAFloatingWindowsBarLeavesTheMainBarsFileAsItWas()
+        {
+            var desk = Desk.Open();
+            desk.Ui(() =>
+            {
+                // a tab dragged out to a window of its own, whose bar hides the shared file's navigation buttons
+                var window = new KNTabContentWindow();
+                window.Show();
+                Application.DoEvents();
+                try
+                {
+                    var tools = (KNTools.KnTools)Field(window, "knTool1");
+                    Assert.False(tools.DictionaryToolBtns["Market"].Visible);
+                    Desk.Press(tools, (KnToolBtn)Field(tools, "selectBtn"));
+                    var menu = (ContextMenuStrip)Field(tools, "menuStrip");
+                    ToolStripItem item = menu.Items.Cast<ToolStripItem>().First(x => (string)x.Tag == "ZoomIn");
+                    menu.Close();
+                    Call(tools, "menuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(item));
+                    Assert.False(tools.DictionaryToolBtns["ZoomIn"].Visible);
+                }
+                finally
+                {
+                    window.Close();
+                }
+                var saved = KnDealBinaryFile.LoadBinaryFile<System.Collections.Generic.Dictionary<string, KnToolBtn>>(Desk.ToolBtnsFile);
+                Assert.True(saved["Market"].Visible);
+                Assert.True(saved["ZoomIn"].Visible);
+            });
+        }
+
+        [Fact]
         public void TabStripSwitchesTheMainViewAndLeavingTheWatchlistEnablesTheChartButtonsAgain()
         {
             var desk = Desk.Open();
