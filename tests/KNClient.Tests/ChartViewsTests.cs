@@ -110,6 +110,52 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ASecondInsertedSubChartGetsNoIndicatorAndTakesKdjFromTheSearch()
+        {
+            var c = Charts.OpenKLine("rb2784");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+
+            // the first Insert takes BIAS; the second comes to BBI, a main-chart indicator, and stays empty
+            c.Key(Keys.Insert);
+            c.Key(Keys.Insert);
+            Charts.Wait(() => c.Read(() => c.Layer(LayerMapType.KnLayerFour) != null), "a fourth sub-chart");
+            Assert.Empty(c.Indicators(LayerMapType.KnLayerFour));
+            c.Send(KnOperMessage.CUTINDICATOR, "KnIndicatorKDJ");
+            Charts.Wait(() => c.Indicators(LayerMapType.KnLayerFour).SequenceEqual(new[] { IndicatorEnum.KnIndicatorKDJ }), "KDJ in the empty sub-chart");
+
+            // the K-line layout is shared: back to its two sub-charts
+            c.Key(Keys.Delete);
+            c.Key(Keys.Delete);
+            Charts.Wait(() => c.Read(() => c.Layer(LayerMapType.KnLayerThree) == null), "the two sub-charts removed");
+            c.Close();
+        }
+
+        [Fact]
+        public void AChannelWhoseFirstTwoPointsShareABarIsKeptAndThePointerPicksItAtItsFirstPoint()
+        {
+            var c = Charts.OpenKLine("rb2785");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
+            int x = main.X + main.Width / 4;
+
+            // the draw-line tools' channel button, two clicks on one bar, then the third point
+            c.Send(KnOperMessage.RECEIVEDRAWLINETYPE, KnCustomDrawType.PassWay);
+            c.Click(new Point(x, main.Y + main.Height * 3 / 4));
+            c.Click(new Point(x, main.Y + main.Height / 4));
+            c.Click(new Point(main.X + main.Width / 2, main.Y + main.Height / 2));
+            Charts.Wait(() => c.Lines().Count == 1, "the channel stored");
+            Point first = c.Read(() => c.Lines()[0].cdData[0].virtualPoint);
+
+            // the pointer crosses empty chart, then rests on the channel's first point
+            c.Move(new Point(main.X + main.Width * 3 / 4, main.Y + 10));
+            c.Move(first);
+            Charts.Wait(() => c.Read(() => c.Lines()[0].selected), "the channel picked at its first point");
+            c.Close();
+        }
+
+        [Fact]
         public void IntradayChartShowsTheDaysMinutePriceAverageVolumeAndOpenInterest()
         {
             var t = Charts.OpenTick("rb2794");
@@ -545,6 +591,13 @@ namespace KNClient.Tests
                 Call(View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
                 Call(View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
             });
+            Thread.Sleep(100);
+        }
+
+        /// <summary>The pointer moved to a point of the chart.</summary>
+        public void Move(Point p)
+        {
+            Ui(() => Call(View, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0)));
             Thread.Sleep(100);
         }
 
