@@ -178,6 +178,38 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void HeaderEdgeDraggedNarrowsTheColumnAndLeavesTheQuoteBoardUnsorted()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2912", "螺纹钢2912");
+            MarketViews.AddInstrument("SHFE", "au", "au2912", "黄金2912");
+            TradeSession.Quote("SHFE", "rb2912", 3300);
+            TradeSession.Quote("SHFE", "au2912", 3500);
+            v.ShowExchange("SHFE");
+            Charts.Wait(() => v.Cell(v.Board, "rb2912", "lastPrice") == "3300" && v.Cell(v.Board, "au2912", "lastPrice") == "3500", "both on the board");
+            Func<string> order = () => v.Ui(() => string.Join(",", ((IDictionary)Field(v.BoardGrid, "DictionaryGridRows")).Keys.Cast<string>().Where(k => k.EndsWith("2912"))));
+            object column = v.Ui(() => Call(v.BoardGrid, "SearchColumnByName", "lastPrice"));
+            string before = order() + Property(column, "ColumnSortType");
+            int width = (int)Property(column, "ColumnWidth");
+            // the resize strip just inside the 最新价 header's right edge, dragged left past the column's least width and let go there
+            int x = (int)Property(column, "X") + width - v.BoardGrid.UserGridStyle.ChangeWidthMargin - 1;
+            Func<int, MouseEventArgs> at = px => new MouseEventArgs(MouseButtons.Left, 1, px, 5, 0);
+            string file = (string)Field(v.Board, "gridColumnsFilePath");
+            byte[] saved = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            try
+            {
+                v.Ui(() => { Call(v.BoardGrid, "OnMouseMove", at(x)); Call(v.BoardGrid, "OnMouseDown", at(x)); Call(v.BoardGrid, "OnMouseMove", at(x - width + 10)); Call(v.BoardGrid, "OnMouseUp", at(x - width + 10)); });
+                Assert.True((int)Property(column, "ColumnWidth") < width, "the column narrowed");
+                Assert.Equal(before, order() + Property(column, "ColumnSortType"));
+            }
+            finally
+            {
+                if (saved == null) File.Delete(file);
+                else File.WriteAllBytes(file, saved);
+            }
+        }
+
+        [Fact]
         public void FirstClickOnAProductTabAfterTheStartKeepsThatProductOnTheQuoteBoard()
         {
             var v = MarketViews.Open();
