@@ -669,7 +669,7 @@ namespace TorriBex.KnFrameForm
                     // values, low word X and high word Y. Masking each with 0xFFFF makes a
                     // negative coordinate, as on a monitor left of or above the primary, come out
                     // near 65535 instead.
-                    Point vPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                    Point vPoint = new Point((int)(m.LParam.ToInt64() & 0xFFFF), (int)(m.LParam.ToInt64() >> 16 & 0xFFFF));
                     vPoint = PointToClient(vPoint);
                     // This maps the masked values back toward their real offsets. For example, a
                     // screen X of -10 masks to 65526, and if the form's left edge sits at -200 the
