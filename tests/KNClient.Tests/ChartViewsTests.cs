@@ -279,6 +279,32 @@ namespace KNClient.Tests
                 Assert.DoesNotContain(Enumerable.Range(0, 120 * 400), i => shot.GetPixel(i % 120, i / 120).ToArgb() == fall.ToArgb());
             }
         }
+
+        [Fact]
+        public void RisingCandlesAreDrawnInTheRiseColourAsTheVolumeBarsAre()
+        {
+            var c = Charts.OpenKLine("rb2786");
+            // every bar closes above its open
+            c.Answer(Enumerable.Range(0, 40).Select(i => new double[] { 3500 + i, 3512 + i, 3498 + i, 3510 + i, 100, 1000 }).ToArray());
+            Charts.Wait(() => c.LastIndex() == 39, "forty rising bars");
+            var style = (KnCandlestickStyle)Field(c.View, "candlestickStyle");
+            var seen = new HashSet<int>();
+            using (var shot = new Bitmap(c.View.Width, c.View.Height))
+            {
+                c.Read(() =>
+                {
+                    KNCandlestickMap.KnMapLayer main = c.Layer(LayerMapType.KnMainlayer);
+                    using (var g = Graphics.FromImage(shot))
+                        ((KNCandlestickMap.KnIndicator)((IDictionary)Field(main, "indicatorList"))[IndicatorEnum.KnIndicatorCandlestick]).ExecuteDraw(g, style, main.GetRelativeRectangle(1));
+                    return 0;
+                });
+                for (int i = 0; i < shot.Width * shot.Height; i++) seen.Add(shot.GetPixel(i % shot.Width, i / shot.Width).ToArgb());
+            }
+            Assert.Contains(style.CandlestickStyle.RectangleUpPen.Color.ToArgb(), seen);
+            Assert.DoesNotContain(style.CandlestickStyle.RectangleLowBrush.Color.ToArgb(), seen);
+            Assert.DoesNotContain(style.CandlestickStyle.LineLowPen.Color.ToArgb(), seen);
+            c.Close();
+        }
     }
 
     /// <summary>A chart plug-in in a window of its own on the charts' UI thread.</summary>
