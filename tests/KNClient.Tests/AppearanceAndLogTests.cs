@@ -9,7 +9,7 @@ using Xunit;
 
 namespace KNClient.Tests
 {
-    /// <summary>The skins the menu 皮肤 switches between, and the log's close (issue 20).</summary>
+    /// <summary>The skins the menu 皮肤 switches between, and the log's close.</summary>
     public class AppearanceAndLogTests
     {
         [Fact]

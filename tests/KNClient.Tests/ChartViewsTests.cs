@@ -22,7 +22,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Issue 8: the K-line chart (KnCandlestick) and the intraday chart (KnTick), made by the
+    /// The K-line chart (KnCandlestick) and the intraday chart (KnTick), made by the
     /// plug-in layer as KnClient makes them, styled from the skin, told the instrument through
     /// their adapters and fed the market-data server's answers through its callbacks, with the
     /// stand-in's own 1-minute bars (StubData/bars/rb2701.csv).

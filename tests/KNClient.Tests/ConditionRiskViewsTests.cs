@@ -20,7 +20,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Condition orders and stop-loss/take-profit (issue 10), through their plug-ins and dialogs:
+    /// Condition orders and stop-loss/take-profit, through their plug-ins and dialogs:
     /// the condition dialog the order panel's 条件单 button opens, the 我的条件单 sheet, the
     /// parameter and point forms of the 设置 menu, the per-position stop dialog of the positions
     /// grid and the one-time risk tip. Each dialog is opened by the adapter message its caller

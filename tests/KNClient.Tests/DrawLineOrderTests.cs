@@ -16,7 +16,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Draw-line orders (issue 11): the "DrawLineOrder" box arms the chart its window shows, and a
+    /// Draw-line orders: the "DrawLineOrder" box arms the chart its window shows, and a
     /// click on the K-line or intraday chart files a price condition at the clicked price.
     /// </summary>
     [Collection("TradeServer")]

@@ -18,7 +18,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Issue 7: the quote board and the optional list (KnMarketGrid), the instrument search
+    /// The quote board and the optional list (KnMarketGrid), the instrument search
     /// (KnSearchEngine, fed by the status bar's box) and the order book (DrateBex), started and
     /// styled the way KnClient starts them and driven through the messages and clicks that reach
     /// them in the program.

@@ -6,7 +6,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Issue 21: messages that were sent under names no adapter handles, pointed at the handler
+    /// Messages that were sent under names no adapter handles, pointed at the handler
     /// that does the job.
     /// </summary>
     [Collection("TradeServer")]

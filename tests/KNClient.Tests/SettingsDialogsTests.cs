@@ -18,7 +18,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// The settings dialogs and the account dialogs of the main menu (issue 13): system
+    /// The settings dialogs and the account dialogs of the main menu: system
     /// parameters, grid columns, product parameters, settlement, history settlement, password and
     /// about, each opened by the message its menu entry or grid menu sends, and driven through the
     /// clicks that reach its controls, against the trade server stand-in.

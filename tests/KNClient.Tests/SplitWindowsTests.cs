@@ -16,7 +16,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Split windows (issue 11) in a workspace tab of the tab strip, made by KNWindowManager as the
+    /// Split windows in a workspace tab of the tab strip, made by KNWindowManager as the
     /// panes' "…" menu and 新增 buttons call it, on the desk of WorkspaceToolsTests.
     /// </summary>
     [Collection("TradeServer")]

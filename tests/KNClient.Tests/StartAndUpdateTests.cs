@@ -24,7 +24,7 @@ using Xunit;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// The program's start (issue 6) and its version check and updater (issue 14). The login and
+    /// The program's start and its version check and updater. The login and
     /// the updater each run as a program of their own: in an application domain of their own,
     /// over their own copy of the program's folder (so the stand-in libraries they load keep
     /// their state apart from the trade session the other tests share), with that folder as the

@@ -19,7 +19,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Issue 12: the status bar (KnBottomStatus), the reconnect toast ("Disconect"), the notice
+    /// The status bar (KnBottomStatus), the reconnect toast ("Disconect"), the notice
     /// window ("NoticeCoentnt") and the after-trade tips ("AfterwardsTip"), joined to one window
     /// the way KnClient joins them and driven by the trade server stand-in, the callbacks the
     /// servers answer through and the user's clicks.

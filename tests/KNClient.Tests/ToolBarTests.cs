@@ -9,7 +9,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// Issue 11: what the tool bar's chart buttons ask of the charts, through the charts' adapters
+    /// What the tool bar's chart buttons ask of the charts, through the charts' adapters
     /// as the tool bar sends it (左移/右移: SCROLLCHART 500 / -500; 分时: CUTINSTRUMENT).
     /// </summary>
     [Collection("TradeServer")]

@@ -16,7 +16,7 @@ using static KNClient.Tests.Reflect;
 namespace KNClient.Tests
 {
     /// <summary>
-    /// The tool bar (issue 11) and the tab strip beside the main view, joined the way KnClient
+    /// The tool bar and the tab strip beside the main view, joined the way KnClient
     /// joins them: both plug-ins from KnPlugins, initialised, on one form, with the watchlist page
     /// handed to the tab strip through its adapter.
     /// </summary>
