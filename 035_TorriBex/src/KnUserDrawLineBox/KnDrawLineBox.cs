@@ -95,11 +95,11 @@ namespace TorriBex.KnUserDrawLineBox
         {
             // Layout is four columns of 40x25 cells with 15 px between columns; rows are 35 px
             // apart and each group adds another 20 px. Column 3 starts at x = 15 + 3 * 55 = 180.
-            int left0 = 20;
-            int width = 25;
-            int speed = 40;
-            int gap2 = 15;
-            int space2 = 10;
+            int captionHeight = 20;
+            int buttonHeight = 25;
+            int buttonWidth = 40;
+            int columnGap = 15;
+            int rowGap = 10;
 
             // Both dictionaries are cleared because this runs on every SetDrawLineTools call; Add
             // would throw on a duplicate key otherwise.
@@ -108,57 +108,57 @@ namespace TorriBex.KnUserDrawLineBox
 
             //线性区//
             nameTypes.Add(KnCustomDrawNameType.TrendType, 0);
-            this.lineToolButtons.Add("Trend", GetButton("Trend", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Ray", GetButton("Ray", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Ray, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Horizontal", GetButton("Horizontal", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Horizontal, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Vertical", GetButton("Vertical", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Vertical, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + 0, speed, width)));
-            this.lineToolButtons.Add("Segment", GetButton("Segment", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Segment, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Lead", GetButton("Lead", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Lead, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("PassWay", GetButton("PassWay", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.PassWay, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), left0 + (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Fold", GetButton("Fold", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Fold, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), left0 + (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Trend", GetButton("Trend", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, captionHeight + 0, buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Ray", GetButton("Ray", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Ray, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), captionHeight + 0, buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Horizontal", GetButton("Horizontal", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Horizontal, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), captionHeight + 0, buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Vertical", GetButton("Vertical", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Vertical, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), captionHeight + 0, buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Segment", GetButton("Segment", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Segment, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, captionHeight + (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Lead", GetButton("Lead", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Lead, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), captionHeight + (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("PassWay", GetButton("PassWay", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.PassWay, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), captionHeight + (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Fold", GetButton("Fold", false, KnCustomDrawNameType.TrendType, KnDrawLineBoxType.Line, KnCustomDrawType.Fold, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), captionHeight + (rowGap + buttonHeight), buttonWidth, buttonHeight)));
 
             //波段区//
-            nameTypes.Add(KnCustomDrawNameType.SpaceTimeType, left0 + 2 * (space2 + width));
-            // Wave buttons start one extra left0 below the Linear rows, leaving room for the
+            nameTypes.Add(KnCustomDrawNameType.SpaceTimeType, captionHeight + 2 * (rowGap + buttonHeight));
+            // Wave buttons start one extra captionHeight below the Linear rows, leaving room for the
             // caption at y = 20 + 2 * 35 = 90; the buttons sit at 40 + 70 = 110.
-            this.lineToolButtons.Add("Rectangle", GetButton("Rectangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Rectangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Triangle", GetButton("Triangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Triangle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Sine", GetButton("Sine", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Sine, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("ArcCircle", GetButton("ArcCircle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ArcCircle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 2 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Gann", GetButton("Gann", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Gann, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("ResistanceSpeed", GetButton("ResistanceSpeed", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ResistanceSpeed, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Arc", GetButton("Arc", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Arc, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Circle", GetButton("Circle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Circle, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 2 * left0 + 3 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Ellipse", GetButton("Ellipse", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Ellipse, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 2 * left0 + 4 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("LinearRegression", GetButton("LinearRegression", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.LinearRegression, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("RegressionPass", GetButton("RegressionPass", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.RegressionPass, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 2 * left0 + 4 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Rectangle", GetButton("Rectangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Rectangle, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 2 * captionHeight + 2 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Triangle", GetButton("Triangle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Triangle, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 2 * captionHeight + 2 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Sine", GetButton("Sine", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Sine, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 2 * captionHeight + 2 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("ArcCircle", GetButton("ArcCircle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ArcCircle, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), 2 * captionHeight + 2 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Gann", GetButton("Gann", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Gann, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 2 * captionHeight + 3 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("ResistanceSpeed", GetButton("ResistanceSpeed", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.ResistanceSpeed, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 2 * captionHeight + 3 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Arc", GetButton("Arc", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Arc, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 2 * captionHeight + 3 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Circle", GetButton("Circle", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Circle, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), 2 * captionHeight + 3 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Ellipse", GetButton("Ellipse", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Ellipse, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 2 * captionHeight + 4 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("LinearRegression", GetButton("LinearRegression", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.LinearRegression, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 2 * captionHeight + 4 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("RegressionPass", GetButton("RegressionPass", false, KnCustomDrawNameType.SpaceTimeType, KnDrawLineBoxType.Line, KnCustomDrawType.RegressionPass, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 2 * captionHeight + 4 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
 
             //速率区//
-            nameTypes.Add(KnCustomDrawNameType.SpaceType, 2 * left0 + 5 * (space2 + width));
-            this.lineToolButtons.Add("GoldRate", GetButton("GoldRate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.GoldRate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Rate", GetButton("Rate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.Rate, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("WaveRuler", GetButton("WaveRuler", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.WaveRuler, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("MeasureTarget", GetButton("MeasureTarget", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.MeasureTarget, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 3 * left0 + 5 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.SpaceType, 2 * captionHeight + 5 * (rowGap + buttonHeight));
+            this.lineToolButtons.Add("GoldRate", GetButton("GoldRate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.GoldRate, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 3 * captionHeight + 5 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Rate", GetButton("Rate", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.Rate, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 3 * captionHeight + 5 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("WaveRuler", GetButton("WaveRuler", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.WaveRuler, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 3 * captionHeight + 5 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("MeasureTarget", GetButton("MeasureTarget", false, KnCustomDrawNameType.SpaceType, KnDrawLineBoxType.Line, KnCustomDrawType.MeasureTarget, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), 3 * captionHeight + 5 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
 
             //时间区//
-            nameTypes.Add(KnCustomDrawNameType.TimeType, 3 * left0 + 6 * (space2 + width));
-            this.lineToolButtons.Add("Period", GetButton("Period", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Period, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 4 * left0 + 6 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("FibonacciOrder", GetButton("FibonacciOrder", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciOrder, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("FibonacciExtrand", GetButton("FibonacciExtrand", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciExtrand, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 4 * left0 + 6 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.TimeType, 3 * captionHeight + 6 * (rowGap + buttonHeight));
+            this.lineToolButtons.Add("Period", GetButton("Period", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.Period, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 4 * captionHeight + 6 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("FibonacciOrder", GetButton("FibonacciOrder", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciOrder, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 4 * captionHeight + 6 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("FibonacciExtrand", GetButton("FibonacciExtrand", false, KnCustomDrawNameType.TimeType, KnDrawLineBoxType.Line, KnCustomDrawType.FibonacciExtrand, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 4 * captionHeight + 6 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
 
             //其他区//
-            nameTypes.Add(KnCustomDrawNameType.ToolType, 4 * left0 + 7 * (space2 + width));
-            this.lineToolButtons.Add("Sign", GetButton("Sign", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Sign, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 0, 5 * left0 + 7 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Label", GetButton("Label", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Label, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("Measure", GetButton("Measure", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Measure, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 2 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
+            nameTypes.Add(KnCustomDrawNameType.ToolType, 4 * captionHeight + 7 * (rowGap + buttonHeight));
+            this.lineToolButtons.Add("Sign", GetButton("Sign", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Sign, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 0, 5 * captionHeight + 7 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Label", GetButton("Label", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Label, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + (columnGap + buttonWidth), 5 * captionHeight + 7 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("Measure", GetButton("Measure", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.Line, KnCustomDrawType.Measure, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 2 * (columnGap + buttonWidth), 5 * captionHeight + 7 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
             // SetLine, Delete and DeleteAll are function buttons; their lineType Trend is only a
             // filler, and their text comes from buttonType instead.
-            this.lineToolButtons.Add("SetLine", GetButton("SetLine", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(gap2 + 3 * (gap2 + speed), 5 * left0 + 7 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("SetLine", GetButton("SetLine", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.SetLine, new Rectangle(columnGap + 3 * (columnGap + buttonWidth), 5 * captionHeight + 7 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
 
             // Row 8 holds the last two Other buttons at y = 100 + 8 * 35 = 380, just above the OK
             // button at 390.
-            this.lineToolButtons.Add("Delete", GetButton("Delete", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.Delete, new Rectangle(gap2 + 0, 5 * left0 + 8 * (space2 + width), speed, width)));
-            this.lineToolButtons.Add("DeleteAll", GetButton("DeleteAll", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.DeleteAll, new Rectangle(gap2 + (gap2 + speed), 5 * left0 + 8 * (space2 + width), speed, width)));
+            this.lineToolButtons.Add("Delete", GetButton("Delete", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.Delete, new Rectangle(columnGap + 0, 5 * captionHeight + 8 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
+            this.lineToolButtons.Add("DeleteAll", GetButton("DeleteAll", false, KnCustomDrawNameType.ToolType, KnDrawLineBoxType.FuncButton, KnCustomDrawType.Trend, KnDrawLineFuncButton.DeleteAll, new Rectangle(columnGap + (columnGap + buttonWidth), 5 * captionHeight + 8 * (rowGap + buttonHeight), buttonWidth, buttonHeight)));
         }
 
         private LineToolButton GetButton(string name, bool isChecked, KnCustomDrawNameType nameType, KnDrawLineBoxType type, KnCustomDrawType lineType, KnDrawLineFuncButton buttonType, Rectangle rectangle)
@@ -295,8 +295,7 @@ namespace TorriBex.KnUserDrawLineBox
             //绘制CheckBox
             graphics.FillRectangle(new SolidBrush(this.style.PanelColor), button.checkRectangle);
             Color checkColor = button.isSelected ? this.style.CheckSelectColor : this.style.CheckColor;
-            Color trackColor = checkColor;
-            KNDrawLibrary.DrawCheckBox(graphics, button.isChecked, button.checkRectangle, button.checkRectangle.Width, checkColor, trackColor);
+            KNDrawLibrary.DrawCheckBox(graphics, button.isChecked, button.checkRectangle, button.checkRectangle.Width, checkColor, checkColor);
             if (!refreshImage) return;
             // The icon is drawn 15 px right of the cell edge, just past the 11 px checkbox.
             graphics.DrawImage(GetImage(button.name), button.rectangle.X + 15, button.rectangle.Y, 25, 25);
