@@ -364,10 +364,9 @@ namespace TorriBex.KnRichText
             }
 
             SizeF size;
-            int rowindex = 0;
-            float columnindex = 0;
+            int textY = 0;
+            float textX = 0;
             string tx = "";
-            string ltx = "";
             // Converts the row offset to pixels. Example: 2.5 rows × 20px = 50px is shifted up.
             int oY = (int)Math.Ceiling((offsetY) * style.RowHeight);
             AllRowHeight = 0;
@@ -384,12 +383,12 @@ namespace TorriBex.KnRichText
                 tx = showText[i].ToString();
                 if (tx == " ")
                 {
-                    columnindex += spaceWidth;
+                    textX += spaceWidth;
                 }
                 else if (tx == "\r")
                 {
-                    rowindex += style.RowHeight;
-                    columnindex = 0;
+                    textY += style.RowHeight;
+                    textX = 0;
                 }
                 else if (tx == leftTag)
                 {
@@ -400,21 +399,21 @@ namespace TorriBex.KnRichText
                     size = KnFontHelper.CalculateTextSize(g, tx, this.Font);
                     // A character that would pass the right edge minus the padding wraps to a new
                     // row before it is drawn.
-                    if (columnindex + size.Width - distance > pnlShow.Width - style.TextPadding)
+                    if (textX + size.Width - distance > pnlShow.Width - style.TextPadding)
                     {
-                        rowindex += style.RowHeight;
-                        columnindex = 0;
-                        g.DrawString(tx, this.Font, brush, columnindex, rowindex - oY);
+                        textY += style.RowHeight;
+                        textX = 0;
+                        g.DrawString(tx, this.Font, brush, textX, textY - oY);
                     }
                     else
                     {
-                        g.DrawString(tx, this.Font, brush, columnindex, rowindex - oY);
+                        g.DrawString(tx, this.Font, brush, textX, textY - oY);
                     }
-                    columnindex += (int)Math.Ceiling(size.Width) - distance;
+                    textX += (int)Math.Ceiling(size.Width) - distance;
                 }
             }
             // Adds one row so the last line, which '\r' does not close, is counted.
-            AllRowHeight = rowindex + style.RowHeight;
+            AllRowHeight = textY + style.RowHeight;
             AllRowWidth = 0;
             using (Graphics pg = pnlShow.CreateGraphics()) pg.DrawImage(bit, 0, 0);
             brush.Dispose();
