@@ -193,14 +193,14 @@ namespace TorriBex.KNGrid
             gridRow.IsOddRow = (_rowIndex + 1) % 2 == 1;
 
             KnUserGridColumn _newGridColumn = new KnUserGridColumn();
-            KnRowContainColumnName _newColumnName;
+            KnRowContainColumnName _newCell;
             //配置move行集合中的列数据
             foreach (var kvColumn in DictionaryGridColumns)
             {
                 _newGridColumn = kvColumn.Value;
-                _newColumnName = new KnRowContainColumnName();
-                _newColumnName.RowName = rowKey;
-                _newColumnName.ColumnName = _newGridColumn.Name;
+                _newCell = new KnRowContainColumnName();
+                _newCell.RowName = rowKey;
+                _newCell.ColumnName = _newGridColumn.Name;
 
                 // The numeric Value is only set when the text parses, so a cell whose text is not
                 // a number keeps its default Value.
@@ -209,44 +209,44 @@ namespace TorriBex.KNGrid
                     double _temp;
                     if (Double.TryParse(rowSource[_newGridColumn.Name].ToString(), out _temp))
                     {
-                        _newColumnName.Value = _temp;
+                        _newCell.Value = _temp;
                     }
                 }
 
-                _newColumnName.Text = rowSource[_newGridColumn.Name].ToString();
+                _newCell.Text = rowSource[_newGridColumn.Name].ToString();
                 // A price cell whose text does not parse shows 0 in the column's price format,
                 // while Text keeps the raw source string.
                 if (_newGridColumn.ColumnDataType == GridColumnDataType.NumberUpDown)
                 {
                     double _tempPrice = 0;
                     double.TryParse(rowSource[_newGridColumn.Name].ToString(), out _tempPrice);
-                    _newColumnName.DisplayText = _tempPrice.ToString(_newGridColumn.NumberUpDownTick.GetPriceFormat());
+                    _newCell.DisplayText = _tempPrice.ToString(_newGridColumn.NumberUpDownTick.GetPriceFormat());
                 }
                 else
                 {
-                    _newColumnName.DisplayText = rowSource[_newGridColumn.Name].ToString();
+                    _newCell.DisplayText = rowSource[_newGridColumn.Name].ToString();
                 }
-                _newColumnName.RowColumnRange = new Rectangle(_newGridColumn.X, gridRow.RowRange.Y, _newGridColumn.ColumnWidth,
+                _newCell.RowColumnRange = new Rectangle(_newGridColumn.X, gridRow.RowRange.Y, _newGridColumn.ColumnWidth,
                                                                UserGridStyle.GridRowHeight);//in客户区
-                _newColumnName.IsCheckChange = _newGridColumn.IsCheckChange;
-                _newColumnName.IsCheckRiseFall = _newGridColumn.IsCheckRiseFall;
-                _newColumnName.TextColor = _newGridColumn.ForeColor;
+                _newCell.IsCheckChange = _newGridColumn.IsCheckChange;
+                _newCell.IsCheckRiseFall = _newGridColumn.IsCheckRiseFall;
+                _newCell.TextColor = _newGridColumn.ForeColor;
                 // The change colour starts out as the plain text colour, so a cell looks unchanged
                 // until a later update recolours it.
-                _newColumnName.TextChangeColor = _newGridColumn.ForeColor;
-                _newColumnName.ColumnAlignment = _newGridColumn.ColumnAlignment;
+                _newCell.TextChangeColor = _newGridColumn.ForeColor;
+                _newCell.ColumnAlignment = _newGridColumn.ColumnAlignment;
                 
-                _newColumnName.IsDrawByChangeColor = false;
-                _newColumnName.IsChecked = false;
-                _newColumnName.IsSelected = false;
-                _newColumnName.IsDroped = false;
-                _newColumnName.IsTextChange = false;
-                _newColumnName.IsMouseSelect = false;
-                _newColumnName.StringFormat = stringFormat;
+                _newCell.IsDrawByChangeColor = false;
+                _newCell.IsChecked = false;
+                _newCell.IsSelected = false;
+                _newCell.IsDroped = false;
+                _newCell.IsTextChange = false;
+                _newCell.IsMouseSelect = false;
+                _newCell.StringFormat = stringFormat;
 
                 // Adding by column name throws if the same name is added twice, so the row holds
                 // each column exactly once.
-                gridRow.ColumnNameList.Add(_newGridColumn.Name, _newColumnName);
+                gridRow.ColumnNameList.Add(_newGridColumn.Name, _newCell);
             }
             // The visibility event fires once for each new row with its first state;
             // UpdateRowsRanges then raises it only when that state flips.
@@ -274,12 +274,12 @@ namespace TorriBex.KNGrid
             bool _isEqual = false;
             Graphics _curG = CreateGraphics();          //用于直接绘制
             _curG.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            KnUserGridColumn _temp = new KnUserGridColumn();
+            KnUserGridColumn _column = new KnUserGridColumn();
             var _rowFiterFlag = RowCheckoutFiter(rowSource);
             foreach (var val in gridRow.ColumnNameList)
             {
-                _temp = SearchColumnByName(val.Value.ColumnName);
-                if (_temp == null) continue;
+                _column = SearchColumnByName(val.Value.ColumnName);
+                if (_column == null) continue;
                 // The comparison uses the raw source text; unchanged cells lose their change flag
                 // so they go back to the normal colour.
                 _isEqual = val.Value.Text == rowSource[val.Value.ColumnName].ToString();
@@ -289,29 +289,29 @@ namespace TorriBex.KNGrid
                     continue;
                 }
 
-                if (_temp.ColumnDataType == GridColumnDataType.NumberUpDown)
+                if (_column.ColumnDataType == GridColumnDataType.NumberUpDown)
                 {
                     double _tempPrice = 0;
-                    double.TryParse(rowSource[_temp.Name].ToString(), out _tempPrice);
-                    val.Value.DisplayText = _tempPrice.ToString(_temp.NumberUpDownTick.GetPriceFormat());
+                    double.TryParse(rowSource[_column.Name].ToString(), out _tempPrice);
+                    val.Value.DisplayText = _tempPrice.ToString(_column.NumberUpDownTick.GetPriceFormat());
                 }
                 else
                 {
-                    val.Value.DisplayText = rowSource[_temp.Name].ToString();
+                    val.Value.DisplayText = rowSource[_column.Name].ToString();
                 }
                 // For price columns Text holds the formatted value, so the next comparison against
                 // the raw source text may count the cell as changed again.
                 val.Value.Text = val.Value.DisplayText;
                 val.Value.IsTextChange = true;
-                if (_temp.ColumnDataType == GridColumnDataType.Number)
+                if (_column.ColumnDataType == GridColumnDataType.Number)
                 {
-                    double _temp2 = 0;
-                    if (Double.TryParse(rowSource[_temp.Name].ToString(),out _temp2))
+                    double _value = 0;
+                    if (Double.TryParse(rowSource[_column.Name].ToString(),out _value))
                     {
                         // The arrow is redrawn when the sign of the old value differs from the
                         // stored Compare result, and this check is made before the new value is
                         // stored.
-                        if (_temp.Name == UserGridStyle.UpDownCountColumnName)
+                        if (_column.Name == UserGridStyle.UpDownCountColumnName)
                         {
                             CompareResult _currentCR = val.Value.Value.CompareDouble(0);
                             if (val.Value.Compare != _currentCR)
@@ -319,7 +319,7 @@ namespace TorriBex.KNGrid
                                 DrawUpDownArrow(_curG, gridRow, true);
                             }
                         }
-                        val.Value.Value =_temp2;
+                        val.Value.Value =_value;
                     }
                     
                 }

@@ -802,15 +802,15 @@ namespace TorriBex.KNGrid
 
             // Only the first column marked as a drop target gets the insertion marker. When there
             // is none, Find returns a default pair whose Value is null.
-            KnUserGridColumn linePlus = gridColumns.ToList().Find(a => a.Value.IsSelectToAdd).Value;
-            if (linePlus == null) return;
+            KnUserGridColumn gridMoveColumn = gridColumns.ToList().Find(a => a.Value.IsSelectToAdd).Value;
+            if (gridMoveColumn == null) return;
 
             int leftX = 0;
-            drawRectangle = new Rectangle(linePlus.X, 0, linePlus.ColumnWidth, this.Height);
+            drawRectangle = new Rectangle(gridMoveColumn.X, 0, gridMoveColumn.ColumnWidth, this.Height);
             // This clip spans the full control height, so the marker runs down through the rows.
             g.SetClip(drawRectangle);
 
-            leftX = linePlus.IsSelectColumnInLeft ? linePlus.X + linePlus.ColumnWidth - 4 : linePlus.X + 4;
+            leftX = gridMoveColumn.IsSelectColumnInLeft ? gridMoveColumn.X + gridMoveColumn.ColumnWidth - 4 : gridMoveColumn.X + 4;
             if (leftX < this.LeftFixColumnWidth) leftX = this.LeftFixColumnWidth + 4;
             else if (leftX > this.rightFixColumnStartX) leftX = this.rightFixColumnStartX - 4;
             Pen linePen = new Pen(Color.White);

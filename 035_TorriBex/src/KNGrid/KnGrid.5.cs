@@ -475,8 +475,7 @@ namespace TorriBex.KNGrid
         private Color GetReverseColor(Color color)
         {
             // Alpha is not passed, so the result is always fully opaque.
-            Color result = Color.FromArgb(255 - color.R, 255 - color.G, 255 - color.B);
-            return result;
+            return Color.FromArgb(255 - color.R, 255 - color.G, 255 - color.B);
         }
         #endregion
         #region 刷新指定行
