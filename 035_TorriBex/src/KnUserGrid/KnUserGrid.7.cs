@@ -115,23 +115,23 @@ namespace TorriBex.KnUserGrid
         /// </summary>
         public void MoveRow(KnUserGridRow selectRow, KnUserGridRow addRow)
         {
-            KnUserGridRow tf;
+            KnUserGridRow gridRow;
             if (selectRow.RowIndex < addRow.RowIndex)
             {
                 for (int i = selectRow.RowIndex; i < addRow.RowIndex; i++)
                 {
                     // Looked up by index each pass because the previous swap moved the selected
                     // row to index i.
-                    tf = SearchGridRowByRowIndex(i);
-                    InterChangeRows(tf, false, false);
+                    gridRow = SearchGridRowByRowIndex(i);
+                    InterChangeRows(gridRow, false, false);
                 }
             }
             else
             {
                 for (int i = selectRow.RowIndex; i > addRow.RowIndex; i--)
                 {
-                    tf = SearchGridRowByRowIndex(i);
-                    InterChangeRows(tf, true, false);
+                    gridRow = SearchGridRowByRowIndex(i);
+                    InterChangeRows(gridRow, true, false);
                 }
             }
             UpdateRowsRangesByRowIndex();
@@ -221,8 +221,7 @@ namespace TorriBex.KnUserGrid
         {
             // Inverts each RGB channel; for example (10, 200, 255) becomes (245, 55, 0). Alpha is
             // always 255.
-            var objColor = Color.FromArgb(255 - color.R, 255 - color.G, 255 - color.B);
-            return objColor;
+            return Color.FromArgb(255 - color.R, 255 - color.G, 255 - color.B);
         }
 
         /// <summary>
