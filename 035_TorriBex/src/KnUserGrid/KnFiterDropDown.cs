@@ -174,7 +174,7 @@ namespace TorriBex.KnUserGrid
 
         void scrollBar_BarValueChangedEvent(object sender, float value)
         {
-            scrollValue = (float)value;
+            scrollValue = value;
             IniRbFiters();
         }
         /// <summary>
@@ -337,7 +337,7 @@ namespace TorriBex.KnUserGrid
                 // band along each edge and corner is reported as a sizing border so the drop-down
                 // can be resized by dragging. Points inside the band-free middle return with the
                 // base result.
-                case (int)0x84://鼠标拖动尺寸
+                case 0x84://鼠标拖动尺寸
                     base.WndProc(ref m);
                     // LParam packs screen X in the low 16 bits and Y in the high 16 bits; both are
                     // masked as unsigned here.
@@ -369,12 +369,12 @@ namespace TorriBex.KnUserGrid
                         m.Result = (IntPtr)HTBOTTOMRIGHT;
                     return;
                 // Background erase is swallowed; painting is left to the hosted panels.
-                case (int)0x14://禁用Form的背景填充消息      
+                case 0x14://禁用Form的背景填充消息      
                     return;
                 // A left-button press anywhere in the client area is recast as a non-client press
                 // on the caption, so the drop-down can be moved by dragging its body.
-                case (int)0x0201://鼠标左键按下的消息      
-                    m.Msg = (int)0x00A1;//更改消息为非客户区按下鼠标      
+                case 0x0201://鼠标左键按下的消息      
+                    m.Msg = 0x00A1;//更改消息为非客户区按下鼠标      
                     m.LParam = IntPtr.Zero;//默认值      
                     m.WParam = new IntPtr(2);//鼠标放在标题栏内      
                     base.WndProc(ref m);
