@@ -223,8 +223,8 @@ namespace TorriBex.KnUserTimeEdit
             }
 
             //创建图片
-            System.Drawing.Bitmap bird_bmp = new Bitmap(this.Width, this.Height);
-            System.Drawing.Graphics g2 = Graphics.FromImage(bird_bmp);
+            System.Drawing.Bitmap bitmap = new Bitmap(this.Width, this.Height);
+            System.Drawing.Graphics g2 = Graphics.FromImage(bitmap);
             g2.SmoothingMode = SmoothingMode.AntiAlias;
             g2.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
             g2.CompositingQuality = CompositingQuality.HighQuality;
@@ -264,10 +264,10 @@ namespace TorriBex.KnUserTimeEdit
                 DrawCalendarButton(g2);
             }
 
-            g.DrawImage(bird_bmp, 0, 0);
+            g.DrawImage(bitmap, 0, 0);
             p.Dispose();
             g2.Dispose();
-            bird_bmp.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
