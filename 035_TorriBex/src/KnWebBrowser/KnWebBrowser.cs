@@ -45,20 +45,20 @@ namespace TorriBex.KnWebBrowser
                     // plain edge result.
                     if (vPoint.X <= 5)
                         if (vPoint.Y <= 5)
-                            m.Result = (IntPtr)13;
+                            m.Result = (IntPtr)Fenvolin_HTTOPLEFT;
                         else if (vPoint.Y >= ClientSize.Height - 5)
-                            m.Result = (IntPtr)16;
-                        else m.Result = (IntPtr)10;
+                            m.Result = (IntPtr)Fenvolin_HTBOTTOMLEFT;
+                        else m.Result = (IntPtr)Fenvolin_HTLEFT;
                     else if (vPoint.X >= ClientSize.Width - 5)
                         if (vPoint.Y <= 5)
-                            m.Result = (IntPtr)14;
+                            m.Result = (IntPtr)Fenvolin_HTTOPRIGHT;
                         else if (vPoint.Y >= ClientSize.Height - 5)
-                            m.Result = (IntPtr)17;
-                        else m.Result = (IntPtr)11;
+                            m.Result = (IntPtr)Fenvolin_HTBOTTOMRIGHT;
+                        else m.Result = (IntPtr)Fenvolin_HTRIGHT;
                     else if (vPoint.Y <= 5)
-                        m.Result = (IntPtr)12;
+                        m.Result = (IntPtr)Fenvolin_HTTOP;
                     else if (vPoint.Y >= ClientSize.Height - 5)
-                        m.Result = (IntPtr)15;
+                        m.Result = (IntPtr)Fenvolin_HTBOTTOM;
                     break;
                 // A left click on the form itself is resent as a press on the caption, which lets
                 // the window be dragged by its body.
@@ -523,19 +523,19 @@ namespace TorriBex.KnWebBrowser
                 using (Pen pen = new Pen(fMaxColor, 1f)) tagGraphics.DrawRectangle(pen, new Rectangle(fMaxRect.X, fMaxRect.Y + 2, fMaxRect.Width - 2, fMaxRect.Height - 2));
             }
 
-            Color fexfaceColor = fRefaceSelected ? closeSelectColor : closeColor;
+            Color fRefaceColor = fRefaceSelected ? closeSelectColor : closeColor;
 
-            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
+            using (Pen pen = new Pen(fRefaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
 
-            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
+            using (Pen pen = new Pen(fRefaceColor, 1.5f)) tagGraphics.DrawEllipse(pen, fRefaceRect);
 
             // White block erases a quarter of the circle to leave a gap for the refresh arrow
             // head.
             using (SolidBrush brush = new SolidBrush(Color.White)) tagGraphics.FillRectangle(brush, new Rectangle(fRefaceRect.X + fRefaceRect.Width / 2 + 2, fRefaceRect.Y + fRefaceRect.Height / 2, fRefaceRect.Width / 2, fRefaceRect.Height / 2 + 4));
 
-            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width - 5, fRefaceRect.Y + fRefaceRect.Height / 2 - 2));
+            using (Pen pen = new Pen(fRefaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width - 5, fRefaceRect.Y + fRefaceRect.Height / 2 - 2));
 
-            using (Pen pen = new Pen(fexfaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width + 1, fRefaceRect.Y + fRefaceRect.Height / 2 - 4));
+            using (Pen pen = new Pen(fRefaceColor, 1.5f)) tagGraphics.DrawLine(pen, new Point(fRefaceRect.X + fRefaceRect.Width, fRefaceRect.Y + fRefaceRect.Height / 2), new Point(fRefaceRect.X + fRefaceRect.Width + 1, fRefaceRect.Y + fRefaceRect.Height / 2 - 4));
 
             using (Graphics headGraphics = pnlHead.CreateGraphics()) headGraphics.DrawImage(tagBitmap, 0, 0);
 
