@@ -1018,7 +1018,7 @@ namespace TorriBex.KnMultiTabControl
             clipLeftValue = tab.RectRange.X + offsetX < style.LeftMargin ? style.LeftMargin : tab.RectRange.X + offsetX;
             // Text is clipped to end at the close button, so long titles never run under the
             // cross.
-            clipWidthValue = tab.RectCloseBtnRange.X + (int)offsetX > pnlTab.Width - style.RightMargin ? pnlTab.Width - style.RightMargin - tab.RectRange.X - (int)offsetX : tab.RectCloseBtnRange.X - tab.RectRange.X;
+            clipWidthValue = tab.RectCloseBtnRange.X + offsetX > pnlTab.Width - style.RightMargin ? pnlTab.Width - style.RightMargin - tab.RectRange.X - offsetX : tab.RectCloseBtnRange.X - tab.RectRange.X;
 
             graphics.SetClip(new Rectangle(clipLeftValue, tab.RectRange.Top, clipWidthValue, tab.RectRange.Height));
             SizeF stringSize = KnFontHelper.CalculateTextSize(graphics, tab.Text, style.TextFont);//计算文本大小
@@ -1068,13 +1068,13 @@ namespace TorriBex.KnMultiTabControl
 
             //draw cross
             graphics.DrawLine(new Pen(foreColor, 1.5f),
-                new Point(tab.RectCloseBtnRange.X + (tab.RectCloseBtnRange.Width - poleLength) / 2 + (int)offsetX, tab.RectCloseBtnRange.Y + (tab.RectCloseBtnRange.Height - poleLength) / 2),
-                new Point(tab.RectCloseBtnRange.X + tab.RectCloseBtnRange.Width - (tab.RectCloseBtnRange.Width - poleLength) / 2 + (int)offsetX, tab.RectCloseBtnRange.Y + tab.RectCloseBtnRange.Height - (tab.RectCloseBtnRange.Height - poleLength) / 2));
+                new Point(tab.RectCloseBtnRange.X + (tab.RectCloseBtnRange.Width - poleLength) / 2 + offsetX, tab.RectCloseBtnRange.Y + (tab.RectCloseBtnRange.Height - poleLength) / 2),
+                new Point(tab.RectCloseBtnRange.X + tab.RectCloseBtnRange.Width - (tab.RectCloseBtnRange.Width - poleLength) / 2 + offsetX, tab.RectCloseBtnRange.Y + tab.RectCloseBtnRange.Height - (tab.RectCloseBtnRange.Height - poleLength) / 2));
 
             graphics.DrawLine(new Pen(foreColor, 1.5f), new Point(
-                tab.RectCloseBtnRange.X + (tab.RectCloseBtnRange.Width - poleLength) / 2 + (int)offsetX,
+                tab.RectCloseBtnRange.X + (tab.RectCloseBtnRange.Width - poleLength) / 2 + offsetX,
                 tab.RectCloseBtnRange.Y + tab.RectCloseBtnRange.Height - (tab.RectCloseBtnRange.Height - poleLength) / 2), new Point(
-                tab.RectCloseBtnRange.X + tab.RectCloseBtnRange.Width - (tab.RectCloseBtnRange.Width - poleLength) / 2 + (int)offsetX,
+                tab.RectCloseBtnRange.X + tab.RectCloseBtnRange.Width - (tab.RectCloseBtnRange.Width - poleLength) / 2 + offsetX,
                 tab.RectCloseBtnRange.Y + (tab.RectCloseBtnRange.Height - poleLength) / 2));
         }
 
@@ -1144,12 +1144,12 @@ namespace TorriBex.KnMultiTabControl
         {
             return new Point[]
             {
-                new Point{X=tab.RectRange.X+(int)offsetX,Y=tab.RectRange.Y+tab.RectRange.Height+1},
-                new Point{X=tab.RectRange.X+(int)offsetX,Y=tab.RectRange.Y+1},
-                new Point{X=tab.RectRange.X+(int)offsetX+ 1,Y=tab.RectRange.Y},
-                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+(int)offsetX-1,Y=tab.RectRange.Y},
-                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+(int)offsetX,Y=tab.RectRange.Y+ 1},
-                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+(int)offsetX,Y=tab.RectRange.Y+tab.RectRange.Height+1},
+                new Point{X=tab.RectRange.X+offsetX,Y=tab.RectRange.Y+tab.RectRange.Height+1},
+                new Point{X=tab.RectRange.X+offsetX,Y=tab.RectRange.Y+1},
+                new Point{X=tab.RectRange.X+offsetX+ 1,Y=tab.RectRange.Y},
+                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+offsetX-1,Y=tab.RectRange.Y},
+                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+offsetX,Y=tab.RectRange.Y+ 1},
+                new Point{X=tab.RectRange.X+tab.RectRange.Width-style.OffsetWidth+offsetX,Y=tab.RectRange.Y+tab.RectRange.Height+1},
             };
         }
 
@@ -1356,7 +1356,7 @@ namespace TorriBex.KnMultiTabControl
             if (MultiTabs.ContainsKey(MultiTabs.Count - 1))
             {
                 MultiTabs[MultiTabs.Count - 1].IsSelected = true;
-                selectTabIndex = (int)MultiTabs.Count - 1;
+                selectTabIndex = MultiTabs.Count - 1;
                 SelectTab(MultiTabs[MultiTabs.Count - 1]);
             }
             //刷新标签
