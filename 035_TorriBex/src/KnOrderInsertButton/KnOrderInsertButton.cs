@@ -275,7 +275,7 @@ namespace TorriBex.KnOrderInsertButton
             // The finished image is drawn through a new Graphics from CreateGraphics, not the
             // graphics argument, so it always lands on the control itself.
             using (var screen = CreateGraphics())
-                screen.DrawImage((Image)backImage, 0, 0);
+                screen.DrawImage(backImage, 0, 0);
             g.Dispose();
             backImage.Dispose();
         }
