@@ -327,7 +327,7 @@ namespace TorriBex.KnRadioButton
                 g.DrawRectangle(pen, style.RadioMargin * 1.5f + style.RadioRadius * 2
                     , 1, textSize.Width + style.RadioMargin, Height - 2);
             }
-            uiGraphics.DrawImage((Image)image, 0, 0);
+            uiGraphics.DrawImage(image, 0, 0);
             g.Dispose();
             image.Dispose();
         }
