@@ -31,7 +31,7 @@ namespace TorriBex.KnUserGroupBox
             set { groupStyle.IsRounderRegion = value; isRounderRegion = value; }
         }
         /// <summary>
-        /// This field is what getRoundRegion reads; the IsRounderRegion setter writes it along
+        /// This field is what getBorderPoints reads; the IsRounderRegion setter writes it along
         /// with the style.
         /// </summary>
         bool isRounderRegion = true;
@@ -145,14 +145,14 @@ namespace TorriBex.KnUserGroupBox
             g.Clear(groupStyle.ControlBackColor);
 
             Pen penInner = new Pen(groupStyle.BorderColorInner);
-            // The title text is drawn inside getRoundRegion, so it is drawn once per outline call,
+            // The title text is drawn inside getBorderPoints, so it is drawn once per outline call,
             // twice when double line is on.
-            g.DrawLines(penInner, getRoundRegion(g, true));
+            g.DrawLines(penInner, getBorderPoints(g, true));
 
             if (groupStyle.IsBorderDrawDoubleLine)
             {
                 Pen penOucter = new Pen(groupStyle.BorderColorOuter);
-                g.DrawLines(penOucter, getRoundRegion(g, false));
+                g.DrawLines(penOucter, getBorderPoints(g, false));
             }
 
             using (Graphics screen = CreateGraphics())
@@ -163,7 +163,7 @@ namespace TorriBex.KnUserGroupBox
             bitmap.Dispose();
         }
 
-        private Point[] getRoundRegion(Graphics graphics, bool isInnerBorder)
+        private Point[] getBorderPoints(Graphics graphics, bool isInnerBorder)
         {
             SizeF nameSize = KnFontHelper.CalculateTextSize(graphics, groupName, Font);
             int titleStart = 6;
