@@ -216,16 +216,16 @@ namespace TorriBex.KnUserDropDown
             // SelectItem must run before GetHeight.
             panel.Size = new System.Drawing.Size(parentCombox.Width, GetHeight());
 
-            ToolStripControlHost tt = new ToolStripControlHost(panel);
-            tt.Margin = System.Windows.Forms.Padding.Empty;
-            tt.Padding = System.Windows.Forms.Padding.Empty;
-            tt.AutoSize = false;
+            ToolStripControlHost host = new ToolStripControlHost(panel);
+            host.Margin = System.Windows.Forms.Padding.Empty;
+            host.Padding = System.Windows.Forms.Padding.Empty;
+            host.AutoSize = false;
 
             this.Padding = System.Windows.Forms.Padding.Empty;
             // The host item list is cleared first so repeated calls never stack more than one
             // panel in the drop-down.
             this.Items.Clear();
-            this.Items.Add(tt);
+            this.Items.Add(host);
             // Shown just below the parent control, aligned to its left edge.
             Show(parentCombox, 0, parentCombox.Height);
         }
