@@ -948,18 +948,18 @@ namespace KNTickMap
             graphics.DrawLine(style.backgroundStyle.mainAssistSplitPen,
                 Offset(0, style.titleStyle.rectangle.Height + mainHeight+1), Offset(rectangle.Width, style.titleStyle.rectangle.Height + mainHeight+1));
             //绘制标题栏底部分割线
-            var textSplitLinePy = (style.mainHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
-            var textRecSp = Offset(style.mainHeadStyle.rectangle.X, textSplitLinePy);
-            var signPoint = Offset(style.mainHeadStyle.rectangle.X + style.mainHeadStyle.rectangle.Width, textSplitLinePy);
+            var mainSplitY = (style.mainHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
+            var mainSplitStart = Offset(style.mainHeadStyle.rectangle.X, mainSplitY);
+            var mainSplitEnd = Offset(style.mainHeadStyle.rectangle.X + style.mainHeadStyle.rectangle.Width, mainSplitY);
             graphics.DrawLine(style.backgroundStyle.textSplitPen,
-                textRecSp, signPoint);
+                mainSplitStart, mainSplitEnd);
             //绘制副图层标题栏底部分割线
-            var textSplitLinePyass = (style.assistHeadStyle.rectangle.Y + style.assistHeadStyle.rectangle.Height);
-            var textRecSpass = Offset(style.assistHeadStyle.rectangle.X, textSplitLinePyass);
-            var signPointass = Offset(style.assistHeadStyle.rectangle.X + style.assistHeadStyle.rectangle.Width,
-                textSplitLinePyass);
+            var assistSplitY = (style.assistHeadStyle.rectangle.Y + style.assistHeadStyle.rectangle.Height);
+            var assistSplitStart = Offset(style.assistHeadStyle.rectangle.X, assistSplitY);
+            var assistSplitEnd = Offset(style.assistHeadStyle.rectangle.X + style.assistHeadStyle.rectangle.Width,
+                assistSplitY);
             graphics.DrawLine(style.backgroundStyle.textSplitPen,
-                textRecSpass, signPointass);
+                assistSplitStart, assistSplitEnd);
             if (factoryHandle == IntPtr.Zero)
             {
                 return bitmap;
@@ -967,9 +967,9 @@ namespace KNTickMap
             //获取当前Y轴刻度总数
             var pbarSize = ChartApi.KnIChart.KNGetPriceBarCount(factoryHandle);
             //获取Y轴中心坐标
-            var yc = ChartApi.KnIChart.KNGetPriceAxisData(factoryHandle, pbarSize / 2);
-            if (yc == IntPtr.Zero) return bitmap;
-            var daxisData = (KNYAxisField)Marshal.PtrToStructure(yc, typeof(KNYAxisField));
+            var centerPtr = ChartApi.KnIChart.KNGetPriceAxisData(factoryHandle, pbarSize / 2);
+            if (centerPtr == IntPtr.Zero) return bitmap;
+            var centerAxisData = (KNYAxisField)Marshal.PtrToStructure(centerPtr, typeof(KNYAxisField));
             //主图层绘制开始
             var dPointY = (mainHeight + style.mainHeadStyle.rectangle.Y); //坐标移动
             //遍历Y刻度
@@ -987,7 +987,7 @@ namespace KNTickMap
                     continue;
                 }
                 //绘制Y轴线条
-                if (axisData.value == daxisData.value)
+                if (axisData.value == centerAxisData.value)
                 {
                     graphics.DrawLine(style.backgroundStyle.settlementLinePen,
                         OffsetFloat(style.leftTextWidth, axisData.position-1),
@@ -1000,19 +1000,19 @@ namespace KNTickMap
                         OffsetFloat(rectangle.Width - style.rightTextWidth, axisData.position));
                 }
                 //轴文本左侧
-                var tmpValu = axisData.value.ToString(format);
-                var textSize = graphics.MeasureString(tmpValu, style.backgroundStyle.priceAxisText.TextFont);
-                var brush = style.GetULBrush(KnFuncHelp.CompareDouble(axisData.value, daxisData.value));
+                var valueText = axisData.value.ToString(format);
+                var textSize = graphics.MeasureString(valueText, style.backgroundStyle.priceAxisText.TextFont);
+                var brush = style.GetULBrush(KnFuncHelp.CompareDouble(axisData.value, centerAxisData.value));
                 var textPoint = OffsetFloat(0, axisData.position - textSize.Height / 2);
                 var textLeftSize = new SizeF(style.leftTextWidth, textSize.Height);
                 var textLeftLc = new RectangleF(textPoint, textLeftSize);
-                graphics.DrawString(tmpValu, style.backgroundStyle.priceAxisText.TextFont,
+                graphics.DrawString(valueText, style.backgroundStyle.priceAxisText.TextFont,
                     brush, textLeftLc, style.backgroundStyle.priceAxisText.TextFormat);
                 //轴文本右侧
-                var tmpValur = ((axisData.value - daxisData.value) / daxisData.value *100);
-                if (double.IsPositiveInfinity(tmpValur) || double.IsNegativeInfinity(tmpValur) || double.IsNaN(tmpValur))
+                var changePercent = ((axisData.value - centerAxisData.value) / centerAxisData.value *100);
+                if (double.IsPositiveInfinity(changePercent) || double.IsNegativeInfinity(changePercent) || double.IsNaN(changePercent))
                 {
-                    tmpValur = 0;
+                    changePercent = 0;
                 }
               
                 var textPointr = OffsetFloat(rectangle.Width - style.rightTextWidth,
@@ -1021,7 +1021,7 @@ namespace KNTickMap
                 var textRightLc = new RectangleF(textPointr, textRightSize);
                 var sf=new StringFormat();
                 sf.Alignment=StringAlignment.Near;
-                graphics.DrawString(tmpValur.ToString("f2") + "%", style.backgroundStyle.priceAxisText.TextFont,
+                graphics.DrawString(changePercent.ToString("f2") + "%", style.backgroundStyle.priceAxisText.TextFont,
                     brush, textRightLc,sf);
             }
             //主图层绘制结束。
