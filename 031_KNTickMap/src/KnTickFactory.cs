@@ -1084,23 +1084,23 @@ namespace KNTickMap
             //第一个肯定不用绘制,所以默认为30
             var startPoint = 30;
             float pointx = 0;
-            var lrPoisy = (style.mainHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
+            var mainTopY = (style.mainHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
             var startPointy = (style.mainHeadStyle.rectangle.Y + mainHeight);
 
-            var assistList = (style.assistHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
-            var assistClis = (style.assistHeadStyle.rectangle.Y + assistHeight);
+            var assistTopY = (style.assistHeadStyle.rectangle.Y + style.mainHeadStyle.rectangle.Height);
+            var assistBottomY = (style.assistHeadStyle.rectangle.Y + assistHeight);
             while (startPoint < timeAxisScale.Count)
             {
                 //x坐标+上文本偏移以实际点
                 pointx = (float)(startPoint * scaleInterval + style.leftTextWidth);
-                var p1 = OffsetFloat(pointx, lrPoisy);
+                var p1 = OffsetFloat(pointx, mainTopY);
                 var p2 = OffsetFloat(pointx, startPointy);
                 graphics.DrawLine(style.backgroundStyle.axisPen, p1, p2);
                 if (assistHeight != 0)
                 {
                     //画副图
-                    var vp1 = OffsetFloat(pointx, assistList);
-                    var vp2 = OffsetFloat(pointx, assistClis);
+                    var vp1 = OffsetFloat(pointx, assistTopY);
+                    var vp2 = OffsetFloat(pointx, assistBottomY);
                     graphics.DrawLine(style.backgroundStyle.axisPen, vp1, vp2);
                     //画副图结束
                 }
@@ -1133,14 +1133,14 @@ namespace KNTickMap
                 var pre = ChartApi.KnIChart.KNGetTimeAxisData(factoryHandle, i - 1);
                 var current = ChartApi.KnIChart.KNGetTimeAxisData(factoryHandle, i);
                 if (current == IntPtr.Zero) continue;
-                var firstTime =
+                var currentTime =
                     (KNTimeAxisField)Marshal.PtrToStructure(current,
                         typeof(KNTimeAxisField));
-                firstTime.x = (xDataOffset + firstTime.x + style.leftTextWidth);
-                firstTime.y_avg = (dPointY - firstTime.y_avg);
-                firstTime.y_position = (assistTotal - firstTime.y_position);
-                firstTime.y_tick = (dPointY - firstTime.y_tick);
-                firstTime.y_volume = (assistTotal - firstTime.y_volume);
+                currentTime.x = (xDataOffset + currentTime.x + style.leftTextWidth);
+                currentTime.y_avg = (dPointY - currentTime.y_avg);
+                currentTime.y_position = (assistTotal - currentTime.y_position);
+                currentTime.y_tick = (dPointY - currentTime.y_tick);
+                currentTime.y_volume = (assistTotal - currentTime.y_volume);
                 if (pre != IntPtr.Zero)
                 {
 
@@ -1154,17 +1154,17 @@ namespace KNTickMap
                     preTime.y_volume = (assistTotal - preTime.y_volume);
                     //绘制主力趋势线
                     graphics.DrawLine(style.tickTrendPen,
-                        OffsetFloat(preTime.x, preTime.y_tick), OffsetFloat(firstTime.x, firstTime.y_tick));
+                        OffsetFloat(preTime.x, preTime.y_tick), OffsetFloat(currentTime.x, currentTime.y_tick));
                     //绘制均线
-                    if (instrumentField.fieldType==KNInstrumentFieldType.Stock ||(!KnFuncHelp.CheckDoubleZero(firstTime.avgPrice) && !KnFuncHelp.CheckDoubleZero(preTime.avgPrice)))
+                    if (instrumentField.fieldType==KNInstrumentFieldType.Stock ||(!KnFuncHelp.CheckDoubleZero(currentTime.avgPrice) && !KnFuncHelp.CheckDoubleZero(preTime.avgPrice)))
                         graphics.DrawLine(style.avgLinePen,
-                            OffsetFloat(preTime.x, preTime.y_avg), OffsetFloat(firstTime.x, firstTime.y_avg));
+                            OffsetFloat(preTime.x, preTime.y_avg), OffsetFloat(currentTime.x, currentTime.y_avg));
                 }
                 //绘制成交量
                 if (assistHeight != 0)
                 {
                     graphics.DrawLine(style.volumeLinePen,
-                        OffsetFloat(firstTime.x, rectangle.Height - style.buttonHeight), OffsetFloat(firstTime.x, firstTime.y_volume));
+                        OffsetFloat(currentTime.x, rectangle.Height - style.buttonHeight), OffsetFloat(currentTime.x, currentTime.y_volume));
                 }
             }
             //绘制移动到副图层时一直显示水平线
@@ -1194,10 +1194,10 @@ namespace KNTickMap
             {
                 foreach (var line in positionLine)
                 {
-                var xpoint = ChartApi.KnIChart.KNGetPriceAxisPixelByValue(factoryHandle, line.Value.avgPrice);
-                var p1 = new Point(style.mainHeadStyle.rectangle.X, (int) (mainHeight + style.mainHeadStyle.rectangle.Y - xpoint));
+                var ypoint = ChartApi.KnIChart.KNGetPriceAxisPixelByValue(factoryHandle, line.Value.avgPrice);
+                var p1 = new Point(style.mainHeadStyle.rectangle.X, (int) (mainHeight + style.mainHeadStyle.rectangle.Y - ypoint));
                 var p2 = new Point(style.mainHeadStyle.rectangle.X + style.mainHeadStyle.rectangle.Width, (int) 
-                                                                                                              (mainHeight + style.mainHeadStyle.rectangle.Y - xpoint));
+                                                                                                              (mainHeight + style.mainHeadStyle.rectangle.Y - ypoint));
                     //判断当前线是否在可显示的范围内
                     if (!rectangleLine.Contains(p1))
                     {
