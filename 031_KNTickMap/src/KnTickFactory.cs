@@ -523,7 +523,7 @@ namespace KNTickMap
         /// <summary>
         /// 获取最后一个索引。
         /// </summary>
-        public int GetLastIndex(bool firstTo)
+        public int GetLastIndex(bool moveFocus)
         {
             //获取最后点坐标
             var xlast = ChartApi.KnIChart.KNGetTimeBarCount(factoryHandle);
@@ -532,16 +532,14 @@ namespace KNTickMap
             while (true)
             {
                 var data = ChartApi.KnIChart.KNGetTimeAxisData(factoryHandle, xlast);
-                // With firstTo set, the focus is moved along with each step, so it ends on the
+                // With moveFocus set, the focus is moved along with each step, so it ends on the
                 // returned index.
-                if (firstTo)
+                if (moveFocus)
                 {
                     focusDataIndex = xlast;
                 }
                 if (data != IntPtr.Zero)
                 {
-                    KNTimeAxisField pt =
-                        (KNTimeAxisField) Marshal.PtrToStructure(data, typeof(KNTimeAxisField));
                     return xlast;
                 }
 
