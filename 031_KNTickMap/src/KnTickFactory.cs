@@ -844,8 +844,7 @@ namespace KNTickMap
             IntPtr bufPtr = Marshal.AllocHGlobal(byteArr.Length);
             for (var i = 0; i < data.Count; i++)
             {
-                var kl = data[i];
-                byte[] arr = KnMemHelper.StructToBytes(kl, size);
+                byte[] arr = KnMemHelper.StructToBytes(data[i], size);
                 Array.Copy(arr, 0, byteArr, i * size, size);
             }
             Marshal.Copy(byteArr, 0, bufPtr, byteArr.Length);
