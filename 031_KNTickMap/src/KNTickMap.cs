@@ -275,14 +275,14 @@ namespace KNTickMap
                 return false;
 
             // The flags are written by both the UI thread and this timer thread. canRoll is
-            // changed under mouseWheelLoca, but mouseWheelThread is not.
+            // changed under mouseWheelLock, but mouseWheelThread is not.
             Thread t = new Thread(() =>
             {
                 mouseWheelThread = true;
                 Thread.Sleep(300);
                 mouseWheelThread = false;
 
-                lock (mouseWheelLoca)
+                lock (mouseWheelLock)
                 {
                     canRoll = true;
                 }
@@ -290,7 +290,7 @@ namespace KNTickMap
             t.IsBackground = true;
             t.Start();
 
-            lock (mouseWheelLoca)
+            lock (mouseWheelLock)
             {
                 canRoll = false;
 
@@ -584,7 +584,7 @@ namespace KNTickMap
         string instrument = string.Empty;
         bool canRoll = true; //默认可以滚动
         bool mouseWheelThread = false;
-        object mouseWheelLoca = new object();
+        object mouseWheelLock = new object();
         bool cancelDraw = false;
 
         /// <summary>
@@ -818,10 +818,10 @@ namespace KNTickMap
                                 // cursor onto it.
                                 if (!tickFactory.GetDrawStatus()) //鼠标是否停留在图这上面,不在图上十字复现
                                 {
-                                    int lasatV = tickFactory.GetLastIndex(true); //返回(小于或等于最近一笔数据)在X轴2个区域各自不同的下标
+                                    int lastIndex = tickFactory.GetLastIndex(true); //返回(小于或等于最近一笔数据)在X轴2个区域各自不同的下标
                                     tickFactory.ShowCross(); //通知绘图类十字光标显示
 
-                                    Point point = tickFactory.GetTimeData(lasatV);
+                                    Point point = tickFactory.GetTimeData(lastIndex);
                                     KnTickMap.SetCursorPos(this.PointToScreen(point).X, this.PointToScreen(point).Y);  //设置光标的屏幕坐标
                                     break;
                                 }
