@@ -313,9 +313,7 @@ namespace KNTools
             // 选择
             if (selectBtn.VerfyEnter(e.Location))
             {
-                Point point;
-                Point location = e.Location;
-                point = this.PointToScreen(new Point(location.X, this.Height + 1));
+                Point point = this.PointToScreen(new Point(e.Location.X, this.Height + 1));
 
                 IniMenuStripItems();
 
@@ -783,7 +781,7 @@ namespace KNTools
                         // list, from the tick chart if that is in view, or from the market list
                         // when the result is empty.
                         string instId = KnAdapters.GetAssignData(currentType, KnOperMessage.GETSELECTEDROW).ToString();
-                        string commod = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
+                        string periodStr = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
                         if (statusValue == "Tick")
                             instId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                         if (instId == "")
@@ -791,9 +789,9 @@ namespace KNTools
 
                         KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instId);
                         KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instId);
-                        // The skin change carries the commodity from the candlestick calculation
+                        // The skin change carries the period unit from the candlestick chart
                         // along with the new chart.
-                        KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, commod, true);
+                        KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, periodStr, true);
                     }
 
                     // When switching to tick, the instrument follows the candlestick chart when
