@@ -393,14 +393,14 @@ namespace KNTabControl
             if (button.Name == "Tick" || button.Name == "Candlestick")
             {
                 string instrumentId = string.Empty;
-                string shitftName = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
+                string selectedTab = KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
 
                 KNInstrumentField insField = new KNInstrumentField();
-                if (shitftName == "Tick")
+                if (selectedTab == "Tick")
                 {
                     instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                 }
-                else if (shitftName == "Candlestick")
+                else if (selectedTab == "Candlestick")
                 {
                     instrumentId = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                 }
@@ -813,8 +813,7 @@ namespace KNTabControl
             Point e = new Point(x + width + 2, y + height + 5);
             Point f = new Point(x + width + 2, y);
 
-            Point[] points = new Point[] { a, b, c, d, e, f };
-            return points;
+            return new Point[] { a, b, c, d, e, f };
         }
 
         /// <summary>
