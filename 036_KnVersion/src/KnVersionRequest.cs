@@ -64,9 +64,8 @@ namespace KnVersion
                     stream.Close();
 
                     var response = (HttpWebResponse) request.GetResponse();
-                    var reStream = response.GetResponseStream();
 
-                    var reader = new StreamReader(reStream, Encoding.UTF8);
+                    var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
                     resultJson = reader.ReadToEnd();
 
                     var serializer = new JavaScriptSerializer();
@@ -86,9 +85,8 @@ namespace KnVersion
         static bool PidRuning(string pid)
         {
             var processes = Process.GetProcesses();
-            var me = processes.Where(i => (i.Id.ToString()) == pid);
 
-            return me.Count() != 0;
+            return processes.Where(i => (i.Id.ToString()) == pid).Count() != 0;
         }
 
         static bool ProcessIsRuning(string name)
