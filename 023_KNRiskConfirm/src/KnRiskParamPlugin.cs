@@ -18,7 +18,7 @@ namespace KNRiskConfirm
     {
         KnRiskParamAdapter adapter = new KnRiskParamAdapter();
 
-        private KnRiskControlParam stloss;
+        private KnRiskControlParam paramForm;
         /// <summary>
         /// Starts as a default style so a dialog requested before any style event still has
         /// something to apply.
@@ -50,9 +50,9 @@ namespace KNRiskConfirm
             
             // A new dialog is built on every request, so it always starts from the latest style
             // rather than from edits left in an earlier dialog.
-            stloss = new KnRiskControlParam();
-            stloss.SetFromStyle(style);
-            stloss.ShowDialog();
+            paramForm = new KnRiskControlParam();
+            paramForm.SetFromStyle(style);
+            paramForm.ShowDialog();
 
         }
 
