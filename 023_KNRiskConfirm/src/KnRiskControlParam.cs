@@ -244,8 +244,7 @@ namespace KNRiskConfirm
         /// </summary>
         List<String> PriceTostring()
         {
-            List<String> s = new List<string>() { "最新价", "买卖价" };
-            return s;
+            return new List<string>() { "最新价", "买卖价" };
         }
 
         /// <summary>
@@ -253,8 +252,7 @@ namespace KNRiskConfirm
         /// </summary>
         List<String> ValidityTostring()
         {
-            List<String> s = new List<string>() { "本交易日有效", "触发前永久有效" };
-            return s;
+            return new List<string>() { "本交易日有效", "触发前永久有效" };
         }
 
         /// <summary>
