@@ -82,10 +82,10 @@ namespace DrateBex
         /// 把int转换为汉字
         /// </summary>
         /// <returns>The to string.</returns>
-        /// <param name="temp">Temp.</param>
-        private string GetintToString(int temp)
+        /// <param name="number">Number.</param>
+        private string ToChineseNumeral(int number)
         {
-            switch (temp)
+            switch (number)
             {
                 case 0:
                     return "零";
@@ -110,7 +110,7 @@ namespace DrateBex
                 case 10:
                     return "十";
                 default:
-                    return temp.ToString();
+                    return number.ToString();
             }
         }
 
@@ -175,10 +175,10 @@ namespace DrateBex
             for (int index = leves - 1; index >= 0; index--)
             {
                 point = new Point(x, point.Y);
-                graphics.DrawString(style.levesStyle.SellText + GetintToString(index + 1), style.levesStyle.TextFont, style.levesStyle.textFontBrush, point.X, point.Y + style.levesStyle.TextTopGap);
+                graphics.DrawString(style.levesStyle.SellText + ToChineseNumeral(index + 1), style.levesStyle.TextFont, style.levesStyle.textFontBrush, point.X, point.Y + style.levesStyle.TextTopGap);
                 // The price column starts after the width of ButText plus the level digit, so sell
                 // and buy prices line up in one column.
-                strSize = graphics.MeasureString(style.levesStyle.ButText + GetintToString(index), style.levesStyle.TextFont);        
+                strSize = graphics.MeasureString(style.levesStyle.ButText + ToChineseNumeral(index), style.levesStyle.TextFont);        
                 priceX = x + (int)strSize.Width + style.levesStyle.ValueLeftGap;
                 point = new Point(priceX, point.Y);
                 // minPriceChange is used as the numeric format string, so an empty value falls
@@ -218,17 +218,17 @@ namespace DrateBex
 
             // Totals cover only the shown levels, so the ratio bar matches what is on screen.
             int buyVolume = 0;  //买档位总数量
-            int price = 0;  //卖档位总数量
+            int sellVolume = 0;  //卖档位总数量
             // Needs leves to be no more than the length of the bid and ask arrays; the filler
             // arrays hold ten levels.
             for (int i = 0; i < leves; i++)
             {
                 buyVolume += depthField.bid[i].volume;
-                price += depthField.ask[i].volume;
+                sellVolume += depthField.ask[i].volume;
             }
             // When both sides sum to zero this is 0/0 and gives NaN; the buyVolume == 0 branch
             // below then draws the bar in a single pen, so the NaN width is never used.
-            double buyPercent = (double)buyVolume / (double)(buyVolume + price);  //买档位总数量占比
+            double buyPercent = (double)buyVolume / (buyVolume + sellVolume);  //买档位总数量占比
             int risewidth = (int)(rectangle.Width * buyPercent);
 
             int newY = 0;
@@ -250,7 +250,7 @@ namespace DrateBex
             // volume and RisePen otherwise, rather than split by the ratio.
             if (buyVolume == 0)
             {
-                graphics.DrawLine(price > 0 ? style.levesStyle.FallPen : style.levesStyle.RisePen, new Point(rectangle.X, newY + rectangle.Y), new Point(rectangle.Width, newY + rectangle.Y));
+                graphics.DrawLine(sellVolume > 0 ? style.levesStyle.FallPen : style.levesStyle.RisePen, new Point(rectangle.X, newY + rectangle.Y), new Point(rectangle.Width, newY + rectangle.Y));
             }
             else
             {
@@ -271,8 +271,8 @@ namespace DrateBex
                 point = new Point(x, point.Y);
                 // The buy side uses fixed offsets of 2 to line up with the sell rows, which are
                 // placed with PriceTopGap instead.
-                graphics.DrawString(style.levesStyle.ButText + GetintToString(index + 1), style.levesStyle.TextFont, style.levesStyle.textFontBrush, point.X, point.Y - 2);
-                strSize = graphics.MeasureString(style.levesStyle.ButText + GetintToString(index), style.levesStyle.TextFont);        
+                graphics.DrawString(style.levesStyle.ButText + ToChineseNumeral(index + 1), style.levesStyle.TextFont, style.levesStyle.textFontBrush, point.X, point.Y - 2);
+                strSize = graphics.MeasureString(style.levesStyle.ButText + ToChineseNumeral(index), style.levesStyle.TextFont);        
                 priceX = x + (int)strSize.Width + style.levesStyle.ValueLeftGap;
                 point = new Point(priceX, point.Y);
                 Brush tempBrush = style.GetULBrush(KnFuncHelp.CompareDouble(depthField.bid[index].price, yestodayPrice));
