@@ -70,31 +70,31 @@ namespace KNMultiWindow
         {
             isRunTest = true;
             Type[] types = KNWindowManager.GetWindowTypes().Select(x => x.Item1).ToArray();
-            List<KNWindowControl> xxs = new List<KNWindowControl>();
-            xxs.Add(first);
-            while(xxs.Count < 50)
+            List<KNWindowControl> windows = new List<KNWindowControl>();
+            windows.Add(first);
+            while(windows.Count < 50)
             {
                 Random ran = new Random();
                 int typeIndex = ran.Next(0, types.Length);
                 KNWindowPosition position = (KNWindowPosition)ran.Next(1, 4);
-                int xxIndex = ran.Next(0, xxs.Count);
-                KNWindowControl xx = AddWindow(xxs[xxIndex], types[typeIndex], position, null);
-                if (xx != null)
+                int windowIndex = ran.Next(0, windows.Count);
+                KNWindowControl window = AddWindow(windows[windowIndex], types[typeIndex], position, null);
+                if (window != null)
                 {
-                    xxs.Add(xx);
+                    windows.Add(window);
                 }
             }
 
-            while (xxs.Count > 5)
+            while (windows.Count > 5)
             {
-                int xxIndex = new Random().Next(0, xxs.Count);
-                KNWindowControl xx = xxs[xxIndex];
-                DeleteWindow(xx);
-                xxs.Remove(xx);
+                int windowIndex = new Random().Next(0, windows.Count);
+                KNWindowControl window = windows[windowIndex];
+                DeleteWindow(window);
+                windows.Remove(window);
             }
             if (MessageBox.Show("是否继续测试?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                RunTest(xxs.First());
+                RunTest(windows.First());
             }
             isRunTest = false;
         }
@@ -826,7 +826,7 @@ namespace KNMultiWindow
                 }
             }
             RemoveContent(tabGuid, windowControl);
-            IKNWindow car = null;
+            IKNWindow window = null;
 
             MethodInfo method = type.GetMethod("CreateInstance", BindingFlags.Static | BindingFlags.Public);
             if (method != null)
@@ -836,16 +836,16 @@ namespace KNMultiWindow
                 {
                     throw new InvalidOperationException("必须把windowControl添加到Form中");
                 }
-                car = method.Invoke(null, new object[] { form, parameters }) as IKNWindow;
+                window = method.Invoke(null, new object[] { form, parameters }) as IKNWindow;
             }
-            if (car == null)
+            if (window == null)
             {
                 DeleteWindow(windowControl);
                 return;
             }
-            car.Actived += (s, e) =>
+            window.Actived += (s, e) =>
             {
-                KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(car);
+                KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(window);
                 KnIAdapter active = ElteRio.UI.InputManager.GetActiveAdapter(windowControl.FindForm());
                 if (active != null && adapter != active)
                 {
@@ -870,19 +870,19 @@ namespace KNMultiWindow
             System.EventHandler OnWindowLoaded = null;
             OnWindowLoaded = (s, e) =>
             {
-                car.WindowModeInitialize();
+                window.WindowModeInitialize();
             };
-            car.Loaded += OnWindowLoaded;
-            windowControl.Window = car;
-            windowControl.WindowConfiguration.Instance = car;
-            windowControl.WindowConfiguration.TypeName = car.GetType().AssemblyQualifiedName;
-            GetTabWindowsContainer(tabGuid).Add(car);
+            window.Loaded += OnWindowLoaded;
+            windowControl.Window = window;
+            windowControl.WindowConfiguration.Instance = window;
+            windowControl.WindowConfiguration.TypeName = window.GetType().AssemblyQualifiedName;
+            GetTabWindowsContainer(tabGuid).Add(window);
             if (OnSetWindowContentType != null)
             {
-                OnSetWindowContentType(windowControl.FindForm(), windowControl.WindowConfiguration, car.GetType());
+                OnSetWindowContentType(windowControl.FindForm(), windowControl.WindowConfiguration, window.GetType());
             }
             windowControl.WindowConfiguration.SetIsSelected(true);
-            windowControlAdapters.Add(windowControl, KnAdapters.GetAdapterFromPlugin(car));
+            windowControlAdapters.Add(windowControl, KnAdapters.GetAdapterFromPlugin(window));
             SaveConfig();
         }
         /// <summary>
