@@ -18,16 +18,16 @@ namespace KNMultiTab
         {
             InitializeComponent();
 
-            KnIPlugin wTeam = KnPlugins.GetNewPlugin("KNTools", "KnTools");
+            KnIPlugin toolsPlugin = KnPlugins.GetNewPlugin("KNTools", "KnTools");
 
-            this.knTool1 = wTeam as Control;
+            this.knTool1 = toolsPlugin as Control;
 
             // The toolbar plugin is loaded by name, so this flag is set by reflection; it must be
             // set before Initialize so the plugin starts in tab-window mode.
             this.knTool1.GetType().GetProperty("IsTabContentWindowTool").SetValue(this.knTool1, true, null);
-            wTeam.Initialize();
+            toolsPlugin.Initialize();
 
-            KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(wTeam);
+            KnIAdapter adapter = KnAdapters.GetAdapterFromPlugin(toolsPlugin);
 
             // The toolbar takes the shared skin's tool style through its adapter before it is
             // added to the panel.
