@@ -174,11 +174,11 @@ namespace KNMultiTab
             // one window cannot stop the rest from being shut down.
             foreach (var item in tabPageConfigurations)
             {
-                foreach (var pufineCtrl in KNWindowManager.GetTabWindows(item.Guid))
+                foreach (var window in KNWindowManager.GetTabWindows(item.Guid))
                 {
                     try
                     {
-                        ((KnIPlugin)pufineCtrl).UnInitialize();
+                        ((KnIPlugin)window).UnInitialize();
                     }
                     catch (Exception)
                     {
