@@ -853,9 +853,9 @@ namespace KNOrderDetail
             // CreateGraphics draws straight onto the panel outside the Paint clip, so buttons are
             // repainted in full each time.
             Graphics g = pnlButton.CreateGraphics();
-            foreach (var bwttom in funcButtons.ToArray())
+            foreach (var button in funcButtons.ToArray())
             {
-                InvokeDrawButton(g, bwttom.Value);
+                InvokeDrawButton(g, button.Value);
             }
         }
 
