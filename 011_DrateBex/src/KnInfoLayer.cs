@@ -149,15 +149,15 @@ namespace DrateBex
             {
                 // Percentage change against the previous settlement. For example, last 3050 with
                 // previous 3000 gives 1.67%. Math.Abs keeps the sign coming from the numerator.
-                double hanRising =  ((dataField.nLastPrice - dataField.nPreSettlementPrice)/ Math.Abs(dataField.nPreSettlementPrice)) * 100;
+                double changePercent =  ((dataField.nLastPrice - dataField.nPreSettlementPrice)/ Math.Abs(dataField.nPreSettlementPrice)) * 100;
                 // Falls back to 0 when the IsNumeric check rejects the text, as it may when the
                 // previous settlement is zero.
-                if(!KnFuncHelp.IsNumeric(hanRising.ToString()))
+                if(!KnFuncHelp.IsNumeric(changePercent.ToString()))
                 {
-                    hanRising = 0;
+                    changePercent = 0;
                 }
-                ulBrush = style.GetULBrush(KnFuncHelp.CompareDouble(hanRising, 0));
-                value = hanRising.ToString("f2") + "%";
+                ulBrush = style.GetULBrush(KnFuncHelp.CompareDouble(changePercent, 0));
+                value = changePercent.ToString("f2") + "%";
             }
             graphics.DrawString(value, style.handicapStyle.ValueFont, ulBrush, point.X, point.Y + style.handicapStyle.ValueTopGap, stringFormat);
 
