@@ -521,20 +521,20 @@ namespace KNMarketGrid
         {
             if (!grid.ContainRow(key))
                 return;
-            // predecessor is the value being judged, and mediator is what it is compared against.
-            double predecessor, mediator;
+            // value is the value being judged, and reference is what it is compared against.
+            double value, reference;
             foreach (var p in grid.SearchGridRowByKey(key).ColumnNameList)
             {
                 if (!p.Value.IsCheckRiseFall) continue;
 
                 var columnName = p.Value.ColumnName;
-                if (!double.TryParse(dr[columnName].ToString(), out predecessor))
+                if (!double.TryParse(dr[columnName].ToString(), out value))
                     continue;
                 // The change columns are already differences, so they are compared with 0. For
                 // example, a ulValue of -5 compares below 0.
                 if (columnName == "ulValue" || columnName == "ulRange")
                 {
-                    mediator = 0;
+                    reference = 0;
                 }
                 else if (columnName == "preClosePrice" || columnName == "settlementPrice")
                 {
@@ -546,16 +546,16 @@ namespace KNMarketGrid
                     columnName == "highestPrice" ||
                     columnName == "lowestPrice")
                 {
-                    mediator = 0;
-                    if (!double.TryParse(dr["lastPrice"].ToString(), out predecessor)) continue;
-                    if (!double.TryParse(dr["preSettlementPrice"].ToString(), out mediator)) continue;
+                    reference = 0;
+                    if (!double.TryParse(dr["lastPrice"].ToString(), out value)) continue;
+                    if (!double.TryParse(dr["preSettlementPrice"].ToString(), out reference)) continue;
                 }
                 else
                 {
-                    if (!double.TryParse(dr["preSettlementPrice"].ToString(), out mediator)) continue;
+                    if (!double.TryParse(dr["preSettlementPrice"].ToString(), out reference)) continue;
                 }
 
-                p.Value.Compare = predecessor.CompareDouble(mediator);
+                p.Value.Compare = value.CompareDouble(reference);
             }
         }
 
@@ -1802,8 +1802,7 @@ namespace KNMarketGrid
 
         private string GetResources(string resourceName)
         {
-            var res = resources.GetString(resourceName);
-            return res;
+            return resources.GetString(resourceName);
         }
 
         #region 合约文件的读取和存储
@@ -2021,8 +2020,8 @@ namespace KNMarketGrid
             KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrument);
             KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instrument);
 
-            var instrument2 = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
-            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { instrument2, true });
+            var periodUnit = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
+            KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, new object[] { periodUnit, true });
         }
 
         private void btnExportData_Click(object sender, EventArgs e)
