@@ -622,21 +622,20 @@ namespace KNOrderInsert
             }
             else if (KnDataCenter.sysConfig.ktCancelOrder == key)
             {
-                List<KNTOrderField> nonCusOrer = new List<KNTOrderField>();
-                nonCusOrer=KnDataCenter.GetNotOrderByInstrumentId(instrumentID);
+                List<KNTOrderField> workingOrders = KnDataCenter.GetNotOrderByInstrumentId(instrumentID);
                 // With no working orders, the cancel confirmation is skipped even when
                 // confirmations are enabled.
-                if (KnDataCenter.sysConfig.kOperationalAffirm && nonCusOrer.Count != 0)
+                if (KnDataCenter.sysConfig.kOperationalAffirm && workingOrders.Count != 0)
                 {
                     if (!KnShowDialog.ShowDialog(orderStyle.dialogStyle, KnOperationEnum.OperationQuick,
-                        KnOrderInsterType.OperationCancel, nonCusOrer))
+                        KnOrderInsterType.OperationCancel, workingOrders))
                     {
                         return false;
                     }
                 }
                 IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.INFO,
                     KnFuncHelp.GetLogPrefix("KnOrderInsert")+"快速撤单 instrumentID:{0}", instrumentID);
-                foreach (KNTOrderField order in nonCusOrer)
+                foreach (KNTOrderField order in workingOrders)
                 {
                     KnTradeApi.KNReqCancelOrderAction(order.orderIndex);
                 }
