@@ -1248,18 +1248,18 @@ namespace KNCandlestickMap
             }
 
             IntPtr cs = KnIChart.KNIndicatorGetCandlestick(factoryHandle);
-            int index11 = KnIChart.KNIndicatorGetLastIndex(cs);
+            int lastIndex = KnIChart.KNIndicatorGetLastIndex(cs);
 
             // Looks up the data under point (0,0) only to obtain its time; indicator and layer are
             // not otherwise used.
             IndicatorEnum indicator = IndicatorEnum.KnIndicatorVOL;
-            KnMapLayer layer11 = layers[LayerMapType.KnMainlayer];
+            KnMapLayer mainLayer = layers[LayerMapType.KnMainlayer];
             long time = 0;
             double value = 0;
-            GetDataByPoint(new Point(0, 0), layer11, indicator, ref time, ref value);
+            GetDataByPoint(new Point(0, 0), mainLayer, indicator, ref time, ref value);
 
 
-            IntPtr ptr = KnIChart.KNIndicatorGetCandlestickData(cs, index11);
+            IntPtr ptr = KnIChart.KNIndicatorGetCandlestickData(cs, lastIndex);
             if (ptr == IntPtr.Zero)
             {
                 return;
