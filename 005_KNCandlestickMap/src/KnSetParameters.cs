@@ -200,12 +200,12 @@ namespace KNCandlestickMap
                 {
                     // Tag holds "index:min:max", e.g. "0:1:4"; CheckTextValues splits it on ':'
                     // and needs all three parts to be integers.
-                    parmText.Tag = (i.ToString() + ":" + 1.ToString() + ":" + 4.ToString()).ToString();
+                    parmText.Tag = i.ToString() + ":" + 1.ToString() + ":" + 4.ToString();
                 }
                 else
                 {
-                    parmText.Tag = (i.ToString() + ":" + tempIndicator.minValue[i].ToString()
-                        + ":" + tempIndicator.maxValue[i].ToString()).ToString();//存储参数最大值和最小值
+                    parmText.Tag = i.ToString() + ":" + tempIndicator.minValue[i].ToString()
+                        + ":" + tempIndicator.maxValue[i].ToString();//存储参数最大值和最小值
                 }
 
                 parmText.Name = this.indicatorParm.parmsName[i] + i.ToString();
@@ -261,14 +261,14 @@ namespace KNCandlestickMap
                 // Stops at the first out-of-range or unparsable box: that box is reset to its
                 // minimum and a message shown. Boxes checked before it have already been written
                 // into indicatorParm.
-                int flag = Convert.ToInt32(textBox.Tag.ToString().Split(':')[0]);
+                int paramIndex = Convert.ToInt32(textBox.Tag.ToString().Split(':')[0]);
                 int minValue = Convert.ToInt32(textBox.Tag.ToString().Split(':')[1]);
                 int maxValue = Convert.ToInt32(textBox.Tag.ToString().Split(':')[2]);
 
-                int num = 0;
-                if (int.TryParse(textBox.ShowText, out num) && num >= minValue && num <= maxValue)
+                int value = 0;
+                if (int.TryParse(textBox.ShowText, out value) && value >= minValue && value <= maxValue)
                 {
-                    this.indicatorParm.indicatorParms[flag] = num;
+                    this.indicatorParm.indicatorParms[paramIndex] = value;
                 }
                 else
                 {
