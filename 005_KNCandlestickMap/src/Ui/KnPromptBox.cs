@@ -84,9 +84,9 @@ namespace KNCandlestickMap.Ui
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            int num = 0x100;
-            int num2 = 260;
-            if ((msg.Msg == num) || (msg.Msg == num2))
+            const int WM_KEYDOWN = 0x100;
+            const int WM_SYSKEYDOWN = 260;
+            if ((msg.Msg == WM_KEYDOWN) || (msg.Msg == WM_SYSKEYDOWN))
             {
                 switch (keyData)
                 {
