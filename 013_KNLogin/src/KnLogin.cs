@@ -236,25 +236,25 @@ namespace KNLogin
         /// </summary>
         private void ConnectionLoginServer()
         {
-            string[] array = KnDataCenter.AppConfig.LoginSvrAddress.Split(new char[]
+            string[] addresses = KnDataCenter.AppConfig.LoginSvrAddress.Split(new char[]
             {
                 ';'
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < addresses.Length; i++)
             {
-                string text = array[i];
-                if (!(text == string.Empty))
+                string address = addresses[i];
+                if (!(address == string.Empty))
                 {
-                    string[] array2 = text.Split(new char[]
+                    string[] hostAndPort = address.Split(new char[]
                     {
                         ':'
                     });
-                    if (array2.Length == 2)
+                    if (hostAndPort.Length == 2)
                     {
                         int port = 0;
-                        if (int.TryParse(array2[1], out port))
+                        if (int.TryParse(hostAndPort[1], out port))
                         {
-                            this.adapter.ConnectLoginServer(array2[0], port);
+                            this.adapter.ConnectLoginServer(hostAndPort[0], port);
                         }
                     }
                 }
@@ -360,21 +360,21 @@ namespace KNLogin
                     {
                         // Single quotes are doubled so a server name containing ' still forms a
                         // valid DataTable filter expression.
-                        DataRow[] array = dtMarketServer.Select("szName = '" + cmbMarketFunds.Text.Replace("'", "''") + "'");
-                        if (array.Length == 0)
+                        DataRow[] rows = dtMarketServer.Select("szName = '" + cmbMarketFunds.Text.Replace("'", "''") + "'");
+                        if (rows.Length == 0)
                         {
                             SetControlsEnable(true);
                             lblStatus.Text = string.Format("行情登陆： {0}", "无效的行情地址，登陆失败。");
                         }
                         else
                         {
-                            string text = KnFuncHelp.DoMain2ip(array[0]["szAddress"].ToString());
+                            string serverAddress = KnFuncHelp.DoMain2ip(rows[0]["szAddress"].ToString());
                             // TrimEnd with new char[1] strips trailing '\0' characters, the
                             // padding left by decoding a fixed-size byte field.
                             KnDataCenter.MarketServerName = cmbMarketFunds.Text.TrimEnd(new char[1]);
-                            KnDataCenter.MarketServerAddress = text;
+                            KnDataCenter.MarketServerAddress = serverAddress;
                             lblStatus.Text = string.Format("行情登陆： {0}", "开始登陆行情。");
-                            adapter.LoginMarketServer(text, Convert.ToInt32(array[0]["nPort"]), txtMarketId.Text, txtMarketPassword.Text);
+                            adapter.LoginMarketServer(serverAddress, Convert.ToInt32(rows[0]["nPort"]), txtMarketId.Text, txtMarketPassword.Text);
                         }
                     }
                 }));
@@ -615,46 +615,46 @@ namespace KNLogin
             SetControlsEnable(false);
             // Account and password are trimmed here but the account stored by WriteMainAccount is
             // untrimmed.
-            KnTradeApi.KNTradeLogin(TradeConnectionServerDoip(DictionaryServers[cmbTradingFunds.Text].TradeAddress), txtTradingId.Text.Trim(), txtTradingPassword.Text.Trim());
+            KnTradeApi.KNTradeLogin(ResolveTradeServerAddresses(DictionaryServers[cmbTradingFunds.Text].TradeAddress), txtTradingId.Text.Trim(), txtTradingPassword.Text.Trim());
             // Saved as soon as the request is sent, whether or not the login later succeeds.
             this.WriteMainAccount(false);
         }
 
-        private string TradeConnectionServerDoip(string tempAddress)
+        private string ResolveTradeServerAddresses(string addresses)
         {
-            string text = string.Empty;
-            string[] array = tempAddress.Split(new char[]
+            string result = string.Empty;
+            string[] entries = addresses.Split(new char[]
             {
                 ';'
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                string text2 = array[i];
-                if (!(text2 == string.Empty))
+                string entry = entries[i];
+                if (!(entry == string.Empty))
                 {
-                    string[] array2 = text2.Split(new char[]
+                    string[] parts = entry.Split(new char[]
                     {
                         ':'
                     });
-                    if (array2.Length == 3)
+                    if (parts.Length == 3)
                     {
-                        text = string.Concat(new string[]
+                        result = string.Concat(new string[]
                         {
-                            text,
-                            array2[0],
+                            result,
+                            parts[0],
                             "://",
-                            KnFuncHelp.DoMain2ip(array2[1].Replace("/", "")),
+                            KnFuncHelp.DoMain2ip(parts[1].Replace("/", "")),
                             ":",
-                            array2[2],
+                            parts[2],
                             ";"
                         });
                     }
                 }
             }
-            // Drops the trailing ';'. If no entry had three parts, text is empty and Remove(-1)
+            // Drops the trailing ';'. If no entry had three parts, result is empty and Remove(-1)
             // throws ArgumentOutOfRangeException.
-            text = text.Remove(text.Length - 1);
-            return text;
+            result = result.Remove(result.Length - 1);
+            return result;
         }
 
         /// <summary>
@@ -686,8 +686,8 @@ namespace KNLogin
             // concurrent server-list refresh.
             lock (obj)
             {
-                DataRow[] array = dtMarketServer.Select("szName = '" + cmbMarketFunds.Text.Replace("'", "''") + "'");
-                if (array.Length == 0)
+                DataRow[] rows = dtMarketServer.Select("szName = '" + cmbMarketFunds.Text.Replace("'", "''") + "'");
+                if (rows.Length == 0)
                 {
                     TorriBex.KnMessageBox.KnMessageShow.ShowDialog("无效的行情服务器地址！", "系统消息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     // Returning inside lock releases it; controls were not disabled yet, so
@@ -695,10 +695,10 @@ namespace KNLogin
                     return;
                 }
                 SetControlsEnable(false);
-                string text = KnFuncHelp.DoMain2ip(array[0]["szAddress"].ToString());
+                string serverAddress = KnFuncHelp.DoMain2ip(rows[0]["szAddress"].ToString());
                 KnDataCenter.MarketServerName = cmbMarketFunds.Text.TrimEnd(new char[1]);
-                KnDataCenter.MarketServerAddress = text;
-                this.adapter.LoginMarketServer(text, Convert.ToInt32(array[0]["nPort"]), txtMarketId.Text, txtMarketPassword.Text);
+                KnDataCenter.MarketServerAddress = serverAddress;
+                this.adapter.LoginMarketServer(serverAddress, Convert.ToInt32(rows[0]["nPort"]), txtMarketId.Text, txtMarketPassword.Text);
             }
             this.WriteMainAccount(true);
         }
@@ -845,10 +845,10 @@ namespace KNLogin
                 this.mainAccounts.MarketServerName = this.cmbMarketFunds.Text;
                 lock (this.dtMarketServer)
                 {
-                    DataRow[] array = this.dtMarketServer.Select("szName = '" + (this.mainAccounts.MarketServerName ?? "").Replace("'", "''") + "'");
-                    if (array.Length != 0)
+                    DataRow[] rows = this.dtMarketServer.Select("szName = '" + (this.mainAccounts.MarketServerName ?? "").Replace("'", "''") + "'");
+                    if (rows.Length != 0)
                     {
-                        this.mainAccounts.MarketAddress = array[0]["szAddress"].ToString();
+                        this.mainAccounts.MarketAddress = rows[0]["szAddress"].ToString();
                     }
                     else
                     {
