@@ -481,10 +481,9 @@ namespace KNLogin
                     ex
                 });
             }
-            DataTable obj = dtMarketServer;
             // The table is locked because this runs off the UI thread while the login click and
             // WriteMainAccount query it.
-            lock (obj)
+            lock (dtMarketServer)
             {
                 dtMarketServer.Clear();
                 KnDataCenter.ClearMarketServerInfos();
@@ -681,10 +680,9 @@ namespace KNLogin
             // The market log starts with an empty name since no trade account is known on this
             // path.
             IxveZa.InitIxveZa(string.Empty, false);
-            DataTable obj = dtMarketServer;
             // The lock covers the lookup and the login call so the row read cannot change under a
             // concurrent server-list refresh.
-            lock (obj)
+            lock (dtMarketServer)
             {
                 DataRow[] rows = dtMarketServer.Select("szName = '" + cmbMarketFunds.Text.Replace("'", "''") + "'");
                 if (rows.Length == 0)
@@ -800,8 +798,7 @@ namespace KNLogin
             if (KnFileHelper.VerifyFilePath(KNLogin.Properties.Resources.MarketServerFilePath))
             {
                 List<KNServerInfomation> list = KnDealBinaryFile.LoadBinaryFile<List<KNServerInfomation>>(KNLogin.Properties.Resources.MarketServerFilePath);
-                DataTable obj = this.dtMarketServer;
-                lock (obj)
+                lock (this.dtMarketServer)
                 {
                     dtMarketServer.Clear();
                     KnDataCenter.ClearMarketServerInfos();
