@@ -333,18 +333,18 @@ namespace KNCandlestickMap
 
             else if (rectangle.Contains(mPoint)&&drawFlag)
             {
-                string uu = "- -";
+                string noValue = "- -";
 
-                string stockName = uu;
-                string date = uu;
-                string time = uu;
-                string openText = uu;
-                string volume = uu;
-                string high = uu;
-                string low = uu;
-                string close = uu;
-                string rise = uu;
-                string rang = uu;
+                string stockName = noValue;
+                string date = noValue;
+                string time = noValue;
+                string openText = noValue;
+                string volume = noValue;
+                string high = noValue;
+                string low = noValue;
+                string close = noValue;
+                string rise = noValue;
+                string rang = noValue;
                 double change = 0;
                 double rising = 0;
 
