@@ -107,7 +107,7 @@ namespace KNNoticeCoentent
         /// </summary>
         private void SetScrollBar()
         {
-            // rowCount and messageHeight are only set by AutomaticTransfer, so Draw must run
+            // rowCount and messageHeight are only set by DrawWrappedText, so Draw must run
             // before this check.
             if (rowCount * messageHeight > pnlMain.Height)
             {
@@ -179,12 +179,12 @@ namespace KNNoticeCoentent
         /// Lays out and draws every notice one character at a time, wrapping at the panel edge, and
         /// counts rows so the scrollbar range can be computed afterwards.
         /// </summary>
-        private void AutomaticTransfer(Graphics g)
+        private void DrawWrappedText(Graphics g)
         {
             SizeF temSizeF;
             string tempCharacter = "";
-            int resultY = (int)15;
-            int resultX = (int)35;
+            int resultY = 15;
+            int resultX = 35;
             // Row height is fixed at 18 pixels; both scrolling and the scrollbar range are
             // measured in these rows.
             messageHeight = 18;
@@ -248,7 +248,7 @@ namespace KNNoticeCoentent
             using (Graphics g = Graphics.FromImage(objBitmap))    //初始化g
             {
                 g.Clear(style.PanelBackColor);
-                AutomaticTransfer(g);
+                DrawWrappedText(g);
                 // The whole panel is redrawn onto a fresh graphics each time, so paint and scroll
                 // redraws look the same.
                 using (Graphics panelGraphics = pnlMain.CreateGraphics())
