@@ -2208,9 +2208,9 @@ namespace KNCandlestickMap
             //1、先取消编辑状态
             lock (buffer)
             {
-                KnCandlstickBuffer<string> clctl = new KnCandlstickBuffer<string>();
-                clctl.type = KnCandlestickBufferEnum.CancleDrawingCustomLine;
-                buffer.Add(clctl);
+                KnCandlstickBuffer<string> cancelBuffer = new KnCandlstickBuffer<string>();
+                cancelBuffer.type = KnCandlestickBufferEnum.CancleDrawingCustomLine;
+                buffer.Add(cancelBuffer);
             }
             if (type == KnDrawLineFuncButton.Delete)
             {
