@@ -212,20 +212,20 @@ namespace KNCandlestickMap.LineTools
 
         private void DrawLineByCandlestickIndex(int index, Graphics g, Rectangle rect)
         {
-            KNCandlestickData tdata = new KNCandlestickData();
+            KNCandlestickData candle = new KNCandlestickData();
             // The line's X comes from the candle's high point, shifted by the view rectangle's
             // left edge.
-            candlestickFactory.GetCandlestickDataByIndexValid(index, ref tdata);
-            KnLineData ist = new KnLineData();
-            ist.p1 = new Point(tdata.high.x + rect.X, rect.Y);
-            ist.p2 = new Point(tdata.high.x + rect.X, rect.Y + rect.Height);
-            ist.valid = true;
-            g.DrawLine(pen, ist.p1, ist.p2);
+            candlestickFactory.GetCandlestickDataByIndexValid(index, ref candle);
+            KnLineData line = new KnLineData();
+            line.p1 = new Point(candle.high.x + rect.X, rect.Y);
+            line.p2 = new Point(candle.high.x + rect.X, rect.Y + rect.Height);
+            line.valid = true;
+            g.DrawLine(pen, line.p1, line.p2);
             // The label is the candle distance from the anchor, drawn 15 pixels above the bottom
             // edge.
-            g.DrawString(Math.Abs(index - cdData[0].candlestickIndex).ToString(), font, ay, ist.p2.X, ist.p2.Y - 15);
+            g.DrawString(Math.Abs(index - cdData[0].candlestickIndex).ToString(), font, ay, line.p2.X, line.p2.Y - 15);
             if (useIndex <= 14)
-                fLine[useIndex] = ist;
+                fLine[useIndex] = line;
             useIndex++;
         }
         /// <summary>
