@@ -159,9 +159,9 @@ namespace IxveZa
         public static void RegisterRemoting()
         {
             //创建信道（Channel）  
-            BinaryServerFormatterSinkProvider binarySinkProvider = new BinaryServerFormatterSinkProvider();
-            BinaryClientFormatterSinkProvider cpv = new BinaryClientFormatterSinkProvider();
-            binarySinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            BinaryServerFormatterSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider();
+            BinaryClientFormatterSinkProvider clientSinkProvider = new BinaryClientFormatterSinkProvider();
+            serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
             IDictionary props = new Dictionary<string, int>();
             int port = 1234;
             while (true)
@@ -174,7 +174,7 @@ namespace IxveZa
             }
             props["port"] = port;
             Write(IxveZaEnum.Test, "端口号为：" + port);
-            ChannelServices.RegisterChannel(new TcpChannel(props, cpv, binarySinkProvider), false);
+            ChannelServices.RegisterChannel(new TcpChannel(props, clientSinkProvider, serverSinkProvider), false);
 
             marshal_obj = new RemoteObject();
             RemotingServices.Marshal(marshal_obj, "url");
