@@ -641,9 +641,9 @@ namespace ElteRio
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
     public delegate void onRspServerInfo(IntPtr handle, IntPtr InfomationBody);
 
-    public static onRspServerInfo onRspServerinfo = FOnonRspServerInfo;
+    public static onRspServerInfo onRspServerinfo = FOnRspServerInfo;
 
-    public static void FOnonRspServerInfo(IntPtr handle, IntPtr InfomationBody)
+    public static void FOnRspServerInfo(IntPtr handle, IntPtr InfomationBody)
     {
     }
 
@@ -714,10 +714,10 @@ namespace ElteRio
     /// <returns></returns>
     public static bool HasRequest(int requestId)
     {
-      return requestIdList.ContainsKey(requestId);
+      return repliesByRequestId.ContainsKey(requestId);
     }
 
-    public class DisplayClass
+    public class CandlestickReply
     {
       public IntPtr Handle;
       public int Size;
@@ -734,7 +734,7 @@ namespace ElteRio
     public delegate void OnRspCandlestickData(IntPtr handle, string instrumentID, IntPtr candlestickField, int size,
       int nReqID);
 
-    public static Dictionary<int, DisplayClass> requestIdList = new Dictionary<int, DisplayClass>();
+    public static Dictionary<int, CandlestickReply> repliesByRequestId = new Dictionary<int, CandlestickReply>();
     public static OnRspCandlestickData rspCandlestickData = FOnRspSubCandlestickData;
     private static List<KNDtSrvRspCandlestickDataField> candlestickDataMap = new List<KNDtSrvRspCandlestickDataField>();
 
@@ -743,9 +743,9 @@ namespace ElteRio
     {
       // The request ID is recorded before anything else, so HasRequest is true even for empty
       // replies. Dictionary.Add throws if the same nReqID arrives twice.
-      lock (requestIdList)
+      lock (repliesByRequestId)
       {
-        requestIdList.Add(nReqID, new DisplayClass { Handle = candlestickField, Size = size });
+        repliesByRequestId.Add(nReqID, new CandlestickReply { Handle = candlestickField, Size = size });
       }
       // An empty reply queues the shared empty array, so listeners still receive a response for
       // the request.
@@ -971,7 +971,7 @@ namespace ElteRio
     /// <summary>
     /// The L1 server-info callback shares the same empty handler.
     /// </summary>
-    public static OnRspServerInfoL1 onRspServerInfoL1 = FOnonRspServerInfo;
+    public static OnRspServerInfoL1 onRspServerInfoL1 = FOnRspServerInfo;
     #endregion
 
     #endregion
