@@ -266,8 +266,7 @@ namespace ElteRio
             // record's szInstrumentID; with duplicate ids the first one enumerated wins.
             foreach (var field in kNInstrumentFieldsDict.Values)
             {
-                string szInstrumentID = field.szInstrumentID;
-                if (szInstrumentID == instrumentId)
+                if (field.szInstrumentID == instrumentId)
                 {
                     instrumentField = field;
                     return field.bindingInstrumentField;
@@ -284,8 +283,7 @@ namespace ElteRio
         {
             foreach (var field in kNInstrumentFieldsDict.Values)
             {
-                string szInstrumentID = field.szInstrumentID;
-                if (szInstrumentID == instrumentId)
+                if (field.szInstrumentID == instrumentId)
                 {
                     return field.bindingInstrumentField;
                 }
@@ -312,7 +310,7 @@ namespace ElteRio
             return 0;
         }
 
-        public static void KNKNDtSrvApiAdd(string addr, int port)
+        public static void KNDtSrvApiAdd(string addr, int port)
         {
             // 增加服务到handle
             KNDtSrvApiAddHost(KNApiMarketHandle, addr, port);

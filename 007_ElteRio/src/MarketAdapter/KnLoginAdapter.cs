@@ -204,14 +204,14 @@ namespace ElteRio.MarketAdapter
         {
             // The given server is added first, then every server from the last server list
             // received.
-            KnMsApi.KNKNDtSrvApiAdd(address, port);
+            KnMsApi.KNDtSrvApiAdd(address, port);
 
             if (mServers != null)
             {
                 foreach (KNServerInfomation server in mServers)
                 {
                     // Addresses arrive as bytes and are decoded with code page 936.
-                    KnMsApi.KNKNDtSrvApiAdd(Encoding.GetEncoding(936).GetString(server.szAddress), server.nPort);
+                    KnMsApi.KNDtSrvApiAdd(Encoding.GetEncoding(936).GetString(server.szAddress), server.nPort);
                 }
             }
 
