@@ -600,25 +600,25 @@ namespace ElteRio.MarketAdapter
                 {
                     for (int i = 0; i < candlestickRequestID.Count; i++)
                     {
-                        KnCandlestickQueryField ewan = new KnCandlestickQueryField();
-                        ewan.instrumentID = candlestickQueryCacheField[cacheRequestID].instrumentID;
-                        ewan.unit = candlestickQueryCacheField[cacheRequestID].unit;
-                        ewan.type = candlestickQueryCacheField[cacheRequestID].type;
-                        ewan.count = candlestickQueryCacheField[cacheRequestID].count;
-                        ewan.sTime = candlestickQueryCacheField[cacheRequestID].sTime;
-                        ewan.eTime = candlestickQueryCacheField[cacheRequestID].eTime;
-                        ewan.requestID = candlestickRequestID[i].requestID;
-                        ewan.isCacheQuery = candlestickRequestID[i].isCacheData;
+                        KnCandlestickQueryField queryField = new KnCandlestickQueryField();
+                        queryField.instrumentID = candlestickQueryCacheField[cacheRequestID].instrumentID;
+                        queryField.unit = candlestickQueryCacheField[cacheRequestID].unit;
+                        queryField.type = candlestickQueryCacheField[cacheRequestID].type;
+                        queryField.count = candlestickQueryCacheField[cacheRequestID].count;
+                        queryField.sTime = candlestickQueryCacheField[cacheRequestID].sTime;
+                        queryField.eTime = candlestickQueryCacheField[cacheRequestID].eTime;
+                        queryField.requestID = candlestickRequestID[i].requestID;
+                        queryField.isCacheQuery = candlestickRequestID[i].isCacheData;
                         // Dictionary.Add throws if the same request ID comes twice while it is
                         // still pending.
-                        candlestickQueryField.Add(ewan.requestID, ewan);
+                        candlestickQueryField.Add(queryField.requestID, queryField);
 
                         // Only a network request that came from the most recent older-data query
                         // of the chart becomes knChartRequestID. An empty answer to that request
                         // ends the loading of older bars.
-                        if (cacheRequestID == knChartCacheRequestID && !ewan.isCacheQuery)
+                        if (cacheRequestID == knChartCacheRequestID && !queryField.isCacheQuery)
                         {
-                            knChartRequestID = ewan.requestID;
+                            knChartRequestID = queryField.requestID;
                         }
 
                         if (OnReceiveDrawLoading != null)
@@ -813,10 +813,9 @@ namespace ElteRio.MarketAdapter
             {
                 Thread.Sleep(60000);
                 if (chartInstrumentID == string.Empty) continue;
-                Guid guid = Guid;
                 // The key is the instrument ID followed by the unit 1 and the Guid, the same key
                 // layout used with chartUnit in the other places.
-                long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + 1 + guid);
+                long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + 1 + Guid);
                 if (time == 0) continue;
                 CandlestickQuery(chartInstrumentID, 1, 1, 0, time, 0, true);//一分钟查询
             }
@@ -904,17 +903,17 @@ namespace ElteRio.MarketAdapter
                 }
 
                 #region 添加记录
-                KnCandlestickQueryCacheField ewan = new KnCandlestickQueryCacheField();
-                ewan.instrumentID = instrumentID;
-                ewan.unit = (byte)unit;
-                ewan.type = type;
-                ewan.count = quantity;
-                ewan.sTime = sTime;
-                ewan.eTime = eTime;
-                ewan.cacheRequestID = cacheRequestId;
+                KnCandlestickQueryCacheField cacheField = new KnCandlestickQueryCacheField();
+                cacheField.instrumentID = instrumentID;
+                cacheField.unit = (byte)unit;
+                cacheField.type = type;
+                cacheField.count = quantity;
+                cacheField.sTime = sTime;
+                cacheField.eTime = eTime;
+                cacheField.cacheRequestID = cacheRequestId;
                 // Dictionary.Add throws if the cache center returns a cache request ID that is
                 // still recorded here.
-                candlestickQueryCacheField.Add(cacheRequestId, ewan);
+                candlestickQueryCacheField.Add(cacheRequestId, cacheField);
                 #endregion
                 return cacheRequestId;
             }
@@ -1060,8 +1059,7 @@ namespace ElteRio.MarketAdapter
                             }
                             #endregion
 
-                            Guid guid = Guid;
-                            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + guid.ToString());
+                            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + Guid.ToString());
                             #region 发送查询请求
                             // With no stored query time, up to 1000 bars are fetched by count.
                             // Otherwise bars are fetched from the stored time onward.
@@ -1153,8 +1151,7 @@ namespace ElteRio.MarketAdapter
                             chartPeriod = period;
                             #endregion
 
-                            Guid guid = Guid;
-                            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + guid.ToString());
+                            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + Guid.ToString());
 
                             #region 发送查询请求
                             if (time == 0)
@@ -1171,7 +1168,7 @@ namespace ElteRio.MarketAdapter
                             Action<KnIAdapter> adapterHandler = KnAdapters.GetEventHandler(KnOperMessage.CUTPERIODUNIT);
                             if (adapterHandler != null)
                             {
-                                adapterHandler((KnIAdapter)this);
+                                adapterHandler(this);
                             }
                         }
                     }
@@ -1583,8 +1580,7 @@ namespace ElteRio.MarketAdapter
             }
             if (!needQuery) return;
             #region 发送查询请求
-            Guid guid = Guid;
-            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + guid.ToString());
+            long time = KnDataCenter.GetCandlestickQueryTime(chartInstrumentID + chartUnit + Guid.ToString());
             if (time == 0)
             {
                 CandlestickQuery(chartInstrumentID, chartUnit, (byte)GetCandlestickQueryTypePeriodNum(chartUnit), 1000, 0, 0);
