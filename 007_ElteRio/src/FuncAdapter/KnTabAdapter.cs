@@ -294,9 +294,9 @@ namespace ElteRio.FuncAdapter
                     break;
 
                 case KnOperMessage.SETSIZERHEIGHT:
-                    bool feative = false;
+                    bool visible = false;
                     if (sendParams.Count() == 0 ||
-                        !bool.TryParse(sendParams[0].ToString(), out feative))
+                        !bool.TryParse(sendParams[0].ToString(), out visible))
                     {
                         IxveZa.Write(IxveZaEnum.WARNING, "[TabAdapter] 设置交易面板显示隐藏状态错误 :{0}", sendParams);
                         return;
@@ -304,7 +304,7 @@ namespace ElteRio.FuncAdapter
 
                     if (OnSetProductSizerVisible != null)
                     {
-                        this.OnSetProductSizerVisible(feative);
+                        this.OnSetProductSizerVisible(visible);
                     }
                     break;
                 case KnOperMessage.GETSELECTEDTAB:
