@@ -142,30 +142,30 @@ namespace KNBottomStatus
             txtKeyBoard.GotFocus += TxtKeyBoard_GotFocus;
             txtKeyBoard.LostFocus += TxtKeyBoard_LostFocus;
            //初始化滚动区域
-            var workRecHeight =(this.pnlMain.Width - bottomStatusStyle.BottomLeftGap - bottomStatusStyle.DragHandeleWidth -  txtKeyBoard.Width - 20);
+            var freeWidth =(this.pnlMain.Width - bottomStatusStyle.BottomLeftGap - bottomStatusStyle.DragHandeleWidth -  txtKeyBoard.Width - 20);
             // The free width is split 60/40 between the rolling notice label and the message area.
             // For example, 500 px left over gives the notice 300 px (the cast truncates) and the
             // message area 200 px.
-            var realIndexDis = (int) (workRecHeight*0.6);
-            var realMessageDis = workRecHeight - realIndexDis;
+            var noticeWidth = (int) (freeWidth*0.6);
+            var messageWidth = freeWidth - noticeWidth;
             // When the bar is too narrow to leave any free width, both shares fall back to 1
             // instead of carrying a zero or negative split into the rectangles.
-            if (workRecHeight <= 0)
+            if (freeWidth <= 0)
             {
-                realIndexDis = 1;
-                realMessageDis = 1;
+                noticeWidth = 1;
+                messageWidth = 1;
             }
 
             noticeRectangle = new KnNoticeRectangle(new Rectangle(bottomStatusStyle.BottomLeftGap + bottomStatusStyle.DragHandeleWidth,2,bottomStatusStyle.NoticeImageWidth + 10, this.Height - 2), this.trumpetImage4);
             this.noticeLabel.Location = new Point(bottomStatusStyle.BottomLeftGap + bottomStatusStyle.DragHandeleWidth + bottomStatusStyle.NoticeImageWidth + 15, 4);
-            this.noticeLabel.Size = new Size(realIndexDis - bottomStatusStyle.NoticeImageWidth - 15, pnlMain.Height - 4);
+            this.noticeLabel.Size = new Size(noticeWidth - bottomStatusStyle.NoticeImageWidth - 15, pnlMain.Height - 4);
             noticeLabel.OnMouseClickEvent+=noticeLabel_OnMouseClickEvent;
             this.pnlMain.Controls.Add(this.noticeLabel);
             //初始连接状态
             this.connRectangle = new KnConnRectangle(new Rectangle(this.pnlConnect.Width - 210, 2, 210, this.pnlConnect.Height - 2),this.disconnectImage,this.connectImage4);
 
-            var proWidth = this.noticeLabel.Location.X + this.noticeLabel.Width;
-            this.messageRectangle = new KnMessageRectangle(new Rectangle(proWidth, 2, realMessageDis, pnlMain.Height - 2));
+            var messageLeft = this.noticeLabel.Location.X + this.noticeLabel.Width;
+            this.messageRectangle = new KnMessageRectangle(new Rectangle(messageLeft, 2, messageWidth, pnlMain.Height - 2));
 
             this.pnlMain.MouseDown += KnBottomStatus_MouseDown;
             this.pnlMain.Controls.Add(this.txtKeyBoard);
@@ -296,7 +296,7 @@ namespace KNBottomStatus
         private void txtKeyBoard_OnTextValueChanged(object sender, EventArgs e)
         {
             Point textBottom;
-            string temp;
+            string selectedTab;
             // Only letters and digits drive the lookup popup. Any other text empties the box,
             // which raises this handler again with empty text.
             if (KnFuncHelp.isLegalNumber(txtKeyBoard.ShowText))
@@ -307,9 +307,9 @@ namespace KNBottomStatus
                     // the whole bar.
                     textBottom = this.PointToScreen(txtKeyBoard.Location);
                     textBottom.Y = this.PointToScreen(Location).Y + this.Height;
-                    temp = ((ElteRio.KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB))).ToString();
+                    selectedTab = ElteRio.KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
                     KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARD, textBottom);
-                    KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDVALUE, txtKeyBoard.ShowText, temp);
+                    KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDVALUE, txtKeyBoard.ShowText, selectedTab);
                 }
                 else
                     KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE);
@@ -587,13 +587,13 @@ namespace KNBottomStatus
             // This measures from the control's width minus the docked-right connect panel. That
             // equals pnlMain's width, because pnlMain fills the rest, so the split matches the one
             // done in Load.
-            var workRecHeight = this.Width -this.pnlConnect.Width -bottomStatusStyle.BottomLeftGap  -bottomStatusStyle.DragHandeleWidth - txtKeyBoard.Width-20;
-            var realIndexDis = (int)(workRecHeight * 0.6);
-            var realMessageDis = workRecHeight - realIndexDis;
-            if (workRecHeight <= 0)
+            var freeWidth = this.Width -this.pnlConnect.Width -bottomStatusStyle.BottomLeftGap  -bottomStatusStyle.DragHandeleWidth - txtKeyBoard.Width-20;
+            var noticeWidth = (int)(freeWidth * 0.6);
+            var messageWidth = freeWidth - noticeWidth;
+            if (freeWidth <= 0)
             {
-                realIndexDis = 1;
-                realMessageDis = 1;
+                noticeWidth = 1;
+                messageWidth = 1;
             }
             // SizeChanged can fire before Load has built the rectangles. All of them are created
             // together in Load, so checking noticeRectangle covers connRectangle and
@@ -603,14 +603,14 @@ namespace KNBottomStatus
               
                 noticeRectangle.SetRectangle(new Rectangle(bottomStatusStyle.BottomLeftGap + bottomStatusStyle.DragHandeleWidth, 2, bottomStatusStyle.NoticeImageWidth + 10, this.Height - 2));
                 this.noticeLabel.Location = new Point(bottomStatusStyle.BottomLeftGap + bottomStatusStyle.DragHandeleWidth + bottomStatusStyle.NoticeImageWidth + 15, 4);
-                this.noticeLabel.Size = new Size(realIndexDis - bottomStatusStyle.NoticeImageWidth - 15, this.Height - 4);
+                this.noticeLabel.Size = new Size(noticeWidth - bottomStatusStyle.NoticeImageWidth - 15, this.Height - 4);
                 noticeLabel.RefreshHeight();
                 // The connection area is a fixed 210 px strip pinned to the right edge of the
                 // connect panel.
                 connRectangle.SetRectangle(new Rectangle(pnlConnect.Width - 210, 2, 210, this.Height - 1));
 
-                var proWidth = this.noticeLabel.Location.X + this.noticeLabel.Width;
-                messageRectangle.SetRectangle(new Rectangle(proWidth, 2, realMessageDis, this.Height - 2));
+                var messageLeft = this.noticeLabel.Location.X + this.noticeLabel.Width;
+                messageRectangle.SetRectangle(new Rectangle(messageLeft, 2, messageWidth, this.Height - 2));
                 InvokeDraw(pnlMain.CreateGraphics());
                 InvokeDrawConnect(pnlConnect.CreateGraphics());
             }
