@@ -761,7 +761,7 @@ namespace ElteRio.MarketAdapter
                 // szUpdateTime is in UTC seconds; adding 28800 (8 hours) gives local time, and the
                 // remainder of a day gives the minute of day. For example 01:30:15 UTC gives
                 // 09:30:15 local and minute 570.
-                long time = ((long)data.szUpdateTime + 28800);
+                long time = data.szUpdateTime + 28800;
                 long ssTime = time % (3600 * 24);
                 long minuteTime = ssTime / 60;
 
@@ -770,11 +770,11 @@ namespace ElteRio.MarketAdapter
                 int lastAccountTotal = data.Volume;
 
                 long backTime = 0;
-                bool backTimeBool = false;
-                // backTimeBool false means this minute is not on the session axis, so the quote is
+                bool thisTimeExists = false;
+                // thisTimeExists false means this minute is not on the session axis, so the quote is
                 // ignored.
-                bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minuteTime, out backTime, out backTimeBool);
-                if (!backTimeBool)
+                bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minuteTime, out backTime, out thisTimeExists);
+                if (!thisTimeExists)
                 { return; }
                 if (exists)
                 {
@@ -818,19 +818,19 @@ namespace ElteRio.MarketAdapter
         /// </summary>
         private int DataPushFront(string instrument, long minute, int data)
         {
-            int addData = 0; bool like = false;
+            int addData = 0; bool hasData = false;
 
             // When the minute is unknown, addData is whatever the lookup produced, most likely 0.
-            if (!KnDataCenter.GetTickPerch(instrument, minute, out addData, out like))
+            if (!KnDataCenter.GetTickPerch(instrument, minute, out addData, out hasData))
             { return addData; }
 
-            if (like)
+            if (hasData)
             { return addData; }
 
             KnDataCenter.SetTickPerch(instrument, minute, data, true);
 
-            long backTime = 0; bool backTimeBool = false;
-            bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out backTimeBool);
+            long backTime = 0; bool thisTimeExists = false;
+            bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out thisTimeExists);
             if (!exists)
             { return addData; }
 
@@ -843,19 +843,19 @@ namespace ElteRio.MarketAdapter
         /// </summary>
         private int RecursionFront(string instrument, long minute, int data)
         {
-            int addData = 0; bool like = false;
+            int addData = 0; bool hasData = false;
 
-            bool exists = KnDataCenter.GetTickPerch(instrument, minute, out addData, out like);
+            bool exists = KnDataCenter.GetTickPerch(instrument, minute, out addData, out hasData);
             if (!exists)
             { return 0; }
 
-            if (like)
+            if (hasData)
             { return addData; }
 
             KnDataCenter.SetTickPerch(instrument, minute, data, true);
 
-            long backTime = 0; bool backTimeBool = false;
-            KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out backTimeBool);
+            long backTime = 0; bool thisTimeExists = false;
+            KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out thisTimeExists);
             return RecursionFront(instrument, backTime, data);
         }
         #endregion
@@ -892,10 +892,10 @@ namespace ElteRio.MarketAdapter
 
                 // Same UTC+8 minute-of-day conversion as for live quotes. The first bar's baseline
                 // is the cumulative total just before its minute.
-                long minute = ((long)(data[0].dtpTime + 28800) % 86400 / 60);
+                long minute = ((data[0].dtpTime + 28800) % 86400 / 60);
                 long backTime = 0;
-                bool backTimeBool = false;
-                bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out backTimeBool);
+                bool thisTimeExists = false;
+                bool exists = KnDataCenter.GetTickPerchBackTime(chartInstrumentID, minute, out backTime, out thisTimeExists);
                 int accTotal = 0;
                 if (exists)
                 {
@@ -905,7 +905,7 @@ namespace ElteRio.MarketAdapter
                 List<KNDtSrvRspHistoryDataField> historyData = new List<KNDtSrvRspHistoryDataField>();
                 for (int i = 0; i < data.Count(); i++)
                 {
-                    minute = ((long)(data[i].dtpTime + 28800) % 86400 / 60);
+                    minute = ((data[i].dtpTime + 28800) % 86400 / 60);
                     // Bars outside the session axis are neither stored nor forwarded.
                     bool exist = KnDataCenter.GetTickPerchThisTime(chartInstrumentID, minute);
                     if (!exist)
