@@ -1237,37 +1237,37 @@ namespace ElteRio
 
         public static List<KNInstrumentField> GetInstrumentByString(string str, string spell)
         {
-            List<KNInstrumentField> list1 = new List<KNInstrumentField>();
-            List<KNInstrumentField> list2 = new List<KNInstrumentField>();
+            List<KNInstrumentField> idMatches = new List<KNInstrumentField>();
+            List<KNInstrumentField> nameMatches = new List<KNInstrumentField>();
             foreach (KNInstrumentField knInstrumentField in KnDataCenter.InstrumentInfo.Values)
             {
-                string filed = KnFuncHelp.ConvertChinase(knInstrumentField.szInstrumentName);
+                string spelledName = KnFuncHelp.ConvertChinase(knInstrumentField.szInstrumentName);
                 List<char> charList = new List<char>();
-                for (int index = 0; index < filed.Length; ++index)
-                    charList.Add(filed[index]);
-                string str1 = string.Empty;
+                for (int index = 0; index < spelledName.Length; ++index)
+                    charList.Add(spelledName[index]);
+                string initials = string.Empty;
                 foreach (char ch in charList)
                 {
-                    // str1 collects only the upper-case characters of the converted name. It is
+                    // initials collects only the upper-case characters of the converted name. It is
                     // compared against spell as given, with no case change.
                     if (char.IsUpper(ch))
-                        str1 += ch.ToString();
+                        initials += ch.ToString();
                 }
                 // Instrument ID matches come first in the result and are never filtered by type.
                 // Name, converted-name and capital-letter matches follow, and only for types that
                 // CanSwitchToDetailInfo allows.
                 if (knInstrumentField.szInstrumentID.ToUpper().Contains(str.ToUpper()))
-                    list1.Add(knInstrumentField);
-                else if (knInstrumentField.szInstrumentName.ToUpper().Contains(str.ToUpper()) || filed.ToUpper().Contains(spell) || str1.Contains(spell))
-                    list2.Add(knInstrumentField);
+                    idMatches.Add(knInstrumentField);
+                else if (knInstrumentField.szInstrumentName.ToUpper().Contains(str.ToUpper()) || spelledName.ToUpper().Contains(spell) || initials.Contains(spell))
+                    nameMatches.Add(knInstrumentField);
             }
-            foreach (KNInstrumentField knInstrumentField in list2)
+            foreach (KNInstrumentField knInstrumentField in nameMatches)
             {
                 if (!CanSwitchToDetailInfo(knInstrumentField.fieldType))
                     continue;
-                list1.Add(knInstrumentField);
+                idMatches.Add(knInstrumentField);
             }
-            return list1;
+            return idMatches;
         }
         #endregion
 
@@ -2246,12 +2246,12 @@ namespace ElteRio
                     {
                         continue;
                     }
-                    string[] ss = str.Split(',');
-                    foreach (string str2 in ss)
+                    string[] parts = str.Split(',');
+                    foreach (string tag in parts)
                     {
-                        if (!tags.Contains(str2) && !(str2 == string.Empty))
+                        if (!tags.Contains(tag) && !(tag == string.Empty))
                         {
-                            tags.Add(str2);
+                            tags.Add(tag);
                         }
                     }
                 }
@@ -2265,11 +2265,11 @@ namespace ElteRio
             List<KNInstrumentField> list = new List<KNInstrumentField>();
             // A product matches when its exact tag text is one of its comma-separated parts, and
             // only within the given exchange.
-            foreach (KNDtSrvProductField item2 in from a in ProductInfo
+            foreach (KNDtSrvProductField product in from a in ProductInfo
                                                   where a.Value.tag.Split(',').Contains(productTag) && a.Value.szExchangeID == exchangeID
                                                   select a.Value)
             {
-                foreach (KNInstrumentField item in GetInstrumentInfoByExchangeProduct(exchangeID, item2.szProductID))
+                foreach (KNInstrumentField item in GetInstrumentInfoByExchangeProduct(exchangeID, product.szProductID))
                 {
                     // List.Contains compares with Equals, so an instrument already collected
                     // through another product is not added twice.
