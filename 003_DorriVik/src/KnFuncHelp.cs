@@ -128,7 +128,7 @@ namespace DorriVik
         /// Every CompareResult1 relation that holds: greater gives GTEQUALITY, less gives
         /// LTEQUALITY, equal gives all three.
         /// </summary>
-        public static List<CompareResult1> CompareDouble1(this double value1, double value2)
+        public static List<CompareResult1> CompareDoubleInclusive(this double value1, double value2)
         {
             List<CompareResult1> result = new List<CompareResult1>();
             switch (CompareDouble(value1, value2))

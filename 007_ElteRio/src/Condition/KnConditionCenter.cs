@@ -558,7 +558,7 @@ namespace ElteRio.Condition
                             }
                             // Matching ticks in a row raise the counter, and any miss sets it back
                             // to zero.
-                            if (KnFuncHelp.CompareDouble1(basic, subItem.ti_Value).Contains(subItem.ti_Judge))
+                            if (KnFuncHelp.CompareDoubleInclusive(basic, subItem.ti_Value).Contains(subItem.ti_Judge))
                             {
                                 subItem.ContinuousCount++;
                             }
