@@ -241,7 +241,7 @@ namespace ElteRio.Condition
         /// </summary>
         public static bool GetConditionByInstrument(string instrumentID, ref List<KnCondition> tempConditions)
         {
-            bool flag = false;
+            bool found = false;
             lock (conditions)
             {
                 foreach (KnCondition item in conditions.Values)
@@ -255,10 +255,10 @@ namespace ElteRio.Condition
                         continue;
                     }
                     tempConditions.Add(item.Copy());
-                    flag = true;
+                    found = true;
                 }
             }
-            return flag;
+            return found;
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace ElteRio.Condition
         /// </summary>
         public static void SuspendCondition(string conditionID)
         {
-            bool flag = false;
+            bool found = false;
             KnCondition knCondition = null;
             lock (conditions)
             {
@@ -275,11 +275,11 @@ namespace ElteRio.Condition
                 {
                     conditions[conditionID].conditionStatus = KnConditionStatus.Suspend;
                     knCondition = conditions[conditionID].Copy();
-                    flag = true;
+                    found = true;
                 }
             }
             IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 挂起条件单 -> ID：{0}", conditionID);
-            if (flag == true && OnReceiveEditCondition != null)
+            if (found == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
             }
@@ -290,7 +290,7 @@ namespace ElteRio.Condition
         /// </summary>
         public static void UnSuspendCondition(string conditionID)
         {
-            bool flag = false;
+            bool found = false;
             KnCondition knCondition = null;
             lock (conditions)
             {
@@ -298,11 +298,11 @@ namespace ElteRio.Condition
                 {
                     conditions[conditionID].conditionStatus = KnConditionStatus.WaitComplete;
                     knCondition = conditions[conditionID].Copy();
-                    flag = true;
+                    found = true;
                 }
             }
             IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 解除挂起条件单 -> ID：{0}", conditionID);
-            if (flag == true && OnReceiveEditCondition != null)
+            if (found == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
             }
@@ -314,18 +314,18 @@ namespace ElteRio.Condition
         /// </summary>
         public static void EditCondition(KnCondition condition)
         {
-            bool flag = false;
+            bool found = false;
             lock (conditions)
             {
                 if (conditions.ContainsKey(condition.conditionID))
                 {
                     conditions[condition.conditionID] = condition.Copy();
-                    flag = true;
+                    found = true;
                 }
             }
             long time = KnTimeHelper.ConvertDataTimeToLong(condition.conditionTriggerTime);
             IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 编辑条件单 -> ID：{0}，触发方式：{1}，录入时间：{2}，触发时间：{3}，状态：{4}，信息：{5}  |  账户：{6}，合约：{7}，方向：{8}，开平：{9}，投保：{10}，价格类型：{11}，价格：{12}，超点：{13}，手数：{14}  |  行情价格类型：{15}，连续次数：{16}，比较方式：{17}，参考值：{18}  |  待触发时间：{19}  |  撤单：{20}，撤单时间：{21}，重新下单：{22}，点位控制：{23}，点位：{24}", condition.conditionID, KnConditionEnumReflection.ReflectionTrigger(condition.conditionTrigger), condition.conditionTime, (time <= 0 ? "未触发" : condition.conditionTriggerTime.ToString()), KnConditionEnumReflection.ReflectionConditionStatus(condition.conditionStatus), condition.conditionStatusMessage, condition.ai_SubAccountID, condition.ai_InstrumentID, KnEnumReflection.ReflectionDirection(condition.ai_Direction), KnEnumReflection.ReflectionOffset(condition.ai_Offset), KnEnumReflection.ReflectionHedgeFlag(condition.ai_HedgeFlag), KnEnumReflection.ReflectionPriceType(condition.ai_PriceType), condition.ai_Price, condition.ai_OverPrice, condition.ai_Volume, condition.ti_mPriceType, condition.ti_Continuous, condition.ti_Judge, condition.ti_Value, condition.ti_Time, condition.fu_Cancel, condition.fu_CancelTime, condition.fu_AnewOrder, condition.fu_PointImpose, condition.fu_ImposeValue);
-            if (flag == true && OnReceiveEditCondition != null)
+            if (found == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(condition.Copy());
             }
@@ -337,7 +337,7 @@ namespace ElteRio.Condition
         /// </summary>
         public static void RemoveCondition(string conditionID)
         {
-            bool flag = false;
+            bool found = false;
             KnCondition knCondition = null;
             lock (conditions)
             {
@@ -345,14 +345,14 @@ namespace ElteRio.Condition
                 {
                     conditions[conditionID].conditionStatus = KnConditionStatus.Remove;
                     knCondition = conditions[conditionID].Copy();
-                    flag = true;
+                    found = true;
                     string instrumentID = knCondition.ai_InstrumentID;
                     // Each removal drops one market-data subscription taken in AddCondition.
                     KnInstrumentSubcriptionManager.UnSubcription(instrumentID, SubcriptionType.MarketData);
                 }
             }
             IxveZa.Write(IxveZaEnum.INFO, "[ConditionCenter] 移除条件单 -> ID：{0}", conditionID);
-            if (flag == true && OnReceiveEditCondition != null)
+            if (found == true && OnReceiveEditCondition != null)
             {
                 OnReceiveEditCondition(knCondition);
             }
