@@ -1262,19 +1262,19 @@ namespace KNClient
                         }
                         // The grid is read after it scrolls, so the chart is refreshed with the
                         // contract now selected.
-                        String kcode1 = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
+                        String pageUpInstrument = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
 
                         if (chartSelect == "Candlestick")
                         {
                             KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.KEYBOARDEVENT, e, false);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode1);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, pageUpInstrument);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, pageUpInstrument);
                         }
                         else if (chartSelect == "Tick")
                         {
                             KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.KEYBOARDEVENT, e, false);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode1);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcode1);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, pageUpInstrument);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, pageUpInstrument);
                         }
                         break;
                     case Keys.PageDown:
@@ -1287,18 +1287,18 @@ namespace KNClient
                         {
                             KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CHANGESELECTEDROW, 1);
                         }
-                        String kcode2 = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
+                        String pageDownInstrument = KnAdapters.GetAssignData(adapter, KnOperMessage.GETSELECTEDROW).ToString();
                         if (chartSelect == "Candlestick")
                         {
                             KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.KEYBOARDEVENT, e, false);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode2);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, pageDownInstrument);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, pageDownInstrument);
                         }
                         else if (chartSelect == "Tick")
                         {
                             KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.KEYBOARDEVENT, e, false);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, kcode2);
-                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcode2);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.SETCONTINUECODE, pageDownInstrument);
+                            KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, pageDownInstrument);
                         }
                         break;
                     case Keys.Enter:
@@ -1325,45 +1325,45 @@ namespace KNClient
                             KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CANCLEDRAWINGCUSTOMLINE);
                             if (chartSelect == "Optional")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
+                                String instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTEROPTIONAL, KnOperMessage.GETSELECTEDROW).ToString();
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Tick", true);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrumentID);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instrumentID);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Tick", true);
                             }
                             else if (chartSelect == "Market")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
+                                String instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.GETSELECTEDROW).ToString();
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Tick", true);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrumentID);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERTICKMAP, KnOperMessage.CUTINSTRUMENT, instrumentID);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Tick", true);
                             }
                             else if (chartSelect == "Tick")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
+                                String instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTERTICKMAP, KnOperMessage.GETTICKINSTRUMENT).ToString();
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Candlestick", true);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, kcodeOP);
-                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, kcodeOP);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERHANDICAP, KnOperMessage.CUTINSTRUMENT, instrumentID);
+                                KnAdapters.SendMessage(KnAdapter.ADAPTERCHART, KnOperMessage.CUTINSTRUMENT, instrumentID);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Candlestick", true);
                                 String periodNum = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETPERIODUNIT).ToString();
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, periodNum, true);
                             }
                             else if (chartSelect == "Candlestick")
                             {
-                                String kcodeOP = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
+                                String instrumentID = KnAdapters.GetAssignData(KnAdapter.ADAPTERCHART, KnOperMessage.GETCANDLESTICKINSTRUMENT).ToString();
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERALLSELECTED, false);
                                 KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERBUTTONSTATUSCHART, true);
                                 if (chartType == "Market")
                                 {
                                     KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true);
-                                    KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETINSTRUMENT, kcodeOP);
+                                    KnAdapters.SendMessage(KnAdapter.ADAPTERMARKETGRID, KnOperMessage.CUTMARKETINSTRUMENT, instrumentID);
                                     KnAdapters.SendMessage(KnAdapter.ADAPTERTOOLS, KnOperMessage.SETTOOLITEMSELECTED, "Market", true);
                                     KnAdapters.SendMessage(KnAdapter.ADAPTERSIZER, KnOperMessage.SETSIZERSELECTED, "", true, true);
                                 }
@@ -1542,8 +1542,7 @@ namespace KNClient
             {
                 return;
             }
-            bool IsFocusPnl = (bool)IsFocusPop;
-            if (IsFocusPnl)
+            if ((bool)IsFocusPop)
             {
                 KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.POPUPCONTROL);
             }
@@ -1556,8 +1555,7 @@ namespace KNClient
             {
                 return;
             }
-            bool IsFocusPnl = (bool)IsFocusPop;
-            if (IsFocusPnl)
+            if ((bool)IsFocusPop)
             {
                 KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD,KnOperMessage.POPUPCONTROL);
             }
