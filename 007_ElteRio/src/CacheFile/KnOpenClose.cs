@@ -122,7 +122,7 @@ namespace ElteRio.CacheFile
 
             // The DST flag is taken from the current clock, not from the data time, and
             // getOpenCloseTime later shifts sections relative to it.
-            openClose.m_isOpenCloseTimeDst = isDayLightSavingTime((long)KnTimeHelper.ConvertDateTimeInt(System.DateTime.Now), openClose.m_exchangeID);
+            openClose.m_isOpenCloseTimeDst = isDayLightSavingTime(KnTimeHelper.ConvertDateTimeInt(System.DateTime.Now), openClose.m_exchangeID);
 
             setBeginEndTimeOfHour(instrumentID);
 
@@ -283,7 +283,7 @@ namespace ElteRio.CacheFile
                             dt = dt.AddMinutes(0 - dt.Minute);
                             dt = dt.AddSeconds(0 - dt.Second);
 
-                            long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
+                            long tTime = KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
                             // From 02:00 on the first of March, the days to the first Sunday plus
                             // seven land on the second Sunday of March.
@@ -297,7 +297,7 @@ namespace ElteRio.CacheFile
                             dt = dt.AddHours(2 - dt.Hour);
                             dt = dt.AddMinutes(0 - dt.Minute);
                             dt = dt.AddSeconds(0 - dt.Second);
-                            long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
+                            long tTime = KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
                             // From 02:00 on the first of November, 7 minus the weekday, modulo 7,
                             // lands on the first Sunday of November.
@@ -336,7 +336,7 @@ namespace ElteRio.CacheFile
                             dt = dt.AddHours(2 - dt.Hour);
                             dt = dt.AddMinutes(0 - dt.Minute);
                             dt = dt.AddSeconds(0 - dt.Second);
-                            long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
+                            long tTime = KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
                             long otherTime = tTime - day * 24 * 60 * 60;
 
@@ -348,7 +348,7 @@ namespace ElteRio.CacheFile
                             dt = dt.AddHours(2 - dt.Hour);
                             dt = dt.AddMinutes(0 - dt.Minute);
                             dt = dt.AddSeconds(0 - dt.Second);
-                            long tTime = (long)KnTimeHelper.ConvertDateTimeInt(dt);
+                            long tTime = KnTimeHelper.ConvertDateTimeInt(dt);
                             int day = (int)dt.DayOfWeek;
                             long otherTime = tTime - day * 24 * 60 * 60;
 
@@ -404,8 +404,8 @@ namespace ElteRio.CacheFile
                     {
                         TSection section = new TSection();
                         // A copy is built so the stored sections stay in their setup-time state.
-                        section.first = (long)3600 + openCloseTime.m_section[i].first;
-                        section.end = (long)3600 + openCloseTime.m_section[i].end;
+                        section.first = 3600 + openCloseTime.m_section[i].first;
+                        section.end = 3600 + openCloseTime.m_section[i].end;
                         result.Add(section);
                     }
 
@@ -423,8 +423,8 @@ namespace ElteRio.CacheFile
                     for (int i = 0; i < openCloseTime.m_section.Count; ++i)
                     {
                         TSection section = new TSection();
-                        section.first = openCloseTime.m_section[i].first - (long)3600;
-                        section.end = openCloseTime.m_section[i].end - (long)3600;
+                        section.first = openCloseTime.m_section[i].first - 3600;
+                        section.end = openCloseTime.m_section[i].end - 3600;
                         result.Add(section);
                     }
 
