@@ -203,7 +203,7 @@ namespace ElteRio.RiskControl
         /// <returns></returns>
         public static string AllocationRiskControlID()
         {
-            long currUnixTimestamp = (long)DorriVik.KnTimeHelper.ConvertDateTimeInt(DateTime.Now);
+            long currUnixTimestamp = DorriVik.KnTimeHelper.ConvertDateTimeInt(DateTime.Now);
             if (currUnixTimestamp == backUnixTimestamp)
             {
                 locationMaxID++;
