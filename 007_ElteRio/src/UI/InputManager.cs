@@ -196,8 +196,7 @@ namespace ElteRio.UI
                 FormActiveAdapterStorage formAdapter = formAdapters[activeForm];
                 if (formAdapter.ActiveAdapter != null)
                 {
-                    var oper = KnOperMessage.KEYBOARDEVENT;
-                    formAdapter.ActiveAdapter.SendMessage(oper, new object[] { e, isKeyDownOrKeyUp });
+                    formAdapter.ActiveAdapter.SendMessage(KnOperMessage.KEYBOARDEVENT, new object[] { e, isKeyDownOrKeyUp });
                     // Marks the key as consumed only when an adapter actually received it.
                     handled = e.Handled = true;
                 }
