@@ -43,14 +43,11 @@ namespace DorriVik.BravaTor
         /// </summary>
         public Point location()
         {
-            Point p = new Point(loactionX, loactionY);
-            return p;
+            return new Point(loactionX, loactionY);
         }
         public Size size()
         {
-            
-            Size s = new Size(sizeW, sizeH);
-            return s;
+            return new Size(sizeW, sizeH);
         }
     }
 }
