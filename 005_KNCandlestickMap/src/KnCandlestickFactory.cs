@@ -367,7 +367,7 @@ namespace KNCandlestickMap
         {
             Rectangle tempRect = new Rectangle();
 
-            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative);
             foreach (var condition in conditionList)
             {
                 var nPrice = layers[LayerMapType.KnMainlayer].GetPriceAxisPixelByValue(condition.Value.price);
@@ -695,7 +695,7 @@ namespace KNCandlestickMap
                 layerMap.SetLayerSelect(true);
 
             //创建Y坐标轴
-            IntPtr axisY = KnIChart.KNCoordinateAxisCreate(factoryHandle, layerMap.GetRelativeRectangle(0).Height);
+            IntPtr axisY = KnIChart.KNCoordinateAxisCreate(factoryHandle, layerMap.GetRelativeRectangle(RectangleFlag.Normal).Height);
             //y坐标轴最小bar
             KnIChart.KNCoordinateAxisSetMinBarSize(axisY, 30);
             //y坐标轴自动缩放
@@ -760,21 +760,21 @@ namespace KNCandlestickMap
                         .layerHeightRatio);
 
                 // The next layer starts where this one ends.
-                offSetY = layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height;
+                offSetY = layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height;
             }
 
             // The indicator button strip sits directly under the last layer.
-            var lastRect = layers.Last().Value.GetRelativeRectangle(0);
+            var lastRect = layers.Last().Value.GetRelativeRectangle(RectangleFlag.Normal);
             //设置按钮框矩形
             indicatorButton.SetButtonRect(new Rectangle(lastRect.X, lastRect.Y + lastRect.Height
                 , lastRect.Width + lastRect.X, 20));
 
             //设置统计框
-            statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1));
+            statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative));
 
             //设置光标框
             corssRect = new Rectangle(mOffSet.X, mOffSet.Y, rectangle.Width - mOffSet.X,
-                layers.Last().Value.GetRelativeRectangle(0).Y + layers.Last().Value.GetRelativeRectangle(0).Height - mOffSet.Y);
+                layers.Last().Value.GetRelativeRectangle(RectangleFlag.Normal).Y + layers.Last().Value.GetRelativeRectangle(RectangleFlag.Normal).Height - mOffSet.Y);
 
             lCorss.SetRelativeRectangle(corssRect, rectangle.Width - mOffSet.X);
 
@@ -1328,7 +1328,7 @@ namespace KNCandlestickMap
         public bool GetDownRect(Point point)
         {
             return
-                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Contains(
+                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative).Contains(
                     point);
         }
 
@@ -1355,9 +1355,9 @@ namespace KNCandlestickMap
                             return Cursors.Default;
                         }
 
-                        var rect = layer.GetRelativeRectangle(1);
+                        var rect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                         // Relies on the dictionary order matching the visual top-to-bottom order.
-                        var rect1 = layers.ElementAt(count).Value.GetRelativeRectangle(1);
+                        var rect1 = layers.ElementAt(count).Value.GetRelativeRectangle(RectangleFlag.Relative);
                         Rectangle r = new Rectangle(rect.X, rect.Y, rect.Width,
                             rect.Height + rect1.Height);
 
@@ -1389,7 +1389,7 @@ namespace KNCandlestickMap
             if (drawLineSingle.isStartOrEnd)
             {
                 //画条件线
-                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative);
                 if (rect.Contains(point) == false)
                 {
                     return false;
@@ -1406,8 +1406,8 @@ namespace KNCandlestickMap
                 // reference value + (pixels above the area's bottom - reference position) * scale.
                 // For example, with value 3500, position 0, scale 0.5 and a click 100 px above the
                 // bottom, the price is 3550.
-                drawLineSingle.price = field.value + ((layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Height +
-                                          layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1).Y) - (point.Y) - field.position) * scale;
+                drawLineSingle.price = field.value + ((layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative).Height +
+                                          layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative).Y) - (point.Y) - field.position) * scale;
 
                 //发送到服务端
                 KnCondition data = new KnCondition();
@@ -1454,7 +1454,7 @@ namespace KNCandlestickMap
         /// </summary>
         public bool SetLayerSelect(Point point)
         {
-            KnMapLayer select = layers.Values.Where(e => e.GetRelativeRectangle(0).Contains(point)).FirstOrDefault();
+            KnMapLayer select = layers.Values.Where(e => e.GetRelativeRectangle(RectangleFlag.Normal).Contains(point)).FirstOrDefault();
 
             if (select != null)
             {
@@ -1570,8 +1570,8 @@ namespace KNCandlestickMap
                             return;
                         }
 
-                        var rect = layer.GetRelativeRectangle(1);
-                        var rect1 = layers.Values.ElementAt(count).GetRelativeRectangle(1);
+                        var rect = layer.GetRelativeRectangle(RectangleFlag.Relative);
+                        var rect1 = layers.Values.ElementAt(count).GetRelativeRectangle(RectangleFlag.Relative);
                         Rectangle r = new Rectangle(rect.X, rect.Y, rect.Width,
                             rect.Height + rect1.Height);
 
@@ -1584,18 +1584,18 @@ namespace KNCandlestickMap
                         layer.UpdateLayerMapHeight(yMoveDistance);
                         // For example, if the layer becomes 270 px tall in 540 usable px, its
                         // ratio is 50.
-                        var temp = (layer.GetRelativeRectangle(0).Height) * (100f) /
+                        var temp = (layer.GetRelativeRectangle(RectangleFlag.Normal).Height) * (100f) /
                                    (rectangle.Height - (mOffSet.Y * 2 + candlestickStyle.ButtonStyle.ButtonHeight));
 
                         layer.SetHeightRatio(temp);
 
                         initialization.SetLayerRatio(layer.layerType, temp);
 
-                        statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1));
+                        statistics.SetRectangle(layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative));
 
                         layers.Values.ElementAt(count).UpdateLayerMapYpoint(yMoveDistance);
 
-                        var temp1 = layers.Values.ElementAt(count).GetRelativeRectangle(0).Height * (100f) / (rectangle.Height - (mOffSet.Y * 2 + candlestickStyle.ButtonStyle.ButtonHeight));
+                        var temp1 = layers.Values.ElementAt(count).GetRelativeRectangle(RectangleFlag.Normal).Height * (100f) / (rectangle.Height - (mOffSet.Y * 2 + candlestickStyle.ButtonStyle.ButtonHeight));
 
                         layers.Values.ElementAt(count).SetHeightRatio(temp1);
 
@@ -1739,23 +1739,23 @@ namespace KNCandlestickMap
                                 KnIChart.KNCoordinateAxisGetPxByValue(layer.GetAxisHandle(1), value);
                             // Axis pixels count up from the bottom, so they are flipped into
                             // screen Y here.
-                            px = layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height - px;
+                            px = layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height - px;
 
-                            if (px < layer.GetRelativeRectangle(0).Y ||
-                                px > layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height)
+                            if (px < layer.GetRelativeRectangle(RectangleFlag.Normal).Y ||
+                                px > layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height)
                             {
                                 continue;
                             }
 
-                            Point start = new Point(layer.GetRelativeRectangle(0).X, px);
-                            Point end = new Point(layer.GetRelativeRectangle(0).Width + layer.GetRelativeRectangle(0).X - 1, px);
+                            Point start = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).X, px);
+                            Point end = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).Width + layer.GetRelativeRectangle(RectangleFlag.Normal).X - 1, px);
                             graphics.DrawLine(pen, start, end);
                             //显示文本
                             string text = (layer.layerType == LayerMapType.KnMainlayer)
                                 ? value.ToString(KnFuncHelp.GetPriceFormat(Instrument.dbPriceTick))
                                 : value.ToString("f0");
                             SizeF textSize = graphics.MeasureString(text, font);
-                            Point textPoint = new Point(layer.GetRelativeRectangle(0).X, px - (int)(textSize.Height / 2));
+                            Point textPoint = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).X, px - (int)(textSize.Height / 2));
                             graphics.DrawString(text, font, brush, textPoint, format);
                         }
                     }
@@ -1786,14 +1786,14 @@ namespace KNCandlestickMap
                         continue;
                     }
 
-                    field1.position = layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height - field1.position;
+                    field1.position = layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height - field1.position;
 
-                    Point start = new Point(layer.GetRelativeRectangle(0).X, field1.position);
-                    Point end = new Point(layer.GetRelativeRectangle(0).Width + layer.GetRelativeRectangle(0).X - 1, field1.position);
+                    Point start = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).X, field1.position);
+                    Point end = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).Width + layer.GetRelativeRectangle(RectangleFlag.Normal).X - 1, field1.position);
                     graphics.DrawLine(pen, start, end);
                     //显示文本
                     SizeF size2 = graphics.MeasureString(field1.value.ToString(), font);
-                    Point textPoint = new Point(layer.GetRelativeRectangle(0).X, field1.position - (int)(size2.Height / 2));
+                    Point textPoint = new Point(layer.GetRelativeRectangle(RectangleFlag.Normal).X, field1.position - (int)(size2.Height / 2));
                     string textFormat = "f0";
                     if (layer.layerType == LayerMapType.KnMainlayer)
                     {
@@ -1806,7 +1806,7 @@ namespace KNCandlestickMap
             //绘制加载数据信息
             if (isLoading)
             {
-                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(0);
+                var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Normal);
                 var loadSize = KnFontHelper.CalculateTextSize(graphics, candlestickStyle.LoadingStyle.LoadText, candlestickStyle.LoadingStyle.LoadingFont);
                 graphics.DrawString(candlestickStyle.LoadingStyle.LoadText, candlestickStyle.LoadingStyle.LoadingFont, candlestickStyle.LoadingStyle.LoadingBrush,
                     new Point(rect.Width - (int)loadSize.Width, rect.Height + rect.Y - (int)loadSize.Height - 2));
@@ -1827,13 +1827,13 @@ namespace KNCandlestickMap
                 if (layer.layerType == LayerMapType.KnMainlayer)
                 {
                     //第一层绘制顶部线
-                    Point p3 = new Point(0, layer.GetRelativeRectangle(0).Y);
-                    Point p4 = new Point(rectangle.Width - 2, layer.GetRelativeRectangle(0).Y);
+                    Point p3 = new Point(0, layer.GetRelativeRectangle(RectangleFlag.Normal).Y);
+                    Point p4 = new Point(rectangle.Width - 2, layer.GetRelativeRectangle(RectangleFlag.Normal).Y);
                     graphics.DrawLine(candlestickStyle.BackgroundStyle.FrameLingPen, p3, p4);
                 }
                 //绘制底部线
-                Point p1 = new Point(0, layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height);
-                Point p2 = new Point(rectangle.Width - 2, layer.GetRelativeRectangle(0).Y + layer.GetRelativeRectangle(0).Height);
+                Point p1 = new Point(0, layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height);
+                Point p2 = new Point(rectangle.Width - 2, layer.GetRelativeRectangle(RectangleFlag.Normal).Y + layer.GetRelativeRectangle(RectangleFlag.Normal).Height);
                 graphics.DrawLine(candlestickStyle.BackgroundStyle.FrameLingPen, p1, p2);
 
                 //绘制选中状态框
@@ -1843,11 +1843,11 @@ namespace KNCandlestickMap
                     points = new Point[]
                     {
                         new Point(rectangle.Width - candlestickStyle.SelectStyle.Length,
-                            layer.GetRelativeRectangle(0).Y),
+                            layer.GetRelativeRectangle(RectangleFlag.Normal).Y),
                         new Point(rectangle.Width,
-                            layer.GetRelativeRectangle(0).Y),
+                            layer.GetRelativeRectangle(RectangleFlag.Normal).Y),
                         new Point(rectangle.Width,
-                            layer.GetRelativeRectangle(0).Y + candlestickStyle.SelectStyle.Height)
+                            layer.GetRelativeRectangle(RectangleFlag.Normal).Y + candlestickStyle.SelectStyle.Height)
                     };
 
                     graphics.FillPolygon(candlestickStyle.SelectStyle.SelectBrush, points);
@@ -1855,7 +1855,7 @@ namespace KNCandlestickMap
             }
 
             //绘制左侧相向线
-            Point left = new Point(mOffSet.X, layers[LayerMapType.KnMainlayer].GetRelativeRectangle(0).Y);
+            Point left = new Point(mOffSet.X, layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Normal).Y);
             Point right = new Point(mOffSet.X, rectangle.Height);
             graphics.DrawLine(candlestickStyle.BackgroundStyle.FrameLingPen, left, right);
 
@@ -1873,7 +1873,7 @@ namespace KNCandlestickMap
             //绘制十字光标
             lCorss.CallCross(graphics, candlestickStyle);
             var rectL1 = layers[LayerMapType.KnMainlayer]
-                .GetRelativeRectangle(1);
+                .GetRelativeRectangle(RectangleFlag.Relative);
 
             //绘制持仓线
             if (KnDataCenter.IndividualConfig.EnablePositionLine)
@@ -2021,7 +2021,7 @@ namespace KNCandlestickMap
             KNCandlestickData data2 = new KNCandlestickData();
 
             Rectangle rect =
-                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+                layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative);
             // Widened by half a bar so the rightmost bar still counts as hovered.
             rect = new Rectangle(rect.X, rect.Y,
                   rect.Width + barSize / 2, rect.Height);
@@ -2051,7 +2051,7 @@ namespace KNCandlestickMap
                     }
                 }
 
-                var r = layer.GetRelativeRectangle(1);
+                var r = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 r = new Rectangle(r.X, r.Y, r.Width + barSize / 2, r.Height);
 
                 if (r.Contains(point) == false)
@@ -2075,8 +2075,8 @@ namespace KNCandlestickMap
 
                 // Same pixel-to-value conversion as in MouseDown. If several layers contain the
                 // point, the last one wins.
-                value = field.value + (layer.GetRelativeRectangle(1).Height +
-                                       layer.GetRelativeRectangle(1).Y -
+                value = field.value + (layer.GetRelativeRectangle(RectangleFlag.Relative).Height +
+                                       layer.GetRelativeRectangle(RectangleFlag.Relative).Y -
                                        point.Y -
                                        field.position) * scale;
 
@@ -2153,7 +2153,7 @@ namespace KNCandlestickMap
             KNCandlestickData nStarData = (KNCandlestickData)o2;
 
             //取前一个数据  
-            Rectangle rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+            Rectangle rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative);
             int dataIndex = layers[LayerMapType.KnMainlayer].GetDataIndex(new Point(mouseX - rect.X, 0));
             var o = layers[LayerMapType.KnMainlayer].GetCandlestickDataByIndex(dataIndex);
             // A pointer over empty space snaps to the rightmost visible bar.
@@ -2285,7 +2285,7 @@ namespace KNCandlestickMap
             {
                 return;
             }
-            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(1);
+            var rect = layers[LayerMapType.KnMainlayer].GetRelativeRectangle(RectangleFlag.Relative);
 
             if (rect.X <= point.X && rect.X + rect.Width >= point.X && rect.Y <= point.Y && rect.Y + rect.Height >= point.Y)
             {
@@ -2318,7 +2318,7 @@ namespace KNCandlestickMap
         /// </summary>
         public bool GetDataByPoint(Point point1, ref KnMapLayer layer, ref IndicatorEnum indicator, ref long time, ref double value)
         {
-            var multilayer = layers.Values.Where(i => i.GetRelativeRectangle(1).Contains(point1) == true).ToList();
+            var multilayer = layers.Values.Where(i => i.GetRelativeRectangle(RectangleFlag.Relative).Contains(point1) == true).ToList();
 
             if (multilayer.Count == 0)
             {

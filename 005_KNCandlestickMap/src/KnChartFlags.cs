@@ -2,8 +2,7 @@ namespace KNCandlestickMap
 {
     /// <summary>
     /// Which area KnMapLayer.GetRelativeRectangle returns: the whole layer, or the data area below
-    /// the 20-pixel title row and left of the reserved width. Callers also pass the plain values
-    /// 0 and 1.
+    /// the 20-pixel title row and left of the reserved width.
     /// </summary>
     public static class RectangleFlag
     {

@@ -159,7 +159,7 @@ namespace KNCandlestickMap.LineTools
                 }
                 // Clipping to layer rectangle 1 keeps the shape from spilling outside the chart
                 // area.
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawArcCircle(g, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected)
                 {
@@ -172,7 +172,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While placing the second point, the live cursor position stands in for it, so
                 // the arc follows the mouse.
                 DrawArcCircle(g, cdData[0].virtualPoint, virtualPoint);

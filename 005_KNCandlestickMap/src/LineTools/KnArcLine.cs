@@ -90,7 +90,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     return;
                 }
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 Point p1 = cdData[0].virtualPoint;
                 Point p2 = cdData[1].virtualPoint;
                 // DrawArcLine draws this same line again, so it is stroked twice.
@@ -107,7 +107,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While the second point is still being placed, only the line is previewed and no
                 // half-circles are drawn.
                 g.DrawLine(pen, cdData[0].virtualPoint, virtualPoint);

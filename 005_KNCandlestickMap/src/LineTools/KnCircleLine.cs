@@ -97,7 +97,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     return;
                 }
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawCircleLine(g, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected)
                 {
@@ -111,7 +111,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // The preview uses the cursor as the edge point. Its radius line is drawn only
                 // while isDone is false.
                 DrawCircleLine(g, cdData[0].virtualPoint, virtualPoint);

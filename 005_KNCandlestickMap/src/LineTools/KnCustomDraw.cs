@@ -634,7 +634,7 @@ namespace KNCandlestickMap.LineTools
         {
             // The point is clamped against the layer rectangle so that a click past the newest bar
             // lands on the last valid bar and one before the first visible bar lands on that bar.
-            Rectangle rectangle = layer.GetRelativeRectangle(1);
+            Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
             int lastIndex = 0;
             KNCandlestickData lastCandlestickData = new KNCandlestickData();
             if (!candlestickFactory.GetLastCandlestickDataIndex(ref lastIndex))

@@ -116,7 +116,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     return;
                 }
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawArcCircle(g, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected)
                 {
@@ -129,7 +129,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawArcCircle(g, cdData[0].virtualPoint, virtualPoint);
             }
         }

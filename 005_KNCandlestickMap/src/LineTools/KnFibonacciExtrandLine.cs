@@ -116,7 +116,7 @@ namespace KNCandlestickMap.LineTools
                     return;
                 }
 
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rectangle);
                 DrawExtrandLine(cdData[0].candlestickIndex, cdData[1].candlestickIndex, g, rectangle, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected)
@@ -140,7 +140,7 @@ namespace KNCandlestickMap.LineTools
                 }
                 useIndex = 0;
 
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rectangle);
 
                 long itrading_time = 0;

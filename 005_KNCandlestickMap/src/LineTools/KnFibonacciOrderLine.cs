@@ -119,7 +119,7 @@ namespace KNCandlestickMap.LineTools
                 useIndex = 0;
                 if (!valid)
                     return;
-                var viewrect = layer.GetRelativeRectangle(1);
+                var viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(viewrect);
                 int si = 0, ei = 0;
                 if (!candlestickFactory.GetVisibleAreaIndexSpoce(ref si, ref ei))
@@ -185,7 +185,7 @@ namespace KNCandlestickMap.LineTools
                     {
                         return;
                     }
-                    var viewrect = layer.GetRelativeRectangle(1);
+                    var viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                     g.SetClip(viewrect);
                     g.DrawLine(pen, new Point(virtualPoint.X, viewrect.Y), new Point(virtualPoint.X, viewrect.Y + viewrect.Height));
                 }

@@ -82,7 +82,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (!valid)
                     return;
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 for (int i = 0; i < cdData.Count - 1; i++)
                 {
                     g.DrawLine(pen, cdData[i].virtualPoint, cdData[i + 1].virtualPoint);
@@ -100,7 +100,7 @@ namespace KNCandlestickMap.LineTools
                 // cursor position.
                 if (cdData.Count == 0)
                     return;
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 for (int i = 0; i < cdData.Count; i++)
                 {
                     if (i < cdData.Count - 1)

@@ -98,7 +98,7 @@ namespace KNCandlestickMap.LineTools
                 // before DataPointChange has aligned it.
                 if (ip2.X < ip1.X)
                     return;
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                   
                 this.DrawGannLine(g, ip1, ip2);
 
@@ -130,7 +130,7 @@ namespace KNCandlestickMap.LineTools
                         virtualPoint.X = cdData[0].virtualPoint.X;
                         ip2.X = cdData[0].virtualPoint.X;
                     }
-                    Rectangle viewrect = layer.GetRelativeRectangle(1);
+                    Rectangle viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                     g.SetClip(viewrect);
                     long id = 0;
                     double value = 0;
@@ -248,7 +248,7 @@ namespace KNCandlestickMap.LineTools
             // the view edge.
             Point tempEnd = new Point((int)Math.Ceiling(ip1.X + (ip2.X - ip1.X) * average), ip2.Y);
             Point tempIntersectionPoint = new Point();
-            bool state = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(1), ip1, tempEnd, ref tempIntersectionPoint);
+            bool state = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(RectangleFlag.Relative), ip1, tempEnd, ref tempIntersectionPoint);
             if (state)
             {
                 g.DrawLine(mypen, ip1, tempIntersectionPoint);
@@ -258,7 +258,7 @@ namespace KNCandlestickMap.LineTools
         {
             Point tempEnd = new Point(ip2.X, (int)Math.Ceiling(ip1.Y + (ip2.Y - ip1.Y) * average));
             Point tempIntersectionPoint = new Point();
-            bool state = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(1), ip1, tempEnd, ref tempIntersectionPoint);
+            bool state = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(RectangleFlag.Relative), ip1, tempEnd, ref tempIntersectionPoint);
             if (state)
             {
                 g.DrawLine(mypen, ip1, tempIntersectionPoint);

@@ -130,7 +130,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (!valid)
                     return;
-                var viewrect = layer.GetRelativeRectangle(1);
+                var viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(viewrect);
                 DrawGoldRateLine(g, cdData[0].virtualPoint, cdData[1].virtualPoint, viewrect);
                 if (!selected)
@@ -144,7 +144,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (cdData.Count == 0)
                     return;
-                var viewrect = layer.GetRelativeRectangle(1);
+                var viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(viewrect);
                 DrawGoldRateLine(g, cdData[0].virtualPoint, virtualPoint, viewrect);
             }

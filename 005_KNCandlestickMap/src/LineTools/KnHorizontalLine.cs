@@ -28,7 +28,7 @@ namespace KNCandlestickMap.LineTools
             {
                 int tempIndex = 0;
                 double tempD = 0;
-                var tempRectangle = layer.GetRelativeRectangle(1);
+                var tempRectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 bool state = KnFuncHelp.GetPointIsInLine(p, new Point(tempRectangle.X, cdData[0].virtualPoint.Y), new Point(tempRectangle.X + tempRectangle.Width, cdData[0].virtualPoint.Y), 5, ref tempIndex, ref tempD);
                 selected = state && tempIndex == 0;
             }
@@ -83,7 +83,7 @@ namespace KNCandlestickMap.LineTools
             base.UpdateData();
             if (!valid)
                 return;
-            var viewrect = layer.GetRelativeRectangle(1);
+            var viewrect = layer.GetRelativeRectangle(RectangleFlag.Relative);
             g.SetClip(viewrect);
             int tempy = cdData[0].virtualPoint.Y;
             g.DrawLine(pen, new Point(viewrect.X, tempy), new Point(viewrect.X + viewrect.Width, tempy));

@@ -191,7 +191,7 @@ namespace KNCandlestickMap.LineTools
             this.UpdateData();
             if (this.valid == false) return;
             // Clips to layer rectangle 1 so the note cannot paint outside its chart pane.
-            g.SetClip(this.layer.GetRelativeRectangle(1));
+            g.SetClip(this.layer.GetRelativeRectangle(RectangleFlag.Relative));
 
             DrawLabel(g);
             if (this.useFrame == false) return;
@@ -243,7 +243,7 @@ namespace KNCandlestickMap.LineTools
                 return cdData[0].virtualPoint;
             }
 
-            Rectangle layerRect = layer.GetRelativeRectangle(1);
+            Rectangle layerRect = layer.GetRelativeRectangle(RectangleFlag.Relative);
 
             Point point = cdData[0].virtualPoint;
             // The box goes 24 px below and 16 px left of the anchor while a 40 px row still fits

@@ -80,7 +80,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     return;
                 }
-                g.SetClip(this.layer.GetRelativeRectangle(1));
+                g.SetClip(this.layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // The end cap is set on the shared pen, so any tool sharing this pen also draws
                 // arrowheads afterwards.
                 pen.EndCap = System.Drawing.Drawing2D.LineCap.Custom;
@@ -94,7 +94,7 @@ namespace KNCandlestickMap.LineTools
             }
             else if (cdData.Count != 0)
             {
-                g.SetClip(this.layer.GetRelativeRectangle(1));
+                g.SetClip(this.layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While placing, a rubber-band line follows the cursor from the first point,
                 // without the arrowhead because the cap is only set once done.
                 g.DrawLine(pen, cdData[0].virtualPoint, virtualPoint);

@@ -91,7 +91,7 @@ namespace KNCandlestickMap.LineTools
             {
                 this.UpdateData();
                 if (this.valid == false) return;
-                g.SetClip(this.layer.GetRelativeRectangle(1));
+                g.SetClip(this.layer.GetRelativeRectangle(RectangleFlag.Relative));
                 g.DrawLine(this.pen, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 g.DrawLine(this.pen, new Point(cdData[0].virtualPoint.X, cdData[0].virtualPoint.Y - hPointyOffset), new Point(cdData[1].virtualPoint.X, cdData[1].virtualPoint.Y - hPointyOffset));
                 g.DrawLine(this.pen, new Point(cdData[0].virtualPoint.X, cdData[0].virtualPoint.Y + lPointyOffset), new Point(cdData[1].virtualPoint.X, cdData[1].virtualPoint.Y + lPointyOffset));
@@ -108,7 +108,7 @@ namespace KNCandlestickMap.LineTools
                 {
                     return;
                 }
-                g.SetClip(this.layer.GetRelativeRectangle(1));
+                g.SetClip(this.layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While placing, the first point is recomputed from its stored time/value each
                 // frame so it stays on its bar if the chart scrolls.
                 if (candlestickFactory.GetPointByData(indicatorEnum, cdData[0].xTime, cdData[0].yValue, ref cdData[0].virtualPoint, ref layer, ref cdData[0].candlestickIndex) == false) return;
@@ -222,7 +222,7 @@ namespace KNCandlestickMap.LineTools
             double b = y - a * x;
             #endregion
             #region 换算成坐标数值
-            Rectangle rect = linkLayer.GetRelativeRectangle(1);
+            Rectangle rect = linkLayer.GetRelativeRectangle(RectangleFlag.Relative);
             // The fit runs in layer units with Y upward, so Y is flipped against the layer bottom
             // and X shifted by the layer's left edge to reach screen coordinates.
             cdData[0].virtualPoint.Y = rect.Y + rect.Height - (int)(b + a * cdData[0].virtualPoint.X);

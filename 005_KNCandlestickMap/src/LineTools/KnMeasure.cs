@@ -203,7 +203,7 @@ namespace KNCandlestickMap.LineTools
                     return;
                 }
                 /*点线面都画在可画矩形*/
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 Point p1 = cdData[0].virtualPoint;
                 Point p2 = cdData[1].virtualPoint;
                 // p3 is the corner of a right angle: a vertical leg from p1 and a horizontal leg
@@ -235,7 +235,7 @@ namespace KNCandlestickMap.LineTools
                 }
                 else
                 { //只有一个点数据，画跟随鼠标的虚拟关系点
-                    g.SetClip(layer.GetRelativeRectangle(1));
+                    g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                     long time = 0;
                     double starValue = 0;
                     IndicatorEnum ie = IndicatorEnum.KnIndicatorCandlestick;

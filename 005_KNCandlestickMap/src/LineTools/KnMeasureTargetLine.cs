@@ -145,7 +145,7 @@ namespace KNCandlestickMap.LineTools
                     return;
                 }
                 /*点线面都画在可画矩形*/
-                Rectangle rect = layer.GetRelativeRectangle(1);
+                Rectangle rect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rect);
                 DrawMeasureLine(g, rect, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 //绘制选择框缓冲区域
@@ -168,7 +168,7 @@ namespace KNCandlestickMap.LineTools
                 else
                 {
                     //只有一个点数据，画跟随鼠标的虚拟关系点
-                    Rectangle rect = layer.GetRelativeRectangle(1);
+                    Rectangle rect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                     g.SetClip(rect);
                     // While only one point exists, the pointer acts as the second point, so the
                     // spacing previews live.

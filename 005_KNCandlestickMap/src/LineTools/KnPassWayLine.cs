@@ -224,7 +224,7 @@ namespace KNCandlestickMap.LineTools
             {
                 UpdateData();
                 if (!valid) return;
-                Rectangle r1 = layer.GetRelativeRectangle(1);
+                Rectangle r1 = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(r1);
                 double curRate = (double)(cdData[1].virtualPoint.Y - cdData[0].virtualPoint.Y) /
                                     (double)(cdData[1].virtualPoint.X - cdData[0].virtualPoint.X);
@@ -297,13 +297,13 @@ namespace KNCandlestickMap.LineTools
             {
                 if (cdData.Count == 1)
                 {
-                    g.SetClip(layer.GetRelativeRectangle(1));
+                    g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                     g.DrawLine(pen, cdData[0].virtualPoint, virtualPoint);
                     return;
                 }
                 if (cdData.Count == 2)
                 {
-                    g.SetClip(layer.GetRelativeRectangle(1));
+                    g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                     g.DrawLine(pen, cdData[0].virtualPoint, cdData[1].virtualPoint);
                     double curRate = (double)(cdData[1].virtualPoint.Y - cdData[0].virtualPoint.Y) /
                                         (double)(cdData[1].virtualPoint.X - cdData[0].virtualPoint.X);

@@ -92,7 +92,7 @@ namespace KNCandlestickMap.LineTools
             if (isDone)//完成绘制,画取完图
             {
                 if (!valid) return;
-                Rectangle r1 = layer.GetRelativeRectangle(1);//是个能绘制的范围
+                Rectangle r1 = layer.GetRelativeRectangle(RectangleFlag.Relative);//是个能绘制的范围
                 g.SetClip(r1);
                 DrawExtrandLine(cdData[0].candlestickIndex, cdData[1].candlestickIndex, g, r1, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected) return;
@@ -104,7 +104,7 @@ namespace KNCandlestickMap.LineTools
             else//未绘制完成,画预画线
             {
                 if (cdData.Count == 0) return;
-                Rectangle r1 = layer.GetRelativeRectangle(1);//是个能绘制的范围
+                Rectangle r1 = layer.GetRelativeRectangle(RectangleFlag.Relative);//是个能绘制的范围
                 g.SetClip(r1);
                 long xtime = 0;
                 double yvalue = 0;

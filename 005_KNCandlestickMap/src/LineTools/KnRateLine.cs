@@ -158,7 +158,7 @@ namespace KNCandlestickMap.LineTools
             if (isDone)//完成绘制,画取完图
             {
                 if (!valid) return;
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawRateLine(g, cdData[0].virtualPoint, cdData[1].virtualPoint);
                 if (!selected && !rateLineSelected) return;
                 for (int i = 0; i < cdData.Count; i++)
@@ -169,7 +169,7 @@ namespace KNCandlestickMap.LineTools
             else//未绘制完成,画预画线
             {
                 if (cdData.Count == 0) return;
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 DrawRateLine(g, cdData[0].virtualPoint, virtualPoint);
             }
         }
@@ -190,7 +190,7 @@ namespace KNCandlestickMap.LineTools
 
         private void DrawRateLine(Graphics g, Point ip1, Point ip2)
         {
-            Rectangle r = layer.GetRelativeRectangle(1);
+            Rectangle r = layer.GetRelativeRectangle(RectangleFlag.Relative);
             Point leftPoint = isReversal ? ip2 : ip1;
             Point rightPoint = isReversal ? ip1 : ip2;
             int height = rightPoint.Y - leftPoint.Y;

@@ -101,7 +101,7 @@ namespace KNCandlestickMap.LineTools
                 if (!valid)
                     return;
 
-                Rectangle newRect = layer.GetRelativeRectangle(1);
+                Rectangle newRect = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(newRect);
                 Point p = new Point(0, 0);
                 // Nothing is drawn when the line through the anchors does not meet the chart
@@ -120,7 +120,7 @@ namespace KNCandlestickMap.LineTools
             else if (cdData.Count != 0)
             {
                 //画一条正在绘制的线段M
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While only one anchor exists, the preview runs from it to the current mouse
                 // position held in virtualPoint.
                 g.DrawLine(pen, cdData[0].virtualPoint, this.virtualPoint);

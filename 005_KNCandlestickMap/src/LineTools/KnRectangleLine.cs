@@ -128,7 +128,7 @@ namespace KNCandlestickMap.LineTools
                 if (!valid)
                     return;
 
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 DrawRectanagleLine(g, cdData[0].virtualPoint, cdData[1].virtualPoint);
 
@@ -144,7 +144,7 @@ namespace KNCandlestickMap.LineTools
             else if (cdData.Count != 0)
             {
                 //画一条正在绘制的线段
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 DrawRectanagleLine(g, cdData[0].virtualPoint, this.virtualPoint);
             }

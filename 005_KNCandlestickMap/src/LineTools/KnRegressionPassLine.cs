@@ -129,8 +129,8 @@ namespace KNCandlestickMap.LineTools
                 if (!valid)
                     return;
 
-                Rectangle newRect = layer.GetRelativeRectangle(1);
-                g.SetClip(layer.GetRelativeRectangle(1));
+                Rectangle newRect = layer.GetRelativeRectangle(RectangleFlag.Relative);
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 Point p = new Point(0, 0);
 
@@ -179,7 +179,7 @@ namespace KNCandlestickMap.LineTools
                 if (!System.Enum.TryParse<IndicatorEnum>(cdIndicatorName, out tempir))
                     return;
 
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // While the channel is being placed, the first anchor's screen point is worked out
                 // again from its time and value because the view may have scrolled.
                 if (!candlestickFactory.GetPointByData(tempir, cdData[0].xTime, cdData[0].yValue, ref cdData[0].virtualPoint,
@@ -317,7 +317,7 @@ namespace KNCandlestickMap.LineTools
             // averages (10,20), A = 200, B = 200, so m = 1 and c = 10.
             double _m = _A / _B;
             double _c = average_y - (_m * average_x);
-            Rectangle offsetRect = tempLayer.GetRelativeRectangle(1);
+            Rectangle offsetRect = tempLayer.GetRelativeRectangle(RectangleFlag.Relative);
             // The fitted values are measured from the bottom of the area, so they are flipped into
             // screen Y against the area's bottom edge and shifted by its X offset. The X shift
             // runs after the Y step because the Y step uses the unshifted X.

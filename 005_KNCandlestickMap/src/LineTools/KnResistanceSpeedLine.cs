@@ -121,7 +121,7 @@ namespace KNCandlestickMap.LineTools
                 if (tempP2.X < tempP1.X)
                     return;
 
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 DrawResistanceSpeedLine(g, tempP1, tempP2);
 
@@ -139,7 +139,7 @@ namespace KNCandlestickMap.LineTools
             {
                 Point tempP1 = cdData[0].virtualPoint, tempP2 = virtualPoint;
 
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 bool reversal = tempP2.X < tempP1.X;
                 // In the preview, a mouse to the left of the start is pinned to the start's X,
@@ -259,7 +259,7 @@ namespace KNCandlestickMap.LineTools
 
             // The fan line is extended from ip1 to where it meets the chart rectangle, so it
             // reaches beyond the box.
-            bool success = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(1), ip1, p, ref intersection);
+            bool success = KnFuncHelp.GetRectLineIntersectionPoint(layer.GetRelativeRectangle(RectangleFlag.Relative), ip1, p, ref intersection);
             
             if (success)
             {

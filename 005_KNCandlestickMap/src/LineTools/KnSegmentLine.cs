@@ -89,7 +89,7 @@ namespace KNCandlestickMap.LineTools
                 if (!valid)
                     return;
 
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 g.DrawLine(pen, cdData[0].virtualPoint, cdData[1].virtualPoint);
 
@@ -102,7 +102,7 @@ namespace KNCandlestickMap.LineTools
             else if (cdData.Count != 0)
             {
                 //画一条正在绘制的线段
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                 // While only one anchor exists, the preview runs to the live mouse point in
                 // base.virtualPoint.

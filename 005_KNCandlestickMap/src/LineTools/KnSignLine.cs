@@ -120,7 +120,7 @@ namespace KNCandlestickMap.LineTools
 
                 // Clipping to the chart layer keeps the symbol from spilling onto axes or other
                 // panes.
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 rectangle.Location = new Point( cdData[0].virtualPoint.X - 12,cdData[0].virtualPoint.Y - 12);
 
                 KNDrawLibrary.DrawSysbol(g, sysbolType, rectangle, 5, this.foreColor,this.lineColor, Color.Transparent);

@@ -134,7 +134,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (!this.valid) { return; }
 
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
 
                 g.SetClip(rectangle);
 
@@ -167,7 +167,7 @@ namespace KNCandlestickMap.LineTools
                 // cursor is shown.
                 if (cdData.Count != 0)
                 {
-                    g.SetClip(layer.GetRelativeRectangle(1));
+                    g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                     g.DrawLine(pen, cdData[0].virtualPoint, this.virtualPoint);
                 }

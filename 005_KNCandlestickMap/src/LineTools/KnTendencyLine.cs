@@ -88,7 +88,7 @@ namespace KNCandlestickMap.LineTools
             if (this.isDone)
             {
                 if (!this.valid) { return; }
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rectangle);
                 Point ip1 = new Point(0, 0);
                 Point ip2 = new Point(0, 0);
@@ -111,7 +111,7 @@ namespace KNCandlestickMap.LineTools
                 if (cdData.Count != 0)
                 {
                     
-                    Rectangle rectangle = layer.GetRelativeRectangle(1);
+                    Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                     g.SetClip(rectangle);
                     Point ip1 = new Point(0, 0);
                     Point ip2 = new Point(0, 0);

@@ -128,7 +128,7 @@ namespace KNCandlestickMap.LineTools
                 if (!this.valid) { return; }
 
                
-                g.SetClip(layer.GetRelativeRectangle(1));
+                g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
                 // The first vertex is repeated so DrawLines closes the outline.
                 Point[] points = new Point[] { cdData[0].virtualPoint, cdData[1].virtualPoint, cdData[2].virtualPoint, cdData[0].virtualPoint };
                 
@@ -153,7 +153,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (cdData.Count != 0)
                 {
-                    g.SetClip(layer.GetRelativeRectangle(1));
+                    g.SetClip(layer.GetRelativeRectangle(RectangleFlag.Relative));
 
                     //绘制第一个点到当前鼠标可选点的趋势线
                     g.DrawLine(pen, cdData[0].virtualPoint, this.virtualPoint);

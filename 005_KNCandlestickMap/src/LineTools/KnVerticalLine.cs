@@ -24,7 +24,7 @@ namespace KNCandlestickMap.LineTools
             {
                 int outMouseArea = 0;
                 double outMouseRange = 0;
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 bool isInScop = KnFuncHelp.GetPointIsInLine(p, 
                     new Point(cdData[0].virtualPoint.X, rectangle.Y), 
                     new Point(cdData[0].virtualPoint.X, rectangle.Y + rectangle.Height), 
@@ -89,7 +89,7 @@ namespace KNCandlestickMap.LineTools
                 base.UpdateData();
 
                 if (!this.valid) { return; }
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rectangle);
                 // The line always spans the chart's full height regardless of the anchor's Y.
                 g.DrawLine(pen, new Point(cdData[0].virtualPoint.X, rectangle.Y), new Point(cdData[0].virtualPoint.X, rectangle.Y + rectangle.Height));

@@ -163,7 +163,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (!this.valid) { return; }
 
-                Rectangle rectangle = layer.GetRelativeRectangle(1);
+                Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                 g.SetClip(rectangle);
 
                 DrawWaveRulerLine(g, rectangle, cdData[0].virtualPoint, cdData[1].virtualPoint, cdData[2].virtualPoint);
@@ -182,7 +182,7 @@ namespace KNCandlestickMap.LineTools
             {
                 if (cdData.Count != 0)
                 {
-                    Rectangle rectangle = layer.GetRelativeRectangle(1);
+                    Rectangle rectangle = layer.GetRelativeRectangle(RectangleFlag.Relative);
                     g.SetClip(rectangle);
                     if (cdData.Count == 1)
                     {
