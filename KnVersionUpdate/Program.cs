@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace KnVersionUpdate
 {
     /// <summary>
-    /// The updater's start: 036_KnVersion writes .\update.config and .\updatepid.config beside the
+    /// The updater's start: KnVersion writes .\update.config and .\updatepid.config beside the
     /// main exe and starts .\KnVersionUpdate.exe with no arguments; KnNewVersion reads both.
     /// </summary>
     static class Program

@@ -1,7 +1,7 @@
 /*
  * KNChart.c - stands in for the native chart engine (KNChart.dll) that the
- * candlestick chart (005_KNCandlestickMap) and the intraday chart
- * (031_KNTickMap) call through 007_ElteRio/src/ChartApi/KnIChart.cs.
+ * candlestick chart (KNCandlestickMap) and the intraday chart
+ * (KNTickMap) call through ElteRio/ChartApi/KnIChart.cs.
  *
  * Only the entry points the C# code calls are here:
  *  - candlestick factory: base-unit bars are stored per instrument and unit

@@ -10,7 +10,7 @@
  * every answer goes back through the callback table registered with
  * SetMsgCallBack, from one worker thread of this library, in order.
  *
- * Layouts follow 007_ElteRio/src/TradeApi (Pack=1 structs, ANSI/UTF-8 strings,
+ * Layouts follow ElteRio/TradeApi (Pack=1 structs, ANSI/UTF-8 strings,
  * C# bool as 4-byte int, Cdecl).
  */
 #define _POSIX_C_SOURCE 200809L

@@ -28,7 +28,7 @@
  * the cursor. KN_STUB_MARKET_STOP_AFTER=N drops the connection once, N seconds
  * after it was made (onDisconnected).
  *
- * Layouts follow 007_ElteRio/src/KnMsApi.cs, KnMsCallback.cs
+ * Layouts follow ElteRio/KnMsApi.cs, KnMsCallback.cs
  * (KNDtSrvApiCallback), KnDataStruct.2.cs and MarketDepthLevel.cs (Pack=1,
  * ANSI/UTF-8 strings, C# bool as a 4-byte int); all calls Cdecl.
  */

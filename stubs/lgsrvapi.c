@@ -9,7 +9,7 @@
  * NULL. Names and addresses are sent as code page 936 (GBK) bytes, as the C#
  * side decodes them.
  *
- * Layouts follow 007_ElteRio/src/KnMsApi.cs, KnMsCallback.cs (KNApiLoginCallback)
+ * Layouts follow ElteRio/KnMsApi.cs, KnMsCallback.cs (KNApiLoginCallback)
  * and KnDataStruct.2.cs (KNServerInfomation, Pack=1); all calls Cdecl.
  */
 #define _POSIX_C_SOURCE 200809L

@@ -1,9 +1,9 @@
 #!/usr/bin/env python3
 """update_server.py - stands in for the update server (UpdateServer in Config/AppConfig.xml).
 
-The client (036_KnVersion KnVersionRequest) POSTs {'product':..,'version':..} to
+The client (KnVersion KnVersionRequest) POSTs {'product':..,'version':..} to
 <UpdateServer>/UpgradeService.asmx/VerifyVersion and reads a KnVersionResult JSON answer; the
-updater (037_KnVersionUpdate) then downloads each file's `address` with GET. This server:
+updater (KnVersionUpdate) then downloads each file's `address` with GET. This server:
   - answers VerifyVersion from the manifest stubs/update/manifest.json: the versions listed
     there that are newer than the client's, oldest first (status "201"), or status "200" when the
     client is up to date; `minVersion` is sent (and blocks the client's login) only while the
