@@ -544,8 +544,6 @@ namespace TorriBex.KNGrid
                         SelectRowIndex -= 1;
                         return;
                     }
-                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex - 1);
-                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - firstVisibleIndex);
@@ -589,8 +587,6 @@ namespace TorriBex.KNGrid
                         SelectRowIndex += 1;
                         return;
                     }
-                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex + 1);
-                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - lastVisibleIndex);
@@ -605,8 +601,6 @@ namespace TorriBex.KNGrid
                         SelectRowIndex += 1;
                         return;
                     }
-                    KnUserGridRow previousRow = SearchGridRowByRowIndex(SelectRowIndex + 1);
-                    if (previousRow != null) previousRow.IsFocuseRow = false;
                     row.IsFocuseRow = true;
                     SelectRowKey = row.RowKeyValue;
                     ScrollEvent(SelectRowIndex - firstVisibleIndex);
