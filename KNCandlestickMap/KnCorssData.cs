@@ -353,12 +353,12 @@ namespace KNCandlestickMap
                 // hold at least two entries.
                 if (candlestickData[0].value.open != 0)
                 {
-                    if (candlestickData[0].value.close != 0)
+                    if (candlestickData[1].value.close != 0)
                     {
                         // 计算涨跌值
                         rising = (candlestickData[0].value.close - candlestickData[1].value.close);
                         // 计算涨跌幅
-                        change = rising / candlestickData[0].value.close * 100;
+                        change = rising / candlestickData[1].value.close * 100;
                     }
                     date = KnTimeHelper.StampToDateTime(candlestickData[0].value.updateTime.ToString()).ToString("yyyyMMdd");
                     time = KnTimeHelper.StampToDateTime(candlestickData[0].value.updateTime.ToString()).ToLongTimeString();

@@ -261,7 +261,7 @@ namespace KNClient.Tests
         public void TheCrosshairPanelOfABarAboveThePreviousCloseShowsItsRiseAndPercentInTheRiseColour()
         {
             var prev = new KNCandlestickData();
-            prev.value.close = 3500;
+            prev.value.close = 3000;
             var bar = new KNCandlestickData();
             bar.value = new KNCandlestickChartField { open = 3510, high = 3530, low = 3505, close = 3520, volume = 10, updateTime = 1796000000 };
             var cross = new KNCandlestickMap.KnCorssData();
@@ -277,6 +277,19 @@ namespace KNClient.Tests
                 Color fall = style.CrossStyle.FallBrush.Color;
                 // every value of the panel is above the previous close: nothing in the fall colour
                 Assert.DoesNotContain(Enumerable.Range(0, 120 * 400), i => shot.GetPixel(i % 120, i / 120).ToArgb() == fall.ToArgb());
+                // the percent, last of the panel's 17 rows, is the rise over the previous close: 520 / 3000
+                var cs = style.CrossStyle;
+                int row = 16 * cs.RowHeight;
+                using (var want = new Bitmap(520, 400))
+                {
+                    using (var g = Graphics.FromImage(want))
+                    {
+                        g.FillRectangle(style.BackgroundStyle.BackgroundBrush, 0, 0, 520, 400);
+                        g.DrawString(cs.RangeText, cs.TextFont, cs.DefautleBrush, 0, row - cs.RowHeight + cs.TextTopGap);
+                        g.DrawString("17.33%", cs.ValueFont, cs.RiseBrush, 0, row + cs.ValueTopGap);
+                    }
+                    Assert.True(Enumerable.Range(0, 110 * cs.RowHeight).All(i => want.GetPixel(1 + i % 110, row + i / 110) == shot.GetPixel(1 + i % 110, row + i / 110)), "the percent is not 17.33%");
+                }
             }
         }
 
