@@ -340,9 +340,8 @@ namespace KNCandlestickMap
 
         /// <summary>
         /// This overload reads the shared settings object from the file and takes its first
-        /// config. When the file is missing, it builds a three-pane default and saves it.
-        /// SaveIndicatorInfo writes the shared static object, not the config built here, and it
-        /// throws if that object was never set.
+        /// config. When the file is missing, it builds a three-pane default, adds it to the shared
+        /// settings object (made here if no overload has made it yet) and saves that object.
         /// </summary>
         public void InitIndicatorInfo()
         {
@@ -481,6 +480,12 @@ namespace KNCandlestickMap
                 KnCandlesTickConfig config = new KnCandlesTickConfig();
                 config.layerList = layerConfigs;
                 this.candlickTickConfig = config;
+                if (KnInitialization.KNCandlestickConfigObject == null)
+                {
+                    KnInitialization.KNCandlestickConfigObject = new DorriVik.KnCandlestick.KNCandlestickConfigObject();
+                    DorriVik.KnCandlestick.KNCandlestickConfigObject.SetInstance(KnInitialization.KNCandlestickConfigObject);
+                }
+                KnInitialization.KNCandlestickConfigObject.Configs.Add(this.candlickTickConfig);
                 this.SaveIndicatorInfo();
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using DorriVik;
 using DorriVik.KnCandlestick;
@@ -74,6 +76,17 @@ namespace KNClient.Tests
             {
                 KnIChart.KNFactoryDestory(factory);
             }
+        }
+
+        [Fact]
+        public void WithNoLayoutFileTheChartLayoutStartsWithTheThreeDefaultPanesAndSavesThem()
+        {
+            File.Delete("指标公式");
+            var init = new KNCandlestickMap.KnInitialization();
+            init.InitIndicatorInfo();
+            var saved = KnDealBinaryFile.LoadBinaryFile<KNCandlestickConfigObject>("指标公式");
+            Assert.Equal("KnMainlayer,KnLayerOne,KnLayerTwo", string.Join(",", saved.Configs.Single().layerList.Select(l => l.layerNma)));
+            File.Delete("指标公式");
         }
     }
 }
