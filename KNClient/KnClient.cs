@@ -880,11 +880,12 @@ namespace KNClient
         {
             // When the file cannot be loaded, the defaults from the field initializer stay in
             // place, and the window keeps its designer size and position.
-            layoutInfo = KnDealBinaryFile.LoadBinaryFile<KnLayoutInfo>(Properties.Resources.LayoutFilePath);
-            if (layoutInfo == null)
+            KnLayoutInfo loadInfo = KnDealBinaryFile.LoadBinaryFile<KnLayoutInfo>(Properties.Resources.LayoutFilePath);
+            if (loadInfo == null)
             {
                 return;
             }
+            layoutInfo = loadInfo;
             //客户端大小位置设置
             this.Size = layoutInfo.FormSize;
             // The working area is taken after the saved size is applied, so centring uses the

@@ -47,6 +47,25 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void AnEmptyLayoutFileLeavesTheMainWindowTheDefaultLayout()
+        {
+            // a close cut short leaves the file empty; the idle monitor and the close read the
+            // layout after the load
+            Directory.CreateDirectory("DataConfig");
+            File.WriteAllBytes(Path.Combine("DataConfig", "Layout.dat"), new byte[0]);
+            try
+            {
+                var client = new KnClient();
+                Reflect.Call(client, "SetClient");
+                Assert.NotNull(Reflect.Field(client, "layoutInfo"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine("DataConfig", "Layout.dat"));
+            }
+        }
+
+        [Fact]
         public void TheLogEndsWithTheLastWholeLineWhenItCloses()
         {
             string dir = ProgramCopy.NewDir("log");
