@@ -169,11 +169,11 @@ namespace KNAfterwardsTip
         {
             // A single window is reused. Later messages are appended to it, and its title stays
             // the one from the first message that opened it.
-            if (this.afterwardsTip == null)
+            // Invoke runs the check, the creation and the append on the owner's UI thread, where
+            // closing the window resets afterwardsTip, and blocks until they end.
+            this.owenForm.Invoke(new Action(() =>
             {
-                // Invoke runs the creation on the owner's UI thread and blocks until it ends, so
-                // afterwardsTip is set before AddData below.
-                this.owenForm.Invoke(new Action(() =>
+                if (this.afterwardsTip == null)
                 {
                     this.afterwardsTip = new KnAfterwardsTipFrom(formText);
                     this.afterwardsTip.Owner = this.owenForm;
@@ -183,12 +183,12 @@ namespace KNAfterwardsTip
                     // the reference.
                     this.afterwardsTip.FormClosing += new FormClosingEventHandler(afterwardsTip_FormClosing);
                     this.afterwardsTip.Show();
-                })
-                );
-            }
+                }
 
-            // This appends to either the newly created window or the one already open.
-            this.afterwardsTip.AddData(message);
+                // This appends to either the newly created window or the one already open.
+                this.afterwardsTip.AddData(message);
+            })
+            );
         }
 
         private void SoundStart(int porpType)

@@ -179,6 +179,23 @@ namespace KNClient.Tests
             desk.Ui(() => tip.Close());
         }
 
+        [Fact]
+        public void AFillArrivingOnTheTradeThreadWhileTheTipIsOpenIsAddedOnTheTipsThread()
+        {
+            KnDataCenter.sysConfig.mTradeTip = 1;     // 窗口提示
+            var adapter = (ElteRio.FuncAdapter.KnAfterwardsTipAdapter)KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERAFTERWARDSTIP);
+            // the trade server's callbacks come on a thread of their own, as this test's is
+            adapter.KnReceiveData_OnReceiveTradeDetail(new KNTTradeField { instrumentID = "rb3103", price = 3600, volume = 1 });
+            Form tip = desk.Wait(f => f is KNAfterwardsTip.KnAfterwardsTipFrom);
+            var box = (RichTextBox)Reflect.Field(tip, "ritchBoxData");
+            var writers = new List<int>();
+            int ui = desk.Ui(() => { box.TextChanged += (s, e) => writers.Add(Thread.CurrentThread.ManagedThreadId); return Thread.CurrentThread.ManagedThreadId; });
+            adapter.KnReceiveData_OnReceiveTradeDetail(new KNTTradeField { instrumentID = "rb3103", price = 3601, volume = 1 });
+            Charts.Wait(() => desk.Ui(() => box.Text).Contains("价格：3601"), "the second fill in the tip");
+            Assert.Equal(new[] { ui }, desk.Ui(() => writers.Distinct().ToArray()));
+            desk.Ui(() => tip.Close());
+        }
+
         /// <summary>
         /// One window on its own thread holding the status bar, with the toast, notice and tip
         /// plug-ins told to use it as the main window.
