@@ -297,12 +297,16 @@ namespace ElteRio
         public static void SetFirstTradeAccountType(KNTAccountType accountType)
         {
             // Only the single stored login is changed, and it is written back under its own key.
-            // With no login, this call does nothing.
-            if (TradeLoginField.Count != 0)
+            // With no login, this call does nothing. Written under the lock GetFirstTradeLoginInfoKey
+            // reads under, since that read enumerates the dictionary from other threads.
+            lock (TradeLoginField)
             {
-                KNTTradeLoginField login = TradeLoginField[TradeLoginField.First().Key];
-                login.accountType = accountType;
-                TradeLoginField[TradeLoginField.First().Key] = login;
+                if (TradeLoginField.Count != 0)
+                {
+                    KNTTradeLoginField login = TradeLoginField[TradeLoginField.First().Key];
+                    login.accountType = accountType;
+                    TradeLoginField[TradeLoginField.First().Key] = login;
+                }
             }
         }
 
