@@ -706,7 +706,7 @@ namespace ElteRio.RiskControl
                         IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] 移除止损止盈项-> ID:{0}", delItem.RiskControlID);
                         KnRiskLately riskLately = new KnRiskLately();
                         RecountRiskLately(delItem, ref riskLately);
-                        willUpdate.Add(groupKey, riskLately);
+                        willUpdate[groupKey] = riskLately;
                     }
 
                     //判断是否有风控项改变就去看最近价格变化

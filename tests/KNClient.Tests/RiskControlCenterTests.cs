@@ -58,5 +58,27 @@ namespace KNClient.Tests
             Assert.Equal(1, close.volumeTotalOriginal);
             Assert.Equal(KNTOrderStatus.AllTraded, close.orderStatus);
         }
+
+        [Fact]
+        public void ReloginDropsEveryDayItemOfAGroupFromAnEarlierTradingDay()
+        {
+            KNTTradeLoginField login = TradeSession.Open();
+            string group = null;
+            foreach (int price in new[] { 3900, 3910 })
+            {
+                var item = new KnRiskControl
+                {
+                    RiskControlID = "test-old-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "rb2707", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
+                    Volume = 1, LossPrice = price, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday, TradingDay = "20000101"
+                };
+                KnRiskControlCenter.SetRiskList(item);
+                group = item.GetGroupKey();
+            }
+            Assert.Equal(2, KnRiskControlCenter.GetRiskControlList(group).Count);
+
+            // the same account logs in again, its answer pushed as the trade callback pushes it
+            KnReceiveData.PushTradeLogin(login, new KNTRspInfoField());
+            Assert.Empty(KnRiskControlCenter.GetRiskControlList(group));
+        }
     }
 }
