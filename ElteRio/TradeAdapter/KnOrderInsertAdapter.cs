@@ -482,9 +482,9 @@ namespace ElteRio.TradeAdapter
                 return;
             }
 
-            // Cancelled or rejected orders do not change open volume, so they send no query.
-            if (data.orderStatus == KNTOrderStatus.Canceled ||
-                data.orderStatus == KNTOrderStatus.Error)
+            // Rejected orders do not change open volume, so they send no query; a cancel frees
+            // what the order froze, so it does.
+            if (data.orderStatus == KNTOrderStatus.Error)
             {
                 return;
             }

@@ -93,6 +93,38 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void CancelledRestingOrderGivesTheOrderPanelItsOpenVolumeBack()
+        {
+            TradeSession.Instrument("SHFE", "rb", "rb2808", 1);
+            TradeSession.Quote("SHFE", "rb2808", 3600);
+            // the main window's trade panel is shown
+            Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETTRADEVISIBLE, true));
+            try
+            {
+                Func<string> canOpen = () => Desk.Ui(() => ((Control)Field(Desk.Channel, "lblBuyCanOpen")).Text);
+                // one lot at 3600: 3600 x 10 x 0.1 of margin and 3 of commission
+                Func<string> serverSays = () => Math.Floor(TradeSession.QueryFund().available / 3603).ToString();
+                Desk.PickFromQuoteBoard("rb2808");
+                TradeSession.WaitUntil(() => canOpen() == serverSays(), "the open volume on the order panel");
+                string before = canOpen();
+                Desk.Ui(() => Desk.OrderTabs.SetSelectTab("NormalPlate"));
+                Desk.EnterAndSend("10", "3500", "btnBuy_1");
+                TradeSession.WaitUntil(() => Desk.RowOf(Desk.Orders, "rb2808", "orderStatus") == "未成交" && canOpen() != before, "the resting order's frozen volume");
+
+                string order = Desk.Keys(Desk.Orders, "rb2808", "orderStatus", "未成交")[0];
+                Desk.Ui(() => Desk.MainTabs.SetSelectTab("Trade"));
+                Desk.Ui(() => Desk.ClickRow(Desk.Orders, order));
+                Desk.Ui(() => Desk.ClickFunc(Desk.MainTabs, "Cancel"));
+                TradeSession.WaitUntil(() => Desk.Cell(Desk.Orders, order, "orderStatus") == "已撤单", "the order cancelled");
+                TradeSession.WaitUntil(() => canOpen() == serverSays(), "the freed open volume on the order panel");
+            }
+            finally
+            {
+                Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETTRADEVISIBLE, false));
+            }
+        }
+
+        [Fact]
         public void PositionRowPrefillsTheOrderPanelQuickCloseClosesAndClearAllAsksFirst()
         {
             TradeSession.Instrument("SHFE", "rb", "rb2801", 1);
