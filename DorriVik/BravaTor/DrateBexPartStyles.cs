@@ -205,9 +205,10 @@ namespace DorriVik.BravaTor
         /// <summary>
         /// Builds a new style whose nested styles come from their own Copy methods, so editing the
         /// copy's title, levels, detail, button or tool strip settings leaves this instance
-        /// untouched. The colours go through their property setters. The frame, rising and falling
-        /// colours also go through their XML forms, which rebuild the pen and brushes: the frame
-        /// colour is a plain field, and the default brushes and pens are not the default colours.
+        /// untouched. The colours go through their property setters. The rising and falling colours
+        /// also go through their XML forms, which rebuild the brushes and pens: the default brushes
+        /// and pens are not the default colours. The frame pen is cloned, since a loaded file or a
+        /// caller may have replaced it while the frame colour is a plain field.
         /// </summary>
         public DrateBexfactorStyle Copy()
         {
@@ -216,7 +217,7 @@ namespace DorriVik.BravaTor
                 headStyle = this.headStyle.Copy(),
                 BackgroundColor = this.BackgroundColor,
                 BackgroundFrameColor = this.BackgroundFrameColor,
-                XmlBackgroundFrameColor = this.XmlBackgroundFrameColor,
+                BackgroundFramePen = (System.Drawing.Pen)this.BackgroundFramePen.Clone(),
                 detailStyle = this.detailStyle.Copy(),
                 EqualityColor = this.EqualityColor,
                 hadicaButtoonStyle = this.hadicaButtoonStyle.Copy(),
@@ -869,7 +870,8 @@ namespace DorriVik.BravaTor
         /// <summary>
         /// The copy takes fallColor and rangeLineWidth directly, since private fields of the same
         /// class can be reached here. Fonts come over through their XML forms. Colours go through
-        /// their setters, which rebuild the matching brushes and pens on the new instance.
+        /// their setters, which rebuild the matching brushes and pens on the new instance. The buy
+        /// and sell range pens, which no colour rebuilds, are cloned.
         /// </summary>
         public KnLevesStyle Copy()
         {
@@ -885,6 +887,8 @@ namespace DorriVik.BravaTor
                 PriceTopGap = this.PriceTopGap,
                 rangeLineWidth = this.rangeLineWidth,
                 RiseColor = this.RiseColor,
+                RisePen = (System.Drawing.Pen)this.RisePen.Clone(),
+                FallPen = (System.Drawing.Pen)this.FallPen.Clone(),
                 SellText = this.SellText,
                 SplitLineColor = this.SplitLineColor,
                 SplitLineSize = this.SplitLineSize,

@@ -66,6 +66,17 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheOrderBooksStyleCopyKeepsReplacedPens()
+        {
+            // the order book draws a copy of the skin's style (KnClient, DrateBexMap)
+            var style = new DrateBexfactorStyle { BackgroundFramePen = new Pen(Color.Blue) };
+            style.levesStyle.RisePen = new Pen(Color.Blue, 2);
+            DrateBexfactorStyle copy = style.Copy();
+            Assert.Equal(Color.Blue.ToArgb(), copy.BackgroundFramePen.Color.ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), copy.levesStyle.RisePen.Color.ToArgb());
+        }
+
+        [Fact]
         public void TheLogEndsWithTheLastWholeLineWhenItCloses()
         {
             string dir = ProgramCopy.NewDir("log");
