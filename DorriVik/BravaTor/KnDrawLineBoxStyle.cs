@@ -11,9 +11,9 @@ namespace DorriVik.BravaTor
         //需要用到按钮皮肤
         public KnButtonStyle buttonStyle = new KnButtonStyle();
         /// <summary>
-        /// A partial shallow copy. buttonStyle and FrameStyle are copied as references, so the copy
-        /// and the original share those objects, and a change made through either is visible in
-        /// both. The Color values are structs and are copied by value.
+        /// buttonStyle and FrameStyle come from their own Copy methods, so a change made to the
+        /// copy's button or frame leaves the original alone. The Color values are structs and are
+        /// copied by value.
         /// </summary>
         public KnDrawLineBoxStyle Copy()
         {
@@ -22,8 +22,8 @@ namespace DorriVik.BravaTor
             // this instance's font.
             KnDrawLineBoxStyle style = new KnDrawLineBoxStyle()
             {
-                buttonStyle = buttonStyle,
-                FrameStyle = FrameStyle,
+                buttonStyle = buttonStyle.Copy(),
+                FrameStyle = FrameStyle.Copy(),
                 CheckColor = CheckColor,
                 CheckSelectColor =CheckSelectColor,
                 NameTypeColor =NameTypeColor,

@@ -99,5 +99,16 @@ namespace KNClient.Tests
             Assert.EndsWith("\n", text);
             Assert.Equal(7, text.Split('\n').Count(line => line.Trim().Length > 0));
         }
+
+        [Fact]
+        public void ADrawLineBoxStyleCopyHasFrameAndButtonOfItsOwn()
+        {
+            var style = new KnDrawLineBoxStyle();
+            Color frame = style.FrameStyle.BackColor, button = style.buttonStyle.ButtonBackColor;
+            KnDrawLineBoxStyle copy = style.Copy();
+            copy.FrameStyle.BackColor = copy.buttonStyle.ButtonBackColor = Color.Blue;
+            Assert.Equal(frame, style.FrameStyle.BackColor);
+            Assert.Equal(button, style.buttonStyle.ButtonBackColor);
+        }
     }
 }
