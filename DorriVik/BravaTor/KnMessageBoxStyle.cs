@@ -207,11 +207,12 @@ namespace DorriVik.BravaTor
         public KnMessageBoxStyle Copy()
         {
             #region 代码
-            // The object initializer sets every field of the result from this instance.
+            // The object initializer sets every field of the result from this instance; the frame
+            // and button styles are copies of their own.
             return new KnMessageBoxStyle
             {
-                frameStyle = frameStyle,
-                buttonStyle = buttonStyle,
+                frameStyle = frameStyle.Copy(),
+                buttonStyle = buttonStyle.Copy(),
                 minWidth = minWidth,
                 maxWidth = maxWidth,
                 leftMargin = leftMargin,

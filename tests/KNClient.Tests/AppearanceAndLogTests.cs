@@ -13,6 +13,17 @@ namespace KNClient.Tests
     public class AppearanceAndLogTests
     {
         [Fact]
+        public void AMessageBoxStyleCopyHasFrameAndButtonsOfItsOwn()
+        {
+            var style = new KnMessageBoxStyle();
+            Color frame = style.frameStyle.BackColor, button = style.buttonStyle.ButtonBackColor;
+            KnMessageBoxStyle copy = style.Copy();
+            copy.frameStyle.BackColor = copy.buttonStyle.ButtonBackColor = Color.Blue;
+            Assert.Equal(frame, style.frameStyle.BackColor);
+            Assert.Equal(button, style.buttonStyle.ButtonBackColor);
+        }
+
+        [Fact]
         public void SkinOneIsLightAndSkinTwoDarkWithReadableTextOnTheMainSurfaces()
         {
             // background and the text or lines drawn on it, per main surface; the K-line chart (3)
