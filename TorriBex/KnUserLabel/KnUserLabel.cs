@@ -259,13 +259,13 @@ namespace TorriBex.KnUserLabel
                 {
                     PointF[] borderPoints = KNDrawLibrary.GetRoundedRectangle(new Rectangle(0, 0, Width - 1, Height - 1), (float)roundRadius);
                     using (SolidBrush brush = new SolidBrush(labelStyle.LabelBackColor)) g.FillPolygon(brush, borderPoints);
-                    using (Pen pen = new Pen(labelStyle.LabelBorderColor)) g.DrawLines(pen, borderPoints);
+                    using (Pen pen = new Pen(drawBorderColor)) g.DrawLines(pen, borderPoints);
                 }
                 else
                 {
                     Rectangle borderPoints = new Rectangle(0, 0, Width - 1, Height - 1);
                     using (SolidBrush brush = new SolidBrush(labelStyle.LabelBackColor)) g.FillRectangle(brush, borderPoints);
-                    using (Pen pen = new Pen(labelStyle.LabelBorderColor)) g.DrawRectangle(pen, borderPoints);
+                    using (Pen pen = new Pen(drawBorderColor)) g.DrawRectangle(pen, borderPoints);
                 }
             }
 

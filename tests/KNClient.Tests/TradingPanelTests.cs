@@ -216,6 +216,21 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheBuyLabelDrawsItsBorderInItsBorderColour()
+        {
+            var label = (TorriBex.KnUserLabel.KnUserLabel)Field(Desk.Channel, "lblBuy");
+            Color top = Desk.Ui(() =>
+            {
+                using (var bitmap = new Bitmap(label.Width, label.Height))
+                {
+                    using (Graphics g = Graphics.FromImage(bitmap)) Call(label, "DrawLabel", g);
+                    return bitmap.GetPixel(label.Width / 2, 0);
+                }
+            });
+            Assert.Equal(label.DrawBorderColor.ToArgb(), top.ToArgb());
+        }
+
+        [Fact]
         public void VolumeZeroIsRefusedTheOrderPanelKeepsOneAndQuickCloseSendsNothing()
         {
             TradeSession.Instrument("SHFE", "rb", "rb2803", 1);
