@@ -165,10 +165,11 @@ namespace KnVersionUpdate
         private void Draw(Graphics g)
         {
             // Takes the parent's colour as the background so the cut corners blend in. Without a
-            // parent, the style's ControlBackColor is used.
-            BackColor = Parent != null ? Parent.BackColor : buttonStyle.ControlBackColor;
+            // parent, the style's ControlBackColor is used. The base colour is set, so the style's
+            // ButtonBackColor stays the button's fill.
+            base.BackColor = Parent != null ? Parent.BackColor : buttonStyle.ControlBackColor;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
-            g.Clear(BackColor);
+            g.Clear(base.BackColor);
 
             // Width - 1 and Height - 1 keep the right and bottom border inside the client area.
             PointF[] pts = GetRoundedRectangle(new Rectangle(0, 0, Width - 1, Height - 1), 1.5f);

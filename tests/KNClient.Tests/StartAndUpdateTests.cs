@@ -130,6 +130,15 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheUpdatersMessageBoxButtonIsFilledInItsStylesColour()
+        {
+            var result = ProgramCopy.Run(ProgramCopy.TestDir, ProgramCopy.TestDir, UpdaterDomain.ButtonFill);
+
+            Assert.True(result.Get("failure") == null, result.Get("failure"));
+            Assert.Equal(result.Get("style"), result.Get("fill"));
+        }
+
+        [Fact]
         public void AnOpenedRowDrawsItsNotesAsWideAsTheirText()
         {
             using (var server = UpdateServer.Start(UpdateServer.StubRoot))
@@ -306,6 +315,22 @@ namespace KNClient.Tests
                 .Do(() => Script.Click(Field(window, "btnIgnore")))
                 .Answer("asked", DialogResult.OK)
                 .ShowDialog();
+        }
+
+        /// <summary>The OK button of the message box the updater asks with, as it paints, beside its style's fill.</summary>
+        public static void ButtonFill()
+        {
+            Assembly updater = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KnVersionUpdate.exe"));
+            var box = (Form)Activator.CreateInstance(updater.GetType("KnVersionUpdate.KnVersionMessageBox.KnMessageBox"));
+            Reflect.Call(box, "IniView", "text", "title", MessageBoxButtons.OK, MessageBoxIcon.Question);
+            var button = (Control)Reflect.Field(box, "button1");
+            Script.Put("style", ((Color)Reflect.Property(Reflect.Field(button, "buttonStyle"), "ButtonBackColor")).ToArgb().ToString());
+            using (var bitmap = new Bitmap(button.Width, button.Height))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap)) Reflect.Call(button, "Draw", g);
+                Script.Put("fill", bitmap.GetPixel(4, button.Height / 2).ToArgb().ToString());
+            }
+            box.Dispose();
         }
 
         /// <summary>
