@@ -299,9 +299,9 @@ namespace TorriBex.KNGrid
                 {
                     val.Value.DisplayText = rowSource[_column.Name].ToString();
                 }
-                // For price columns Text holds the formatted value, so the next comparison against
-                // the raw source text may count the cell as changed again.
-                val.Value.Text = val.Value.DisplayText;
+                // Text keeps the raw source text, as for a new row, so that the next comparison
+                // against it finds an unchanged price cell equal.
+                val.Value.Text = rowSource[_column.Name].ToString();
                 val.Value.IsTextChange = true;
                 if (_column.ColumnDataType == GridColumnDataType.Number)
                 {

@@ -247,6 +247,39 @@ namespace KNClient.Tests
             Charts.Wait(() => v.Ui(() => !v.BoardGrid.ContainRow("cu2913")), "the board to keep 螺纹钢 only");
             Assert.True(v.Ui(() => v.BoardGrid.ContainRow("rb2913")));
         }
+
+        [Fact]
+        public void UpDownPriceCellPushedAgainUnchangedAfterAnUpdateIsNotMarkedChanged()
+        {
+            var v = MarketViews.Open();
+            // a grid with one up-down price column of tick 0.01 (the kind the line-tool ratios use), on the views' form
+            bool changed = v.Ui(() =>
+            {
+                var columns = v.BoardGrid.GetGridColumnsStyle();
+                KnGridColumnStyle price = columns["lastPrice"];
+                price.ColumnDataType = GridColumnDataType.NumberUpDown;
+                price.NumberUpDownTick = 0.01;
+                var grid = new TorriBex.KNGrid.KnGrid { Dock = DockStyle.Left, Width = 200 };
+                grid.SetGridUserStyle(KnDataCenter.KnFormSkin.marketGridStyle);
+                grid.InitilazeColumns(new Dictionary<string, KnGridColumnStyle> { { "lastPrice", price } });
+                grid.SetColumnWidth();
+                grid.UpdateColumnSort();
+                v.Board.FindForm().Controls.Add(grid);
+                var table = new System.Data.DataTable();
+                table.Columns.Add("lastPrice");
+                foreach (string p in new[] { "3600", "3601", "3601" })
+                {
+                    var row = table.NewRow();
+                    row["lastPrice"] = p;
+                    grid.PushData("rb", row);
+                }
+                bool result = grid.SearchGridRowByKey("rb").SearchFromColumnNameList("lastPrice").IsTextChange;
+                grid.Parent.Controls.Remove(grid);
+                grid.Dispose();
+                return result;
+            });
+            Assert.False(changed, "the unchanged price counted as a change");
+        }
     }
 
     /// <summary>
