@@ -142,7 +142,7 @@ namespace TorriBex.KNGrid
                 clipTotalOffsetX = 0;
                 clipDrawWidth = rowColumn.RowColumnRange.Width;
             }
-            else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
+            else if (gridColumn.FixedType == GridColumnFixed.FixedRight)
             {
                 //超過    左邊-固定列結束 或 右邊-固定列開始
                 if (rowColumn.RowColumnRange.X + rowColumn.RowColumnRange.Width < this.LeftFixColumnWidth) return;
@@ -154,7 +154,7 @@ namespace TorriBex.KNGrid
                 // left-fixed columns.
                 clipDrawWidth = rowColumn.RowColumnRange.Width - clipTotalOffsetX;
             }
-            else //FixRight
+            else //NoFixed
             {
                 //超過 左邊-固定列結束 或 右邊-固定列開始
                 if (rowColumn.RowColumnRange.X + rowColumn.RowColumnRange.Width < this.LeftFixColumnWidth ||
@@ -707,7 +707,7 @@ namespace TorriBex.KNGrid
                     clipTotalOffsetX = 0;
                     clipDrawWidth = column.Value.ColumnWidth;
                 }
-                else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
+                else if (gridColumn.FixedType == GridColumnFixed.FixedRight)
                 {
                     //超過    左邊-固定列結束 或 右邊-固定列開始
                     if (column.Value.X + column.Value.ColumnWidth < this.LeftFixColumnWidth) continue;
@@ -716,7 +716,7 @@ namespace TorriBex.KNGrid
                     clipTotalOffsetX = column.Value.X < this.LeftFixColumnWidth ? this.LeftFixColumnWidth - column.Value.X : 0;
                     clipDrawWidth = column.Value.ColumnWidth - clipTotalOffsetX;
                 }
-                else //右固定列.
+                else //不固定列.
                 {
                     //超過 左邊-固定列結束 或 右邊-固定列開始
                     if (column.Value.X + column.Value.ColumnWidth < this.LeftFixColumnWidth ||

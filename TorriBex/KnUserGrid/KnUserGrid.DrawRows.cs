@@ -61,12 +61,12 @@ namespace TorriBex.KnUserGrid
                 fixXadd = 0;
                 fixColumnWidth = gridColumn.ColumnWidth;
             }
-            else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
+            else if (gridColumn.FixedType == GridColumnFixed.FixedRight)
             {
-                // A non-fixed column that lies entirely to the left of the left-fixed area is
+                // A right-fixed column that lies entirely to the left of the left-fixed area is
                 // hidden behind the fixed columns, so nothing is drawn for it.
                 if (gridColumn.X + gridColumn.ColumnWidth < LeftFixColumnWidth) return;
-                // When a non-fixed column is partly under the left-fixed area, the clip starts at
+                // When a right-fixed column is partly under the left-fixed area, the clip starts at
                 // the fixed edge. For example, with LeftFixColumnWidth 100, X 80 and width 50,
                 // fixXadd is 20 and the visible width is 30.
                 fixXadd = gridColumn.X < LeftFixColumnWidth ? LeftFixColumnWidth - gridColumn.X : 0;
@@ -74,7 +74,7 @@ namespace TorriBex.KnUserGrid
             }
             else
             {
-                // Every fixed type other than LeftFixed and NoFixed is bounded on both sides. It
+                // A non-fixed column is bounded on both sides. It
                 // must lie between the left-fixed area and rightFixColumnStartX, otherwise it is
                 // skipped.
                 if (gridColumn.X + gridColumn.ColumnWidth < LeftFixColumnWidth || gridColumn.X >= rightFixColumnStartX) return;
@@ -289,7 +289,7 @@ namespace TorriBex.KnUserGrid
                 fixXadd = 0;
                 fixColumnWidth = rowColumn.RowColumnRange.Width;
             }
-            else if (gridColumn.FixedType == GridColumnFixed.NoFixed)
+            else if (gridColumn.FixedType == GridColumnFixed.FixedRight)
             {
                 if (rowColumn.RowColumnRange.X + rowColumn.RowColumnRange.Width < LeftFixColumnWidth) return;
                 fixXadd = rowColumn.RowColumnRange.X < LeftFixColumnWidth ? LeftFixColumnWidth - rowColumn.RowColumnRange.X : (0);

@@ -210,6 +210,41 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ColumnFrozenRightInTheColumnDialogIsStillDrawnOnTheQuoteBoard()
+        {
+            var v = MarketViews.Open();
+            MarketViews.AddInstrument("SHFE", "rb", "rb2915", "螺纹钢2915");
+            TradeSession.Quote("SHFE", "rb2915", 3300);
+            v.ShowExchange("SHFE");
+            Charts.Wait(() => v.Cell(v.Board, "rb2915", "lastPrice") == "3300", "rb2915 on the board");
+            var drawn = new HashSet<string>();
+            TorriBex.KNGrid.KnGrid.CustomColumnDrawCell seen = (ref TorriBex.KNGrid.KnRowContainColumnName cell, Color color) => drawn.Add(cell.ColumnName);
+            Action<Dictionary<string, KnGridColumnStyle>> apply = styles => v.Ui(() =>
+            {
+                // what the board does with the column dialog's answer
+                v.BoardGrid.ResetColumns(styles);
+                v.BoardGrid.SetColumnWidth();
+                v.BoardGrid.UpdateColumnSortByIndex();
+                v.BoardGrid.UpdateRowsRanges();
+                v.BoardGrid.Refresh();
+            });
+            var before = v.Ui(() => v.BoardGrid.GetGridColumnsStyle());
+            var frozen = v.Ui(() => v.BoardGrid.GetGridColumnsStyle());
+            frozen["bidPrice"].FixedType = GridColumnFixed.FixedRight;   // 冻结方式 右冻结
+            v.Ui(() => v.BoardGrid.OnCustomColumnDrawCell += seen);
+            try
+            {
+                apply(frozen);
+                Assert.Contains("bidPrice", drawn);
+            }
+            finally
+            {
+                v.Ui(() => v.BoardGrid.OnCustomColumnDrawCell -= seen);
+                apply(before);
+            }
+        }
+
+        [Fact]
         public void FirstClickOnAProductTabAfterTheStartKeepsThatProductOnTheQuoteBoard()
         {
             var v = MarketViews.Open();
