@@ -91,8 +91,11 @@ namespace TorriBex.KNGrid
                 case GridColumnDataType.Image:
                     rowColumn.ShowImage = (Image)value;
                     break;
-                // Number cells are not changed by this method.
+                // Number cells take the number as Value and its text as Text and DisplayText.
                 case GridColumnDataType.Number:
+                    rowColumn.Value = Convert.ToDouble(value);
+                    rowColumn.Text = value.ToString();
+                    rowColumn.DisplayText = rowColumn.Text;
                     break;
                 default:
                     break;

@@ -63,8 +63,9 @@ namespace TorriBex.KnUserGrid
         }
 
         /// <summary>
-        /// value must not be null for the text types and must be a bool or an Image for the Boolean
-        /// and image columns, or the cast or ToString throws.
+        /// value must not be null for the text types, must be a number for the Double columns and
+        /// must be a bool or an Image for the Boolean and image columns, or the cast or ToString
+        /// throws.
         /// </summary>
         private void SetRowCellValue(KnUserCell rowColumn, object value)
         {
@@ -83,6 +84,9 @@ namespace TorriBex.KnUserGrid
                     rowColumn.ShowImage = (Image)value;
                     break;
                 case GridColumnDataType.Number:
+                    rowColumn.Value = Convert.ToDouble(value);
+                    rowColumn.Text = value.ToString();
+                    rowColumn.DisplayText = rowColumn.Text;
                     break;
             }
         }

@@ -417,6 +417,35 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void NumberSetIntoADoubleCellOfTheOrdersGridIsItsNewValueAndText()
+        {
+            // a grid with the orders view's columns, 冻结保证金 as a Double column, on the panel's form
+            object[] cell = Desk.Ui(() =>
+            {
+                var orders = (TorriBex.KnUserGrid.KnUserGrid)Desk.Orders;
+                var columns = orders.GetGridColumnsStyle();
+                columns["frozenMargin"].ColumnDataType = GridColumnDataType.Number;
+                var grid = new TorriBex.KnUserGrid.KnUserGrid { Dock = DockStyle.Left, Width = 300, UserGridStyle = orders.UserGridStyle };
+                grid.InitilazeColumns(columns);
+                grid.SetColumnWidth();
+                grid.UpdateColumnSort();
+                Desk.OrdersControl.FindForm().Controls.Add(grid);
+                var table = new System.Data.DataTable();
+                foreach (string name in columns.Keys) table.Columns.Add(name);
+                var row = table.NewRow();
+                row["frozenMargin"] = "100";
+                grid.PushData("1", row);
+                grid.SetRowCellValue("frozenMargin", "1", 1250.5);
+                var result = new[] { grid.GetRowCellValue("frozenMargin", "1"), grid.GetRowCellText("frozenMargin", "1") };
+                grid.Parent.Controls.Remove(grid);
+                grid.Dispose();
+                return result;
+            });
+            Assert.Equal(1250.5, (double)cell[0]);
+            Assert.Equal("1250.5", cell[1]);
+        }
+
+        [Fact]
         public void ServerFundButtonOpensTheServersFundsWindow()
         {
             Form window = Desk.OpenModeless(() =>
