@@ -107,8 +107,7 @@ namespace TorriBex.KnUserTimeEdit
             }
             if (this.OnMouseClickButton == null)
                 return;
-            // isClickUp is true for the upper half here. This is the opposite of KnUserTimeShow,
-            // so code that handles both controls must treat the flag differently for each.
+            // isClickUp is true for the upper half here, as in KnUserTimeShow.
             this.OnMouseClickButton(this, (e.Location.Y < this.Height / 2f));
         }
         private void txtShow_MouseDown(object sender, MouseEventArgs e)

@@ -128,9 +128,9 @@ namespace TorriBex.KnUserTimeEdit
             }
             if (this.OnMouseClickEvent == null)
                 return;
-            // isClickUp is true for a press in the lower half (Y greater than Height / 2). This is
-            // the reverse of KnUserTimeEdit, which passes true for the upper half.
-            this.OnMouseClickEvent(sender,e, e.Location.Y > this.Height / 2);
+            // isClickUp is true for a press in the upper half, where the up triangle is drawn, as
+            // in KnUserTimeEdit.
+            this.OnMouseClickEvent(sender,e, e.Location.Y < this.Height / 2);
         }
         private void KnUserTimeEdit_SizeChanged(object sender, EventArgs e)
         {

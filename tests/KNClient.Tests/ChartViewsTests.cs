@@ -258,6 +258,36 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void UpArrowOfTheIntervalStatisticsStartTimeTakesInOneMoreBar()
+        {
+            var c = Charts.OpenKLine("rb2785");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
+            int y = main.Y + main.Height / 2;
+
+            // 区间统计 started, then dragged over the chart from a quarter to a half of its width
+            c.Ui(() => Call(c.View, "DealStartOrCloseStatistics", true));
+            c.Ui(() =>
+            {
+                Call(c.View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 4, y, 0));
+                Call(c.View, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, main.X + main.Width / 2, y, 0));
+                Call(c.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 2, y, 0));
+            });
+            var statics = (KNCandlestickMap.KnIntervalStatistics)Field(c.View, "statics");
+            Func<string> count = () => c.Ui(() => ((Label)Field(statics, "labCount")).Text);
+            Charts.Wait(() => c.Ui(() => statics.isShow), "the statistics window");
+            int bars = int.Parse(count().Trim('共', '个'));
+
+            // the up triangle of the start time
+            var start = (Control)Field(statics, "timeShowStart");
+            c.Ui(() => Call(start, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, start.Width - 4, 4, 0)));
+            Charts.Wait(() => count() != "共" + bars + "个", "the span to change");
+            Assert.Equal("共" + (bars + 1) + "个", count());
+            c.Close();
+        }
+
+        [Fact]
         public void TheCrosshairPanelOfABarAboveThePreviousCloseShowsItsRiseAndPercentInTheRiseColour()
         {
             var prev = new KNCandlestickData();
