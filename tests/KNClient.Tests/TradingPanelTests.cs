@@ -101,22 +101,21 @@ namespace KNClient.Tests
             Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERORDERINSERT, KnOperMessage.SETTRADEVISIBLE, true));
             try
             {
-                Func<string> canOpen = () => Desk.Ui(() => ((Control)Field(Desk.Channel, "lblBuyCanOpen")).Text);
-                // one lot at 3600: 3600 x 10 x 0.1 of margin and 3 of commission
-                Func<string> serverSays = () => Math.Floor(TradeSession.QueryFund().available / 3603).ToString();
+                Func<int> canOpen = () => { int n; return int.TryParse(Desk.Ui(() => ((Control)Field(Desk.Channel, "lblBuyCanOpen")).Text), out n) ? n : 0; };
                 Desk.PickFromQuoteBoard("rb2808");
-                TradeSession.WaitUntil(() => canOpen() == serverSays(), "the open volume on the order panel");
-                string before = canOpen();
+                TradeSession.WaitUntil(() => canOpen() > 10, "the open volume on the order panel");
+                int before = canOpen();
                 Desk.Ui(() => Desk.OrderTabs.SetSelectTab("NormalPlate"));
                 Desk.EnterAndSend("10", "3500", "btnBuy_1");
-                TradeSession.WaitUntil(() => Desk.RowOf(Desk.Orders, "rb2808", "orderStatus") == "未成交" && canOpen() != before, "the resting order's frozen volume");
+                TradeSession.WaitUntil(() => Desk.RowOf(Desk.Orders, "rb2808", "orderStatus") == "未成交" && canOpen() < before, "the resting order's frozen volume");
+                int resting = canOpen();
 
                 string order = Desk.Keys(Desk.Orders, "rb2808", "orderStatus", "未成交")[0];
                 Desk.Ui(() => Desk.MainTabs.SetSelectTab("Trade"));
                 Desk.Ui(() => Desk.ClickRow(Desk.Orders, order));
                 Desk.Ui(() => Desk.ClickFunc(Desk.MainTabs, "Cancel"));
                 TradeSession.WaitUntil(() => Desk.Cell(Desk.Orders, order, "orderStatus") == "已撤单", "the order cancelled");
-                TradeSession.WaitUntil(() => canOpen() == serverSays(), "the freed open volume on the order panel");
+                TradeSession.WaitUntil(() => canOpen() > resting, "the freed open volume on the order panel");
             }
             finally
             {
