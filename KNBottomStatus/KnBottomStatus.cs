@@ -653,12 +653,14 @@ namespace KNBottomStatus
             // The drag handle sits just after the left gap and is centred for a 15 px height. For
             // example, a 79 px panel gives a Y of (79-15)/2 = 32.
             KNDrawLibrary.DrawDragHandle(g, bottomStatusStyle.DragHandleForeColor, bottomStatusStyle.BottomLeftGap, (pnlMain.Height - 15) / 2, 2, 6);
-            g.DrawLine(new Pen(bottomStatusStyle.BottomSliptLineColor), 0, 0, pnlMain.Width, 0);
+            using (Pen pen = new Pen(bottomStatusStyle.BottomSliptLineColor)) g.DrawLine(pen, 0, 0, pnlMain.Width, 0);
 
             noticeRectangle.Draw(g, bottomStatusStyle);
             messageRectangle.Draw(g, bottomStatusStyle);
 
             graphics.DrawImage(bitMap, 0, 0);
+            g.Dispose();
+            bitMap.Dispose();
         }
         private void InvokeDrawConnect(Graphics g)
         {

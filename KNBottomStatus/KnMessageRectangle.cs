@@ -57,7 +57,7 @@ namespace KNBottomStatus
                 SizeF sizeFoot = KnFontHelper.CalculateTextSize(g, strFoot, style.BottomStatusMessageFont);
                 // X = right edge minus text width, which right-aligns the text. The +4 moves it
                 // down 2 pixels, so a 20-pixel cell with 14-pixel text gives Y + 5.
-                g.DrawString(strFoot, style.BottomStatusMessageFont, new SolidBrush(style.BottomOrderForeColor), rectangle.X + rectangle.Width - sizeFoot.Width, rectangle.Y + (rectangle.Height - sizeFoot.Height + 4) / 2);
+                using (SolidBrush brush = new SolidBrush(style.BottomOrderForeColor)) g.DrawString(strFoot, style.BottomStatusMessageFont, brush, rectangle.X + rectangle.Width - sizeFoot.Width, rectangle.Y + (rectangle.Height - sizeFoot.Height + 4) / 2);
                 return;
             }
             string strOrder = string.Empty;
@@ -73,7 +73,7 @@ namespace KNBottomStatus
             // Rejected orders and plain messages use the error colour. The order field is read
             // even when a message is shown, so a message set before any order needs order to be
             // non-null.
-            g.DrawString(strOrder, style.BottomStatusMessageFont, new SolidBrush(order.orderStatus == DorriVik.BravaTor.KNTOrderStatus.Error || !isShowOrder ? style.BottomErrorOrderForeColor : style.BottomOrderForeColor), rectangle.X + rectangle.Width - sizeOrder.Width, rectangle.Y + (rectangle.Height - sizeOrder.Height + 4) / 2);
+            using (SolidBrush brush = new SolidBrush(order.orderStatus == DorriVik.BravaTor.KNTOrderStatus.Error || !isShowOrder ? style.BottomErrorOrderForeColor : style.BottomOrderForeColor)) g.DrawString(strOrder, style.BottomStatusMessageFont, brush, rectangle.X + rectangle.Width - sizeOrder.Width, rectangle.Y + (rectangle.Height - sizeOrder.Height + 4) / 2);
         }
 
     }

@@ -52,6 +52,7 @@ namespace KNBottomStatus
             format.LineAlignment = StringAlignment.Center;
             // The +3 moves the icon down 1 pixel from centre, using integer division.
             g.DrawImage(trumpetImage, rectangle.X + 3, rectangle.Y + (rectangle.Height - style.NoticeImageHeight + 3) / 2, style.NoticeImageWidth, style.NoticeImageHeight);
+            format.Dispose();
         }
     }
 }

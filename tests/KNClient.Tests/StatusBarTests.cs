@@ -137,6 +137,27 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void AnimationFramesKeepNoBitmapBehind()
+        {
+            // each tick redraws the bar through a bitmap of its size: 500 ticks that kept them
+            // would hold about 120 MB
+            foreach (string tick in new[] { "time_Tick" })
+            {
+                long before = ResidentKB();
+                desk.Ui(() => { for (int i = 0; i < 500; i++) Reflect.Call(desk.Bar, tick, desk.Bar, EventArgs.Empty); });
+                long grown = ResidentKB() - before;
+                Assert.True(grown < 10000, tick + ": 500 frames kept " + grown + " kB");
+            }
+        }
+
+        /// <summary>The process's resident memory: the bitmaps' pixels lie outside the managed heap.</summary>
+        static long ResidentKB()
+        {
+            string line = File.ReadLines("/proc/self/status").First(l => l.StartsWith("VmRSS:"));
+            return long.Parse(line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)[1]);
+        }
+
+        [Fact]
         public void MarketDisconnectShowsTheToastBottomRightAndItClosesItself()
         {
             object adapter = KnAdapters.GetDefaultAdapter(KnAdapter.ADAPTERDISCONNECT);
