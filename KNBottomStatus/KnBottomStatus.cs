@@ -697,11 +697,13 @@ namespace KNBottomStatus
             Bitmap bitMap = new Bitmap(pnlConnect.Width, pnlConnect.Height);
             Graphics g = Graphics.FromImage(bitMap);
 
-            g.DrawLine(new Pen(bottomStatusStyle.BottomSliptLineColor), 0, 0, pnlConnect.Width, 0);
+            using (Pen pen = new Pen(bottomStatusStyle.BottomSliptLineColor)) g.DrawLine(pen, 0, 0, pnlConnect.Width, 0);
 
             connRectangle.Draw(g, bottomStatusStyle);
 
             graphics.DrawImage(bitMap, 0, 0);
+            g.Dispose();
+            bitMap.Dispose();
         }
         
         private void pnlMain_Paint(object sender, PaintEventArgs e)

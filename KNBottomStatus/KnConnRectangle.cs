@@ -48,13 +48,13 @@ namespace KNBottomStatus
             g.SetClip(rectangle);
             g.Clear(style.BottomStatusBackColor);
             g.DrawImage(tradeImage, rectangle.X + 5, rectangle.Y + 5, style.BottomStatusConnectedImageWidth, style.BottomStatusConnectedImageHeight);
-            g.DrawString("交易主机", style.BottomStatusConnectedFont, new SolidBrush(style.BottomStatusForeColor), rectangle.X + style.BottomStatusConnectedImageWidth + 5, 8);
+            using (SolidBrush brush = new SolidBrush(style.BottomStatusForeColor)) g.DrawString("交易主机", style.BottomStatusConnectedFont, brush, rectangle.X + style.BottomStatusConnectedImageWidth + 5, 8);
             // The two lines share the same coordinates, so the right-colour line is painted over
             // the left-colour one.
-            g.DrawLine(new Pen(style.DivisionLeftColor), new Point(rectangle.X + 90, rectangle.Y + 5), new Point(rectangle.X + 90, rectangle.Height - 5));
-            g.DrawLine(new Pen(style.DivisionRightColor), new Point(rectangle.X + 90, rectangle.Y + 5), new Point(rectangle.X + 90, rectangle.Height - 5));
+            using (Pen pen = new Pen(style.DivisionLeftColor)) g.DrawLine(pen, new Point(rectangle.X + 90, rectangle.Y + 5), new Point(rectangle.X + 90, rectangle.Height - 5));
+            using (Pen pen = new Pen(style.DivisionRightColor)) g.DrawLine(pen, new Point(rectangle.X + 90, rectangle.Y + 5), new Point(rectangle.X + 90, rectangle.Height - 5));
             g.DrawImage(marketImage, rectangle.X + 110, rectangle.Y + 5, style.BottomStatusConnectedImageWidth, style.BottomStatusConnectedImageHeight);
-            g.DrawString("行情主机", style.BottomStatusConnectedFont, new SolidBrush(style.BottomStatusForeColor), rectangle.X + style.BottomStatusConnectedImageWidth + 110, 8);
+            using (SolidBrush brush = new SolidBrush(style.BottomStatusForeColor)) g.DrawString("行情主机", style.BottomStatusConnectedFont, brush, rectangle.X + style.BottomStatusConnectedImageWidth + 110, 8);
         }
 
         /// <summary>

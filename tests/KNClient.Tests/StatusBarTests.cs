@@ -139,9 +139,9 @@ namespace KNClient.Tests
         [Fact]
         public void AnimationFramesKeepNoBitmapBehind()
         {
-            // each tick redraws the bar through a bitmap of its size: 500 ticks that kept them
-            // would hold about 120 MB
-            foreach (string tick in new[] { "time_Tick" })
+            // each tick redraws its panel through a bitmap of the panel's size: 500 ticks that kept
+            // them would hold about 30 MB (the connection cell) to 120 MB (the rest of the bar)
+            foreach (string tick in new[] { "time_Tick", "tradeTimer_Tick" })
             {
                 long before = ResidentKB();
                 desk.Ui(() => { for (int i = 0; i < 500; i++) Reflect.Call(desk.Bar, tick, desk.Bar, EventArgs.Empty); });
