@@ -172,8 +172,8 @@ namespace KNBottomStatus
 
             // The first frame is painted directly here so the bar shows content before any Paint
             // event arrives.
-            Draw(this.pnlMain.CreateGraphics());
-            DrawConnect(this.pnlConnect.CreateGraphics());
+            using (Graphics graphics = this.pnlMain.CreateGraphics()) Draw(graphics);
+            using (Graphics graphics = this.pnlConnect.CreateGraphics()) DrawConnect(graphics);
             // The adapter starts only after the rectangles and label exist, so incoming order,
             // notice and status callbacks always have something to update.
             adapter.Start();
@@ -217,7 +217,7 @@ namespace KNBottomStatus
                                        }
                 ));
             noticeRectangle.SettrumpetImage(trumpetImage4);
-            InvokeDraw(pnlMain.CreateGraphics());
+            using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
             // A click opens the notice window in the main form with the current notice data.
             KnAdapters.SendMessage(KnAdapter.ADAPTERNOTICECOENTNT, KnOperMessage.SHOWNOTICECOENTNT, KnDataCenter.GetNoticeField());
 
@@ -357,7 +357,7 @@ namespace KNBottomStatus
                 connRectangle.SetMarketImage(this.disconnectImage);
                 if (pnlConnect.IsHandleCreated)
                 {
-                    InvokeDrawConnect(pnlConnect.CreateGraphics());
+                    using (Graphics graphics = pnlConnect.CreateGraphics()) InvokeDrawConnect(graphics);
                 }
             }
         }
@@ -388,7 +388,7 @@ namespace KNBottomStatus
             connRectangle.SetMarketImage(marketconnectImage);
             if (pnlConnect.IsHandleCreated)
             {
-                DrawConnect(pnlConnect.CreateGraphics());
+                using (Graphics graphics = pnlConnect.CreateGraphics()) DrawConnect(graphics);
             }
             marketTimerCount = (marketTimerCount + 1)%4;
             
@@ -417,7 +417,7 @@ namespace KNBottomStatus
                 tradeTimer.Stop();
                 tradeTimer.Tag = false;
                 connRectangle.SetTradeImage(disconnectImage);
-                InvokeDrawConnect(pnlConnect.CreateGraphics());
+                using (Graphics graphics = pnlConnect.CreateGraphics()) InvokeDrawConnect(graphics);
             }
         }
 
@@ -445,7 +445,7 @@ namespace KNBottomStatus
             connRectangle.SetTradeImage(tradeconnectImage);
             if (pnlConnect.IsHandleCreated)
             {
-                DrawConnect(pnlConnect.CreateGraphics());
+                using (Graphics graphics = pnlConnect.CreateGraphics()) DrawConnect(graphics);
             }
             tradeTimerCount = (tradeTimerCount + 1)%4;
         }
@@ -470,19 +470,19 @@ namespace KNBottomStatus
             // waits for the first Paint.
             if (this.IsHandleCreated)
             {
-                InvokeDraw(pnlMain.CreateGraphics());
-                InvokeDrawConnect(pnlConnect.CreateGraphics());
+                using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
+                using (Graphics graphics = pnlConnect.CreateGraphics()) InvokeDrawConnect(graphics);
             }
         }
 
         private void adapter_OnReceiveOrderMessage(KNTOrderField order)
         {   messageRectangle.SetOrder(order);
-            InvokeDraw(pnlMain.CreateGraphics());
+            using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
         }
         private void adapter_OnReveiceCancelOrderAction(KNTCancelOrderRespField data, KNTRspInfoField rspInfo, int requestID)
         {
             messageRectangle.SetMessage(rspInfo.ErrorMsg);
-            InvokeDraw(pnlMain.CreateGraphics());
+            using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
         }
 
         int adapter_OnGetBottomStatusHeight()
@@ -573,7 +573,7 @@ namespace KNBottomStatus
             noticeRectangle.SettrumpetImage(tempImage);
             if (pnlMain.IsHandleCreated)
             {
-                InvokeDraw(pnlMain.CreateGraphics());
+                using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
             }
             twinkleCount = (twinkleCount + 1) % 4;
         }
@@ -611,8 +611,8 @@ namespace KNBottomStatus
 
                 var messageLeft = this.noticeLabel.Location.X + this.noticeLabel.Width;
                 messageRectangle.SetRectangle(new Rectangle(messageLeft, 2, messageWidth, this.Height - 2));
-                InvokeDraw(pnlMain.CreateGraphics());
-                InvokeDrawConnect(pnlConnect.CreateGraphics());
+                using (Graphics graphics = pnlMain.CreateGraphics()) InvokeDraw(graphics);
+                using (Graphics graphics = pnlConnect.CreateGraphics()) InvokeDrawConnect(graphics);
             }
         }
 
