@@ -244,6 +244,8 @@ namespace TorriBex.KnNumberUpDown {
 		}
 
 		void txtShow_LostFocus(object sender, EventArgs e) {
+			// The text typed is formatted and clamped once the box is left.
+			txtShow_TextChanged(sender, e);
 			SendLostFocus();
 		}
 
@@ -354,9 +356,11 @@ namespace TorriBex.KnNumberUpDown {
 				if (!double.TryParse(txtShow.Text, out tValue)) {
 					tValue = MinValue;
 				}
-				this.showValue = tValue;
+				this.showValue = textChangeFormating && TextChangeValidate ? AdjustValue(tValue) : tValue;
 
-				if (textChangeFormating) {
+				// While the user types the text stays as typed, since "1." or "-" rewritten on each key
+				// could not be completed; the value read meanwhile is already clamped.
+				if (textChangeFormating && !txtShow.Focused) {
 					isManualAdjust = true;
 					// Setting ValueText writes txtShow.Text, which raises TextChanged again. The
 					// isManualAdjust flag makes that nested call skip reformatting, so the box is

@@ -366,6 +366,32 @@ namespace KNClient.Tests
             TradeSession.WaitUntil(() => Views.Ui(() => done), "the dialog to close");
         }
 
+        [Fact]
+        public void TriggerPriceAndVolumeTypedKeyByKeyIntoTheConditionDialogAreKept()
+        {
+            TradeSession.Instrument("DCE", "i", "i2915", 0.5);
+            bool done = false;
+            bool added = false;
+            Form form = Views.OpenModal(() =>
+            {
+                added = Views.RunConditionDialog("i2915", 1, KNTPriceType.CompetitorsPrice, 0, 0.5);
+                done = true;
+            }, f => f.GetType().Name == "KnSetCondition");
+
+            // the trader clears each box and types a price of a half tick and a volume into it
+            Views.Ui(() =>
+            {
+                Views.Type(form, "nudPO_CPrice", "770.5");
+                Views.Type(form, "nudVolume", "3");
+                Views.Press(Reflect.Field(form, "btnConfirm"));
+            });
+            TradeSession.WaitUntil(() => Views.Ui(() => done), "the condition dialog to close");
+            Assert.True(added, "the dialog returned no condition");
+            KnCondition condition = (KnCondition)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.GETSETCONDITIONDATA, new object[0]);
+            Assert.Equal(770.5, condition.ti_Value);
+            Assert.Equal(3, condition.ai_Volume);
+        }
+
         /// <summary>
         /// A window of its own UI thread that holds the 我的条件单 sheet on a tab strip, as the main
         /// window does, with the condition and risk plug-ins started the way KnClient starts them.
@@ -415,10 +441,10 @@ namespace KNClient.Tests
             /// What the order panel's 条件单 button does once the risk tip is agreed: opens the
             /// dialog for the instrument at the rival price and adds what it returns.
             /// </summary>
-            public static bool RunConditionDialog(string instrumentID, int volume, KNTPriceType priceType, double price)
+            public static bool RunConditionDialog(string instrumentID, int volume, KNTPriceType priceType, double price, double tick = 1.0)
             {
                 KnAdapters.SendMessage(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.SENDSETCONDITIONSTYLE, new object[] { new KnSetConditionStyle() });
-                KnAdapters.SendMessage(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.SENDSETCONDITIONDATA, new object[] { Account, instrumentID, KNTDirection.Sell, KNTOffset.Close, KNTHedgeFlag.Speculation, priceType, price, 0, volume, 1.0 });
+                KnAdapters.SendMessage(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.SENDSETCONDITIONDATA, new object[] { Account, instrumentID, KNTDirection.Sell, KNTOffset.Close, KNTHedgeFlag.Speculation, priceType, price, 0, volume, tick });
                 if (!(bool)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.GETSETCONDITIONRESULT, new object[0])) return false;
                 KnCondition condition = (KnCondition)KnAdapters.GetAssignData(KnAdapter.ADAPTERSETCONDITION, KnOperMessage.GETSETCONDITIONDATA, new object[0]);
                 if (condition == null) return false;
@@ -489,6 +515,15 @@ namespace KNClient.Tests
             public static void Number(Form form, string name, string text)
             {
                 ((TorriBex.KnNumberUpDown.KnNumberUpDown)Field(form, name)).ValueText = text;
+            }
+
+            /// <summary>Clears the box and types the text into it key by key, the box holding the focus.</summary>
+            public static void Type(Form form, string name, string text)
+            {
+                var box = (TextBox)Field(Field(form, name), "txtShow");
+                box.Focus();
+                box.SelectAll();
+                foreach (char key in text) box.SelectedText = key.ToString();
             }
 
             /// <summary>A mouse click on a button: it raises Click and MouseClick.</summary>
