@@ -71,7 +71,7 @@ namespace TorriBex.KNSizer
         public void SetSizerStyle(KnSizerToolStyle style)
         {
             sizerToolStyle = style;
-            DrawSizerControl(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) DrawSizerControl(graphics);
         }
 
         /// <summary>
@@ -96,7 +96,8 @@ namespace TorriBex.KNSizer
             // 3 pixels shorter than the control. For example, Height 30 and a text height of 15
             // give a rectangle height of 27 and a text Y of location.Y + (27 - 15 + 2) / 2, which
             // is 7.
-            SizeF textSize = KnFontHelper.CalculateTextSize(CreateGraphics(), text, font);
+            SizeF textSize;
+            using (Graphics graphics = CreateGraphics()) textSize = KnFontHelper.CalculateTextSize(graphics, text, font);
             Size rectSize = new Size((int) textSize.Width + 2*sizerToolStyle.TextMargin, Height - 3);
             button.TextPoint = new Point(location.X + sizerToolStyle.TextMargin,
                 location.Y + (int) (rectSize.Height - textSize.Height + 2)/2);
@@ -120,7 +121,7 @@ namespace TorriBex.KNSizer
                     return;
                 }
                 sizerButtons[lastSelectExChangeName].Selected = selected;
-                InvokeDrawSizerButton(CreateGraphics(), sizerButtons[lastSelectExChangeName]);
+                using (Graphics graphics = CreateGraphics()) InvokeDrawSizerButton(graphics, sizerButtons[lastSelectExChangeName]);
                 return;
             }
 
@@ -130,7 +131,7 @@ namespace TorriBex.KNSizer
             }
 
             sizerButtons[name].Selected = selected;
-            InvokeDrawSizerButton(CreateGraphics(), sizerButtons[name]);
+            using (Graphics graphics = CreateGraphics()) InvokeDrawSizerButton(graphics, sizerButtons[name]);
             if (!selected)
             {
                 return;
@@ -153,7 +154,7 @@ namespace TorriBex.KNSizer
         /// </summary>
         public void OnInvalidate()
         {
-            DrawSizerControl(this.CreateGraphics());
+            using (Graphics graphics = this.CreateGraphics()) DrawSizerControl(graphics);
         }
 
         /// <summary>
@@ -174,6 +175,7 @@ namespace TorriBex.KNSizer
                 item.Selected = selected;
                 InvokeDrawSizerButton(graphics, item);
             }
+            graphics.Dispose();
         }
 
         private void OffsetButton(KnSizerButton button, Point pos)
@@ -271,7 +273,7 @@ namespace TorriBex.KNSizer
                     offsetX = sizerToolStyle.OperateWidth;
                 }
 
-                DrawSizerControl(CreateGraphics());
+                using (Graphics graphics = CreateGraphics()) DrawSizerControl(graphics);
 
                 return;
             }
@@ -352,6 +354,7 @@ namespace TorriBex.KNSizer
 
                 OnSelectExchangeSizer(item);
             }
+            graphics.Dispose();
         }
 
         /// <summary>
@@ -363,13 +366,13 @@ namespace TorriBex.KNSizer
             if (leftButton.Selected)
             {
                 leftButton.Selected = false;
-                DrawOperateButton(CreateGraphics(), leftButton);
+                using (Graphics graphics = CreateGraphics()) DrawOperateButton(graphics, leftButton);
             }
 
             if (rightButton.Selected)
             {
                 rightButton.Selected = false;
-                DrawOperateButton(this.CreateGraphics(), rightButton);
+                using (Graphics graphics = this.CreateGraphics()) DrawOperateButton(graphics, rightButton);
             }
         }
 
@@ -392,7 +395,7 @@ namespace TorriBex.KNSizer
             rightButton.Visible = isOverWidth;
 
             IniOperateButton();
-            DrawSizerControl(CreateGraphics());
+            using (Graphics graphics = CreateGraphics()) DrawSizerControl(graphics);
         }
 
         /// <summary>
@@ -439,7 +442,7 @@ namespace TorriBex.KNSizer
                 offsetX = sizerToolStyle.OperateWidth;
             }
 
-            DrawSizerControl(CreateGraphics());
+            using (Graphics graphics = CreateGraphics()) DrawSizerControl(graphics);
         }
 
         /// <summary>
