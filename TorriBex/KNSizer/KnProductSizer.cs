@@ -179,6 +179,7 @@ namespace TorriBex.KNSizer {
                     }
                 }
             }
+            g.Dispose();
         }
 
         /// <summary>
@@ -189,11 +190,11 @@ namespace TorriBex.KNSizer {
         private void KnProductSizer_MouseLeave(object sender, EventArgs e) {
             if (this.leftButton.Selected) {
                 this.leftButton.Selected = false;
-                this.DrawOperateButton(this.CreateGraphics(), this.leftButton);
+                using (Graphics g = this.CreateGraphics()) this.DrawOperateButton(g, this.leftButton);
             }
             if (this.rightButton.Selected) {
                 this.rightButton.Selected = false;
-                this.DrawOperateButton(this.CreateGraphics(), this.rightButton);
+                using (Graphics g = this.CreateGraphics()) this.DrawOperateButton(g, this.rightButton);
             }
         }
 
@@ -209,7 +210,7 @@ namespace TorriBex.KNSizer {
             // The usable width leaves out both borders and both arrow strips.
             this.validWidth = this.Width - 2 * this.style.BorderWidth - 2 * this.style.LeftMargin;
             this.IniOperateButton();
-            this.DrawSizerButtons(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) this.DrawSizerButtons(g);
         }
 
         /// <summary>
@@ -230,7 +231,7 @@ namespace TorriBex.KNSizer {
                 } else if (this.offsetX > 0) {
                     this.offsetX = 0;
                 }
-                this.DrawSizerButtons(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) this.DrawSizerButtons(g);
                 return;
             }
 
@@ -239,7 +240,7 @@ namespace TorriBex.KNSizer {
 
             if (this.leftButton.MouseEnter != isLeftSelected) {
                 this.leftButton.MouseEnter = isLeftSelected;
-                this.DrawOperateButton(this.CreateGraphics(), this.leftButton);
+                using (Graphics g = this.CreateGraphics()) this.DrawOperateButton(g, this.leftButton);
             }
             // Hand is set on top of whatever cursor is current. The reset to Default comes only
             // after the arrows and the category buttons have all missed.
@@ -251,7 +252,7 @@ namespace TorriBex.KNSizer {
             isRightSelected = this.rightButton.Rect.Contains(e.Location);
             if (this.rightButton.MouseEnter != isRightSelected) {
                 this.rightButton.MouseEnter = isRightSelected;
-                this.DrawOperateButton(this.CreateGraphics(), this.rightButton);
+                using (Graphics g = this.CreateGraphics()) this.DrawOperateButton(g, this.rightButton);
             }
             if (isRightSelected) {
                 this.Cursor = Cursors.Hand;
@@ -301,7 +302,7 @@ namespace TorriBex.KNSizer {
             } else if (this.offsetX > 0) {
                 this.offsetX = 0;
             }
-            this.DrawSizerButtons(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) this.DrawSizerButtons(g);
         }
 
         /// <summary>
@@ -335,6 +336,8 @@ namespace TorriBex.KNSizer {
             this.DrawOperateButton(g, this.leftButton);
             this.DrawOperateButton(g, this.rightButton);
             graphics.DrawImage(newBP, 0, 0);
+            g.Dispose();
+            newBP.Dispose();
         }
 
         /// <summary>
@@ -357,6 +360,7 @@ namespace TorriBex.KNSizer {
                     }
                 }
             }
+            g.Dispose();
         }
 
         /// <summary>
