@@ -472,6 +472,8 @@ namespace TorriBex.KNSizer
             DrawOperateButton(tempGraphics, rightButton);
 
             graphics.DrawImage(bitmap, 0, 0);
+            tempGraphics.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
