@@ -676,6 +676,8 @@ namespace TorriBex.KnUserGrid
             myBuffer.Render(g);
             myBuffer.Dispose();
             graphics.Dispose();
+            currentContext.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
