@@ -241,7 +241,7 @@ namespace KNClient.Tests
 
             List<int> ids;
             KnTradeApi.KNReqOrderInsert("rb2803", KNTDirection.Buy, KNTOffset.Open, KNTHedgeFlag.Speculation, 2, KNTPriceType.LimitPrice, 3610, 0, out ids);
-            TradeSession.WaitUntil(() => Desk.RowOf(Desk.Positions, "rb2803", "volume") == "2", "the long");
+            TradeSession.WaitUntil(() => Desk.RowOf(Desk.Positions, "rb2803", "volume") == "2" && Desk.RowOf(Desk.Orders, "rb2803", "orderStatus") == "全部成交", "the long and its filled order");
             Desk.Ui(() => Desk.MainTabs.SetSelectTab("Position"));
             Desk.Ui(() => Desk.ClickRow(Desk.Positions, TradeSession.PositionKey(Account, "rb2803", KNTSide.Bull)));
             int orders = KnDataCenter.GetNotOrderByInstrumentId("rb2803").Count + Desk.Keys(Desk.Orders, "rb2803", null, null).Count;
