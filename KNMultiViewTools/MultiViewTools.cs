@@ -782,7 +782,14 @@ namespace KNMultiViewTools
             //多类型
             else if (button.ToolType == ToolType.DRAWLINETOOL)
             {
-                CandlestickAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, new object[] { button.lineType });
+                if (button.type == KnDrawLineBoxType.FuncButton)
+                {
+                    CandlestickAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINEFUNCBUTTON, new object[] { button.buttonType });
+                }
+                else
+                {
+                    CandlestickAdapter.SendMessage(KnOperMessage.RECEIVEDRAWLINETYPE, new object[] { button.lineType });
+                }
             }
 
 
