@@ -829,10 +829,10 @@ namespace KNCandlestickMap
                 menu.data4 = unit;
                 menu.data5 = period;
                 buffer.Add(menu);
-                // The instrument is saved only when it differs; this.instrument is not updated
-                // here.
+                // The instrument is saved only when it differs from this.instrument.
                 if (instrument.szInstrumentID != this.instrument)
                 {
+                    this.instrument = instrument.szInstrumentID;
                     Parameters["InstrumentId"] = instrument.szInstrumentID;
                     NeedSaveCount++;
                 }

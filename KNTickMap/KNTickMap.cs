@@ -494,6 +494,7 @@ namespace KNTickMap
             // host knows there is another parameter to persist.
             if (instrument.szInstrumentID != this.instrument)
             {
+                this.instrument = instrument.szInstrumentID;
                 this.Parameters["InstrumentId"] = instrument.szInstrumentID;
                 this.NeedSaveCount++;
             }

@@ -324,6 +324,21 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void AChartWindowSwitchedToAnotherContractAndBackSavesTheContractItShows()
+        {
+            MarketViews.AddInstrument("SHFE", "rb", "rb2783", "螺纹钢2783");
+            foreach (Type chart in new[] { typeof(KNTickMap.KnTickMap), typeof(KNCandlestickMap.KnCandlestickMap) })
+            {
+                // a window restored with its saved contract; a linked quote window picks another row, then the first again
+                var c = Charts.OpenWindow(chart, "rb2782");
+                c.Send(KnOperMessage.CUTINSTRUMENT, "rb2783");
+                c.Send(KnOperMessage.CUTINSTRUMENT, "rb2782");
+                Assert.Equal("rb2782", ((KNMultiWindow.IKNWindow)c.View).Parameters["InstrumentId"]);
+                c.Close();
+            }
+        }
+
+        [Fact]
         public void RisingCandlesAreDrawnInTheRiseColourAsTheVolumeBarsAre()
         {
             var c = Charts.OpenKLine("rb2786");
@@ -392,6 +407,13 @@ namespace KNClient.Tests
                 c.Send(KnOperMessage.SETCONDITIONLINESTYLE, skin.conditionLineStyle.Copy());
                 return c;
             });
+        }
+
+        /// <summary>A chart in a window of the desktop, made as the desktop makes it for a saved contract.</summary>
+        public static Charts OpenWindow(Type chart, string instrumentID)
+        {
+            var parameters = new[] { new KeyValuePair<string, object>("InstrumentId", instrumentID) };
+            return Open(chart.Name, instrumentID, skin => new Charts { Plugin = (KnIPlugin)chart.GetMethod("CreateInstance").Invoke(null, new object[] { root, parameters }) });
         }
 
         static Charts Open(string id, string instrumentID, Func<KnFormStyle, Charts> make)
