@@ -1948,7 +1948,7 @@ namespace KNCandlestickMap
         {
             if (popup != null)
             {
-                popup.Close();
+                owner.Invoke(new Action(() => { if (popup != null) popup.Close(); }));
             }
             indicatorButton.ClosePopup();
         }

@@ -262,8 +262,8 @@ namespace KNCandlestickMap
                         owner.Invoke(new Action(() =>
                             {
                                 // The prompt is shown modelessly on the owner's UI thread, so
-                                // Show does not block the caller. ClosePopup later calls Close
-                                // from whichever thread invokes it.
+                                // Show does not block the caller. ClosePopup closes it on that
+                                // thread too.
                                 popup = new Ui.KnPromptBox("副图指标需要选中副图才可使用！");
                                 popup.Owner = owner;
                                 popup.FormClosing += box_FormClosing;
@@ -318,7 +318,7 @@ namespace KNCandlestickMap
         public void ClosePopup()
         {
             if (popup != null)
-                popup.Close();
+                owner.Invoke(new Action(() => { if (popup != null) popup.Close(); }));
         
         }
 

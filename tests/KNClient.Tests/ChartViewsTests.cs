@@ -339,6 +339,36 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheSubChartWarningOfTheIndicatorBarIsClosedOnItsOwnThreadWhenTheChartScrolls()
+        {
+            var c = Charts.OpenKLine("rb2787");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            var buttons = (KNCandlestickMap.KnIndicatorButton)Field(Field(c.View, "candlestickFactory"), "indicatorButton");
+            Rectangle bar = c.Ui(() => buttons.GetButtonRect());
+            Rectangle macd = c.Ui(() => ((KNCandlestickMap.KnIndicatorButton.IndicatorButton)((IDictionary)Field(buttons, "iButton"))["MACD"]).Rect);
+
+            // MACD clicked while the main chart is the chosen pane: the warning box
+            c.Click(new Point(bar.X + macd.X + macd.Width / 2, bar.Y + macd.Y + macd.Height / 2));
+            Charts.Wait(() => c.Ui(() => Field(buttons, "popup") != null), "the sub-chart warning");
+            var box = c.Ui(() => (Form)Field(buttons, "popup"));
+
+            // ← scrolls the chart and closes the warning, with WinForms' check of the thread a window is used from on
+            bool check = Control.CheckForIllegalCrossThreadCalls;
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                c.Key(Keys.Left);
+                Charts.Wait(() => c.Ui(() => Field(buttons, "popup") == null && !box.Visible), "the warning to close");
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = check;
+            }
+            c.Close();
+        }
+
+        [Fact]
         public void RisingCandlesAreDrawnInTheRiseColourAsTheVolumeBarsAre()
         {
             var c = Charts.OpenKLine("rb2786");
