@@ -78,13 +78,18 @@ namespace ElteRio.FuncAdapter
         object[] setToolSelectedParams = null;
 
         /// <summary>
+        /// 记录设置工具条所有项选中状态的内容，在启动时发送
+        /// </summary>
+        object[] setAllToolSelectedParams = null;
+
+        /// <summary>
         /// 向相应的插件发送消息
         /// </summary>
         /// <param name="message"></param>
         public void SendMessage(KnOperMessage message, params object[] sendParams)
         {
-            // The last accepted selection request is kept so that Start can replay it to plug-ins
-            // that subscribe later.
+            // The last accepted item and select-all requests are kept so that Start can replay them
+            // to plug-ins that subscribe later.
             switch (message)
             {
                 #region 设定工具条选中状态
@@ -112,16 +117,13 @@ namespace ElteRio.FuncAdapter
                 // A single bool, or its text, applies to every tool item.
                 case KnOperMessage.SETALLTOOLITEMSELECTED:
                     bool isSelected = false;
-                    // This array is stored in the same field as single-item requests, but it holds
-                    // only one element. If Start replays it as SETTOOLITEMSELECTED, the
-                    // fewer-than-two check rejects it and logs it.
                     if (sendParams.Count() == 0 || !bool.TryParse(sendParams[0].ToString(), out isSelected))
                     {
                         IxveZa.Write(IxveZaEnum.Trace, "[ToolAdapter] 设置工具条所有项选中状态错误 :{0}", sendParams);
                         break;
                     }
                     //记录参数
-                    setToolSelectedParams = sendParams;
+                    setAllToolSelectedParams = sendParams;
                     if (OnSetAllToolsSelected == null)
                         break;
                     OnSetAllToolsSelected(isSelected);
@@ -152,10 +154,14 @@ namespace ElteRio.FuncAdapter
         public void Start()
         {
             //如果记录下要设置的参数，则再发送一遍
+            // The select-all state is replayed before the single item, so the saved item selection
+            // wins.
+            if (setAllToolSelectedParams != null)
+            {
+                SendMessage(KnOperMessage.SETALLTOOLITEMSELECTED, setAllToolSelectedParams);
+            }
             if (setToolSelectedParams != null)
             {
-                // Replays only the most recently recorded request, and under the single-item
-                // message whatever was stored.
                 SendMessage(KnOperMessage.SETTOOLITEMSELECTED, setToolSelectedParams);
             }
         }

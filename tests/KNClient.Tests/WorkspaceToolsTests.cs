@@ -220,6 +220,22 @@ namespace KNClient.Tests
                 KNTabPageManager.SetSelectedTabIndex(0);
             });
         }
+
+        [Fact]
+        public void TheSplitViewToolBarGetsTheSelectAllAndTheItemSentBeforeItStarted()
+        {
+            // KnMultiViewTools attaches to its adapter and starts it in OnLoad, after such requests
+            var adapter = new ElteRio.FuncAdapter.KnMultiViewToolsAdapter();
+            adapter.SendMessage(KnOperMessage.SETTOOLITEMSELECTED, "OneMinutes", true);
+            adapter.SendMessage(KnOperMessage.SETALLTOOLITEMSELECTED, false);
+            var all = new System.Collections.Generic.List<bool>();
+            var items = new System.Collections.Generic.List<string>();
+            adapter.OnSetAllToolsSelected += selected => all.Add(selected);
+            adapter.OnSetToolsSelected += (name, selected) => items.Add(name + " " + selected);
+            adapter.Start();
+            Assert.Equal(new[] { false }, all);
+            Assert.Equal(new[] { "OneMinutes True" }, items);
+        }
     }
 
     /// <summary>
