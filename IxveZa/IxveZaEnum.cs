@@ -278,7 +278,7 @@ namespace IxveZa
                 {
                     Console.BackgroundColor = ConsoleColor.Black;
 
-                    string strTemp = string.Format("[{0}] ({1}) ->{2}", lm.level.ToString(), lm.time.ToString("yyyy-MM-dd HH:mm:ss"), string.Format(lm.msg, lm.param));
+                    string strTemp = string.Format("[{0}] ({1}) ->{2}", lm.level.ToString(), lm.time.ToString("yyyy-MM-dd HH:mm:ss"), lm.param == null || lm.param.Length == 0 ? lm.msg : string.Format(lm.msg, lm.param));
                     if (lm.level == IxveZaEnum.ERROR)
                     {
                         Console.ForegroundColor = ConsoleColor.Red;
