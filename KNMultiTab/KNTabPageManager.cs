@@ -757,7 +757,7 @@ namespace KNMultiTab
             // unknown TabGuid.
             TabPageConfiguration t = tabPageConfigurations.FirstOrDefault(x => (x.Guid == windowConfig.TabGuid));
 
-            t.ActiveAdapter = KnAdapters.GetAdapterFromPlugin((KnIPlugin)windowConfig.Instance);
+            t.ActiveAdapter = null;
             KNTabPageManager.EnsureActiveAdapters(form, t);
         }
 

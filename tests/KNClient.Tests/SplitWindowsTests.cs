@@ -98,6 +98,24 @@ namespace KNClient.Tests
             });
         }
 
+        [Fact]
+        public void ClosingTheOnlyPaneOfATabLeavesTheTabNoActiveWindow()
+        {
+            var desk = Open();
+            desk.Ui(() =>
+            {
+                TabPageConfiguration page;
+                KNWindowControl kline = NewPage(desk, out page);
+                Assert.NotNull(page.ActiveAdapter);
+
+                // the pane's close button, confirmed
+                KNWindowManager.DeleteWindow(kline);
+                Assert.Empty(KNWindowManager.GetTabWindows(page.Guid));
+                Assert.Null(page.ActiveAdapter);
+                Assert.Null(ElteRio.UI.InputManager.GetActiveAdapter(desk.Form));
+            });
+        }
+
         /// <summary>
         /// The desk, with rb2701 known to the market data and the skin's images loaded as the login
         /// loads them (the panes' title buttons paint them).
