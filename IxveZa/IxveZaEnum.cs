@@ -282,19 +282,19 @@ namespace IxveZa
                     if (lm.level == IxveZaEnum.ERROR)
                     {
                         Console.ForegroundColor = ConsoleColor.Red;
-                        Console.WriteLine(strTemp, "Red");
+                        Console.WriteLine(strTemp);
                         FileWriteLine(strTemp);
                     }
                     else if (lm.level == IxveZaEnum.WARNING)
                     {
                         Console.ForegroundColor = ConsoleColor.Yellow;
-                        Console.WriteLine(strTemp, "Yellow");
+                        Console.WriteLine(strTemp);
                         FileWriteLine(strTemp);
                     }
                     else if (lm.level == IxveZaEnum.Trace)
                     {
                         Console.ForegroundColor = ConsoleColor.DarkGreen;
-                        Console.WriteLine(strTemp, "DarkGreen");
+                        Console.WriteLine(strTemp);
                         FileWriteLine(strTemp);
 
                     }

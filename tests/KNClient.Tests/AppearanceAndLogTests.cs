@@ -112,6 +112,31 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TheLogThreadWritesBracesAsTheyAreAndGoesOn()
+        {
+            // JSON as a whole message and as a value the message names, on the thread Program.Main
+            // starts
+            var seen = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(seen);
+            try
+            {
+                IxveZa.IxveZa.InitLogThread();
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Trace, "{\"code\":0}");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.ERROR, "[TradeApi] 报单错误：{0}", "{\"msg\":\"资金不足\"}");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Trace, "end");
+                TradeSession.WaitUntil(() => { lock (Console.Out) return seen.ToString().Contains("->end"); }, "the line after them");
+            }
+            finally
+            {
+                IxveZa.IxveZa.CloseLogThread();
+                Console.SetOut(console);
+            }
+            Assert.Contains("->{\"code\":0}", seen.ToString());
+            Assert.Contains("->[TradeApi] 报单错误：{\"msg\":\"资金不足\"}", seen.ToString());
+        }
+
+        [Fact]
         public void ADrawLineBoxStyleCopyHasFrameAndButtonOfItsOwn()
         {
             var style = new KnDrawLineBoxStyle();
