@@ -211,12 +211,11 @@ namespace ElteRio.Condition
                     IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
                     // A single call may split the volume into several requests. requestLst
                     // receives every request ID, and the response check waits for all of them.
-                    KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
-
                     // The reply handlers run on other threads and read firstReqeust under the same
-                    // lock, so the list is swapped in while holding it.
+                    // lock, so the order is sent and the list swapped in while holding it.
                     lock (stateMachine)
                     {
+                        KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
                         //第一次报单
                         stateMachine.firstReqeust = requestLst;                                                   
                     }
@@ -423,9 +422,9 @@ namespace ElteRio.Condition
 
                     // The second order uses the same ai_Volume as the first, not the quantity that
                     // was cancelled.
-                    KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
                     lock (stateMachine)
                     {
+                        KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
                         //第二次报单
                         stateMachine.againReqeust = requestLst;                       
                     }

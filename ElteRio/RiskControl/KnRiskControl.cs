@@ -142,11 +142,11 @@ namespace ElteRio.RiskControl
                     }
                     var requestIDs = new List<int>();
                     IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
-                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, priceType, price, adjustOverTick, out requestIDs);
                     lock (stateMachine)
                     {
-                        // Published under the lock because the reply callbacks read firstReqeust
-                        // on other threads.
+                        // Sent and published under the lock the reply callbacks take on other
+                        // threads, so a quick reply waits until its request IDs are listed.
+                        KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, priceType, price, adjustOverTick, out requestIDs);
                         stateMachine.firstReqeust = requestIDs;
                     }
                     RiskStatus = KnRiskStatus.WaitRspOrder;
@@ -302,9 +302,9 @@ namespace ElteRio.RiskControl
                     IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
                     // The re-submission uses XDown with price and adjustment set to 0, ignoring
                     // the configured price types.
-                    KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, KNTPriceType.AnyPrice, 0, 0, out requestIDs);
                     lock (stateMachine)
                     {
+                        KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, KNTPriceType.AnyPrice, 0, 0, out requestIDs);
                         stateMachine.againReqeust = requestIDs;
                     }
                     RiskStatus = KnRiskStatus.WaitRspAnewOrder;
