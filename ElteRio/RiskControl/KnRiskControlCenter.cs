@@ -925,7 +925,8 @@ namespace ElteRio.RiskControl
 
                 //按照顺序移除止损止盈项
 
-                List<KnRiskControl> allRiskControl = riskControlList[key].Values.ToList();
+                // Only the items counted above are trimmed.
+                List<KnRiskControl> allRiskControl = riskControlList[key].Values.Where(i => ((!KnFuncHelp.CheckDoubleZero(i.LossPrice) || !KnFuncHelp.CheckDoubleZero(i.ProfitPrice)) && i.RiskStatus == KnRiskStatus.Available)).ToList();
 
                 List<KnRiskControl> sortList = new List<KnRiskControl>();
                 if (data.side == KNTSide.Bear)
@@ -1021,7 +1022,8 @@ namespace ElteRio.RiskControl
 
                 //按照顺序移除止损止盈项
 
-                List<KnRiskControl> allRiskControl = riskControlList[key].Values.ToList();
+                // Only the items counted above are trimmed.
+                List<KnRiskControl> allRiskControl = riskControlList[key].Values.Where(i => ((!KnFuncHelp.CheckDoubleZero(i.LossPrice) || !KnFuncHelp.CheckDoubleZero(i.ProfitPrice)) && i.RiskStatus == KnRiskStatus.Available)).ToList();
 
                 List<KnRiskControl> sortList = new List<KnRiskControl>();
                 if (data.side == KNTSide.Bear)

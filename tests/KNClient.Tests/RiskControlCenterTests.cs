@@ -60,6 +60,35 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void StopThatFiresLeavesTheOtherStopTrimmedToThePositionLeft()
+        {
+            TradeSession.Open();
+            TradeSession.Instrument("DCE", "m", "m2701", 1);
+            // yesterday's short of stubs/data/positions.csv
+            TradeSession.WaitUntil(() => TradeSession.Position("10001", "m2701", KNTSide.Bear).ydPosition == 10, "the opening short");
+
+            // a fired stop waits a second before it cancels what its order left
+            KnRiskControlCenter.SetRiskParams(new KnRiskControlParams { LossContinuousCount = 1, LossMarketPriceType = KnRiskMarketPriceType.LastPrice, LossPriceType = KnRiskInsertOrderType.AnyPrice, NeedCancelOrder = true, CancelTime = 1 });
+            var whole = new KnRiskControl
+            {
+                RiskControlID = "test-whole-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "m2701", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
+                Volume = 10, LossPrice = 3200, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
+            };
+            var near = new KnRiskControl
+            {
+                RiskControlID = "test-near-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "m2701", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
+                Volume = 1, LossPrice = 3000, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
+            };
+            KnRiskControlCenter.SetRiskList(whole);
+            KnRiskControlCenter.SetRiskList(near);
+
+            // the near stop buys one lot back; the other stop then covers more than the 9 lots left
+            TradeSession.Quote("DCE", "m2701", 3050);
+            TradeSession.WaitUntil(() => TradeSession.Position("10001", "m2701", KNTSide.Bear).ydPosition == 9, "the closed lot");
+            TradeSession.WaitUntil(() => KnRiskControlCenter.GetRiskControlList(whole.GetGroupKey())[whole.RiskControlID].Volume == 9, "the other stop trimmed to 9 lots");
+        }
+
+        [Fact]
         public void ReloginDropsEveryDayItemOfAGroupFromAnEarlierTradingDay()
         {
             KNTTradeLoginField login = TradeSession.Open();
