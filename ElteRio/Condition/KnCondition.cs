@@ -420,11 +420,11 @@ namespace ElteRio.Condition
                     List<int> requestLst = new List<int>();
                     IxveZa.IxveZa.Write(IxveZaEnum.WARNING, "[ConditionCenter] 条件单报单 ID:{0}", conditionID);
 
-                    // The second order uses the same ai_Volume as the first, not the quantity that
-                    // was cancelled.
+                    // The second order sends the part of ai_Volume the first order left unfilled,
+                    // the quantity that was cancelled.
                     lock (stateMachine)
                     {
-                        KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume, ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
+                        KnTradeApi.KNReqOrderInsertAuto(ai_InstrumentID, ai_Direction, ai_Offset, ai_HedgeFlag, ai_Volume - stateMachine.firstRequestOrder.Values.Sum(i => i.volumeTraded), ai_PriceType, ai_Price, ai_OverPrice, out requestLst);
                         //第二次报单
                         stateMachine.againReqeust = requestLst;                       
                     }

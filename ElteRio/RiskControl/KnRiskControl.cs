@@ -300,11 +300,11 @@ namespace ElteRio.RiskControl
                     var side = Side == KNTSide.Bull ? KNTDirection.Sell : KNTDirection.Buy;
                     var requestIDs = new List<int>();
                     IxveZa.Write(IxveZaEnum.Trace, "[RiskCenter] ID:{0} 止损止盈单报单", RiskControlID);
-                    // The re-submission uses XDown with price and adjustment set to 0, ignoring
-                    // the configured price types.
+                    // The re-submission sends what the first order left unfilled, using XDown with
+                    // price and adjustment set to 0, ignoring the configured price types.
                     lock (stateMachine)
                     {
-                        KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume, KNTPriceType.AnyPrice, 0, 0, out requestIDs);
+                        KnTradeApi.KNReqOrderInsertAuto(InstrumentID, side, KNTOffset.ForceClose, HedgeFlag, Volume - stateMachine.firstRequestOrder.Values.Sum(i => i.volumeTraded), KNTPriceType.AnyPrice, 0, 0, out requestIDs);
                         stateMachine.againReqeust = requestIDs;
                     }
                     RiskStatus = KnRiskStatus.WaitRspAnewOrder;
