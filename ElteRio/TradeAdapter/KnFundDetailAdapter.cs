@@ -111,9 +111,8 @@ namespace ElteRio.TradeAdapter
 
         #region 数据接收处理
         /// <summary>
-        /// The new name is written back only when the fund is cached, but the record is forwarded
-        /// either way; for an unknown sub-account the control gets a default record carrying no
-        /// name.
+        /// The new name is written back and the record forwarded only when the fund is cached; an
+        /// unknown sub-account's fund reaches the control when it arrives.
         /// </summary>
         public void KnReceiveData_OnReceiveSubAccountInfo(KNTSubAccountInfoChangedField data)
         {
@@ -122,10 +121,10 @@ namespace ElteRio.TradeAdapter
             {
                 subAccountInfo.subAccountName = data.subAccountName;
                 KnDataCenter.SetSubAccountFund(subAccountInfo.subAccountID, subAccountInfo);
-            }
-            if (OnReceiveSubFundDetail != null)
-            {
-                OnReceiveSubFundDetail(subAccountInfo);
+                if (OnReceiveSubFundDetail != null)
+                {
+                    OnReceiveSubFundDetail(subAccountInfo);
+                }
             }
         }
 
@@ -136,17 +135,17 @@ namespace ElteRio.TradeAdapter
             if(rspInfo.ErrorID!=0)
                 return;
 
-            // Same pattern as the sub-account info handler: the cache is updated only when the
-            // entry exists, and the possibly default record is always forwarded.
+            // Same pattern as the sub-account info handler: the cache is updated and the record
+            // forwarded only when the entry exists.
             KNTTradingAccountField subAccountInfo = new KNTTradingAccountField();
             if (KnDataCenter.GetSubAccountFund(loginField.subAccountID, ref subAccountInfo))
             {
                 subAccountInfo.subAccountName = loginField.subAccountName;
                 KnDataCenter.SetSubAccountFund(subAccountInfo.subAccountID, subAccountInfo);
-            }
-            if (OnReceiveSubFundDetail != null)
-            {
-                OnReceiveSubFundDetail(subAccountInfo);
+                if (OnReceiveSubFundDetail != null)
+                {
+                    OnReceiveSubFundDetail(subAccountInfo);
+                }
             }
         }
 

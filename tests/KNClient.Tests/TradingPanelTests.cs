@@ -456,6 +456,18 @@ namespace KNClient.Tests
             Desk.Ui(() => window.Close());
         }
 
+        [Fact]
+        public void LoginWhoseFundHasNotComeYetLeavesTheFundsStripAsItIs()
+        {
+            TradeSession.WaitUntil(() => Desk.FundStrip("subAccountName") == "张三", "10001's fund on the funds strip");
+            var adapter = (ElteRio.TradeAdapter.KnFundDetailAdapter)Field(Desk.Funds, "adapter");
+
+            // 10002's login answer and account info, as the trade callback pushes them ahead of its fund
+            adapter.KnReceiveData_OnReceiveTradeLogin(new KNTTradeLoginField { subAccountID = "10002", subAccountName = "李四" }, new KNTRspInfoField());
+            adapter.KnReceiveData_OnReceiveSubAccountInfo(new KNTSubAccountInfoChangedField { subAccountID = "10002", subAccountName = "李四" });
+            Assert.Equal("张三", Desk.FundStrip("subAccountName"));
+        }
+
         /// <summary>
         /// The trade panel as KnClient builds it, on its own UI thread: pnlOrder with the order
         /// panel, pnlFunds with the funds strip, and the tab control with 我的持仓 (positions over
