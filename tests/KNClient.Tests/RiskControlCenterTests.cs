@@ -24,17 +24,9 @@ namespace KNClient.Tests
             TradeSession.WaitUntil(() => TradeSession.Position("10001", "rb2701", KNTSide.Bull).ydPosition == 5, "the opening long");
 
             KnRiskControlCenter.SetRiskParams(new KnRiskControlParams { LossContinuousCount = 1, LossMarketPriceType = KnRiskMarketPriceType.LastPrice, LossPriceType = KnRiskInsertOrderType.AnyPrice });
-            var stop = new KnRiskControl
-            {
-                RiskControlID = "test-stop-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "rb2701", Side = KNTSide.Bull, HedgeFlag = KNTHedgeFlag.Speculation,
-                Volume = 1, LossPrice = 3400, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
-            };
+            var stop = Stop("stop", "rb2701", KNTSide.Bull, 1, 3400);
             // a stop one tick higher, judged after the first on each quote; it closes nothing
-            var marker = new KnRiskControl
-            {
-                RiskControlID = "test-marker-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "rb2701", Side = KNTSide.Bull, HedgeFlag = KNTHedgeFlag.Speculation,
-                Volume = 0, LossPrice = 3401, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
-            };
+            var marker = Stop("marker", "rb2701", KNTSide.Bull, 0, 3401);
             KnRiskControlCenter.SetRiskList(stop);
             KnRiskControlCenter.SetRiskList(marker);
             string group = stop.GetGroupKey();
@@ -69,16 +61,8 @@ namespace KNClient.Tests
 
             // a fired stop waits a second before it cancels what its order left
             KnRiskControlCenter.SetRiskParams(new KnRiskControlParams { LossContinuousCount = 1, LossMarketPriceType = KnRiskMarketPriceType.LastPrice, LossPriceType = KnRiskInsertOrderType.AnyPrice, NeedCancelOrder = true, CancelTime = 1 });
-            var whole = new KnRiskControl
-            {
-                RiskControlID = "test-whole-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "m2701", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
-                Volume = 10, LossPrice = 3200, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
-            };
-            var near = new KnRiskControl
-            {
-                RiskControlID = "test-near-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "m2701", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
-                Volume = 1, LossPrice = 3000, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
-            };
+            var whole = Stop("whole", "m2701", KNTSide.Bear, 10, 3200);
+            var near = Stop("near", "m2701", KNTSide.Bear, 1, 3000);
             KnRiskControlCenter.SetRiskList(whole);
             KnRiskControlCenter.SetRiskList(near);
 
@@ -95,11 +79,8 @@ namespace KNClient.Tests
             string group = null;
             foreach (int price in new[] { 3900, 3910 })
             {
-                var item = new KnRiskControl
-                {
-                    RiskControlID = "test-old-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = "rb2707", Side = KNTSide.Bear, HedgeFlag = KNTHedgeFlag.Speculation,
-                    Volume = 1, LossPrice = price, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday, TradingDay = "20000101"
-                };
+                var item = Stop("old", "rb2707", KNTSide.Bear, 1, price);
+                item.TradingDay = "20000101";
                 KnRiskControlCenter.SetRiskList(item);
                 group = item.GetGroupKey();
             }
@@ -108,6 +89,16 @@ namespace KNClient.Tests
             // the same account logs in again, its answer pushed as the trade callback pushes it
             KnReceiveData.PushTradeLogin(login, new KNTRspInfoField());
             Assert.Empty(KnRiskControlCenter.GetRiskControlList(group));
+        }
+
+        /// <summary>An available intraday stop-loss item of account 10001.</summary>
+        static KnRiskControl Stop(string name, string instrumentID, KNTSide side, int volume, double lossPrice)
+        {
+            return new KnRiskControl
+            {
+                RiskControlID = "test-" + name + "-" + Guid.NewGuid().ToString("N"), AccountID = "10001", InstrumentID = instrumentID, Side = side, HedgeFlag = KNTHedgeFlag.Speculation,
+                Volume = volume, LossPrice = lossPrice, RiskStatus = KnRiskStatus.Available, RiskValidity = KnRiskValidity.Intraday
+            };
         }
     }
 }
