@@ -113,7 +113,7 @@ namespace TorriBex.KNSizer
         public void ChangeButtonSelected(string name, bool selected)
         {
             // An empty name stands for the last selected tab. Nothing happens when no tab has been
-            // selected yet.
+            // selected yet or the selected one was removed.
             if (name == string.Empty)
             {
                 if (lastSelectExChangeName == string.Empty)
@@ -191,6 +191,10 @@ namespace TorriBex.KNSizer
         public void RemoveButton(string name)
         {
             sizerButtons.Remove(name);
+            if (name == lastSelectExChangeName)
+            {
+                lastSelectExChangeName = string.Empty;
+            }
         }
 
         private int GetButtonWidth()

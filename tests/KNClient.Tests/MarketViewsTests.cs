@@ -284,6 +284,36 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ExchangeTabRemovedWhileSelectedIsNotSelectedAgainAsTheLastOne()
+        {
+            var v = MarketViews.Open();
+            Exception thrown = v.Ui(() =>
+            {
+                var strip = new TorriBex.KNSizer.KnExchangeSizer { Height = 27, Width = 400 };
+                v.Board.FindForm().Controls.Add(strip);
+                try
+                {
+                    strip.AppendButton("SHFE", "上海期货交易所", new Point(strip.GetAppendWidth(), 0), KnDataCenter.KnFormSkin.sizerToolStyle.SizerButtonFont);
+                    strip.ChangeButtonSelected("SHFE", true);
+                    strip.RemoveButton("SHFE");
+                    // SETSIZERSELECTED with no name selects the last selected tab
+                    strip.ChangeButtonSelected(string.Empty, true);
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e;
+                }
+                finally
+                {
+                    strip.Parent.Controls.Remove(strip);
+                    strip.Dispose();
+                }
+            });
+            Assert.Null(thrown);
+        }
+
+        [Fact]
         public void UpDownPriceCellPushedAgainUnchangedAfterAnUpdateIsNotMarkedChanged()
         {
             var v = MarketViews.Open();
