@@ -346,6 +346,11 @@ namespace TorriBex.KNSizer {
         /// <param name="name">按钮名称</param>
         /// <param name="selected">选择状态</param>
         public void ChangeButtonSelectedByName(string name, bool selected) {
+            // From another thread the whole change runs on the UI thread, so the lock is never held while waiting for it.
+            if (this.InvokeRequired) {
+                this.Invoke(new Action(() => this.ChangeButtonSelectedByName(name, selected)));
+                return;
+            }
             Graphics g = this.CreateGraphics();
             lock (productButtons) {
                 foreach (var item in productButtons.Values) {

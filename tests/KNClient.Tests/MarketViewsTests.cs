@@ -314,6 +314,37 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ProductTabSelectedFromAnotherThreadLeavesTheTabsFreeForThePaintOnTheUiThread()
+        {
+            var v = MarketViews.Open();
+            var row = v.Ui(() =>
+            {
+                var r = new TorriBex.KNSizer.KnProductSizer();
+                v.Board.FindForm().Controls.Add(r);
+                r.AppendSizerButton("Product:rb", "SHFE", "螺纹钢", 27, ProductSizerType.Product);
+                return r;
+            });
+            object buttons = Field(row, "productButtons");
+            var worker = new Thread(() => row.ChangeButtonSelectedByName("Product:rb", true)) { IsBackground = true };
+            // the worker selects while the UI thread is busy, then the UI thread waits for the tabs as its paint does
+            bool free = v.Ui(() =>
+            {
+                worker.Start();
+                Thread.Sleep(1000);
+                if (!Monitor.TryEnter(buttons, 3000)) return false;
+                Monitor.Exit(buttons);
+                return true;
+            });
+            Assert.True(worker.Join(10000), "the worker did not finish");
+            v.Ui(() =>
+            {
+                row.Parent.Controls.Remove(row);
+                row.Dispose();
+            });
+            Assert.True(free, "the worker held the tabs while it waited for the UI thread");
+        }
+
+        [Fact]
         public void UpDownPriceCellPushedAgainUnchangedAfterAnUpdateIsNotMarkedChanged()
         {
             var v = MarketViews.Open();
