@@ -403,12 +403,13 @@ namespace TorriBex.KNSizer
         }
 
         /// <summary>
-        /// Every paint recomputes the layout from scratch. When the tabs overflow, this puts
-        /// offsetX back at OperateWidth, which shows the strip from its first tab again. The Paint
-        /// handler and SizeChanged share this logic, and the two copies must stay identical.
+        /// Every paint recomputes the layout, as SizeChanged does. While the tabs overflow, offsetX
+        /// goes back to OperateWidth, which shows the strip from its first tab again, only when
+        /// the tabs' total width changed; a plain repaint keeps the scroll position.
         /// </summary>
         private void KnExchangeSizer_Paint(object sender, PaintEventArgs e)
         {
+            int scrolledX = isOverWidth && buttonWidth == GetAppendWidth() ? offsetX : sizerToolStyle.OperateWidth;
             offsetX = 0;
             validWidth = Width;
             buttonWidth = GetAppendWidth();
@@ -417,7 +418,7 @@ namespace TorriBex.KNSizer
             if (isOverWidth)
             {
                 validWidth = Width - 2*sizerToolStyle.OperateWidth;
-                offsetX = sizerToolStyle.OperateWidth;
+                offsetX = scrolledX;
             }
 
             leftButton.Visible = isOverWidth;

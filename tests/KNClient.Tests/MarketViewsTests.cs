@@ -345,6 +345,34 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ExchangeTabsScrolledByTheArrowStayScrolledWhenTheStripIsRepainted()
+        {
+            var v = MarketViews.Open();
+            KnSizerToolStyle style = KnDataCenter.KnFormSkin.sizerToolStyle;
+            int[] offsets = v.Ui(() =>
+            {
+                var strip = new TorriBex.KNSizer.KnExchangeSizer { Height = 27, Width = 150 };
+                v.Board.FindForm().Controls.Add(strip);
+                strip.SetSizerStyle(style);
+                foreach (string name in new[] { "上海期货交易所", "大连商品交易所", "郑州商品交易所" })
+                {
+                    strip.AppendButton(name, name, new Point(strip.GetAppendWidth(), 0), style.SizerButtonFont);
+                }
+                strip.Refresh();
+                // a press on the right arrow, then a repaint as when the window is uncovered
+                Call(strip, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, strip.Width - 5, 10, 0));
+                int scrolled = (int)Field(strip, "offsetX");
+                strip.Refresh();
+                int repainted = (int)Field(strip, "offsetX");
+                strip.Parent.Controls.Remove(strip);
+                strip.Dispose();
+                return new[] { scrolled, repainted };
+            });
+            Assert.True(offsets[0] < style.OperateWidth, "the arrow did not scroll the tabs");
+            Assert.Equal(offsets[0], offsets[1]);
+        }
+
+        [Fact]
         public void UpDownPriceCellPushedAgainUnchangedAfterAnUpdateIsNotMarkedChanged()
         {
             var v = MarketViews.Open();
