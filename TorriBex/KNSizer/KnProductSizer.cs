@@ -74,6 +74,7 @@ namespace TorriBex.KNSizer {
         /// handling runs before the control is loaded.
         /// </summary>
         private void KnProductSizer_Load(object sender, EventArgs e) {
+            this.validWidth = this.Width - 2 * this.style.BorderWidth - 2 * this.style.LeftMargin;
             this.IniOperateButton();
             this.Paint += new PaintEventHandler(this.KnProductSizer_Paint);
             this.SizeChanged += new EventHandler(this.KnProductSizer_SizeChanged);
@@ -92,9 +93,8 @@ namespace TorriBex.KNSizer {
                 }
             }
 
-            // validWidth stays 0 until the first SizeChanged. Before that, any buttons at all make
-            // isOverWidth true. buttonWidth is left unchanged when the dictionary is empty, so it
-            // keeps the last non-empty total after ClearSizers.
+            // validWidth is set on Load and on every SizeChanged. buttonWidth is left unchanged
+            // when the dictionary is empty, so it keeps the last non-empty total after ClearSizers.
             this.isOverWidth = (this.buttonWidth > this.validWidth);
             this.leftButton.Visible = this.isOverWidth;
             this.rightButton.Visible = this.isOverWidth;

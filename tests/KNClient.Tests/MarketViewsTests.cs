@@ -373,6 +373,29 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ProductTabsThatFitTheRowAtItsFirstSizeDoNotScrollOutOfView()
+        {
+            var v = MarketViews.Open();
+            int offset = v.Ui(() =>
+            {
+                // the row at its designer size, 855 x 27, never resized
+                var row = new TorriBex.KNSizer.KnProductSizer();
+                v.Board.FindForm().Controls.Add(row);
+                row.SetStyle(KnDataCenter.KnFormSkin.sizerToolStyle.productSizerStyle);
+                row.AppendSizerButton("Product:rb", "SHFE", "螺纹钢", 27, ProductSizerType.Product);
+                row.AppendSizerButton("Product:cu", "SHFE", "铜", 27, ProductSizerType.Product);
+                row.Refresh();
+                // a press at the right end, where the arrow is while the tabs overflow
+                Call(row, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, row.Width - 5, 10, 0));
+                int scrolled = (int)Field(row, "offsetX");
+                row.Parent.Controls.Remove(row);
+                row.Dispose();
+                return scrolled;
+            });
+            Assert.Equal(0, offset);
+        }
+
+        [Fact]
         public void UpDownPriceCellPushedAgainUnchangedAfterAnUpdateIsNotMarkedChanged()
         {
             var v = MarketViews.Open();
