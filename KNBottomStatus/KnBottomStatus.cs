@@ -306,7 +306,7 @@ namespace KNBottomStatus
                     // The popup is anchored at the text box's screen X and at the bottom edge of
                     // the whole bar.
                     textBottom = this.PointToScreen(txtKeyBoard.Location);
-                    textBottom.Y = this.PointToScreen(Location).Y + this.Height;
+                    textBottom.Y = this.PointToScreen(Point.Empty).Y + this.Height;
                     selectedTab = ElteRio.KnAdapters.GetAssignData(KnAdapter.ADAPTERTAB, KnOperMessage.GETSELECTEDTAB).ToString();
                     KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARD, textBottom);
                     KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDVALUE, txtKeyBoard.ShowText, selectedTab);

@@ -95,6 +95,9 @@ namespace KNClient.Tests
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.D2));
             Assert.Equal("2", v.Ui(() => v.SearchBox.ShowText));
             Assert.Contains("hc2908", v.SearchList());
+            // the pop-up meets the bar (at the foot of the form): under its bottom edge, or over its top where the screen ends
+            Rectangle[] placed = v.Ui(() => new[] { v.SearchBox.Parent.Parent.RectangleToScreen(v.SearchBox.Parent.Parent.ClientRectangle), Application.OpenForms.OfType<KNSearchEngine.KnContractFrom>().Single().Bounds });
+            Assert.True(placed[1].Top == placed[0].Bottom || placed[1].Bottom == placed[0].Top, "bar " + placed[0] + ", pop-up " + placed[1]);
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.Enter));
             v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE));
 
