@@ -265,15 +265,11 @@ namespace TorriBex.KNGrid
         /// <param name="rowSource"></param>
         private void DrawChangeValues(KnUserGridRow gridRow,DataRow rowSource)
         {
-            // Drawing straight to the screen needs a window handle, so updates that arrive before
-            // the handle exists are dropped, and the stored row values stay as they were.
-            if (!IsHandleCreated)
-            {
-                return;
-            }
+            // Drawing straight to the screen needs a window handle: before the handle exists the
+            // stored row values and filter state are still updated, and nothing is drawn.
             bool _isEqual = false;
-            Graphics _curG = CreateGraphics();          //用于直接绘制
-            _curG.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
+            Graphics _curG = IsHandleCreated ? CreateGraphics() : null;          //用于直接绘制
+            if (_curG != null) _curG.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
             KnUserGridColumn _column = new KnUserGridColumn();
             var _rowFiterFlag = RowCheckoutFiter(rowSource);
             foreach (var val in gridRow.ColumnNameList)
@@ -314,7 +310,7 @@ namespace TorriBex.KNGrid
                         if (_column.Name == UserGridStyle.UpDownCountColumnName)
                         {
                             CompareResult _currentCR = val.Value.Value.CompareDouble(0);
-                            if (val.Value.Compare != _currentCR)
+                            if (val.Value.Compare != _currentCR && _curG != null)
                             {
                                 DrawUpDownArrow(_curG, gridRow, true);
                             }
@@ -323,7 +319,7 @@ namespace TorriBex.KNGrid
                     }
                     
                 }
-                if (DictionaryGridColumns[val.Value.ColumnName].Visible)
+                if (_curG != null && DictionaryGridColumns[val.Value.ColumnName].Visible)
                 {
                     DrawValueCell(_curG, gridRow, gridRow.SearchFromColumnNameList(val.Value.ColumnName), DictionaryGridColumns[val.Value.ColumnName], true);
                 }
@@ -335,12 +331,12 @@ namespace TorriBex.KNGrid
                     && DictionaryGridColumns[val.Value.ColumnName].IsDrawFooter)
                 {
                     CountFooter(val.Value.ColumnName);
-                    DrawFooter(_curG, DictionaryGridFooter[val.Value.ColumnName],
+                    if (_curG != null) DrawFooter(_curG, DictionaryGridFooter[val.Value.ColumnName],
                         (UserGridStyle.IsColumnAutoWidth ? 0 :(KnHScrollBar.Visible ? KnHScrollBarHeight : 0)));
 
                 }
             }
-            DrawArrowHeader(_curG);
+            if (_curG != null) DrawArrowHeader(_curG);
             // When an update moves a row into or out of the filter, the filtered layout is
             // rebuilt.
             if (gridRow.Visible != _rowFiterFlag)
@@ -348,7 +344,7 @@ namespace TorriBex.KNGrid
                 gridRow.Visible = _rowFiterFlag;
                 GridRowFiter();
             }
-            _curG.Dispose();
+            if (_curG != null) _curG.Dispose();
 
             // Scrollbars are only ever shown here, never hidden, once the content grows larger
             // than the control.

@@ -430,6 +430,31 @@ namespace KNClient.Tests
             });
             Assert.False(changed, "the unchanged price counted as a change");
         }
+
+        [Fact]
+        public void PriceUpdatedBeforeTheGridIsShownIsTheOneItHolds()
+        {
+            var v = MarketViews.Open();
+            // a board grid on no form yet (its tab never opened) takes a row, then the row's next price
+            string text = v.Ui(() =>
+            {
+                var grid = new TorriBex.KNGrid.KnGrid();
+                grid.SetGridUserStyle(KnDataCenter.KnFormSkin.marketGridStyle);
+                grid.InitilazeColumns(new Dictionary<string, KnGridColumnStyle> { { "lastPrice", v.BoardGrid.GetGridColumnsStyle()["lastPrice"] } });
+                var table = new System.Data.DataTable();
+                table.Columns.Add("lastPrice");
+                foreach (string p in new[] { "3600", "3601" })
+                {
+                    var row = table.NewRow();
+                    row["lastPrice"] = p;
+                    grid.PushData("rb", row);
+                }
+                object result = grid.GetRowCellText("lastPrice", "rb");
+                grid.Dispose();
+                return result.ToString();
+            });
+            Assert.Equal("3601", text);
+        }
     }
 
     /// <summary>
