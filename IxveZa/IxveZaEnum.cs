@@ -11,6 +11,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters;
 using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
 
 
 /// ****************************************
@@ -44,6 +45,7 @@ namespace IxveZa
         /// 初始化日志服务
         /// </summary>
         /// <param name="accountId">顺便带带上账户id区分日志</param>
+        [MethodImpl(MethodImplOptions.Synchronized)] // the log thread's FileWriteLine shares the writer it reopens
         public static void InitIxveZa(string accountId = "", bool printSystemInfo = true)
         {
             if (!Directory.Exists(".\\Log"))
@@ -91,6 +93,7 @@ namespace IxveZa
         static FileStream stream = null;
         static StreamWriter writer = null;
         static int count = 0;
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private static void FileWriteLine(string msg)
         {
             if (count > 100) //数量多了，就关闭文件，释放出来，可能是怕日志多了拖死自己，也怕关闭后，后续文件被删了，流一直在

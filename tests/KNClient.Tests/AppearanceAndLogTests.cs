@@ -137,6 +137,49 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ALoginOpeningTheAccountsLogLosesNoLineTheLogThreadWrites()
+        {
+            string dir = ProgramCopy.NewDir("log");
+            string previous = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            var seen = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(seen);
+            try
+            {
+                // the trade login opens the account's file (here again and again) while the log
+                // thread Program.Main starts writes the lines queued before it
+                IxveZa.IxveZa.InitIxveZa("10001", false);
+                for (int i = 0; i < 2000; i++)
+                {
+                    IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Trace, "quote " + i);
+                }
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Trace, "end");
+                IxveZa.IxveZa.Write(IxveZa.IxveZaEnum.Trace, "after");
+                Func<bool> written = () => { lock (Console.Out) return seen.ToString().Contains("->after"); };
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                IxveZa.IxveZa.InitLogThread();
+                while (!written() && watch.ElapsedMilliseconds < 10000)
+                {
+                    for (int i = 0; i < 20; i++) IxveZa.IxveZa.InitIxveZa("10001", false);
+                }
+                Assert.True(written(), "the log thread stopped");
+            }
+            finally
+            {
+                IxveZa.IxveZa.CloseLogThread();
+                IxveZa.IxveZa.UnInitializeLog();
+                Console.SetOut(console);
+                Environment.CurrentDirectory = previous;
+            }
+            string text = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "Log")).Single());
+            ProgramCopy.RemoveAll();
+
+            // each quote and "end" (the file holds each line as one encrypted line)
+            Assert.InRange(text.Split('\n').Count(line => line.Trim().Length > 0), 2001, 2002);
+        }
+
+        [Fact]
         public void ADrawLineBoxStyleCopyHasFrameAndButtonOfItsOwn()
         {
             var style = new KnDrawLineBoxStyle();
