@@ -233,8 +233,8 @@ namespace TorriBex.KnMultiTabControl
         /// </summary>
         public bool AddControlAt(Control aimControl, DockStyle dockStyle, int index)
         {
-            // Fails, rather than creating a tab, when no tab has this key. The control is not made
-            // visible here; it is shown when its tab is selected.
+            // Fails, rather than creating a tab, when no tab has this key. The control is shown at
+            // once only if its tab is selected; otherwise it is shown when its tab is selected.
             if (!MultiTabs.ContainsKey(index))
                 return false;
             Control oldControl = MultiTabs[index].AimControl;
@@ -246,6 +246,7 @@ namespace TorriBex.KnMultiTabControl
                 pnlShow.Controls.Add(aimControl);
                 aimControl.Location = new Point(0, 0);
                 aimControl.Dock = dockStyle;
+                aimControl.Visible = MultiTabs[index].IsSelected;
             }
             return true;
         }

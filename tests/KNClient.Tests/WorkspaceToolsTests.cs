@@ -222,6 +222,30 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ContentPutIntoATabThatIsNotSelectedStaysHiddenUnderTheSelectedTab()
+        {
+            var desk = Desk.Open();
+            desk.Ui(() =>
+            {
+                var multi = desk.MultiTab;
+                desk.Click(desk.Tab, "Optional");
+                KNTabPageManager.SetSelectedTabIndex(0);
+                var tab = multi.AddTab(null, DockStyle.Fill, "RB");
+                var page = new Panel();
+                try
+                {
+                    Assert.True(multi.AddControlAt(page, DockStyle.Fill, tab.DisplayIndex));
+                    Assert.True(multi.Visible);
+                    Assert.False(page.Visible);
+                }
+                finally
+                {
+                    Call(multi, "RemoveTab", tab, false);
+                }
+            });
+        }
+
+        [Fact]
         public void TheSplitViewToolBarGetsTheSelectAllAndTheItemSentBeforeItStarted()
         {
             // KnMultiViewTools attaches to its adapter and starts it in OnLoad, after such requests
