@@ -943,6 +943,8 @@ namespace TorriBex.KnMultiTabControl
                 this.DrawMoveBtn(og, rightBtn);
             }
             graphics.DrawImage(bitmap, 0, 0);//在目标画布上绘制位图
+            og.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
@@ -973,6 +975,8 @@ namespace TorriBex.KnMultiTabControl
             og.Clear(style.TabSelectBackColor);
 
             graphics.DrawImage(bitmap, 0, 0);//在目标画布上绘制位图
+            og.Dispose();
+            bitmap.Dispose();
         }
 
         /// <summary>
