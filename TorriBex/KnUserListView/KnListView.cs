@@ -717,10 +717,21 @@ namespace TorriBex.KnUserListView
         /// </summary>
         void PnlShow_Paint(object sender, PaintEventArgs e)
         {
-            // The bars are recomputed on every panel paint. SetScrollBar sets offsetY to 0 each
-            // time, so every such paint starts from the top row.
+            // The bars are recomputed on every panel paint. SetScrollBar and SetHScrollBar set both
+            // offsets to 0, so the scroll position is put back afterwards, within the new ranges.
+            float lastOffsetY = offsetY, lastOffsetX = offsetX;
             SetHScrollBar();
             SetScrollBar();
+            if (scrollBar.Visible)
+            {
+                scrollBar.SetValue(lastOffsetY);
+                scrollBar.LastMouseSelectValue = offsetY = scrollBar.BarValue;
+            }
+            if (scrollBarHorizon.Visible)
+            {
+                scrollBarHorizon.SetValue(lastOffsetX);
+                scrollBarHorizon.LastMouseSelectValue = offsetX = scrollBarHorizon.BarValue;
+            }
             if (dicShowListItems.Count == 0)
                 return;
             DrawItems(e.Graphics);

@@ -116,6 +116,36 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void SearchListScrolledDownToItsLastEntryStaysThereWhenThePopupIsRepainted()
+        {
+            var v = MarketViews.Open();
+            for (int i = 1; i <= 12; i++)
+                MarketViews.AddInstrument("CZCE", "ss", "ss29" + i.ToString("00"), "不锈钢29" + i.ToString("00"));
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERTAB, KnOperMessage.SETTABSELECTED, "Market", true));
+            v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.S));
+            v.Ui(() => ((TextBox)Reflect.Field(v.SearchBox, "txtBoxShow")).Text = v.SearchBox.ShowText + "s");
+            try
+            {
+                int count = v.SearchList().Count;
+                Assert.True(count >= 12, "the search did not list the ss instruments");
+                Func<Control> list = () => (Control)Field(Application.OpenForms.Cast<Form>().First(f => f is KNSearchEngine.KnContractFrom), "knListInstruments");
+
+                // Down to the last entry scrolls the list; then the popup is uncovered and painted again
+                for (int i = 1; i < count; i++)
+                    v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYDOWN));
+                float scrolled = v.Ui(() => (float)Field(list(), "offsetY"));
+                Assert.True(scrolled > 0, "the list did not scroll");
+                v.Ui(() => ((Control)Field(list(), "pnlShow")).Refresh());
+                Assert.Equal(scrolled, v.Ui(() => (float)Field(list(), "offsetY")));
+            }
+            finally
+            {
+                v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERBOTTOMSTATUS, KnOperMessage.LETTERKEYDOWN, (int)Keys.Enter));
+                v.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERKEYBOARD, KnOperMessage.KEYBOARDCLOSE));
+            }
+        }
+
+        [Fact]
         public void OrderBookShowsTheChosenInstrumentsDepthAtOneLevelThenFiveFromItsMenu()
         {
             var v = MarketViews.Open();
