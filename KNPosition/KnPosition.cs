@@ -131,12 +131,12 @@ namespace KNPosition
             // tabControl_OnFuncControlClick compares against the same object, so a tab only reacts
             // to its own buttons.
             TorriBex.KnTabUserControl.FuncControl control = tabControl.NewFuncControl("lockPosition", "快速锁仓", TorriBex.KnTabUserControl.ControlType.Button, this.Parent.Parent, false);
-            control.IsVisible = KnDataCenter.sysConfig.lLockPosition;
+            control.IsFuncVisible = KnDataCenter.sysConfig.lLockPosition;
             tsmiLockPosition.Visible = KnDataCenter.sysConfig.lLockPosition;
             tabControl.AddFuncControl(control);
 
             control = tabControl.NewFuncControl("backHand", "快速反手", TorriBex.KnTabUserControl.ControlType.Button, this.Parent.Parent, false);
-            control.IsVisible = KnDataCenter.sysConfig.lReversePosition;
+            control.IsFuncVisible = KnDataCenter.sysConfig.lReversePosition;
             tsmiReversePosition.Visible = KnDataCenter.sysConfig.lReversePosition;
             tabControl.AddFuncControl(control);
 

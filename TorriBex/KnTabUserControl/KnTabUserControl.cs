@@ -106,6 +106,7 @@ namespace TorriBex.KnTabUserControl
         public void SetFuncVisible(string name, bool visible)
         {
             if (!FuncControls.ContainsKey(name))return;
+            FuncControls[name].IsFuncVisible = visible;
             FuncControls[name].IsVisible = visible;
         }
 
@@ -282,13 +283,13 @@ namespace TorriBex.KnTabUserControl
             {
                 bool b = false;
                 // A function control is shown only while its owner tab is selected. A target whose
-                // ToString is "All" is always shown. Owner must be non-null, otherwise this
-                // throws.
+                // ToString is "All" is always shown. Either way a control hidden through
+                // IsFuncVisible stays hidden. Owner must be non-null, otherwise this throws.
                 if (funcControl1.Value.Owner.TabName != null && TabButtons.ContainsKey(funcControl1.Value.Owner.TabName))
                 {
                     b = TabButtons[funcControl1.Value.Owner.TabName].IsSelect;
                 }
-                funcControl1.Value.IsVisible = funcControl1.Value.ControlAimControl.ToString() == "All" ? true : b;
+                funcControl1.Value.IsVisible = funcControl1.Value.IsFuncVisible && (funcControl1.Value.ControlAimControl.ToString() == "All" ? true : b);
                 InvokeDrawControl(pnlTab.CreateGraphics(), funcControl1.Value);
             }
         }
@@ -470,7 +471,7 @@ namespace TorriBex.KnTabUserControl
                     {
                         b = TabButtons[funcControl1.Value.Owner.TabName].IsSelect;
                     }
-                    funcControl1.Value.IsVisible = funcControl1.Value.ControlAimControl.ToString() == "All" ? true : b;
+                    funcControl1.Value.IsVisible = funcControl1.Value.IsFuncVisible && (funcControl1.Value.ControlAimControl.ToString() == "All" ? true : b);
 
                     // Rectangles are recomputed from the right margin on every draw so that
                     // controls follow the right edge after a resize. FuncButtonWidth is used here

@@ -104,6 +104,10 @@ namespace TorriBex.KnTabUserControl
         /// </summary>
         public bool IsVisible { get; set; }
         /// <summary>
+        /// 功能按钮是否允许显示；IsVisible 每次绘制时按所属标签的选中状态重算，并受此值限制
+        /// </summary>
+        public bool IsFuncVisible { get; set; } = true;
+        /// <summary>
         /// 鼠标指针是否在功能按钮上
         /// </summary>
         public bool IsMouseIn { get; set; }

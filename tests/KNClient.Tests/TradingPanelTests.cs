@@ -180,6 +180,28 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void QuickLockTurnedOffInTheSettingsStaysHiddenWhenThePositionsTabIsDrawnAgain()
+        {
+            KnSystemParams off = KnDataCenter.sysConfig.Copy();
+            off.lLockPosition = false;
+            Func<string, bool> shown = name => ((FuncControl)((IDictionary)Field(Desk.MainTabs, "FuncControls"))[name]).IsVisible;
+            try
+            {
+                // saved in the settings dialog, then the user goes to 成交记录 and back
+                Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETSYSTEMPARAMS, new object[] { off }));
+                Desk.Ui(() => Desk.MainTabs.SetSelectTab("Record"));
+                Desk.Ui(() => Desk.MainTabs.SetSelectTab("Position"));
+                Desk.Ui(() => Desk.MainTabs.Refresh());
+                Assert.False(Desk.Ui(() => shown("lockPosition")));
+                Assert.True(Desk.Ui(() => shown("backHand")));
+            }
+            finally
+            {
+                Desk.Ui(() => KnAdapters.SendMessage(KnAdapter.ADAPTERPOSITION, KnOperMessage.SETSYSTEMPARAMS, new object[] { KnDataCenter.sysConfig }));
+            }
+        }
+
+        [Fact]
         public void PositionClosedAndReopenedWithinOneRefreshStaysInThePositionsList()
         {
             TradeSession.Instrument("SHFE", "rb", "rb2806", 1);
