@@ -884,6 +884,8 @@ namespace KNTickMap
                 buffgraph.Render(graph);
                 buffgraph.Dispose();
                 g.Dispose();
+                context.Dispose();
+                graph.Dispose();
             }
         }
 
