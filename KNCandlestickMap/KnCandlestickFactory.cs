@@ -302,6 +302,7 @@ namespace KNCandlestickMap
 
             //设置当前bar大小
             statistics.SetBarsize(barSize);
+            statistics.EventShowStatics -= statistics_EventShowStatics;
             statistics.EventShowStatics += statistics_EventShowStatics;
             // Assumes the config always contains the main layer; the indexer throws if it does
             // not.

@@ -288,6 +288,34 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void AfterTheRefreshButtonAnIntervalStatisticsIsHandedOnOnce()
+        {
+            var c = Charts.OpenKLine("rb2790");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            c.Send(KnOperMessage.REFRESH);
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars again");
+            int shown = 0;
+            c.Ui(() => ((KNCandlestickMap.KnCandlestickFactory)Field(c.View, "candlestickFactory")).EventStatics += data => Interlocked.Increment(ref shown));
+
+            // 区间统计 dragged over a quarter of the chart
+            Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
+            int y = main.Y + main.Height / 2;
+            c.Ui(() => Call(c.View, "DealStartOrCloseStatistics", true));
+            c.Ui(() =>
+            {
+                Call(c.View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 4, y, 0));
+                Call(c.View, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, main.X + main.Width / 2, y, 0));
+                Call(c.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 2, y, 0));
+            });
+            var statics = (KNCandlestickMap.KnIntervalStatistics)Field(c.View, "statics");
+            Charts.Wait(() => c.Ui(() => statics.isShow), "the statistics window");
+            Assert.Equal(1, shown);
+            c.Close();
+        }
+
+        [Fact]
         public void TheCrosshairPanelOfABarAboveThePreviousCloseShowsItsRiseAndPercentInTheRiseColour()
         {
             var prev = new KNCandlestickData();
