@@ -71,7 +71,7 @@ namespace KnVersionUpdate.KnVersionGrid
                 versionItem.status = true;
             }
             // Invoked so that progress reported from a worker thread is drawn on the UI thread.
-            InvokeDrawItem(pnlItem.CreateGraphics());
+            using (Graphics graphics = pnlItem.CreateGraphics()) InvokeDrawItem(graphics);
         }
 
         /// <summary>
@@ -82,7 +82,8 @@ namespace KnVersionUpdate.KnVersionGrid
             if (isShow)
             {
                 // Expanded height is the header plus the measured height of the wrapped notes.
-                int contentHeight = GetContentHeight(pnlContent.CreateGraphics());
+                int contentHeight;
+                using (Graphics graphics = pnlContent.CreateGraphics()) contentHeight = GetContentHeight(graphics);
                 Height = pnlItem.Height + contentHeight;
                 pnlContent.Visible = true;
             }
@@ -104,7 +105,7 @@ namespace KnVersionUpdate.KnVersionGrid
         public void SetContentShow()
         {
             SetContentShow(!pnlContent.Visible);
-            InvokeDrawItem(pnlItem.CreateGraphics());
+            using (Graphics graphics = pnlItem.CreateGraphics()) InvokeDrawItem(graphics);
         }
         #endregion
 
@@ -156,7 +157,7 @@ namespace KnVersionUpdate.KnVersionGrid
             // Skips drawing while the row is hidden.
             if (!this.Visible)
                 return;
-            DrawContent(pnlContent.CreateGraphics());
+            using (Graphics graphics = pnlContent.CreateGraphics()) DrawContent(graphics);
         }
 
         private void pnlContent_MouseMove(object sender, MouseEventArgs e)
@@ -235,24 +236,26 @@ namespace KnVersionUpdate.KnVersionGrid
                 return;
             Bitmap bitmap = new Bitmap(pnlItem.Width, pnlItem.Height);
             Graphics g = Graphics.FromImage(bitmap);
+            SolidBrush foreTex = new SolidBrush(style.ItemForeColor);
             g.Clear(style.ItemBackColor);
             // Progress bar width is progress per cent of the row width; e.g. width 381 at 50 gives
             // 190.5, drawn as 191.
             double prograssWidth = (this.Width / 100f) * versionItem.progress;
             if ((int)Math.Ceiling(prograssWidth) > 0)
-                g.FillRectangle(new SolidBrush(style.ItemPrograssColor), 0, 0, (int)Math.Ceiling(prograssWidth), this.Height);
+                using (SolidBrush prograssBrush = new SolidBrush(style.ItemPrograssColor)) g.FillRectangle(prograssBrush, 0, 0, (int)Math.Ceiling(prograssWidth), this.Height);
             // zoom_2 shows an expanded row, zoom_1 a collapsed one.
             g.DrawImage(pnlContent.Visible ? zoomImage2 : zoomImage1, zoomArea);
             SizeF size = g.MeasureString(versionItem.text, style.ItemFont);
-            g.DrawString(versionItem.text, style.ItemFont, new SolidBrush(style.ItemForeColor), zoomArea.X + zoomArea.Width, (pnlItem.Height - size.Height + 3) / 2);
+            g.DrawString(versionItem.text, style.ItemFont, foreTex, zoomArea.X + zoomArea.Width, (pnlItem.Height - size.Height + 3) / 2);
 
             size = g.MeasureString(versionItem.version, style.ItemFont);
-            g.DrawString(versionItem.version, style.ItemFont, new SolidBrush(style.ItemForeColor), versionRectangle.X + (versionRectangle.Width - size.Width) / 2, (pnlItem.Height - size.Height) / 2);
+            g.DrawString(versionItem.version, style.ItemFont, foreTex, versionRectangle.X + (versionRectangle.Width - size.Width) / 2, (pnlItem.Height - size.Height) / 2);
             // Centring uses download_default's size for either icon, so both images are expected
             // to have the same size.
             g.DrawImage(versionItem.status ? download_finish : download_default, statusRectangle.X + (statusRectangle.Width - download_default.Width) / 2, (pnlItem.Height - download_default.Height + 2) / 2);
-            g.DrawRectangle(new Pen(style.ItemBorderColor), 0, 0, pnlItem.Width - 1, pnlItem.Height - 1);
+            using (Pen pen = new Pen(style.ItemBorderColor)) g.DrawRectangle(pen, 0, 0, pnlItem.Width - 1, pnlItem.Height - 1);
             graphics.DrawImage(bitmap, 0, 0);//将图形绘制到指定区域内
+            foreTex.Dispose();
             g.Dispose();
             bitmap.Dispose();
         }
@@ -368,7 +371,7 @@ namespace KnVersionUpdate.KnVersionGrid
                 }
             }
 
-            g.DrawRectangle(new Pen(style.ContentBorderColor), 0, 0, pnlContent.Width - 1, pnlContent.Height - 1);
+            using (Pen pen = new Pen(style.ContentBorderColor)) g.DrawRectangle(pen, 0, 0, pnlContent.Width - 1, pnlContent.Height - 1);
             graphics.DrawImage(bitmap, 0, 0);//将图形绘制到指定区域内
             foreTex.Dispose();
             g.Dispose();

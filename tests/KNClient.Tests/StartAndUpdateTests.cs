@@ -156,6 +156,22 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ProgressRedrawsOfARowKeepNoDrawingObjectsBehind()
+        {
+            using (var server = UpdateServer.Start(UpdateServer.StubRoot))
+            {
+                string dir = ProgramCopy.Make("progress", server.Url);
+                server.WriteAnswer(dir, "2.3.0.0");
+
+                var result = ProgramCopy.Run(ProgramCopy.TestDir, dir, UpdaterDomain.Progress);
+
+                Assert.True(result.Get("failure") == null, result.Get("failure"));
+                // each redraw that kept its screen graphics, brushes and pen held about 3.5 kB
+                Assert.True(int.Parse(result.Get("grown")) < 4000, "2000 progress redraws kept " + result.Get("grown") + " kB");
+            }
+        }
+
+        [Fact]
         public void AMinVersionInTheAnswerBlocksLoginEvenWhenTheVersionIsIgnored()
         {
             string root = ProgramCopy.NewDir("manifest");
@@ -369,6 +385,32 @@ namespace KNClient.Tests
                 .Do(() => window.Close())
                 .Answer("closing", DialogResult.OK)
                 .ShowDialog();
+        }
+
+        /// <summary>Redraws the first row's header for 2000 progress steps, as a download reports them, and keeps the memory the process grew by.</summary>
+        public static void Progress()
+        {
+            Form window = Open();
+            new Script(window, 10000)
+                .Wait("the version list", () => Listed(window) != null)
+                .Do(() =>
+                {
+                    object row = Rows(window).Values.Cast<object>().First();
+                    for (int i = 0; i < 200; i++) Reflect.Call(row, "SetProgress", (double)(i % 100));
+                    long before = ResidentKB();
+                    for (int i = 0; i < 2000; i++) Reflect.Call(row, "SetProgress", (double)(i % 100));
+                    Script.Put("grown", (ResidentKB() - before).ToString());
+                })
+                .Do(() => window.Close())
+                .Answer("closing", DialogResult.OK)
+                .ShowDialog();
+        }
+
+        /// <summary>The process's resident memory: the drawing objects lie outside the managed heap.</summary>
+        static long ResidentKB()
+        {
+            string line = File.ReadLines("/proc/self/status").First(l => l.StartsWith("VmRSS:"));
+            return long.Parse(line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)[1]);
         }
 
         /// <summary>The width of the dark pixels between rows top and bottom, inside the border.</summary>
