@@ -2626,9 +2626,8 @@ namespace KNCandlestickMap
         /// <returns></returns>
         public KnMapLayer GetLayerByIndicator(IndicatorEnum indicator)
         {
-            // Matches only a layer's first indicator. First() throws for a layer that has no
-            // indicators.
-            KnMapLayer layer = layers.Values.Where(e => e.GetUseIndicator().First() == indicator).FirstOrDefault();
+            // Matches only a layer's first indicator; a layer that has no indicators matches none.
+            KnMapLayer layer = layers.Values.Where(e => e.GetUseIndicator().Take(1).Contains(indicator)).FirstOrDefault();
             if (layer == null)
             {
                 return null;

@@ -132,6 +132,36 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ALineWhoseSubChartTakesAnotherIndicatorIsHiddenBesideAnEmptySubChart()
+        {
+            var c = Charts.OpenKLine("rb2789");
+            c.Answer(Charts.StubBars(40));
+            Charts.Wait(() => c.LastIndex() == 39, "the bars");
+            // two Inserts: a BIAS sub-chart, then an empty one
+            c.Key(Keys.Insert);
+            c.Key(Keys.Insert);
+            Charts.Wait(() => c.Read(() => c.Layer(LayerMapType.KnLayerFour) != null), "a fourth sub-chart");
+            Rectangle bias = c.Ui(() => c.Layer(LayerMapType.KnLayerThree).GetRelativeRectangle(1));
+
+            // a trend line on BIAS, then that sub-chart picked and switched to KDJ
+            c.Send(KnOperMessage.RECEIVEDRAWLINETYPE, KnCustomDrawType.Trend);
+            c.Click(new Point(bias.X + bias.Width / 4, bias.Y + bias.Height * 3 / 4));
+            c.Click(new Point(bias.X + bias.Width / 2, bias.Y + bias.Height / 4));
+            Charts.Wait(() => c.Lines().Count == 1, "the trend line stored");
+            Assert.Equal("KnIndicatorBIAS", c.Lines()[0].cdIndicatorName);
+            c.Click(new Point(bias.X + bias.Width * 3 / 4, bias.Y + bias.Height * 3 / 4));
+            c.Send(KnOperMessage.CUTINDICATOR, "KnIndicatorKDJ");
+            Charts.Wait(() => c.Indicators(LayerMapType.KnLayerThree).SequenceEqual(new[] { IndicatorEnum.KnIndicatorKDJ }), "KDJ in place of BIAS");
+
+            // the line has no sub-chart to stand on: it is hidden and the chart goes on drawing
+            Charts.Wait(() => c.Read(() => !c.Lines()[0].valid), "the line hidden");
+            c.Key(Keys.Delete);
+            c.Key(Keys.Delete);
+            Charts.Wait(() => c.Read(() => c.Layer(LayerMapType.KnLayerThree) == null), "the two sub-charts removed");
+            c.Close();
+        }
+
+        [Fact]
         public void AChannelWhoseFirstTwoPointsShareABarIsKeptAndThePointerPicksItAtItsFirstPoint()
         {
             var c = Charts.OpenKLine("rb2785");
