@@ -62,6 +62,8 @@ namespace KNConditionSheet
         public void UnInitialize()
         {
             this.adapter.Dispose();
+            KnConditionAdapter.OnReceiveAddCondition -= new KnConditionAdapter.ReceiveAddCondition(KnConditionAdapter_OnReceiveAddCondition);
+            KnConditionAdapter.OnReceiveEditCondition -= new KnConditionAdapter.ReceiveEditCondition(KnConditionAdapter_OnReceiveEditCondition);
         }
 
         /// <summary>
@@ -118,7 +120,7 @@ namespace KNConditionSheet
             }
 
             // These are static events, so the handlers stay subscribed through the adapter type
-            // itself rather than through this instance.
+            // itself rather than through this instance, until UnInitialize removes them.
             KnConditionAdapter.OnReceiveAddCondition += new KnConditionAdapter.ReceiveAddCondition(KnConditionAdapter_OnReceiveAddCondition);
             KnConditionAdapter.OnReceiveEditCondition += new KnConditionAdapter.ReceiveEditCondition(KnConditionAdapter_OnReceiveEditCondition);
             // Start is called only after both receive handlers are attached, so no condition that

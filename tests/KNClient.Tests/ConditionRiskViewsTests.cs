@@ -161,6 +161,38 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void ASheetUnloadedAsTheProgramClosesTakesNoMoreConditions()
+        {
+            // a second 我的条件单 sheet on a strip of its own window, loaded, then unloaded and closed
+            Form window = null;
+            Control other = null;
+            KnIPlugin plugin = null;
+            Views.Ui(() =>
+            {
+                plugin = KnPlugins.GetNewPlugin("KnConditionSheet");
+                other = (Control)plugin.GetControl();
+                var tabs = new KnTabUserControl { Dock = DockStyle.Fill };
+                window = new Form();
+                window.Controls.Add(tabs);
+                tabs.AddTabButton(tabs.NewTabButton("Condition", "我的条件单", other, true));
+                window.Show();
+            });
+            TradeSession.WaitUntil(() => Views.Ui(() => Field(other, "grid") != null), "the second sheet to load");
+            Views.Ui(() => { plugin.UnInitialize(); window.Close(); });
+
+            TradeSession.Instrument("SHFE", "rb", "rb2908", 1);
+            var condition = new KnCondition
+            {
+                conditionID = "test-late-" + Guid.NewGuid().ToString("N"), conditionTrigger = KnTrigger.Manual, conditionStatus = KnConditionStatus.WaitComplete,
+                ai_SubAccountID = Account, ai_InstrumentID = "rb2908", ai_Direction = KNTDirection.Buy, ai_Offset = KNTOffset.Open, ai_HedgeFlag = KNTHedgeFlag.Speculation,
+                ai_PriceType = KNTPriceType.LimitPrice, ai_Volume = 1
+            };
+            KnConditionCenter.AddCondition(condition);
+            TradeSession.WaitUntil(() => Views.SheetCell(condition.conditionID, "status") == "未触发", "the row on the open sheet");
+            Assert.False(Views.Ui(() => Views.HasRow((Control)Field(other, "grid"), condition.conditionID)), "the closed sheet took the condition");
+        }
+
+        [Fact]
         public void ParamsAndPointsSavedFromTheirFormsSurviveARestartOfTheCentreAndPointsStopANewFill()
         {
             TradeSession.Instrument("DCE", "i", "i2909", 0.5);
