@@ -42,6 +42,11 @@ namespace ElteRio.MarketAdapter
         private bool mdExists = false;
         private KNDtSrvMarketDataField mdData = new KNDtSrvMarketDataField();
         /// <summary>
+        /// Seconds of day of the session's first minute (the night open where there is one), set
+        /// by AnalysisOpenCloseTime; a trading day runs from there to the same time next day.
+        /// </summary>
+        private long sessionOpen = 0;
+        /// <summary>
         /// The three style fields hold a style that arrived before any chart handler was attached;
         /// Start replays them.
         /// </summary>
@@ -542,6 +547,7 @@ namespace ElteRio.MarketAdapter
 
                 int sT = Convert.ToInt32(sTimes[0]) * 60 + Convert.ToInt32(sTimes[1]);
                 int eT = Convert.ToInt32(eTimes[0]) * 60 + Convert.ToInt32(eTimes[1]);
+                if (timeAxisScale.Count == 0) sessionOpen = sT * 60;
                 // Start later than end means the session crosses midnight, for example 21:00-02:30
                 // gives 1260..1439 and then 0..149.
                 if (sT > eT)
@@ -797,11 +803,12 @@ namespace ElteRio.MarketAdapter
 
                 if (tickQueryField.Count == 0) OnReceiveTickMarket(data);
 
-                // A change of local trading day between the stored snapshot and this quote clears
-                // the placeholders and forces a full switch to the same contract, which rebuilds
-                // the axis and history.
+                // A change of trading day between the stored snapshot and this quote clears the
+                // placeholders and forces a full switch to the same contract, which rebuilds the
+                // axis and history. The day is counted from the session's open, so a night
+                // session running past midnight stays on one trading day.
                 if (mdData.szUpdateTime != 0 && data.szUpdateTime != 0
-                    && time / (60 * 60 * 24) != (mdData.szUpdateTime + 28800) / (60 * 60 * 24))
+                    && (time - sessionOpen) / (60 * 60 * 24) != (mdData.szUpdateTime + 28800 - sessionOpen) / (60 * 60 * 24))
                 {
                     KnDataCenter.RemoveInstrumentTickPerch(chartInstrumentID);
                     SendMessage(KnOperMessage.CUTINSTRUMENT, chartInstrumentID, true);

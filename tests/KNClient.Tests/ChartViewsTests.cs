@@ -201,6 +201,29 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void QuotesPastMidnightOfANightSessionStayOnTheIntradayChartsTradingDay()
+        {
+            var t = Charts.OpenTick("rb2781", "21:00-02:30,09:00-10:15,10:30-11:30,13:30-15:00");
+            long night = new DateTimeOffset(DateTime.Today.AddHours(21)).ToUnixTimeSeconds();
+            // the chart takes the 21:00 quote as its own before its history comes
+            TradeSession.Quote("SHFE", "rb2781", 3500, night, 100);
+            var md = new KNDtSrvMarketDataField();
+            Charts.Wait(() => KnDataCenter.GetMarketDataInfo("rb2781", ref md) && md.szUpdateTime == night, "the 21:00 quote");
+            t.Send(KnOperMessage.CUTINSTRUMENT, "rb2781");
+            t.AnswerTicks(new double[0][]);
+
+            // 21:00, then 00:01 and 00:02 of the same night
+            TradeSession.Quote("SHFE", "rb2781", 3500, night, 100);
+            TradeSession.Quote("SHFE", "rb2781", 3501, night + 3 * 3600 + 60, 150);
+            TradeSession.Quote("SHFE", "rb2781", 3502, night + 3 * 3600 + 120, 160);
+            int volume = 0;
+            bool drawn = false;
+            Charts.Wait(() => KnDataCenter.GetTickPerch("rb2781", 2, out volume, out drawn) && drawn, "the 00:02 minute on the chart");
+            Assert.True(KnDataCenter.GetTickPerch("rb2781", 21 * 60, out volume, out drawn) && drawn && volume == 100, "the night's 21:00 minute was cleared");
+            t.Close();
+        }
+
+        [Fact]
         public void TheIntradaySplitLineDraggedDownStaysWhereTheMouseLetsGo()
         {
             var t = Charts.OpenTick("rb2788");
@@ -483,7 +506,7 @@ namespace KNClient.Tests
         }
 
         /// <summary>The intraday chart for a new instrument, as KnClient starts it.</summary>
-        public static Charts OpenTick(string instrumentID)
+        public static Charts OpenTick(string instrumentID, string sessions = null)
         {
             return Open("KnTick", instrumentID, skin =>
             {
@@ -494,7 +517,7 @@ namespace KNClient.Tests
                 c.Send(KnOperMessage.SETPOSITIONLINESTYLE, skin.positionLineStyle.Copy());
                 c.Send(KnOperMessage.SETCONDITIONLINESTYLE, skin.conditionLineStyle.Copy());
                 return c;
-            });
+            }, sessions);
         }
 
         /// <summary>A chart in a window of the desktop, made as the desktop makes it for a saved contract.</summary>
@@ -504,10 +527,10 @@ namespace KNClient.Tests
             return Open(chart.Name, instrumentID, skin => new Charts { Plugin = (KnIPlugin)chart.GetMethod("CreateInstance").Invoke(null, new object[] { root, parameters }) });
         }
 
-        static Charts Open(string id, string instrumentID, Func<KnFormStyle, Charts> make)
+        static Charts Open(string id, string instrumentID, Func<KnFormStyle, Charts> make, string sessions = null)
         {
             Start();
-            MarketViews.AddInstrument("SHFE", "rb", instrumentID, "螺纹钢" + instrumentID.Substring(2));
+            MarketViews.AddInstrument("SHFE", "rb", instrumentID, "螺纹钢" + instrumentID.Substring(2), sessions);
             // today's quote: the intraday chart takes its trading day from it
             TradeSession.Quote("SHFE", instrumentID, 3500);
             Charts c = null;

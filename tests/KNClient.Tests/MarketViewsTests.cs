@@ -599,11 +599,11 @@ namespace KNClient.Tests
         }
 
         /// <summary>The instrument as the market-data server's instrument answer stores it, with its name.</summary>
-        public static void AddInstrument(string exchange, string product, string instrumentID, string name)
+        public static void AddInstrument(string exchange, string product, string instrumentID, string name, string sessions = null)
         {
             KnDataCenter.AppendInstrumentInfo(new[]
             {
-                new KNInstrumentField { szExchangeID = exchange, szProductID = product, szInstrumentID = instrumentID, szInstrumentName = name, szOpenCloseTime = "21:00-23:00,09:00-10:15,10:30-11:30,13:30-15:00", dbPriceTick = 1, fieldType = KNInstrumentFieldType.Normal }
+                new KNInstrumentField { szExchangeID = exchange, szProductID = product, szInstrumentID = instrumentID, szInstrumentName = name, szOpenCloseTime = sessions ?? "21:00-23:00,09:00-10:15,10:30-11:30,13:30-15:00", dbPriceTick = 1, fieldType = KNInstrumentFieldType.Normal }
             });
         }
 

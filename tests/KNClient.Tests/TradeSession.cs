@@ -161,12 +161,12 @@ namespace KNClient.Tests
         /// A live quote pushed by the market-data server: from there the program hands it to the
         /// condition and risk centres and to the trade server.
         /// </summary>
-        public static void Quote(string exchange, string instrumentID, double last)
+        public static void Quote(string exchange, string instrumentID, double last, long time = 0, int volume = 0)
         {
             var md = new KNDtSrvMarketDataField
             {
-                szExchangeID = exchange, szInstrumentID = instrumentID, szUpdateTime = DateTimeOffset.Now.ToUnixTimeSeconds(),
-                nLastPrice = last, BidPrice1 = last - 1, AskPrice1 = last + 1, BidVolume1 = 10, AskVolume1 = 10
+                szExchangeID = exchange, szInstrumentID = instrumentID, szUpdateTime = time != 0 ? time : DateTimeOffset.Now.ToUnixTimeSeconds(),
+                nLastPrice = last, BidPrice1 = last - 1, AskPrice1 = last + 1, BidVolume1 = 10, AskVolume1 = 10, Volume = volume
             };
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(md));
             try
