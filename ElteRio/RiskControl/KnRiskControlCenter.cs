@@ -1334,23 +1334,29 @@ namespace ElteRio.RiskControl
         /// <param name="profitUsePrice"></param>
         static void GetRiskControlUsePrice(KnRiskControl riskControl, KNDtSrvMarketDataField marketData, KnRiskControlParams riskParams, ref double lossUsePrice, ref double profitUsePrice)
         {
-            // Both the loss and the profit use price follow LossMarketPriceType.
-            // ProfitMarketPriceType is not consulted here. HangPrice takes bid1 for longs and ask1
-            // for shorts. Any other combination leaves both at 0.
+            // The loss use price follows LossMarketPriceType and the profit use price
+            // ProfitMarketPriceType. HangPrice takes bid1 for longs and ask1 for shorts. Any other
+            // combination leaves the price at 0.
             if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.LastPrice)
             {
                 lossUsePrice = marketData.nLastPrice;
-                profitUsePrice = marketData.nLastPrice;
             }
             else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.AskBidPrice && riskControl.Side == KNTSide.Bull)
             {
                 lossUsePrice = marketData.BidPrice1;
-                profitUsePrice = marketData.BidPrice1;
             }
             else if (riskParams.LossMarketPriceType == KnRiskMarketPriceType.AskBidPrice && riskControl.Side == KNTSide.Bear)
             {
                 lossUsePrice = marketData.AskPrice1;
-                profitUsePrice = marketData.AskPrice1;
+            }
+
+            if (riskParams.ProfitMarketPriceType == KnRiskMarketPriceType.LastPrice)
+            {
+                profitUsePrice = marketData.nLastPrice;
+            }
+            else if (riskParams.ProfitMarketPriceType == KnRiskMarketPriceType.AskBidPrice)
+            {
+                profitUsePrice = riskControl.Side == KNTSide.Bull ? marketData.BidPrice1 : marketData.AskPrice1;
             }
         }
         #endregion

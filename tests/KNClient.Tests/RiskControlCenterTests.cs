@@ -73,6 +73,29 @@ namespace KNClient.Tests
         }
 
         [Fact]
+        public void TakeProfitSetToWatchTheBidWaitsForTheBidWhileTheStopWatchesTheLastPrice()
+        {
+            TradeSession.Open();
+            TradeSession.Instrument("SHFE", "rb", "rb2701", 1);
+            KnRiskControlCenter.SetRiskParams(new KnRiskControlParams { LossContinuousCount = 1, LossMarketPriceType = KnRiskMarketPriceType.LastPrice, ProfitContinuousCount = 1, ProfitMarketPriceType = KnRiskMarketPriceType.AskBidPrice, LossPriceType = KnRiskInsertOrderType.AnyPrice, ProfitPriceType = KnRiskInsertOrderType.AnyPrice });
+            var profit = Stop("profit", "rb2701", KNTSide.Bull, 0, 0);
+            profit.ProfitPrice = 3600;
+            // a stop above the last price, judged after the take-profit on each quote
+            var marker = Stop("marker", "rb2701", KNTSide.Bull, 0, 3601);
+            KnRiskControlCenter.SetRiskList(profit);
+            KnRiskControlCenter.SetRiskList(marker);
+            string group = profit.GetGroupKey();
+
+            // the last price reaches 3600, the bid (3599) does not
+            TradeSession.Quote("SHFE", "rb2701", 3600);
+            TradeSession.WaitUntil(() => !KnRiskControlCenter.GetRiskControlList(group).ContainsKey(marker.RiskControlID), "the marker stop");
+            Assert.True(KnRiskControlCenter.GetRiskControlList(group).ContainsKey(profit.RiskControlID), "the take-profit fired on the last price");
+
+            TradeSession.Quote("SHFE", "rb2701", 3601);
+            TradeSession.WaitUntil(() => !KnRiskControlCenter.GetRiskControlList(group).ContainsKey(profit.RiskControlID), "the take-profit on the bid");
+        }
+
+        [Fact]
         public void ReloginDropsEveryDayItemOfAGroupFromAnEarlierTradingDay()
         {
             KNTTradeLoginField login = TradeSession.Open();
