@@ -162,6 +162,8 @@ namespace KNClient.Tests
                 while (!written() && watch.ElapsedMilliseconds < 10000)
                 {
                     for (int i = 0; i < 20; i++) IxveZa.IxveZa.InitIxveZa("10001", false);
+                    // a pause, as logins come, so the reopens don't starve the log thread of the lock
+                    System.Threading.Thread.Sleep(1);
                 }
                 Assert.True(written(), "the log thread stopped");
             }
