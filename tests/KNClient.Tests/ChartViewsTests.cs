@@ -316,20 +316,8 @@ namespace KNClient.Tests
             var c = Charts.OpenKLine("rb2785");
             c.Answer(Charts.StubBars(40));
             Charts.Wait(() => c.LastIndex() == 39, "the bars");
-            Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
-            int y = main.Y + main.Height / 2;
-
-            // 区间统计 started, then dragged over the chart from a quarter to a half of its width
-            c.Ui(() => Call(c.View, "DealStartOrCloseStatistics", true));
-            c.Ui(() =>
-            {
-                Call(c.View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 4, y, 0));
-                Call(c.View, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, main.X + main.Width / 2, y, 0));
-                Call(c.View, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, main.X + main.Width / 2, y, 0));
-            });
-            var statics = (KNCandlestickMap.KnIntervalStatistics)Field(c.View, "statics");
+            var statics = DragStatistics(c);
             Func<string> count = () => c.Ui(() => ((Label)Field(statics, "labCount")).Text);
-            Charts.Wait(() => c.Ui(() => statics.isShow), "the statistics window");
             int bars = int.Parse(count().Trim('共', '个'));
 
             // the up triangle of the start time
@@ -351,8 +339,14 @@ namespace KNClient.Tests
             Charts.Wait(() => c.LastIndex() == 39, "the bars again");
             int shown = 0;
             c.Ui(() => ((KNCandlestickMap.KnCandlestickFactory)Field(c.View, "candlestickFactory")).EventStatics += data => Interlocked.Increment(ref shown));
+            DragStatistics(c);
+            Assert.Equal(1, shown);
+            c.Close();
+        }
 
-            // 区间统计 dragged over a quarter of the chart
+        /// <summary>区间统计 started, then dragged over the chart from a quarter to a half of its width; returns its shown window.</summary>
+        static KNCandlestickMap.KnIntervalStatistics DragStatistics(Charts c)
+        {
             Rectangle main = c.Ui(() => c.Layer(LayerMapType.KnMainlayer).GetRelativeRectangle(1));
             int y = main.Y + main.Height / 2;
             c.Ui(() => Call(c.View, "DealStartOrCloseStatistics", true));
@@ -364,8 +358,7 @@ namespace KNClient.Tests
             });
             var statics = (KNCandlestickMap.KnIntervalStatistics)Field(c.View, "statics");
             Charts.Wait(() => c.Ui(() => statics.isShow), "the statistics window");
-            Assert.Equal(1, shown);
-            c.Close();
+            return statics;
         }
 
         [Fact]
